@@ -1,0 +1,7 @@
+namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
+{
+    public interface IHaveActiveFlag
+    {
+        bool Active { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
+{
+    public struct PrepResult
+    {
+        public bool allapplicationsfiltered;
+    }
+}

@@ -1,0 +1,4 @@
+namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
+{
+    public delegate void Progress(int percent_done);
+}

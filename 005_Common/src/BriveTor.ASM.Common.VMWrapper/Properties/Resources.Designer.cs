@@ -1,0 +1,67 @@
+namespace BriveTor.ASM.Common.VMWrapper.Properties
+{
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    internal class Resources
+    {
+        private static global::System.Resources.ResourceManager resourceMan;
+
+        private static global::System.Globalization.CultureInfo resourceCulture;
+
+        internal Resources()
+        {
+        }
+
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Resources.ResourceManager ResourceManager
+        {
+            get
+            {
+                if (object.ReferenceEquals(resourceMan, null))
+                {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("BriveTor.ASM.Common.VMWrapper.Properties.Resources", typeof(Resources).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Globalization.CultureInfo Culture
+        {
+            get
+            {
+                return resourceCulture;
+            }
+            set
+            {
+                resourceCulture = value;
+            }
+        }
+
+        internal static global::System.Drawing.Icon brivetor
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("brivetor", resourceCulture);
+                return ((global::System.Drawing.Icon)(obj));
+            }
+        }
+
+        internal static string discReasonCodes
+        {
+            get
+            {
+                return ResourceManager.GetString("discReasonCodes", resourceCulture);
+            }
+        }
+
+        internal static string RDPTemplate
+        {
+            get
+            {
+                return ResourceManager.GetString("RDPTemplate", resourceCulture);
+            }
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using BriveTor.ASM.Common.RuleModules;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+
+
+namespace BriveTor.ASM.XenAppRuleModule.Groups
+{
+    /// <summary>
+    /// Ensure that the properties of the coexistence rule group are accessible to the UI.
+    /// </summary>
+    public class COEXIST : RuleGroupPropertiesImplementation
+    {
+        public COEXIST(RuleModule rule_module) : base(rule_module) { }
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+using BriveTor.ASM.DataLayer.BaseLayer;
+
+using BriveTor.ASM.Common;
+using BriveTor.ASM.Common.RuleModules;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+namespace BriveTor.ASM.XenAppRuleModule.COEXIST
+{
+    class TOLAPR_2003 : RulePropertiesImplementation
+    {
+        public TOLAPR_2003(RuleGroup rule_group)
+            : base(rule_group)
+        {
+        }
+
+        private static string sql_resource_name = "BriveTor.ASM.XenAppRuleModule.COEXIST.TOLAPF.sql";
+        private static SQLOnlyRule.MicrocellFormat[] cell_fields_def = new SQLOnlyRule.MicrocellFormat[]
+        {
+            new SQLOnlyRule.MicrocellFormat(1, typeof(string),  "product_one"),
+            new SQLOnlyRule.MicrocellFormat(2, typeof(int),     "conflicting_app_id"),
+            new SQLOnlyRule.MicrocellFormat(3, typeof(string),  "product_two"),
+            new SQLOnlyRule.MicrocellFormat(4, typeof(int),     "conflicts"),
+            new SQLOnlyRule.MicrocellFormat(5, typeof(string),  "sample_conflict")
+        };
+
+        public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
+        {
+            SQLOnlyRule.ProcessApplications(tran, caller, Resource.GetStringResource(sql_resource_name)
+                                            .Replace("{APP_TIDS}", caller.ApplicationIDs)
+                                            .Replace("{OS_ID}", "dbo.snap_os_windows_server_2003()")
+                                    , cell_fields_def, this);
+        }
+    }
+}

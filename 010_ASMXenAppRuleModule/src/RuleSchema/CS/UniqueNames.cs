@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+class LookupTable
+{
+    internal static Dictionary<string, int> NameIndex;
+}

@@ -1,0 +1,6 @@
+namespace BriveTor.ASM.Utilities {
+    public class SelectorItem {
+        public SelectorType SelectorType;
+        public string Value;
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+
+namespace BriveTor.ASM.Common.Extensions
+{
+    public static class EnumerableExtensions
+    {
+        // ConfigurationManager.AppSettings is a NameValueCollection instance
+        // and a NameValueCollection.Item() returns the first match.
+        public static NameValueCollection ToNameValueCollection<T>(
+                        this IEnumerable<T> collection,
+                        Func<T, string> keySelector,
+                        Func<T, string> valueSelector) {
+            var results = new NameValueCollection();
+            foreach (T item in collection) {
+                results.Add(keySelector(item), valueSelector(item));
+            }
+            return results;
+        }
+    }
+}

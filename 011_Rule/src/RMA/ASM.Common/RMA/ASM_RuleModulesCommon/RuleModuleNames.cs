@@ -1,0 +1,6 @@
+namespace BriveTor.ASM.Common.RMA.ASM_RuleModulesCommon
+{
+    public class RuleModuleNames
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace BriveTor.ASM.Common.RMA.ASM_XPModule
+{
+    public class RuleModuleNames
+    {
+        /// <summary>
+        /// XP Rule Module
+        /// </summary>
+        public const string XPRuleModule = "XPRuleModule";    
+    }
+}

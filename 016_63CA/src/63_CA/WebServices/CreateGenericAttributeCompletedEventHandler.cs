@@ -1,0 +1,4 @@
+namespace BriveTor.ASM.Common.WebServices {
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.0.30319.17929")]
+    public delegate void CreateGenericAttributeCompletedEventHandler(object sender, CreateGenericAttributeCompletedEventArgs e);
+}

@@ -1,0 +1,21 @@
+namespace BriveTor.ASM.Common.WebServices {
+    using System.Xml.Serialization;
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.0.30319.17929")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://brivetor.com/ASM/")]
+    [System.FlagsAttribute()]
+    public enum FontStyle {
+        
+        Regular = 1,
+        
+        Bold = 2,
+        
+        Italic = 4,
+        
+        Underline = 8,
+        
+        Strikeout = 16,
+    }
+}

@@ -1,0 +1,13 @@
+namespace VSphereVMPlugin
+{
+    public enum StopAction
+    {
+        Undefined,
+        PowerOff,
+        Suspend,
+        Revert,
+        LeaveRunning
+
+
+    }
+}

@@ -1,0 +1,13 @@
+namespace VSphereVMPlugin
+{
+    public enum VMState
+    {
+        TakeSnapshot,
+        PowerOffSnapshot,
+        SuspendSnapshot,
+        Revert,
+        LeaveAlone,
+        Unspecified
+        
+    }
+}

@@ -1,0 +1,21 @@
+using System.Data;
+
+using BriveTor.ASM.Common.RuleModules;
+using BriveTor.ASM.DataLayer.BaseLayer;
+using BriveTor.ASM.BusinessLogic.Rules;
+using BriveTor.ASM.BusinessLogic.Reports;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Interfaces;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
+
+namespace BriveTor.ASM.Win2008R2.x16bit8R2
+{
+	///<summary>
+	///Rule Group properties
+	///</summary>
+    public class x16bit8R2 : RuleGroupPropertiesImplementation
+    {
+        public x16bit8R2(RuleModule rule_module) : base(rule_module) {}
+    }
+}

@@ -1,0 +1,107 @@
+using System;
+
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
+using BriveTor.ASM.Common.RuleModules;
+using BriveTor.ASM.Common.RuleModules.dep;
+using BriveTor.ASM.DataLayer.BaseLayer;
+
+namespace BriveTor.ASM.Win2008R2.OBS8R2
+{
+    class W2K8R2_OBS_WIN2008_004 : RulePropertiesImplementation, IImageDeltaRule
+    {
+        #region IRule Members
+
+        public W2K8R2_OBS_WIN2008_004(RuleGroup rule_group)
+            : base(rule_group)
+        {
+        }
+
+        public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
+        {
+            dep_delta_api_portfolio_view dav = new dep_delta_api_portfolio_view("Server2008R2OS", caller.Images[0].Imageid, caller.Images[1].Imageid);
+            dep_delta_api_portfolio_view[] davs = dav.Retrieve(tran, caller);
+
+            if (davs == null)
+                return;
+
+            if (davs != null && davs.Length > 0)
+            {
+                CellFields rcf = new CellFields();
+                Cell rc = null;
+
+                CellFields cf = new CellFields();
+                cf.Add("file_name");
+                cf.Add("target_path");
+                cf.Add("version_number", ValueTypeEnum.Integer);
+                cf.Add("imported_function");
+                cf.Add("substitute_file_name");
+                cf.Add("substitute_target_path");
+                cf.Add("substitute_version_number", ValueTypeEnum.Integer);
+                cf.Add("substitute_application");
+                cf.Add("substitute_manufacturer");
+                cf.Add("substitute_version");
+                Microcell mc = new Microcell(cf);
+
+                int lastAppId = Int32.MaxValue;
+                int appId = -1;
+                foreach (dep_delta_api_portfolio_view record in davs)
+                {
+                    appId = (int)record._application_id;
+
+                    if (lastAppId != appId)
+                    {
+                        if (rc != null)
+                        {
+                            caller.Report.SetCell(tran, lastAppId, Parent.Identifier, Identifier, rc, caller);
+                        }
+                        else
+                        {
+                            rc = new Cell(rcf);
+                        }
+
+                        rc.Recycle();
+                        rc.RAG = rag;
+
+                        lastAppId = appId;
+                    }
+
+                    mc["file_name"] = record._filename;
+                    mc["target_path"] = record._target_path;
+                    mc["version_number"] = record._version_number;
+                    mc["imported_function"] = record._imported_function;
+                    mc["substitute_file_name"] = record._substitute_file_name;
+                    mc["substitute_target_path"] = record._substitute_target_path;
+                    mc["substitute_version_number"] = record._substitute_version_number;
+                    mc["substitute_application"] = record._substitute_application;
+                    mc["substitute_manufacturer"] = record._substitute_manufacturer;
+                    mc["substitute_version"] = record._substitute_version;
+
+                    rc.Add(mc);
+
+                }
+
+                caller.Report.SetCell(tran, lastAppId, Parent.Identifier, Identifier, rc, caller);
+            }
+        }
+
+        #endregion
+
+        #region IImageRule Members
+
+        public string PreOSFamily
+        {
+            get
+            {
+                return "Windows Server 2008";
+            }
+        }
+
+        public string OSFamily
+        {
+            get { return "Windows Server 2008 R2"; }
+        }
+
+        #endregion
+    }
+}

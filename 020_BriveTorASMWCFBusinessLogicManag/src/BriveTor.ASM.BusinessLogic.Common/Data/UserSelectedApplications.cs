@@ -1,0 +1,13 @@
+using System.Data.SqlClient;
+
+namespace BriveTor.ASM.Common.BusinessLogic {
+    public enum Selection { 
+        Default,
+        Analysys,
+        Remediation,
+        Batch,
+        ReportingDataSave
+    }
+    public enum TransientApplicationId { INVALID = int.MaxValue }
+    public enum StickyApplicationId { INVALID = int.MaxValue }
+}

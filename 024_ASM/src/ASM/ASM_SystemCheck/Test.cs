@@ -1,0 +1,10 @@
+namespace BriveTor.ASM.SystemCheck
+{
+    class Test
+    {
+        public Test()
+        {
+            ;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace BriveTor.ASM.SystemCheck
+{
+    using System;
+
+    class UnableToObtainDatabaseVersion : Exception
+    {
+        public UnableToObtainDatabaseVersion() { ;}
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+using System.Windows.Forms;
+
+namespace BriveTor.ASM.Common.WizardFramework.Classes
+{
+    [FlagsAttribute]
+    public enum ButtonConfiguration
+    {
+        NOBackNextCancel = 1,
+        BackNextCancel = 2,
+        BackFinishCancel = 4,
+        BackNONextCancel = 8,
+        BackClose = 16,
+        Close = 32,
+        Wait = 64,
+        NOBackNoNextNoCancel = 128,
+        Cancel = 256,
+        BackVerbConfigureCancel = 512,
+        BackVerbUpgradeCancel = 1024,
+        BackVerbActivateCancel = 2048,
+        BackVerbInspectCancel = 4096,
+        BackVerbTransferCancel = 8192,
+        BackVerbImportCancel = 16384,
+        BackVerbExportCancel = 32768,
+        FinishOnly = 65536,
+        NOBackNoNext = 131072,
+        BackNext = 262144,
+        NOBackNext = 524288,
+        BackNoNext = 1048576,
+        BackVerbBuildCancel = 2097152,
+        NOBackVerbAnalyzeClose = 4194304
+    }
+
+    [FlagsAttribute]
+    public enum Buttons
+    {
+        Next = 1,
+        Back = 2,
+        Cancel = 4
+    }
+}

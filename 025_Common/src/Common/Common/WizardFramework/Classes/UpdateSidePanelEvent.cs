@@ -1,0 +1,4 @@
+namespace BriveTor.ASM.Common.WizardFramework.Classes
+{
+    public delegate void UpdateSidePanelEventHandler(object sender, UpdateSidePanelEventArgs e);
+}

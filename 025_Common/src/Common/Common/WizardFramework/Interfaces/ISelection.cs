@@ -1,0 +1,7 @@
+namespace BriveTor.ASM.Common.WizardFramework.Interfaces
+{
+    public interface ISelection
+    {
+        int Count { get; }
+    }
+}

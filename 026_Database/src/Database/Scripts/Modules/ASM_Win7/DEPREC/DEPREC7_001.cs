@@ -1,0 +1,26 @@
+using System;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
+using BriveTor.ASM.Common;
+using BriveTor.ASM.Common.RuleModules;
+using BriveTor.ASM.DataLayer.BaseLayer;
+
+namespace BriveTor.ASM.Win7Logo.DEPREC7 {
+    internal class W7_MSAGENT_001 : RulePropertiesImplementation {
+
+        public W7_MSAGENT_001( RuleGroup rule_group ) : base( rule_group ) { }
+
+        public override void ProcessApplications ( Transaction tran, ReportDataGenerator caller ) {
+
+            SQLOnlyRule.ProcessApplications ( tran, caller, Resource.GetStringResource (sql_resource_name).Replace ("{APP_IDS}", caller.ApplicationIDs), cell_fields_def, this);       
+        }
+        
+        private static string sql_resource_name = "BriveTor.ASM.Win7.DEPREC.W7_MSAGENT_001.sql";
+        private static SQLOnlyRule.MicrocellFormat[] cell_fields_def = new SQLOnlyRule.MicrocellFormat[] {
+                new SQLOnlyRule.MicrocellFormat (1, typeof (string), "filename"),
+                new SQLOnlyRule.MicrocellFormat (2, typeof (string), "directory"),
+                new SQLOnlyRule.MicrocellFormat (3, typeof (string), "version"),
+                new SQLOnlyRule.MicrocellFormat (4, typeof (long), "version_number", ValueTypeEnum.Microsoft)
+                };
+    }
+}

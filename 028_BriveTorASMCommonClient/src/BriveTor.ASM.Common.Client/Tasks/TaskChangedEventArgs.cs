@@ -1,0 +1,38 @@
+using System;
+using BriveTor.ASM.Common.WebServices;
+
+namespace BriveTor.ASM.Common.Client.Tasks
+{
+    public class TaskChangedEventArgs : EventArgs
+    {
+        private ProcessingTask _task;
+
+        public bool TaskIsRunning
+        {
+            get
+            {
+                return Task != null &&
+                    Task.Status != StatusEnum.Idle &&
+                    Task.Status != StatusEnum.Finished &&
+                    Task.Status != StatusEnum.Failed;
+            }
+        }
+
+        public ProcessingTask Task
+        {
+            get { return _task; }
+            set { _task = value; }
+        }
+
+        public TaskChangedEventArgs()
+            : base()
+        {
+        }
+
+        public TaskChangedEventArgs(ProcessingTask task)
+            : base()
+        {
+            Task = task;
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.Common.RuleModules.Rules;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
+using BriveTor.ASM.Common.RuleModules.WebApplicationModules;
+using BriveTor.ASM.Common.RuleModules;
+using BriveTor.ASM.Common.RuleModules.webapps;
+
+namespace BriveTor.ASM.IEModule.SCRIPT
+{
+    class IE7_SCRIPT_DHTML_001 : WebAppRegexRule<IECaptureFile>
+    {
+        public IE7_SCRIPT_DHTML_001(RuleGroup rule_group, IFileRetriever<IECaptureFile> fileRetriever)
+
+            : base(rule_group, fileRetriever)
+        {
+            this.Regexes = new List<string>()
+            {
+                @"text/x-scriptlet"
+            };
+        }
+
+        protected override bool FilterFile(IECaptureFile file)
+        {
+            return file.FileType == FileType.HTML && file.IE7Mode == Modes.DOCUMENT;
+        }
+
+    }
+}

@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
+using BriveTor.ASM.Common.RuleModules.Rules;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.Common.RuleModules;
+using BriveTor.ASM.Common.RuleModules.WebApplicationModules;
+using BriveTor.ASM.Common.RuleModules.webapps;
+using BriveTor.ASM.DataLayer.BaseLayer;
+using DataType=BriveTor.ASM.Common.RuleModules.WebApplicationModules.DataType;
+
+namespace BriveTor.ASM.IEModule.RENDER
+{
+	internal class IE7_CSS_001 : CssRegexRule<IECaptureFile> 
+	{
+		private const string NameCaptureGroup = "capture";
+
+		public IE7_CSS_001(RuleGroup rule_group, IFileRetriever<IECaptureFile> fileRetriever) : base(rule_group, fileRetriever, @"(?<capture>\*\s*html)\s+\w*?", NameCaptureGroup)
+		{}
+
+        public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
+        {
+            zones = WebAppModule.GetZones(tran, caller, WebAppModule.SETTINGS.WE_RENDER_AFFECTS_LAYOUT, WebAppModule.ACTIONS.SUGGEST_REMEDIATION);
+            base.ProcessApplications(tran, caller);
+        }
+
+        protected override void ProvideAdditionalCellFields(CellFields cellFields)
+        {
+            cellFields.Add("Zones");
+        }
+
+        protected override void WriteDataToCells(Cell cell, CaptureFile file, List<System.Text.RegularExpressions.Match> matches)
+        {
+            base.WriteDataToCells(cell, file, matches);
+            cell.Microcells[cell.MicrocellCount - 1]["Zones"] = zones;
+        }
+
+
+        private string zones;
+	}
+}

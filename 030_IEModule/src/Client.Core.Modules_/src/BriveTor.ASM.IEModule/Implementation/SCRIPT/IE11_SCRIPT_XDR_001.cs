@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using BriveTor.ASM.Common.RuleModules.Rules;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.Common.RuleModules;
+using BriveTor.ASM.Common.RuleModules.WebApplicationModules;
+using DataType=BriveTor.ASM.Common.RuleModules.WebApplicationModules.DataType;
+
+namespace BriveTor.ASM.IEModule.SCRIPT
+{
+    public class IE11_SCRIPT_XDR_001 : JavaScriptRegexRule<IECaptureFile>
+    {
+        private static List<string> regexes = new List<string> { @"XDomainRequest" };
+        private const string preFilter = "XDomainRequest";
+        public IE11_SCRIPT_XDR_001(RuleGroup ruleGroup, IFileRetriever<IECaptureFile> fileRetriever)
+            : base(ruleGroup, fileRetriever, regexes) 
+        {
+            PreFilterSqlWords = new List<string> { preFilter };
+        }
+        
+    }
+}

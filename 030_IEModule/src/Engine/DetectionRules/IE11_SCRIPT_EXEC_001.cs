@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.Common.RuleModules;
+using BriveTor.ASM.Common.RuleModules.Rules;
+using BriveTor.ASM.Common.RuleModules.WebApplicationModules;
+
+namespace BriveTor.ASM.IEModule.SCRIPT {
+    public class IE11_SCRIPT_EXEC_001 : JavaScriptRegexRule<IECaptureFile> {
+        const string preFilter = "execScript";
+
+        public IE11_SCRIPT_EXEC_001(RuleGroup ruleGroup, IFileRetriever<IECaptureFile> fileRetriever) :
+            base(ruleGroup, fileRetriever, regexes) {
+                PreFilterSqlWords = new List<string>() { preFilter };
+        }
+
+        static List<string> regexes = new List<string>(){
+            RegexTemplates.ForMemberAccess("execScript")
+        };
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+using System.Collections.Generic;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.Common.RuleModules.Rules;
+using BriveTor.ASM.Common.RuleModules.WebApplicationModules;
+using BriveTor.ASM.Common.RuleModules;
+
+namespace BriveTor.ASM.IEModule.LIB
+{
+    /// <summary>
+    /// An array of third-party components that can be scanned for v11 compatibility.
+    /// </summary>
+    public class IE9_LIB_JQUERY_001 : LibRegexRule<IECaptureFile>
+    {
+        #region CONSTANTS
+        const String SupportedVersion = "1.5.1";
+        #endregion
+
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        /// <param name="ruleGroup"></param>
+        /// <param name="fileRetriever"></param>
+        public IE9_LIB_JQUERY_001(RuleGroup ruleGroup, IFileRetriever<IECaptureFile> fileRetriever)
+            : base(ruleGroup, fileRetriever, SupportedVersion, VersionRegexCaptureGroupName)
+        {
+            this.Regexes = new List<string> {@"jQuery\.prototype\s*?\=\s*?.*?jquery\:\s*?['""](?<ver>.*?)['""]"};
+        }
+  }
+}

@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.Common.RuleModules.Rules;
+using BriveTor.ASM.Common.RuleModules.WebApplicationModules;
+using BriveTor.ASM.Common.RuleModules;
+
+namespace BriveTor.ASM.IEModule.LIB
+{
+    /// <summary>
+    /// An array of third-party components that can be scanned for v11 compatibility.
+    /// </summary>
+    public class IE9_LIB_JQUERY_002 : LibRegexRule<IECaptureFile>
+    {
+        #region CONSTANTS
+        const string SupportedVersion = "1.6.8";
+        #endregion
+
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        /// <param name="ruleGroup"></param>
+        /// <param name="fileRetriever"></param>
+        public IE9_LIB_JQUERY_002(RuleGroup ruleGroup, IFileRetriever<IECaptureFile> fileRetriever)
+            : base(ruleGroup, fileRetriever, SupportedVersion, VersionRegexCaptureGroupName)
+        {
+            Regexes = new List<string>
+                    {
+                        @"\$\.extend\(\s*?\$\.ui\,\s*?\{\s*?version\:\s*?['""](?<ver>.*?)['""]", 
+                        @"\$\.ui\s*?\=\s*?\{\s*?version\:\s*?['""](?<ver>.*?)['""]"
+                    };
+        }
+    }
+}

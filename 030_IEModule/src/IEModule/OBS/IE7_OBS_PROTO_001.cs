@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.Common.RuleModules.Rules;
+using BriveTor.ASM.Common.RuleModules.WebApplicationModules;
+using BriveTor.ASM.Common.RuleModules;
+
+namespace BriveTor.ASM.IEModule.OBS
+{
+    class IE7_OBS_PROTO_001 : WebAppRegexRule<IECaptureFile>
+    {
+        public IE7_OBS_PROTO_001(RuleGroup rule_group, IFileRetriever<IECaptureFile> fileRetriever)
+            : base(rule_group, fileRetriever)
+        {
+            Regexes = new List<string>
+                          {
+                              @"(telnet|gopher)://(?:.*)\.(?:.*)",
+                          };
+        }
+
+        #region Overriden Methods
+        protected override Boolean FilterFile(IECaptureFile file)
+        {
+            return (file.FileType == FileType.HTML && file.IE7Mode == Common.RuleModules.webapps.Modes.SevenStandards);
+        }
+        #endregion
+    }
+}

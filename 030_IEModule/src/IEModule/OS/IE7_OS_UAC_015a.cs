@@ -1,0 +1,98 @@
+using System;
+using BriveTor.ASM.Common.RuleModules.Rules;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.Common.RuleModules;
+using BriveTor.ASM.Common.RuleModules.webapps;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
+
+namespace BriveTor.ASM.IEModule.OS
+{
+    class IE7_OS_UAC_015a : SqlOnlyRule, IImageRule
+    {
+        #region Constructor
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        /// <param name="ruleGroup"></param>
+        public IE7_OS_UAC_015a(RuleGroup ruleGroup)
+            : base(ruleGroup)
+        {
+            sqlResourceName = "BriveTor.ASM.IEModule.OS.IE7_OS_UAC_015a.sql";
+        }
+        #endregion
+
+        #region Overriden Methods
+
+        /// <summary>
+        /// Rule cell fields definition
+        /// </summary>
+        /// <returns></returns>
+        protected override MicrocellFormat[] CellFields
+        {
+            get
+            {
+                return new MicrocellFormat[]   
+                { 
+					new MicrocellFormat(1, typeof(string), "filename"),
+                    new MicrocellFormat(2, typeof(string), "target_path"),
+                    new MicrocellFormat(3, typeof(string), "version"),
+                    new MicrocellFormat(4, typeof(string), "version_number"),
+                    new MicrocellFormat(5, typeof(string), "admin_function")    
+                };
+            }
+        }
+
+        protected override String PerformSqlSubstitution(IReportDataGenerator dataGenerator)
+        {
+            var standardApis = new[]
+                                       {
+                                           "AbortSystemShutdown",
+                                           "CreateProcessAsUser",
+                                           "DebugActiveProcess",
+                                           "InitiateSystemShutdown",
+                                           "InitiateSystemShutdownEx",
+                                           "LookupPrivilegeDisplayName",
+                                           "MQSetQueueSecurity",
+                                           "SHCreateProcessAsUser",
+                                           "SetDateTime",
+                                           "SetFileValidData",
+                                           "SetLocalTime",
+                                           "SetProcessWorkingSetSizeEx",
+                                           "SetSystemTime",
+                                           "SetSystemTimeAdjustment",
+                                           "CreateFile",
+                                           "CreateFileEx",
+                                           "OpenFile",
+                                           "OpenFileEx",
+                                           "fopen",
+                                           "RegOpenKey",
+                                           "RegOpenKeyEx",
+                                           "RegCreateKey",
+                                           "RegCreateKeyEx",
+                                           "RegDeleteKey",
+                                           "RegDeleteKeyEx"
+                                       };
+
+            var xApis = new[]
+                            {
+                                 "RegisterServiceCtrlHandlerEx",
+                                 "RegisterServiceCtrlHandler",
+                                 "IoCreateDevice"
+                            };
+
+            string sql = WebAppModule.GetStringResource(GetType().Assembly, "BriveTor.ASM.IEModule.OS.IE7_OS_UAC_015a.sql");
+            sql = sql.Replace("{APP_IDS}", dataGenerator.ApplicationIDs);
+            sql = sql.Replace("{API_CALLS}", WebAppModule.ConcatenateApi(standardApis));
+            sql = sql.Replace("{API_CALLS2}", WebAppModule.ConcatenateApi(xApis));
+
+            return sql;
+        }
+
+        public string OSFamily
+        {
+            get { return "Windows 7"; }
+        }
+
+        #endregion
+    }
+}

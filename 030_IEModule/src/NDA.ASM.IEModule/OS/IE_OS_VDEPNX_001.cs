@@ -1,0 +1,33 @@
+namespace BriveTor.ASM.IEModule.OS
+{
+    using Common.RuleModules.Rules;
+
+    using ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+
+    internal class IE_OS_VDEPNX_001 : SqlOnlyRule, IImageRule
+    {
+        protected override SQLOnlyRule.MicrocellFormat[] CellFields
+        {
+            get
+            {
+                return new SQLOnlyRule.MicrocellFormat[]
+                {
+                    new SQLOnlyRule.MicrocellFormat(1, typeof(string), "filename"),
+                    new SQLOnlyRule.MicrocellFormat(2, typeof(string), "target_path"),
+                    new SQLOnlyRule.MicrocellFormat(3, typeof(string), "version"),
+                    new SQLOnlyRule.MicrocellFormat(4, typeof(string), "version_number"),
+                    new SQLOnlyRule.MicrocellFormat(5, typeof(string), "atl_filename")
+                };
+            }
+        }
+
+
+        public IE_OS_VDEPNX_001(RuleGroup ruleGroup)
+            : base(ruleGroup)
+        {
+            sqlResourceName = "BriveTor.ASM.IEModule.OS.IE_OS_VDEPNX_001.sql";
+        }
+
+        public string OSFamily { get { return "Windows 7"; } }
+    }
+}

@@ -1,0 +1,23 @@
+namespace BriveTor.ASM.IEModule.PAGE
+{
+    using ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+    using ASM.Common.RuleModules;
+    using ASM.Common.RuleModules.Rules;
+    using ASM.Common.RuleModules.WebApplicationModules;
+
+    using System.Collections.Generic;
+    
+    class IE10_PAGE_NAMESPACES_001 : WebAppRegexRule<IECaptureFile>
+    {
+        public IE10_PAGE_NAMESPACES_001(RuleGroup ruleGroup, IFileRetriever<IECaptureFile> fileRetriever)
+            : base(ruleGroup, fileRetriever)
+        {
+            this.Regexes = new List<string>() { @"\<\?import.+?\>" };
+        }
+
+        protected override bool FilterFile(IECaptureFile file)
+        {
+            return (file.FileType != 0);
+        }
+    }
+}

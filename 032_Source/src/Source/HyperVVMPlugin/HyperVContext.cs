@@ -1,0 +1,10 @@
+using System.Windows.Forms;
+
+namespace HyperVVMPlugin
+{
+    internal class HyperVContext
+    {
+        public VMState CleanupState = VMState.Unspecified;
+    }
+
+}

@@ -1,0 +1,44 @@
+namespace BriveTor.ASM.Analysis
+{
+	partial class AnalysisWizard
+	{
+		/// <summary> 
+		/// Required designer variable.
+		/// </summary>
+		System.ComponentModel.IContainer components = null;
+
+		/// <summary> 
+		/// Clean up any resources being used.
+		/// </summary>
+		/// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && (components != null))
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		#region Component Designer generated code
+
+		/// <summary> 
+		/// Required method for Designer support - do not modify 
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{
+			this.SuspendLayout();
+			// 
+			// AnalysisWizard
+			// 
+			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			this.Name = "AnalysisWizard";
+			this.ResumeLayout(false);
+			this.PerformLayout();
+		}
+
+		#endregion
+	}
+}

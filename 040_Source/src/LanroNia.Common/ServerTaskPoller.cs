@@ -1,0 +1,114 @@
+using System;
+using System.Linq;
+using System.Threading;
+
+using BriveTor.ASM.Common.WebServices;
+using BriveTor.ASM.Common.Extensions;
+using BriveTor.ASM.Facades;
+
+namespace BriveTor.ASM.Common
+{
+    /// <summary>
+    /// Polls the status of server task.
+    /// </summary>
+    public class ServerTaskPoller
+    {
+        #region Properties
+
+        /// <summary>
+        /// Id of the polled task.
+        /// </summary>
+        public int TaskId { get; private set; }
+
+        /// <summary>
+        /// Polling interval in ms.
+        /// </summary>
+        public int PollingIntervalMs { get; private set; }
+
+        #endregion
+
+        #region Events
+
+        /// <summary>
+        /// Subscribe to this event to get notified about polling result.
+        /// Arguments: sender. Task status. 
+        /// </summary>
+        public event Action<object, StatusEnum> StatusPolled;
+
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// Constructs type instance.
+        /// </summary>
+        public ServerTaskPoller(int taskId, int pollingIntervalMs = 3000)
+        {
+            TaskId = taskId;
+            PollingIntervalMs = pollingIntervalMs;
+        }
+
+        #endregion
+
+        #region Polling
+
+        /// <summary>
+        /// Calling this method starts polling in a separate thread.
+        /// </summary>
+        public void Start()
+        {
+            //Polling should be in separate thread to not block user interface.
+            //However consumer of this class might use this feature to lock
+            //current thread and clean up things (e.g. remove event handlers) after
+            //polling is finished, so API of this class should block current thread
+            //while polling is running.
+
+            Thread t = new Thread(Poll);
+
+            t.Start();
+            t.Join();
+        }
+
+        /// <summary>
+        /// Polls task status from server.
+        /// </summary>
+        private void Poll()
+        {
+            while (true)
+            {
+                ProcessingTask task = null;
+                try
+                {
+                    task = ProcessingTasksFacade.GetProcessingTasks(new int[] { TaskId })
+                                                .FirstOrDefault();
+                }
+                catch//server connection error
+                { }
+
+                if (task != null)
+                {
+                    StatusPolled.Raise(this, task.Status);
+
+                    if (TaskHasFinishedStatus(task.Status))
+                    {
+                        break;
+                    }
+                }
+
+                Thread.Sleep(PollingIntervalMs);
+            }
+        }
+
+        /// <summary>
+        /// Checks if given status indicates finished task.
+        /// </summary>
+        private bool TaskHasFinishedStatus(StatusEnum status)
+        {
+            return status == StatusEnum.Success ||
+                   status == StatusEnum.Failed  ||
+                   status == StatusEnum.Canceled;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,83 @@
+namespace BriveTor.ASM.Applications {
+    partial class FamiliesForm {
+        /// <summary> 
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary> 
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing) {
+            if (disposing && (components != null)) {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Component Designer generated code
+
+        /// <summary> 
+        /// Required method for Designer support - do not modify 
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent() {
+            this.splitContainer1 = new System.Windows.Forms.SplitContainer();
+            this.collectionGroupView = new BriveTor.ASM.Applications.FamiliesGroupView();
+            this.ultraApplicationList1 = new BriveTor.ASM.Applications.Controls.UltraApplicationList();
+            this.splitContainer1.Panel2.SuspendLayout();
+            this.splitContainer1.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // splitContainer1
+            // 
+            this.splitContainer1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.splitContainer1.Location = new System.Drawing.Point(3, 30);
+            this.splitContainer1.Name = "splitContainer1";
+            // 
+            // splitContainer1.Panel1
+            // 
+            this.collectionGroupView.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.splitContainer1.Panel1.Controls.Add(this.collectionGroupView);
+            // 
+            // splitContainer1.Panel2
+            // 
+            this.splitContainer1.Panel2.Controls.Add(this.ultraApplicationList1);
+            this.splitContainer1.Size = new System.Drawing.Size(1299, 636);
+            this.splitContainer1.SplitterDistance = 433;
+            this.splitContainer1.TabIndex = 1;
+            // 
+            // ultraApplicationList1
+            // 
+            this.ultraApplicationList1.AllowDrag = false;
+            this.ultraApplicationList1.Cursor = System.Windows.Forms.Cursors.Default;
+            this.ultraApplicationList1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.ultraApplicationList1.Dragging = false;
+            this.ultraApplicationList1.Location = new System.Drawing.Point(0, 0);
+            this.ultraApplicationList1.Name = "ultraApplicationList1";
+            this.ultraApplicationList1.Size = new System.Drawing.Size(862, 636);
+            this.ultraApplicationList1.TabIndex = 0;
+            // 
+            // FamiliesForm
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Controls.Add(this.splitContainer1);
+            this.Name = "FamiliesForm";
+            this.Size = new System.Drawing.Size(1305, 669);
+            this.Load += new System.EventHandler(this.FamiliesForm_Load);
+            this.splitContainer1.Panel2.ResumeLayout(false);
+            this.splitContainer1.ResumeLayout(false);
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+        private System.Windows.Forms.SplitContainer splitContainer1;
+        private BriveTor.ASM.Applications.Controls.UltraApplicationList ultraApplicationList1;
+        private FamiliesGroupView collectionGroupView;
+
+
+    }
+}

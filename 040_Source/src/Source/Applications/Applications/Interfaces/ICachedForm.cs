@@ -1,0 +1,15 @@
+namespace BriveTor.ASM.Applications
+{
+    public interface ICachedForm
+    {
+        void Save();
+        void CheckIfNeedSaving();
+    }
+
+    public enum DisplayMode
+    {
+        ApplicationsOnly,
+        ApplicationsAndCollections,
+        CollectionsOnly
+    }
+}

@@ -1,0 +1,8 @@
+namespace BriveTor.ASM.Dashboard
+{
+    public interface IDashboardControl
+    {
+        void DoThings();
+        void ThingsDone();
+    }
+}

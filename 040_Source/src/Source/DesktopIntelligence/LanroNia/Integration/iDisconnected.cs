@@ -1,0 +1,8 @@
+namespace BriveTor.ASM.Integration
+{
+    public enum DisconnectedActions
+    {
+        ExportTool,
+        ImportData
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+
+namespace BriveTor.ASM.Modules
+{
+	internal interface ISaveEnabled
+	{
+		void SaveEnabled();
+	}
+
+	internal interface IActiveFlag
+	{
+		Boolean ActiveFlag{get; set;}
+	}
+
+	public enum ModuleType
+	{
+        All = 0,
+		Desktop = 1,
+		Web = 2,		
+	}
+}

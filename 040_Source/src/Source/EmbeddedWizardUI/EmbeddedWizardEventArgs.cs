@@ -1,0 +1,9 @@
+namespace BriveTor.ASM.EmbeddedWizard
+{
+    public enum WizardButtonType
+    {
+        Next,
+        Previous,
+        Finish
+    }
+}

@@ -1,0 +1,9 @@
+namespace BriveTor.ASM.Export
+{
+	public interface IWizardPage
+	{
+		bool Previous();
+		bool Next();
+		void Undo();
+	}	
+}

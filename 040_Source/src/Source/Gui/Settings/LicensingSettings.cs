@@ -1,0 +1,9 @@
+namespace BriveTor.ASM.Gui.Licensing
+{	
+	public enum ColType
+	{
+		Static,
+		Licensed,
+		RAG
+	}
+}

@@ -1,0 +1,10 @@
+using BriveTor.ASM.Import.OS.FirstRunWizard;
+
+namespace BriveTor.ASM.Import.OS
+{
+    internal enum OSVersionType
+    {
+        Predecessor,
+        Successor
+    }		
+}

@@ -1,0 +1,7 @@
+namespace BriveTor.ASM
+{
+    public interface IGenericWizardPage
+    {
+        void Save();
+    }
+}

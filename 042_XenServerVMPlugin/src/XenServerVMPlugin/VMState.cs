@@ -1,0 +1,11 @@
+namespace XenServerVMPlugin
+{
+    public enum VMState
+    {
+        PowerOffSnapshot,
+        SuspendSnapshot,
+        Revert,
+        LeaveAlone,
+        Unspecified
+    }
+}

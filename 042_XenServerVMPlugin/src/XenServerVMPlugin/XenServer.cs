@@ -1,0 +1,8 @@
+using BriveTor.ASM.Common.VMWrapper;
+
+namespace XenServerVMPlugin
+{
+    public class XenServer : XenServerProvider
+    {
+    }
+}

@@ -1,0 +1,12 @@
+namespace BriveTor.ASM.Solutions.Xen.Client.Common.Configuration
+{
+    public enum ConfigurationWizardMode
+    {
+        CreateSolution,
+        EditSolution,
+        AddCurrentPlatform,
+        EditCurrentPlatform,
+        EditTargetPlatform
+    }
+
+}

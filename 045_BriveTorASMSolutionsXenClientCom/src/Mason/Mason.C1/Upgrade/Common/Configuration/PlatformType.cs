@@ -1,0 +1,9 @@
+namespace BriveTor.ASM.Solutions.Xen.Client.Common.Configuration
+{
+    public enum PlatformType
+    {
+        Desktop,
+        Server,
+        All
+    }
+}

@@ -1,0 +1,3 @@
+namespace BriveTor.LanroNia.VMManagement {
+    public delegate void ConsoleDisconnectedFn();
+}

@@ -1,0 +1,5 @@
+namespace BriveTor.LanroNia.VMManagement {
+    public interface IHandleMessages {
+        byte[] HandleMessage(byte[] msg);
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+using System.Xml.Serialization;
+
+namespace BriveTor.LanroNia.VMManagement {
+    public interface IRepresentException {
+        Exception ToException();
+    }
+}

@@ -1,0 +1,65 @@
+using System;
+using System.Data;
+using BriveTor.ASM.DataLayer.BaseLayer;
+using BriveTor.ASM.Common.RuleModuleArchitecture;
+using BriveTor.ASM.BusinessLogic.Objects;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+
+namespace BriveTor.ASM.Common.RuleModules.Shared
+{
+ public class java_i001_view : View<java_i001_view>
+ {
+   public Nullable<Int32> _application_id = null;
+   public String _file_name;
+   public String _file_path;
+   public String _file_version;
+   public String _uses_import;
+   public String _target_path;
+   public String _target_version;
+   public String _middleware_group;
+   public String _middleware_product;
+   public String _middleware_manufacturer;
+   public String _middleware_version;
+
+   public java_i001_view() {}
+
+   protected static java_i001_view ObjectFactory(object[] aValues)
+   {
+    //Create a new instance of ourselves and populate its public fields
+    java_i001_view retView = new java_i001_view();
+                       int i  = 0;    //value index
+    retView._application_id   = ((aValues[i] == System.DBNull.Value) ? null : (Nullable<Int32>)aValues[i]);
+    retView._file_name   = ((aValues[++i] == System.DBNull.Value) ? null : (System.String)aValues[i]);
+    retView._file_path   = ((aValues[++i] == System.DBNull.Value) ? null : (System.String)aValues[i]);
+    retView._file_version   = ((aValues[++i] == System.DBNull.Value) ? null : (System.String)aValues[i]);
+    retView._uses_import   = ((aValues[++i] == System.DBNull.Value) ? null : (System.String)aValues[i]);
+    
+
+    return retView;
+   }
+
+   protected static void BindParams(Transaction aTran)
+   {
+   }
+
+   protected override void Marshal(Transaction aTran)
+   {
+   }
+
+   protected override void Unmarshal(Transaction aTran)
+   {
+   }
+	
+   public static java_i001_view[] RetrieveCplFiles(Transaction tran, ReportDataGenerator caller)
+   {
+    tran.CreateCommand(); 
+    string sql = Resource.GetStringResource("BriveTor.ASM.Common.RuleModules.v_mw.java_i001.sql");
+    sql = sql.Replace("{APP_IDS}", caller.ApplicationIDs);
+    tran.Cmd.CommandText = sql;
+    tran.Cmd.CommandType = System.Data.CommandType.Text;
+
+    return AsynchExecuteAndConstructArray(tran, caller.SqlExecutingCallback, caller.SqlExecutingCallbackPollInterval, null); 
+   }
+	
+ }
+}

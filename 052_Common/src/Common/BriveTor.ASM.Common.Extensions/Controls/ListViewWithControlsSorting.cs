@@ -1,0 +1,28 @@
+using System;
+using System.Collections;
+
+using System.Windows.Forms;
+
+namespace BriveTor.ASM.Common.Extensions.Controls
+{
+   class ListViewItemComparer : IComparer
+   {
+      private int columnIndex;
+      private SortOrder order;
+      public ListViewItemComparer(int columnIndex, SortOrder order)
+      {
+         this.columnIndex = columnIndex;
+         this.order = order;
+      }
+      public int Compare(object x, object y)
+      {
+         int returnVal = String.Compare(((ListViewItem)x).SubItems[columnIndex].Text, ((ListViewItem)y).SubItems[columnIndex].Text);
+
+         if (order == SortOrder.Descending)
+         {
+            returnVal *= -1;
+         }
+         return returnVal;
+      }
+   }
+}

@@ -1,0 +1,10 @@
+namespace BriveTor.ASM.Facades
+{
+    public class ASMFileUpload : BriveTor.ASM.Common.WebServices.ASMFileUpload
+    {
+        public ASMFileUpload() : base()
+        {
+            BriveTor.ASM.Facades.WebServiceFactory.InitWebServiceUrl(this);
+        }
+    }
+}

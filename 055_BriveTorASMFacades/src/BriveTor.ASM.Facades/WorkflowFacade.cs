@@ -1,0 +1,10 @@
+namespace BriveTor.ASM.Facades
+{
+    public class WorkflowFacade
+    {
+        public string CreateWorkflow(string identifiyer)
+        {
+            return "hello woprod";
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+namespace TallaTo
+{
+	public class TallaTo
+	{
+		public TallaTo()		{		}
+	}
+}

@@ -1,0 +1,26 @@
+#define TRACE
+
+namespace BriveTor.ASM.ObrotroAppStreamModule.CASINTLNK
+{
+    using System.Security.Cryptography;
+
+    using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+    using BriveTor.ASM.Common;
+    using BriveTor.ASM.Common.RuleModules;
+    using BriveTor.ASM.Common.RuleModules.intlink;
+    using BriveTor.ASM.DataLayer.BaseLayer;
+
+    [Rule]
+    class CASCOM_001 : com
+    {
+        public CASCOM_001( RuleGroup rule_group )
+            : base( rule_group )
+        {
+        }
+
+        public override string OSFunction
+        {
+            get { return "[dbo].[snap_os_windows_xp]()"; }
+        }
+    }
+}

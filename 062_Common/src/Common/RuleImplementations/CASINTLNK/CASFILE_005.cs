@@ -1,0 +1,32 @@
+#define TRACE
+
+namespace BriveTor.ASM.ObrotroAppStreamModule.CASINTLNK
+{
+    using System;
+    using System.Security.Cryptography;
+
+    using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+    using BriveTor.ASM.Common;
+    using BriveTor.ASM.Common.RuleModules;
+    using BriveTor.ASM.Common.RuleModules.intlink;
+    using BriveTor.ASM.DataLayer.BaseLayer;
+
+    [Rule]
+    class CASFILE_005 : file2
+    {
+        public CASFILE_005( RuleGroup rule_group )
+            : base( rule_group )
+        {
+        }
+
+        public override string OSFunction
+        {
+            get { return "[dbo].[snap_os_windows_xp]()"; }
+        }
+
+        public override string Environment
+        {
+            get { return "XPOS"; }
+        }
+    }
+}

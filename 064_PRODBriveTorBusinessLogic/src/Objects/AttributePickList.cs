@@ -1,0 +1,8 @@
+namespace BriveTor.ASM.BusinessLogic.Objects
+{
+    public class AttributePickList
+    {
+        public string AttributeUniqueIdentifier;
+        public int PicklistID;
+    }
+}

@@ -1,0 +1,17 @@
+using System.Windows.Forms;
+
+using BriveTor.ASM.DataLayer.BaseLayer;
+using BriveTor.ASM.DataLayer.EntityLayer;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
+using BriveTor.ASM.Common.RuleModules;
+
+namespace BriveTor.ASM.Win2003Module.OSV3
+{
+	// constructor must have same perms as class
+	public class OSV3 : RuleGroupPropertiesImplementation
+	{
+		public OSV3(RuleModule rule_module) : base (rule_module)
+		{}
+	}
+}

@@ -1,0 +1,14 @@
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.Common;
+using BriveTor.ASM.Common.RuleModules.intlink;
+
+namespace BriveTor.ASM.VirtualisationModule.VINTLNK
+{
+    [AppVVersion(AppVVersion.V0_16)]
+    internal class VCOM_WIN2012 : com
+    {
+        public VCOM_WIN2012(RuleGroup rule_group) : base(rule_group) { }
+
+        public override string OSFunction { get { return "[dbo].[snap_os_windows_server_2012]()"; } }
+    }
+}

@@ -1,0 +1,13 @@
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.Common;
+using BriveTor.ASM.Common.RuleModules.intlink;
+
+namespace BriveTor.ASM.VirtualisationModule.VINTLNK
+{
+    [AppVVersion(AppVVersion.V0_16)]
+    class VCOM_WIN8 : com
+    {
+        public VCOM_WIN8(RuleGroup rule_group) : base(rule_group) { }
+        public override string OSFunction { get { return "[dbo].[snap_os_windows_8]()"; } }
+    }
+}

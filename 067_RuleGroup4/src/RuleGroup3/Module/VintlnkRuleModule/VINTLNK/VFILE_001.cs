@@ -1,0 +1,24 @@
+using System;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.Common;
+using BriveTor.ASM.Common.RuleModules.intlink;
+
+namespace BriveTor.ASM.VirtualisationModule.VINTLNK
+{
+    [AppVVersion(AppVVersion.V0_23)]
+    internal class VFILE_001 : file
+    {
+        public VFILE_001(RuleGroup rule_group)
+            : base(rule_group)
+        {
+        }
+        public override string OSFunction
+        {
+            get { return "[dbo].[snap_os_windows_xp]()"; }
+        }
+        public override string Environment
+        {
+            get { return "XPOS"; }
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using BriveTor.ASM.VirtualisationModule.Rules;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.Common;
+
+namespace BriveTor.ASM.VirtualisationModule.VLIMIT {
+	/// <summary>
+	/// Rule to check if MS OFFICE Version 2010! is supported by APPV.
+	/// </summary>
+
+	[AppVVersion(AppVVersion.V0_23)]
+	public class VMSOFFICE_004 : MSOfficePropertiesBaseDetectionRule {
+
+        public VMSOFFICE_004(BusinessLogic.RuleModuleArchitecture.Rules.RuleGroup ruleGroup)
+            : base(ruleGroup, "2010", "14") {
+        }
+    }
+}

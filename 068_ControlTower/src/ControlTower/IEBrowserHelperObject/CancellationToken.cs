@@ -1,0 +1,8 @@
+namespace DirectedSpider
+{
+    [System.Runtime.Remoting.Contexts.Synchronization(true)]
+    public class CancellationToken
+    {
+        public bool IsCancelled;
+    }
+}

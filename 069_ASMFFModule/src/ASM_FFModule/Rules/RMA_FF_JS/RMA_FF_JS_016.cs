@@ -1,0 +1,14 @@
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Issues;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.Common.RuleModules;
+using BriveTor.ASM.Common.RuleModules.Rules;
+using BriveTor.ASM.Common.RuleModules.WebApplicationModules;
+
+namespace BriveTor.ASM.FFModule.SCRIPT
+{
+    class FF_SCRIPT_JSON_001 : JavaScriptRegexRule<CaptureFile>
+    {
+        public FF_SCRIPT_JSON_001(RuleGroup ruleGroup, IFileRetriever<CaptureFile> fileRetriever)
+            : base(ruleGroup, fileRetriever, @"JSON\s*=|(!this\s*.\s*JSON)") { }
+    }
+}
