@@ -23,6 +23,7 @@ using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.DataLayer.StoredProcedure;
 using BriveTor.ASM.RuleModuleArchitecture;
 using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 namespace BriveTor.ASM.BusinessLogic
 {

@@ -10,6 +10,7 @@ using SBO = BriveTor.ASM.BusinessLogic.Objects;
 using DEL = BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.DataLayer.StoredProcedure;
 using System.Data;
+using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
 
 namespace BriveTor.ASM.BusinessLogic
 {

@@ -1,5 +1,6 @@
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.DataLayer.BaseLayer;
+using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
 
 namespace BriveTor.ASM.BusinessLogic
 {

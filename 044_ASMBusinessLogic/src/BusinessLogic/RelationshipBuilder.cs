@@ -12,6 +12,7 @@ using BriveTor.ASM.BusinessLogic.Relationships.Builders;
 using BriveTor.ASM.Common.BusinessLogic.LicensingProduct;
 using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
 using DBLTransaction = BriveTor.ASM.DataLayer.BaseLayer.Transaction;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 namespace BriveTor.ASM.BusinessLogic.Relationships
 {

@@ -21,6 +21,7 @@ using BriveTor.ASM.ServiceImplementation.DataContracts;
 using System.ComponentModel;
 using System.Text.RegularExpressions;
 using BriveTor.ASM.BusinessLogic.MSI.Disk;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 namespace BriveTor.ASM.BusinessLogic
 {

@@ -18,6 +18,8 @@ using System.Drawing.Imaging;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Exceptions;
 using System.Collections;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.RuleHelpers;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
+using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
 
 namespace BriveTor.ASM.BusinessLogic
 {

@@ -26,6 +26,7 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 using System.Xml.Linq;
 using MSXML2;
 using BriveTor.ASM.Common.Tuples.Generic;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 namespace BriveTor.ASM.BusinessLogic
 {

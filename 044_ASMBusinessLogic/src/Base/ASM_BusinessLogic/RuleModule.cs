@@ -29,6 +29,7 @@ using BriveTor.ASM.Licensing.Server;
 using System.Reflection.Emit;
 using BriveTor.ASM.Common.Tuples.Generic;
 using Rules = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 #endregion
 

@@ -10,6 +10,7 @@ using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.DataLayer.EntityLayer;
 using ApplicationGroupObject = BriveTor.ASM.BusinessLogic.Objects.ApplicationGroup;
 using ApplicationGroupType = BriveTor.ASM.BusinessLogic.Objects.ApplicationGroup.ApplicationGroupType;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 namespace BriveTor.ASM.BusinessLogic
 {

@@ -8,6 +8,7 @@ using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Licensing.Client;
+using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
 
 namespace BriveTor.ASM.BusinessLogic
 {

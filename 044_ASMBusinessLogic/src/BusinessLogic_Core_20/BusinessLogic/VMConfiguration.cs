@@ -9,6 +9,7 @@ using BriveTor.ASM.BusinessLogic.Presentational;
 using BriveTor.ASM.Common.BusinessLogic.Transaction;
 using BriveTor.ASM.Common.BusinessLogic;
 using System.Collections;
+using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
 
 namespace BriveTor.ASM.BusinessLogic
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
-using OsSnapshotLoader;
+using static BriveTor.ASM.DataLayer.Common.OsSnapshotLoader;
 
 namespace BriveTor.ASM.DataLayer.Common
 {

@@ -1,6 +1,7 @@
 using BriveTor.ASM.DataLayer.EntityLayer;
 using System;
 using BriveTor.ASM.Common.BusinessLogic;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 namespace BriveTor.ASM.BusinessLogic
 {

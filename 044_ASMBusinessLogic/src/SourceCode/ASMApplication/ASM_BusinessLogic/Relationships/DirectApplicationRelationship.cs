@@ -7,6 +7,7 @@ using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.Common.Exceptions;
 using AE = BriveTor.ASM.DataLayer.EntityLayer;
 using BusinessObjects = BriveTor.ASM.BusinessLogic.Objects;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 namespace BriveTor.ASM.BusinessLogic.Relationships
     {

@@ -9,6 +9,7 @@ using BriveTor.ASM.Common ;
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.Common.Exceptions;
 using BriveTor.ASM.DataLayer.EntityLayer;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 namespace BriveTor.ASM.BusinessLogic
 {

@@ -15,6 +15,7 @@ using System.Data.Common;
 using System.Data;
 
 using BriveTor.ASM.Common.Tuples.Generic;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 namespace BriveTor.ASM.BusinessLogic
 {
