@@ -1,0 +1,52 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using BriveTor.ASM.DataLayer.Common;
+using Xunit;
+
+namespace LanroNia.Tests.BusinessLogic
+{
+    // XmlStreamer loads a table dumped by TableToXml back into SQL Server as INSERT statements
+    // (XmlToTable with the identity column kept); the statements come from the XML alone.
+    public class XmlStreamerTests
+    {
+        [Fact]
+        public void TableDumpBecomesInsertStatementsWhateverTheCulture()
+        {
+            var table = new DataTable("Table");
+            table.Columns.Add("id", typeof(int));
+            table.Columns.Add("name", typeof(string));
+            table.Columns.Add("active", typeof(bool));
+            table.Columns.Add("score", typeof(double));
+            table.Columns.Add("created", typeof(DateTime));
+            table.Rows.Add(7, "O'Brien's app", true, 1.5, new DateTime(2012, 3, 4, 5, 6, 7));
+            var dataset = new DataSet("NewDataSet");
+            dataset.Tables.Add(table);
+            string file = Path.GetTempFileName();
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                dataset.WriteXml(file, XmlWriteMode.WriteSchema);
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+
+                var statements = (ArrayList)typeof(XmlStreamer)
+                    .GetMethod("ConstructSQLStatementsFromXmlTable", BindingFlags.NonPublic | BindingFlags.Static)
+                    .Invoke(null, new object[] { file, "asm_app]s" });
+
+                Assert.Single(statements);
+                string sql = statements[0].ToString();
+                Assert.StartsWith("INSERT INTO [asm_app]]s] ([id],[name],[active],[score],[created]) VALUES (7,'O''Brien''s app',1,1.5,CONVERT( DATETIME, LEFT( '2012-03-04T05:06:07", sql);
+                Assert.EndsWith("', 19 ), 126 ))", sql);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                File.Delete(file);
+            }
+        }
+    }
+}
