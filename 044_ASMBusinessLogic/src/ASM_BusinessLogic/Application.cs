@@ -10,18 +10,13 @@ using System.Xml;
 using System.Xml.Linq;
 
 using BriveTor.ASM.BusinessLogic.Objects;
-using BriveTor.ASM.BusinessLogic.Reporting;
-using BriveTor.ASM.BusinessLogic.RuleModules;
-using BriveTor.ASM.BusinessLogic.Rules;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.Common.Exceptions;
 using BriveTor.ASM.Common.Interfaces;
-using BriveTor.ASM.Common.Messages;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.DataLayer.StoredProcedure;
-using BriveTor.ASM.RuleModuleArchitecture;
 using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
 using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 

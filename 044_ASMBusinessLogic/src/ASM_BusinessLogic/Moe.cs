@@ -6,18 +6,13 @@ using System.IO;
 
 using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.Common.BusinessLogic;
-using BriveTor.ASM.Common.BusinessLogic.Notifications;
 using BriveTor.ASM.Common.Exceptions;
 using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.DataLayer.BaseLayer;
-using BriveTor.ASM.Common.Collections;
 using BriveTor.ASM.DataLayer.StoredProcedure;
-using BriveTor.ASM.BusinessLogic.Objects.ApplicationStates;
-using BriveTor.ASM.BusinessLogic.RuleProcessing.Compiler;
 using System.Web;
 using System.Xml;
 using System.IO.Packaging;
-using ASM_BusinessLogic.Properties;
 using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
 
 namespace BriveTor.ASM.BusinessLogic

@@ -14,8 +14,6 @@ using BriveTor.ASM.Licensing.Common;
 using BriveTor.ASM.Licensing.Server;
 using BriveTor.ASM.Licensing.Common.DataLayer;
 using SAL_Entities = BriveTor.ASM.DataLayer.EntityLayer;
-using StickyApp = BriveTor.ASM.Common.BusinessLogic.Application;
-using StickyUtility = BriveTor.ASM.Common.BusinessLogic.Utility;
 using BriveTor.ASM.Common.Exceptions;
 
 using BriveTor.ASM.DataLayer.EntityLayer;

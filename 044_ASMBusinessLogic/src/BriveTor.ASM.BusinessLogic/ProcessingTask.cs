@@ -14,7 +14,7 @@ using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
 
 namespace BriveTor.ASM.BusinessLogic
 {
-    public class ProcessingTask : Entity<prod_task>
+    public class ProcessingTask : Common.BusinessLogic.Entity<prod_task>
     {
         public ProcessingTask(Transaction tr) : base(tr)
         {

@@ -9,7 +9,6 @@ using datalayerbl = BriveTor.ASM.DataLayer.BaseLayer;
 using BOs = BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.BusinessLogic;
-using BriveTor.ASM.Common.DataAccess;
 using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.Common.DataSets;
 using BriveTor.ASM.Common;

@@ -9,7 +9,6 @@ using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.BusinessLogic.Objects.Relationships;
 using BriveTor.ASM.BusinessLogic.Relationships.Builders;
-using BriveTor.ASM.Common.BusinessLogic.LicensingProduct;
 using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
 using DBLTransaction = BriveTor.ASM.DataLayer.BaseLayer.Transaction;
 using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;

@@ -2,7 +2,7 @@ using System;
 
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.DataLayer.EntityLayer;
-using BriveTor.ASM.Common.BusinessLogic.Transaction;
+using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
 using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 namespace BriveTor.ASM.BusinessLogic

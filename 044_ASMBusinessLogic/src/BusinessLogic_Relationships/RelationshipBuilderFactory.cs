@@ -15,6 +15,6 @@ namespace BriveTor.ASM.BusinessLogic.Relationships
 	interface IRelationshipBuilder
 	{
 		string Name { get; }
-		void BuildRelationships(System.Collections.Generic.IEnumerable<BriveTor.ASM.DataLayer.EntityLayer.asm_fileinfo> entities, BriveTor.ASM.Common.BusinessLogic.Transaction.Transaction tr, RelationshipDirectionEnum relationshipDirectionEnum, IBuilderCaller relationshipBuilder);
+		void BuildRelationships(System.Collections.Generic.IEnumerable<BriveTor.ASM.DataLayer.EntityLayer.asm_fileinfo> entities, BriveTor.ASM.Common.BusinessLogic.Transaction tr, RelationshipDirectionEnum relationshipDirectionEnum, IBuilderCaller relationshipBuilder);
 	}
 }

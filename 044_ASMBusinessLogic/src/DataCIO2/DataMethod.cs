@@ -1,9 +1,7 @@
 #region Using Directives
 using BriveTor.ASM.BusinessLogic;
 using BriveTor.ASM.Common.BusinessLogic;
-using BriveTor.ASM.Common.Config;
 using BriveTor.ASM.Common.Exceptions;
-using BriveTor.ASM.Common.Security;
 using System;
 using System.Collections.Generic;
 using System.Data;

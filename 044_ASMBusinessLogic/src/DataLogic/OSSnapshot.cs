@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.DataLayer.Common;
-using Configuration = BriveTor.ASM.Common.Configuration;
 using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
 using System.Linq;
 using BriveTor.ASM.DataLayer.EntityLayer;

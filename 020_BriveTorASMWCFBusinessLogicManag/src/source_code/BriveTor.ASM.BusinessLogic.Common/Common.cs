@@ -5,7 +5,6 @@ using System.Data.Common;
 using System.Data;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using DEL = BriveTor.ASM.DataLayer.EntityLayer;
-using BriveTor.ASM.BusinessLogic.Common;
 using BriveTor.ASM.Common.Exceptions;
 
 namespace BriveTor.ASM.Common.BusinessLogic

@@ -11,16 +11,10 @@ using BriveTor.ASM.BusinessLogic.MSI;
 using System.Data.SqlClient;
 using BriveTor.ASM.Common.Exceptions;
 using BriveTor.ASM.Common.Tuples.Generic;
-using BriveTor.ASM.BusinessLogic.ERE;
-using BriveTor.ASM.Common.Interface;
-using BriveTor.ASM.Common.Disk;
 using System.IO;
 using System.Data.SqlTypes;
-using BriveTor.ASM.ServiceImplementation.Interfaces;
-using BriveTor.ASM.ServiceImplementation.DataContracts;
 using System.ComponentModel;
 using System.Text.RegularExpressions;
-using BriveTor.ASM.BusinessLogic.MSI.Disk;
 using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 namespace BriveTor.ASM.BusinessLogic

@@ -1,12 +1,10 @@
 using System;
 using System.Data.SqlClient;
-using BriveTor.ASM.BusinessLogic.Exceptions;
 using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.Common.Exceptions;
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.Common.DataSets;
 using BriveTor.ASM.DataLayer.EntityLayer;
-using BriveTor.ASM.DataLayer.Exceptions;
 using BriveTor.ASM.DataLayer.StoredProcedure;
 
 namespace BriveTor.ASM.BusinessLogic

@@ -10,20 +10,17 @@ using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.DataLayer.StoredProcedure;
 using Siberix.ReportWriter.Base;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Base;
 using System.IO;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Drawing.Imaging;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Exceptions;
 using System.Collections;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.RuleHelpers;
 using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
 
 namespace BriveTor.ASM.BusinessLogic
 {
-   public partial class Application : Entity<asm_application>
+   public partial class Application : Common.BusinessLogic.Entity<asm_application>
    {
       /// <summary>
        /// Deletes the specified <paramref name="applicationIds" /> on a background task

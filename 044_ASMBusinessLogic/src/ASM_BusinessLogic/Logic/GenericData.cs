@@ -7,7 +7,6 @@ using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.Common.GenericData;
-using BriveTor.ASM.Common.Security;
 using BriveTor.ASM.Common.Exceptions;
 
 namespace BriveTor.ASM.BusinessLogic

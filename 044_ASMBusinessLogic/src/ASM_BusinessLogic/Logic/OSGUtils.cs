@@ -23,7 +23,6 @@ using System.Web;
 using System.Xml.Schema;
 using System.Drawing.Imaging;
 using BriveTor.ASM.Common.GenericData;
-using BriveTor.ASM.Common.Data;
 using System.Data.Common;
 
 namespace BriveTor.ASM.BusinessLogic

@@ -11,7 +11,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
 using System.Xml.Xsl;
-using BriveTor.ASM.BusinessLogic.Exceptions;
 using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.ReportArchitecture;

@@ -8,7 +8,6 @@ using BriveTor.ASM.Common.DataSets;
 using BriveTor.ASM.Common.Exceptions;
 using BriveTor.ASM.DataLayer.EntityLayer;
 
-using BriveTor.ASM.DataLayer.BaseLayer.DataSources;
 
 using BriveTor.ASM.DataLayer.StoredProcedure.Facade;
 using ASM_ServerInterfaces;

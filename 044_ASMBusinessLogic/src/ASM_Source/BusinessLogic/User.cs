@@ -1,7 +1,6 @@
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.Common.DataSets;
 using BriveTor.ASM.Common.Exceptions;
-using BriveTor.ASM.Common.Querying;
 using BriveTor.ASM.Common;
 
 using BriveTor.ASM.DataLayer.EntityLayer;

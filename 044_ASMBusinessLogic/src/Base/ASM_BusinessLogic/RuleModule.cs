@@ -13,12 +13,10 @@ using System.Reflection;
 using System.Data.Common;
 using System.Linq;
 
-using BriveTor.ASM.BusinessLogic.Data;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.Common;
-using BriveTor.ASM.Common.Collections;
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.Common.Exceptions;
 using BriveTor.ASM.Common.DataSets;

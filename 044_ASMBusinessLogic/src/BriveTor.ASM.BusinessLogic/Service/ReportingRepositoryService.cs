@@ -14,11 +14,9 @@ using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.DataLayer.StoredProcedure;
 
-using BriveTor.ASM.Common.DataSets.ReportingRepository;
 
 using Siberix.ReportWriter.DataBaseOperations;
 using Siberix.ReportWriter.Messenger;
-using BriveTor.ASM.Common.DataSets.ReportDataSetTableAdapters;
 
 namespace BriveTor.ASM.BusinessLogic
 {

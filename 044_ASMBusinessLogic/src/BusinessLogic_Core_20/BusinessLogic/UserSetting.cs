@@ -3,7 +3,7 @@ using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.BusinessLogic.Objects;
 using System.Web;
 using BriveTor.ASM.Common.BusinessLogic;
-using BriveTor.ASM.Common.BusinessLogic.Transaction;
+using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
 
 namespace BriveTor.ASM.BusinessLogic
 {

@@ -5,15 +5,13 @@ using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.BusinessLogic.Objects;
 using System.Web;
 using BriveTor.ASM.Common.BusinessLogic;
-using BriveTor.ASM.BusinessLogic.Presentational;
-using BriveTor.ASM.Common.BusinessLogic.Transaction;
 using BriveTor.ASM.Common.BusinessLogic;
 using System.Collections;
 using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
 
 namespace BriveTor.ASM.BusinessLogic
 {
-	public class VMConfiguration : Entity<prod_product_user_setting_vm_configuration>
+	public class VMConfiguration : Common.BusinessLogic.Entity<prod_product_user_setting_vm_configuration>
 	{
 		public VMConfiguration(Transaction transaction) : base(transaction) { }
 

@@ -2,8 +2,6 @@ using System.Data;
 using System.Data.SqlClient;
 using BriveTor.ASM;
 using BriveTor.ASM.Common;
-using BriveTor.ASM.Common.DBAccess.SqlServer;
-using BriveTor.ASM.DatabaseManager;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.DataLayer.Common;
 using BriveTor.ASM.DataLayer.StoredProcedure;

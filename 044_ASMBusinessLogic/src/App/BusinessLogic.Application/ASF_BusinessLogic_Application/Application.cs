@@ -7,9 +7,7 @@ using System.IO;
 using System.Web.UI;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.BusinessLogic;
-using Constants=BriveTor.ASM.BusinessLogic.Constants;
 using EntityLayer = BriveTor.ASM.DataLayer.EntityLayer;
-using Common = BriveTor.ASM.BusinessLogic.Common ;
 using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.DataLayer.StoredProcedure;
 

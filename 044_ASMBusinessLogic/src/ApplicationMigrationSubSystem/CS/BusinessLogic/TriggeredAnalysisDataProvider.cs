@@ -12,7 +12,6 @@ using ASM_LicenseServerInterfaceLib;
 using BriveTor.ASM.DataLayer.EntityLayer;
 
 
-using BriveTor.ASM.BusinessLogic.Objects.Results;
 
 namespace BriveTor.ASM.BusinessLogic
 {

@@ -16,9 +16,6 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common.Exceptions;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.DataLayer.EntityLayer;
-using BriveTor.ASM.BusinessLogic.Queries;
-using BriveTor.ASM.BusinessLogic.Reporting.Queries;
-using BriveTor.ASM.BusinessLogic.Caching;
 
 namespace BriveTor.ASM.BusinessLogic
 {

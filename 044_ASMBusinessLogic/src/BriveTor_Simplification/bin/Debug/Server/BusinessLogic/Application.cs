@@ -12,7 +12,7 @@ using BriveTor.ASM.BusinessLogic.Objects;
 
 namespace BriveTor.ASM.BusinessLogic
 {
-    public partial class Application : Entity<asm_application>
+    public partial class Application : Common.BusinessLogic.Entity<asm_application>
     {
         /// <summary>
         /// Load the sticky state of all applications for a list of rule modules.

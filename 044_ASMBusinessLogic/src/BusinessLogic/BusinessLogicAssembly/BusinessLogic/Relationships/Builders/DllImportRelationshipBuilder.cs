@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using BriveTor.ASM.Common.BusinessLogic;
-using BriveTor.ASM.Common.SQL;
 using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using System.Data;

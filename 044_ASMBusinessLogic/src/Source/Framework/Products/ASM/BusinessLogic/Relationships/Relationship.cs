@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Text;
 using BriveTor.ASM.Common.BusinessLogic;
-using BriveTor.ASM.ModuleArchitecture;
 using DELEntities = BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.DataLayer.EntityLayer;
 
