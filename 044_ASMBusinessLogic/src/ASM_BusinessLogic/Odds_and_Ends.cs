@@ -10,9 +10,7 @@ using System.Runtime.Remoting;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.Licensing.Client;
-using BriveTor.ASM.Licensing.Common;
 using BriveTor.ASM.Licensing.Server;
-using BriveTor.ASM.Licensing.Common.DataLayer;
 using SAL_Entities = BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.Common.Exceptions;
 
@@ -24,7 +22,7 @@ using BriveTor.ASM.DataLayer.BaseLayer;
 
 namespace BriveTor.ASM.BusinessLogic
 {
-    class ClientIdManager : Licensing.Client.IManageClientId
+    class ClientIdManager : BriveTor.ASM.Licensing.Client.IManageClientId
     {
         DBConfiguration _cfg;
         public IProvideTransactedClientId GetTransactedClientIdProvider()

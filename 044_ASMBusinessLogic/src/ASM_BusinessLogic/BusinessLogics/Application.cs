@@ -206,7 +206,7 @@ namespace BriveTor.ASM.BusinessLogic
       /// Acquires the advisory lock on the this application
       /// </summary>
       /// <param name="user">User acquiring the lock</param>
-      public BriveTor.ASM.Common.BusinessLogic.Lock AcquireLock(Transaction tr, string lock_type, TimeSpan timeout, User user)
+      public BriveTor.ASM.BusinessLogic.Lock AcquireLock(Transaction tr, string lock_type, TimeSpan timeout, User user)
       {
          return AcquireLock(tr, lock_type, this, timeout, user);
       }
@@ -215,7 +215,7 @@ namespace BriveTor.ASM.BusinessLogic
       /// Acquires an advisory lock for the specified <paramref name="app"/> on this item
       /// </summary>
       /// <param name="user">User acquiring the lock</param>
-      public BriveTor.ASM.Common.BusinessLogic.Lock AcquireLock(Transaction tr, string lock_type, Application app, TimeSpan timeout, User user)
+      public BriveTor.ASM.BusinessLogic.Lock AcquireLock(Transaction tr, string lock_type, Application app, TimeSpan timeout, User user)
       {
          ProductComponent component    = new ProductComponent(tr, prod_component.BOLComponent(tr, prod_product.ASM(tr)));
          int               app_sticky  = (int)app.ApplicationId.GetSticky(tr);

@@ -26,6 +26,7 @@ using System.Xml.Linq;
 using MSXML2;
 using BriveTor.ASM.Common.Tuples.Generic;
 using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
+using Rule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.Rule;
 
 namespace BriveTor.ASM.BusinessLogic
 {

@@ -10,7 +10,7 @@ using BriveTor.ASM.DataLayer.EntityLayer;
 
 
 using BriveTor.ASM.DataLayer.StoredProcedure.Facade;
-using ASM_ServerInterfaces;
+using BriveTor.ASM.Licensing.Server;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 
 namespace BriveTor.ASM.BusinessLogic

@@ -5,7 +5,7 @@ using BriveTor.ASM.Common;
 
 using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.DataLayer.BaseLayer;
-using ASM_ServerInterfaces;
+using BriveTor.ASM.Licensing.Server;
 
 namespace BriveTor.ASM.BusinessLogic
 {

@@ -3,7 +3,7 @@ using System.Text;
 
 using System.Data;
 using BriveTor.ASM.Common.BusinessLogic;
-using ASM_LicenseClient;
+using BriveTor.ASM.Licensing.Client;
 
 
 namespace BriveTor.ASM.BusinessLogic

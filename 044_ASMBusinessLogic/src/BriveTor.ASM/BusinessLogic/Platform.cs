@@ -263,9 +263,9 @@ namespace BriveTor.ASM.BusinessLogic
 
         #region Image Configuration Profiles
         
-        public static List<ImageConfigurationProfile> GetImageConfigurationProfiles(Transaction tr)
+        public static List<Objects.ImageConfigurationProfile> GetImageConfigurationProfiles(Transaction tr)
         {
-            List<ImageConfigurationProfile> profiles = new List<ImageConfigurationProfile>();
+            List<Objects.ImageConfigurationProfile> profiles = new List<Objects.ImageConfigurationProfile>();
             ImageConfigurationProfile profile = new ImageConfigurationProfile(tr);
             profiles = profile.FetchProfiles();
             return profiles;
@@ -288,7 +288,7 @@ namespace BriveTor.ASM.BusinessLogic
             return retval;
         }
 
-        public static bool SaveImageConfigurationProfile(Transaction tr, ImageConfigurationProfile changedProfile)
+        public static bool SaveImageConfigurationProfile(Transaction tr, Objects.ImageConfigurationProfile changedProfile)
         {
             bool retval = false;
             ImageConfigurationProfile profile = new ImageConfigurationProfile(tr);
@@ -474,7 +474,7 @@ namespace BriveTor.ASM.BusinessLogic
             return BriveTor.ASM.BusinessLogic.Objects.OSSnapshot.GetOSImage(image_id, transaction);
         }
 
-        public static ImageConfigurationProfile UpdateProfileWithDefaults(Transaction tr, ImageConfigurationProfile profile)
+        public static Objects.ImageConfigurationProfile UpdateProfileWithDefaults(Transaction tr, Objects.ImageConfigurationProfile profile)
         {
             ImageConfigurationProfile profileImpl = new ImageConfigurationProfile(tr);
             profileImpl.UpdateProfileWithDefaults(profile);

@@ -16,7 +16,6 @@ using BriveTor.ASM.BusinessLogic.Objects;
 
 using BriveTor.ASM.Common.Exceptions;
 using System.Security.Cryptography;
-using BriveTor.ASM.BusinessLogic.ReportingRepository.Builders;
 
 
 

@@ -3,8 +3,8 @@ using System.Web;
 using BriveTor.ASM.Common.DataSets;
 using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.Common.BusinessLogic;
-using ASM_LicenseClient;
-using ASM_LicenseServerInterfaceLib;
+using BriveTor.ASM.Licensing.Client;
+using BriveTor.ASM.Licensing.Server;
 using Siberix.ReportWriter.Element;
 
 namespace BriveTor.ASM.BusinessLogic

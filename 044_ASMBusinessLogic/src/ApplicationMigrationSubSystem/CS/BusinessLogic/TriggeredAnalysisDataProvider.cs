@@ -5,10 +5,10 @@ using System.Linq;
 
 using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.Common.BusinessLogic;
-using ASM_LicenseClient;
+using BriveTor.ASM.Licensing.Client;
 
 using BriveTor.ASM.Common.Extensions;
-using ASM_LicenseServerInterfaceLib;
+using BriveTor.ASM.Licensing.Server;
 using BriveTor.ASM.DataLayer.EntityLayer;
 
 
