@@ -15,8 +15,6 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.DataLayer.StoredProcedure;
 
 
-using Siberix.ReportWriter.DataBaseOperations;
-using Siberix.ReportWriter.Messenger;
 
 namespace BriveTor.ASM.BusinessLogic
 {

@@ -5,7 +5,6 @@ using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.Licensing.Client;
 using BriveTor.ASM.Licensing.Server;
-using Siberix.ReportWriter.Element;
 
 namespace BriveTor.ASM.BusinessLogic
 {
