@@ -12,7 +12,8 @@ namespace BriveTor.ASM.Common
 		{
 
 			AWS,
-			IIS
+			IIS,
+			LanroNiaWebServer = AWS
 		}
 
 		private WebServerType _serverType;

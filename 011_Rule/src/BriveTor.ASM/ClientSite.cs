@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using WebServerType = BriveTor.ASM.Common.WebsiteConfig.WebServerType;
 using System.IO;
 using System.Xml.Serialization;
 

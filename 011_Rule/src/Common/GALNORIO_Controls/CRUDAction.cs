@@ -1,0 +1,12 @@
+namespace BriveTor.ASM.Common.Controls
+{
+	/// <summary>
+	/// The button pressed on a GALNORIOCrudToolStrip.
+	/// </summary>
+	public enum CRUDAction
+	{
+		Create,
+		Edit,
+		Delete
+	}
+}
