@@ -5,7 +5,6 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
 	using System.Data.Common;
 
 	using BriveTor.ASM.DataLayer.BaseLayer;
-	using BriveTor.ASM.DataSets;
 	using BriveTor.ASM.Common;
 
 	[System.Serializable]

@@ -7,7 +7,6 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
 	using System.Text.RegularExpressions;
 
 	using BriveTor.ASM.DataLayer.BaseLayer;
-	using BriveTor.ASM.DataSets;
 	using BriveTor.ASM.Common;
 
 	[System.Serializable]

@@ -6,7 +6,6 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
 	using BriveTor.ASM.Common;
 
 	using BriveTor.ASM.DataLayer.BaseLayer;
-	using BriveTor.ASM.DataSets;
 
 	[System.Serializable]
 

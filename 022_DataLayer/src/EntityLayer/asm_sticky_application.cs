@@ -11,6 +11,7 @@ using BriveTor.ASM.Common.DataSets;
 
 namespace BriveTor.ASM.DataLayer.EntityLayer
 {
+    using Common = BriveTor.ASM.Common;
     [Serializable()]
     public class asm_sticky_application : Entity<asm_sticky_application>
     {

@@ -13,6 +13,7 @@ using BriveTor.ASM.Common.DataSets;
 
 namespace BriveTor.ASM.DataLayer.EntityLayer
 {
+    using Common = BriveTor.ASM.Common;
     [Serializable()]
     public class asm_sticky_application_rule_module : Entity<asm_sticky_application_rule_module>
     {

@@ -265,7 +265,7 @@ namespace BriveTor.ASM.DataLayer.BaseLayer
         {
             oper = oper.ToLower();
 
-            if( member.GetCustomAttributes( typeof( SqlField ), false ).Length == 0 )
+            if( member.GetCustomAttributes( typeof( SqlFieldAttribute ), false ).Length == 0 )
                 throw new ArgumentException( "Not a field in the derived class." );
 
             string lhs = member.Name;
@@ -457,7 +457,7 @@ namespace BriveTor.ASM.DataLayer.BaseLayer
 
         private static bool ValidClassField( MemberInfo member )
         {
-            return member.GetCustomAttributes( typeof( SqlField ), false ).Length > 0;
+            return member.GetCustomAttributes( typeof( SqlFieldAttribute ), false ).Length > 0;
         }
 
         // Checks Properties
@@ -474,7 +474,7 @@ namespace BriveTor.ASM.DataLayer.BaseLayer
             {
                 if( ( lhs == info.Name ) )
                 {
-                    if( info.GetCustomAttributes( typeof( SqlField ), false ).Length > 0 )
+                    if( info.GetCustomAttributes( typeof( SqlFieldAttribute ), false ).Length > 0 )
                         result = true;
                 }
 

@@ -94,7 +94,7 @@ namespace BriveTor.ASM.DataLayer.BaseLayer
 
         #region Marshal/Unmarshal Support
 
-        protected static void BindParam( Transaction aTran, string aName, System.Data.DbType aDbType, int aSize )
+        protected static void BindParam( Transaction aTran, string aName, System.Data.DbType aDbType, int aSize = 0 )
         {
             System.Data.Common.DbParameter parm = aTran.ProviderFactory.CreateParameter();
             parm.Direction = System.Data.ParameterDirection.InputOutput;
@@ -490,6 +490,24 @@ namespace BriveTor.ASM.DataLayer.BaseLayer
             else
             {
                 aGuid = null;
+            }
+        }
+
+        // the entities that take their fields with out: as the ref forms above, null where the type holds it
+        protected void Unmarshal<T>( Transaction aTran, out T aValue, int aIndex )
+        {
+            Object value = aTran.Cmd.Parameters[ aIndex ].Value;
+            if( value != System.DBNull.Value )
+            {
+                aValue = ( T )value;
+            }
+            else if( default( T ) == null )
+            {
+                aValue = default( T );
+            }
+            else
+            {
+                throw new NullReferenceException( "can't set to null" );
             }
         }
         #endregion

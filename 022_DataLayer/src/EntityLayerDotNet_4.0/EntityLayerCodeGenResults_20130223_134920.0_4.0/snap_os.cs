@@ -322,7 +322,7 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
             int? lowestSnapID = null;
             foreach (snap_os os in oss)
             {
-                if (String.Compare(os.product_name, OsSnapshotLoader.os_ids[OsSnapshotLoader.OSSnapshotVersion.WindowsXP], true) == 0)
+                if (String.Compare(os.product_name, OsSnapshotLoader.os_ids[OsSnapshotLoader.OSSnapshotVersion.CLNT_XP], true) == 0)
                 {
                     // check if lowestSnapID is empty or os.os_id less than lowestSnapID
                     if ((os.csd_version != "Service Pack 2") && ((lowestSnapID == null) || ((lowestSnapID.Value > os.os_id))))
@@ -351,7 +351,7 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
             int? lowestSnapID = null;
             foreach (snap_os os in oss)
             {
-                if ((String.Compare(os.product_name, OsSnapshotLoader.os_ids[OsSnapshotLoader.OSSnapshotVersion.WindowsXP], true) == 0) &&
+                if ((String.Compare(os.product_name, OsSnapshotLoader.os_ids[OsSnapshotLoader.OSSnapshotVersion.CLNT_XP], true) == 0) &&
                     (os.csd_version == "Service Pack 2"))
                 {
                     // check if lowestSnapID is empty or os.os_id less than lowestSnapID
@@ -382,7 +382,7 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
             int? lowestSnapID = null;
             foreach (snap_os os in oss)
             {
-                if (String.Compare(os.product_name, OsSnapshotLoader.os_ids[OsSnapshotLoader.OSSnapshotVersion.WindowsVista], true) == 0)
+                if (String.Compare(os.product_name, OsSnapshotLoader.os_ids[OsSnapshotLoader.OSSnapshotVersion.CLNT_Vista], true) == 0)
                 {
                     // check if lowestSnapID is empty or os.os_id less than lowestSnapID
                     if ((lowestSnapID == null) || ((lowestSnapID.Value > os.os_id)))
@@ -412,7 +412,7 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
             int? lowestSnapID = null;
             foreach (snap_os os in oss)
             {
-                if (String.Compare(os.product_name, OsSnapshotLoader.os_ids[OsSnapshotLoader.OSSnapshotVersion.Windows2008], true) == 0)
+                if (String.Compare(os.product_name, OsSnapshotLoader.os_ids[OsSnapshotLoader.OSSnapshotVersion.SVR_2008], true) == 0)
                 {
                     // check if lowestSnapID is empty or os.os_id less than lowestSnapID
                     if ((lowestSnapID == null) || ((lowestSnapID.Value > os.os_id)))

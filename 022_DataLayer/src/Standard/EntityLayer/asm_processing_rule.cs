@@ -3,7 +3,6 @@ namespace BriveTor.ASM.DataLayer.EntityLayer {
 	using System;
 	using System.Data.Common;
 	using BriveTor.ASM.DataLayer.BaseLayer;
-	using BriveTor.ASM.DataLayer.BaseLayer.Interfaces;
 using System.Data;
 
 	#pragma warning disable 1591

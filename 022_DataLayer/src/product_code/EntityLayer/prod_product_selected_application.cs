@@ -40,7 +40,7 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
         private int? GetDefaultSelection(Transaction dal_tran)
         {
             prod_product_selection selection = new prod_product_selection();
-            prod_product_selection[] selections = selection.LookupWhere(dal_tran, s => s.name == ("Default"));
+            prod_product_selection[] selections = selection.LookupWhere(dal_tran, ClauseBuilder.MakeClause<prod_product_selection>(s => s.name == ("Default")));
             
             if (selections.Length == 0)
             {

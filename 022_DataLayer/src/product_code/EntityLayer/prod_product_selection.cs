@@ -10,7 +10,7 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
     {
         public prod_product_selection GetSelectionByName(Transaction tran, string selectionName)
         {
-            prod_product_selection[] selections = this.LookupWhere(tran, s => s.name == (selectionName));
+            prod_product_selection[] selections = this.LookupWhere(tran, ClauseBuilder.MakeClause<prod_product_selection>(s => s.name == (selectionName)));
             if (selections.Any())
             {
                 return selections.First();

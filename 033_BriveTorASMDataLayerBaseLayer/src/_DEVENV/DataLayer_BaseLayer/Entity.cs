@@ -275,7 +275,7 @@ namespace BriveTor.ASM.DataLayer.BaseLayer
 
             foreach (PropertyInfo aProp in aProps)
             {
-                if (aProp.GetCustomAttributes(typeof(SqlField), false).Length != 0)
+                if (aProp.GetCustomAttributes(typeof(SqlFieldAttribute), false).Length != 0)
                 {
                     aSqlProps.Add(aProp);
                 }

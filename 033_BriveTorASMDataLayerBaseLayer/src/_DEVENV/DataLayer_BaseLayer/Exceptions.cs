@@ -6,10 +6,10 @@ namespace BriveTor.ASM.DataLayer.BaseLayer
     /// <summary>
     /// Marks a property as mapped to a sql field.
     /// </summary>
-    public class SqlField : Attribute
+    public class SqlFieldAttribute : Attribute
     {
         //ctor
-        public SqlField()
+        public SqlFieldAttribute()
         {
         }
     }

@@ -10,6 +10,7 @@ using BriveTor.ASM.Common.DataSets;
 using System.Text;
 using System.Linq;
 using System.Threading;
+using Version = System.Version;
 
 
 namespace BriveTor.ASM.DataLayer.EntityLayer

@@ -3,6 +3,7 @@ using System.Data;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using System.IO;
 using BriveTor.ASM.Common;
+using Exceptions = BriveTor.ASM.Common.Exceptions;
 
 namespace BriveTor.ASM.DataLayer.EntityLayer
 {

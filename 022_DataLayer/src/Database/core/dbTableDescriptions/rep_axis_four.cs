@@ -16,13 +16,13 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
 		static rep_axis_four()
 		{
 			Namespace = SqlScripts.BriveTorNamespace;
-			CreateSQL = 0x01420001;
-			RetrieveSQL = 0x01420101;
-			RetrieveAllSQL = 0x01420201;
-			RetrieveByValAndSQL = 0x01420202;
-			RetrieveByValOrSQL = 0x01420203;
-			UpdateSQL = 0x01420301;
-			DeleteSQL = 0x01420401;
+			CreateSQL = 0x013d0101;
+			RetrieveSQL = 0x013d0201;
+			RetrieveAllSQL = 0x013d0301;
+			RetrieveByValAndSQL = 0x013d0302;
+			RetrieveByValOrSQL = 0x013d0303;
+			UpdateSQL = 0x013d0401;
+			DeleteSQL = 0x013d0501;
 		}
 		public override int key_id
 		{

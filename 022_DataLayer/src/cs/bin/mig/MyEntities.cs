@@ -12,13 +12,13 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
 		static msi_radiobutton () 
 		{
 			Entity<msi_radiobutton>.Namespace        = SqlScripts.BriveTorNamespace;
-			Entity<msi_radiobutton>.CreateSQL        = (uint) 0xf50101; // '16056577'
-			Entity<msi_radiobutton>.RetrieveSQL      = (uint) 0xf50201; // '16056833'
-			Entity<msi_radiobutton>.RetrieveAllSQL   = (uint) 0xf50301; // '16057089'
-			Entity<msi_radiobutton>.RetrieveByValAndSQL   = (uint) 0xf50302; // '16057090'
-			Entity<msi_radiobutton>.RetrieveByValOrSQL   = (uint) 0xf50303; // '16057091'
-			Entity<msi_radiobutton>.UpdateSQL        = (uint) 0xf50401; // '16057345'
-			Entity<msi_radiobutton>.DeleteSQL        = (uint) 0xf50501; // '16057601'
+			Entity<msi_radiobutton>.CreateSQL        = (int) 0xf50101; // '16056577'
+			Entity<msi_radiobutton>.RetrieveSQL      = (int) 0xf50201; // '16056833'
+			Entity<msi_radiobutton>.RetrieveAllSQL   = (int) 0xf50301; // '16057089'
+			Entity<msi_radiobutton>.RetrieveByValAndSQL   = (int) 0xf50302; // '16057090'
+			Entity<msi_radiobutton>.RetrieveByValOrSQL   = (int) 0xf50303; // '16057091'
+			Entity<msi_radiobutton>.UpdateSQL        = (int) 0xf50401; // '16057345'
+			Entity<msi_radiobutton>.DeleteSQL        = (int) 0xf50501; // '16057601'
 		}
 
 		public override int key_id 
@@ -242,13 +242,13 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
 		static msi_registry () 
 		{
 			Entity<msi_registry>.Namespace        = SqlScripts.BriveTorNamespace;
-			Entity<msi_registry>.CreateSQL        = (uint) 0xf60101; // '16122113'
-			Entity<msi_registry>.RetrieveSQL      = (uint) 0xf60201; // '16122369'
-			Entity<msi_registry>.RetrieveAllSQL   = (uint) 0xf60301; // '16122625'
-			Entity<msi_registry>.RetrieveByValAndSQL   = (uint) 0xf60302; // '16122626'
-			Entity<msi_registry>.RetrieveByValOrSQL   = (uint) 0xf60303; // '16122627'
-			Entity<msi_registry>.UpdateSQL        = (uint) 0xf60401; // '16122881'
-			Entity<msi_registry>.DeleteSQL        = (uint) 0xf60501; // '16123137'
+			Entity<msi_registry>.CreateSQL        = (int) 0xf60101; // '16122113'
+			Entity<msi_registry>.RetrieveSQL      = (int) 0xf60201; // '16122369'
+			Entity<msi_registry>.RetrieveAllSQL   = (int) 0xf60301; // '16122625'
+			Entity<msi_registry>.RetrieveByValAndSQL   = (int) 0xf60302; // '16122626'
+			Entity<msi_registry>.RetrieveByValOrSQL   = (int) 0xf60303; // '16122627'
+			Entity<msi_registry>.UpdateSQL        = (int) 0xf60401; // '16122881'
+			Entity<msi_registry>.DeleteSQL        = (int) 0xf60501; // '16123137'
 		}
 
 		public override int key_id 
@@ -461,13 +461,13 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
 		static msi_reglocator () 
 		{
 			Entity<msi_reglocator>.Namespace        = SqlScripts.BriveTorNamespace;
-			Entity<msi_reglocator>.CreateSQL        = (uint) 0xf70101; // '16187649'
-			Entity<msi_reglocator>.RetrieveSQL      = (uint) 0xf70201; // '16187905'
-			Entity<msi_reglocator>.RetrieveAllSQL   = (uint) 0xf70301; // '16188161'
-			Entity<msi_reglocator>.RetrieveByValAndSQL   = (uint) 0xf70302; // '16188162'
-			Entity<msi_reglocator>.RetrieveByValOrSQL   = (uint) 0xf70303; // '16188163'
-			Entity<msi_reglocator>.UpdateSQL        = (uint) 0xf70401; // '16188417'
-			Entity<msi_reglocator>.DeleteSQL        = (uint) 0xf70501; // '16188673'
+			Entity<msi_reglocator>.CreateSQL        = (int) 0xf70101; // '16187649'
+			Entity<msi_reglocator>.RetrieveSQL      = (int) 0xf70201; // '16187905'
+			Entity<msi_reglocator>.RetrieveAllSQL   = (int) 0xf70301; // '16188161'
+			Entity<msi_reglocator>.RetrieveByValAndSQL   = (int) 0xf70302; // '16188162'
+			Entity<msi_reglocator>.RetrieveByValOrSQL   = (int) 0xf70303; // '16188163'
+			Entity<msi_reglocator>.UpdateSQL        = (int) 0xf70401; // '16188417'
+			Entity<msi_reglocator>.DeleteSQL        = (int) 0xf70501; // '16188673'
 		}
 
 		public override int key_id 

@@ -22,6 +22,7 @@ namespace BriveTor.ASM.DataLayer.BaseLayer
 
 		public Transaction( Transaction that )
 		{
+			mDBType = that.mDBType ;
 			mCnx = ProviderFactory.CreateConnection() ;
 			mCnx.ConnectionString = that.mCnx.ConnectionString ;
 			_db_cfg = that._db_cfg ;
@@ -29,6 +30,7 @@ namespace BriveTor.ASM.DataLayer.BaseLayer
 		public Transaction( DBConfiguration db_cfg )
 		{
 			_db_cfg = db_cfg ;
+			mDBType = db_cfg.ServerType ;
 			mCnx = ProviderFactory.CreateConnection() ;
 			System.Data.Common.DbConnectionStringBuilder lConnectionStringBuilder = ProviderFactory.CreateConnectionStringBuilder() ;
 			lConnectionStringBuilder["Data Source"] = db_cfg.ServerInstance ;
@@ -116,8 +118,7 @@ namespace BriveTor.ASM.DataLayer.BaseLayer
 							string lProviderTypeString = null ;
 							switch ( mDBType )
 							{
-								case DBConfiguration.DatabaseServerTypeEnum.MSSQL_7:
-								case DBConfiguration.DatabaseServerTypeEnum.MSSQL_2000:
+								case DBConfiguration.DatabaseServerTypeEnum.MSSQL:
 									lProviderTypeString = "System.Data.SqlClient" ;
 									break;
 								default:

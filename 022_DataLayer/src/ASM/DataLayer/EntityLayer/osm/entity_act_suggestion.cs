@@ -25,13 +25,13 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
 		 static act_suggestion()
 		{
             Namespace = SqlScripts.BriveTorNamespace;
-			CreateSQL = 0x00a00101;
-			RetrieveSQL = 0x00a00201;
-			RetrieveAllSQL = 0x00a00301;
-			RetrieveByValAndSQL = 0x00a00302;
-			RetrieveByValOrSQL = 0x00a00303;
-			UpdateSQL = 0x00a00401;
-			DeleteSQL = 0x00a00501;
+			CreateSQL = 0x000a0101;
+			RetrieveSQL = 0x000a0201;
+			RetrieveAllSQL = 0x000a0301;
+			RetrieveByValAndSQL = 0x000a0302;
+			RetrieveByValOrSQL = 0x000a0303;
+			UpdateSQL = 0x000a0401;
+			DeleteSQL = 0x000a0501;
 						
 		}
 		

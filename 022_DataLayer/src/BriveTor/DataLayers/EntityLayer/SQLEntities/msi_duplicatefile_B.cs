@@ -8,7 +8,6 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
    /// <summary>
    /// Duplicatefile Entity.
    /// </summary>
-   [Serializable]
    public partial class msi_duplicatefile : Entity<msi_duplicatefile>
    {
      

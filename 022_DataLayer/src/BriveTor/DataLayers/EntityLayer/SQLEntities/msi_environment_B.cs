@@ -8,7 +8,6 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
    /// <summary>
    /// Environment Entity.
    /// </summary>
-   [Serializable]
    public partial class msi_environment : Entity<msi_environment>
    {
      

@@ -8,7 +8,6 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
    /// <summary>
    /// Error Entity.
    /// </summary>
-   [Serializable]
    public partial class msi_error : Entity<msi_error>
    {
      

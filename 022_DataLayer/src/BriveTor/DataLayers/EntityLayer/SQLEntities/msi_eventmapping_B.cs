@@ -8,7 +8,6 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
    /// <summary>
    /// Eventmapping Entity.
    /// </summary>
-   [Serializable]
    public partial class msi_eventmapping : Entity<msi_eventmapping>
    {
      
