@@ -59,7 +59,8 @@ namespace BriveTor.ASM.DataLayer.BaseLayer
 
 			lConnectionStringBuilder["Integrated Security"] = NTAuthentication ; 
 			lConnectionStringBuilder["Connect Timeout"] = db_cfg.SQLTimeout ;
-			lConnectionStringBuilder["Asynchronous Processing"] = true ;
+			if ( lConnectionStringBuilder.ContainsKey( "Asynchronous Processing" ) ) // Mono's SqlClient has no such keyword (and needs none)
+				lConnectionStringBuilder["Asynchronous Processing"] = true ;
 			mCnx.ConnectionString = lConnectionStringBuilder.ConnectionString ;
 		}
 
