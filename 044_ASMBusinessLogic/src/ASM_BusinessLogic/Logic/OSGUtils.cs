@@ -16,14 +16,12 @@ using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.DataLayer.StoredProcedure;
 using ForwardPathSharedOutput;
 using BriveTor.ASM.BusinessLogic.Objects;
-using BriveTor.ASM.License.Common;
-using BriveTor.ASM.License.Client;
+using BriveTor.ASM.Licensing.Client;
 using System.Xml.XPath;
 using System.Web;
 using System.Xml.Schema;
 using System.Drawing.Imaging;
 using BriveTor.ASM.Common.GenericData;
-using BriveTor.ASM.Common.Data;
 using System.Data.Common;
 
 namespace BriveTor.ASM.BusinessLogic

@@ -11,7 +11,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
 using System.Xml.Xsl;
-using BriveTor.ASM.BusinessLogic.Exceptions;
 using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.ReportArchitecture;
@@ -26,6 +25,8 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 using System.Xml.Linq;
 using MSXML2;
 using BriveTor.ASM.Common.Tuples.Generic;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
+using Rule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.Rule;
 
 namespace BriveTor.ASM.BusinessLogic
 {

@@ -8,10 +8,9 @@ using BriveTor.ASM.Common.DataSets;
 using BriveTor.ASM.Common.Exceptions;
 using BriveTor.ASM.DataLayer.EntityLayer;
 
-using BriveTor.ASM.DataLayer.BaseLayer.DataSources;
 
 using BriveTor.ASM.DataLayer.StoredProcedure.Facade;
-using ASM_ServerInterfaces;
+using BriveTor.ASM.Licensing.Server;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 
 namespace BriveTor.ASM.BusinessLogic
