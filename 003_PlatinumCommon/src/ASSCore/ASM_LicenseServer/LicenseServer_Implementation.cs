@@ -10,10 +10,11 @@ using ASM_LicenseServerInterfaces;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.Exceptions;
 using System.Text.RegularExpressions;
+using System.Threading;
 
 namespace BriveTor.ASM.Licensing.Server
 {
-    internal class LicenseServer_Implementation : ILicenseServer2, IManageLicenseServer2, IManageLicenseServer3, ILicenseServer3, ILicenseServer4, IManageLicenseServer4, ILicenseServer5, ILicenseServer6, IManageLicenseServer5, IManageLicenseServer6
+    internal class LicenseServer_Implementation : MarshalByRefObject, ILicenseServer2, IManageLicenseServer2, IManageLicenseServer3, ILicenseServer3, ILicenseServer4, IManageLicenseServer4, ILicenseServer5, ILicenseServer6, IManageLicenseServer5, IManageLicenseServer6
     {
         private const string AUTHORITATIVE_SIMPLIFIED_ENTITLEMENT_MODE = "Assessment";
         private KeyValuePair<byte[], byte[]> _encryption_key; // encryption key has no effect on the server.
@@ -83,6 +84,12 @@ namespace BriveTor.ASM.Licensing.Server
                 load_state();
             }
             finally { _lock.ReleaseWriterLock(); }
+        }
+
+        // the licence server is a remoting singleton: it lives as long as its host, with its transactions.
+        public override object InitializeLifetimeService()
+        {
+            return null;
         }
 
         private void GenerateEncryptionKey()

@@ -25,6 +25,7 @@ using BriveTor.ASM.Common.DataSets;
 using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.Licensing.Client;
+using LicenseEntitlement = BriveTor.ASM.Licensing.Client.LicenseEntitlement;
 using BriveTor.ASM.Licensing.Server;
 using System.Reflection.Emit;
 using BriveTor.ASM.Common.Tuples.Generic;

@@ -385,7 +385,8 @@ namespace BriveTor.ASM.Licensing.Server
     {
         Initial,
         Upgrade,
-        Transfer
+        Transfer,
+        NotUpgradeLicense
     }
 
     [Obsolete("Only maintained for pre-BlowfishSP1 compatibility")]

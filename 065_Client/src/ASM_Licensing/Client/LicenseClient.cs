@@ -303,7 +303,8 @@ namespace BriveTor.ASM.Licensing.Client
         public enum RollbackErrorHandling
         {
             IGNORE_ERRORS,
-            THROW_ERRORS
+            THROW_ERRORS,
+            throwNewException
         };
 
         public void Rollback(LicenseTransaction license_tran, RollbackErrorHandling handling)
@@ -315,10 +316,13 @@ namespace BriveTor.ASM.Licensing.Client
                     Rollback(client_id_access.Read(this), license_tran.Id);
                 }
             }
-            catch
+            catch (Exception e)
             {
                 if (handling == RollbackErrorHandling.THROW_ERRORS) {
                     throw;
+                }
+                if (handling == RollbackErrorHandling.throwNewException) {
+                    throw new ASMLicensing("Failed to roll back the license transaction: " + e.Message, e);
                 }
             }
         }

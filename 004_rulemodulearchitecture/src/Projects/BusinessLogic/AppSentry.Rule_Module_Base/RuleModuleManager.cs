@@ -14,6 +14,7 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using System.Linq;
 using BriveTor.ASM.Common.Exceptions;
 using BriveTor.ASM.Licensing.Client;
+using LicenseEntitlement = BriveTor.ASM.Licensing.Client.LicenseEntitlement;
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.BusinessLogic;
 

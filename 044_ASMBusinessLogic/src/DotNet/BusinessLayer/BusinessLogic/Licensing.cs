@@ -10,6 +10,7 @@ using System.Xml;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.Tuples.Generic;
 using BriveTor.ASM.Licensing.Client;
+using LicenseEntitlement = BriveTor.ASM.Licensing.Client.LicenseEntitlement;
 using BriveTor.ASM.Licensing.Server;
 using BriveTor.ASM.BusinessLogic.Reporting;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;

@@ -16,6 +16,7 @@ using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.Relationships;
 using BriveTor.ASM.Licensing.Client;
+using LicenseEntitlement = BriveTor.ASM.Licensing.Client.LicenseEntitlement;
 
 namespace BriveTor.ASM.BusinessLogic
 {

@@ -6,13 +6,13 @@ using System.Xml.Serialization;
 using System.Linq;
 using System.IO;
 using System.Runtime.Serialization;
-using BriveTor.CYRETIX.Common;
-using BriveTor.CYRETIX.Common.Tuples.Generic;
+using BriveTor.ASM.Common;
+using BriveTor.ASM.Common.Tuples.Generic;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Security.Cryptography;
 using System.Security.Cryptography.Xml;
 
-namespace BriveTor.CYRETIX.Licensing.Server
+namespace BriveTor.ASM.Licensing.Server
 {
 	[Serializable]
 	public class LicenseFile : ILicenseInfo5, ILicenseInfo4, ILicenseInfo3, ILicenseInfo2, ILicenseInfo, ISerializable
