@@ -8,8 +8,11 @@ using System.Reflection;
 
 namespace BriveTor.ASM.Common.Exceptions
 {
+    [Serializable]
     public class ASMException : Exception
     {
+        protected ASMException(SerializationInfo info, StreamingContext context) : base(info, context) { }
+
         public ASMException() : base() { }
 
         public ASMException(string message) : base(message) { }
@@ -47,8 +50,11 @@ namespace BriveTor.ASM.Common.Exceptions
 			: base(message, inner_exception) { }
     }
 
+    [Serializable]
     public class EntityNotFound : ASMException
     {
+        protected EntityNotFound(SerializationInfo info, StreamingContext context) : base(info, context) { }
+
         [Obsolete("Exists only for marshalling. Please use a contructor that takes a message detailing which entity was not found.")]
         public EntityNotFound()
             : base("An entity was requested that does not exist")
@@ -151,6 +157,7 @@ namespace BriveTor.ASM.Common.Exceptions
 
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
+            base.GetObjectData(info, context);
         }
     }
 

@@ -2044,7 +2044,7 @@ namespace BriveTor.ASM.Licensing.Server
 
                 byte[] data2 = null;
                 int unused = 0;
-                Compression.UnGzipBytes(exp.data, ref data2, ref unused);
+                Compression.UnGzipBytes(exp.data, out data2, out unused);
 
                 using (MemoryStream m = new MemoryStream(data2))
                 {

@@ -24,6 +24,12 @@ namespace BriveTor.ASM.Licensing.Server
         {
             return other.Identifier == Identifier;
         }
+
+        // a client is known by its identifier whatever its sequence (as Equals)
+        public override int GetHashCode()
+        {
+            return Identifier == null ? 0 : Identifier.GetHashCode();
+        }
     }
 
     [Serializable()]
