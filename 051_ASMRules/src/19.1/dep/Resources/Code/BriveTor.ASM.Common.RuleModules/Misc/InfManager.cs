@@ -365,7 +365,7 @@ namespace BriveTor.ASM.Common.RuleModules
 					    int dirSeparator = fileLine.LastIndexOf(',');
 					    if(dirSeparator != -1)
 					    {
-						    installedServices.Add(fileLine.Substring(dirSeparator+1));
+						    installedServices.Add(fileLine.Substring(dirSeparator+1).Trim());
 					    }
 				    }
 			    }
@@ -380,7 +380,7 @@ namespace BriveTor.ASM.Common.RuleModules
 
 		    foreach(string key in dFile[lowServicename].Keys)
 		    {
-			    if(key.Contains("starttype"))
+			    if(key.Contains("servicetype"))
 			    {
 				    string val = dFile[lowServicename][key];
 				    if (val.StartsWith("1"))
