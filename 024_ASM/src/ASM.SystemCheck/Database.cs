@@ -2689,7 +2689,7 @@ namespace BriveTor.ASM.SystemCheck
 				string rmpath = GetRuleModulePath();
 				foreach (string rule_module in rule_modules)
 				{
-					RuleModule.Install(db, Path.Combine(rmpath, rule_module));
+					BusinessLogic.RuleModuleArchitecture.Rules.RuleModule.Install(db, Path.Combine(rmpath, rule_module));
 				}
 
 			}

@@ -10,6 +10,8 @@ using RuleModuleArchitecture.utils;
 
 namespace BriveTor.ASM.Common.RuleModules
 {
+    using Common = RuleModuleArchitecture.utils.Common;
+
     public class IEScriptFileView : ScriptFileView<IECaptureFile>
     {
         protected override IEnumerable<IECaptureFile> RetrieveImpl(Transaction tran, string appids, IEnumerable<string> textFilter, SqlFilterCondition sqlFilterCondition)

@@ -4,6 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common;
+using Rule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.Rule;
 
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports
 {

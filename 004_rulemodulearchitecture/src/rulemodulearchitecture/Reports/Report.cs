@@ -16,7 +16,6 @@ using System.Globalization;
 using System.Linq;
 using System.Data.SqlClient;
 using System.Text.RegularExpressions;
-using BriveTor.ASM.Common.Utilities;
 using BriveTor.ASM.Common.Exceptions;
 using System.Data.Common;
 using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;

@@ -6,15 +6,10 @@ using System.Text.RegularExpressions;
 using System.Linq;
 using System.Text;
 using BriveTor.ASM.BusinessLogic.Objects;
-using BriveTor.ASM.BusinessLogic.Queries;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.DataLayer.EntityLayer;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Plugins.TrueUp;
 using asm_common = BriveTor.ASM.Common;
-using BriveTor.ASM.Common.BusinessLogic.Data;
-using BriveTor.ASM.Common.BusinessLogic.Utilities;
-using BriveTor.ASM.Common.BusinessLogic.Plugins.CustomRag;
 
 
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries

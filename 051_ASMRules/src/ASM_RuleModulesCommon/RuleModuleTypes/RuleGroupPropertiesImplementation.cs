@@ -1,6 +1,5 @@
 using System.Globalization;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Messaging;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 
 namespace BriveTor.ASM.Common.RuleModules

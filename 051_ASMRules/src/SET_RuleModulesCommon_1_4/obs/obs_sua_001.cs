@@ -2,7 +2,6 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Properties;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common.RuleModules.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.CPLFilesService;
 
 namespace BriveTor.ASM.Common.RuleModules.obs
 {

@@ -249,6 +249,30 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
 			asm_rule.UpdateFixedRag(tran);			
 		}
 
+		/// <summary>
+		/// Installs the rule module of the DLL at assembly_path into the database (asm_rule_module).
+		/// </summary>
+		/// <param name="db">Database to install the module into.</param>
+		/// <param name="assembly_path">Path of the rule module's DLL.</param>
+		public static void Install(DatabaseConfig db, string assembly_path)
+		{
+			using (Transaction tran = new Transaction(new DBConfiguration(db)))
+			{
+				tran.BeginTran(true);
+				try
+				{
+					ASM.Common.BusinessLogic.Transaction bol_tran = new ASM.Common.BusinessLogic.Transaction(tran);
+					new RuleModuleManager(null, bol_tran, false).InstallRuleModule(bol_tran, assembly_path, null);
+					tran.CommitTran();
+				}
+				catch
+				{
+					tran.RollbackTran();
+					throw;
+				}
+			}
+		}
+
 		private void RemoveRules(Transaction tran, Parent group)
 		{
 			DataTable rule_data = asm_rule.SelectTable(tran, group.Identifier, 1033);

@@ -13,11 +13,11 @@ using BriveTor.ASM.Common.Reporting;
 using BriveTor.ASM.DataLayer;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.DataLayer.EntityLayer;
-using RM = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.ReportManager;
 using System.Xml;
 using attribute = BriveTor.ASM.DataLayer.EntityLayer.prod_app_attribute;
 using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
 using RuleModule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleModule;
+using Report = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.Report;
 
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
 {

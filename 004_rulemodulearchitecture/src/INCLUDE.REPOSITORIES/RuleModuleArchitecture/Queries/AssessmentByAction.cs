@@ -6,11 +6,9 @@ using System.Data;
 using System.Globalization;
 using System.Xml;
 
-using Logger = BriveTor.ASM.Common.Logging.Logger;
 using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.BusinessLogic;
-using BriveTor.ASM.Common.ECLPCommunications;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.DataLayer.BaseLayer;

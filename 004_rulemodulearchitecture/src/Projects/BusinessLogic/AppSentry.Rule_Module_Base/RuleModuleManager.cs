@@ -54,7 +54,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
                 for (int i = 0; i < module_info.Length; i++)
                     asm_rule_modules.Add(module_info[i].identifier, module_info[i]);
 
-                string dir = ServerConfiguration.Instance.RuleModuleDir;
+                string dir = Singleton<ServerConfiguration>.Instance.RuleModuleDir;
                 string[] dlls = System.IO.Directory.GetFiles(dir, "*.dll");
 
                 foreach (string dll in dlls)
@@ -360,6 +360,17 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
             overview              = 14,
             overview_csv          = 15,
             site_map              = 16, 
+            // the module summary, as the modules name it
+            Summary               = vistarulemodule_summary,
+            SUMMARY               = vistarulemodule_summary,
+            // the web application modules' reports on their findings
+            IE8_HTML_XSS          = 17,
+            XSS_Signature         = 18,
+            HTMLMarkup            = 19,
+            ACTIVESCRIPTING       = 20,
+            HTMLDOMElementAttribute = 21,
+            WE_GetMixedContentFiles_Rule = 22,
+            GetMixedContentFilesForSpecificDataType_Rule = 23,
         };
 
         public Resolution GetResolution(string rule_module_identifier, string resolution)

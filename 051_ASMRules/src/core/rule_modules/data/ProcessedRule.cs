@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Messaging;
 using BriveTor.ASM.Common.RuleModules.Auxiliary;
 
 namespace BriveTor.ASM.Common.RuleModules

@@ -14,6 +14,7 @@ using System.Data;
 using System.Data.Common;
 using BriveTor.ASM.DataLayer.EntityLayer;
 using RuleModule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleModule;
+using Report = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.Report;
 
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
 {

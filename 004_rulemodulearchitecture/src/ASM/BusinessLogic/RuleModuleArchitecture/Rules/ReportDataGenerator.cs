@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.Hubs;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.Common.Reporting;
@@ -13,6 +12,7 @@ using BriveTor.ASM.DataLayer.EntityLayer;
 using System.Globalization;
 using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
+using Report = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.Report;
 
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
 {

@@ -10,6 +10,10 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using System.Xml;
 using System.Globalization;
 using BriveTor.ASM.DataLayer.EntityLayer;
+using Report = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.Report;
+using Rule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.Rule;
+using RuleGroup = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleGroup;
+using RuleModule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleModule;
 
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
 {

@@ -1,5 +1,3 @@
-using BriveTor.ASM.BusinessLogic.Cross_Reference_Module;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.Impl;
 using BriveTor.ASM.Common;
 
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules 

@@ -34,7 +34,7 @@ namespace BriveTor.ASM.Common.RuleModules.WebApplicationModules.Rules
 			foreach (var file in FileRetriever.Retrieve(tran, caller.ApplicationIDs))
 			{
 				// Process only HTML files.
-				if (file.FileType != CaptureFile.FileTypeEnum.Html)
+				if (file.FileType != FileType.Webpage)
 				{
 					continue;
 				}
