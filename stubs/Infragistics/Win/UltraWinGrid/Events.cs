@@ -19,8 +19,6 @@ namespace Infragistics.Win.UltraWinGrid
 
     public delegate void CancelableCellEventHandler(object sender, CancelableCellEventArgs e);
 
-    public delegate void BeforeCellEnterEditModeEventHandler(object sender, BeforeCellEnterEditModeEventArgs e);
-
     public delegate void AfterSelectChangeEventHandler(object sender, AfterSelectChangeEventArgs e);
 
     public delegate void RowEventHandler(object sender, RowEventArgs e);
@@ -100,14 +98,6 @@ namespace Infragistics.Win.UltraWinGrid
         }
 
         public UltraGridCell Cell { get; private set; }
-    }
-
-    public class BeforeCellEnterEditModeEventArgs : CancelableCellEventArgs
-    {
-        public BeforeCellEnterEditModeEventArgs(UltraGridCell cell)
-            : base(cell)
-        {
-        }
     }
 
     public enum RowArea { Cell, RowSelectorArea, Other }

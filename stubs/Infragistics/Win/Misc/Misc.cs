@@ -1,0 +1,63 @@
+// Stand-in for Infragistics.Win.Misc (NetAdvantage WinForms), written from LanroNia's callers:
+// the label and button on their WinForms kin.
+using System.Windows.Forms;
+
+namespace Infragistics.Win.Misc
+{
+    public class UltraLabel : Label
+    {
+        private readonly Appearance appearance = new Appearance();
+
+        public Appearance Appearance
+        {
+            get { return appearance; }
+        }
+
+        public bool UseOsThemes { get; set; }
+
+        public UIElementBorderStyle BorderStyleOuter { get; set; }
+
+        public UIElementBorderStyle BorderStyleInner { get; set; }
+
+        public bool WrapText { get; set; }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            appearance.ApplyTo(this);
+            base.OnPaint(e);
+        }
+    }
+
+    public class UltraButton : Button
+    {
+        private readonly Appearance appearance = new Appearance();
+
+        public Appearance Appearance
+        {
+            get { return appearance; }
+        }
+
+        public bool UseOsThemes { get; set; }
+
+        public UIElementButtonStyle ButtonStyle { get; set; }
+
+        public bool ShowFocusRect { get; set; }
+
+        public bool ShowOutline { get; set; }
+    }
+
+    public class UltraPanel : Panel
+    {
+        private readonly Appearance appearance = new Appearance();
+
+        public Appearance Appearance
+        {
+            get { return appearance; }
+        }
+
+        public Panel ClientArea
+        {
+            get { return this; }
+        }
+    }
+}
