@@ -14,7 +14,9 @@ namespace Infragistics.Win
 
     public enum UIElementBorderStyle { Default, None, Solid, Dotted, Dashed, Inset, Raised, InsetSoft, RaisedSoft, Etched, Rounded1, Rounded4, WindowsVista, TwoColor }
 
-    public enum TextTrimming { Default, None, Character, Word, EllipsisCharacter, EllipsisWord, EllipsisPath, WordWithLineLimit }
+    public enum TextTrimming { Default, None, Character, Word, EllipsisCharacter, EllipsisWord, EllipsisPath, WordWithLineLimit, EllipsisCharacterWithLineLimit }
+
+    public enum DropDownListAlignment { Default, Left, Center, Right }
 
     public enum HAlign { Default, Left, Center, Right }
 
@@ -145,6 +147,8 @@ namespace Infragistics.Win
         public Color ForeColorDisabled { get; set; }
 
         public Color BorderColor { get; set; }
+
+        public Color BorderColor2 { get; set; }
 
         public int BorderSize { get; set; }
 

@@ -118,6 +118,12 @@ namespace Infragistics.Win
             return this;
         }
 
+        /// <summary>The selectable item (row, cell) the element or an ancestor shows.</summary>
+        public ISelectableItem SelectableItem
+        {
+            get { return GetContext(typeof(ISelectableItem), true) as ISelectableItem; }
+        }
+
         internal void OnElementClick(object sender)
         {
             if (ElementClick != null) ElementClick(sender, new UIElementEventArgs(this));
@@ -127,6 +133,12 @@ namespace Infragistics.Win
         {
             childElements.Clear();
         }
+    }
+
+    /// <summary>Something a user can select in a control (a grid's row or cell).</summary>
+    public interface ISelectableItem
+    {
+        bool Selected { get; set; }
     }
 
     public class UIElementsCollection : List<UIElement>

@@ -6,14 +6,15 @@ namespace Infragistics.Win.Misc
 {
     public class UltraLabel : Label
     {
-        private readonly Appearance appearance = new Appearance();
+        private Appearance appearance = new Appearance();
 
         public Appearance Appearance
         {
             get { return appearance; }
+            set { appearance = value ?? new Appearance(); }
         }
 
-        public bool UseOsThemes { get; set; }
+        public DefaultableBoolean UseOsThemes { get; set; }
 
         public UIElementBorderStyle BorderStyleOuter { get; set; }
 
@@ -30,14 +31,15 @@ namespace Infragistics.Win.Misc
 
     public class UltraButton : Button
     {
-        private readonly Appearance appearance = new Appearance();
+        private Appearance appearance = new Appearance();
 
         public Appearance Appearance
         {
             get { return appearance; }
+            set { appearance = value ?? new Appearance(); }
         }
 
-        public bool UseOsThemes { get; set; }
+        public DefaultableBoolean UseOsThemes { get; set; }
 
         public UIElementButtonStyle ButtonStyle { get; set; }
 
@@ -48,11 +50,12 @@ namespace Infragistics.Win.Misc
 
     public class UltraPanel : Panel
     {
-        private readonly Appearance appearance = new Appearance();
+        private Appearance appearance = new Appearance();
 
         public Appearance Appearance
         {
             get { return appearance; }
+            set { appearance = value ?? new Appearance(); }
         }
 
         public Panel ClientArea

@@ -9,7 +9,7 @@ using System.Linq;
 
 namespace Infragistics.Win.UltraWinDataSource
 {
-    public class UltraDataSource : Component, IListSource
+    public class UltraDataSource : Component, IListSource, ISupportInitialize
     {
         private readonly UltraDataBand band;
         private readonly UltraDataRowsCollection rows;
@@ -38,6 +38,17 @@ namespace Infragistics.Win.UltraWinDataSource
             get { return rows; }
         }
 
+        /// <summary>True when the grid may not change the rows' values.</summary>
+        public bool ReadOnly
+        {
+            get { return band.Columns.All(c => c.ReadOnly); }
+            set { band.ReadOnly = value; }
+        }
+
+        public void BeginInit() { }
+
+        public void EndInit() { }
+
         public bool ContainsListCollection
         {
             get { return false; }
@@ -55,6 +66,11 @@ namespace Infragistics.Win.UltraWinDataSource
         private readonly UltraDataColumnsCollection columns;
         private readonly UltraDataBandsCollection childBands;
 
+        public UltraDataBand(string key)
+            : this(key, null)
+        {
+        }
+
         internal UltraDataBand(string key, UltraDataBand parentBand)
         {
             Key = key;
@@ -65,7 +81,17 @@ namespace Infragistics.Win.UltraWinDataSource
 
         public string Key { get; set; }
 
-        public UltraDataBand ParentBand { get; private set; }
+        public UltraDataBand ParentBand { get; internal set; }
+
+        /// <summary>Makes every column of the band (and its child bands) read-only or not.</summary>
+        internal bool ReadOnly
+        {
+            set
+            {
+                foreach (UltraDataColumn column in columns) column.ReadOnly = value;
+                foreach (UltraDataBand child in childBands) child.ReadOnly = value;
+            }
+        }
 
         public UltraDataColumnsCollection Columns
         {
@@ -131,6 +157,20 @@ namespace Infragistics.Win.UltraWinDataSource
             return bands.Any(b => string.Equals(b.Key, key, StringComparison.OrdinalIgnoreCase));
         }
 
+        public void AddRange(object[] newBands)
+        {
+            foreach (UltraDataBand band in newBands)
+            {
+                band.ParentBand = parent;
+                bands.Add(band);
+            }
+        }
+
+        public int IndexOf(string key)
+        {
+            return bands.FindIndex(b => string.Equals(b.Key, key, StringComparison.OrdinalIgnoreCase));
+        }
+
         public int IndexOf(UltraDataBand band)
         {
             return bands.IndexOf(band);
@@ -149,6 +189,11 @@ namespace Infragistics.Win.UltraWinDataSource
 
     public class UltraDataColumn
     {
+        public UltraDataColumn(string key)
+            : this(key, typeof(string), null)
+        {
+        }
+
         internal UltraDataColumn(string key, Type dataType, UltraDataBand band)
         {
             Key = key;
@@ -160,7 +205,7 @@ namespace Infragistics.Win.UltraWinDataSource
 
         public Type DataType { get; set; }
 
-        public UltraDataBand Band { get; private set; }
+        public UltraDataBand Band { get; internal set; }
 
         public object DefaultValue { get; set; }
 
@@ -212,6 +257,15 @@ namespace Infragistics.Win.UltraWinDataSource
         public UltraDataColumn Add(string key)
         {
             return Add(key, typeof(string));
+        }
+
+        public void AddRange(object[] newColumns)
+        {
+            foreach (UltraDataColumn column in newColumns)
+            {
+                column.Band = band;
+                columns.Add(column);
+            }
         }
 
         public UltraDataColumn Add(string key, Type dataType)
@@ -307,6 +361,11 @@ namespace Infragistics.Win.UltraWinDataSource
         {
             object value;
             return values.TryGetValue(column, out value) ? value : column.DefaultValue;
+        }
+
+        public object GetCellValue(int index)
+        {
+            return GetCellValue(Band.Columns[index]);
         }
 
         public object GetCellValue(string key)

@@ -15,6 +15,8 @@ namespace Infragistics.Win.UltraWinEditors
     /// <summary>An editor that shows and edits a grid cell with a control of the application's.</summary>
     public class UltraControlContainerEditor : Component
     {
+        public string Name { get; set; }
+
         public UltraControlContainerEditor() { }
 
         public UltraControlContainerEditor(IContainer container)
@@ -72,13 +74,14 @@ namespace Infragistics.Win.UltraWinEditors
 
     public class UltraTextEditor : TextBox
     {
-        private readonly Appearance appearance = new Appearance();
+        private Appearance appearance = new Appearance();
         private readonly EditorButtonsCollection buttonsRight = new EditorButtonsCollection();
         private readonly EditorButtonsCollection buttonsLeft = new EditorButtonsCollection();
 
         public Appearance Appearance
         {
             get { return appearance; }
+            set { appearance = value ?? new Appearance(); }
         }
 
         public EditorButtonsCollection ButtonsRight
@@ -117,7 +120,7 @@ namespace Infragistics.Win.UltraWinEditors
             }
         }
 
-        public bool UseOsThemes { get; set; }
+        public DefaultableBoolean UseOsThemes { get; set; }
 
         public bool AlwaysInEditMode { get; set; }
 
@@ -132,7 +135,7 @@ namespace Infragistics.Win.UltraWinEditors
     public class UltraComboEditor : ComboBox
     {
         private readonly ValueListItemsCollection items = new ValueListItemsCollection();
-        private readonly Appearance appearance = new Appearance();
+        private Appearance appearance = new Appearance();
         private DropDownStyle dropDownStyle = Infragistics.Win.DropDownStyle.DropDown;
 
         /// <summary>The items: value list items whose texts the combo shows.</summary>
@@ -173,15 +176,27 @@ namespace Infragistics.Win.UltraWinEditors
         public Appearance Appearance
         {
             get { return appearance; }
+            set { appearance = value ?? new Appearance(); }
         }
 
-        public bool UseOsThemes { get; set; }
+        public DefaultableBoolean UseOsThemes { get; set; }
 
         public EmbeddableElementDisplayStyle DisplayStyle { get; set; }
 
         public ValueListDisplayStyle ValueListDisplayStyle { get; set; }
 
         public bool AutoComplete { get; set; }
+
+        public bool AlwaysInEditMode { get; set; }
+
+        public DropDownListAlignment DropDownListAlignment { get; set; }
+
+        /// <summary>Removes the items and the text.</summary>
+        public void Clear()
+        {
+            Items.Clear();
+            Text = string.Empty;
+        }
 
         public event EventHandler SelectionChanged;
 
@@ -279,37 +294,29 @@ namespace Infragistics.Win.UltraWinEditors
 
     public class UltraCheckEditor : CheckBox
     {
-        private readonly Appearance appearance = new Appearance();
+        private Appearance appearance = new Appearance();
 
         public Appearance Appearance
         {
             get { return appearance; }
+            set { appearance = value ?? new Appearance(); }
         }
 
-        public bool UseOsThemes { get; set; }
+        public DefaultableBoolean UseOsThemes { get; set; }
 
         public EmbeddableElementDisplayStyle DisplayStyle { get; set; }
 
-        public new HAlign CheckAlign
-        {
-            get { return checkAlign; }
-            set
-            {
-                checkAlign = value;
-                base.CheckAlign = value == HAlign.Right ? ContentAlignment.MiddleRight : value == HAlign.Center ? ContentAlignment.MiddleCenter : ContentAlignment.MiddleLeft;
-            }
-        }
-        private HAlign checkAlign;
     }
 
     public class UltraPictureBox : PictureBox
     {
-        private readonly Appearance appearance = new Appearance();
+        private Appearance appearance = new Appearance();
         private ScaleImage scaleImage;
 
         public Appearance Appearance
         {
             get { return appearance; }
+            set { appearance = value ?? new Appearance(); }
         }
 
         public new object Image
@@ -320,9 +327,9 @@ namespace Infragistics.Win.UltraWinEditors
 
         public Color BorderShadowColor { get; set; }
 
-        public bool UseOsThemes { get; set; }
+        public DefaultableBoolean UseOsThemes { get; set; }
 
-        public bool UseFlatMode { get; set; }
+        public DefaultableBoolean UseFlatMode { get; set; }
 
         public ScaleImage ScaleImage
         {

@@ -22,7 +22,7 @@ namespace Infragistics.Win.UltraWinGrid
 
     public enum RowSelectorHeaderStyle { Default, None, ExtendFirstColumn, SeparateElement, ColumnChooserButton, ColumnChooserButtonFixedSize }
 
-    public enum RowSelectorNumberStyle { Default, None, RowIndex, VisibleIndex, ListIndex, VisibleRowNumber }
+    public enum RowSelectorNumberStyle { Default, None, RowIndex, VisibleIndex, ListIndex, VisibleRowNumber, SequentialNumber }
 
     public enum RowSizing { Default, Fixed, Free, Sychronized, AutoFixed, AutoFree }
 
@@ -70,11 +70,17 @@ namespace Infragistics.Win.UltraWinGrid
 
     public enum ChildRow { First, Last }
 
-    public enum UltraGridAction { NextRow, PrevRow, EnterEditMode, ExitEditMode, ToggleCheckbox, ActivateCell, FirstRowInGrid, LastRowInGrid, CommitRow, UndoCell }
+    public enum UltraGridAction { NextRow, PrevRow, NextCell, PrevCell, EnterEditMode, ExitEditMode, ExitEditModeAndAcceptChanges, ToggleCheckbox, ToggleCheckSelectedRow, ActivateCell, FirstRowInGrid, LastRowInGrid, CommitRow, UndoCell }
 
     public enum RowScrollAction { LineUp, LineDown, PageUp, PageDown, Top, Bottom }
 
     public enum ColumnAutoSizeMode { Default, None, VisibleRows, SiblingRowsOnly, AllRowsInBand }
 
     public enum AllowGroupBy { Default, Yes, No }
+
+    public enum GridRowType { DataRow, GroupByRow }
+
+    public enum FilterOperatorDefaultValue { Default, Equals, NotEquals, LessThan, LessThanOrEqualTo, GreaterThan, GreaterThanOrEqualTo, Like, Match, StartsWith, Contains }
+
+    public enum GridEventIds { CellButtonClicked, ClickCellButton, InitializeRow, InitializeLayout, CellChange, AfterCellUpdate, AfterSelectChange, ClickCell, DoubleClickRow }
 }

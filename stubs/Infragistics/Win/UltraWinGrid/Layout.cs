@@ -127,6 +127,14 @@ namespace Infragistics.Win.UltraWinGrid
             get { return uiElement ?? (uiElement = new GridUIElement(this)); }
         }
 
+        public void PerformAutoResizeColumns(bool sizeHiddenColumns, PerformAutoSizeType autoSizeType, bool spanAllBands)
+        {
+            foreach (UltraGridBand band in spanAllBands ? bands.ToList() : bands.Take(1).ToList())
+            {
+                band.PerformAutoResizeColumns(sizeHiddenColumns, autoSizeType);
+            }
+        }
+
         /// <summary>Saves the bands' column widths, order, visibility and captions.</summary>
         public void SaveAsXml(System.IO.Stream stream)
         {
@@ -484,6 +492,26 @@ namespace Infragistics.Win.UltraWinGrid
             }
         }
 
+        /// <summary>The band's rows across the grid (there are no group-by rows).</summary>
+        public IEnumerable GetRowEnumerator(GridRowType rowType)
+        {
+            if (rowType == GridRowType.GroupByRow || Grid == null) return new UltraGridRow[0];
+            return AllRows(Grid.Rows).Where(r => r.Band == this).ToList();
+        }
+
+        private static IEnumerable<UltraGridRow> AllRows(RowsCollection rows)
+        {
+            foreach (UltraGridRow row in rows)
+            {
+                yield return row;
+                if (row.ChildBands == null) continue;
+                foreach (UltraGridChildBand child in row.ChildBands)
+                {
+                    foreach (UltraGridRow descendant in AllRows(child.Rows)) yield return descendant;
+                }
+            }
+        }
+
         /// <summary>Shows the rows of this band again after filters or sorting changed.</summary>
         internal void Refresh()
         {
@@ -555,6 +583,18 @@ namespace Infragistics.Win.UltraWinGrid
             }
             column.Header.Caption = caption;
             if (Band.Grid != null) Band.Grid.ApplyLayout();
+            return column;
+        }
+
+        /// <summary>Adds an unbound column shown at the given position.</summary>
+        public UltraGridColumn Insert(int index, string key)
+        {
+            UltraGridColumn column = Add(key);
+            column.Header.VisiblePosition = index;
+            foreach (UltraGridColumn other in columns)
+            {
+                if (other != column && other.Header.VisiblePosition >= index) other.Header.VisiblePosition++;
+            }
             return column;
         }
 
@@ -731,7 +771,30 @@ namespace Infragistics.Win.UltraWinGrid
 
         public int MaxLength { get; set; }
 
-        public bool CellMultiLine { get; set; }
+        public DefaultableBoolean CellMultiLine { get; set; }
+
+        public ButtonDisplayStyle ButtonDisplayStyle { get; set; }
+
+        /// <summary>Compares two cells of the column when rows are sorted by it.</summary>
+        public IComparer SortComparer { get; set; }
+
+        public FilterOperatorDefaultValue FilterOperatorDefaultValue { get; set; }
+
+        /// <summary>True for a column holding child lists (shown as a child band).</summary>
+        public bool IsChaptered
+        {
+            get { return false; }
+        }
+
+        public bool IsVisibleInLayout
+        {
+            get { return !Hidden && (Band == null || !Band.Hidden); }
+        }
+
+        public UltraGridLayout Layout
+        {
+            get { return Band == null ? null : Band.Layout; }
+        }
 
         public object Tag { get; set; }
 
@@ -951,9 +1014,29 @@ namespace Infragistics.Win.UltraWinGrid
             get { return rowLayoutGroupInfo; }
         }
 
+        /// <summary>The columns under this group's header.</summary>
+        public GroupColumnsCollection Columns
+        {
+            get { return columns; }
+        }
+        private readonly GroupColumnsCollection columns = new GroupColumnsCollection();
+
         public bool Hidden { get; set; }
 
         public int Width { get; set; }
+    }
+
+    public class GroupColumnsCollection : List<UltraGridColumn>
+    {
+        public new void Add(UltraGridColumn column)
+        {
+            Add(column, Count);
+        }
+
+        public void Add(UltraGridColumn column, int visiblePosition)
+        {
+            base.Insert(Math.Min(visiblePosition, Count), column);
+        }
     }
 
     public class GroupsCollection : List<UltraGridGroup>
@@ -975,6 +1058,13 @@ namespace Infragistics.Win.UltraWinGrid
         public UltraGridGroup Add(string key)
         {
             return Add(new UltraGridGroup(key, Count));
+        }
+
+        public UltraGridGroup Add(string key, string caption)
+        {
+            UltraGridGroup group = Add(key);
+            group.Header.Caption = caption;
+            return group;
         }
 
         public UltraGridGroup this[string key]
@@ -1014,6 +1104,17 @@ namespace Infragistics.Win.UltraWinGrid
             Add(band.Columns[key], descending);
         }
 
+        public void Add(string key, bool descending, bool groupBy)
+        {
+            Add(band.Columns[key], descending, groupBy);
+        }
+
+        /// <summary>Sorts the rows again (after their values changed).</summary>
+        public void RefreshSort(bool regroup)
+        {
+            band.Refresh();
+        }
+
         public void Add(UltraGridColumn column, bool descending)
         {
             Add(column, descending, false);
@@ -1051,7 +1152,8 @@ namespace Infragistics.Win.UltraWinGrid
         {
             foreach (UltraGridColumn column in columns)
             {
-                int result = CompareValues(x.Cells[column].Value, y.Cells[column].Value);
+                int result = column.SortComparer != null ? column.SortComparer.Compare(x.Cells[column], y.Cells[column])
+                    : CompareValues(x.Cells[column].Value, y.Cells[column].Value);
                 if (result != 0) return column.SortIndicator == SortIndicator.Descending ? -result : result;
             }
             return 0;
@@ -1174,10 +1276,9 @@ namespace Infragistics.Win.UltraWinGrid
         internal bool Passes(UltraGridRow row)
         {
             if (conditions.Count == 0) return true;
-            object value = row.Cells[Column].Value;
             return LogicalOperator == FilterLogicalOperator.And
-                ? conditions.All(c => c.Passes(value))
-                : conditions.Any(c => c.Passes(value));
+                ? conditions.All(c => c.MeetsCriteria(row))
+                : conditions.Any(c => c.MeetsCriteria(row));
         }
     }
 
@@ -1203,10 +1304,16 @@ namespace Infragistics.Win.UltraWinGrid
 
         public FilterCondition Add(FilterComparisionOperator comparisionOperator, object compareValue)
         {
-            var condition = new FilterCondition(comparisionOperator, compareValue);
+            var condition = new FilterCondition(filter.Column, comparisionOperator, compareValue);
             conditions.Add(condition);
             filter.Changed();
             return condition;
+        }
+
+        public void Remove(FilterCondition condition)
+        {
+            conditions.Remove(condition);
+            filter.Changed();
         }
 
         public void Add(FilterCondition condition)
@@ -1235,10 +1342,27 @@ namespace Infragistics.Win.UltraWinGrid
     /// <summary>A comparison a cell value must pass.</summary>
     public class FilterCondition
     {
+        /// <summary>Stands for an empty cell as a compare value.</summary>
+        public static readonly object BlankCellValue = DBNull.Value;
+
         public FilterCondition(FilterComparisionOperator comparisionOperator, object compareValue)
+            : this(null, comparisionOperator, compareValue)
         {
+        }
+
+        public FilterCondition(UltraGridColumn column, FilterComparisionOperator comparisionOperator, object compareValue)
+        {
+            Column = column;
             ComparisionOperator = comparisionOperator;
             CompareValue = compareValue;
+        }
+
+        public UltraGridColumn Column { get; private set; }
+
+        /// <summary>True when the row's value of the column passes the comparison.</summary>
+        public virtual bool MeetsCriteria(UltraGridRow row)
+        {
+            return Passes(Column == null ? null : row.Cells[Column].Value);
         }
 
         public FilterComparisionOperator ComparisionOperator { get; set; }
@@ -1247,6 +1371,11 @@ namespace Infragistics.Win.UltraWinGrid
 
         internal bool Passes(object value)
         {
+            if (CompareValue == BlankCellValue)
+            {
+                bool blank = value == null || value == DBNull.Value || value.ToString().Length == 0;
+                return ComparisionOperator == FilterComparisionOperator.NotEquals ? !blank : blank;
+            }
             string text = value == null || value == DBNull.Value ? string.Empty : value.ToString();
             string compareText = CompareValue == null ? string.Empty : CompareValue.ToString();
             switch (ComparisionOperator)

@@ -12,7 +12,7 @@ using System.Windows.Forms;
 namespace Infragistics.Win.UltraWinGrid
 {
     /// <summary>An item of a band's list and the cells that show its fields.</summary>
-    public class UltraGridRow
+    public class UltraGridRow : ISelectableItem
     {
         private readonly CellsCollection cells;
         private ChildBandsCollection childBands;
@@ -223,6 +223,23 @@ namespace Infragistics.Win.UltraWinGrid
         {
             if (ChildBands == null) return new UltraGridRow[0];
             return ChildBands[bandKey].Rows.ToArray();
+        }
+
+        /// <summary>Applies the band's column filters to the row again.</summary>
+        public void RefreshFilters()
+        {
+            if (Grid != null) Grid.RefreshRows();
+        }
+
+        public UltraGridRow GetSibling(SiblingRow sibling, bool spanBands, bool includeHidden)
+        {
+            UltraGridRow row = GetSibling(sibling);
+            while (row != null && !includeHidden && row.Hidden)
+            {
+                row = sibling == SiblingRow.First ? row.GetSibling(SiblingRow.Next)
+                    : sibling == SiblingRow.Last ? row.GetSibling(SiblingRow.Previous) : row.GetSibling(sibling);
+            }
+            return row;
         }
 
         public bool HasNextSibling()
@@ -448,14 +465,12 @@ namespace Infragistics.Win.UltraWinGrid
     }
 
     /// <summary>The band's filter row; its cells are the column filters' operands.</summary>
-    public class UltraGridFilterRow
+    public class UltraGridFilterRow : UltraGridRow
     {
         internal UltraGridFilterRow(UltraGridBand band, RowsCollection rows)
+            : base(band, null, null, null)
         {
-            Band = band;
         }
-
-        public UltraGridBand Band { get; private set; }
 
         public void ApplyFilters()
         {
@@ -535,6 +550,31 @@ namespace Infragistics.Win.UltraWinGrid
             return childBands.Any(b => string.Equals(b.Key, key, StringComparison.OrdinalIgnoreCase));
         }
 
+        public int IndexOf(string key)
+        {
+            return childBands.FindIndex(b => string.Equals(b.Key, key, StringComparison.OrdinalIgnoreCase));
+        }
+
+        public UltraGridChildBand GetItem(int index)
+        {
+            return childBands[index];
+        }
+
+        public UltraGridChildBand[] All
+        {
+            get { return childBands.ToArray(); }
+        }
+
+        public bool HasChildRows
+        {
+            get { return childBands.Any(b => b.Rows.Count > 0); }
+        }
+
+        public UltraGridRow FirstRow
+        {
+            get { return childBands.SelectMany(b => b.Rows).FirstOrDefault(); }
+        }
+
         public IEnumerator GetEnumerator()
         {
             return childBands.GetEnumerator();
@@ -597,7 +637,7 @@ namespace Infragistics.Win.UltraWinGrid
     }
 
     /// <summary>A row's value of a column: the field of the row's item, or the value the cell holds for an unbound column.</summary>
-    public class UltraGridCell
+    public class UltraGridCell : ISelectableItem
     {
         private object unboundValue;
 
@@ -823,6 +863,11 @@ namespace Infragistics.Win.UltraWinGrid
         public bool Contains(UltraGridRow row)
         {
             return rows.Contains(row);
+        }
+
+        public void CopyTo(UltraGridRow[] array, int index)
+        {
+            rows.CopyTo(array, index);
         }
 
         public UltraGridRow[] All

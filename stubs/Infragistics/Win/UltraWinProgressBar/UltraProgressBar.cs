@@ -10,8 +10,8 @@ namespace Infragistics.Win.UltraWinProgressBar
 
     public class UltraProgressBar : Control
     {
-        private readonly Appearance appearance = new Appearance();
-        private readonly Appearance fillAppearance = new Appearance();
+        private Appearance appearance = new Appearance();
+        private Appearance fillAppearance = new Appearance();
         private int minimum;
         private int maximum = 100;
         private int value;
@@ -25,11 +25,13 @@ namespace Infragistics.Win.UltraWinProgressBar
         public Appearance Appearance
         {
             get { return appearance; }
+            set { appearance = value ?? new Appearance(); Invalidate(); }
         }
 
         public Appearance FillAppearance
         {
             get { return fillAppearance; }
+            set { fillAppearance = value ?? new Appearance(); Invalidate(); }
         }
 
         public int Minimum
@@ -56,7 +58,7 @@ namespace Infragistics.Win.UltraWinProgressBar
 
         public UIElementBorderStyle BorderStyle { get; set; }
 
-        public bool UseOsThemes { get; set; }
+        public DefaultableBoolean UseOsThemes { get; set; }
 
         public void PerformStep()
         {

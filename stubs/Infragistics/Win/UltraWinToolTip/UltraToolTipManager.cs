@@ -105,6 +105,12 @@ namespace Infragistics.Win.UltraWinToolTip
             toolTip.Show(info.ToolTipText, control, point.X, point.Y, toolTip.AutoPopDelay);
         }
 
+        public void ShowToolTip(Control control, bool useMousePosition, Point location)
+        {
+            if (useMousePosition) ShowToolTip(control);
+            else ShowToolTip(control, location);
+        }
+
         public void HideToolTip()
         {
             foreach (Control control in infos.Keys)

@@ -66,9 +66,9 @@ namespace Infragistics.Win.UltraWinTree
     public class UltraTree : TreeView, ISupportInitialize
     {
         private readonly TreeNodesCollection nodes;
-        private readonly Override overrideSettings = new Override();
+        private Override overrideSettings = new Override();
         private readonly SelectedNodesCollection selectedNodes = new SelectedNodesCollection();
-        private readonly Appearance appearance = new Appearance();
+        private Appearance appearance = new Appearance();
         private object dataSource;
         private bool syncing;
 
@@ -86,12 +86,16 @@ namespace Infragistics.Win.UltraWinTree
         public Override Override
         {
             get { return overrideSettings; }
+            set { overrideSettings = value ?? new Override(); }
         }
 
         public Appearance Appearance
         {
             get { return appearance; }
+            set { appearance = value ?? new Appearance(); appearance.ApplyTo(this); }
         }
+
+        public Color ImageTransparentColor { get; set; }
 
         public SelectedNodesCollection SelectedNodes
         {
@@ -108,7 +112,7 @@ namespace Infragistics.Win.UltraWinTree
 
         public IUIElementCreationFilter CreationFilter { get; set; }
 
-        public bool DrawsFocusRect { get; set; }
+        public DefaultableBoolean DrawsFocusRect { get; set; }
 
         public Color NodeConnectorColor
         {
@@ -483,6 +487,15 @@ namespace Infragistics.Win.UltraWinTree
         }
         private Appearance leftImages;
 
+        /// <summary>Moves the node (with its child nodes) to the end of the given nodes.</summary>
+        public void Reposition(TreeNodesCollection nodes)
+        {
+            UltraTree tree = Control;
+            Remove();
+            nodes.Add(this);
+            if (tree != null && tree.SelectedNodes.Contains(this)) tree.SelectedNode = this;
+        }
+
         public void BringIntoView()
         {
             EnsureVisible();
@@ -703,6 +716,11 @@ namespace Infragistics.Win.UltraWinTree
         public void AddRange(UltraTreeNode[] newNodes)
         {
             nodes.AddRange(newNodes);
+        }
+
+        public void AddRange(UltraTreeNode[] newNodes, bool select)
+        {
+            AddRange(newNodes, select, false);
         }
 
         public void AddRange(UltraTreeNode[] newNodes, bool select, bool clearExisting)
