@@ -34,7 +34,12 @@ namespace Infragistics.Win
 
         public object Tag { get; set; }
 
-        public Appearance Appearance { get; set; }
+        public Appearance Appearance
+        {
+            get { return lazyAppearance ?? (lazyAppearance = new Appearance()); }
+            set { lazyAppearance = value; }
+        }
+        private Appearance lazyAppearance;
 
         public int Index { get; internal set; }
 

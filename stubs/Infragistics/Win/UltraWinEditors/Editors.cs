@@ -51,7 +51,12 @@ namespace Infragistics.Win.UltraWinEditors
 
         public string Text { get; set; }
 
-        public Appearance Appearance { get; set; }
+        public Appearance Appearance
+        {
+            get { return lazyAppearance ?? (lazyAppearance = new Appearance()); }
+            set { lazyAppearance = value; }
+        }
+        private Appearance lazyAppearance;
 
         public object Tag { get; set; }
     }

@@ -70,7 +70,12 @@ namespace Infragistics.Win.UltraWinGrid
             set { appearance = value ?? new Appearance(); if (Grid != null) Grid.ApplyLayout(); }
         }
 
-        public Appearance CaptionAppearance { get; set; }
+        public Appearance CaptionAppearance
+        {
+            get { return lazyCaptionAppearance ?? (lazyCaptionAppearance = new Appearance()); }
+            set { lazyCaptionAppearance = value; }
+        }
+        private Appearance lazyCaptionAppearance;
 
         public DefaultableBoolean CaptionVisible { get; set; }
 
@@ -235,31 +240,96 @@ namespace Infragistics.Win.UltraWinGrid
 
         public int RowSelectorWidth { get; set; }
 
-        public Appearance RowAppearance { get; set; }
+        public Appearance RowAppearance
+        {
+            get { return lazyRowAppearance ?? (lazyRowAppearance = new Appearance()); }
+            set { lazyRowAppearance = value; }
+        }
+        private Appearance lazyRowAppearance;
 
-        public Appearance RowAlternateAppearance { get; set; }
+        public Appearance RowAlternateAppearance
+        {
+            get { return lazyRowAlternateAppearance ?? (lazyRowAlternateAppearance = new Appearance()); }
+            set { lazyRowAlternateAppearance = value; }
+        }
+        private Appearance lazyRowAlternateAppearance;
 
-        public Appearance CellAppearance { get; set; }
+        public Appearance CellAppearance
+        {
+            get { return lazyCellAppearance ?? (lazyCellAppearance = new Appearance()); }
+            set { lazyCellAppearance = value; }
+        }
+        private Appearance lazyCellAppearance;
 
-        public Appearance CardAreaAppearance { get; set; }
+        public Appearance CardAreaAppearance
+        {
+            get { return lazyCardAreaAppearance ?? (lazyCardAreaAppearance = new Appearance()); }
+            set { lazyCardAreaAppearance = value; }
+        }
+        private Appearance lazyCardAreaAppearance;
 
-        public Appearance ActiveCellAppearance { get; set; }
+        public Appearance ActiveCellAppearance
+        {
+            get { return lazyActiveCellAppearance ?? (lazyActiveCellAppearance = new Appearance()); }
+            set { lazyActiveCellAppearance = value; }
+        }
+        private Appearance lazyActiveCellAppearance;
 
-        public Appearance ActiveRowAppearance { get; set; }
+        public Appearance ActiveRowAppearance
+        {
+            get { return lazyActiveRowAppearance ?? (lazyActiveRowAppearance = new Appearance()); }
+            set { lazyActiveRowAppearance = value; }
+        }
+        private Appearance lazyActiveRowAppearance;
 
-        public Appearance SelectedRowAppearance { get; set; }
+        public Appearance SelectedRowAppearance
+        {
+            get { return lazySelectedRowAppearance ?? (lazySelectedRowAppearance = new Appearance()); }
+            set { lazySelectedRowAppearance = value; }
+        }
+        private Appearance lazySelectedRowAppearance;
 
-        public Appearance SelectedCellAppearance { get; set; }
+        public Appearance SelectedCellAppearance
+        {
+            get { return lazySelectedCellAppearance ?? (lazySelectedCellAppearance = new Appearance()); }
+            set { lazySelectedCellAppearance = value; }
+        }
+        private Appearance lazySelectedCellAppearance;
 
-        public Appearance TemplateAddRowAppearance { get; set; }
+        public Appearance TemplateAddRowAppearance
+        {
+            get { return lazyTemplateAddRowAppearance ?? (lazyTemplateAddRowAppearance = new Appearance()); }
+            set { lazyTemplateAddRowAppearance = value; }
+        }
+        private Appearance lazyTemplateAddRowAppearance;
 
-        public Appearance GroupByRowAppearance { get; set; }
+        public Appearance GroupByRowAppearance
+        {
+            get { return lazyGroupByRowAppearance ?? (lazyGroupByRowAppearance = new Appearance()); }
+            set { lazyGroupByRowAppearance = value; }
+        }
+        private Appearance lazyGroupByRowAppearance;
 
-        public Appearance HeaderAppearance { get; set; }
+        public Appearance HeaderAppearance
+        {
+            get { return lazyHeaderAppearance ?? (lazyHeaderAppearance = new Appearance()); }
+            set { lazyHeaderAppearance = value; }
+        }
+        private Appearance lazyHeaderAppearance;
 
-        public Appearance RowSelectorAppearance { get; set; }
+        public Appearance RowSelectorAppearance
+        {
+            get { return lazyRowSelectorAppearance ?? (lazyRowSelectorAppearance = new Appearance()); }
+            set { lazyRowSelectorAppearance = value; }
+        }
+        private Appearance lazyRowSelectorAppearance;
 
-        public Appearance FilterRowAppearance { get; set; }
+        public Appearance FilterRowAppearance
+        {
+            get { return lazyFilterRowAppearance ?? (lazyFilterRowAppearance = new Appearance()); }
+            set { lazyFilterRowAppearance = value; }
+        }
+        private Appearance lazyFilterRowAppearance;
 
         public DefaultableBoolean ActiveAppearancesEnabled { get; set; }
 
@@ -322,11 +392,26 @@ namespace Infragistics.Win.UltraWinGrid
 
         public bool Hidden { get; set; }
 
-        public Appearance Appearance { get; set; }
+        public Appearance Appearance
+        {
+            get { return lazyAppearance ?? (lazyAppearance = new Appearance()); }
+            set { lazyAppearance = value; }
+        }
+        private Appearance lazyAppearance;
 
-        public Appearance PromptAppearance { get; set; }
+        public Appearance PromptAppearance
+        {
+            get { return lazyPromptAppearance ?? (lazyPromptAppearance = new Appearance()); }
+            set { lazyPromptAppearance = value; }
+        }
+        private Appearance lazyPromptAppearance;
 
-        public Appearance BandLabelAppearance { get; set; }
+        public Appearance BandLabelAppearance
+        {
+            get { return lazyBandLabelAppearance ?? (lazyBandLabelAppearance = new Appearance()); }
+            set { lazyBandLabelAppearance = value; }
+        }
+        private Appearance lazyBandLabelAppearance;
 
         public UIElementBorderStyle BorderStyle { get; set; }
 
@@ -753,7 +838,12 @@ namespace Infragistics.Win.UltraWinGrid
 
         public string Format { get; set; }
 
-        public Appearance CellAppearance { get; set; }
+        public Appearance CellAppearance
+        {
+            get { return lazyCellAppearance ?? (lazyCellAppearance = new Appearance()); }
+            set { lazyCellAppearance = value; }
+        }
+        private Appearance lazyCellAppearance;
 
         public DefaultableBoolean AllowRowFiltering { get; set; }
 

@@ -146,9 +146,19 @@ namespace Infragistics.Win.UltraWinGrid
             get { return appearance != null; }
         }
 
-        public Appearance CellAppearance { get; set; }
+        public Appearance CellAppearance
+        {
+            get { return lazyCellAppearance ?? (lazyCellAppearance = new Appearance()); }
+            set { lazyCellAppearance = value; }
+        }
+        private Appearance lazyCellAppearance;
 
-        public Appearance RowSelectorAppearance { get; set; }
+        public Appearance RowSelectorAppearance
+        {
+            get { return lazyRowSelectorAppearance ?? (lazyRowSelectorAppearance = new Appearance()); }
+            set { lazyRowSelectorAppearance = value; }
+        }
+        private Appearance lazyRowSelectorAppearance;
 
         public Activation Activation { get; set; }
 
@@ -722,9 +732,19 @@ namespace Infragistics.Win.UltraWinGrid
             get { return appearance != null; }
         }
 
-        public Appearance ActiveAppearance { get; set; }
+        public Appearance ActiveAppearance
+        {
+            get { return lazyActiveAppearance ?? (lazyActiveAppearance = new Appearance()); }
+            set { lazyActiveAppearance = value; }
+        }
+        private Appearance lazyActiveAppearance;
 
-        public Appearance SelectedAppearance { get; set; }
+        public Appearance SelectedAppearance
+        {
+            get { return lazySelectedAppearance ?? (lazySelectedAppearance = new Appearance()); }
+            set { lazySelectedAppearance = value; }
+        }
+        private Appearance lazySelectedAppearance;
 
         public Activation Activation { get; set; }
 
@@ -787,6 +807,15 @@ namespace Infragistics.Win.UltraWinGrid
             if (converter.CanConvertFrom(value.GetType())) return converter.ConvertFrom(value);
             if (value is IConvertible) return Convert.ChangeType(value, target);
             return value;
+        }
+    }
+
+    /// <summary>A cell of a band's filter row: its value is the operand of the column's filter.</summary>
+    public class UltraGridFilterCell : UltraGridCell
+    {
+        internal UltraGridFilterCell(UltraGridRow row, UltraGridColumn column)
+            : base(row, column)
+        {
         }
     }
 

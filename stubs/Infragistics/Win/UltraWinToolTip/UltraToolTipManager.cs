@@ -29,9 +29,19 @@ namespace Infragistics.Win.UltraWinToolTip
 
         public DefaultableBoolean Enabled { get; set; }
 
-        public Appearance Appearance { get; set; }
+        public Appearance Appearance
+        {
+            get { return lazyAppearance ?? (lazyAppearance = new Appearance()); }
+            set { lazyAppearance = value; }
+        }
+        private Appearance lazyAppearance;
 
-        public Appearance ToolTipTitleAppearance { get; set; }
+        public Appearance ToolTipTitleAppearance
+        {
+            get { return lazyToolTipTitleAppearance ?? (lazyToolTipTitleAppearance = new Appearance()); }
+            set { lazyToolTipTitleAppearance = value; }
+        }
+        private Appearance lazyToolTipTitleAppearance;
 
         public ToolTipTextStyle ToolTipTextStyle { get; set; }
     }

@@ -32,15 +32,40 @@ namespace Infragistics.Win.UltraWinTree
     /// <summary>Settings of the tree's nodes, or of one node.</summary>
     public class Override
     {
-        public Appearance NodeAppearance { get; set; }
+        public Appearance NodeAppearance
+        {
+            get { return lazyNodeAppearance ?? (lazyNodeAppearance = new Appearance()); }
+            set { lazyNodeAppearance = value; }
+        }
+        private Appearance lazyNodeAppearance;
 
-        public Appearance SelectedNodeAppearance { get; set; }
+        public Appearance SelectedNodeAppearance
+        {
+            get { return lazySelectedNodeAppearance ?? (lazySelectedNodeAppearance = new Appearance()); }
+            set { lazySelectedNodeAppearance = value; }
+        }
+        private Appearance lazySelectedNodeAppearance;
 
-        public Appearance ActiveNodeAppearance { get; set; }
+        public Appearance ActiveNodeAppearance
+        {
+            get { return lazyActiveNodeAppearance ?? (lazyActiveNodeAppearance = new Appearance()); }
+            set { lazyActiveNodeAppearance = value; }
+        }
+        private Appearance lazyActiveNodeAppearance;
 
-        public Appearance HotTrackingNodeAppearance { get; set; }
+        public Appearance HotTrackingNodeAppearance
+        {
+            get { return lazyHotTrackingNodeAppearance ?? (lazyHotTrackingNodeAppearance = new Appearance()); }
+            set { lazyHotTrackingNodeAppearance = value; }
+        }
+        private Appearance lazyHotTrackingNodeAppearance;
 
-        public Appearance ExpandedNodeAppearance { get; set; }
+        public Appearance ExpandedNodeAppearance
+        {
+            get { return lazyExpandedNodeAppearance ?? (lazyExpandedNodeAppearance = new Appearance()); }
+            set { lazyExpandedNodeAppearance = value; }
+        }
+        private Appearance lazyExpandedNodeAppearance;
 
         public NodeStyle NodeStyle { get; set; }
 
@@ -888,7 +913,12 @@ namespace Infragistics.Win.UltraWinTree
 
         public AllowCellEdit AllowCellEdit { get; set; }
 
-        public Appearance CellAppearance { get; set; }
+        public Appearance CellAppearance
+        {
+            get { return lazyCellAppearance ?? (lazyCellAppearance = new Appearance()); }
+            set { lazyCellAppearance = value; }
+        }
+        private Appearance lazyCellAppearance;
 
         public UltraTreeNodeColumnLayoutInfo LayoutInfo
         {
@@ -975,7 +1005,12 @@ namespace Infragistics.Win.UltraWinTree
 
         public object EditorComponent { get; set; }
 
-        public Appearance Appearance { get; set; }
+        public Appearance Appearance
+        {
+            get { return lazyAppearance ?? (lazyAppearance = new Appearance()); }
+            set { lazyAppearance = value; }
+        }
+        private Appearance lazyAppearance;
     }
 
     #endregion
