@@ -1,12 +1,4 @@
 using System.Linq.Expressions;
-using BCL10.AppUWP.BCLUWP.RMA;
-using BCL10.AppUWP.BCLUWP.ASM;
-using BCL10.AppUWP.BCLUWP.ERM;
-using BCL10.AppUWP.BCLUWP.SOG;
-using BCL10.AppUWP.BCLUWP.FSG;
-using BCL10.AppUWP.BCLUWP.ASC;
-using BCL10.AppUWP.BCLUWP.RDE;
-using BCL10.Core.BCLCrypto;
 
 namespace BriveTor.ASM.Common.RMA.ASM_FFModule
 {
