@@ -67,7 +67,7 @@ namespace CDO
             string boundary = "----=_NextPart_000_0000_" + Guid.NewGuid().ToString("N").Substring(0, 16).ToUpperInvariant();
             var sb = new StringBuilder();
             sb.Append("MIME-Version: 1.0\r\n");
-            sb.Append("Date: ").Append(DateTime.Now.ToString("r")).Append("\r\n");
+            sb.Append("Date: ").Append(DateTime.UtcNow.ToString("r")).Append("\r\n");
             sb.Append("Content-Type: multipart/related;\r\n\ttype=\"text/html\";\r\n\tboundary=\"").Append(boundary).Append("\"\r\n\r\n");
             sb.Append("This is a multi-part message in MIME format.\r\n\r\n");
 

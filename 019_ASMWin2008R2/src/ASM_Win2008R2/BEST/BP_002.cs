@@ -15,7 +15,6 @@ using BriveTor.ASM.DataLayer.EntityLayer;
 
 using BriveTor.MSI;
 
-using CabDotNet;
 
 namespace BriveTor.ASM.Win2008R2.BEST8R2
 {

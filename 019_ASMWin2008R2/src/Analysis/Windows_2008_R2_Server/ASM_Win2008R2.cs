@@ -16,7 +16,6 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.EnvironmentRules;
 using ASM_RuleModulesCommon;
 using BriveTor.ASM.BusinessLogic;
 using BriveTor.MSI;
-using CabDotNet;
 using System.Runtime.InteropServices;
 
 namespace BriveTor.ASM.Win2008R2

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Data;
 using System.Data.Common;
 using System.IO;
-using Siberix.ReportWriter;
 using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.DataLayer.StoredProcedure;
 using BriveTor.ASM.DataLayer.Common;

@@ -9,7 +9,6 @@ using BriveTor.ASM.Common;
 using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.DataLayer.StoredProcedure;
-using Siberix.ReportWriter.Base;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Base;
 using System.IO;
 using System.Web.UI;

@@ -16,8 +16,6 @@ using BriveTor.ASM.DataLayer.StoredProcedure;
 
 using BriveTor.ASM.Common.DataSets.ReportingRepository;
 
-using Siberix.ReportWriter.DataBaseOperations;
-using Siberix.ReportWriter.Messenger;
 using BriveTor.ASM.Common.DataSets.ReportDataSetTableAdapters;
 
 namespace BriveTor.ASM.BusinessLogic

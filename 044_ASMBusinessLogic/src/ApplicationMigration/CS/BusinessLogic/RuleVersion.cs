@@ -5,7 +5,6 @@ using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.Common.BusinessLogic;
 using ASM_LicenseClient;
 using ASM_LicenseServerInterfaceLib;
-using Siberix.ReportWriter.Element;
 
 namespace BriveTor.ASM.BusinessLogic
 {
