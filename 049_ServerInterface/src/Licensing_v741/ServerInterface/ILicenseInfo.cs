@@ -24,6 +24,12 @@ namespace BriveTor.ASM.Licensing.Server
         {
             return other.Identifier == Identifier;
         }
+
+        // a client is known by its identifier whatever its sequence (as Equals)
+        public override int GetHashCode()
+        {
+            return Identifier == null ? 0 : Identifier.GetHashCode();
+        }
     }
 
     [Serializable()]
@@ -385,7 +391,8 @@ namespace BriveTor.ASM.Licensing.Server
     {
         Initial,
         Upgrade,
-        Transfer
+        Transfer,
+        NotUpgradeLicense
     }
 
     [Obsolete("Only maintained for pre-BlowfishSP1 compatibility")]
