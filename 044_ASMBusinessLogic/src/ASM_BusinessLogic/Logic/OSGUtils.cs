@@ -21,7 +21,6 @@ using System.Xml.XPath;
 using System.Web;
 using System.Xml.Schema;
 using System.Drawing.Imaging;
-using BriveTor.ASM.Common.GenericData;
 using System.Data.Common;
 
 namespace BriveTor.ASM.BusinessLogic
@@ -213,7 +212,7 @@ namespace ForwardPathSharedApp
     {
 ");
 
-            string[] uniquemodules = singleapplicationdetails.Cast<ForwardPathGenericObject>().Where(fwobj => fwobj.FieldType == ForwardPathGenericObject.ForwardPathFieldType.Module)
+            string[] uniquemodules = singleapplicationdetails.Cast<ForwardPathGenericObject>().Where(fwobj => fwobj.FieldType == ForwardPathGenericObject.ForwardPathFieldType.CustomisedRAG)
                                                                .Select(fwobj => new
                                                                {
                                                                    forwardobject = fwobj,

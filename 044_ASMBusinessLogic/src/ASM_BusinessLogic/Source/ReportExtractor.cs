@@ -26,7 +26,6 @@ using System.Xml.Linq;
 using MSXML2;
 using BriveTor.ASM.Common.Tuples.Generic;
 using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
-using Rule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.Rule;
 
 namespace BriveTor.ASM.BusinessLogic
 {
@@ -610,7 +609,7 @@ namespace BriveTor.ASM.BusinessLogic
 			var multi_module_manager = Singleton<RuleModuleManagers>.Instance.GetRuleModuleManager(tr.DBL_Transaction.DBConfiguration.Identifier);
 			var module = multi_module_manager.GetRuleModule(module_id);
 
-			var rules = new Dictionary<string, Rule>();
+			var rules = new Dictionary<string, RuleModuleArchitecture.Rules.Rule>();
 			foreach (var rule_identifier in rule_identifiers)
 			{
 				var rule = module.GetRule(rule_identifier);
@@ -634,7 +633,7 @@ namespace BriveTor.ASM.BusinessLogic
 		}
 
 		public static string CreateCsvFileFromXml(List<XmlDocument> xml_documents, TransientApplicationId curr_app_id,
-			Dictionary<TransientApplicationId, Objects.Application> apps, Dictionary<string, Rule> rules, CultureInfo culture)
+			Dictionary<TransientApplicationId, Objects.Application> apps, Dictionary<string, RuleModuleArchitecture.Rules.Rule> rules, CultureInfo culture)
 		{
 			if(xml_documents.Count == 0) {
 				return string.Empty;

@@ -13,6 +13,7 @@ using BriveTor.ASM.Common.Properties;
 using BriveTor.ASM.DataLayer.EntityLayer;
 using ForwardPathSharedOutput;
 using BriveTor.ASM.BusinessLogic.Objects;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 namespace BriveTor.ASM.BusinessLogic
 {
@@ -240,7 +241,7 @@ namespace BriveTor.ASM.BusinessLogic
                     case 0:   
                         return ForwardPathSharedOutput.RAG.Unknown;   
                    case -1:
-                        return ForwardPathSharedOutput.RAG.None;
+                        return ForwardPathSharedOutput.RAG.Unknown;
                     case 5:
                         return ForwardPathSharedOutput.RAG.Amber;
                     case 10:
@@ -255,7 +256,7 @@ namespace BriveTor.ASM.BusinessLogic
                         return ForwardPathSharedOutput.RAG.Red;
                 }   
             }
-            return ForwardPathSharedOutput.RAG.None;
+            return ForwardPathSharedOutput.RAG.Unknown;
         }
 
         private DataRow GetActionNameDataRow(int application_id, DataSet actiondataset) {
@@ -623,7 +624,7 @@ namespace BriveTor.ASM.BusinessLogic
             Type trtype = trobj.GetType();
 
             ForwardPathSharedOutput.ActionComplexity complexity;
-            if(!Enum.TryParse(row["aac.name"].ToString(), out complexity)) complexity = ForwardPathSharedOutput.ActionComplexity.Unknown;
+            if(!Enum.TryParse(row["aac.name"].ToString(), out complexity)) complexity = ForwardPathSharedOutput.ActionComplexity.Undefined;
             TriggeredRule fwp_object = new TriggeredRule{
                 Group = row["rulegroup"].ToString(),
                 Identifier = row["rule"].ToString(),
@@ -809,7 +810,7 @@ namespace BriveTor.ASM.BusinessLogic
 			ForwardPathLogic fwlogic = new ForwardPathLogic();
 			List<string> fwfailures = new List<string>();
 			foreach(ForwardPathGenericObject item in applicationdetails) {
-				if(item.FieldType == ForwardPathGenericObject.ForwardPathFieldType.ModuleStatic) {
+				if(item.FieldType == ForwardPathGenericObject.ForwardPathFieldType.CustomisedRAG) {
 					string fwitemname = fwlogic.MakeForwardPathCompliant(item.FieldName);
 					try {
 						this.SetFwpSharedAppModuleRAG(fwpobject, fwitemname, "RAG", ResolveRAGValue(item.FieldValue).ToString());
@@ -822,7 +823,7 @@ namespace BriveTor.ASM.BusinessLogic
 						fwfailures.Add(fwmoduleexception.Message);
 					}
 				}
-				if(item.FieldType == ForwardPathGenericObject.ForwardPathFieldType.ModuleDynamic) {
+				if(item.FieldType == ForwardPathGenericObject.ForwardPathFieldType.ExternalRAG) {
 					string fwitemname = fwlogic.MakeForwardPathCompliant(item.FieldName);
 					try {
 						//Poke the External RAG onto the object
@@ -831,7 +832,7 @@ namespace BriveTor.ASM.BusinessLogic
 						fwfailures.Add(fwmoduleexception.Message);
 					}
 				}
-				if(item.FieldType == ForwardPathGenericObject.ForwardPathFieldType.ActionRAGs) {
+				if(item.FieldType == ForwardPathGenericObject.ForwardPathFieldType.ActionRAG) {
 					string fwitemname = fwlogic.MakeForwardPathCompliant(item.FieldName);
 					try {
 						//Poke the Action RAG onto the object
@@ -840,7 +841,7 @@ namespace BriveTor.ASM.BusinessLogic
 						fwfailures.Add(fwmoduleexception.Message);
 					}
 				}
-				if(item.FieldType == ForwardPathGenericObject.ForwardPathFieldType.ActionNames) {
+				if(item.FieldType == ForwardPathGenericObject.ForwardPathFieldType.ActionName) {
 					string fwitemname = fwlogic.MakeForwardPathCompliant(item.FieldName);
 					try {
 						//Poke the Action Name
@@ -1245,7 +1246,7 @@ namespace BriveTor.ASM.BusinessLogic
                 }
             }
 
-            result.Add(this.GetTypeProperties(typeof(ActionComplexity)));
+            result.Add(this.GetTypeProperties(typeof(ForwardPathSharedOutput.ActionComplexity)));
             result.Add(this.GetTypeProperties(typeof(RAG)));
             result.Add(this.GetTypeProperties(typeof(DeploymentSettings)));
             result.Add(this.GetTypeProperties(typeof(EffortCalculatorSettings), sort:true));
@@ -1370,70 +1371,70 @@ namespace BriveTor.ASM.BusinessLogic
 							application = result[sticky];
 							ForwardPathGenericObject data1 = new ForwardPathGenericObject();
 							data1.FieldName = "application_id";
-							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationString;
+							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationInfo;
 							data1.FieldValue = appmod["application_id_static"].ToString();
 							application.Add(data1);
 							data1 = new ForwardPathGenericObject();
 							data1.FieldName = "sticky_application_id";
-							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationString;
+							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationInfo;
 							data1.FieldValue = appmod["sticky_application_id_static"].ToString();
 							application.Add(data1);
 							data1 = new ForwardPathGenericObject();
 							data1.FieldName = "application";
-							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationString;
+							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationInfo;
 							data1.FieldValue = appmod["product_name_static"].ToString();
 							application.Add(data1);
 							data1 = new ForwardPathGenericObject();
 							data1.FieldName = "manufacturer";
-							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationString;
+							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationInfo;
 							data1.FieldValue = appmod["manufacturer_static"].ToString();
 							application.Add(data1);
 							data1 = new ForwardPathGenericObject();
 							data1.FieldName = "version";
-							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationString;
+							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationInfo;
 							data1.FieldValue = appmod["version_static"].ToString();
 							application.Add(data1);
 							data1 = new ForwardPathGenericObject();
 							data1.FieldName = "source path";
-							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationString;
+							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationInfo;
 							data1.FieldValue = appmod["source_path"].ToString();
 							application.Add(data1);
 							data1 = new ForwardPathGenericObject();
 							data1.FieldName = "source";
-							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationString;
+							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationInfo;
 							data1.FieldValue = appmod["source_path"].ToString();
 							application.Add(data1);
 							data1 = new ForwardPathGenericObject();
 							data1.FieldName = "original source file";
-							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationString;
+							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationInfo;
 							data1.FieldValue = appmod["original_src_file"].ToString();
 							application.Add(data1);
 							application.Add(new ForwardPathGenericObject {
 								FieldName = "application complexity",
-								FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationString,
+								FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationInfo,
 								FieldValue = appmod["app_complexity_rag"].ToString()
 							});
 						}
 						ForwardPathGenericObject data = new ForwardPathGenericObject();
-						data.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ActionRAGs;
+						data.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ActionRAG;
 						data.FieldName = module.name;
 						data.FieldIdentifier = module.identifier;
 						data.FieldValue = appmod["action_rag"].ToString();
 						application.Add(data);
 						data = new ForwardPathGenericObject();
-                        data.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ActionNames;
+                        data.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ActionName;
                         data.FieldName = module.name;
                         data.FieldIdentifier = module.identifier;
 						data.FieldValue = appmod["action_name"].ToString();
 						application.Add(data);
                         data = new ForwardPathGenericObject();
-                        data.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ModuleDynamic;
+                        data.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ExternalRAG;
                         data.FieldName = module.name;
                         data.FieldIdentifier = module.identifier;
 						data.FieldValue = appmod["external_rag"].ToString();
 						application.Add(data);
 						data = new ForwardPathGenericObject();
-						data.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ModuleStatic;
+						data.FieldType = ForwardPathGenericObject.ForwardPathFieldType.CustomisedRAG;
 						data.FieldName = module.name;
 						data.FieldIdentifier = module.identifier;
 						data.FieldValue = appmod["customised_rag"].ToString();
@@ -1457,70 +1458,70 @@ namespace BriveTor.ASM.BusinessLogic
 
 							ForwardPathGenericObject data1 = new ForwardPathGenericObject();
 							data1.FieldName = "application_id";
-							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationString;
+							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationInfo;
 							data1.FieldValue = ((int)app.ApplicationId.GetTransient(tr)).ToString();
 							application.Add(data1);
 							data1 = new ForwardPathGenericObject();
 							data1.FieldName = "sticky_application_id";
-							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationString;
+							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationInfo;
 							data1.FieldValue = sticky.ToString();
 							application.Add(data1);
 							data1 = new ForwardPathGenericObject();
 							data1.FieldName = "application";
-							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationString;
+							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationInfo;
 							data1.FieldValue = app.DELEntity.product_name;
 							application.Add(data1);
 							data1 = new ForwardPathGenericObject();
 							data1.FieldName = "manufacturer";
-							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationString;
+							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationInfo;
 							data1.FieldValue = app.DELEntity.manufacturer;
 							application.Add(data1);
 							data1 = new ForwardPathGenericObject();
 							data1.FieldName = "version";
-							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationString;
+							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationInfo;
 							data1.FieldValue = app.DELEntity.version;
 							application.Add(data1);
 							data1 = new ForwardPathGenericObject();
 							data1.FieldName = "source path";
-							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationString;
+							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationInfo;
 							data1.FieldValue = app.DELEntity.source;
 							application.Add(data1);
 							data1 = new ForwardPathGenericObject();
 							data1.FieldName = "source";
-							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationString;
+							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationInfo;
 							data1.FieldValue = app.DELEntity.source;
 							application.Add(data1);
 							data1 = new ForwardPathGenericObject();
 							data1.FieldName = "original source file";
-							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationString;
+							data1.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationInfo;
 							data1.FieldValue = app.DELEntity.original_src_file;
 							application.Add(data1);
 							application.Add(new ForwardPathGenericObject {
 								FieldName = "application complexity",
-								FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationString,
+								FieldType = ForwardPathGenericObject.ForwardPathFieldType.ApplicationInfo,
 								FieldValue = complexities[sticky].ToString()
 							});
 						}
 						ForwardPathGenericObject data = new ForwardPathGenericObject();
-                        data.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ActionRAGs;
+                        data.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ActionRAG;
 						data.FieldName = module.name;
 						data.FieldIdentifier = module.identifier;
 						data.FieldValue = "-1";
 						application.Add(data);
 						data = new ForwardPathGenericObject();
-						data.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ActionNames;
+						data.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ActionName;
                         data.FieldName = module.name;
                         data.FieldIdentifier = module.identifier;
                         data.FieldValue = "Unknown";
                         application.Add(data);
                         data = new ForwardPathGenericObject();
-                        data.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ModuleDynamic;
+                        data.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ExternalRAG;
                         data.FieldName = module.name;
                         data.FieldIdentifier = module.identifier;
                         data.FieldValue = "-1";
                         application.Add(data);
                         data = new ForwardPathGenericObject();
-                        data.FieldType = ForwardPathGenericObject.ForwardPathFieldType.ModuleStatic;
+                        data.FieldType = ForwardPathGenericObject.ForwardPathFieldType.CustomisedRAG;
                         data.FieldName = module.name;
                         data.FieldIdentifier = module.identifier;
                         data.FieldValue = "-1";
