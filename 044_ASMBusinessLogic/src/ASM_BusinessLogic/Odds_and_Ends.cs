@@ -70,7 +70,7 @@ namespace BriveTor.ASM.BusinessLogic
         public BriveTor.ASM.Licensing.Server.ClientId Read(BriveTor.ASM.Licensing.Client.LicenseClient license_client)
         {
             //Loading the client id entry from the table
-            _tran.BeginTran(BriveTor.ASM.Common.BusinessLogic.Transaction.TransactionLengthEnum.SHORT);
+            _tran.BeginTran(BriveTor.ASM.Common.BusinessLogic.Transaction.TransactionLengthEnum.Short);
             string s64 = ProductSetting.Read(_tran, "LicenseServerClientId");
             if (s64 == null)
             {
@@ -102,7 +102,7 @@ namespace BriveTor.ASM.BusinessLogic
 
         public void Store(BriveTor.ASM.Licensing.Client.LicenseClient license_client, BriveTor.ASM.Licensing.Server.ClientId client_id)
         {
-            _tran.BeginTran(BriveTor.ASM.Common.BusinessLogic.Transaction.TransactionLengthEnum.SHORT);
+            _tran.BeginTran(BriveTor.ASM.Common.BusinessLogic.Transaction.TransactionLengthEnum.Short);
             try
             {
                 MemoryStream ms = new MemoryStream();

@@ -41,7 +41,7 @@ namespace BriveTor.ASM.BusinessLogic
         {
             using (ServiceHelper trans = new ServiceHelper(Transaction.DBL_Transaction.DBConfiguration, Token))
             {
-                trans.Transaction.BeginTran(Transaction.TransactionLengthEnum.SHORT);
+                trans.Transaction.BeginTran(Transaction.TransactionLengthEnum.Short);
                 bool result = DELEntity.IsCancelRequested(trans.Transaction.DBL_Transaction);
                 trans.Transaction.CommitTran();
                 return result;
@@ -52,7 +52,7 @@ namespace BriveTor.ASM.BusinessLogic
         {
             using (ServiceHelper trans = new ServiceHelper(Transaction.DBL_Transaction.DBConfiguration, Token))
             {
-                trans.Transaction.BeginTran(Transaction.TransactionLengthEnum.SHORT);
+                trans.Transaction.BeginTran(Transaction.TransactionLengthEnum.Short);
                 DELEntity.CancelTask(trans.Transaction.DBL_Transaction);
                 trans.Transaction.CommitTran();
             }
@@ -77,7 +77,7 @@ namespace BriveTor.ASM.BusinessLogic
         {
             using (ServiceHelper trans = new ServiceHelper(Transaction.DBL_Transaction.DBConfiguration, Token))
             {
-                trans.Transaction.BeginTran(Transaction.TransactionLengthEnum.SHORT);
+                trans.Transaction.BeginTran(Transaction.TransactionLengthEnum.Short);
                 try
                 {
                     DELEntity.UpdateProgress(trans.Transaction.DBL_Transaction);

@@ -123,7 +123,7 @@ namespace BriveTor.ASM.BusinessLogic
                         ServiceHelper trans = new ServiceHelper(Transaction.DBL_Transaction.DBConfiguration, Token);
                         using (trans)
                         {
-                            trans.Transaction.BeginTran(Transaction.TransactionLengthEnum.SHORT);
+                            trans.Transaction.BeginTran(Transaction.TransactionLengthEnum.Short);
                             try
                             {
                                 task.Task.Retrieve(trans.Transaction.DBL_Transaction);

@@ -60,9 +60,9 @@ namespace BriveTor.ASM.BusinessLogic
         public string GetSampleCode()
         {
             StringBuilder newcode = new StringBuilder();
-            newcode.Append("Public Function ForwardPath(ByVal currentApplication As ForwardPathApplication) As String" + Environment.NewLine);
-            newcode.Append("ForwardPath = \"MyResult\"" + Environment.NewLine);
-            newcode.Append("End Function" + Environment.NewLine);
+            newcode.Append("Public Function ForwardPath(ByVal currentApplication As ForwardPathApplication) As String" + System.Environment.NewLine);
+            newcode.Append("ForwardPath = \"MyResult\"" + System.Environment.NewLine);
+            newcode.Append("End Function" + System.Environment.NewLine);
 
             return newcode.ToString();
         }    

@@ -1146,17 +1146,17 @@ namespace BriveTor.ASM.BusinessLogic
 			string result;
 			try
 			{
-				sh.BeginTran(Transaction.TransactionLengthEnum.medium_length);
+				sh.BeginTran(Transaction.TransactionLengthEnum.Medium);
 
 				User user = new AuthenticatedUser().GetUser(sh.Transaction, "administrator");
 				sh.CommitTran();
 
-				sh.BeginTran(Transaction.TransactionLengthEnum.medium_length);
+				sh.BeginTran(Transaction.TransactionLengthEnum.Medium);
 				// Retrieve all existing modules for the transaction configuration
 				var list_mods = new asm_rule_module().LookupAll(sh.Transaction, new BriveTor.ASM.DataLayer.BaseLayer.Clause());
 				sh.CommitTran();
 
-				sh.BeginTran(Transaction.TransactionLengthEnum.medium_length);
+				sh.BeginTran(Transaction.TransactionLengthEnum.Medium);
 				var modules = new List<RuleModule>();
 				foreach (var mod in list_mods)
 				{
@@ -1168,7 +1168,7 @@ namespace BriveTor.ASM.BusinessLogic
 				}
 				sh.CommitTran();
 
-				sh.BeginTran(Transaction.TransactionLengthEnum.medium_length);
+				sh.BeginTran(Transaction.TransactionLengthEnum.Medium);
 				var snapshotTable = new snap_image();
 				var snapshots = snapshotTable.LookupAll(sh.Transaction, new BriveTor.ASM.DataLayer.BaseLayer.Clause());
 				sh.CommitTran();

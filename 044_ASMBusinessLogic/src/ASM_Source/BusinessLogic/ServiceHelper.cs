@@ -43,7 +43,7 @@ namespace BriveTor.ASM.BusinessLogic
                     {
                         Singleton<DBConfigurations>.Instance.StoreConfiguration(cfg, false);
 
-                        t.BeginTran(Transaction.TransactionLengthEnum.ttShort);
+                        t.BeginTran(Transaction.TransactionLengthEnum.Short);
                         BriveTor.ASM.BusinessLogic.Configuration.Initialise(t);
                         BriveTor.ASM.BusinessLogic.ProcessingTask.Initialise(t);
                         t.CommitTran();
@@ -59,7 +59,7 @@ namespace BriveTor.ASM.BusinessLogic
                 {
                     using (Transaction t2 = new Transaction(cfg, token))
                     {
-                        t2.BeginTran(Transaction.TransactionLengthEnum.ttShort);
+                        t2.BeginTran(Transaction.TransactionLengthEnum.Short);
                         Singleton<RuleModuleManagers>.Instance.CreateRuleModuleManager(false, t2, true, false, new LicenseClientFactory());
                         t2.CommitTran();
                     }
@@ -133,20 +133,20 @@ namespace BriveTor.ASM.BusinessLogic
             }
         }
 
-        public void BeginTran(Transaction.TransactionLengthEnum length)
+        public void BeginTran(Transaction.TransactionLengthEnum length = Transaction.TransactionLengthEnum.Short)
         {
             Transaction.BeginTran(length);
         }
 
         public Transaction BeginLongTran()
         {
-            Transaction.BeginTran(Transaction.TransactionLengthEnum.ttLong);
+            Transaction.BeginTran(Transaction.TransactionLengthEnum.Long);
             return Transaction;
         }
 
         public void BeginShortTran()
         {
-            Transaction.BeginTran(Transaction.TransactionLengthEnum.ttShort);
+            Transaction.BeginTran(Transaction.TransactionLengthEnum.Short);
         }
 
         public void CommitTran()
@@ -183,7 +183,7 @@ namespace BriveTor.ASM.BusinessLogic
 
         public TokenServiceHelper(string token) : base(Singleton<TokenConfigurations>.Instance.GetTokenDBConfiguration(token), token)
         {
-            Transaction.BeginTran(Transaction.TransactionLengthEnum.ttShort);
+            Transaction.BeginTran(Transaction.TransactionLengthEnum.Short);
 
             try
             {

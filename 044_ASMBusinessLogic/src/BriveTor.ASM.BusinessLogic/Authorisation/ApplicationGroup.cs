@@ -85,11 +85,11 @@ namespace BriveTor.ASM.BusinessLogic
 		{
 			var t = asm_application_group_type.GetConstants(transaction);
 
-			if (group_type_id == t.Collection) { return ApplicationGroupType.APPLICATION_GROUP_FAMILY; }
+			if (group_type_id == t.Collection) { return ApplicationGroupType.Collection; }
 			else if (group_type_id == t.Family) { throw new Exception("Family type groups are no longer used"); }
-			else if (group_type_id == t.Group) { return ApplicationGroupType.APPLICATION_GROUP; }
-			else if (group_type_id == t.Middleware) { return ApplicationGroupType.APPLICATION_GROUP_MIDDLEWARE; }
-			else if (group_type_id == t.Suite) { return ApplicationGroupType.APPLICATION_GROUP_SUITE; }
+			else if (group_type_id == t.Group) { return ApplicationGroupType.Group; }
+			else if (group_type_id == t.Middleware) { return ApplicationGroupType.Middleware; }
+			else if (group_type_id == t.Suite) { return ApplicationGroupType.Suite; }
 			else { throw new Exception("Unknown group type id"); }
 		}
 
@@ -281,7 +281,7 @@ namespace BriveTor.ASM.BusinessLogic
 
         static private void DepthFirstRecurseTree(Transaction tr, int parent_id, Action<int> fn)
         {
-            var children = ReadChildGroups(tr, ApplicationGroupType.APPLICATION_GROUP, parent_id, false).Select(c => c.Id);
+            var children = ReadChildGroups(tr, ApplicationGroupType.Group, parent_id, false).Select(c => c.Id);
             foreach (var child_id in children)
             {
                 DepthFirstRecurseTree(tr, child_id, fn);
@@ -363,7 +363,7 @@ namespace BriveTor.ASM.BusinessLogic
             }
 
             // Specific check for families - may not have a valid family without a Primary app id
-            if ((group.GroupType == ApplicationGroupType.APPLICATION_GROUP_FAMILY)
+            if ((group.GroupType == ApplicationGroupType.Collection)
                 && (group.PrimaryApplicationId == null))
             {
                 throw new ASMException("Failed to create the ApplicationFamily with a null PrimaryApplication");
@@ -672,7 +672,7 @@ namespace BriveTor.ASM.BusinessLogic
                 Singleton<TokenConfigurations>.Instance.GetTokenDBConfiguration(token), 
                 token))
             {
-                helper.Transaction.BeginTran( Transaction.TransactionLengthEnum.PROCESSING);
+                helper.Transaction.BeginTran( Transaction.TransactionLengthEnum.Long);
 
                 // Reaquire the task
                 ProcessingTask task = new ProcessingTask(helper.Transaction, task_id);
@@ -763,7 +763,7 @@ namespace BriveTor.ASM.BusinessLogic
         }
         public static bool isGroupASuiteOrFamily(ApplicationGroupObject group)
         {
-            return group.GroupType == ApplicationGroupType.APPLICATION_GROUP_FAMILY || group.GroupType == ApplicationGroupType.APPLICATION_GROUP_SUITE;
+            return group.GroupType == ApplicationGroupType.Collection || group.GroupType == ApplicationGroupType.Suite;
         }
         public void RemoveApplication(ApplicationId app_id)
         {
@@ -1045,13 +1045,13 @@ namespace BriveTor.ASM.BusinessLogic
         {
             switch (applicationGroupType)
             {
-                case ApplicationGroupType.APPLICATION_GROUP_FAMILY:
+                case ApplicationGroupType.Collection:
                     return asm_application_group_type.GetConstants(tr).Collection;
-                case ApplicationGroupType.APPLICATION_GROUP:
+                case ApplicationGroupType.Group:
                     return asm_application_group_type.GetConstants(tr).Group;
-                case ApplicationGroupType.APPLICATION_GROUP_MIDDLEWARE:
+                case ApplicationGroupType.Middleware:
                     return asm_application_group_type.GetConstants(tr).Middleware;
-                case ApplicationGroupType.APPLICATION_GROUP_SUITE:
+                case ApplicationGroupType.Suite:
                     return asm_application_group_type.GetConstants(tr).Suite;
                 default:
                     throw new ArgumentException();
@@ -1121,9 +1121,9 @@ namespace BriveTor.ASM.BusinessLogic
             {
                 default:
                     throw new Exception("Unknown ApplicationGroupType value: " + filter.ToString());
-                case ApplicationGroupType.APPLICATION_GROUP_FAMILY:
-                case ApplicationGroupType.APPLICATION_GROUP:
-                case ApplicationGroupType.APPLICATION_GROUP_SUITE:
+                case ApplicationGroupType.Collection:
+                case ApplicationGroupType.Group:
+                case ApplicationGroupType.Suite:
                     grouptype = ApplicationGroup.Convert(tr, filter);
 
                     User user = (new AuthenticatedUser()).GetUser(tr);

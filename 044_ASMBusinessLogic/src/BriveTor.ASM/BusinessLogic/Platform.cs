@@ -413,7 +413,7 @@ namespace BriveTor.ASM.BusinessLogic
 
                 using (ServiceHelper helper = new ServiceHelper(base.Transaction.DBL_Transaction.DBConfiguration))
                 {
-                    helper.BeginTran(Transaction.TransactionLengthEnum.normal);
+                    helper.BeginTran(Transaction.TransactionLengthEnum.Medium);
                     try
                     {
                         named_fn(helper.Transaction, last_run);
@@ -590,7 +590,7 @@ namespace BriveTor.ASM.BusinessLogic
         {
             using (ServiceHelper helper = new ServiceHelper(transaction.DBL_Transaction.DBConfiguration))
             {
-                helper.BeginTran(Transaction.TransactionLengthEnum.normal);
+                helper.BeginTran(Transaction.TransactionLengthEnum.Medium);
                 ProcessingTask task = new ProcessingTask(helper.Transaction, task_id);
 
                 task.DELEntity.task_status_id = prod_task_status.Running(helper.Transaction.DBL_Transaction);

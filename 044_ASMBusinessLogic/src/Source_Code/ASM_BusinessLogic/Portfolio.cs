@@ -37,14 +37,14 @@ public class Portfolio
 
 		// query#1
 		tr.DBL_Transaction.Cmd.CommandText = "select * from [dbo].[iemodule_whitelist]";
-		using (SqlDataAdapter da = new SqlDataAdapter(tr.DBL_Transaction.Cmd)) 
+		using (SqlDataAdapter da = new SqlDataAdapter((SqlCommand)tr.DBL_Transaction.Cmd)) 
 		{
 			da.Fill(ds, "WhiteList");
 		}
 
 		// query#2
 		tr.DBL_Transaction.Cmd.CommandText = "select * from [dbo].[iemodule_files] c where c.clsid in (select clsid from [dbo].[iemodule_whitelist]) order by clsid";
-		using (SqlDataAdapter da = new SqlDataAdapter(tr.DBL_Transaction.Cmd)) 
+		using (SqlDataAdapter da = new SqlDataAdapter((SqlCommand)tr.DBL_Transaction.Cmd)) 
 		{
 			DataTable dtFiles = new DataTable ("Files");
 			da.Fill (dtFiles);
@@ -90,7 +90,7 @@ public class Portfolio
 
 		// query#3
 		tr.DBL_Transaction.Cmd.CommandText = "select * from [dbo].[iemodule_apps] order by clsid";
-		using (SqlDataAdapter da = new SqlDataAdapter(tr.DBL_Transaction.Cmd)) 
+		using (SqlDataAdapter da = new SqlDataAdapter((SqlCommand)tr.DBL_Transaction.Cmd)) 
 		{
 			DataTable dtApps = new DataTable ("Applications");
 			da.Fill (dtApps);
@@ -152,7 +152,7 @@ public class Portfolio
 			string sqlCommandText = BriveTor.ASM.Common.Resource.GetStringResource (sql_resource_name).Replace ("{OS_FUNC}", "[dbo].[snap_os_windows_7]()");
 			tr.DBL_Transaction.Cmd.CommandText = sqlCommandText;
 
-			using (SqlDataAdapter da = new SqlDataAdapter(tr.DBL_Transaction.Cmd)) 
+			using (SqlDataAdapter da = new SqlDataAdapter((SqlCommand)tr.DBL_Transaction.Cmd)) 
 			{
 				da.Fill (dtUserAgentString);
 			}
@@ -160,7 +160,7 @@ public class Portfolio
 			sqlCommandText = BriveTor.ASM.Common.Resource.GetStringResource ("BriveTor.ASM.BusinessLogic.portfolio_user_agent_application_query.sql");
 			tr.DBL_Transaction.Cmd.CommandText = sqlCommandText;
 
-			using (SqlDataAdapter da = new SqlDataAdapter(tr.DBL_Transaction.Cmd)) 
+			using (SqlDataAdapter da = new SqlDataAdapter((SqlCommand)tr.DBL_Transaction.Cmd)) 
 			{
 				da.Fill (dtApplications);
 			}

@@ -103,7 +103,7 @@ namespace BriveTor.ASM.BusinessLogic
             if (!logic.BuildSharedAssembly(sharedappfile, sharedoutputfile, singleapplication)) {
                 string errorstring = "";
                 foreach (string s in logic.CompileIssues) {
-                    errorstring += s + Environment.NewLine;
+                    errorstring += s + System.Environment.NewLine;
                 }
                 throw new Exception("Shared Assembly Compilation Failure: " + errorstring);
             }

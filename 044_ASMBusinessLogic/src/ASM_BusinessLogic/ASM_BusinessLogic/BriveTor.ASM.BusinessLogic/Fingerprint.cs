@@ -8,6 +8,7 @@ using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.BusinessLogic.Objects;
 
 using FingerPrint = BriveTor.ASM.BusinessLogic.Objects.Fingerprint;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 namespace BriveTor.ASM.BusinessLogic
 {

@@ -180,7 +180,7 @@ public class FileAnalysis : BriveTor.ASM.Common.BusinessLogic.Entity<asm_fileinf
    ServiceHelper sh = new ServiceHelper(task_tr.DBL_Transaction.DBConfiguration, task_tr.Token);
    using (sh.Transaction)
    {
-    sh.Transaction.BeginTran(Transaction.TransactionLengthEnum.ShortRunning);
+    sh.Transaction.BeginTran(Transaction.TransactionLengthEnum.Short);
     ProcessingTask task = new ProcessingTask(sh.Transaction, task_id);
 
     int tries = 600;
@@ -1584,7 +1584,7 @@ public class FileAnalysis : BriveTor.ASM.Common.BusinessLogic.Entity<asm_fileinf
 
   using (ServiceHelper sh = new ServiceHelper(task_tr.DBL_Transaction.DBConfiguration, task_tr.Token))
   {
-   sh.Transaction.BeginTran(Transaction.TransactionLengthEnum.ShortRunning);
+   sh.Transaction.BeginTran(Transaction.TransactionLengthEnum.Short);
    ProcessingTask task = new ProcessingTask(sh.Transaction, task_id);
 
    bool doesGuidIdentifierExist = asm_application.DoesGuidIdentifierExist(sh.Transaction.DBL_Transaction, guid_identifier);
@@ -1785,7 +1785,7 @@ public class FileAnalysis : BriveTor.ASM.Common.BusinessLogic.Entity<asm_fileinf
 
   using (ServiceHelper sh = new ServiceHelper(task_tr.DBL_Transaction.DBConfiguration, task_tr.Token))
   {
-   sh.Transaction.BeginTran(Transaction.TransactionLengthEnum.ShortRunning);
+   sh.Transaction.BeginTran(Transaction.TransactionLengthEnum.Short);
    ProcessingTask task = new ProcessingTask(sh.Transaction, task_id);
 
    bool doesGuidIdentifierExist = asm_application.DoesGuidIdentifierExist(sh.Transaction.DBL_Transaction, guid_identifier);

@@ -11,6 +11,7 @@ using BriveTor.ASM.Common.Exceptions;
 using BriveTor.ASM.BusinessLogic.Objects.Relationships;
 using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
 using BusinessObjects = BriveTor.ASM.BusinessLogic.Objects;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 namespace BriveTor.ASM.BusinessLogic.Relationships
     {

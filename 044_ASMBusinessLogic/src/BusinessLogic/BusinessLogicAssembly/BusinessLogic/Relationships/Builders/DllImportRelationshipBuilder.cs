@@ -89,7 +89,7 @@ namespace BriveTor.ASM.BusinessLogic.Relationships.Builders
 			description.AppendFormat("File {0} depends upon file {1} because it imports functions: ", first_row._left_filename, first_row._right_filename);
 			foreach (MyView row in related_rows)
 			{
-				description.AppendFormat(Environment.NewLine + "\t{0}", row._imported_fn);
+				description.AppendFormat(System.Environment.NewLine + "\t{0}", row._imported_fn);
 			}
 			
 			FileInfoActor left_actor = FileInfoActor.EnsureActorExists(tr, related_rows[0]._left_fileinfo_id, first_row._left_filename);
