@@ -222,7 +222,7 @@ namespace BriveTor.ASM.BusinessLogic
         // Attach extra data to an App
         public int AttachExtraDataEx_FromQueue(Transaction tr, int queue_item_id)
         {
-            ProcessingQueueItem pqi = ProcessingQueue.GetSingleQueueItem(tr, queue_item_id, ProcessingQueueItem.Queues.Normal, ProcessingQueueItem.QueueStatus.Deferred);
+            ProcessingQueueItem pqi = ProcessingQueue.GetSingleQueueItem(tr, queue_item_id, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.Deferred);
 
             // No Task ID, discard item in the queue
             if (pqi.TaskID != null)
@@ -257,7 +257,7 @@ namespace BriveTor.ASM.BusinessLogic
                     };
 
                     var ptp = new ProcessingTaskProcessor(_attach_extra_data_task, tr, new object[] { tp });
-                    ProcessingQueue.UpdateQueueItemStatus(tr, queue_item_id, ProcessingQueueItem.Queues.Normal, ProcessingQueueItem.QueueStatus.Processing);
+                    ProcessingQueue.UpdateQueueItemStatus(tr, queue_item_id, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.Processing);
 
                     ptp.Start(queued_task);
 
@@ -265,13 +265,13 @@ namespace BriveTor.ASM.BusinessLogic
                 }
                 else
                 {
-                    ProcessingQueue.UpdateQueueItemStatus(tr, queue_item_id, ProcessingQueueItem.Queues.Normal, ProcessingQueueItem.QueueStatus.Discarded);
+                    ProcessingQueue.UpdateQueueItemStatus(tr, queue_item_id, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.Discarded);
                     return 0;
                 }
             }
             else
             {
-                ProcessingQueue.UpdateQueueItemStatus(tr, queue_item_id, ProcessingQueueItem.Queues.Normal, ProcessingQueueItem.QueueStatus.Discarded);
+                ProcessingQueue.UpdateQueueItemStatus(tr, queue_item_id, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.Discarded);
             }
 
             return 0;
@@ -329,7 +329,7 @@ namespace BriveTor.ASM.BusinessLogic
                 login = usr.DELEntity.login
             };
             new_task.Create(tr);
-            ProcessingQueue.AddQueueItem(tr, new_task.key_id, aedParams, ProcessingQueueItem.ProductOperation.ExtraData);
+            ProcessingQueue.AddQueueItem(tr, new_task.key_id, aedParams, ProcessingQueueItem.ProductOperation.AttachExtraData);
 
             return new_task.key_id;
         }

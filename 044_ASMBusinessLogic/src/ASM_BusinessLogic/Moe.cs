@@ -37,7 +37,7 @@ namespace BriveTor.ASM.BusinessLogic
         public static int QueueImport(Transaction transaction, string token, string description, byte[] hash)
         {
             return GenericData.QueueImport(transaction, token, DescriptionPrefix + description, hash,
-                ProcessingQueueItem.ProductOperation.ImportManagedEnvironmentData, new MoeDataProcessor());
+                ProcessingQueueItem.ProductOperation.LoadManagedEnvironmentData, new MoeDataProcessor());
         }
 
         public static DateTime GetLatestImport(Transaction transaction)

@@ -49,11 +49,11 @@ namespace BriveTor.ASM.BusinessLogic
 
                 analysis_opid = ProcessingQueue.GetOperationID(tran, ProcessingQueueItem.ProductOperation.Analysis);
                 applicationload_opid = ProcessingQueue.GetOperationID(tran, ProcessingQueueItem.ProductOperation.ApplicationLoad);
-                assigngroups_opid = ProcessingQueue.GetOperationID(tran, ProcessingQueueItem.ProductOperation.AssignGroups);
+                assigngroups_opid = ProcessingQueue.GetOperationID(tran, ProcessingQueueItem.ProductOperation.AssignApplicationGroups);
                 attachextra_opid = ProcessingQueue.GetOperationID(tran, ProcessingQueueItem.ProductOperation.AttachExtraData);
                 import_opid = ProcessingQueue.GetOperationID(tran, ProcessingQueueItem.ProductOperation.Import);
-                loadruntime_opid = ProcessingQueue.GetOperationID(tran, ProcessingQueueItem.ProductOperation.LoadRuntime);
-                loadsecurity_opid = ProcessingQueue.GetOperationID(tran, ProcessingQueueItem.ProductOperation.LoadSecurity);
+                loadruntime_opid = ProcessingQueue.GetOperationID(tran, ProcessingQueueItem.ProductOperation.LoadRunTimeAnalysis);
+                loadsecurity_opid = ProcessingQueue.GetOperationID(tran, ProcessingQueueItem.ProductOperation.LoadSecurityData);
 
                 queued_statusid = ProcessingQueue.GetStatusID(tran, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.Queued);
                 completed_statusid = ProcessingQueue.GetStatusID(tran, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.Completed);

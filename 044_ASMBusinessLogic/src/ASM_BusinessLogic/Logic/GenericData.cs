@@ -143,7 +143,7 @@ namespace BriveTor.ASM.BusinessLogic
             {
                 ProcessingQueueItem queue_item = ProcessingQueue.GetSingleQueueItem(transaction,
                     queue_item_id,
-                    ProcessingQueueItem.Queues.DELQueue,
+                    ProcessingQueueItem.Queues.ProcessingQueue,
                     ProcessingQueueItem.QueueStatus.Collected);
 
                 if (queue_item.TaskID != null)
@@ -167,7 +167,7 @@ namespace BriveTor.ASM.BusinessLogic
                         ProcessingTaskProcessor itp = new ProcessingTaskProcessor(Import, transaction, param.upload_id, processor);
                         {
                             ProcessingQueue.UpdateQueueItemStatus(transaction, queue_item_id,
-                        ProcessingQueueItem.Queues.DELQueue,
+                        ProcessingQueueItem.Queues.ProcessingQueue,
                         ProcessingQueueItem.QueueStatus.Pending);
 
                             itp.Start(task);
@@ -181,7 +181,7 @@ namespace BriveTor.ASM.BusinessLogic
                 if (!success)
                 {
                     ProcessingQueue.UpdateQueueItemStatus(transaction, queue_item_id,
-                        ProcessingQueueItem.Queues.DELQueue,
+                        ProcessingQueueItem.Queues.ProcessingQueue,
                         ProcessingQueueItem.QueueStatus.Failed);
                 }
             }

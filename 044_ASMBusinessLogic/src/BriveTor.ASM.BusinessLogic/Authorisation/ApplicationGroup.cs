@@ -601,7 +601,7 @@ namespace BriveTor.ASM.BusinessLogic
             t.Create(tran);
            
             // Add the item to the queue
-            ProcessingQueue.AddQueueItem(tran, t.key_id, aGroupParams, ProcessingQueueItem.ProductOperation.AddApplicationToMultipleGroups);
+            ProcessingQueue.AddQueueItem(tran, t.key_id, aGroupParams, ProcessingQueueItem.ProductOperation.AssignApplicationGroups);
             
 
             return t.key_id;
@@ -610,7 +610,7 @@ namespace BriveTor.ASM.BusinessLogic
         static public int AddApplicationsToMultipleGroups_FromQueue(Transaction tran, string token, int queue_item_id)
         {
             // 1. Get the item out of the queue
-            var item = ProcessingQueue.GetSingleQueueItem(tran, queue_item_id, ProcessingQueueItem.Queues.Inbound, ProcessingQueueItem.QueueStatus.Processing);
+            var item = ProcessingQueue.GetSingleQueueItem(tran, queue_item_id, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.Processing);
 
             if (item.TaskID != null)
             {
@@ -640,7 +640,7 @@ namespace BriveTor.ASM.BusinessLogic
                     ProcessingTaskProcessor p = new ProcessingTaskProcessor(_add_applications_to_multiple_groups, tran, new object[] { aGroupParams.application_group_id_list, aGroupParams.guid_identifiers });
                     
                     // Record that the thing is going
-                    ProcessingQueue.UpdateQueueItemStatus(tran, queue_item_id, ProcessingQueueItem.Queues.Inbound, ProcessingQueueItem.QueueStatus.Completed);
+                    ProcessingQueue.UpdateQueueItemStatus(tran, queue_item_id, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.Completed);
 
                     // Start
                     p.Start(task);
@@ -648,13 +648,13 @@ namespace BriveTor.ASM.BusinessLogic
                 }
                 else
                 {
-                    ProcessingQueue.UpdateQueueItemStatus(tran, queue_item_id, ProcessingQueueItem.Queues.Inbound, ProcessingQueueItem.QueueStatus.Error);
+                    ProcessingQueue.UpdateQueueItemStatus(tran, queue_item_id, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.Failed);
                     return 0;
                 }  
             }
             else
             {
-                ProcessingQueue.UpdateQueueItemStatus(tran, queue_item_id, ProcessingQueueItem.Queues.Inbound, ProcessingQueueItem.QueueStatus.Error);
+                ProcessingQueue.UpdateQueueItemStatus(tran, queue_item_id, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.Failed);
                 return 0;
             }
         }

@@ -526,7 +526,7 @@ namespace BriveTor.ASM.BusinessLogic
         {
             prod_task task = CreateTask(true);
 
-            ProcessingQueue.AddQueueItem(base.Transaction, task.key_id, null, ProcessingQueueItem.ProductOperation.OutlookPST);
+            ProcessingQueue.AddQueueItem(base.Transaction, task.key_id, null, ProcessingQueueItem.ProductOperation.PlatformMaintenance);
             return task.key_id;
         }
 
@@ -545,11 +545,11 @@ namespace BriveTor.ASM.BusinessLogic
 
         private prod_task InitFromQueue()
         {
-            ProcessingQueueItem item = ProcessingQueue.GetSingleQueueItem(base.Transaction, _queue_id.Value, ProcessingQueueItem.Queues.Main, ProcessingQueueItem.QueueStatus.ReadyForProcessing);
+            ProcessingQueueItem item = ProcessingQueue.GetSingleQueueItem(base.Transaction, _queue_id.Value, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.ReadyForProcessing);
 
             if (item.TaskID == null)
             {
-                ProcessingQueue.UpdateQueueItemStatus(base.Transaction, _queue_id.Value, ProcessingQueueItem.Queues.Main, ProcessingQueueItem.QueueStatus.Failed);
+                ProcessingQueue.UpdateQueueItemStatus(base.Transaction, _queue_id.Value, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.Failed);
                 return null; // could not get the task id. This is really really bad but its set to fail without an exception.
             }
 
@@ -559,13 +559,13 @@ namespace BriveTor.ASM.BusinessLogic
 
             if (tasks.Length == 0)
             {
-                ProcessingQueue.UpdateQueueItemStatus(base.Transaction, _queue_id.Value, ProcessingQueueItem.Queues.Main, ProcessingQueueItem.QueueStatus.Failed);
+                ProcessingQueue.UpdateQueueItemStatus(base.Transaction, _queue_id.Value, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.Failed);
                 return null; // no task found, this really really bad, but its set to fail without an exception.
             }
 
             task = tasks[0];
 
-            ProcessingQueue.UpdateQueueItemStatus(base.Transaction, _queue_id.Value, ProcessingQueueItem.Queues.Main, ProcessingQueueItem.QueueStatus.Queued);
+            ProcessingQueue.UpdateQueueItemStatus(base.Transaction, _queue_id.Value, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.Queued);
             return task;
         }
 

@@ -8,7 +8,8 @@ namespace BriveTor.ASM.BusinessLogic.Objects
     {
         public enum Queues
         {
-            ImportQueue
+            ImportQueue,
+            ProcessingQueue
         }
 
         public enum QueueStatus
@@ -16,7 +17,14 @@ namespace BriveTor.ASM.BusinessLogic.Objects
             Processing,
             Queued,
             Completed,
-            All
+            All,
+            Failed,
+            New,
+            Deferred,
+            ReadyForProcessing,
+            Discarded,
+            Pending,
+            Collected
         }
 
         public enum ProductOperation
@@ -29,7 +37,8 @@ namespace BriveTor.ASM.BusinessLogic.Objects
             LoadSecurityData,
             AssignApplicationGroups,
             LoadManagedEnvironmentData,
-            PlatformMaintenance
+            PlatformMaintenance,
+            LoadFileAnalysis
         }
 
         private Int32 queue_item_id;

@@ -71,7 +71,7 @@ public class FileAnalysis : BriveTor.ASM.Common.BusinessLogic.Entity<asm_fileinf
  public static int LoadFromQueue(Transaction transaction, int queue_item_id)
  {
   ProcessingQueueItem queueItem = ProcessingQueue.GetSingleQueueItem(transaction, queue_item_id,
-    ProcessingQueueItem.Queues.PreProcessQueue,
+    ProcessingQueueItem.Queues.ProcessingQueue,
     ProcessingQueueItem.QueueStatus.Queued);
 
   if (queueItem.TaskID != null)
@@ -95,7 +95,7 @@ public class FileAnalysis : BriveTor.ASM.Common.BusinessLogic.Entity<asm_fileinf
     LoadParams sp = new LoadParams(new System.IO.MemoryStream(packet.doc), packet.is_os_snap, queue_item_id);
     ProcessingTaskProcessor load_processor = new ProcessingTaskProcessor(FileAnalysis._load, transaction, new object[] { sp });
 
-    ProcessingQueue.UpdateQueueItemStatus(transaction, queue_item_id, ProcessingQueueItem.Queues.PreProcessQueue, ProcessingQueueItem.QueueStatus.Processing);
+    ProcessingQueue.UpdateQueueItemStatus(transaction, queue_item_id, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.Processing);
     load_processor.Start(task);
 
     return task.task_id;
@@ -103,14 +103,14 @@ public class FileAnalysis : BriveTor.ASM.Common.BusinessLogic.Entity<asm_fileinf
    else
    {
     ProcessingQueue.UpdateQueueItemStatus(transaction, queue_item_id,
-      ProcessingQueueItem.Queues.PreProcessQueue,
+      ProcessingQueueItem.Queues.ProcessingQueue,
       ProcessingQueueItem.QueueStatus.Failed);
    }
   }
   else
   {
    ProcessingQueue.UpdateQueueItemStatus(transaction, queue_item_id,
-    ProcessingQueueItem.Queues.PreProcessQueue,
+    ProcessingQueueItem.Queues.ProcessingQueue,
     ProcessingQueueItem.QueueStatus.Failed);
   }
 
@@ -1517,7 +1517,7 @@ public class FileAnalysis : BriveTor.ASM.Common.BusinessLogic.Entity<asm_fileinf
  public static int LoadRunTimeAnalysis_FromQueue(Transaction tran, int queue_item_id)
  {
   ProcessingQueueItem queueItem = ProcessingQueue.GetSingleQueueItem(tran, queue_item_id,
-    ProcessingQueueItem.Queues.PreProcessQueue,
+    ProcessingQueueItem.Queues.ProcessingQueue,
     ProcessingQueueItem.QueueStatus.Queued);
 
   if ( queueItem.TaskID != null )
@@ -1538,18 +1538,18 @@ public class FileAnalysis : BriveTor.ASM.Common.BusinessLogic.Entity<asm_fileinf
     packet = (RuntimeAnalysisLoadParams) ProcessingQueueData.ByteArrayToObject<RuntimeAnalysisLoadParams>(queueData);
     ProcessingTaskProcessor load_processor = new ProcessingTaskProcessor(FileAnalysis._load_runtime, tran, new object [] {packet.doc, packet.guididentifier});
 
-    ProcessingQueue.UpdateQueueItemStatus(tran, queue_item_id, ProcessingQueueItem.Queues.PreProcessQueue, ProcessingQueueItem.QueueStatus.Processing);
+    ProcessingQueue.UpdateQueueItemStatus(tran, queue_item_id, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.Processing);
     load_processor.Start(task);    
     return task.task_id;
    }
    else
    {
-    ProcessingQueue.UpdateQueueItemStatus(tran, queue_item_id, ProcessingQueueItem.Queues.PreProcessQueue, ProcessingQueueItem.QueueStatus.Failed);
+    ProcessingQueue.UpdateQueueItemStatus(tran, queue_item_id, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.Failed);
    }
   }
   else
   {
-   ProcessingQueue.UpdateQueueItemStatus(tran, queue_item_id, ProcessingQueueItem.Queues.PreProcessQueue, ProcessingQueueItem.QueueStatus.Failed);
+   ProcessingQueue.UpdateQueueItemStatus(tran, queue_item_id, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.Failed);
   }
 
   return 0;
@@ -1686,7 +1686,7 @@ public class FileAnalysis : BriveTor.ASM.Common.BusinessLogic.Entity<asm_fileinf
  public static int LoadSecurityData_FromQueue(Transaction tran, int queue_item_id)
  {
   ProcessingQueueItem queueItem = ProcessingQueue.GetSingleQueueItem(tran, queue_item_id,
-    ProcessingQueueItem.Queues.PreProcessQueue,
+    ProcessingQueueItem.Queues.ProcessingQueue,
     ProcessingQueueItem.QueueStatus.Queued);
 
   if ( queueItem.TaskID != null )
@@ -1707,7 +1707,7 @@ public class FileAnalysis : BriveTor.ASM.Common.BusinessLogic.Entity<asm_fileinf
     packet = (SecurityDataParams) ProcessingQueueData.ByteArrayToObject<SecurityDataParams>(queueData);
 
     ProcessingTaskProcessor load_processor = new ProcessingTaskProcessor(FileAnalysis._load_security, tran, new object [] {packet.doc, packet.guididentifier, packet.identifier});
-    ProcessingQueue.UpdateQueueItemStatus(tran, queue_item_id, ProcessingQueueItem.Queues.PreProcessQueue, ProcessingQueueItem.QueueStatus.Processing);
+    ProcessingQueue.UpdateQueueItemStatus(tran, queue_item_id, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.Processing);
     load_processor.Start(task);
     
     return task.task_id;
@@ -1715,14 +1715,14 @@ public class FileAnalysis : BriveTor.ASM.Common.BusinessLogic.Entity<asm_fileinf
    else
    {
     ProcessingQueue.UpdateQueueItemStatus(tran, queue_item_id,
-      ProcessingQueueItem.Queues.PreProcessQueue,
+      ProcessingQueueItem.Queues.ProcessingQueue,
       ProcessingQueueItem.QueueStatus.Failed);
    }
   }
   else
   {
    ProcessingQueue.UpdateQueueItemStatus(tran, queue_item_id,
-    ProcessingQueueItem.Queues.PreProcessQueue,
+    ProcessingQueueItem.Queues.ProcessingQueue,
     ProcessingQueueItem.QueueStatus.Failed);
   }
 

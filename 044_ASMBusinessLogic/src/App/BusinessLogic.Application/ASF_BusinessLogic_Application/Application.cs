@@ -87,7 +87,7 @@ namespace BriveTor.ASM.BusinessLogic
 				_prms.gzipped_unknown_msi_tables = new byte[_gzipped_unknown_msi_tables.Length];
 				_gzipped_unknown_msi_tables.Read(_prms.gzipped_unknown_msi_tables, 0, (int)_gzipped_unknown_msi_tables.Length);
 				
-    			ProcessingQueue.AddQueueItem(tran, task.key_id, _prms, ProcessingQueueItem.ProductOperation.MsiLoad);
+    			ProcessingQueue.AddQueueItem(tran, task.key_id, _prms, ProcessingQueueItem.ProductOperation.ApplicationLoad);
     			
     			return task.key_id;
     		}
@@ -131,13 +131,13 @@ namespace BriveTor.ASM.BusinessLogic
     		
 			private EntityLayer.prod_task InitFromQueue(Transaction tran)
 			{
-				var queue_item = ProcessingQueue.GetSingleQueueItem(tran, _queue_id.Value, ProcessingQueueItem.Queues.ApplicationLoad, ProcessingQueueItem.QueueStatus.Failed);
+				var queue_item = ProcessingQueue.GetSingleQueueItem(tran, _queue_id.Value, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.Failed);
 				
 				EntityLayer.prod_task task;
 				
 				if(queue_item.TaskID == null)
 				{
-					ProcessingQueue.UpdateQueueItemStatus(tran, _queue_id.Value, ProcessingQueueItem.Queues.ApplicationLoad, ProcessingQueueItem.QueueStatus.New);
+					ProcessingQueue.UpdateQueueItemStatus(tran, _queue_id.Value, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.New);
 					return null;
 				}
 					
@@ -147,7 +147,7 @@ namespace BriveTor.ASM.BusinessLogic
 				
 				if(search.Length == 0)
 				{
-					ProcessingQueue.UpdateQueueItemStatus(tran, _queue_id.Value, ProcessingQueueItem.Queues.ApplicationLoad, ProcessingQueueItem.QueueStatus.New);
+					ProcessingQueue.UpdateQueueItemStatus(tran, _queue_id.Value, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.New);
 					return null;
 				}
 				
@@ -157,7 +157,7 @@ namespace BriveTor.ASM.BusinessLogic
 				
 				if(prms == null)
 				{
-					ProcessingQueue.UpdateQueueItemStatus(tran, _queue_id.Value, ProcessingQueueItem.Queues.ApplicationLoad, ProcessingQueueItem.QueueStatus.New);
+					ProcessingQueue.UpdateQueueItemStatus(tran, _queue_id.Value, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.New);
 					return null;
 				}
 				
@@ -171,7 +171,7 @@ namespace BriveTor.ASM.BusinessLogic
 				
 				_loaded_by = queue_item.Username;
 				
-				ProcessingQueue.UpdateQueueItemStatus(tran, _queue_id.Value, ProcessingQueueItem.Queues.ApplicationLoad, ProcessingQueueItem.QueueStatus.Processing);
+				ProcessingQueue.UpdateQueueItemStatus(tran, _queue_id.Value, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.Processing);
 				
 				return task;
 			}

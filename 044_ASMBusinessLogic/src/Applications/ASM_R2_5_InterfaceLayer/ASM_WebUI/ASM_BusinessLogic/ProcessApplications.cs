@@ -46,7 +46,7 @@ namespace BriveTor.ASM.BusinessLogic
         {
             Logger.In();
 
-            ProcessingQueueItem qitem = ProcessingQueue.GetSingleQueueItem(transaction, queue_item_id, ProcessingQueueItem.Queues.PreProcess, ProcessingQueueItem.QueueStatus.Processing);
+            ProcessingQueueItem qitem = ProcessingQueue.GetSingleQueueItem(transaction, queue_item_id, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.Processing);
 
             // the task would have already been created when this queue item was added to the queue as a report has to be scheduled
             if (qitem.TaskID != null)
@@ -68,7 +68,7 @@ namespace BriveTor.ASM.BusinessLogic
                     ProcessAplications pa = new ProcessAplications();
                     ProcessingTaskProcessor ptp = new ProcessingTaskProcessor(pa._process_applications, transaction, task_state);
 
-                    ProcessingQueue.UpdateQueueItemStatus(transaction, queue_item_id, ProcessingQueueItem.Queues.PreProcess, ProcessingQueueItem.QueueStatus.Completed);
+                    ProcessingQueue.UpdateQueueItemStatus(transaction, queue_item_id, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.Completed);
 
                     ptp.Start(task);
 
@@ -77,13 +77,13 @@ namespace BriveTor.ASM.BusinessLogic
                     return task.task_id;
                 }
 
-                ProcessingQueue.UpdateQueueItemStatus(transaction, queue_item_id, ProcessingQueueItem.Queues.PreProcess, ProcessingQueueItem.QueueStatus.TerminatedWithError);
+                ProcessingQueue.UpdateQueueItemStatus(transaction, queue_item_id, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.Failed);
                 Logger.WriteLine("ProcessApplications queued item set to completed.");
             }
 
             else
             {
-                ProcessingQueue.UpdateQueueItemStatus(transaction, queue_item_id, ProcessingQueueItem.Queues.PreProcess, ProcessingQueueItem.QueueStatus.TerminatedWithError);
+                ProcessingQueue.UpdateQueueItemStatus(transaction, queue_item_id, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.Failed);
                 Logger.WriteLine("ProcessApplications queued item set to completed.");
             }
 

@@ -1786,67 +1786,67 @@ namespace BriveTor.ASM.BusinessLogic
                 switch ((int)row["analysis_rag"])
                 {
                     case -1:
-                        ragsPerModule.analysis_rag = ReportedApplicationRag.NO_RAG;
+                        ragsPerModule.analysis_rag = ReportedApplicationRag.Unanalyzed;
                         break;
                     case 0:
-                        ragsPerModule.analysis_rag = ReportedApplicationRag.GREEN;
+                        ragsPerModule.analysis_rag = ReportedApplicationRag.Green;
                         break;
                     case 5:
-                        ragsPerModule.analysis_rag = ReportedApplicationRag.AMBER;
+                        ragsPerModule.analysis_rag = ReportedApplicationRag.Amber;
                         break;
                     case 10:
-                        ragsPerModule.analysis_rag = ReportedApplicationRag.RED;
+                        ragsPerModule.analysis_rag = ReportedApplicationRag.Red;
                         break;
                     case 99:
-                        ragsPerModule.analysis_rag = ReportedApplicationRag.NOT_EXIST;
+                        ragsPerModule.analysis_rag = ReportedApplicationRag.Unanalyzed;
                         break;
                     default:
-                        ragsPerModule.analysis_rag = ReportedApplicationRag.NO_RAG;
+                        ragsPerModule.analysis_rag = ReportedApplicationRag.Unanalyzed;
                         break;
                 }
 
                 switch ((int)row["custom_rag"])
                 {
                     case -1:
-                        ragsPerModule.customized_rag = ReportedApplicationRag.NO_RAG;
+                        ragsPerModule.customized_rag = ReportedApplicationRag.Unanalyzed;
                         break;
                     case 0:
-                        ragsPerModule.customized_rag = ReportedApplicationRag.GREEN;
+                        ragsPerModule.customized_rag = ReportedApplicationRag.Green;
                         break;
                     case 5:
-                        ragsPerModule.customized_rag = ReportedApplicationRag.AMBER;
+                        ragsPerModule.customized_rag = ReportedApplicationRag.Amber;
                         break;
                     case 10:
-                        ragsPerModule.customized_rag = ReportedApplicationRag.RED;
+                        ragsPerModule.customized_rag = ReportedApplicationRag.Red;
                         break;
                     case 99:
                     case -100:
-                        ragsPerModule.customized_rag = ReportedApplicationRag.NOT_EXIST;
+                        ragsPerModule.customized_rag = ReportedApplicationRag.Unanalyzed;
                         break;
                     default:
-                        ragsPerModule.customized_rag = ReportedApplicationRag.NO_RAG;
+                        ragsPerModule.customized_rag = ReportedApplicationRag.Unanalyzed;
                         break;
                 }
 
                 switch ((int)row["overall_rag"])
                 {
                     case -1:
-                        ragsPerModule.overall_rag = ReportedApplicationRag.NO_RAG;
+                        ragsPerModule.overall_rag = ReportedApplicationRag.Unanalyzed;
                         break;
                     case 0:
-                        ragsPerModule.overall_rag = ReportedApplicationRag.GREEN;
+                        ragsPerModule.overall_rag = ReportedApplicationRag.Green;
                         break;
                     case 5:
-                        ragsPerModule.overall_rag = ReportedApplicationRag.AMBER;
+                        ragsPerModule.overall_rag = ReportedApplicationRag.Amber;
                         break;
                     case 10:
-                        ragsPerModule.overall_rag = ReportedApplicationRag.RED;
+                        ragsPerModule.overall_rag = ReportedApplicationRag.Red;
                         break;
                     case 99:
-                        ragsPerModule.overall_rag = ReportedApplicationRag.NOT_EXIST;
+                        ragsPerModule.overall_rag = ReportedApplicationRag.Unanalyzed;
                         break;
                     default:
-                        ragsPerModule.overall_rag = ReportedApplicationRag.NO_RAG;
+                        ragsPerModule.overall_rag = ReportedApplicationRag.Unanalyzed;
                         break;
                 }
 
@@ -1881,16 +1881,16 @@ namespace BriveTor.ASM.BusinessLogic
                     switch ((int)row["ext_rag"])
                     {
                         case 0:
-                            ragsPerModule.external_rag = ReportedApplicationRag.GREEN;
+                            ragsPerModule.external_rag = ReportedApplicationRag.Green;
                             break;
                         case 5:
-                            ragsPerModule.external_rag = ReportedApplicationRag.AMBER;
+                            ragsPerModule.external_rag = ReportedApplicationRag.Amber;
                             break;
                         case 10:
-                            ragsPerModule.external_rag = ReportedApplicationRag.RED;
+                            ragsPerModule.external_rag = ReportedApplicationRag.Red;
                             break;
                         default:
-                            ragsPerModule.external_rag = ReportedApplicationRag.NO_RAG;
+                            ragsPerModule.external_rag = ReportedApplicationRag.Unanalyzed;
                             break;
                     }
                 }
@@ -1917,35 +1917,35 @@ namespace BriveTor.ASM.BusinessLogic
                     }
                 }
 
-                if (ragsPerModule.overall_rag == ReportedApplicationRag.NO_RAG)
+                if (ragsPerModule.overall_rag == ReportedApplicationRag.Unanalyzed)
                 {
-                    ragsPerModule.max_action_rag = ReportedApplicationRag.NO_RAG;
+                    ragsPerModule.max_action_rag = ReportedApplicationRag.Unanalyzed;
                 }
-                else if (ragsPerModule.overall_rag == ReportedApplicationRag.NOT_EXIST)
+                else if (ragsPerModule.overall_rag == ReportedApplicationRag.Unanalyzed)
                 {
-                    ragsPerModule.max_action_rag = ReportedApplicationRag.NOT_EXIST;
+                    ragsPerModule.max_action_rag = ReportedApplicationRag.Unanalyzed;
                 }
                 else
                 {
                     switch ((int)row["max_post_action_rag"])
                     {
                         case -1:
-                            ragsPerModule.max_action_rag = ReportedApplicationRag.NO_RAG;
+                            ragsPerModule.max_action_rag = ReportedApplicationRag.Unanalyzed;
                             break;
                         case 0:
-                            ragsPerModule.max_action_rag = ReportedApplicationRag.GREEN;
+                            ragsPerModule.max_action_rag = ReportedApplicationRag.Green;
                             break;
                         case 5:
-                            ragsPerModule.max_action_rag = ReportedApplicationRag.AMBER;
+                            ragsPerModule.max_action_rag = ReportedApplicationRag.Amber;
                             break;
                         case 10:
-                            ragsPerModule.max_action_rag = ReportedApplicationRag.RED;
+                            ragsPerModule.max_action_rag = ReportedApplicationRag.Red;
                             break;
                         case 99:
-                            ragsPerModule.max_action_rag = ReportedApplicationRag.NOT_EXIST;
+                            ragsPerModule.max_action_rag = ReportedApplicationRag.Unanalyzed;
                             break;
                         default:
-                            ragsPerModule.max_action_rag = ReportedApplicationRag.NO_RAG;
+                            ragsPerModule.max_action_rag = ReportedApplicationRag.Unanalyzed;
                             break;
                     }
                 }
