@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using BriveTor.ASM.Common;
+using Version = System.Version;
 
 namespace BriveTor.ASM.Solutions.XenUpgrade.Common
 {

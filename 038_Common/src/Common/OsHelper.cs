@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Strings = BriveTor.ASM.Solutions.Xen.Client.Common.Strings;
 
 namespace BriveTor.ASM.Solutions.XenUpgrade.Common
 {

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using BriveTor.ASM.Common.Interfaces;
 using BriveTor.ASM.Common.WizardFramework.Classes;
 using BriveTor.ASM.Common.WizardFramework.Controls;
-using UIHelper;
+using static BriveTor.ASM.Common.UIHelper;
 
 namespace BriveTor.ASM.Common.WizardFramework {
     public partial class WizardHostWorkFlowForm : Form, IWizardHostBase {

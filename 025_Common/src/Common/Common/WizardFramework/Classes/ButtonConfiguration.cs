@@ -28,7 +28,10 @@ namespace BriveTor.ASM.Common.WizardFramework.Classes
         NOBackNext = 524288,
         BackNoNext = 1048576,
         BackVerbBuildCancel = 2097152,
-        NOBackVerbAnalyzeClose = 4194304
+        NOBackVerbAnalyzeClose = 4194304,
+        BackCloseRequestReboot = 8388608,
+        BackCloseRequestRebootNow = 16777216,
+        CloseRequestReboot = 33554432
     }
 
     [FlagsAttribute]

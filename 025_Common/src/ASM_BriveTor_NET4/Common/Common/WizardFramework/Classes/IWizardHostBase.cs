@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using UIHelper;
+using static BriveTor.ASM.Common.UIHelper;
 
 namespace BriveTor.ASM.Common.WizardFramework.Classes
 {
