@@ -14,7 +14,23 @@ namespace BriveTor.ASM.Common
             IsUpgrade = 4,
             ExistingConfiguration = 5,
             PreviousWebServerDir = 6,
-            MigrationToBriveTor = 7
+            MigrationToBriveTor = 7,
+            AWSPath = 8,
+            CommonRoot = 9,
+            HTTP_IIS_APPLICATION_PATH = 10,
+            IISExpressConfigured = 11,
+            InstallPath = 12,
+            IsExisting = 13,
+            LanroNiaPath = 14,
+            LocalWsDir = 15,
+            Mode = 16,
+            ProductionServer = 17,
+            URLRedirectPath = 18,
+            UpgradeKB = 19,
+            VersionNumber = 20,
+            WebSitePath = 21,
+            WebsiteDirectory = 22,
+            WizardComplete = 23
         }
 
         public static string ACM_DESKTOP_DBNAME

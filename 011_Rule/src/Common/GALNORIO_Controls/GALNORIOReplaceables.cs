@@ -28,7 +28,7 @@ namespace BriveTor.ASM.Common.Controls
             {
                 case CRUDAction.Create:
                     {
-                        GALNORIOReplaceable dlg = new GALNORIOReplaceable();
+                        KeyValueEditor dlg = new KeyValueEditor();
                         while (dlg.ShowDialog(this) == DialogResult.OK)
                         {
                             if (UpdateReplaceable(null, dlg.Key, dlg.Value))
@@ -41,7 +41,7 @@ namespace BriveTor.ASM.Common.Controls
                     if (this.gridReplaceables.SelectedRows.Count == 1)
                     {
                         string old_key = this.gridReplaceables.SelectedRows[0].Cells[0].Value.ToString();
-                        GALNORIOReplaceable dlg = new GALNORIOReplaceable { Value = this.gridReplaceables.SelectedRows[0].Cells[1].Value as string, Key = old_key };
+                        KeyValueEditor dlg = new KeyValueEditor { Value = this.gridReplaceables.SelectedRows[0].Cells[1].Value as string, Key = old_key };
                         while (dlg.ShowDialog(this) == DialogResult.OK)
                         {
                             if (UpdateReplaceable(old_key, dlg.Key, dlg.Value))

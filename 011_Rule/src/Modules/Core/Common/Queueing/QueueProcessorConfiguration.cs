@@ -19,10 +19,10 @@ namespace BriveTor.ASM.Common
 		{
 			try
 			{
-				string current = (string)Registry.GetValue(@"HKEY_LOCAL_MACHINE\" + _lanroNiakey, setting, string.Empty);
+				string current = (string)Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\" + _lanroNiakey, setting, string.Empty);
 				if (current != value)
 				{
-					Microsoft.Win32.RegistryKey subkey = Registry.LocalMachine.CreateSubKey(_lanroNiakey);
+					Microsoft.Win32.RegistryKey subkey = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(_lanroNiakey);
 					if (subkey != null)
 					{
 						subkey.SetValue(setting, value);

@@ -102,59 +102,59 @@ namespace BriveTor.ASM.Common
 
         private static List<string> XenStreamRulesXP = new List<string>
                                                            {
-                                                               Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASCMDLINE_001,
-                                                               Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASFILE_001,
-                                                               Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASFILE_005,
-                                                               Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASCOM_001,
-                                                               Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASIMPORT_XP,
-                                                               Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASFTA_XP,
+                                                               Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASCMDLINE_001,
+                                                               Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASFILE_001,
+                                                               Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASFILE_005,
+                                                               Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASCOM_001,
+                                                               Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASIMPORT_XP,
+                                                               Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASFTA_XP,
                                                            };
 
         private static List<string> XenStreamRulesVista = new List<string>
                                                               {
-                                                                  Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASCMDLINE_002,
-                                                                  Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASFILE_002,
-                                                                  Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASFILE_006,
-                                                                  Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASCOM_002,
-                                                                  Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASIMPORT_VISTA,
-                                                                  Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASFTA_VISTA,
+                                                                  Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASCMDLINE_002,
+                                                                  Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASFILE_002,
+                                                                  Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASFILE_006,
+                                                                  Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASCOM_002,
+                                                                  Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASIMPORT_VISTA,
+                                                                  Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASFTA_VISTA,
                                                               };
         private static List<string> XenStreamRules7 = new List<string>
                                                           {
-                                                              Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASCMDLINE_005,
-                                                              Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASCOM_005,
-                                                              Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASFILE_009,
-                                                              Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASIMPORT_WIN7,
-                                                              Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASFTA_WIN7,
+                                                              Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASCMDLINE_005,
+                                                              Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASCOM_005,
+                                                              Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASFILE_009,
+                                                              Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASIMPORT_WIN7,
+                                                              Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASFTA_WIN7,
                                                           };
 
         private static List<string> XenStreamRules2003 = new List<string>
                                                              {
-                                                                 Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASCMDLINE_003,
-                                                                 Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASFILE_003,
-                                                                 Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASFILE_007,
-                                                                 Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASCOM_003,
-                                                                 Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASIMPORT_2003,
-                                                                 Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASFTA_2003,
+                                                                 Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASCMDLINE_003,
+                                                                 Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASFILE_003,
+                                                                 Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASFILE_007,
+                                                                 Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASCOM_003,
+                                                                 Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASIMPORT_2003,
+                                                                 Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASFTA_2003,
                                                              };
 
         private static List<string> XenStreamRules2008 = new List<string>
                                                              {
-                                                                 Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASCMDLINE_004,
-                                                                 Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASFILE_004,
-                                                                 Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASFILE_008,
-                                                                 Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASCOM_004,
-                                                                 Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASIMPORT_2008,
-                                                                 Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASFTA_2008,
+                                                                 Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASCMDLINE_004,
+                                                                 Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASFILE_004,
+                                                                 Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASFILE_008,
+                                                                 Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASCOM_004,
+                                                                 Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASIMPORT_2008,
+                                                                 Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASFTA_2008,
                                                              };
         
         private static List<string> XenStreamRules2008R2 = new List<string>
                                                                {
-                                                                   Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASCMDLINE_WIN2008R2,
-                                                                   Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASFILE_WIN2008R2,
-                                                                   Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASCOM_WIN2008R2,
-                                                                   Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASIMPORT_2008R2,
-                                                                   Common.RMA.ASM_XenDesktop_StreamingModule.RuleNames.CASFTA_2008R2,
+                                                                   Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASCMDLINE_WIN2008R2,
+                                                                   Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASFILE_WIN2008R2,
+                                                                   Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASCOM_WIN2008R2,
+                                                                   Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASIMPORT_2008R2,
+                                                                   Common.RMA.ASM_ObrotroAppStreamModule.RuleNames.CASFTA_2008R2,
                                                                };
        
         private static List<string> XenAppRules2003 = new List<string>
