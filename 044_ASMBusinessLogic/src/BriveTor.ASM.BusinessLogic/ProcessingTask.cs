@@ -10,10 +10,11 @@ using SBO = BriveTor.ASM.BusinessLogic.Objects;
 using DEL = BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.DataLayer.StoredProcedure;
 using System.Data;
+using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
 
 namespace BriveTor.ASM.BusinessLogic
 {
-    public class ProcessingTask : Entity<prod_task>
+    public class ProcessingTask : Common.BusinessLogic.Entity<prod_task>
     {
         public ProcessingTask(Transaction tr) : base(tr)
         {

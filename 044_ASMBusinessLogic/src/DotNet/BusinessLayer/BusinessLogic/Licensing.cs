@@ -10,15 +10,13 @@ using System.Xml;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.Tuples.Generic;
 using BriveTor.ASM.Licensing.Client;
+using LicenseEntitlement = BriveTor.ASM.Licensing.Client.LicenseEntitlement;
 using BriveTor.ASM.Licensing.Server;
 using BriveTor.ASM.BusinessLogic.Reporting;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common.Exceptions;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.DataLayer.EntityLayer;
-using BriveTor.ASM.BusinessLogic.Queries;
-using BriveTor.ASM.BusinessLogic.Reporting.Queries;
-using BriveTor.ASM.BusinessLogic.Caching;
 
 namespace BriveTor.ASM.BusinessLogic
 {
