@@ -7,9 +7,9 @@ namespace BriveTor.ASM.Common.DataSets
     /// Typed DataSet of the repository overview: the dynamic columns (one per analysis module)
     /// that repository_overview.GetDynamicColumns reads and the overview summary unions.
     /// </summary>
-    public partial class RepositoryOverviewDataSet : DataSet
+    public class RepositoryOverviewDataSet : DataSet
     {
-        public partial class DynamicColumnDataTable : TypedTableBase<DynamicColumnRow>
+        public class DynamicColumnDataTable : TypedTableBase<DynamicColumnRow>
         {
             public DynamicColumnDataTable()
             {
@@ -28,7 +28,7 @@ namespace BriveTor.ASM.Common.DataSets
             }
         }
 
-        public partial class DynamicColumnRow : DataRow
+        public class DynamicColumnRow : DataRow
         {
             internal DynamicColumnRow(DataRowBuilder builder) : base(builder)
             {
