@@ -1,5 +1,4 @@
 using BriveTor.ASM.Common.Interfaces;
-using BriveTor.ASM.Common.Utils;
 using Microsoft.Win32;
 using System;
 using System.IO;

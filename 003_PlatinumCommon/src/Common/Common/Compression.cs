@@ -1,0 +1,32 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+
+namespace BriveTor.ASM.Common
+{
+    /// <summary>
+    /// Unzips the gzipped data that clients upload and license servers export.
+    /// </summary>
+    public static class Compression
+    {
+        public static void UnGzipBytes(byte[] gzipped, out byte[] data, out int length)
+        {
+            using (MemoryStream unzipped = (MemoryStream)UnGzipBytesToStream(gzipped))
+            {
+                data = unzipped.ToArray();
+                length = data.Length;
+            }
+        }
+
+        public static Stream UnGzipBytesToStream(byte[] gzipped)
+        {
+            MemoryStream unzipped = new MemoryStream();
+            using (GZipStream zip = new GZipStream(new MemoryStream(gzipped), CompressionMode.Decompress))
+            {
+                zip.CopyTo(unzipped);
+            }
+            unzipped.Position = 0;
+            return unzipped;
+        }
+    }
+}
