@@ -8,11 +8,40 @@ namespace ASM_SS
     /// <summary>
     /// Secure storage of the license server: confidential encryption of its data file and of upgrade codes (SE/SD),
     /// keyed hashes of its data (H) and of exported licenses (S), and the hash store of the pre-'imperative.dat' versions.
+    /// The key is this installation's own: made at random on first use and kept, protected for this machine, beside the
+    /// data file. (BriveTor's own key, with which its portal signs transfer files and upgrade codes, is not in the sources:
+    /// those are refused.)
     /// </summary>
     public class SS
     {
-        // the license servers' shared secret: exported licenses and upgrade codes must be readable by every license server.
-        private static readonly byte[] _secret = SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes("BriveTor.ASM.Licensing.Server.SS"));
+        private static byte[] _key;
+
+        private static byte[] Key
+        {
+            get
+            {
+                lock (typeof(SS))
+                {
+                    if (_key == null)
+                    {
+                        string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "BriveTor");
+                        Directory.CreateDirectory(path);
+                        path = Path.Combine(path, "imperative.key");
+                        if (File.Exists(path))
+                        {
+                            _key = ProtectedData.Unprotect(File.ReadAllBytes(path), null, DataProtectionScope.LocalMachine);
+                        }
+                        else
+                        {
+                            _key = new byte[32];
+                            RandomNumberGenerator.Create().GetBytes(_key);
+                            File.WriteAllBytes(path, ProtectedData.Protect(_key, null, DataProtectionScope.LocalMachine));
+                        }
+                    }
+                    return _key;
+                }
+            }
+        }
 
         private int _slot;
 
@@ -35,7 +64,7 @@ namespace ASM_SS
         /// </summary>
         public static byte[] H(string text)
         {
-            using (HMACSHA1 hmac = new HMACSHA1(_secret))
+            using (HMACSHA1 hmac = new HMACSHA1(Key))
             {
                 return hmac.ComputeHash(Encoding.UTF8.GetBytes(text));
             }
@@ -46,7 +75,7 @@ namespace ASM_SS
         /// </summary>
         public static byte[] S(byte[] data)
         {
-            using (HMACSHA256 hmac = new HMACSHA256(_secret))
+            using (HMACSHA256 hmac = new HMACSHA256(Key))
             {
                 return hmac.ComputeHash(data);
             }
@@ -59,7 +88,7 @@ namespace ASM_SS
         {
             using (Aes aes = Aes.Create())
             {
-                aes.Key = _secret;
+                aes.Key = Key;
                 aes.GenerateIV();
                 using (MemoryStream m = new MemoryStream())
                 {
@@ -84,7 +113,7 @@ namespace ASM_SS
                     throw new CryptographicException("The data is too short to have been encrypted.");
                 }
                 Array.Copy(data, iv, iv.Length);
-                aes.Key = _secret;
+                aes.Key = Key;
                 aes.IV = iv;
                 return aes.CreateDecryptor().TransformFinalBlock(data, iv.Length, data.Length - iv.Length);
             }
