@@ -8,6 +8,7 @@ using BriveTor.ASM.Common;
 using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.Common.BusinessLogic;
 using System.Globalization;
+using Transaction = BriveTor.ASM.DataLayer.BaseLayer.Transaction;
 
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
 {

@@ -4,10 +4,12 @@ using System.Diagnostics.CodeAnalysis;
 
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common;
-using Rule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.Rule;
 
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports
 {
+    using Rule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.Rule;
+    using RuleGroup = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleGroup;
+
     /// <summary>
     /// Axis is for organising access and presentation of the data that will be created by the rules.
     /// Axis can pivot on who is responsible or interested in a particular readiness issue.

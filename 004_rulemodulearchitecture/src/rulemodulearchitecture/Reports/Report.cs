@@ -20,10 +20,15 @@ using BriveTor.ASM.Common.Exceptions;
 using System.Data.Common;
 using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
 using DataTransaction = BriveTor.ASM.DataLayer.BaseLayer.Transaction;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports
 {
+    using Rule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.Rule;
+    using RuleGroup = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleGroup;
+    using RuleModule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleModule;
+
     public class Report : Identity
 	{
 		#region Members...

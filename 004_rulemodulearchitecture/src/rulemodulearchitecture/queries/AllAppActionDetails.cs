@@ -1,5 +1,8 @@
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
 {
+    using RuleModule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleModule;
+    using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
+
     using System;
     using System.Collections.Generic;
 

@@ -10,10 +10,13 @@ using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.DataLayer.EntityLayer;
 using asm_common = BriveTor.ASM.Common;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
 {
+    using RuleModule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleModule;
+
     public class OverviewSummary
     {
         List<RuleModule> rule_modules = new List<RuleModule>();

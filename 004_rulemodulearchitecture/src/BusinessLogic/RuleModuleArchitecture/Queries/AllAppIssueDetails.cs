@@ -9,9 +9,14 @@ using System.Xml;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using System.Globalization;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
 {
+    using Rule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.Rule;
+    using RuleGroup = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleGroup;
+    using RuleModule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleModule;
+
     class AllAppIssueDetails : ReportQuery
     {
         Report _report;

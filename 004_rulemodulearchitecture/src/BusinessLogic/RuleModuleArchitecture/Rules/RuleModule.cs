@@ -20,6 +20,7 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.BusinessLogic.Objects; 
 
 using Transaction = BriveTor.ASM.DataLayer.BaseLayer.Transaction;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
 {
@@ -47,7 +48,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
 		// database identifier for this RuleModule, useful for increasing speed of database access with a form of session caching.
 		private int _rule_module_id; public int Id { get { return _rule_module_id; } }
 
-		public Version Version { get { return this.GetType().Assembly.GetName().Version; } }
+		public System.Version Version { get { return this.GetType().Assembly.GetName().Version; } }
 
 		// IHaveAttributes interface implementation.
 		private IHaveAttributesImpl _attributes_impl = new IHaveAttributesImpl();

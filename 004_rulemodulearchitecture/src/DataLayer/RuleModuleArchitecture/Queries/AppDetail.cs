@@ -18,9 +18,14 @@ using attribute = BriveTor.ASM.DataLayer.EntityLayer.prod_app_attribute;
 using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
 using RuleModule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleModule;
 using Report = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.Report;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
 {
+    using Rule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.Rule;
+    using RuleGroup = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleGroup;
+    using RuleModule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleModule;
+
     internal class AppDetail : ReportQuery
     {
 		readonly Report _report;

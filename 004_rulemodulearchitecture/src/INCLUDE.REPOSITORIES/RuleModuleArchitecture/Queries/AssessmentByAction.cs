@@ -13,6 +13,7 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.DataLayer.EntityLayer;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 #endregion
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries

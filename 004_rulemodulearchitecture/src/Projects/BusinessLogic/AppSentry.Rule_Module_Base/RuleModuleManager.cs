@@ -17,6 +17,7 @@ using BriveTor.ASM.Licensing.Client;
 using LicenseEntitlement = BriveTor.ASM.Licensing.Client.LicenseEntitlement;
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.BusinessLogic;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
 {
@@ -143,7 +144,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
             return false;
         }
 
-        public void UninstallRuleModule(Transaction tran, string guid, Version version)
+        public void UninstallRuleModule(Transaction tran, string guid, System.Version version)
         {
             Guid g = new Guid(guid);
             asm_rule_module.UninstallRuleModule(tran, g, version);

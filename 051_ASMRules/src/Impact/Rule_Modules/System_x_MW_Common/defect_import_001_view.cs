@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using BriveTor.ASM.DataLayer.BaseLayer;
-using BriveTor.ASM.Common.RuleModuleArchitecture;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 

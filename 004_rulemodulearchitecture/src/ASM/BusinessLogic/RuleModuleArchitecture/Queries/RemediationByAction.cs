@@ -15,9 +15,14 @@ using System.Data.Common;
 using BriveTor.ASM.DataLayer.EntityLayer;
 using RuleModule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleModule;
 using Report = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.Report;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
 {
+    using Rule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.Rule;
+    using RuleGroup = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleGroup;
+    using RuleModule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleModule;
+
     class RemediationByAction : ReportQuery
     {
         private readonly ApplicationId _app_sid;

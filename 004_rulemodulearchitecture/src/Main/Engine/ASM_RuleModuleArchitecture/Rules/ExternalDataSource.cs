@@ -14,6 +14,7 @@ using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.DataLayer.EntityLayer;
 
 using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
 {

@@ -11,12 +11,14 @@ using System.Xml;
 using System.Globalization;
 using BriveTor.ASM.DataLayer.EntityLayer;
 using Report = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.Report;
-using Rule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.Rule;
-using RuleGroup = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleGroup;
-using RuleModule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleModule;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
 {
+    using Rule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.Rule;
+    using RuleGroup = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleGroup;
+    using RuleModule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleModule;
+
     public class AppByError : ReportQuery
     {
         /// <summary>
