@@ -2,7 +2,6 @@
 
 using System;
 using System.Collections.Generic;
-using BriveTor.ASM.BusinessLogic.Common;
 using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.DataLayer.BaseLayer;

@@ -1,4 +1,3 @@
-using BriveTor.ASM.BusinessLogic.Common;
 using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.Common.BusinessLogic;
 

@@ -1,6 +1,5 @@
 #region
 
-using BriveTor.ASM.BusinessLogic.Common;
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.Common.DataSets;
 

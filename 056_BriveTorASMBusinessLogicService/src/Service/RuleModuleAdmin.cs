@@ -8,15 +8,14 @@ using System.Data;
 using BriveTor.ASM.Common.Exceptions;
 using System.Xml;
 using BriveTor.ASM.Common.DataSets;
-using BriveTor.ASM.Common.Licence;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Resolvers;
-using ASM_BusinessLogic_Objects;
-using BriveTor.ASM.Common.BusinessLogic.Transaction;
+using static BriveTor.ASM.Common.BusinessLogic.Transaction;
 using BriveTor.ASM.Common;
 
 namespace BriveTor.ASM.BusinessLogic.Service
 {
+    using Rule = BriveTor.ASM.BusinessLogic.Objects.Rule;
+
     public static class RuleModuleAdmin
     {
         public static void Install(string token, byte[] assembly)
@@ -922,7 +921,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
         {
             using (PermissionsServiceHelper sh = new PermissionsServiceHelper(token))
             {
-                sh.Transaction.BeginTran(TransactionLengthEnum.medium);
+                sh.Transaction.BeginTran(TransactionLengthEnum.Medium);
                 BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleModule.SynchroniseModules((BriveTor.ASM.DataLayer.BaseLayer.Transaction)sh.Transaction);
                 sh.CommitTran();
             }
@@ -939,7 +938,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
         {
             using (PermissionsServiceHelper sh = new PermissionsServiceHelper(token))
             {
-                sh.Transaction.BeginTran(TransactionLengthEnum.medium);
+                sh.Transaction.BeginTran(TransactionLengthEnum.Medium);
                 RuleModule.ReInitialiseRuleModuleManager(sh.Transaction);
                 sh.CommitTran();
             }
@@ -951,7 +950,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
 
             using (PermissionsServiceHelper sh = new PermissionsServiceHelper(token))
             {
-                sh.Transaction.BeginTran(TransactionLengthEnum.medium);
+                sh.Transaction.BeginTran(TransactionLengthEnum.Medium);
                 rules = RuleModule.GetOSRules(sh.Transaction, rule_module_id);
                 sh.CommitTran();
             }
@@ -965,7 +964,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
 
             using (TokenServiceHelper sh = new TokenServiceHelper(token))
             {
-                sh.Transaction.BeginTran(TransactionLengthEnum.medium);
+                sh.Transaction.BeginTran(TransactionLengthEnum.Medium);
                 isEmpty = RuleModule.GetModuleRulesCount(sh.Transaction, identifier) == 0;
                 sh.CommitTran();
             }

@@ -1,19 +1,12 @@
 using System.Collections.Generic;
 using BriveTor.ASM.Common.Exceptions;
-using BriveTor.ASM.Common.Utility;
-using BriveTor.ASM.Common.BusinessLogic.Transaction;
+using static BriveTor.ASM.Common.BusinessLogic.Transaction;
 using BriveTor.ASM.BusinessLogic.Service;
 using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.DataLayer.StoredProcedure;
-using BriveTor.ASM.BusinessLogic.ObjectTypecasting;
-using BriveTor.ASM.Common.Configuration;
-using BriveTor.ASM.BusinessLogic.Objects.ModeTrans;
-using BriveTor.ASM.BusinessService.Objects;
-using BriveTor.ASM.BusinessLogic.Report.Rules;
 using BriveTor.ASM.Common.DataSets;
 using BriveTor.ASM.Common;
-using BriveTor.ASM.BusinessLogic.Types;
 
 namespace BriveTor.ASM.BusinessLogic.Service
 {

@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Generic;
 using BriveTor.ASM.DataLayer.BaseLayer;
-using BriveTor.ASM.BusinessLogic.ObjectTypecasting;
-using BriveTor.ASM.BusinessLogic.Report.Rules;
-using BriveTor.ASM.Common.Configuration;
-using BriveTor.ASM.Common.BusinessLogic.Transaction;
+using static BriveTor.ASM.Common.BusinessLogic.Transaction;
 using BriveTor.ASM.Common.Exceptions;
-using BriveTor.ASM.Common.Utility;
-using BriveTor.ASM.BusinessService.Objects;
 using BriveTor.ASM.Common.DataSets;
 using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.BusinessLogic.Service;

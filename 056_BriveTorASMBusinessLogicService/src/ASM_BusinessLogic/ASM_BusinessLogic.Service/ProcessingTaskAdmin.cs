@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using BriveTor.ASM.Common.BusinessLogic.Transaction;
+using static BriveTor.ASM.Common.BusinessLogic.Transaction;
 using BriveTor.ASM.Common.Exceptions;
 using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.BusinessLogic.Service;

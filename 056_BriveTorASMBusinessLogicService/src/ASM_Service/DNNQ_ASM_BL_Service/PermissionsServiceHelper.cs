@@ -1,11 +1,7 @@
 using System;
-using BriveTor.ASM.Common.BusinessLogic.MetaType;
-using BriveTor.ASM.Common.BusinessLogic.Transaction;
-using BriveTor.ASM.Common.Entities;
-using BriveTor.ASM.Common.Cache.Objects;
+using BriveTor.ASM.Common.BusinessLogic;
+using static BriveTor.ASM.Common.BusinessLogic.Transaction;
 using BriveTor.ASM.Common.Exceptions;
-using BriveTor.ASM.Common.Cache;
-using BriveTor.ASM.Common.BusinessLogic.Objects;
 using System.Reflection;
 using System.Diagnostics;
 using BriveTor.ASM.DataLayer.StoredProcedure;

@@ -1,17 +1,12 @@
 using System.IO;
 using System.Xml;
-using BriveTor.ASM.Common.BusinessLogic.Transaction;
+using static BriveTor.ASM.Common.BusinessLogic.Transaction;
 using BriveTor.ASM.DataLayer.StoredProcedure;
 using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.BusinessLogic.Objects;
-using BriveTor.ASM.Common.Configuration;
 using BriveTor.ASM.Common.DataSets;
 using BriveTor.ASM.Common.Exceptions;
-using BriveTor.ASM.BusinessLogic.Objects.ModeTrans;
-using BriveTor.ASM.BusinessLogic.Impexp;
-using BriveTor.ASM.BusinessLogic.ObjectTypecasting;
-using BriveTor.ASM.Common.Utility;
 using BriveTor.ASM.BusinessLogic.Service;
 
 namespace BriveTor.ASM.BusinessLogic.Service

@@ -1,11 +1,6 @@
-using BriveTor.ASM.Common.BusinessLogic.MetaType;
-using BriveTor.ASM.Common.BusinessLogic.Transaction;
-using BriveTor.ASM.Common.Entities;
-using BriveTor.ASM.Common.Cache.Objects;
+using static BriveTor.ASM.Common.BusinessLogic.Transaction;
 using System.Collections.Generic;
 using BriveTor.ASM.Common.Exceptions;
-using BriveTor.ASM.Common.Cache;
-using BriveTor.ASM.Common.BusinessLogic.Objects;
 using BriveTor.ASM.DataLayer.StoredProcedure;
 using BriveTor.ASM.BusinessLogic.Objects;
 

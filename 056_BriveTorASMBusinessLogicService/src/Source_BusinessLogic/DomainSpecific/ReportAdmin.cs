@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using BriveTor.ASM.DataLayer;
-using BriveTor.ASM.BusinessLogic.StatusSnapshot;
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.BusinessLogic.Objects;
 using ForwardPathSharedOutput;

@@ -2,6 +2,7 @@ using System;
 using BriveTor.ASM.Common;
 using System.Reflection;
 using BriveTor.ASM.BusinessLogic.Objects;
+using Version = System.Version;
 
 namespace BriveTor.ASM.BusinessLogic.Service
 {

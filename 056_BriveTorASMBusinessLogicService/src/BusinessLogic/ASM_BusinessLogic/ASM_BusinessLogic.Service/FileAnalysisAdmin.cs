@@ -4,9 +4,7 @@ using System.Xml;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.DataSets;
 using BriveTor.ASM.Common.Exceptions;
-using BriveTor.ASM.Common.BusinessLogic.Transaction;
-using BriveTor.ASM.BusinessLogic.Objects.ModeTrans;
-using BriveTor.ASM.BusinessLogic.Impexp;
+using static BriveTor.ASM.Common.BusinessLogic.Transaction;
 using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.BusinessLogic.Service;
 

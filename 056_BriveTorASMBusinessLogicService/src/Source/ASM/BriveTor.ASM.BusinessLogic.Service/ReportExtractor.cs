@@ -10,26 +10,15 @@ using System.Xml;
 using System.Xml.Serialization;
 using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries.Action;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries.ActionClassic;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries.ForwardPath;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries.GetBricks;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.BusinessLogic;
-using BriveTor.ASM.Common.BusinessLogic.Transaction;
-using BriveTor.ASM.Common.Configuration;
+using static BriveTor.ASM.Common.BusinessLogic.Transaction;
 using BriveTor.ASM.Common.Extensions;
 using BriveTor.ASM.Common.Tuples.Generic;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.DataLayer.EntityLayer;
-using GetFingerprintAppRAGbyProduct = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries.GetFingerprintAppRAGbyProduct;
-using RuleModule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleModule;
-using BriveTor.ASM.Common.Identifier;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries.Export;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries.ExportInventory;
-using BriveTor.ASM.BusinessLogic.Exceptions;
 
 
 namespace BriveTor.ASM.BusinessLogic.Service

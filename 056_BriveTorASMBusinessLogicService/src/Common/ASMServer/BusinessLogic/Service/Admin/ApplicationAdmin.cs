@@ -9,7 +9,7 @@ using BriveTor.ASM.Common;
 using BriveTor.ASM.DataLayer.StoredProcedure;
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.BusinessLogic.Objects;
-using BriveTor.ASM.Common.BusinessLogic.Transaction;
+using static BriveTor.ASM.Common.BusinessLogic.Transaction;
 
 namespace BriveTor.ASM.BusinessLogic.Service
 {
