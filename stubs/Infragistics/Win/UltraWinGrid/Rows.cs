@@ -378,14 +378,20 @@ namespace Infragistics.Win.UltraWinGrid
 
         internal int ListIndexOf(UltraGridRow row)
         {
-            return list == null ? rows.IndexOf(row) : list.IndexOf(row.ListObject);
+            if (list == null) return rows.IndexOf(row);
+            object key = ItemKey(row.ListObject);
+            for (int i = 0; i < list.Count; i++)
+            {
+                if (ReferenceEquals(ItemKey(list[i]), key)) return i;
+            }
+            return -1;
         }
 
         public UltraGridRow GetRowWithListIndex(int listIndex)
         {
             if (list == null || listIndex < 0 || listIndex >= list.Count) return null;
-            object item = list[listIndex];
-            return rows.FirstOrDefault(r => ReferenceEquals(r.ListObject, item) || Equals(r.ListObject, item));
+            object key = ItemKey(list[listIndex]);
+            return rows.FirstOrDefault(r => ReferenceEquals(ItemKey(r.ListObject), key));
         }
 
         public UltraGridRow[] GetFilteredInNonGroupByRows()
@@ -439,7 +445,8 @@ namespace Infragistics.Win.UltraWinGrid
             if (items == null) return created;
             foreach (object item in items)
             {
-                UltraGridRow row = old.FirstOrDefault(r => ReferenceEquals(r.ListObject, item));
+                object key = ItemKey(item);
+                UltraGridRow row = old.FirstOrDefault(r => ReferenceEquals(ItemKey(r.ListObject), key));
                 if (row == null)
                 {
                     row = new UltraGridRow(Band, item, ParentRow, this);
@@ -448,10 +455,18 @@ namespace Infragistics.Win.UltraWinGrid
                 else
                 {
                     old.Remove(row);
+                    row.ListObject = item;
                 }
                 rows.Add(row);
             }
             return created;
+        }
+
+        /// <summary>What makes an item the same item again when the list is read anew (a view's row is its table row).</summary>
+        private static object ItemKey(object item)
+        {
+            var view = item as System.Data.DataRowView;
+            return view != null ? view.Row : item;
         }
 
         internal bool RemoveItem(UltraGridRow row)
