@@ -82,5 +82,5 @@ namespace Infragistics.Win.UltraWinGrid
 
     public enum FilterOperatorDefaultValue { Default, Equals, NotEquals, LessThan, LessThanOrEqualTo, GreaterThan, GreaterThanOrEqualTo, Like, Match, StartsWith, Contains }
 
-    public enum GridEventIds { CellButtonClicked, ClickCellButton, InitializeRow, InitializeLayout, CellChange, AfterCellUpdate, AfterSelectChange, ClickCell, DoubleClickRow }
+    public enum GridEventIds { CellButtonClicked, CheckStateChanged, ClickCellButton, InitializeRow, InitializeLayout, CellChange, AfterCellUpdate, AfterSelectChange, ClickCell, DoubleClickRow }
 }
