@@ -69,7 +69,6 @@ namespace Infragistics.UltraChart.Resources.Appearance
     public class AxisAppearance
     {
         private readonly GridLinesAppearance majorGridLines = new GridLinesAppearance();
-        private readonly GridLinesAppearance minorGridLines = new GridLinesAppearance { Visible = false };
         private readonly AxisLabelAppearance labels = new AxisLabelAppearance();
 
         public AxisAppearance()
@@ -96,11 +95,6 @@ namespace Infragistics.UltraChart.Resources.Appearance
         public GridLinesAppearance MajorGridLines
         {
             get { return majorGridLines; }
-        }
-
-        public GridLinesAppearance MinorGridLines
-        {
-            get { return minorGridLines; }
         }
 
         public AxisLabelAppearance Labels
@@ -171,8 +165,6 @@ namespace Infragistics.UltraChart.Resources.Appearance
         public ColorModels ModelStyle { get; set; }
 
         public byte AlphaLevel { get; set; }
-
-        public Color[] CustomPalette { get; set; }
     }
 
     public class BarChartAppearance

@@ -38,11 +38,7 @@ namespace Infragistics.Win
 
     public enum ToolTipDisplayStyle { Default, Standard, BalloonTip, Office2007, WindowsVista }
 
-    public enum EmbeddableElementDisplayStyle { Default, Standard, Office2000, OfficeXP, Office2003, VisualStudio2005, Office2007, WindowsVista }
-
     public enum ButtonDisplayStyle { Always, OnMouseEnter, OnMouseEnterOrFocus, OnFocus, Never }
-
-    public enum UIElementButtonStyle { Default, Flat, Button, PopupBorderless, Borderless, Button3D, Office2007ScrollbarButton, WindowsVistaButton }
 
     /// <summary>Angle and direction of a text (a header's text orientation).</summary>
     public class TextOrientationInfo
@@ -140,11 +136,7 @@ namespace Infragistics.Win
 
         public Color BackColor2 { get; set; }
 
-        public Color BackColorDisabled { get; set; }
-
         public Color ForeColor { get; set; }
-
-        public Color ForeColorDisabled { get; set; }
 
         public Color BorderColor { get; set; }
 
@@ -162,8 +154,6 @@ namespace Infragistics.Win
         }
 
         public object Image { get; set; }
-
-        public object ImageBackground { get; set; }
 
         public HAlign ImageHAlign { get; set; }
 
@@ -227,22 +217,6 @@ namespace Infragistics.Win
             int col = h == HAlign.Center ? 1 : h == HAlign.Right ? 2 : 0;
             int row = v == VAlign.Top ? 0 : v == VAlign.Bottom ? 2 : 1;
             return (System.Windows.Forms.DataGridViewContentAlignment)(1 << (row * 4 + col));
-        }
-    }
-
-    /// <summary>Appearances kept under keys (a control's shared appearances).</summary>
-    public class AppearancesCollection : System.Collections.ObjectModel.KeyedCollection<string, Appearance>
-    {
-        protected override string GetKeyForItem(Appearance item)
-        {
-            return item.Key ?? string.Empty;
-        }
-
-        public new Appearance Add(string key)
-        {
-            var appearance = new Appearance(key);
-            Add(appearance);
-            return appearance;
         }
     }
 }

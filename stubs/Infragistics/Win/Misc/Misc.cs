@@ -16,12 +16,6 @@ namespace Infragistics.Win.Misc
 
         public DefaultableBoolean UseOsThemes { get; set; }
 
-        public UIElementBorderStyle BorderStyleOuter { get; set; }
-
-        public UIElementBorderStyle BorderStyleInner { get; set; }
-
-        public bool WrapText { get; set; }
-
         protected override void OnPaint(PaintEventArgs e)
         {
             appearance.ApplyTo(this);
@@ -40,27 +34,5 @@ namespace Infragistics.Win.Misc
         }
 
         public DefaultableBoolean UseOsThemes { get; set; }
-
-        public UIElementButtonStyle ButtonStyle { get; set; }
-
-        public bool ShowFocusRect { get; set; }
-
-        public bool ShowOutline { get; set; }
-    }
-
-    public class UltraPanel : Panel
-    {
-        private Appearance appearance = new Appearance();
-
-        public Appearance Appearance
-        {
-            get { return appearance; }
-            set { appearance = value ?? new Appearance(); }
-        }
-
-        public Panel ClientArea
-        {
-            get { return this; }
-        }
     }
 }

@@ -20,7 +20,6 @@ namespace Infragistics.Win.UltraWinChart
     {
         private readonly AxisCollection axis = new AxisCollection();
         private readonly TitleAppearance titleBottom = new TitleAppearance();
-        private readonly TitleAppearance titleTop = new TitleAppearance();
         private readonly BorderAppearance border = new BorderAppearance();
         private readonly ColorAppearance colorModel = new ColorAppearance();
         private readonly BarChartAppearance barChart = new BarChartAppearance();
@@ -43,11 +42,6 @@ namespace Infragistics.Win.UltraWinChart
         public TitleAppearance TitleBottom
         {
             get { return titleBottom; }
-        }
-
-        public TitleAppearance TitleTop
-        {
-            get { return titleTop; }
         }
 
         public BorderAppearance Border

@@ -81,7 +81,6 @@ namespace Infragistics.Win.UltraWinEditors
     {
         private Appearance appearance = new Appearance();
         private readonly EditorButtonsCollection buttonsRight = new EditorButtonsCollection();
-        private readonly EditorButtonsCollection buttonsLeft = new EditorButtonsCollection();
 
         public Appearance Appearance
         {
@@ -92,11 +91,6 @@ namespace Infragistics.Win.UltraWinEditors
         public EditorButtonsCollection ButtonsRight
         {
             get { return buttonsRight; }
-        }
-
-        public EditorButtonsCollection ButtonsLeft
-        {
-            get { return buttonsLeft; }
         }
 
         /// <summary>True while the text is being changed from code, not typed.</summary>
@@ -128,8 +122,6 @@ namespace Infragistics.Win.UltraWinEditors
         public DefaultableBoolean UseOsThemes { get; set; }
 
         public bool AlwaysInEditMode { get; set; }
-
-        public EmbeddableElementDisplayStyle DisplayStyle { get; set; }
 
         public UIElement UIElement
         {
@@ -185,8 +177,6 @@ namespace Infragistics.Win.UltraWinEditors
         }
 
         public DefaultableBoolean UseOsThemes { get; set; }
-
-        public EmbeddableElementDisplayStyle DisplayStyle { get; set; }
 
         public ValueListDisplayStyle ValueListDisplayStyle { get; set; }
 
@@ -301,15 +291,13 @@ namespace Infragistics.Win.UltraWinEditors
     {
         private Appearance appearance = new Appearance();
 
-        public Appearance Appearance
+        public new Appearance Appearance
         {
             get { return appearance; }
             set { appearance = value ?? new Appearance(); }
         }
 
         public DefaultableBoolean UseOsThemes { get; set; }
-
-        public EmbeddableElementDisplayStyle DisplayStyle { get; set; }
 
     }
 

@@ -72,8 +72,6 @@ namespace Infragistics.Win.UltraWinGrid
 
     public enum UltraGridAction { NextRow, PrevRow, NextCell, PrevCell, EnterEditMode, ExitEditMode, ExitEditModeAndAcceptChanges, ToggleCheckbox, ToggleCheckSelectedRow, ActivateCell, FirstRowInGrid, LastRowInGrid, CommitRow, UndoCell }
 
-    public enum RowScrollAction { LineUp, LineDown, PageUp, PageDown, Top, Bottom }
-
     public enum ColumnAutoSizeMode { Default, None, VisibleRows, SiblingRowsOnly, AllRowsInBand }
 
     public enum AllowGroupBy { Default, Yes, No }

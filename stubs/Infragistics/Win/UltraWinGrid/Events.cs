@@ -25,8 +25,6 @@ namespace Infragistics.Win.UltraWinGrid
 
     public delegate void BandEventHandler(object sender, BandEventArgs e);
 
-    public delegate void BeforeSortChangeEventHandler(object sender, BeforeSortChangeEventArgs e);
-
     public delegate void AfterRowFilterChangedEventHandler(object sender, AfterRowFilterChangedEventArgs e);
 
     public delegate void FilterRowEventHandler(object sender, FilterRowEventArgs e);
@@ -100,19 +98,14 @@ namespace Infragistics.Win.UltraWinGrid
         public UltraGridCell Cell { get; private set; }
     }
 
-    public enum RowArea { Cell, RowSelectorArea, Other }
-
     public class DoubleClickRowEventArgs : EventArgs
     {
-        public DoubleClickRowEventArgs(UltraGridRow row, RowArea rowArea)
+        public DoubleClickRowEventArgs(UltraGridRow row)
         {
             Row = row;
-            RowArea = rowArea;
         }
 
         public UltraGridRow Row { get; private set; }
-
-        public RowArea RowArea { get; private set; }
     }
 
     public class RowEventArgs : EventArgs
@@ -138,16 +131,6 @@ namespace Infragistics.Win.UltraWinGrid
     public class BandEventArgs : EventArgs
     {
         public BandEventArgs(UltraGridBand band)
-        {
-            Band = band;
-        }
-
-        public UltraGridBand Band { get; private set; }
-    }
-
-    public class BeforeSortChangeEventArgs : CancelEventArgs
-    {
-        public BeforeSortChangeEventArgs(UltraGridBand band)
         {
             Band = band;
         }

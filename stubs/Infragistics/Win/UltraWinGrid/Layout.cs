@@ -20,7 +20,6 @@ namespace Infragistics.Win.UltraWinGrid
         private readonly UltraGridOverride overrideSettings = new UltraGridOverride();
         private readonly GroupByBox groupByBox = new GroupByBox();
         private readonly ValueListsCollection valueLists = new ValueListsCollection();
-        private readonly AppearancesCollection appearances = new AppearancesCollection();
         private Appearance appearance = new Appearance();
         private UIElement uiElement;
 
@@ -57,11 +56,6 @@ namespace Infragistics.Win.UltraWinGrid
         public ValueListsCollection ValueLists
         {
             get { return valueLists; }
-        }
-
-        public AppearancesCollection Appearances
-        {
-            get { return appearances; }
         }
 
         public Appearance Appearance
@@ -230,8 +224,6 @@ namespace Infragistics.Win.UltraWinGrid
 
         public UIElementBorderStyle BorderStyleCell { get; set; }
 
-        public UIElementBorderStyle BorderStyleHeader { get; set; }
-
         public DefaultableBoolean RowSelectors { get; set; }
 
         public RowSelectorNumberStyle RowSelectorNumberStyle { get; set; }
@@ -323,13 +315,6 @@ namespace Infragistics.Win.UltraWinGrid
             set { lazyRowSelectorAppearance = value; }
         }
         private Appearance lazyRowSelectorAppearance;
-
-        public Appearance FilterRowAppearance
-        {
-            get { return lazyFilterRowAppearance ?? (lazyFilterRowAppearance = new Appearance()); }
-            set { lazyFilterRowAppearance = value; }
-        }
-        private Appearance lazyFilterRowAppearance;
 
         public DefaultableBoolean ActiveAppearancesEnabled { get; set; }
 
@@ -538,8 +523,6 @@ namespace Infragistics.Win.UltraWinGrid
 
         public string Header { get; set; }
 
-        public string AddButtonCaption { get; set; }
-
         public RowLayoutStyle RowLayoutStyle { get; set; }
 
         public int GroupHeaderLines { get; set; }
@@ -547,8 +530,6 @@ namespace Infragistics.Win.UltraWinGrid
         public int LevelCount { get; set; }
 
         public bool HeaderVisible { get; set; }
-
-        public bool CardView { get; set; }
 
         public object Tag { get; set; }
 
@@ -707,13 +688,6 @@ namespace Infragistics.Win.UltraWinGrid
             if (column != null) Remove(column);
         }
 
-        public void ClearUnbound()
-        {
-            columns.RemoveAll(c => !c.IsBound);
-            Renumber();
-            if (Band.Grid != null) Band.Grid.ApplyLayout();
-        }
-
         internal void Insert(UltraGridColumn column)
         {
             column.Band = Band;
@@ -784,11 +758,6 @@ namespace Infragistics.Win.UltraWinGrid
         internal bool IsBound
         {
             get { return property != null; }
-        }
-
-        public bool IsBoundColumn
-        {
-            get { return IsBound; }
         }
 
         public Type DataType
@@ -935,7 +904,7 @@ namespace Infragistics.Win.UltraWinGrid
             return checkedCount == 0 ? CheckState.Unchecked : checkedCount == count ? CheckState.Checked : CheckState.Indeterminate;
         }
 
-        public void SetHeaderCheckedState(RowsCollection rows, bool isChecked)
+        internal void SetHeaderCheckedState(RowsCollection rows, bool isChecked)
         {
             foreach (UltraGridRow row in rows)
             {
@@ -1311,12 +1280,6 @@ namespace Infragistics.Win.UltraWinGrid
         }
 
         public FilterLogicalOperator LogicalOperator { get; set; }
-
-        public void ClearAllFilters()
-        {
-            foreach (ColumnFilter filter in filters) filter.FilterConditions.Clear();
-            band.Refresh();
-        }
 
         internal bool Passes(UltraGridRow row)
         {

@@ -100,11 +100,6 @@ namespace Infragistics.Win.UltraWinGrid
             get { return true; }
         }
 
-        public bool IsAddRow
-        {
-            get { return false; }
-        }
-
         public bool IsDeleted { get; internal set; }
 
         public bool Selected
@@ -117,11 +112,6 @@ namespace Infragistics.Win.UltraWinGrid
         {
             get { return Grid != null && Grid.ActiveRow == this; }
             set { if (value) Activate(); }
-        }
-
-        public bool IsActiveRow
-        {
-            get { return Activated; }
         }
 
         public bool Expanded { get; set; }
@@ -173,12 +163,6 @@ namespace Infragistics.Win.UltraWinGrid
             var editable = ListObject as IEditableObject;
             if (editable != null) editable.EndEdit();
             return true;
-        }
-
-        public void CancelUpdate()
-        {
-            var editable = ListObject as IEditableObject;
-            if (editable != null) editable.CancelEdit();
         }
 
         /// <summary>Removes the row's item from its list.</summary>
@@ -294,11 +278,6 @@ namespace Infragistics.Win.UltraWinGrid
             return cells[key].Value;
         }
 
-        public string GetCellText(UltraGridColumn column)
-        {
-            return cells[column].Text;
-        }
-
         public void SetCellValue(UltraGridColumn column, object value)
         {
             cells[column].Value = value;
@@ -349,16 +328,6 @@ namespace Infragistics.Win.UltraWinGrid
             get { return rows[index]; }
         }
 
-        public int FilteredInRowCount
-        {
-            get { return rows.Count(r => !r.IsFilteredOut); }
-        }
-
-        public int VisibleRowCount
-        {
-            get { return rows.Count(r => !r.IsFilteredOut && !r.Hidden); }
-        }
-
         /// <summary>The template filter row of the band (kept: the grid shows no filter row).</summary>
         public UltraGridFilterRow FilterRow
         {
@@ -397,16 +366,6 @@ namespace Infragistics.Win.UltraWinGrid
         public UltraGridRow[] GetFilteredInNonGroupByRows()
         {
             return rows.Where(r => !r.IsFilteredOut).ToArray();
-        }
-
-        public UltraGridRow[] GetFilteredOutNonGroupByRows()
-        {
-            return rows.Where(r => r.IsFilteredOut).ToArray();
-        }
-
-        public UltraGridRow[] GetAllNonGroupByRows()
-        {
-            return rows.ToArray();
         }
 
         public UltraGridRow[] All
@@ -701,7 +660,6 @@ namespace Infragistics.Win.UltraWinGrid
                 {
                     unboundValue = value;
                 }
-                DataChanged = true;
                 Row.Refresh();
             }
         }
@@ -726,10 +684,6 @@ namespace Infragistics.Win.UltraWinGrid
                 return value.ToString();
             }
         }
-
-        public object OriginalValue { get; internal set; }
-
-        public bool DataChanged { get; internal set; }
 
         public object Tag { get; set; }
 
@@ -785,11 +739,6 @@ namespace Infragistics.Win.UltraWinGrid
         {
             get { return Row.Grid != null && Row.Grid.IsCellSelected(this); }
             set { if (Row.Grid != null) Row.Grid.SelectCell(this, value); }
-        }
-
-        public bool IsInEditMode
-        {
-            get { return Row.Grid != null && Row.Grid.IsCurrentCellInEditMode && Row.Grid.ActiveCell == this; }
         }
 
         public void Activate()
@@ -852,11 +801,6 @@ namespace Infragistics.Win.UltraWinGrid
         public SelectedCellsCollection Cells
         {
             get { return new SelectedCellsCollection(grid); }
-        }
-
-        public SelectedColsCollection Columns
-        {
-            get { return new SelectedColsCollection(grid); }
         }
     }
 
@@ -960,35 +904,6 @@ namespace Infragistics.Win.UltraWinGrid
         public IEnumerator<UltraGridCell> GetEnumerator()
         {
             return cells.GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
-        }
-    }
-
-    public class SelectedColsCollection : IEnumerable<ColumnHeader>
-    {
-        private readonly List<ColumnHeader> headers = new List<ColumnHeader>();
-
-        internal SelectedColsCollection(UltraGridBase grid)
-        {
-        }
-
-        public int Count
-        {
-            get { return headers.Count; }
-        }
-
-        public void Clear()
-        {
-            headers.Clear();
-        }
-
-        public IEnumerator<ColumnHeader> GetEnumerator()
-        {
-            return headers.GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator()

@@ -60,11 +60,6 @@ namespace Infragistics.Win.UltraWinProgressBar
 
         public DefaultableBoolean UseOsThemes { get; set; }
 
-        public void PerformStep()
-        {
-            Value = value + Step;
-        }
-
         /// <summary>Draws the filled part and the text; "[Formatted]" in the text stands for the percent done.</summary>
         protected override void OnPaint(PaintEventArgs e)
         {

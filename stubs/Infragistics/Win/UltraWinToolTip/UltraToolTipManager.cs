@@ -35,18 +35,7 @@ namespace Infragistics.Win.UltraWinToolTip
             set { lazyAppearance = value; }
         }
         private Appearance lazyAppearance;
-
-        public Appearance ToolTipTitleAppearance
-        {
-            get { return lazyToolTipTitleAppearance ?? (lazyToolTipTitleAppearance = new Appearance()); }
-            set { lazyToolTipTitleAppearance = value; }
-        }
-        private Appearance lazyToolTipTitleAppearance;
-
-        public ToolTipTextStyle ToolTipTextStyle { get; set; }
     }
-
-    public enum ToolTipTextStyle { Default, Raw, Formatted }
 
     public class UltraToolTipManager : Component
     {
@@ -63,18 +52,6 @@ namespace Infragistics.Win.UltraWinToolTip
         public Control ContainingControl { get; set; }
 
         public ToolTipDisplayStyle DisplayStyle { get; set; }
-
-        public int InitialDelay
-        {
-            get { return toolTip.InitialDelay; }
-            set { toolTip.InitialDelay = value; }
-        }
-
-        public int AutoPopDelay
-        {
-            get { return toolTip.AutoPopDelay; }
-            set { toolTip.AutoPopDelay = value; }
-        }
 
         public UltraToolTipInfo GetUltraToolTip(Control control)
         {

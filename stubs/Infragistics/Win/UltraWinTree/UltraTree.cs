@@ -39,34 +39,6 @@ namespace Infragistics.Win.UltraWinTree
         }
         private Appearance lazyNodeAppearance;
 
-        public Appearance SelectedNodeAppearance
-        {
-            get { return lazySelectedNodeAppearance ?? (lazySelectedNodeAppearance = new Appearance()); }
-            set { lazySelectedNodeAppearance = value; }
-        }
-        private Appearance lazySelectedNodeAppearance;
-
-        public Appearance ActiveNodeAppearance
-        {
-            get { return lazyActiveNodeAppearance ?? (lazyActiveNodeAppearance = new Appearance()); }
-            set { lazyActiveNodeAppearance = value; }
-        }
-        private Appearance lazyActiveNodeAppearance;
-
-        public Appearance HotTrackingNodeAppearance
-        {
-            get { return lazyHotTrackingNodeAppearance ?? (lazyHotTrackingNodeAppearance = new Appearance()); }
-            set { lazyHotTrackingNodeAppearance = value; }
-        }
-        private Appearance lazyHotTrackingNodeAppearance;
-
-        public Appearance ExpandedNodeAppearance
-        {
-            get { return lazyExpandedNodeAppearance ?? (lazyExpandedNodeAppearance = new Appearance()); }
-            set { lazyExpandedNodeAppearance = value; }
-        }
-        private Appearance lazyExpandedNodeAppearance;
-
         public NodeStyle NodeStyle { get; set; }
 
         public SelectType SelectionType { get; set; }
@@ -74,12 +46,6 @@ namespace Infragistics.Win.UltraWinTree
         public CellClickAction CellClickAction { get; set; }
 
         public ShowExpansionIndicator ShowExpansionIndicator { get; set; }
-
-        public DefaultableBoolean ShowEditorButtons { get; set; }
-
-        public DefaultableBoolean AllowAutoDragExpand { get; set; }
-
-        public DefaultableBoolean HotTracking { get; set; }
 
         public DefaultableBoolean Sort { get; set; }
 
@@ -145,7 +111,7 @@ namespace Infragistics.Win.UltraWinTree
             set { LineColor = value; }
         }
 
-        public UIElementBorderStyle BorderStyle { get; set; }
+        public new UIElementBorderStyle BorderStyle { get; set; }
 
         public ViewStyle ViewStyle { get; set; }
 
@@ -155,12 +121,6 @@ namespace Infragistics.Win.UltraWinTree
             set { selectionBehavior = value; FullRowSelect = value == SelectionBehavior.FullRowSelect; }
         }
         private SelectionBehavior selectionBehavior;
-
-        public DefaultableBoolean ShowRootLines
-        {
-            get { return base.ShowRootLines ? DefaultableBoolean.True : DefaultableBoolean.False; }
-            set { base.ShowRootLines = value != DefaultableBoolean.False; }
-        }
 
         public new event AfterNodeSelectEventHandler AfterSelect;
 
@@ -204,22 +164,6 @@ namespace Infragistics.Win.UltraWinTree
         public UltraTreeNode GetNodeFromPoint(int x, int y)
         {
             return GetNodeAt(x, y) as UltraTreeNode;
-        }
-
-        public UltraTreeNode GetNodeByKey(string key)
-        {
-            return FindByKey(nodes, key);
-        }
-
-        private static UltraTreeNode FindByKey(TreeNodesCollection collection, string key)
-        {
-            foreach (UltraTreeNode node in collection)
-            {
-                if (node.Key == key) return node;
-                UltraTreeNode found = FindByKey(node.Nodes, key);
-                if (found != null) return found;
-            }
-            return null;
         }
 
         #region Data binding
@@ -506,12 +450,6 @@ namespace Infragistics.Win.UltraWinTree
             }
         }
 
-        public Appearance LeftImages
-        {
-            get { return leftImages ?? (leftImages = new Appearance()); }
-        }
-        private Appearance leftImages;
-
         /// <summary>Moves the node (with its child nodes) to the end of the given nodes.</summary>
         public void Reposition(TreeNodesCollection nodes)
         {
@@ -529,16 +467,6 @@ namespace Infragistics.Win.UltraWinTree
         public void Select()
         {
             Selected = true;
-        }
-
-        public void ExpandAll(ExpandAllType type)
-        {
-            ExpandAll();
-        }
-
-        public UltraTreeNode[] Siblings
-        {
-            get { return (Parent != null ? Parent.Nodes : Control.Nodes).ToArray(); }
         }
 
         #region Data-bound nodes
@@ -611,8 +539,6 @@ namespace Infragistics.Win.UltraWinTree
             RefreshFromData();
         }
     }
-
-    public enum ExpandAllType { Always, OnlyNodesWithChildren }
 
     public class TreeNodesCollection : IEnumerable<UltraTreeNode>
     {
