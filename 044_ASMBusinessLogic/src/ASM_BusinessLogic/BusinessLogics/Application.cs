@@ -9,19 +9,17 @@ using BriveTor.ASM.Common;
 using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.DataLayer.StoredProcedure;
-using Siberix.ReportWriter.Base;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Base;
 using System.IO;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Drawing.Imaging;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Exceptions;
 using System.Collections;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.RuleHelpers;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
+using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
 
 namespace BriveTor.ASM.BusinessLogic
 {
-   public partial class Application : Entity<asm_application>
+   public partial class Application : Common.BusinessLogic.Entity<asm_application>
    {
       /// <summary>
        /// Deletes the specified <paramref name="applicationIds" /> on a background task
@@ -207,7 +205,7 @@ namespace BriveTor.ASM.BusinessLogic
       /// Acquires the advisory lock on the this application
       /// </summary>
       /// <param name="user">User acquiring the lock</param>
-      public BriveTor.ASM.Common.BusinessLogic.Lock AcquireLock(Transaction tr, string lock_type, TimeSpan timeout, User user)
+      public BriveTor.ASM.BusinessLogic.Lock AcquireLock(Transaction tr, string lock_type, TimeSpan timeout, User user)
       {
          return AcquireLock(tr, lock_type, this, timeout, user);
       }
@@ -216,7 +214,7 @@ namespace BriveTor.ASM.BusinessLogic
       /// Acquires an advisory lock for the specified <paramref name="app"/> on this item
       /// </summary>
       /// <param name="user">User acquiring the lock</param>
-      public BriveTor.ASM.Common.BusinessLogic.Lock AcquireLock(Transaction tr, string lock_type, Application app, TimeSpan timeout, User user)
+      public BriveTor.ASM.BusinessLogic.Lock AcquireLock(Transaction tr, string lock_type, Application app, TimeSpan timeout, User user)
       {
          ProductComponent component    = new ProductComponent(tr, prod_component.BOLComponent(tr, prod_product.ASM(tr)));
          int               app_sticky  = (int)app.ApplicationId.GetSticky(tr);

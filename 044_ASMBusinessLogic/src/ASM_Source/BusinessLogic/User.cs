@@ -1,12 +1,11 @@
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.Common.DataSets;
 using BriveTor.ASM.Common.Exceptions;
-using BriveTor.ASM.Common.Querying;
 using BriveTor.ASM.Common;
 
 using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.DataLayer.BaseLayer;
-using ASM_ServerInterfaces;
+using BriveTor.ASM.Licensing.Server;
 
 namespace BriveTor.ASM.BusinessLogic
 {
