@@ -100,11 +100,6 @@ namespace Infragistics.Win.UltraWinGrid
             get { return true; }
         }
 
-        public bool IsAddRow
-        {
-            get { return false; }
-        }
-
         public bool IsDeleted { get; internal set; }
 
         public bool Selected
@@ -117,11 +112,6 @@ namespace Infragistics.Win.UltraWinGrid
         {
             get { return Grid != null && Grid.ActiveRow == this; }
             set { if (value) Activate(); }
-        }
-
-        public bool IsActiveRow
-        {
-            get { return Activated; }
         }
 
         public bool Expanded { get; set; }
@@ -173,12 +163,6 @@ namespace Infragistics.Win.UltraWinGrid
             var editable = ListObject as IEditableObject;
             if (editable != null) editable.EndEdit();
             return true;
-        }
-
-        public void CancelUpdate()
-        {
-            var editable = ListObject as IEditableObject;
-            if (editable != null) editable.CancelEdit();
         }
 
         /// <summary>Removes the row's item from its list.</summary>
@@ -294,11 +278,6 @@ namespace Infragistics.Win.UltraWinGrid
             return cells[key].Value;
         }
 
-        public string GetCellText(UltraGridColumn column)
-        {
-            return cells[column].Text;
-        }
-
         public void SetCellValue(UltraGridColumn column, object value)
         {
             cells[column].Value = value;
@@ -349,16 +328,6 @@ namespace Infragistics.Win.UltraWinGrid
             get { return rows[index]; }
         }
 
-        public int FilteredInRowCount
-        {
-            get { return rows.Count(r => !r.IsFilteredOut); }
-        }
-
-        public int VisibleRowCount
-        {
-            get { return rows.Count(r => !r.IsFilteredOut && !r.Hidden); }
-        }
-
         /// <summary>The template filter row of the band (kept: the grid shows no filter row).</summary>
         public UltraGridFilterRow FilterRow
         {
@@ -378,29 +347,25 @@ namespace Infragistics.Win.UltraWinGrid
 
         internal int ListIndexOf(UltraGridRow row)
         {
-            return list == null ? rows.IndexOf(row) : list.IndexOf(row.ListObject);
+            if (list == null) return rows.IndexOf(row);
+            object key = ItemKey(row.ListObject);
+            for (int i = 0; i < list.Count; i++)
+            {
+                if (ReferenceEquals(ItemKey(list[i]), key)) return i;
+            }
+            return -1;
         }
 
         public UltraGridRow GetRowWithListIndex(int listIndex)
         {
             if (list == null || listIndex < 0 || listIndex >= list.Count) return null;
-            object item = list[listIndex];
-            return rows.FirstOrDefault(r => ReferenceEquals(r.ListObject, item) || Equals(r.ListObject, item));
+            object key = ItemKey(list[listIndex]);
+            return rows.FirstOrDefault(r => ReferenceEquals(ItemKey(r.ListObject), key));
         }
 
         public UltraGridRow[] GetFilteredInNonGroupByRows()
         {
             return rows.Where(r => !r.IsFilteredOut).ToArray();
-        }
-
-        public UltraGridRow[] GetFilteredOutNonGroupByRows()
-        {
-            return rows.Where(r => r.IsFilteredOut).ToArray();
-        }
-
-        public UltraGridRow[] GetAllNonGroupByRows()
-        {
-            return rows.ToArray();
         }
 
         public UltraGridRow[] All
@@ -439,7 +404,8 @@ namespace Infragistics.Win.UltraWinGrid
             if (items == null) return created;
             foreach (object item in items)
             {
-                UltraGridRow row = old.FirstOrDefault(r => ReferenceEquals(r.ListObject, item));
+                object key = ItemKey(item);
+                UltraGridRow row = old.FirstOrDefault(r => ReferenceEquals(ItemKey(r.ListObject), key));
                 if (row == null)
                 {
                     row = new UltraGridRow(Band, item, ParentRow, this);
@@ -448,10 +414,18 @@ namespace Infragistics.Win.UltraWinGrid
                 else
                 {
                     old.Remove(row);
+                    row.ListObject = item;
                 }
                 rows.Add(row);
             }
             return created;
+        }
+
+        /// <summary>What makes an item the same item again when the list is read anew (a view's row is its table row).</summary>
+        private static object ItemKey(object item)
+        {
+            var view = item as System.Data.DataRowView;
+            return view != null ? view.Row : item;
         }
 
         internal bool RemoveItem(UltraGridRow row)
@@ -686,7 +660,6 @@ namespace Infragistics.Win.UltraWinGrid
                 {
                     unboundValue = value;
                 }
-                DataChanged = true;
                 Row.Refresh();
             }
         }
@@ -711,10 +684,6 @@ namespace Infragistics.Win.UltraWinGrid
                 return value.ToString();
             }
         }
-
-        public object OriginalValue { get; internal set; }
-
-        public bool DataChanged { get; internal set; }
 
         public object Tag { get; set; }
 
@@ -770,11 +739,6 @@ namespace Infragistics.Win.UltraWinGrid
         {
             get { return Row.Grid != null && Row.Grid.IsCellSelected(this); }
             set { if (Row.Grid != null) Row.Grid.SelectCell(this, value); }
-        }
-
-        public bool IsInEditMode
-        {
-            get { return Row.Grid != null && Row.Grid.IsCurrentCellInEditMode && Row.Grid.ActiveCell == this; }
         }
 
         public void Activate()
@@ -837,11 +801,6 @@ namespace Infragistics.Win.UltraWinGrid
         public SelectedCellsCollection Cells
         {
             get { return new SelectedCellsCollection(grid); }
-        }
-
-        public SelectedColsCollection Columns
-        {
-            get { return new SelectedColsCollection(grid); }
         }
     }
 
@@ -945,35 +904,6 @@ namespace Infragistics.Win.UltraWinGrid
         public IEnumerator<UltraGridCell> GetEnumerator()
         {
             return cells.GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
-        }
-    }
-
-    public class SelectedColsCollection : IEnumerable<ColumnHeader>
-    {
-        private readonly List<ColumnHeader> headers = new List<ColumnHeader>();
-
-        internal SelectedColsCollection(UltraGridBase grid)
-        {
-        }
-
-        public int Count
-        {
-            get { return headers.Count; }
-        }
-
-        public void Clear()
-        {
-            headers.Clear();
-        }
-
-        public IEnumerator<ColumnHeader> GetEnumerator()
-        {
-            return headers.GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator()
