@@ -14,9 +14,7 @@ using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.DataLayer.StoredProcedure;
 
-using BriveTor.ASM.Common.DataSets.ReportingRepository;
 
-using BriveTor.ASM.Common.DataSets.ReportDataSetTableAdapters;
 
 namespace BriveTor.ASM.BusinessLogic
 {
