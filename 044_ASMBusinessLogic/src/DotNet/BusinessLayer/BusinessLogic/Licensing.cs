@@ -12,7 +12,6 @@ using BriveTor.ASM.Common.Tuples.Generic;
 using BriveTor.ASM.Licensing.Client;
 using LicenseEntitlement = BriveTor.ASM.Licensing.Client.LicenseEntitlement;
 using BriveTor.ASM.Licensing.Server;
-using BriveTor.ASM.BusinessLogic.Reporting;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common.Exceptions;
 using BriveTor.ASM.DataLayer.BaseLayer;
