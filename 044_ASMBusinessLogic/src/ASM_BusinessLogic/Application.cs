@@ -506,7 +506,7 @@ namespace BriveTor.ASM.BusinessLogic
         }
 
         // Load ICE details
-        public ProcessingTask LoadICE(ApplicationId app_id, string val_profile, string val_profile_desc, string data, string in_token)
+        public Objects.ProcessingTask LoadICE(ApplicationId app_id, string val_profile, string val_profile_desc, string data, string in_token)
         {
             User usr = new AuthenticatedUser().GetUser(Transaction);
             var ptp = new ProcessingTaskProcessor(_load_ice, Transaction, new object[] { app_id, val_profile, val_profile_desc, data });

@@ -117,23 +117,23 @@ namespace BriveTor.ASM.BusinessLogic
             return Marshal(BriveTor.ASM.DataLayer.EntityLayer.moe_installation.GetDeployedPackagesByGroup((BriveTor.ASM.DataLayer.BaseLayer.Transaction)transaction, group_ids));
         }
 
-        public static ProcessingTask[] GetImportTasks(Transaction transaction, string token, bool in_progress_only)
+        public static Objects.ProcessingTask[] GetImportTasks(Transaction transaction, string token, bool in_progress_only)
         {
-            List<ProcessingTask> res = new List<ProcessingTask>();            
+            List<Objects.ProcessingTask> res = new List<Objects.ProcessingTask>();            
             prod_task prod_task = new prod_task();
             ClauseBuilder cb = new ClauseBuilder(prod_task);
             Clause import_tasks = cb.MakeClause("name", "like", DescriptionPrefix + '%');            
             foreach (prod_task p in prod_task.LookupWhere((BriveTor.ASM.DataLayer.BaseLayer.Transaction)transaction, import_tasks))
             {
-                ProcessingTask t = ProcessingTask.Convert(transaction, p);
+                Objects.ProcessingTask t = ProcessingTask.Convert(transaction, p);
                 t.Name = t.Name.Substring(DescriptionPrefix.Length);
 
                 bool in_progress = false;
                 switch (t.Status)
                 {
-                    case ProcessingTask.StatusEnum.Waiting:
-                    case ProcessingTask.StatusEnum.Queued:
-                    case ProcessingTask.StatusEnum.Started:
+                    case Objects.ProcessingTask.StatusEnum.PAUSED:
+                    case Objects.ProcessingTask.StatusEnum.QUEUED:
+                    case Objects.ProcessingTask.StatusEnum.RUNNING:
                         in_progress = true;
                         break;
                 }

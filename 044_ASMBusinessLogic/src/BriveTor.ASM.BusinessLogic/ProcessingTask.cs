@@ -119,7 +119,7 @@ namespace BriveTor.ASM.BusinessLogic
                 SBO.ProcessingTask task = new SBO.ProcessingTask();
                 task.Id = System.Convert.ToInt32(row["task_id"]);
                 task.Name = System.Convert.ToString(row["name"]);
-                task.Status = SBO.ProcessingTask.StatusEnum.Failed;
+                task.Status = SBO.ProcessingTask.StatusEnum.FAILED;
                 task.Result = System.Convert.ToString(row["result"]);
                 task.DateStarted = System.Convert.ToDateTime(row["start"]);
                 task.DateEnded = System.Convert.ToDateTime(row["end"]);
@@ -152,9 +152,9 @@ namespace BriveTor.ASM.BusinessLogic
 
         public static void Initialise(Transaction tran)
         {
-            FailOrphanedTasks(tran, SBO.ProcessingTask.StatusEnum.Running);
-            FailOrphanedTasks(tran, SBO.ProcessingTask.StatusEnum.Queued);
-            FailOrphanedTasks(tran, SBO.ProcessingTask.StatusEnum.Paused);
+            FailOrphanedTasks(tran, SBO.ProcessingTask.StatusEnum.RUNNING);
+            FailOrphanedTasks(tran, SBO.ProcessingTask.StatusEnum.QUEUED);
+            FailOrphanedTasks(tran, SBO.ProcessingTask.StatusEnum.PAUSED);
         }
 
         private static void FailOrphanedTasks(Transaction tr, SBO.ProcessingTask.StatusEnum state)
@@ -169,8 +169,8 @@ namespace BriveTor.ASM.BusinessLogic
                     failTask = false;
                     switch (state)
                     {
-                        case SBO.ProcessingTask.StatusEnum.Paused:
-                        case SBO.ProcessingTask.StatusEnum.Queued:
+                        case SBO.ProcessingTask.StatusEnum.PAUSED:
+                        case SBO.ProcessingTask.StatusEnum.QUEUED:
                             failTask = true; //Can fail queued and paused tasks if they're here at startup
                             break;
                         default:
@@ -207,27 +207,27 @@ namespace BriveTor.ASM.BusinessLogic
         {
             if (status == prod_task_status.Cancelled(tr))
             {
-                return SBO.ProcessingTask.StatusEnum.Cancelled;
+                return SBO.ProcessingTask.StatusEnum.CANCELLED;
             }
             else if (status == prod_task_status.Completed(tr))
             {
-                return SBO.ProcessingTask.StatusEnum.Completed;
+                return SBO.ProcessingTask.StatusEnum.COMPLETED;
             }
             else if (status == prod_task_status.Failed(tr))
             {
-                return SBO.ProcessingTask.StatusEnum.Failed;
+                return SBO.ProcessingTask.StatusEnum.FAILED;
             }
             else if (status == prod_task_status.Paused(tr))
             {
-                return SBO.ProcessingTask.StatusEnum.Paused;
+                return SBO.ProcessingTask.StatusEnum.PAUSED;
             }
             else if (status == prod_task_status.Queued(tr))
             {
-                return SBO.ProcessingTask.StatusEnum.Queued;
+                return SBO.ProcessingTask.StatusEnum.QUEUED;
             }
             else if (status == prod_task_status.Running(tr))
             {
-                return SBO.ProcessingTask.StatusEnum.Running;
+                return SBO.ProcessingTask.StatusEnum.RUNNING;
             }
             throw new ASMException("Unrecognised DEL.prod_task_status id");
         }
@@ -236,17 +236,17 @@ namespace BriveTor.ASM.BusinessLogic
         {
             switch (state)
             {
-                case SBO.ProcessingTask.StatusEnum.Cancelled:
+                case SBO.ProcessingTask.StatusEnum.CANCELLED:
                     return prod_task_status.Cancelled(tr);
-                case SBO.ProcessingTask.StatusEnum.Completed:
+                case SBO.ProcessingTask.StatusEnum.COMPLETED:
                     return prod_task_status.Completed(tr);
-                case SBO.ProcessingTask.StatusEnum.Failed:
+                case SBO.ProcessingTask.StatusEnum.FAILED:
                     return prod_task_status.Failed(tr);
-                case SBO.ProcessingTask.StatusEnum.Paused:
+                case SBO.ProcessingTask.StatusEnum.PAUSED:
                     return prod_task_status.Paused(tr);
-                case SBO.ProcessingTask.StatusEnum.Queued:
+                case SBO.ProcessingTask.StatusEnum.QUEUED:
                     return prod_task_status.Queued(tr);
-                case SBO.ProcessingTask.StatusEnum.Running:
+                case SBO.ProcessingTask.StatusEnum.RUNNING:
                     return prod_task_status.Running(tr);
                 default:
                     throw new ASMException("Unrecognised BOLO.ProcessingTask.StatusEnum value");

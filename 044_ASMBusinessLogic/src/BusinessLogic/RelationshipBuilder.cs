@@ -211,7 +211,7 @@ namespace BriveTor.ASM.BusinessLogic.Relationships
             }
         }
 
-        public ProcessingTask RebuildRelationships(string Token)
+        public Objects.ProcessingTask RebuildRelationships(string Token)
         {
             AuthenticatedUser user = new AuthenticatedUser();
             User user_obj = user.GetUser(this.Transaction);

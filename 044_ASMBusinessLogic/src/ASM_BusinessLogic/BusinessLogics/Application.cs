@@ -24,7 +24,7 @@ namespace BriveTor.ASM.BusinessLogic
       /// <summary>
        /// Deletes the specified <paramref name="applicationIds" /> on a background task
       /// </summary>
-      public static ProcessingTask DeleteInProcessingTask(Transaction tr, List<ApplicationId> applicationIds, string Token)
+      public static Objects.ProcessingTask DeleteInProcessingTask(Transaction tr, List<ApplicationId> applicationIds, string Token)
       {
          List<prod_lock> locks        = new List<prod_lock>();
          User            user         = new AuthenticatedUser().GetUser(tr);
@@ -224,7 +224,7 @@ namespace BriveTor.ASM.BusinessLogic
 
       public void ReleaseLock()
       {
-         int app_sticky = (int) new ApplicationId(DELEntity.application_id).GetSticky(Transaction);
+         int app_sticky = (int) new ApplicationId((TransientApplicationId)DELEntity.application_id).GetSticky(Transaction);
 
          List<Lock> locks = Lock.ItemHasOutstandingLocks(Transaction, "Application: " + DELEntity.product_name, app_sticky);
 
@@ -237,7 +237,7 @@ namespace BriveTor.ASM.BusinessLogic
       /// </summary>
       internal void PrepareForDeletion()
       {
-         var id = new ApplicationId(DELEntity.application_id);
+         var id = new ApplicationId((TransientApplicationId)DELEntity.application_id);
 
          // Remove relationships first
          reset_relationships(Transaction, id);

@@ -520,7 +520,7 @@ DROP TABLE [dbo].[{1}]
 		internal List<int> GetRuleModuleIdsWithData()
 		{
 
-			return GetRuleModuleIdsWithData(Transaction, new ApplicationId(DELEntity.application_id).GetSticky(Transaction), DELEntity.date_loaded);
+			return GetRuleModuleIdsWithData(Transaction, new ApplicationId((TransientApplicationId)DELEntity.application_id).GetSticky(Transaction), DELEntity.date_loaded);
 		}
 
 		internal static List<int> GetRuleModuleIdsWithData( Transaction tran, StickyApplicationId sticky_app_id, DateTime date_loaded)
