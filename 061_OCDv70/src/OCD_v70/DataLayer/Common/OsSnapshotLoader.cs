@@ -632,7 +632,7 @@ os_ids.Add(OSSnapshotVersion.SVR_NT, "Windows Server NT");
             }
         }
 
-        private string XmlToSql(string xml)
+        internal static string XmlToSql(string xml)
         {
             string ret;
 
