@@ -46,7 +46,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
                 return agb;
             }
         }
-        public static List<Objects.ApplicationGroup> ReadChildGroups(string token, ApplicationGroup.ApplicationGroupType grouptype, int? parentid, bool readall)
+        public static List<Objects.ApplicationGroup> ReadChildGroups(string token, Objects.ApplicationGroup.ApplicationGroupType grouptype, int? parentid, bool readall)
         {
             using(PermissionsServiceHelper sh = new PermissionsServiceHelper(token))
             {
@@ -56,7 +56,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
                 return agb;
             }
         }
-        public static List<Objects.ApplicationGroup> Read(string token, ApplicationGroup.ApplicationGroupType grouptype, List<int> ids)
+        public static List<Objects.ApplicationGroup> Read(string token, Objects.ApplicationGroup.ApplicationGroupType grouptype, List<int> ids)
         {
             using(PermissionsServiceHelper sh = new PermissionsServiceHelper(token))
             {
@@ -244,7 +244,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
 
         #region Read Filtered
         public static List<Objects.ApplicationGroup> Read( string token,
-                                                    ApplicationGroup.ApplicationGroupType type,
+                                                    Objects.ApplicationGroup.ApplicationGroupType type,
                                                     ApplicationGroupFilterBy filterBy,
                                                     object filter_value,
                                                     ApplicationGroupFilterBy orderBy,
@@ -261,7 +261,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
         }
         #endregion
 
-        public static List<Objects.ApplicationGroup> ReadApplicationGroups( string token, int sticky_application_id, ApplicationGroup.ApplicationGroupType filter)
+        public static List<Objects.ApplicationGroup> ReadApplicationGroups( string token, int sticky_application_id, Objects.ApplicationGroup.ApplicationGroupType filter)
         {
             using(PermissionsServiceHelper sh = new PermissionsServiceHelper(token))
             {

@@ -1,0 +1,29 @@
+using System;
+using System.Collections.Generic;
+using System.Web.Services;
+
+namespace BriveTor.ASM.BusinessLogic.Service.WebServices
+{
+    /// <summary>
+    /// The web service over AuthoriserAdmin.
+    /// </summary>
+    [WebService(Namespace = "http://brivetor.com/ASM/")]
+    [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
+    public class ASMAuthoriser : WebService
+    {
+        /// <summary>
+        /// Logs the user in; the caller sends the version of its own assembly, which the server's must match.
+        /// </summary>
+        [WebMethod]
+        public Objects.LoginResult Login(string username, string password, string db_identifier, bool ForceLogOff, int major, int minor, int build, int revision)
+        {
+            return AuthoriserAdmin.Login(username, password, db_identifier, ForceLogOff, new Version(major, minor, build, revision));
+        }
+
+        [WebMethod]
+        public void LogOff(string Username, string Token)
+        {
+            AuthoriserAdmin.LogOff(Username, Token);
+        }
+    }
+}

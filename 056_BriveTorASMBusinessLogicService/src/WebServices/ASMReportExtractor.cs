@@ -1,0 +1,285 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Data;
+using System.Web.Services;
+using System.Xml.Serialization;
+using BriveTor.ASM.Common;
+using BriveTor.ASM.Common.BusinessLogic;
+using BriveTor.ASM.Common.Tuples.Generic;
+using ForwardPathSharedOutput;
+
+namespace BriveTor.ASM.BusinessLogic.Service.WebServices
+{
+    /// <summary>
+    /// The web service over ReportExtractor, ReportAdmin.
+    /// </summary>
+    [WebService(Namespace = "http://assessment.example/ASM/")]
+    [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
+    public class ASMReportExtractor : WebService
+    {
+        [WebMethod]
+        public ForwardPathReportOutput TestForwardPath(string token, int? selectionId)
+        {
+            return ReportAdmin.TestForwardPath(token, selectionId);
+        }
+
+        [WebMethod]
+        public string RegenerateReportingRepository(string token)
+        {
+            return ReportAdmin.RegenerateReportingRepository(token);
+        }
+
+        [WebMethod]
+        public string RegenerateReportingRepositoryByModules(string token, int[] moduleIds)
+        {
+            return ReportAdmin.RegenerateReportingRepository(token, moduleIds);
+        }
+
+        [WebMethod]
+        public void RefreshReportingRepositoryDueToApplicationChange(string token, int[] app_sids)
+        {
+            ReportAdmin.RefreshReportingRepositoryDueToApplicationChange(token, app_sids);
+        }
+
+        [WebMethod]
+        public Objects.ForwardPathCompileResult VerifyForwardPathLogic(string token, Objects.ForwardPathItem fwitem)
+        {
+            return ReportAdmin.VerifyForwardPathLogic(token, fwitem);
+        }
+
+        [WebMethod]
+        public List<Objects.ForwardPathSampleApplication> GenerateSampleForwardPath(string token, int? selectionId)
+        {
+            return ReportAdmin.GenerateSampleForwardPath(token, selectionId);
+        }
+
+        [WebMethod]
+        public ForwardPathReportOutput GetForwardPathResult(string token, List<Objects.ForwardPathGenericObject> applicationdetails, Objects.ForwardPathScriptProperties scriptproperties, int? selectionId)
+        {
+            return ReportAdmin.GetForwardPathResult(token, applicationdetails, scriptproperties, null, null, selectionId);
+        }
+
+        [WebMethod]
+        public void CreateForwardPathLogicDefinition(string token, Objects.ForwardPathItem forwardpathitem)
+        {
+            ReportAdmin.CreateForwardPathLogicDefinition(token, forwardpathitem);
+        }
+
+        [WebMethod]
+        public List<Objects.ForwardPathNodeCollection> GetForwardPathObjectProperties(string token, int? selectionId)
+        {
+            return ReportAdmin.GetForwardPathObjectProperties(token, selectionId);
+        }
+
+        [WebMethod]
+        public List<Objects.ForwardPathItem> RetrieveForwardPathItems(string token)
+        {
+            return ReportAdmin.RetrieveForwardPathItems(token);
+        }
+
+        [WebMethod]
+        public void UpdateSingleForwardPathItem(string token, Objects.ForwardPathItem updateditem)
+        {
+            ReportAdmin.UpdateSingleForwardPathDefinition(token, updateditem);
+        }
+
+        [WebMethod]
+        public void DeleteSingleForwardPathItem(string token, Objects.ForwardPathItem itemtodelete)
+        {
+            ReportAdmin.DeleteSingleForwardPathDefinition(token, itemtodelete);
+        }
+
+        [WebMethod]
+        public Objects.ForwardPathScriptProperties GetForwardPathScriptProperties(string token)
+        {
+            return ReportAdmin.GetForwardPathActiveScriptProperties(token);
+        }
+
+        [WebMethod]
+        public Objects.ForwardPathItem GetActiveForwardPathScript(string token)
+        {
+            return ReportAdmin.GetActiveScript(token);
+        }
+
+        [WebMethod]
+        public void SetActiveScript(string token, Objects.ForwardPathItem itemtoactivate)
+        {
+            ReportAdmin.SetActiveScript(token, itemtoactivate);
+        }
+
+        [WebMethod]
+        public string Read(string token, List<int> app_sids, int? report_customisation_id, bool is_sticky, List<Pair<string, string>> url, int? pre_image_id, int? post_image_id)
+        {
+            return ReportExtractor.Retrieve(new CommonReportData(token, app_sids, report_customisation_id, Singleton<ServerConfiguration>.Instance.ReportsBaseUrl, ToNameValueCollection(url), app_sids, pre_image_id, post_image_id));
+        }
+
+        [WebMethod]
+        public string ReadCsv(string token, List<int> sticky_application_ids, int? report_customisation_id, List<Pair<string, string>> url, int? pre_image_id, int? post_image_id)
+        {
+            return ReportExtractor.RetrieveCsv(new CommonReportData(token, sticky_application_ids, report_customisation_id, Singleton<ServerConfiguration>.Instance.ReportsBaseUrl, ToNameValueCollection(url), sticky_application_ids, pre_image_id, post_image_id), report_customisation_id, ToNameValueCollection(url));
+        }
+
+        [WebMethod]
+        public byte[] ReadPdf(string token, List<int> sticky_application_ids, int? report_customisation_id, List<Pair<string, string>> url, int? pre_image_id, int? post_image_id)
+        {
+            return ReportExtractor.RetrievePdf(new CommonReportData(token, sticky_application_ids, report_customisation_id, Singleton<ServerConfiguration>.Instance.ReportsBaseUrl, ToNameValueCollection(url), sticky_application_ids, pre_image_id, post_image_id), report_customisation_id, ToNameValueCollection(url), Server.MapPath("~"));
+        }
+
+        [WebMethod]
+        public DataSet ReadDataSet(string token, List<int> sticky_ids, List<Pair<string, string>> url, string userID)
+        {
+            Dictionary<string, string> values = new Dictionary<string, string>();
+            foreach (Pair<string, string> value in url)
+            {
+                values[value.first] = value.second;
+            }
+            return ReportExtractor.RetrieveDataSet(token, sticky_ids, values, userID);
+        }
+
+        [WebMethod]
+        public DataSet ReadActionDetailDataSet(string token, List<int> sticky_ids, string base_url, List<Pair<string, string>> url, int user_id, int? image_id, int? pre_image_id, string[] merge_reports)
+        {
+            return ReportExtractor.RetrieveActionDetailDataSet(token, sticky_ids, base_url, ToNameValueCollection(url), user_id, image_id, pre_image_id, merge_reports);
+        }
+
+        [WebMethod]
+        public DataSet ReadApplicationDetailDataSet(string token, List<int> sticky_ids, List<int> selected_ids, string module_identifier, string[] merge_reports, int? image_id, int? pre_image_id)
+        {
+            return ReportExtractor.RetrieveApplicationDetailDataSet(token, sticky_ids, selected_ids, merge_reports, module_identifier, image_id, pre_image_id);
+        }
+
+        [WebMethod]
+        public DataSet ReadSiteMapDataSet(string token, int sticky_id, string base_url, List<Pair<string, string>> url, string userID)
+        {
+            return ReportExtractor.RetrieveSiteMapDataSet(token, sticky_id, base_url, ToNameValueCollection(url), userID);
+        }
+
+        [WebMethod]
+        public DataSet ReadEstateDataSet(string token, List<int> sticky_ids, string base_url, List<Pair<string, string>> url, string userID)
+        {
+            return ReportExtractor.RetrieveEstateDataSet(token, sticky_ids, base_url, ToNameValueCollection(url), userID, true);
+        }
+
+        [WebMethod]
+        public DataSet ReadPivotDataSet(string token, List<int> sticky_ids, string base_url, List<Pair<string, string>> url, string userID)
+        {
+            return ReportExtractor.RetrieveEstateDataSet(token, sticky_ids, base_url, ToNameValueCollection(url), userID, false);
+        }
+
+        [WebMethod]
+        public List<Objects.ForwardPathGenericObject>[] RetrieveForwardPathApplications(string token, int? selectionId)
+        {
+            return ReportExtractor.ObtainForwardPathApplicationDetails(token, selectionId);
+        }
+
+        [WebMethod]
+        public DataSet ReadOverviewDataSet(string token, List<int> sticky_ids, List<Pair<string, string>> url, string userID)
+        {
+            return ReportExtractor.RetrieveOverViewDataSet(token, sticky_ids, userID);
+        }
+
+        [WebMethod]
+        public DataSet ReadRepositoryDefaultOverview(string token)
+        {
+            return ReportExtractor.RetrieveDefaultRepositoryOverview(token);
+        }
+
+        [WebMethod]
+        public DataSet ReadActionModuleSummaryDataSet(string token, List<int> sticky_ids)
+        {
+            return ReportExtractor.RetrieveActionModuleSummaryDataSet(token, sticky_ids);
+        }
+
+        [WebMethod]
+        public DataSet ReadActionDataSet(string token, List<int> sticky_ids, List<Pair<string, string>> url, string base_url, string userID)
+        {
+            return ReportExtractor.RetrieveActionViewDataSet(token, sticky_ids, ToNameValueCollection(url), base_url, userID);
+        }
+
+        [WebMethod]
+        public int GenerateQueuedReport(string token, int queued_item_id)
+        {
+            return ReportAdmin.GenerateReport(token, null, null, false, queued_item_id, false, null);
+        }
+
+        [WebMethod]
+        public int GenerateReport(string token, List<int> rule_module_ids, List<int> sticky_application_ids, bool useguids, List<string> guid_identifiers, bool force_reanalysis)
+        {
+            return ReportAdmin.GenerateReport(token, rule_module_ids, sticky_application_ids, true, null, useguids, guid_identifiers, false, force_reanalysis);
+        }
+
+        [WebMethod]
+        public int AddGenerateReportTask(string token, List<int> rule_module_ids, List<int> sticky_application_ids, bool useguids, List<string> guid_identifiers)
+        {
+            return ReportAdmin.GenerateReport(token, rule_module_ids, sticky_application_ids, true, null, useguids, guid_identifiers, true);
+        }
+
+        [WebMethod]
+        public void GenerateReportsForTasks(string token, List<int> taskIds, bool forceReanalysis)
+        {
+            ReportAdmin.GenerateReportsForTasks(token, taskIds, forceReanalysis);
+        }
+
+        [WebMethod]
+        public Pair<List<int>, List<int>> GetModuleRAGforApps(string token, int rule_module_id, List<int> sticky_application_ids, out bool customised)
+        {
+            return ReportExtractor.GetModuleRAGforApps(token, rule_module_id, sticky_application_ids, out customised);
+        }
+
+        [WebMethod]
+        public List<Objects.ApplicationRags> GetModuleRAGforAppsFromReportingRepository(string token, int rule_module_id, List<int> sticky_application_ids)
+        {
+            return ReportExtractor.GetModuleRAGforAppsFromRepository(token, rule_module_id, sticky_application_ids);
+        }
+
+        [WebMethod]
+        public List<Objects.ApplicationRagsPerModule> GetApplicationRagsPerModuleFromRepository(string token, int rule_module_id, List<int> sticky_application_ids, int? image_id, int? pre_image_id)
+        {
+            return ReportExtractor.GetApplicationRagsPerModuleFromRepository(token, rule_module_id, sticky_application_ids, image_id, pre_image_id);
+        }
+
+        [WebMethod]
+        public Objects.ApplicationReportRAGS GetAllRAGforApps(string token, List<int> sticky_application_ids, int moduleId, out bool customised)
+        {
+            return ReportExtractor.GetAllRAGforApps(token, moduleId, sticky_application_ids, out customised);
+        }
+
+        [WebMethod]
+        public Objects.ActionEffortData GetActionEffortData(string token, List<int> app_sids, int? customisation_sid, List<Pair<string, string>> request_url, List<int> selected_app_sids, string moduleid)
+        {
+            return ReportExtractor.GetActionEffortData(token, app_sids, customisation_sid, ToNameValueCollection(request_url), selected_app_sids, moduleid);
+        }
+
+        [WebMethod]
+        public List<Objects.ApplicationAnalyseResults> GetApplicationAnalyseResults(string token, List<int> appSids, string moduleid, int? preImageId, int? imageId)
+        {
+            return ReportExtractor.GetApplicationAnalyseResults(token, appSids, moduleid, preImageId, imageId);
+        }
+
+        [WebMethod]
+        public Rags TotalRags(string token, string moduleid, int? preImageId, int? imageId)
+        {
+            return ReportExtractor.TotalRags(token, moduleid, preImageId, imageId);
+        }
+
+        [WebMethod]
+        public List<Objects.ApplicationAction> GetActionForApps(string token, List<int> appSids, string moduleid, int? preImageId, int? imageId)
+        {
+            return ReportExtractor.GetActionForApps(token, appSids, moduleid, preImageId, imageId);
+        }
+
+        /// <summary>
+        /// The request's query values, which the callers send as name/value pairs.
+        /// </summary>
+        private static NameValueCollection ToNameValueCollection(List<Pair<string, string>> url)
+        {
+            NameValueCollection values = new NameValueCollection();
+            foreach (Pair<string, string> value in url)
+            {
+                values.Add(value.first, value.second);
+            }
+            return values;
+        }
+    }
+}
