@@ -38,7 +38,8 @@ namespace CDO
         // a resource that can't be read is left out, the page itself must be there.
         public void CreateMHTMLBody(string URL, CdoMHTMLFlags Flags, string UserName, string Password)
         {
-            pageUri = new Uri(Path.IsPathRooted(URL) ? Path.GetFullPath(URL) : URL, UriKind.Absolute);
+            if (Path.IsPathRooted(URL) || !Uri.TryCreate(URL, UriKind.Absolute, out pageUri))
+                pageUri = new Uri(Path.GetFullPath(URL));
             html = Encoding.UTF8.GetString(Fetch(pageUri, UserName, Password));
             parts.Clear();
             var seen = new HashSet<string>();
