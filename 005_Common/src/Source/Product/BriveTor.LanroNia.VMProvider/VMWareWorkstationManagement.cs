@@ -9,7 +9,7 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
 using BriveTor.ASM.Common.VMWrapper;
-using VMWareWorkstationManagementRemote;
+using static BriveTor.LanroNia.VMProvider.VMWareWorkstationManagementRemote;
 
 namespace BriveTor.LanroNia.VMProvider
 {
