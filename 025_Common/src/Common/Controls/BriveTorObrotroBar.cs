@@ -10,6 +10,8 @@ using BriveTor.ASM.Common.WizardFramework.Classes;
 
 namespace ZenraDex.Controls
 {
+    using Images = BriveTor.ASM.Common.Images;
+
     /// <summary>
     /// The <b>BriveTorObrotroBar</b> control shows the title and description of the current page. It is designed to be dropped on to one of
     /// the <see cref="WizardHost"/> controls.
