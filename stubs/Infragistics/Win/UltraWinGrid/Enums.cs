@@ -72,8 +72,6 @@ namespace Infragistics.Win.UltraWinGrid
 
     public enum UltraGridAction { NextRow, PrevRow, NextCell, PrevCell, EnterEditMode, ExitEditMode, ExitEditModeAndAcceptChanges, ToggleCheckbox, ToggleCheckSelectedRow, ActivateCell, FirstRowInGrid, LastRowInGrid, CommitRow, UndoCell }
 
-    public enum RowScrollAction { LineUp, LineDown, PageUp, PageDown, Top, Bottom }
-
     public enum ColumnAutoSizeMode { Default, None, VisibleRows, SiblingRowsOnly, AllRowsInBand }
 
     public enum AllowGroupBy { Default, Yes, No }
@@ -82,5 +80,5 @@ namespace Infragistics.Win.UltraWinGrid
 
     public enum FilterOperatorDefaultValue { Default, Equals, NotEquals, LessThan, LessThanOrEqualTo, GreaterThan, GreaterThanOrEqualTo, Like, Match, StartsWith, Contains }
 
-    public enum GridEventIds { CellButtonClicked, ClickCellButton, InitializeRow, InitializeLayout, CellChange, AfterCellUpdate, AfterSelectChange, ClickCell, DoubleClickRow }
+    public enum GridEventIds { CellButtonClicked, CheckStateChanged, ClickCellButton, InitializeRow, InitializeLayout, CellChange, AfterCellUpdate, AfterSelectChange, ClickCell, DoubleClickRow }
 }
