@@ -184,6 +184,29 @@ namespace LanroNia.Tests.Licensing
         }
 
         [Fact]
+        public void InspectLicenseShowsTheLicenseOfNoDatabase()
+        {
+            var license = new LicenseFile { InstallID = "AAAAAAAAAAAAAAAAAAAAAA" };
+            using (var inspect = new ASM_TestLicenseGui.InspectLicenseImpl(license))
+            {
+                var properties = (System.Windows.Forms.DataGridView)inspect.Controls.Find("lvProperties", true)[0];
+                var shown = new System.Collections.Generic.Dictionary<string, string>();
+                foreach (System.Windows.Forms.DataGridViewRow row in properties.Rows)
+                {
+                    if (!row.IsNewRow)
+                    {
+                        shown[(string)row.Cells[0].Value] = (string)row.Cells[1].Value;
+                    }
+                }
+
+                Assert.Equal(license.ID.Identifier, shown["License ID"]);
+                Assert.Equal("<unassigned>", shown["Client ID"]);
+                Assert.Equal("AAAAAAAAAAAAAAAAAAAAAA", shown["Installation ID"]);
+                Assert.Equal("Unlicensed", shown["Production Manager"]);
+            }
+        }
+
+        [Fact]
         public void HardUsageLimitAllowsTenPercentOver()
         {
             Assert.Equal(110, new LicenseEntitlement2 { UsageLimit = 100 }.HardUsageLimit);
