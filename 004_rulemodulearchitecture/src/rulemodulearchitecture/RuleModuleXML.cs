@@ -507,7 +507,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
                 }
             }
 
-            return new ASM.BusinessLogic.Common.RowEnum(list);
+            return new RowEnum(list);
         }
 
         private void AddAttributesToCollection(ArrayList entities, Dictionary<string, Attribute> attributes)

@@ -8,6 +8,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports
         String = 3, 
         DateTime = 4, 
         Version = 5,
-        XML = 6
+        XML = 6,
+        LongType = Int64
     };
 }

@@ -53,7 +53,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
             StringBuilder app_tids_string = new StringBuilder();
             foreach (ApplicationId app_id in app_ids)
             {
-                if (uses.ContainsKey(app_id.GetSticky(tran)))
+                if (uses.ContainsKey((int)app_id.GetSticky(tran)))
                 {
                     app_tids_string.AppendFormat("{0},", app_id.GetTransient(tran));
                 }

@@ -15,7 +15,7 @@ using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
 {
-    using RuleModule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleModule;
+    using RuleModule = BriveTor.ASM.BusinessLogic.Objects.RuleModule;
 
     public class OverviewSummary
     {

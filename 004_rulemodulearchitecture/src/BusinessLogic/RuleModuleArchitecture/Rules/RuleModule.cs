@@ -20,6 +20,7 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.BusinessLogic.Objects; 
 
 using Transaction = BriveTor.ASM.DataLayer.BaseLayer.Transaction;
+using Report = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.Report;
 using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules

@@ -18,6 +18,7 @@ using LicenseEntitlement = BriveTor.ASM.Licensing.Client.LicenseEntitlement;
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.BusinessLogic;
 using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
+using Report = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.Report;
 
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
 {

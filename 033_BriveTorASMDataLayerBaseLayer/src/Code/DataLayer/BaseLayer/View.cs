@@ -64,7 +64,7 @@ namespace BriveTor.ASM.DataLayer.BaseLayer
 		protected static Derived_View[] AsynchExecuteAndConstructArray(Transaction aTran,
 			IdleDelegate idle_fn, 
 			TimeSpan poll_interval, 
-			Object state)
+			Object state = null)
 		{
 			DbDataReader lReader = DbReliableExecutor.ExecuteQueryWithRetries
 				(

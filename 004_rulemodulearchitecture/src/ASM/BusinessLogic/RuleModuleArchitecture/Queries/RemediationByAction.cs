@@ -285,17 +285,17 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
                     {
                         var app_row = dt_app.Rows[0];
 
-                        xml_attributes.AppendChild(AppDetail.AddAttributeNode(xml_report, "Report date", DateTime.Now.ToString(), AttributeDataType.Date, "brivetor_report_date"));
+                        xml_attributes.AppendChild(AppDetail.AddAttributeNode(xml_report, "Report date", DateTime.Now.ToString(), AttributeDataType.DATE, "brivetor_report_date"));
                         xml_attributes.AppendChild(AppDetail.AddAttributeNode(xml_report, "Application", (string)app_row["product_name"],
-                            AttributeDataType.Text, "brivetor_product_name"));
+                            AttributeDataType.STRING, "brivetor_product_name"));
                         xml_attributes.AppendChild(AppDetail.AddAttributeNode(xml_report, "Manufacturer", (string)app_row["manufacturer"],
-                            AttributeDataType.Text, "brivetor_manufacturer"));
+                            AttributeDataType.STRING, "brivetor_manufacturer"));
                         xml_attributes.AppendChild(AppDetail.AddAttributeNode(xml_report, "Version", (string)app_row["version_string"],
-                            AttributeDataType.Text, "brivetor_version"));
+                            AttributeDataType.STRING, "brivetor_version"));
                         xml_attributes.AppendChild(AppDetail.AddAttributeNode(xml_report, "Path", (string)app_row["original_src_file"],
-                            AttributeDataType.Text, "brivetor_original_src_file"));
+                            AttributeDataType.STRING, "brivetor_original_src_file"));
                         xml_attributes.AppendChild(AppDetail.AddAttributeNode(xml_report, "Package Type", (string)app_row["source_category"],
-                            AttributeDataType.Text, "brivetor_source_category"));
+                            AttributeDataType.STRING, "brivetor_source_category"));
 
                         xml_app.Attributes.Append(xml_report.CreateAttribute("app_sid")).Value = _app_sid.GetSticky(null).ToString();
                         xml_app.Attributes.Append(xml_report.CreateAttribute("app_tid")).Value = _app_tid.ToString();
@@ -314,8 +314,8 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
 
                         xml_report_element.AppendChild(xml_app);
 
-                        xml_attributes.AppendChild(AppDetail.AddAttributeNode(xml_report, "Files", app_row["file_count"].ToString(), AttributeDataType.Number, "file_count"));
-                        xml_attributes.AppendChild(AppDetail.AddAttributeNode(xml_report, "Registry entries", app_row["reg_count"].ToString(), AttributeDataType.Number, "reg_count"));
+                        xml_attributes.AppendChild(AppDetail.AddAttributeNode(xml_report, "Files", app_row["file_count"].ToString(), AttributeDataType.FLOAT, "file_count"));
+                        xml_attributes.AppendChild(AppDetail.AddAttributeNode(xml_report, "Registry entries", app_row["reg_count"].ToString(), AttributeDataType.FLOAT, "reg_count"));
                     }
                 }
 

@@ -303,7 +303,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
             foreach(ApplicationId appID in GetNonAnalyzedApps(tran))
         {
                 Transaction apptran = new Transaction(tran);
-                asm_application app = AppId2App[appID.GetTransient(apptran)];
+                asm_application app = AppId2App[(int)appID.GetTransient(apptran)];
                 nonAnalyzedApps.Add(app);
             }
             foreach (var app in nonAnalyzedApps)

@@ -56,22 +56,22 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
 
                     switch (attr.DataType)
                     {
-                        case AttributeDataType.attrString:
+                        case AttributeDataType.STRING:
                             value = attr.TextValue;
                             break;
-                        case AttributeDataType.attrBoolean:
+                        case AttributeDataType.BOOLEAN:
                             value = attr.BoolValue.ToString();
                             break;
-                        case AttributeDataType.attrDate:
+                        case AttributeDataType.DATE:
                             value = FormatDate(attr);
                             break;
-                        case AttributeDataType.attrFloat:
+                        case AttributeDataType.FLOAT:
                             value = attr.FloatValue.ToString();
                             break;
-                        case AttributeDataType.attrPickValue:
+                        case AttributeDataType.LIST:
                             value = attr.PickValue;
                             break;
-                        case AttributeDataType.attrRag:
+                        case AttributeDataType.RAG:
                             value = attr.RagValue.ToString();
                             break;
                     }

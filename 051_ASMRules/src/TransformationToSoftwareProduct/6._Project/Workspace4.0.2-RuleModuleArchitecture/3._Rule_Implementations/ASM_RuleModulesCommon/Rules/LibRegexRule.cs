@@ -7,6 +7,8 @@ using BriveTor.ASM.Common.RuleModules.WebApplicationModules;
 
 namespace BriveTor.ASM.Common.RuleModules.Rules
 {
+	using Version = System.Version;
+
 	public class LibRegexRule<T>: WebAppRegexRule<T> where T : CaptureFile
 	{
 		private String			versionGroup;
