@@ -78,7 +78,7 @@ namespace BriveTor.ASM.Common.VMWrapper
         void RemoveVM( IVirtualMachine vm );
         Dictionary<string, IVirtualMachine> VMCollection { get; }
         IVirtualMachine  GetVM(string vm_identifier) ;
-        bool WaitForVMTaskCompletion(IVMTask task, string task_failed_error_string, TimeSpan timeout, check_for_cancelled cancelled);
+        bool WaitForVMTaskCompletion(IVMTask task, string task_failed_error_string, TimeSpan timeout, check_for_cancelled cancelled = null);
 
 
 

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using BriveTor.ASM.Common.VMWrapper;
-using Connection;
+using static BriveTor.ASM.Common.VMWrapper.RDP.Connection;
 using AxMSTSCLib;
 
 namespace BriveTor.ASM.Common.VMWrapper.RDP

@@ -1,7 +1,7 @@
 using System;
 using Interop.VixCOM;
 
-namespace BriveTor.ASM.Common.VMWrapper.VMWareVM
+namespace BriveTor.ASM.Common.VMWrapper
 {
     /// <summary>
     /// Exception class to wrap the VIX error codes returned from VMWare
