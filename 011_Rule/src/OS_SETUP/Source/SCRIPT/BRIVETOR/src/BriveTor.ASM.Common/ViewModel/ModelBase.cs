@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Xml.Serialization;
 
@@ -31,6 +33,37 @@ namespace BriveTor.ASM.Common.ViewModel
                 _validationRules.Add(propertyName, rules);
             }
             rules.Add(rule);
+        }
+
+        /// <summary>
+        /// What is wrong with a property's value: the messages of its validation attributes and of the rules added for it
+        /// (empty when nothing is).
+        /// </summary>
+        internal string GetError(string propertyName)
+        {
+            List<string> errors = new List<string>();
+            PropertyInfo property = GetType().GetProperty(propertyName);
+            if (property != null && property.IsDefined(typeof(ValidationAttribute), true))
+            {
+                List<ValidationResult> results = new List<ValidationResult>();
+                Validator.TryValidateProperty(property.GetValue(this, null), new ValidationContext(this, null, null) { MemberName = propertyName }, results);
+                errors.AddRange(results.Select(r => r.ErrorMessage));
+            }
+            List<Func<object, string, string>> rules;
+            if (_validationRules != null && _validationRules.TryGetValue(propertyName, out rules))
+            {
+                errors.AddRange(rules.Select(rule => rule(this, propertyName)).Where(e => !string.IsNullOrEmpty(e)));
+            }
+            return string.Join(Environment.NewLine, errors.ToArray());
+        }
+
+        /// <summary>
+        /// What is wrong with the model: the errors of all its properties.
+        /// </summary>
+        internal string GetError()
+        {
+            return string.Join(Environment.NewLine, GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                .Select(p => GetError(p.Name)).Where(e => e.Length > 0).ToArray());
         }
 
         /// <summary>
