@@ -3,7 +3,7 @@ using System.ComponentModel;
 
 namespace BriveTor.MSI
 {
-    public class View : IDisposable
+    public partial class View : IDisposable
     {
         public enum ColumnInfoEnum : Int32
         {
