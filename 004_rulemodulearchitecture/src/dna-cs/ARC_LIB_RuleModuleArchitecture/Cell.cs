@@ -95,7 +95,6 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports
                 if (ci == -1) break;    // eof
                 c = (char)ci;
 
-                if (!highsurrogate)
                 {
                     // its not a <surrogate-high,surrogate-low> pair
                     if
