@@ -1,7 +1,7 @@
 using System;
 using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Common.WebServices;
-using BriveTor.ASM.Common.ControlsReporting;
+using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Common.Exceptions;
 using BriveTor.ASM.Common;
 namespace BriveTor.ASM.Facades

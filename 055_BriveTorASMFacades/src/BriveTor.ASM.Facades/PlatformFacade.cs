@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using BriveTor.ASM.Common.WebServices;
 using BriveTor.ASM.Common.Exceptions;
 using BriveTor.ASM.Common.Controls;
-using BriveTor.ASM.Common.ControlsReporting;
+using BriveTor.ASM.Common.Controls;
 using System.Web.Services.Protocols;
 using BriveTor.ASM.Common;
 using CommonResources = BriveTor.ASM.Common.Properties.Resources;

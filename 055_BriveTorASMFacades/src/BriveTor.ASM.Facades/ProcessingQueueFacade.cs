@@ -1,6 +1,6 @@
 using System;
 using BriveTor.ASM.Common.WebServices;
-using BriveTor.ASM.Common.ControlsReporting;
+using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Common.Exceptions;
 
 namespace BriveTor.ASM.Facades

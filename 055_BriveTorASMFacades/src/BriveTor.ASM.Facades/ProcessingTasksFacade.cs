@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.WebServices;
-using BriveTor.ASM.Common.ControlsReporting;
+using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Common.Exceptions;
 using BriveTor.ASM.Common.Controls;
 

@@ -4,6 +4,7 @@ using System.Linq;
 using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Common.DataSets;
 using BriveTor.ASM.Common.WebServices;
+using Rule = BriveTor.ASM.Common.WebServices.Rule;
 using System.Data;
 using System.Web.Services;
 using System.Web.Services.Protocols;

@@ -1,0 +1,218 @@
+namespace BriveTor.ASM.Common.WebServices {
+    using System.Diagnostics;
+    using System.Xml.Serialization;
+    using System;
+    using System.Web.Services.Protocols;
+    using System.ComponentModel;
+    using System.Web.Services;
+    
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Web.Services.WebServiceBindingAttribute(Name="ASMApplicationRelationshipSoap", Namespace="http://brivetor.com/ASM/")]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase5))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ForwardPathReportCell))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase4))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase3))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase2))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ActionComplexity[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibility[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role2[]))]
+    public partial class ASMApplicationRelationship : System.Web.Services.Protocols.SoapHttpClientProtocol {
+        
+        private System.Threading.SendOrPostCallback ReadDirectOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback ReadApplicationRelationshipsOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback CreateDirectOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback DeleteDirectOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback RebuildAnalysedRelationshipsOperationCompleted;
+        
+        /// <remarks/>
+        public ASMApplicationRelationship() {
+            this.Url = "http://localhost/ASM/ASMApplicationRelationship.asmx";
+        }
+        
+        /// <remarks/>
+        public event ReadDirectCompletedEventHandler ReadDirectCompleted;
+        
+        /// <remarks/>
+        public event ReadApplicationRelationshipsCompletedEventHandler ReadApplicationRelationshipsCompleted;
+        
+        /// <remarks/>
+        public event CreateDirectCompletedEventHandler CreateDirectCompleted;
+        
+        /// <remarks/>
+        public event DeleteDirectCompletedEventHandler DeleteDirectCompleted;
+        
+        /// <remarks/>
+        public event RebuildAnalysedRelationshipsCompletedEventHandler RebuildAnalysedRelationshipsCompleted;
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/ReadDirect", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public Relationship[] ReadDirect(string token, long[] ids) {
+            object[] results = this.Invoke("ReadDirect", new object[] {
+                        token,
+                        ids});
+            return ((Relationship[])(results[0]));
+        }
+        
+        /// <remarks/>
+        public void ReadDirectAsync(string token, long[] ids) {
+            this.ReadDirectAsync(token, ids, null);
+        }
+        
+        /// <remarks/>
+        public void ReadDirectAsync(string token, long[] ids, object userState) {
+            if ((this.ReadDirectOperationCompleted == null)) {
+                this.ReadDirectOperationCompleted = new System.Threading.SendOrPostCallback(this.OnReadDirectOperationCompleted);
+            }
+            this.InvokeAsync("ReadDirect", new object[] {
+                        token,
+                        ids}, this.ReadDirectOperationCompleted, userState);
+        }
+        
+        private void OnReadDirectOperationCompleted(object arg) {
+            if ((this.ReadDirectCompleted != null)) {
+                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
+                this.ReadDirectCompleted(this, new ReadDirectCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+            }
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/ReadApplicationRelationships", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public ApplicationRelationship[] ReadApplicationRelationships(string token, int application_id) {
+            object[] results = this.Invoke("ReadApplicationRelationships", new object[] {
+                        token,
+                        application_id});
+            return ((ApplicationRelationship[])(results[0]));
+        }
+        
+        /// <remarks/>
+        public void ReadApplicationRelationshipsAsync(string token, int application_id) {
+            this.ReadApplicationRelationshipsAsync(token, application_id, null);
+        }
+        
+        /// <remarks/>
+        public void ReadApplicationRelationshipsAsync(string token, int application_id, object userState) {
+            if ((this.ReadApplicationRelationshipsOperationCompleted == null)) {
+                this.ReadApplicationRelationshipsOperationCompleted = new System.Threading.SendOrPostCallback(this.OnReadApplicationRelationshipsOperationCompleted);
+            }
+            this.InvokeAsync("ReadApplicationRelationships", new object[] {
+                        token,
+                        application_id}, this.ReadApplicationRelationshipsOperationCompleted, userState);
+        }
+        
+        private void OnReadApplicationRelationshipsOperationCompleted(object arg) {
+            if ((this.ReadApplicationRelationshipsCompleted != null)) {
+                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
+                this.ReadApplicationRelationshipsCompleted(this, new ReadApplicationRelationshipsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+            }
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/CreateDirect", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public Relationship[] CreateDirect(string token, Relationship[] relationships) {
+            object[] results = this.Invoke("CreateDirect", new object[] {
+                        token,
+                        relationships});
+            return ((Relationship[])(results[0]));
+        }
+        
+        /// <remarks/>
+        public void CreateDirectAsync(string token, Relationship[] relationships) {
+            this.CreateDirectAsync(token, relationships, null);
+        }
+        
+        /// <remarks/>
+        public void CreateDirectAsync(string token, Relationship[] relationships, object userState) {
+            if ((this.CreateDirectOperationCompleted == null)) {
+                this.CreateDirectOperationCompleted = new System.Threading.SendOrPostCallback(this.OnCreateDirectOperationCompleted);
+            }
+            this.InvokeAsync("CreateDirect", new object[] {
+                        token,
+                        relationships}, this.CreateDirectOperationCompleted, userState);
+        }
+        
+        private void OnCreateDirectOperationCompleted(object arg) {
+            if ((this.CreateDirectCompleted != null)) {
+                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
+                this.CreateDirectCompleted(this, new CreateDirectCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+            }
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/DeleteDirect", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public void DeleteDirect(string token, long[] ids) {
+            this.Invoke("DeleteDirect", new object[] {
+                        token,
+                        ids});
+        }
+        
+        /// <remarks/>
+        public void DeleteDirectAsync(string token, long[] ids) {
+            this.DeleteDirectAsync(token, ids, null);
+        }
+        
+        /// <remarks/>
+        public void DeleteDirectAsync(string token, long[] ids, object userState) {
+            if ((this.DeleteDirectOperationCompleted == null)) {
+                this.DeleteDirectOperationCompleted = new System.Threading.SendOrPostCallback(this.OnDeleteDirectOperationCompleted);
+            }
+            this.InvokeAsync("DeleteDirect", new object[] {
+                        token,
+                        ids}, this.DeleteDirectOperationCompleted, userState);
+        }
+        
+        private void OnDeleteDirectOperationCompleted(object arg) {
+            if ((this.DeleteDirectCompleted != null)) {
+                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
+                this.DeleteDirectCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+            }
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/RebuildAnalysedRelationships", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public ProcessingTask RebuildAnalysedRelationships(string token) {
+            object[] results = this.Invoke("RebuildAnalysedRelationships", new object[] {
+                        token});
+            return ((ProcessingTask)(results[0]));
+        }
+        
+        /// <remarks/>
+        public void RebuildAnalysedRelationshipsAsync(string token) {
+            this.RebuildAnalysedRelationshipsAsync(token, null);
+        }
+        
+        /// <remarks/>
+        public void RebuildAnalysedRelationshipsAsync(string token, object userState) {
+            if ((this.RebuildAnalysedRelationshipsOperationCompleted == null)) {
+                this.RebuildAnalysedRelationshipsOperationCompleted = new System.Threading.SendOrPostCallback(this.OnRebuildAnalysedRelationshipsOperationCompleted);
+            }
+            this.InvokeAsync("RebuildAnalysedRelationships", new object[] {
+                        token}, this.RebuildAnalysedRelationshipsOperationCompleted, userState);
+        }
+        
+        private void OnRebuildAnalysedRelationshipsOperationCompleted(object arg) {
+            if ((this.RebuildAnalysedRelationshipsCompleted != null)) {
+                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
+                this.RebuildAnalysedRelationshipsCompleted(this, new RebuildAnalysedRelationshipsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+            }
+        }
+        
+        /// <remarks/>
+        public new void CancelAsync(object userState) {
+            base.CancelAsync(userState);
+        }
+    }
+}

@@ -1,0 +1,124 @@
+namespace BriveTor.ASM.Common.WebServices {
+    using System.Diagnostics;
+    using System.Xml.Serialization;
+    using System;
+    using System.Web.Services.Protocols;
+    using System.ComponentModel;
+    using System.Web.Services;
+    
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Web.Services.WebServiceBindingAttribute(Name="ASMAuthoriserSoap", Namespace="http://brivetor.com/ASM/")]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase5))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ForwardPathReportCell))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase4))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase3))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase2))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ActionComplexity[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibility[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role2[]))]
+    public partial class ASMAuthoriser : System.Web.Services.Protocols.SoapHttpClientProtocol {
+        
+        private System.Threading.SendOrPostCallback LoginOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback LogOffOperationCompleted;
+        
+        /// <remarks/>
+        public ASMAuthoriser() {
+            this.Url = "http://localhost/ASM/ASMAuthoriser.asmx";
+        }
+        
+        /// <remarks/>
+        public event LoginCompletedEventHandler LoginCompleted;
+        
+        /// <remarks/>
+        public event LogOffCompletedEventHandler LogOffCompleted;
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/Login", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public LoginResult Login(string username, string password, string db_identifier, bool ForceLogOff, int major, int minor, int build, int revision) {
+            object[] results = this.Invoke("Login", new object[] {
+                        username,
+                        password,
+                        db_identifier,
+                        ForceLogOff,
+                        major,
+                        minor,
+                        build,
+                        revision});
+            return ((LoginResult)(results[0]));
+        }
+        
+        /// <remarks/>
+        public void LoginAsync(string username, string password, string db_identifier, bool ForceLogOff, int major, int minor, int build, int revision) {
+            this.LoginAsync(username, password, db_identifier, ForceLogOff, major, minor, build, revision, null);
+        }
+        
+        /// <remarks/>
+        public void LoginAsync(string username, string password, string db_identifier, bool ForceLogOff, int major, int minor, int build, int revision, object userState) {
+            if ((this.LoginOperationCompleted == null)) {
+                this.LoginOperationCompleted = new System.Threading.SendOrPostCallback(this.OnLoginOperationCompleted);
+            }
+            this.InvokeAsync("Login", new object[] {
+                        username,
+                        password,
+                        db_identifier,
+                        ForceLogOff,
+                        major,
+                        minor,
+                        build,
+                        revision}, this.LoginOperationCompleted, userState);
+        }
+        
+        private void OnLoginOperationCompleted(object arg) {
+            if ((this.LoginCompleted != null)) {
+                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
+                this.LoginCompleted(this, new LoginCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+            }
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/LogOff", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public void LogOff(string Username, string Token) {
+            this.Invoke("LogOff", new object[] {
+                        Username,
+                        Token});
+        }
+        
+        /// <remarks/>
+        public void LogOffAsync(string Username, string Token) {
+            this.LogOffAsync(Username, Token, null);
+        }
+        
+        /// <remarks/>
+        public void LogOffAsync(string Username, string Token, object userState) {
+            if ((this.LogOffOperationCompleted == null)) {
+                this.LogOffOperationCompleted = new System.Threading.SendOrPostCallback(this.OnLogOffOperationCompleted);
+            }
+            this.InvokeAsync("LogOff", new object[] {
+                        Username,
+                        Token}, this.LogOffOperationCompleted, userState);
+        }
+        
+        private void OnLogOffOperationCompleted(object arg) {
+            if ((this.LogOffCompleted != null)) {
+                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
+                this.LogOffCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+            }
+        }
+        
+        /// <remarks/>
+        public new void CancelAsync(object userState) {
+            base.CancelAsync(userState);
+        }
+    }
+}

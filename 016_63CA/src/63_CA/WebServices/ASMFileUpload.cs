@@ -1,0 +1,156 @@
+namespace BriveTor.ASM.Common.WebServices {
+    using System.Diagnostics;
+    using System.Xml.Serialization;
+    using System;
+    using System.Web.Services.Protocols;
+    using System.ComponentModel;
+    using System.Web.Services;
+    
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Web.Services.WebServiceBindingAttribute(Name="ASMFileUploadSoap", Namespace="http://brivetor.com/ASM/")]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase5))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ForwardPathReportCell))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase4))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase3))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase2))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ActionComplexity[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibility[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role2[]))]
+    public partial class ASMFileUpload : System.Web.Services.Protocols.SoapHttpClientProtocol {
+        
+        private System.Threading.SendOrPostCallback BeginOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback UploadOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback EndOperationCompleted;
+        
+        /// <remarks/>
+        public ASMFileUpload() {
+            this.Url = "http://localhost/ASM/ASMFileUpload.asmx";
+        }
+        
+        /// <remarks/>
+        public event BeginCompletedEventHandler BeginCompleted;
+        
+        /// <remarks/>
+        public event UploadCompletedEventHandler UploadCompleted;
+        
+        /// <remarks/>
+        public event EndCompletedEventHandler EndCompleted;
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/Begin", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public FileUploadSegment Begin(string token, [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")] byte[] hash, string description) {
+            object[] results = this.Invoke("Begin", new object[] {
+                        token,
+                        hash,
+                        description});
+            return ((FileUploadSegment)(results[0]));
+        }
+        
+        /// <remarks/>
+        public void BeginAsync(string token, byte[] hash, string description) {
+            this.BeginAsync(token, hash, description, null);
+        }
+        
+        /// <remarks/>
+        public void BeginAsync(string token, byte[] hash, string description, object userState) {
+            if ((this.BeginOperationCompleted == null)) {
+                this.BeginOperationCompleted = new System.Threading.SendOrPostCallback(this.OnBeginOperationCompleted);
+            }
+            this.InvokeAsync("Begin", new object[] {
+                        token,
+                        hash,
+                        description}, this.BeginOperationCompleted, userState);
+        }
+        
+        private void OnBeginOperationCompleted(object arg) {
+            if ((this.BeginCompleted != null)) {
+                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
+                this.BeginCompleted(this, new BeginCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+            }
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/Upload", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public FileUploadSegment Upload(string token, [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")] byte[] hash, long offset, [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")] byte[] data) {
+            object[] results = this.Invoke("Upload", new object[] {
+                        token,
+                        hash,
+                        offset,
+                        data});
+            return ((FileUploadSegment)(results[0]));
+        }
+        
+        /// <remarks/>
+        public void UploadAsync(string token, byte[] hash, long offset, byte[] data) {
+            this.UploadAsync(token, hash, offset, data, null);
+        }
+        
+        /// <remarks/>
+        public void UploadAsync(string token, byte[] hash, long offset, byte[] data, object userState) {
+            if ((this.UploadOperationCompleted == null)) {
+                this.UploadOperationCompleted = new System.Threading.SendOrPostCallback(this.OnUploadOperationCompleted);
+            }
+            this.InvokeAsync("Upload", new object[] {
+                        token,
+                        hash,
+                        offset,
+                        data}, this.UploadOperationCompleted, userState);
+        }
+        
+        private void OnUploadOperationCompleted(object arg) {
+            if ((this.UploadCompleted != null)) {
+                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
+                this.UploadCompleted(this, new UploadCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+            }
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/End", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public void End(string token, [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")] byte[] hash, long size) {
+            this.Invoke("End", new object[] {
+                        token,
+                        hash,
+                        size});
+        }
+        
+        /// <remarks/>
+        public void EndAsync(string token, byte[] hash, long size) {
+            this.EndAsync(token, hash, size, null);
+        }
+        
+        /// <remarks/>
+        public void EndAsync(string token, byte[] hash, long size, object userState) {
+            if ((this.EndOperationCompleted == null)) {
+                this.EndOperationCompleted = new System.Threading.SendOrPostCallback(this.OnEndOperationCompleted);
+            }
+            this.InvokeAsync("End", new object[] {
+                        token,
+                        hash,
+                        size}, this.EndOperationCompleted, userState);
+        }
+        
+        private void OnEndOperationCompleted(object arg) {
+            if ((this.EndCompleted != null)) {
+                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
+                this.EndCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+            }
+        }
+        
+        /// <remarks/>
+        public new void CancelAsync(object userState) {
+            base.CancelAsync(userState);
+        }
+    }
+}

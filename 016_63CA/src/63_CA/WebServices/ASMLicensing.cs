@@ -1,0 +1,184 @@
+namespace BriveTor.ASM.Common.WebServices {
+    using System.Diagnostics;
+    using System.Xml.Serialization;
+    using System;
+    using System.Web.Services.Protocols;
+    using System.ComponentModel;
+    using System.Web.Services;
+    
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Web.Services.WebServiceBindingAttribute(Name="ASMLicensingSoap", Namespace="http://brivetor.com/ASM/")]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase5))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ForwardPathReportCell))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase4))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase3))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase2))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ActionComplexity[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibility[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role2[]))]
+    public partial class ASMLicensing : System.Web.Services.Protocols.SoapHttpClientProtocol {
+        
+        private System.Threading.SendOrPostCallback ReadOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback RationalUnlockOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback HasEntitlementOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback ReadEntitlementsOperationCompleted;
+        
+        /// <remarks/>
+        public ASMLicensing() {
+            this.Url = "http://localhost/ASM/ASMLicensing.asmx";
+        }
+        
+        /// <remarks/>
+        public event ReadCompletedEventHandler ReadCompleted;
+        
+        /// <remarks/>
+        public event RationalUnlockCompletedEventHandler RationalUnlockCompleted;
+        
+        /// <remarks/>
+        public event HasEntitlementCompletedEventHandler HasEntitlementCompleted;
+        
+        /// <remarks/>
+        public event ReadEntitlementsCompletedEventHandler ReadEntitlementsCompleted;
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/Read", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public Application[] Read(string token, int[] application_ids, ref string hash, out bool is_up_to_date) {
+            object[] results = this.Invoke("Read", new object[] {
+                        token,
+                        application_ids,
+                        hash});
+            hash = ((string)(results[1]));
+            is_up_to_date = ((bool)(results[2]));
+            return ((Application[])(results[0]));
+        }
+        
+        /// <remarks/>
+        public void ReadAsync(string token, int[] application_ids, string hash) {
+            this.ReadAsync(token, application_ids, hash, null);
+        }
+        
+        /// <remarks/>
+        public void ReadAsync(string token, int[] application_ids, string hash, object userState) {
+            if ((this.ReadOperationCompleted == null)) {
+                this.ReadOperationCompleted = new System.Threading.SendOrPostCallback(this.OnReadOperationCompleted);
+            }
+            this.InvokeAsync("Read", new object[] {
+                        token,
+                        application_ids,
+                        hash}, this.ReadOperationCompleted, userState);
+        }
+        
+        private void OnReadOperationCompleted(object arg) {
+            if ((this.ReadCompleted != null)) {
+                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
+                this.ReadCompleted(this, new ReadCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+            }
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/RationalUnlock", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public void RationalUnlock(string token) {
+            this.Invoke("RationalUnlock", new object[] {
+                        token});
+        }
+        
+        /// <remarks/>
+        public void RationalUnlockAsync(string token) {
+            this.RationalUnlockAsync(token, null);
+        }
+        
+        /// <remarks/>
+        public void RationalUnlockAsync(string token, object userState) {
+            if ((this.RationalUnlockOperationCompleted == null)) {
+                this.RationalUnlockOperationCompleted = new System.Threading.SendOrPostCallback(this.OnRationalUnlockOperationCompleted);
+            }
+            this.InvokeAsync("RationalUnlock", new object[] {
+                        token}, this.RationalUnlockOperationCompleted, userState);
+        }
+        
+        private void OnRationalUnlockOperationCompleted(object arg) {
+            if ((this.RationalUnlockCompleted != null)) {
+                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
+                this.RationalUnlockCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+            }
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/HasEntitlement", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public bool HasEntitlement(string token, string module) {
+            object[] results = this.Invoke("HasEntitlement", new object[] {
+                        token,
+                        module});
+            return ((bool)(results[0]));
+        }
+        
+        /// <remarks/>
+        public void HasEntitlementAsync(string token, string module) {
+            this.HasEntitlementAsync(token, module, null);
+        }
+        
+        /// <remarks/>
+        public void HasEntitlementAsync(string token, string module, object userState) {
+            if ((this.HasEntitlementOperationCompleted == null)) {
+                this.HasEntitlementOperationCompleted = new System.Threading.SendOrPostCallback(this.OnHasEntitlementOperationCompleted);
+            }
+            this.InvokeAsync("HasEntitlement", new object[] {
+                        token,
+                        module}, this.HasEntitlementOperationCompleted, userState);
+        }
+        
+        private void OnHasEntitlementOperationCompleted(object arg) {
+            if ((this.HasEntitlementCompleted != null)) {
+                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
+                this.HasEntitlementCompleted(this, new HasEntitlementCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+            }
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/ReadEntitlements", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public LicenseEntitlement[] ReadEntitlements(string token) {
+            object[] results = this.Invoke("ReadEntitlements", new object[] {
+                        token});
+            return ((LicenseEntitlement[])(results[0]));
+        }
+        
+        /// <remarks/>
+        public void ReadEntitlementsAsync(string token) {
+            this.ReadEntitlementsAsync(token, null);
+        }
+        
+        /// <remarks/>
+        public void ReadEntitlementsAsync(string token, object userState) {
+            if ((this.ReadEntitlementsOperationCompleted == null)) {
+                this.ReadEntitlementsOperationCompleted = new System.Threading.SendOrPostCallback(this.OnReadEntitlementsOperationCompleted);
+            }
+            this.InvokeAsync("ReadEntitlements", new object[] {
+                        token}, this.ReadEntitlementsOperationCompleted, userState);
+        }
+        
+        private void OnReadEntitlementsOperationCompleted(object arg) {
+            if ((this.ReadEntitlementsCompleted != null)) {
+                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
+                this.ReadEntitlementsCompleted(this, new ReadEntitlementsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+            }
+        }
+        
+        /// <remarks/>
+        public new void CancelAsync(object userState) {
+            base.CancelAsync(userState);
+        }
+    }
+}

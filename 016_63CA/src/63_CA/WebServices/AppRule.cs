@@ -1,0 +1,37 @@
+namespace BriveTor.ASM.Common.WebServices {
+    using System.Xml.Serialization;
+    
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://brivetor.com/ASM/")]
+    public partial class AppRule {
+        
+        private int appSIDField;
+        
+        private string ruleIdentifierField;
+        
+        /// <remarks/>
+        public int AppSID {
+            get {
+                return this.appSIDField;
+            }
+            set {
+                this.appSIDField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public string RuleIdentifier {
+            get {
+                return this.ruleIdentifierField;
+            }
+            set {
+                this.ruleIdentifierField = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,20 @@
+namespace BriveTor.ASM.Common.WebServices {
+    using System.Xml.Serialization;
+    
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://brivetor.com/ASM/")]
+    public enum TrustEnum {
+        
+        /// <remarks/>
+        Low,
+        
+        /// <remarks/>
+        Medium,
+        
+        /// <remarks/>
+        High,
+    }
+}

@@ -1,0 +1,23 @@
+namespace BriveTor.ASM.Common.WebServices {
+    using System.Xml.Serialization;
+    
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://assessment.example/ASM/")]
+    public enum TrustLevel {
+        
+        /// <remarks/>
+        Unknown,
+        
+        /// <remarks/>
+        Low,
+        
+        /// <remarks/>
+        Medium,
+        
+        /// <remarks/>
+        High,
+    }
+}
