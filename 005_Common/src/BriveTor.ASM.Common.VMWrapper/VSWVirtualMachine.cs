@@ -148,7 +148,7 @@ namespace BriveTor.ASM.Common.VMWrapper
 
             public bool IsCancelable
             {
-                get { return _task.isCancelable; }
+                get { return _task.IsCancelable; }
             }
 
             public VMTaskResult Result
