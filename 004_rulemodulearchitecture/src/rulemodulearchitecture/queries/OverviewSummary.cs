@@ -520,7 +520,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
             {
                 module_identifiers.Add("'" + EscapeSqlLiteral(mod.Identifier) + "'");
                 insert_rule_modules.Append("INSERT INTO @rule_modules( [id], [name], [identifier], [module_group]) " +
-                    "VALUES (" + mod.Id + ",'" + EscapeSqlLiteral(mod.Name) + "','" + EscapeSqlLiteral(mod.Identifier) + "','" + EscapeSqlLiteral(mod.ProductName) + "');" + Environment.NewLine);
+                    "VALUES (" + mod.Id + ",'" + EscapeSqlLiteral(mod.Name) + "','" + EscapeSqlLiteral(mod.Identifier) + "','" + EscapeSqlLiteral(mod.ProductName) + "');" + System.Environment.NewLine);
                 module_name.Add(mod.Identifier, mod.Name);
             }
             string license_modules = String.Join(",", module_identifiers.ToArray());
@@ -551,7 +551,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
             {
                 module_identifiers.Add("'" + EscapeSqlLiteral(mod.Identifier) + "'");
                 insert_rule_modules.Append("INSERT INTO @rule_modules( [id], [name], [identifier], [module_group]) " +
-                    "VALUES (" + mod.Id + ",'" + EscapeSqlLiteral(mod.Name) + "','" + EscapeSqlLiteral(mod.Identifier) + "','" + EscapeSqlLiteral(mod.ProductName) + "');" + Environment.NewLine);
+                    "VALUES (" + mod.Id + ",'" + EscapeSqlLiteral(mod.Name) + "','" + EscapeSqlLiteral(mod.Identifier) + "','" + EscapeSqlLiteral(mod.ProductName) + "');" + System.Environment.NewLine);
                 module_name.Add(mod.Identifier, mod.Name);
             }
             string license_modules = String.Join(",", module_identifiers.ToArray());

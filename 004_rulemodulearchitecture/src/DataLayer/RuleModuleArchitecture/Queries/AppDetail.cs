@@ -14,7 +14,6 @@ using BriveTor.ASM.DataLayer;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.DataLayer.EntityLayer;
 using System.Xml;
-using attribute = BriveTor.ASM.DataLayer.EntityLayer.prod_app_attribute;
 using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
 using RuleModule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleModule;
 using Report = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.Report;
@@ -355,7 +354,7 @@ DROP TABLE #origtemp
         }
 		
 		public static XmlElement AddAttributeNode(XmlDocument doc, string name, string value, AttributeDataType datatype,
-													string uniqueKey, int? module_id)
+													string uniqueKey, int? module_id = null)
 		{
 			XmlElement node = doc.CreateElement("attribute");
 			node.Attributes.Append(doc.CreateAttribute("name")).Value = name;
