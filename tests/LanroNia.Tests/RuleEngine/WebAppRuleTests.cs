@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using OSImageItem = BriveTor.ASM.BusinessLogic.Objects.OSImageItem;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.Common.RuleModules;
+using BriveTor.ASM.Common.RuleModules.Rules;
+using BriveTor.ASM.Common.RuleModules.spt;
+using BriveTor.ASM.Common.RuleModules.WebApplicationModules;
+using BriveTor.ASM.DataLayer.BaseLayer;
+using Xunit;
+
+namespace LanroNia.Tests.RuleEngine
+{
+    // The IE/FF script and render rules regex the captured files of the applications, skip what lies
+    // inside a comment, and write one cell per application with a microcell per file.
+    public class WebAppRuleTests
+    {
+        class CapturedFiles : IFileRetriever<CaptureFile>
+        {
+            readonly List<CaptureFile> _files = new List<CaptureFile>();
+
+            public void Add(string appId, string fileName, string text)
+            {
+                var content = new FileDataContent { Content = text, DataType = FileDataType.LargeText };
+                _files.Add(new CaptureFile(appId, (_files.Count + 1).ToString(), "1", fileName, @"C:\site\" + fileName, ref content, FileType.Webpage));
+            }
+
+            public IEnumerable<CaptureFile> Retrieve(Transaction tran, string appids, IEnumerable<string> textFilter, SqlFilterCondition sqlCondition) { return _files; }
+            public IEnumerable<CaptureFile> Retrieve(Transaction tran, string appids) { return _files; }
+        }
+
+        class Report : IReportDataGenerator
+        {
+            public readonly Dictionary<int, Cell> Cells = new Dictionary<int, Cell>();
+            public void SetCell(Transaction tran, int appId, string identifier2, string identifier3, Cell cell) { if (cell != null) Cells[appId] = cell; }
+            public TimeSpan SqlExecutingCallbackPollInterval { get { return TimeSpan.Zero; } }
+            public IdleDelegate SqlExecutingCallback { get; set; }
+            public string ApplicationIDs { get; set; }
+            public OSImageItem CurrentImage { get { return null; } }
+            public OSImageItem PreImage { get { return null; } }
+            public OSImageItem PostImage { get { return null; } }
+        }
+
+        class Group : RuleGroup
+        {
+            public override string InternalName(CultureInfo culture) { return "WEB"; }
+            public override string InternalDescription(CultureInfo culture) { return "WEB"; }
+        }
+
+        class ScriptRule : JavaScriptRegexRule<CaptureFile>
+        {
+            public ScriptRule(RuleGroup group, IFileRetriever<CaptureFile> files) : base(group, files, @"document\.all") { }
+        }
+
+        class StyleRule : CssRegexRule<CaptureFile>
+        {
+            public StyleRule(RuleGroup group, IFileRetriever<CaptureFile> files) : base(group, files, @"\*\s*html") { }
+        }
+
+        static string Found(Cell cell)
+        {
+            var found = new List<string>();
+            foreach (Microcell micro in cell.Microcells)
+                found.Add(micro["Filename"] + ":" + micro["matchesWithIndexes"]);
+            return string.Join(" ", found.ToArray());
+        }
+
+        [Fact]
+        public void ScriptRuleFindsUsesOutsideComments()
+        {
+            var files = new CapturedFiles();
+            string page = "<html><script>\n// document.all is gone\nif (document.all) {}\n/* document.all */\n</script><!-- document.all --></html>";
+            files.Add("7", "page.htm", page);
+            files.Add("7", "lib.js", "var s = '//'; var a = document.all;");
+            files.Add("8", "clean.htm", "<script>/* document.all */</script>");
+            var report = new Report { ApplicationIDs = "7,8" };
+
+            new ScriptRule(new Group(), files).ProcessApplications(null, report);
+
+            int at = page.IndexOf("document.all)");
+            int inLib = "var s = '//'; var a = document.all;".IndexOf("document.all");
+            Assert.Equal(new[] { 7 }, report.Cells.Keys);
+            Assert.Equal(string.Format("page.htm:document.all{{{{{0}-{1}}}}} lib.js:document.all{{{{{2}-{3}}}}}", at, at + 12, inLib, inLib + 12), Found(report.Cells[7]));
+        }
+
+        [Fact]
+        public void StyleRuleFindsHacksOutsideComments()
+        {
+            var files = new CapturedFiles();
+            string css = "/* * html .old { } */\n* html .box { zoom: 1 }";
+            files.Add("3", "site.css", css);
+            var report = new Report { ApplicationIDs = "3" };
+
+            new StyleRule(new Group(), files).ProcessApplications(null, report);
+
+            int at = css.LastIndexOf("* html");
+            Assert.Equal(string.Format("site.css:* html{{{{{0}-{1}}}}}", at, at + 6), Found(report.Cells[3]));
+        }
+    }
+}
