@@ -19,7 +19,19 @@ namespace BriveTor.ASM.Common.RuleModules.Rules
         {
         }
 
-        protected abstract SQLOnlyRule.MicrocellFormat[] CellFields { get; }
+        // the columns after the application's id, by default those of SQLQuery's: the file, its path and the class id
+        protected virtual SQLOnlyRule.MicrocellFormat[] CellFields
+        {
+            get
+            {
+                return new SQLOnlyRule.MicrocellFormat[]
+                {
+                    new SQLOnlyRule.MicrocellFormat(1, typeof(string), "filename"),
+                    new SQLOnlyRule.MicrocellFormat(2, typeof(string), "Path"),
+                    new SQLOnlyRule.MicrocellFormat(3, typeof(string), "ClassId")
+                };
+            }
+        }
 
         public virtual string SqlResource
         {
@@ -40,6 +52,14 @@ namespace BriveTor.ASM.Common.RuleModules.Rules
             }
         }
 
+        // a row's finding: its microcell in the application's cell
+        protected virtual void WriteToCells(Cell cell, object[] dataObjects)
+        {
+            Microcell microcell = new Microcell(SQLOnlyRule.InitCellFields(CellFields));
+            WriteToCells(microcell, dataObjects);
+            cell.Add(microcell);
+        }
+
         public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
         {
             IReportDataGenerator generator = caller;
@@ -48,7 +68,6 @@ namespace BriveTor.ASM.Common.RuleModules.Rules
                 return;
 
             Cell cell = new Cell(new CellFields());
-            Microcell microcell = new Microcell(SQLOnlyRule.InitCellFields(CellFields));
             int previous_app_id = Int32.MaxValue;
             foreach (SimpleSqlView row_view in result)
             {
@@ -62,8 +81,7 @@ namespace BriveTor.ASM.Common.RuleModules.Rules
                     previous_app_id = appId;
                 }
 
-                WriteToCells(microcell, row_view.DataObjects);
-                cell.Add(microcell);
+                WriteToCells(cell, row_view.DataObjects);
             }
             generator.SetCell(tran, previous_app_id, Parent.Identifier, Identifier, cell);
         }
