@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using BriveTor.ASM.Common.Properties;
 using BriveTor.ASM.Common.WebServices;
 using ApplicationGroup = BriveTor.ASM.Common.WebServices.ApplicationGroup;
+using Size = System.Drawing.Size;
 
 namespace BriveTor.ASM.Applications.Controls
 {

@@ -12,11 +12,9 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.WebServices;
-using BriveTor.ASM.Common.Constants;
 using BriveTor.ASM.Common.Exceptions;
 using BriveTor.ASM.Common.Interfaces;
 using Timer = System.Timers.Timer;
-using BriveTor.ASM.Common.Utils;
 using System.Web.Services.Protocols;
 
 // runtime options go here

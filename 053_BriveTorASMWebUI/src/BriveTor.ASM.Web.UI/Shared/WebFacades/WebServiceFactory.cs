@@ -5,6 +5,7 @@ using BriveTor.ASM.Common.WebServices;
 using System.Web.Services.Protocols;
 using System.Web;
 using BriveTor.ASM.Common.Exceptions;
+using ASMLicensing = BriveTor.ASM.Common.WebServices.ASMLicensing;
 namespace BriveTor.ASM.Common.WebFacades
 {
     internal class WebServiceFactory

@@ -1,0 +1,20 @@
+namespace BriveTor.ASM.Common.WebServices {
+    using System.Xml.Serialization;
+    
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://webservices.example/ASM/")]
+    public enum StringAlignment {
+        
+        /// <remarks/>
+        Near,
+        
+        /// <remarks/>
+        Center,
+        
+        /// <remarks/>
+        Far,
+    }
+}
