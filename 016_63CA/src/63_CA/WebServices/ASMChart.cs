@@ -71,7 +71,7 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnGetRagChartPieDataOperationCompleted(object arg) {
             if ((this.GetRagChartPieDataCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetRagChartPieDataCompleted(this, new GetRagChartPieDataCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.GetRagChartPieDataCompleted(this, new GetRagChartPieDataCompletedEventArgs1(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         

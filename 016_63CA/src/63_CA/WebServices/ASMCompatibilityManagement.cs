@@ -45,7 +45,7 @@ namespace BriveTor.ASM.Common.WebServices {
         public event ReadCompletedEventHandler ReadCompleted;
         
         /// <remarks/>
-        public event CreateCompletedEventHandler CreateCompleted;
+        public event CreateCompletedEventHandler2 CreateCompleted;
         
         /// <remarks/>
         public event SetStatusCompletedEventHandler SetStatusCompleted;
@@ -115,7 +115,7 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnCreateOperationCompleted(object arg) {
             if ((this.CreateCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.CreateCompleted(this, new CreateCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.CreateCompleted(this, new CreateCompletedEventArgs2(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         

@@ -51,16 +51,16 @@ namespace BriveTor.ASM.Common.WebServices {
         public event ReadCompletedEventHandler ReadCompleted;
         
         /// <remarks/>
-        public event CreateCompletedEventHandler CreateCompleted;
+        public event CreateCompletedEventHandler2 CreateCompleted;
         
         /// <remarks/>
-        public event UpdateCompletedEventHandler UpdateCompleted;
+        public event UpdateCompletedEventHandler3 UpdateCompleted;
         
         /// <remarks/>
         public event RetreiveCompletedEventHandler RetreiveCompleted;
         
         /// <remarks/>
-        public event DeleteCompletedEventHandler1 DeleteCompleted;
+        public event DeleteCompletedEventHandler3 DeleteCompleted;
         
         /// <remarks/>
         public event ExportCompletedEventHandler ExportCompleted;
@@ -130,7 +130,7 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnCreateOperationCompleted(object arg) {
             if ((this.CreateCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.CreateCompleted(this, new CreateCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.CreateCompleted(this, new CreateCompletedEventArgs2(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -223,7 +223,7 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnDeleteOperationCompleted(object arg) {
             if ((this.DeleteCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.DeleteCompleted(this, new DeleteCompletedEventArgs1(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.DeleteCompleted(this, new DeleteCompletedEventArgs3(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         

@@ -48,16 +48,16 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        public event CreateCompletedEventHandler CreateCompleted;
+        public event CreateCompletedEventHandler2 CreateCompleted;
         
         /// <remarks/>
         public event ReadCompletedEventHandler ReadCompleted;
         
         /// <remarks/>
-        public event UpdateCompletedEventHandler UpdateCompleted;
+        public event UpdateCompletedEventHandler3 UpdateCompleted;
         
         /// <remarks/>
-        public event DeleteCompletedEventHandler1 DeleteCompleted;
+        public event DeleteCompletedEventHandler3 DeleteCompleted;
         
         /// <remarks/>
         public event ReadFacilitiesCompletedEventHandler ReadFacilitiesCompleted;
@@ -95,7 +95,7 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnCreateOperationCompleted(object arg) {
             if ((this.CreateCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.CreateCompleted(this, new CreateCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.CreateCompleted(this, new CreateCompletedEventArgs2(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -192,7 +192,7 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnDeleteOperationCompleted(object arg) {
             if ((this.DeleteCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.DeleteCompleted(this, new DeleteCompletedEventArgs1(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.DeleteCompleted(this, new DeleteCompletedEventArgs3(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         

@@ -16,10 +16,10 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        public User[] Result {
+        public int[] Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((User[])(this.results[0]));
+                return ((int[])(this.results[0]));
             }
         }
     }

@@ -16,10 +16,10 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        public bool Result {
+        public ProcessingTask Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((bool)(this.results[0]));
+                return ((ProcessingTask)(this.results[0]));
             }
         }
     }

@@ -16,10 +16,10 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        public RuleModule[] Result {
+        public ApplicationGroup1[] Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((RuleModule[])(this.results[0]));
+                return ((ApplicationGroup1[])(this.results[0]));
             }
         }
     }

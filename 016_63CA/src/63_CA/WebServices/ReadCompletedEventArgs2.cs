@@ -16,10 +16,26 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        public Facility[] Result {
+        public Application[] Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((Facility[])(this.results[0]));
+                return ((Application[])(this.results[0]));
+            }
+        }
+        
+        /// <remarks/>
+        public string hash {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((string)(this.results[1]));
+            }
+        }
+        
+        /// <remarks/>
+        public bool is_up_to_date {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((bool)(this.results[2]));
             }
         }
     }

@@ -6,6 +6,6 @@ namespace BriveTor.ASM.Common.WebServices
     {
         public static int MAXCONNECTIONS=1000;
         public static bool KEEPALIVE = false;
-        public static Version PROTOCOLVERSION = System.Net.HttpVersion.Version10;
+        public static System.Version PROTOCOLVERSION = System.Net.HttpVersion.Version10;
     }
 }

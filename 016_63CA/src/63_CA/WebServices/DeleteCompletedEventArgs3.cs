@@ -6,11 +6,11 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public partial class DeleteCompletedEventArgs1 : System.ComponentModel.AsyncCompletedEventArgs {
+    public partial class DeleteCompletedEventArgs3 : System.ComponentModel.AsyncCompletedEventArgs {
         
         private object[] results;
         
-        internal DeleteCompletedEventArgs1(object[] results, System.Exception exception, bool cancelled, object userState) : 
+        internal DeleteCompletedEventArgs3(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
             this.results = results;
         }
