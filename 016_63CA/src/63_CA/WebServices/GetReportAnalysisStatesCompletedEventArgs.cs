@@ -6,20 +6,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public partial class DeleteCompletedEventArgs1 : System.ComponentModel.AsyncCompletedEventArgs {
+    public partial class GetReportAnalysisStatesCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
         private object[] results;
         
-        internal DeleteCompletedEventArgs1(object[] results, System.Exception exception, bool cancelled, object userState) : 
+        internal GetReportAnalysisStatesCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
             this.results = results;
         }
         
         /// <remarks/>
-        public ProcessingTask Result {
+        public System.Xml.XmlElement Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((ProcessingTask)(this.results[0]));
+                return ((System.Xml.XmlElement)(this.results[0]));
             }
         }
     }
