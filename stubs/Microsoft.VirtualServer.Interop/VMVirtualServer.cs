@@ -38,7 +38,17 @@ namespace Microsoft.VirtualServer.Interop
     public interface VMTask
     {
         bool IsComplete { get; }
+        int PercentCompleted { get; }
+        bool IsCancelable { get; }
+        int Result { get; }
         void WaitForCompletion(int timeout);
+        void Cancel();
+    }
+
+    public interface VMDisplay
+    {
+        int Height { get; }
+        int Width { get; }
     }
 
     public interface VMHardDisk
@@ -63,7 +73,9 @@ namespace Microsoft.VirtualServer.Interop
     {
         string Name { get; }
         string File { get; }
+        string ConfigID { get; }
         VMVMState State { get; }
+        VMDisplay Display { get; }
         VMUndoAction UndoAction { get; set; }
         bool Undoable { get; set; }
         int Memory { get; set; }
@@ -72,6 +84,11 @@ namespace Microsoft.VirtualServer.Interop
         IEnumerable HardDiskConnections { get; }
         VMTask Startup();
         VMTask Save();
+        VMTask TurnOff();
+        VMTask Reset();
+        void Pause();
+        void Resume();
+        VMTask MergeUndoDisks();
         void DiscardSavedState();
         void DiscardUndoDisks();
         void SetAccountNameAndPassword(string accountName, string password);

@@ -2539,7 +2539,7 @@ namespace BriveTor.ASM.SystemCheck
         {
             Logger.In();
             MergeWebConfigTemplate();
-            SaveWebsiteConnectionInfo(BriveTor.ASM.Common.WebServerType.IIS, webserver, port, website, WebsiteDirectory);
+            SaveWebsiteConnectionInfo(BriveTor.ASM.Common.WebsiteConfig.WebServerType.IIS, webserver, port, website, WebsiteDirectory);
             Logger.Out();
         }
         #endregion
@@ -2693,7 +2693,7 @@ namespace BriveTor.ASM.SystemCheck
         /// <param name="servertype">The web server type.</param>
         /// <param name="servername">The new website server name.</param>
         /// <param name="port">The new website port number.</param>
-        private static void SaveWebsiteConnectionInfo(BriveTor.ASM.Common.WebServerType servertype, string servername, string port, string virtualdir, string websitedir)
+        private static void SaveWebsiteConnectionInfo(BriveTor.ASM.Common.WebsiteConfig.WebServerType servertype, string servername, string port, string virtualdir, string websitedir)
         {
             string websiteaddress = null;
             if (!String.IsNullOrEmpty(servername) &&
@@ -2702,7 +2702,7 @@ namespace BriveTor.ASM.SystemCheck
                 websiteaddress = @"http://" + servername + ":" + port + @"/";
 
 
-                if (servertype == BriveTor.ASM.Common.WebServerType.AWS)
+                if (servertype == BriveTor.ASM.Common.WebsiteConfig.WebServerType.AWS)
                 {
                     websiteaddress = @"http://" + servername + ":" + port + @"/";
                 }

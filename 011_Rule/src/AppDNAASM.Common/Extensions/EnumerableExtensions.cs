@@ -18,5 +18,10 @@ namespace BriveTor.ASM.Common.Extensions
             }
             return results;
         }
+
+        // The items' strings, the separator between each two.
+        public static string IEnumerableToString<T>(this IEnumerable<T> collection, string separator) {
+            return string.Join(separator, collection);
+        }
     }
 }
