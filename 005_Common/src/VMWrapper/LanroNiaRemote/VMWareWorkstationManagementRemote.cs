@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Xml;
 using BriveTor.LanroNia.VMManagement;
 
@@ -28,7 +29,7 @@ namespace BriveTor.LanroNia.VMProvider
             {
                 public Guid VMIdentifier { get; set; }
             }
-            public Dictionary<string, string> Config { get; set; }
+            public NamedValue[] Config { get; set; }
         }
 
         public class StartVM_Msg
@@ -126,7 +127,7 @@ namespace BriveTor.LanroNia.VMProvider
             }
             return new PrepareVM_Msg.Result()
             {
-                VMIdentifier = AddVM(_provider.PrepareVM(msg.Config))
+                VMIdentifier = AddVM(_provider.PrepareVM(msg.Config.ToDictionary(v => v.Name, v => v.Value)))
             };
         }
 

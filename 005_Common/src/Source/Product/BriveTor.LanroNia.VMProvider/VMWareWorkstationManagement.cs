@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
@@ -115,7 +116,7 @@ namespace BriveTor.LanroNia.VMProvider
                 var prepare_msg = 
                     new PrepareVM_Msg()
                     {
-                        Config = config
+                        Config = config.Select(v => new NamedValue(v.Key, v.Value)).ToArray()
                     };
 
                 return TransactMessage<PrepareVM_Msg.Result>(prepare_msg).VMIdentifier;
