@@ -49,7 +49,8 @@ namespace LanroNia.Tests.Common
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             var agent = (IHandleMessages)Load("BriveTor.LanroNia.VMProvider.VMWareWorkstationManagementRemote");
-            var server = new Thread(() => Serve(listener, agent)) { IsBackground = true };
+            // (a listener stopped before the plug-in connects ends the agent too)
+            var server = new Thread(() => { try { Serve(listener, agent); } catch (SocketException) { } }) { IsBackground = true };
             server.Start();
             try
             {
