@@ -6,7 +6,10 @@ namespace BriveTor.ASM.Common.BusinessLogic {
         Analysys,
         Remediation,
         Batch,
-        ReportingDataSave
+        ReportingDataSave,
+        SelectedRecords,
+        AppDetailReport,
+        ActionRemediationID
     }
     public enum TransientApplicationId { INVALID = int.MaxValue }
     public enum StickyApplicationId { INVALID = int.MaxValue }
