@@ -364,7 +364,7 @@ namespace BriveTor.ASM.BusinessLogic
                                                 }
                                                 catch
                                                 {
-                                                    lc.Rollback(lt);
+                                                    lc.Rollback(lt, LicenseClient.RollbackErrorHandling.IGNORE_ERRORS);
                                                     throw;
                                                 }
                                             }
@@ -374,7 +374,7 @@ namespace BriveTor.ASM.BusinessLogic
                                             }
                                             catch
                                             {
-                                                lc.Rollback(lt);
+                                                lc.Rollback(lt, LicenseClient.RollbackErrorHandling.IGNORE_ERRORS);
                                                 throw;
                                             }
                                             lc.CommitUsage(lt, unlicensed_apps.Count());
