@@ -543,7 +543,7 @@ namespace BriveTor.ASM.BusinessLogic
                     };
 
                 //Is the attribute a Pick List?
-                if (attribute.Datatype == Objects.AttributeDataType.PickList)
+                if (attribute.Datatype == Objects.AttributeDataType.LIST)
                 {
                     var publicLists = DataLayer.EntityLayer.atr_attribute_pick_list.RetrieveAll(Transaction);
                     if (publicLists.Length > 0)

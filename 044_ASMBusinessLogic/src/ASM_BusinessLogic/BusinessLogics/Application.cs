@@ -529,7 +529,7 @@ namespace BriveTor.ASM.BusinessLogic
             asm_application asm_app = new asm_application();
             switch (filterBy)
             {
-               case ApplicationFilterBy.ApplicationName:
+               case ApplicationFilterBy.Name:
                   asm_app.product_name  = (String) filter_value;
                   break;
                case ApplicationFilterBy.Manufacturer:
@@ -545,7 +545,7 @@ namespace BriveTor.ASM.BusinessLogic
             case ApplicationFilterBy.Manufacturer:
                app_enum = app_enum.OrderBy(app => app.manufacturer);
                break;
-            case ApplicationFilterBy.ApplicationName:
+            case ApplicationFilterBy.Name:
                app_enum = app_enum.OrderBy(app => app.product_name);
                break;
             default:

@@ -430,11 +430,11 @@ namespace BriveTor.ASM.BusinessLogic {
                 rules.Add(r);
             }
         }
-        private static List<RuleCustomisation> GetRuleCustomisations(DataTable tb_rules) {
-            var rule_customisations = new List<RuleCustomisation>();
+        private static List<Objects.RuleCustomisation> GetRuleCustomisations(DataTable tb_rules) {
+            var rule_customisations = new List<Objects.RuleCustomisation>();
 
             foreach (DataRow row in tb_rules.Rows) {
-                RuleCustomisation rc = new RuleCustomisation() {
+                Objects.RuleCustomisation rc = new Objects.RuleCustomisation() {
                     Description = row["description"] == DBNull.Value ? "" : (string)row["description"],
                     RuleIdentifier = row["rule_identifier"] == DBNull.Value ? "" : (string)row["rule_identifier"],
                     Hidden = (bool)row["hidden"],
@@ -1107,7 +1107,7 @@ namespace BriveTor.ASM.BusinessLogic {
                     app_set[cnt] = a.DELEntity;
                 }
 
-                retVal = this.GetModule(this.Transaction).GetRAGforApps(this.Transaction, app_set, ref customised);
+                retVal = this.GetModule(this.Transaction).GetRAGforApps(this.Transaction, app_set, out customised);
 
                 return retVal;
 
@@ -1144,7 +1144,7 @@ namespace BriveTor.ASM.BusinessLogic {
                 app_set[cnt] = a.DELEntity;
             }
 
-            retVal = Rules.RuleModule.GetRAGforAllApps(tr, app_set, moduleId, ref customised);
+            retVal = Rules.RuleModule.GetRAGforAllApps(tr, app_set, moduleId, out customised);
 
             return retVal;
         }
@@ -2170,8 +2170,8 @@ namespace BriveTor.ASM.BusinessLogic {
                 //for updating platform repository
                 tr.CommitTran();
 
-                List<ImageConfigurationProfile> profiles = Platform.GetImageConfigurationProfiles(tr);
-                foreach (ImageConfigurationProfile profile in profiles) {
+                List<Objects.ImageConfigurationProfile> profiles = Platform.GetImageConfigurationProfiles(tr);
+                foreach (Objects.ImageConfigurationProfile profile in profiles) {
                     Platform.UpdateProfileWithDefaults(tr, profile);
                 }
 
@@ -2436,7 +2436,7 @@ namespace BriveTor.ASM.BusinessLogic {
 
             // the first module will be taken as the reference for what dependencies etc to look for
 
-            if ((flags & Objects.RuleModule.SerializationFlagsEnum.Actions) != 0) {
+            if ((flags & Objects.RuleModule.SerializationFlagsEnum.RuleModuleActions) != 0) {
                 ActionInfoPack action_xml = ActionStuff.ReadActionInfoPack(tr, modules[0].DELEntity.identifier, true);
 
                 XmlElement action_defs = xml.CreateElement("rd", "action-definitions", "http://schemas.example/XMLschemas/lanronia/rulemodule_descriptor_1.0.xsd");
@@ -2576,7 +2576,7 @@ namespace BriveTor.ASM.BusinessLogic {
             }
 
             // customisation export
-            if ((flags & Objects.RuleModule.SerializationFlagsEnum.Customisations) != 0) {
+            if ((flags & Objects.RuleModule.SerializationFlagsEnum.RuleModuleCustomisations) != 0) {
                 XmlElement modcust = xml.CreateElement("rd", "rule-module-customisations", "http://schemas.example/XMLschemas/lanronia/rulemodule_descriptor_1.0.xsd");
                 rootnode.AppendChild(modcust);
                 List<Objects.ReportCustomisation> cstms = ReportCustomisation.Read(tr, new List<int>());
@@ -2598,7 +2598,7 @@ namespace BriveTor.ASM.BusinessLogic {
                             rref.SetAttribute("rule-id-ref", "http://schemas.example/XMLschemas/lanronia/rulemodule_descriptor_1.0.xsd", rul.Identifier);
                             rref.SetAttribute("active", "http://schemas.example/XMLschemas/lanronia/rulemodule_descriptor_1.0.xsd", rul.Active ? "1" : "0");
                             foreach (Objects.ReportCustomisation cust in customisationsForModule) {
-                                foreach (RuleCustomisation rule_cust in cust.RuleCustomisations) {
+                                foreach (Objects.RuleCustomisation rule_cust in cust.RuleCustomisations) {
                                     if (rule_cust.RuleIdentifier == rul.Identifier) {
                                         XmlElement rulecusts = xml.CreateElement("rd", "rule-customisation", "http://schemas.example/XMLschemas/lanronia/rulemodule_descriptor_1.0.xsd");
                                         rref.AppendChild(rulecusts);
@@ -2617,7 +2617,7 @@ namespace BriveTor.ASM.BusinessLogic {
             }
 
             // exporting of properties
-            if ((flags & Objects.RuleModule.SerializationFlagsEnum.Properties) != 0) {
+            if ((flags & Objects.RuleModule.SerializationFlagsEnum.RuleModuleCalculatorProperties) != 0) {
                 XmlElement calc_settings = xml.CreateElement("rd", "rule-module-calculator-properties", "http://schemas.example/XMLschemas/lanronia/rulemodule_descriptor_1.0.xsd");
                 rootnode.AppendChild(calc_settings);
 
@@ -2666,12 +2666,12 @@ namespace BriveTor.ASM.BusinessLogic {
             string loaded_identifier = modules[0].GetModule(tr).Identifier;
             if (refmod != loaded_identifier) { throw new ApplicationException("The selected modle does not match the imported config file(" + refmod + ")"); }
 
-            if ((flags & Objects.RuleModule.SerializationFlagsEnum.Actions) != 0) {
+            if ((flags & Objects.RuleModule.SerializationFlagsEnum.RuleModuleActions) != 0) {
                 // first import the action definitions
 
                 ActionInfoPack found_actions = new ActionInfoPack();
 
-                if ((flags & Objects.RuleModule.SerializationFlagsEnum.Actions) != 0) {
+                if ((flags & Objects.RuleModule.SerializationFlagsEnum.RuleModuleActions) != 0) {
                     XmlNodeList action_list = docelem.SelectNodes("rd:action-definitions/rd:action-complexity", nsmgr);
                     foreach (XmlElement el in action_list) {
                         var xnew = new ActionComplexity() {
@@ -2706,7 +2706,7 @@ namespace BriveTor.ASM.BusinessLogic {
                     }
                 }
 
-                if ((flags & Objects.RuleModule.SerializationFlagsEnum.Actions) != 0) {
+                if ((flags & Objects.RuleModule.SerializationFlagsEnum.RuleModuleActions) != 0) {
                     XmlNodeList catlist = docelem.SelectNodes("rd:rule-module-actions/rd:module-ref", nsmgr);
                     foreach (XmlElement rm in catlist) {
                         foreach (RuleModule mod in modules) {
@@ -2807,7 +2807,7 @@ namespace BriveTor.ASM.BusinessLogic {
             }
 
 
-            if ((flags & Objects.RuleModule.SerializationFlagsEnum.Properties) != 0) {
+            if ((flags & Objects.RuleModule.SerializationFlagsEnum.RuleModuleCalculatorProperties) != 0) {
                 XmlNodeList calclist = docelem.SelectNodes("rd:rule-module-calculator-properties/rd:module-ref", nsmgr);
                 foreach (XmlElement calcmod in calclist) {
                     foreach (RuleModule mod in modules) {

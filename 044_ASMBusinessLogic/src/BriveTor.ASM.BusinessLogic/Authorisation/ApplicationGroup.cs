@@ -1006,7 +1006,7 @@ namespace BriveTor.ASM.BusinessLogic
             var result = new List<asm_application_group>() as IEnumerable<asm_application_group>;
             switch (filterBy)
             {
-                case ApplicationGroupFilterBy.GroupName:
+                case ApplicationGroupFilterBy.Name:
                     agent.name = (string)filter_value;
                     break;
                 case ApplicationGroupFilterBy.None:
@@ -1021,10 +1021,10 @@ namespace BriveTor.ASM.BusinessLogic
 
             switch (orderBy)
             {
-                case ApplicationGroupFilterBy.GroupType:
+                case ApplicationGroupFilterBy.Type:
                     result = result.OrderBy(app => app.application_group_type_id);
                     break;
-                case ApplicationGroupFilterBy.GroupName:
+                case ApplicationGroupFilterBy.Name:
                     result = result.OrderBy(app => app.name);
                     break;
                 case ApplicationGroupFilterBy.None:

@@ -1535,7 +1535,7 @@ namespace BriveTor.ASM.BusinessLogic
 
 		private Dictionary<int, List<ForwardPathGenericObject>> GenerateSingleFakeApplication(Transaction tr) {
 			try {
-				ApplicationId fakeAppId = new ApplicationId(int.MaxValue, int.MaxValue);
+				ApplicationId fakeAppId = new ApplicationId(TransientApplicationId.INVALID, StickyApplicationId.INVALID);
 				Application app = new Application(tr, fakeAppId, new DataLayer.EntityLayer.asm_application());
 				List<Application> apps = new List<Application>();
 				apps.Add(app);
@@ -1590,7 +1590,7 @@ namespace BriveTor.ASM.BusinessLogic
                 app.Sourcepath = GetForwardPathGenericObjectValue("Source Path", applicationdetails);
 
 				app.Outcome = fwpresult.Outcome;
-				app.Rag = (fwpresult.Rag ?? RAG.None);
+				app.Rag = (fwpresult.Rag ?? RAG.Unknown);
 				app.Description = fwpresult.Description;
 				app.Cost = fwpresult.Cost;
 

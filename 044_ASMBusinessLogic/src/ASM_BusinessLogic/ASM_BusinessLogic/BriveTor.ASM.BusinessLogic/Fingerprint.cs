@@ -101,7 +101,7 @@ namespace BriveTor.ASM.BusinessLogic
 			{
 				fin_regkey regkey = new fin_regkey();
 				fin_regkey.CreateOrRetrieve ((DataLayer.BaseLayer.Transaction)tran,
-					(string)row[0], (string)row[1], ref regkey);
+					(string)row[0], (string)row[1], out regkey);
 				new fin_fingerprint_regkey() {
 					fingerprint_id = DELEntity.fingerprint_id,
 					regkey_id = regkey.regkey_id

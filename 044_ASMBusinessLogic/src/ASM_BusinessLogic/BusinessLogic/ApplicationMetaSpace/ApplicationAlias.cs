@@ -55,7 +55,7 @@ namespace BriveTor.ASM.BusinessLogic
             List<Pair<asm_application_extended, fin_product>> apps = asm_application_extended.ReadApplicationAliases(tran.DBL_Transaction, sticky_ids);
             foreach (Pair<asm_application_extended, fin_product> p in apps)
             {
-                Objects.Application a = new Application(tran, new Common.BusinessLogic.ApplicationId(((asm_application)p.first).application_id, p.first.sticky_application_id), p.first);
+                Objects.Application a = new Application(tran, new Common.BusinessLogic.ApplicationId((Common.BusinessLogic.TransientApplicationId)((asm_application)p.first).application_id, (Common.BusinessLogic.StickyApplicationId)p.first.sticky_application_id), p.first);
                 a.RealManufacturer = p.second.manufacturer;
                 a.RealProductName = p.second.name;
                 a.RealVersionString = p.second.version_string;
@@ -91,12 +91,12 @@ namespace BriveTor.ASM.BusinessLogic
         
         public static void Set(Transaction tran, Common.BusinessLogic.StickyApplicationId app_sid, string product_name, string manufacturer, string version_string)
         {
-            asm_application.SetApplicationAlias(tran.DBL_Transaction, app_sid, product_name, manufacturer, version_string);
+            asm_application.SetApplicationAlias(tran.DBL_Transaction, (int)app_sid, product_name, manufacturer, version_string);
         }
 
         public static void Clear(Transaction tran, Common.BusinessLogic.StickyApplicationId app_sid)
         {
-            asm_application.ClearApplicationAlias(tran.DBL_Transaction, app_sid);
+            asm_application.ClearApplicationAlias(tran.DBL_Transaction, (int)app_sid);
         }
     }
 }

@@ -27,7 +27,7 @@ namespace BriveTor.ASM.BusinessLogic
             action_info_pack.Suggestions = new List<ActionSuggestion>();
             action_info_pack.Chosen = new List<ActionChoice>();
             action_info_pack.Visibility = new List<ActionVisibility>();
-            action_info_pack.RuleCustomisations = new List<RuleCustomisation>();
+            action_info_pack.RuleCustomisations = new List<Objects.RuleCustomisation>();
 
             //Don't load AppXRules, AppsAnalysedNoRules if calling to the actioninfopack from Enhanced Reports.
             if (!skip_appsXrules)
@@ -167,10 +167,10 @@ namespace BriveTor.ASM.BusinessLogic
                     asm_rule_customisation ruleCust = new asm_rule_customisation();
                     ruleCust.report_customisation_id = reportCustomisationRecs[0].report_customisation_id;
                     asm_rule_customisation[] ruleCustomisationRecs = ruleCust.Lookup(DBTransaction);
-                    action_info_pack.RuleCustomisations = new List<RuleCustomisation>(ruleCustomisationRecs.Length);
+                    action_info_pack.RuleCustomisations = new List<Objects.RuleCustomisation>(ruleCustomisationRecs.Length);
                     foreach (asm_rule_customisation r in ruleCustomisationRecs)
                     {
-                        RuleCustomisation custom = new RuleCustomisation();
+                        Objects.RuleCustomisation custom = new Objects.RuleCustomisation();
                         custom.RuleIdentifier = r.rule_identifier;
                         custom.RAG = r.rag;
                         custom.Orig_rag = r.original_rag;
@@ -434,15 +434,15 @@ namespace BriveTor.ASM.BusinessLogic
                 }
             }
 
-            Dictionary<string, Pair<RuleGroup, Dictionary<string, Rule>>> group_to_rule = new Dictionary<string, Pair<RuleGroup, Dictionary<string, Rule>>>();
+            Dictionary<string, Pair<Objects.RuleGroup, Dictionary<string, Objects.Rule>>> group_to_rule = new Dictionary<string, Pair<Objects.RuleGroup, Dictionary<string, Objects.Rule>>>();
 
             // Rule to suggestions
             {
-                foreach (RuleGroup group in RuleModule.ReadRuleGroups())
+                foreach (Objects.RuleGroup group in RuleModule.ReadRuleGroups())
                 {
-                    Pair<RuleGroup, Dictionary<string, Rule>> pair = new Pair<RuleGroup, Dictionary<string, Rule>>(group, new Dictionary<string, Rule>());
+                    Pair<Objects.RuleGroup, Dictionary<string, Objects.Rule>> pair = new Pair<Objects.RuleGroup, Dictionary<string, Objects.Rule>>(group, new Dictionary<string, Objects.Rule>());
                     group_to_rule.Add(group.Identifier, pair);
-                    foreach (Rule rule in RuleModule.ReadRuleGroupRules(group.Identifier))
+                    foreach (Objects.Rule rule in RuleModule.ReadRuleGroupRules(group.Identifier))
                     {
                         pair.second.Add(rule.Identifier, rule);
                     }
@@ -468,14 +468,14 @@ namespace BriveTor.ASM.BusinessLogic
                     {
                         throw new EntityNotFound("The sub action identifier specified to SyncronisationActionInfoPack in the ActionSuggestion does not exist");                        
                     }
-                    Pair<RuleGroup, Dictionary<string, Rule>> pp = null;
+                    Pair<Objects.RuleGroup, Dictionary<string, Objects.Rule>> pp = null;
                     if (sugg.RuleGroupIdentifier != null && !group_to_rule.TryGetValue(sugg.RuleGroupIdentifier, out pp))
                     {
                         throw new EntityNotFound("The rule group identifier "
                                        + sugg.RuleGroupIdentifier + " does not exist in the module" + sugg.RuleModuleIdentifier);
                     }
 
-                    Rule rul = null;
+                    Objects.Rule rul = null;
                     if (pp != null && sugg.RuleIdentifier != null &&
                         !pp.second.TryGetValue(sugg.RuleIdentifier, out rul))
                     {
@@ -566,7 +566,7 @@ namespace BriveTor.ASM.BusinessLogic
                         throw new EntityNotFound("The sub action identifier specified to SyncronisationActionInfoPack in the ActionChoice does not exist");                        
                     }
 
-                    Pair<RuleGroup, Dictionary<string, Rule>> pp = null;
+                    Pair<Objects.RuleGroup, Dictionary<string, Objects.Rule>> pp = null;
                     if (!group_to_rule.TryGetValue(sugg.RuleGroupIdentifier, out pp))
                     {
                         throw new EntityNotFound("The rule group identifier "
@@ -574,7 +574,7 @@ namespace BriveTor.ASM.BusinessLogic
                     }
 
 
-                    Rule rul = null;
+                    Objects.Rule rul = null;
                     if (!pp.second.TryGetValue(sugg.RuleIdentifier, out rul))
                     {
                         throw new EntityNotFound("The rule identifier " + sugg.RuleGroupIdentifier

@@ -31,17 +31,17 @@ namespace BriveTor.ASM.BusinessLogic
             }
         }
 
-        public static List<ProcessingTask> ReadTasks(BriveTor.ASM.Common.BusinessLogic.Transaction tran, List<int> ids)
+        public static List<Objects.ProcessingTask> ReadTasks(BriveTor.ASM.Common.BusinessLogic.Transaction tran, List<int> ids)
         {
             System.Data.DataTable tasks = DataLayer.EntityLayer.prod_task.RetrieveTasksEx(
                     tran.DBL_Transaction
                     , ids
                     );
 
-            List<ProcessingTask> toreturn = new List<ProcessingTask>();
+            List<Objects.ProcessingTask> toreturn = new List<Objects.ProcessingTask>();
             foreach (System.Data.DataRow row in tasks.Rows)
             {
-                ProcessingTask entity = new ProcessingTask();
+                Objects.ProcessingTask entity = new Objects.ProcessingTask();
 
                 if (row["name"].GetType() != typeof(System.DBNull))
                     entity.Name = System.Convert.ToString(row["name"]);
@@ -80,8 +80,8 @@ namespace BriveTor.ASM.BusinessLogic
                     entity.Data = row["data"];
 
                 if (row["task_status"].GetType() != typeof(System.DBNull))
-                    entity.Status = (ProcessingTask.StatusEnum)
-                        Enum.Parse(typeof(ProcessingTask.StatusEnum), Convert.ToString(row["task_status"]), true);
+                    entity.Status = (Objects.ProcessingTask.StatusEnum)
+                        Enum.Parse(typeof(Objects.ProcessingTask.StatusEnum), Convert.ToString(row["task_status"]), true);
 
                 toreturn.Add(entity);
             }

@@ -885,7 +885,7 @@ namespace BriveTor.ASM.BusinessLogic
 
         private void SetApplicationsToStale(List<int> affectedApplications, List<int> modules_affected)
         {
-            asm_sticky_application_state app_state = asm_sticky_application_state.Stale(_tran);
+            int app_state = asm_sticky_application_state.Stale(_tran);
             int?[] transient_ids = asm_sticky_application.GetTransientFromSticky(_tran, affectedApplications);
             List<string> stale_app_sids = new List<string>();
             foreach (int? t in transient_ids)
@@ -1013,7 +1013,7 @@ namespace BriveTor.ASM.BusinessLogic
                 if (generic_ret_val_app_ids != null && generic_ret_val_app_ids.Count > 0)
                 {
                     //update state to stale
-                    asm_sticky_application_state stale = asm_sticky_application_state.Stale(_tran);
+                    int stale = asm_sticky_application_state.Stale(_tran);
                     int?[] transient_ids = asm_sticky_application.GetTransientFromSticky(_tran, generic_ret_val_app_ids);
                     List<string> stale_app_sids = new List<string>();
                     foreach (int? t in transient_ids)
@@ -1858,19 +1858,19 @@ namespace BriveTor.ASM.BusinessLogic
                             ragsPerModule.journal_compatibility = null;
                             break;
                         case 0:
-                            ragsPerModule.journal_compatibility = Compatibility.compatible;
+                            ragsPerModule.journal_compatibility = Compatibility.Compatible;
                             break;
                         case 20:
-                            ragsPerModule.journal_compatibility = Compatibility.fixable; // via fix
+                            ragsPerModule.journal_compatibility = Compatibility.MinorIssues; // via fix
                             break;
                         case 30:
-                            ragsPerModule.journal_compatibility = Compatibility.unassessed; // via upgrade
+                            ragsPerModule.journal_compatibility = Compatibility.Unknown; // via upgrade
                             break;
                         case 40:
-                            ragsPerModule.journal_compatibility = Compatibility.incompatible;
+                            ragsPerModule.journal_compatibility = Compatibility.Incompatible;
                             break;
                         default:
-                            ragsPerModule.journal_compatibility = Compatibility.compatible;
+                            ragsPerModule.journal_compatibility = Compatibility.Compatible;
                             break;
 
                     }
@@ -1903,16 +1903,16 @@ namespace BriveTor.ASM.BusinessLogic
                             ragsPerModule.external_trust = null;
                             break;
                         case "Low":
-                            ragsPerModule.external_trust = TrustLevel.LOW;
+                            ragsPerModule.external_trust = TrustLevel.Low;
                             break;
                         case "Medium":
-                            ragsPerModule.external_trust = TrustLevel.MODERATE;
+                            ragsPerModule.external_trust = TrustLevel.Medium;
                             break;
                         case "High":
-                            ragsPerModule.external_trust = TrustLevel.HIGH;
+                            ragsPerModule.external_trust = TrustLevel.High;
                             break;
                         default:
-                            ragsPerModule.external_trust = TrustLevel.NONE;
+                            ragsPerModule.external_trust = TrustLevel.Unknown;
                             break;
                     }
                 }
