@@ -23,7 +23,7 @@ namespace BriveTor.ASM.BusinessLogic
         private string _token;
         private System.Globalization.CultureInfo _culture;
 
-        public ProcessingTaskProcessor(Function function, Transaction transaction, Object[] state)
+        public ProcessingTaskProcessor(Function function, Transaction transaction, params Object[] state)
         {
             _state = state;
             _function = function;

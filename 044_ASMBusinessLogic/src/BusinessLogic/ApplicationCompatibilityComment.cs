@@ -96,7 +96,7 @@ namespace BriveTor.ASM.BusinessLogic
                     else
                     {
                         // Default to the lowest trust level we can - none.
-                        dest.Trust = ASM.BusinessLogic.Objects.ApplicationCompatibilityComment.TrustEnum.None;
+                        dest.Trust = null;
                     }
                 }
             }

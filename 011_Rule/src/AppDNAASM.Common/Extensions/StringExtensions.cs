@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace BriveTor.ASM.Common.Extensions
 {
@@ -10,6 +12,23 @@ namespace BriveTor.ASM.Common.Extensions
         public static bool ContainsCI(this string text, string value)
         {
             return text.IndexOf(value, StringComparison.OrdinalIgnoreCase) >= 0;
+        }
+
+        /// <summary>
+        /// The whole number the text holds, or null when it holds none.
+        /// </summary>
+        public static int? ToNullableInt(this string text)
+        {
+            int value;
+            return int.TryParse(text, out value) ? value : (int?)null;
+        }
+
+        /// <summary>
+        /// The whole numbers of a comma separated list (empty entries left out).
+        /// </summary>
+        public static List<int> ToListOfInt(this string text)
+        {
+            return text.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(id => int.Parse(id.Trim())).ToList();
         }
     }
 }

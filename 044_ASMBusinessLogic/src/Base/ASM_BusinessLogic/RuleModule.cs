@@ -377,7 +377,7 @@ namespace BriveTor.ASM.BusinessLogic {
             return groups;
 
         }
-        public List<RuleCustomisation> ReadRuleCustomisations() {
+        public List<Objects.RuleCustomisation> ReadRuleCustomisations() {
             if (DELEntity == null) { throw new ASMException("ASSERT - Tried to call ReadRuleCustomisations on an uninitialised RuleModule object"); }
 
 

@@ -108,7 +108,7 @@ namespace BriveTor.ASM.BusinessLogic
 				idsToDelete.Add(new prod_product_user_setting_vm_configuration { key_id = id });
 			}
 
-			Entity<prod_product_user_setting_vm_configuration>.Delete(tran, idsToDelete.ToArray());
+			DataLayer.BaseLayer.Entity<prod_product_user_setting_vm_configuration>.Delete(tran, idsToDelete.ToArray());
 		}
 	}
 }

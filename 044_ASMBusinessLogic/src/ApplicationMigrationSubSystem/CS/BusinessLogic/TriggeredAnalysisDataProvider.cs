@@ -120,10 +120,10 @@ namespace BriveTor.ASM.BusinessLogic
         }
 
 
-        internal List<TriggeredAnalysisDataRow> GetAnalysisDataRowsFor(List<RuleCustomisation> list)
+        internal List<TriggeredAnalysisDataRow> GetAnalysisDataRowsFor(List<Objects.RuleCustomisation> list)
         {
             List<TriggeredAnalysisDataRow> consolidatedList = new List<TriggeredAnalysisDataRow>();
-            foreach (RuleCustomisation customEntity in list)
+            foreach (Objects.RuleCustomisation customEntity in list)
             {
                     
                     asm_rule ruleEntity = new asm_rule();
@@ -144,10 +144,10 @@ namespace BriveTor.ASM.BusinessLogic
             return consolidatedList;
         }
 
-        internal List<TriggeredAnalysisDataRow> GetAnalysisDataRowsFor(List<RuleGroup> rule_groups)
+        internal List<TriggeredAnalysisDataRow> GetAnalysisDataRowsFor(List<Objects.RuleGroup> rule_groups)
         {
             List<TriggeredAnalysisDataRow> consolidatedList = new List<TriggeredAnalysisDataRow>();
-            foreach (RuleGroup ruleGroup in rule_groups)
+            foreach (Objects.RuleGroup ruleGroup in rule_groups)
             {
 
                 List<TriggeredAnalysisDataRow> thisList = new List<TriggeredAnalysisDataRow>();
@@ -186,10 +186,10 @@ namespace BriveTor.ASM.BusinessLogic
         }
 
 
-        internal List<TriggeredAnalysisDataRow> GetAnalysisDataRowsFor(List<Rule> gui_rules)
+        internal List<TriggeredAnalysisDataRow> GetAnalysisDataRowsFor(List<Objects.Rule> gui_rules)
         {
             List<TriggeredAnalysisDataRow> consolidatedList = new List<TriggeredAnalysisDataRow>();
-            foreach (Rule gui_rule in gui_rules)
+            foreach (Objects.Rule gui_rule in gui_rules)
             {
 
                 List<TriggeredAnalysisDataRow> thisList = new List<TriggeredAnalysisDataRow>();
