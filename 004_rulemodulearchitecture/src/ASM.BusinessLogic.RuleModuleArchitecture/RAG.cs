@@ -9,6 +9,8 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture
         None = -1,
 		Green = 0,
 		Amber = 5,
-		Red = 10
+		Red = 10,
+        // the licence bucket of applications without a rule status
+        Unchecked = None
 	}
 }

@@ -7,6 +7,8 @@ using BriveTor.ASM.DataLayer.EntityLayer;
 
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture
 {
+    using RuleGroup = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleGroup;
+
     public class CellSummary
     {
         private AccumulatingRAGValue _rag= new AccumulatingRAGValue();

@@ -39,7 +39,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
         private static char[] hex = new char[] {'0', '1', '2', '3', '4', '5', '6', '7',
                                             '8', '9', 'A', 'B', 'C', 'D', 'E', 'F'};
 
-        public OverviewSummary(Transaction tr, List<RuleModule> rule_mods, string usr)
+        public OverviewSummary(Transaction tr, List<RuleModule> rule_mods, string usr = "")
         {
             rule_modules = rule_mods;
             initialise_filters();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -13,11 +14,22 @@ namespace CommentTester
     public class CommentTester
     {
         private static readonly CommentTester _instance = new CommentTester();
+        // the comments found in each file, kept while the rules of a run scan it; CleanUp empties it
+        private static readonly ConcurrentDictionary<string, Tuple<string, List<int[]>>> _comments =
+            new ConcurrentDictionary<string, Tuple<string, List<int[]>>>(StringComparer.OrdinalIgnoreCase);
         private static readonly Regex _reportMatch = new Regex(@"^(?<text>.*)\{\{(?<start>\d+)-(?<end>\d+)\}\}$", RegexOptions.Singleline);
 
         public static CommentTester Instance
         {
             get { return _instance; }
+        }
+
+        /// <summary>
+        /// Forgets the comments of the files scanned so far: the modules call it when their analysis is done.
+        /// </summary>
+        public static void CleanUp()
+        {
+            _comments.Clear();
         }
 
         /// <summary>
@@ -56,6 +68,9 @@ namespace CommentTester
 
         private static List<int[]> FindComments(string fileName, string text)
         {
+            Tuple<string, List<int[]>> found;
+            if (fileName != null && _comments.TryGetValue(fileName, out found) && found.Item1 == text)
+                return found.Item2;
             List<int[]> comments = new List<int[]>();
             string extension = Path.GetExtension(fileName ?? string.Empty).ToLowerInvariant();
             if (extension == ".js")
@@ -64,6 +79,8 @@ namespace CommentTester
                 ScanStyle(text, 0, text.Length, comments);
             else
                 ScanPage(text, comments);
+            if (fileName != null)
+                _comments[fileName] = Tuple.Create(text, comments);
             return comments;
         }
 

@@ -22,6 +22,8 @@ using Report = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.Report;
 
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
 {
+    using User = BriveTor.ASM.BusinessLogic.Objects.User;
+
     public class RuleModuleManager : God, IApplicationsProcessor
     {
         private static readonly string _rule_module_template_name = "RuleModuleLicensing";
@@ -366,6 +368,10 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
             // the module summary, as the modules name it
             Summary               = vistarulemodule_summary,
             SUMMARY               = vistarulemodule_summary,
+            // the overview summary and its pdf, as the report extractor names them
+            Overview              = overview,
+            OverviewSummary       = overview_csv,
+            PDF                   = pdf_summary,
             // the web application modules' reports on their findings
             IE8_HTML_XSS          = 17,
             XSS_Signature         = 18,

@@ -12,6 +12,8 @@ using BriveTor.ASM.DataLayer.BaseLayer;
 
 namespace BriveTor.ASM.Common.RuleModules.Rules
 {
+    using RuleGroup = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleGroup;
+
     /// <summary>
     /// Sub-classes may supply a SqlFilterCondition and pre-filter words so that the regexes
     /// are searched in a pre-filtered list of work files instead of having to read them all.
