@@ -1,0 +1,142 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Xml;
+using BriveTor.ASM.BusinessLogic.Service;
+using Xunit;
+
+namespace LanroNia.Tests.Server
+{
+    // The web services as the client meets them: xsp4 serves 056's web folder (xsp4.sh, on 127.0.0.1 and a
+    // free port) and a SOAP call goes through the .asmx to its Admin class. The databases of web.config
+    // name SQL Server on this machine, where none runs: a login ends in the server's own database error.
+    public class WebServicesTests
+    {
+        [SkippableFact]
+        public void LoginReachesAuthoriserAdminAndComesBackAsSoapFaultOfTheDatabaseError()
+        {
+            Skip.If(typeof(Config).Assembly.GetType("BriveTor.ASM.BusinessLogic.Service.WebServices.ASMAuthoriser") == null,
+                "ASMAuthoriser is not in the build yet (AuthoriserAdmin waits on 044's ServiceHelper)");
+            Version version = typeof(Config).Assembly.GetName().Version;
+            string database = Config.GetDBIdentifiers()[0];
+            string body =
+                "<Login xmlns=\"http://brivetor.com/ASM/\"><username>admin</username><password>secret</password>" +
+                "<db_identifier>" + database + "</db_identifier><ForceLogOff>true</ForceLogOff>" +
+                "<major>" + version.Major + "</major><minor>" + version.Minor + "</minor>" +
+                "<build>" + version.Build + "</build><revision>" + version.Revision + "</revision></Login>";
+
+            XmlDocument response = CallService("ASMAuthoriser.asmx", "http://brivetor.com/ASM/Login", body);
+
+            var ns = new XmlNamespaceManager(response.NameTable);
+            ns.AddNamespace("soap", "http://schemas.xmlsoap.org/soap/envelope/");
+            XmlNode fault = response.SelectSingleNode("/soap:Envelope/soap:Body/soap:Fault", ns);
+            Assert.NotNull(fault);
+            string message = fault.SelectSingleNode("faultstring").InnerText;
+            Assert.Contains("AuthoriserAdmin.Login", message);
+            Assert.Contains("SqlException", message);
+        }
+
+        static XmlDocument CallService(string asmx, string action, string body)
+        {
+            string server = Path.Combine(FindRoot(), "056_BriveTorASMBusinessLogicService");
+            int port = FreePort();
+            var start = new ProcessStartInfo("bash", "xsp4.sh --port " + port)
+            {
+                WorkingDirectory = server,
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            using (Process xsp = Process.Start(start))
+            {
+                try
+                {
+                    WaitForPort(xsp, port, TimeSpan.FromSeconds(60));
+                    var request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + port + "/" + asmx);
+                    request.Method = "POST";
+                    request.ContentType = "text/xml; charset=utf-8";
+                    request.Headers.Add("SOAPAction", "\"" + action + "\"");
+                    request.Timeout = 120000;
+                    byte[] envelope = Encoding.UTF8.GetBytes(
+                        "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\">" +
+                        "<soap:Body>" + body + "</soap:Body></soap:Envelope>");
+                    using (Stream stream = request.GetRequestStream())
+                    {
+                        stream.Write(envelope, 0, envelope.Length);
+                    }
+                    HttpWebResponse response;
+                    try
+                    {
+                        response = (HttpWebResponse)request.GetResponse();
+                    }
+                    catch (WebException e) when (e.Response != null)
+                    {
+                        response = (HttpWebResponse)e.Response;
+                    }
+                    using (response)
+                    {
+                        var document = new XmlDocument { XmlResolver = null };
+                        document.Load(response.GetResponseStream());
+                        return document;
+                    }
+                }
+                finally
+                {
+                    if (!xsp.HasExited)
+                    {
+                        xsp.Kill();
+                    }
+                    xsp.WaitForExit(10000);
+                }
+            }
+        }
+
+        static void WaitForPort(Process xsp, int port, TimeSpan timeout)
+        {
+            DateTime end = DateTime.UtcNow + timeout;
+            while (DateTime.UtcNow < end)
+            {
+                if (xsp.HasExited)
+                {
+                    throw new InvalidOperationException("xsp4 stopped: " + xsp.StandardError.ReadToEnd() + xsp.StandardOutput.ReadToEnd());
+                }
+                try
+                {
+                    using (var client = new TcpClient())
+                    {
+                        client.Connect(IPAddress.Loopback, port);
+                        return;
+                    }
+                }
+                catch (SocketException)
+                {
+                    Thread.Sleep(250);
+                }
+            }
+            throw new TimeoutException("xsp4 did not listen on port " + port);
+        }
+
+        static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        static string FindRoot()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "LanroNia.sln")))
+            {
+                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+            }
+            return dir;
+        }
+    }
+}
