@@ -1,5 +1,8 @@
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
 {
+    using RuleModule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleModule;
+    using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
+
     using System;
     using System.Collections.Generic;
 
@@ -50,7 +53,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
             StringBuilder app_tids_string = new StringBuilder();
             foreach (ApplicationId app_id in app_ids)
             {
-                if (uses.ContainsKey(app_id.GetSticky(tran)))
+                if (uses.ContainsKey((int)app_id.GetSticky(tran)))
                 {
                     app_tids_string.AppendFormat("{0},", app_id.GetTransient(tran));
                 }

@@ -10,10 +10,13 @@ using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.DataLayer.EntityLayer;
 using asm_common = BriveTor.ASM.Common;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
 {
+    using RuleModule = BriveTor.ASM.BusinessLogic.Objects.RuleModule;
+
     public class OverviewSummary
     {
         List<RuleModule> rule_modules = new List<RuleModule>();
@@ -517,7 +520,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
             {
                 module_identifiers.Add("'" + EscapeSqlLiteral(mod.Identifier) + "'");
                 insert_rule_modules.Append("INSERT INTO @rule_modules( [id], [name], [identifier], [module_group]) " +
-                    "VALUES (" + mod.Id + ",'" + EscapeSqlLiteral(mod.Name) + "','" + EscapeSqlLiteral(mod.Identifier) + "','" + EscapeSqlLiteral(mod.ProductName) + "');" + Environment.NewLine);
+                    "VALUES (" + mod.Id + ",'" + EscapeSqlLiteral(mod.Name) + "','" + EscapeSqlLiteral(mod.Identifier) + "','" + EscapeSqlLiteral(mod.ProductName) + "');" + System.Environment.NewLine);
                 module_name.Add(mod.Identifier, mod.Name);
             }
             string license_modules = String.Join(",", module_identifiers.ToArray());
@@ -548,7 +551,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
             {
                 module_identifiers.Add("'" + EscapeSqlLiteral(mod.Identifier) + "'");
                 insert_rule_modules.Append("INSERT INTO @rule_modules( [id], [name], [identifier], [module_group]) " +
-                    "VALUES (" + mod.Id + ",'" + EscapeSqlLiteral(mod.Name) + "','" + EscapeSqlLiteral(mod.Identifier) + "','" + EscapeSqlLiteral(mod.ProductName) + "');" + Environment.NewLine);
+                    "VALUES (" + mod.Id + ",'" + EscapeSqlLiteral(mod.Name) + "','" + EscapeSqlLiteral(mod.Identifier) + "','" + EscapeSqlLiteral(mod.ProductName) + "');" + System.Environment.NewLine);
                 module_name.Add(mod.Identifier, mod.Name);
             }
             string license_modules = String.Join(",", module_identifiers.ToArray());

@@ -21,7 +21,6 @@ using System.Xml.XPath;
 using System.Web;
 using System.Xml.Schema;
 using System.Drawing.Imaging;
-using BriveTor.ASM.Common.GenericData;
 using System.Data.Common;
 
 namespace BriveTor.ASM.BusinessLogic
@@ -61,9 +60,9 @@ namespace BriveTor.ASM.BusinessLogic
         public string GetSampleCode()
         {
             StringBuilder newcode = new StringBuilder();
-            newcode.Append("Public Function ForwardPath(ByVal currentApplication As ForwardPathApplication) As String" + Environment.NewLine);
-            newcode.Append("ForwardPath = \"MyResult\"" + Environment.NewLine);
-            newcode.Append("End Function" + Environment.NewLine);
+            newcode.Append("Public Function ForwardPath(ByVal currentApplication As ForwardPathApplication) As String" + System.Environment.NewLine);
+            newcode.Append("ForwardPath = \"MyResult\"" + System.Environment.NewLine);
+            newcode.Append("End Function" + System.Environment.NewLine);
 
             return newcode.ToString();
         }    
@@ -213,7 +212,7 @@ namespace ForwardPathSharedApp
     {
 ");
 
-            string[] uniquemodules = singleapplicationdetails.Cast<ForwardPathGenericObject>().Where(fwobj => fwobj.FieldType == ForwardPathGenericObject.ForwardPathFieldType.Module)
+            string[] uniquemodules = singleapplicationdetails.Cast<ForwardPathGenericObject>().Where(fwobj => fwobj.FieldType == ForwardPathGenericObject.ForwardPathFieldType.CustomisedRAG)
                                                                .Select(fwobj => new
                                                                {
                                                                    forwardobject = fwobj,

@@ -26,7 +26,6 @@ using System.Xml.Linq;
 using MSXML2;
 using BriveTor.ASM.Common.Tuples.Generic;
 using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
-using Rule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.Rule;
 
 namespace BriveTor.ASM.BusinessLogic
 {
@@ -610,7 +609,7 @@ namespace BriveTor.ASM.BusinessLogic
 			var multi_module_manager = Singleton<RuleModuleManagers>.Instance.GetRuleModuleManager(tr.DBL_Transaction.DBConfiguration.Identifier);
 			var module = multi_module_manager.GetRuleModule(module_id);
 
-			var rules = new Dictionary<string, Rule>();
+			var rules = new Dictionary<string, RuleModuleArchitecture.Rules.Rule>();
 			foreach (var rule_identifier in rule_identifiers)
 			{
 				var rule = module.GetRule(rule_identifier);
@@ -634,7 +633,7 @@ namespace BriveTor.ASM.BusinessLogic
 		}
 
 		public static string CreateCsvFileFromXml(List<XmlDocument> xml_documents, TransientApplicationId curr_app_id,
-			Dictionary<TransientApplicationId, Objects.Application> apps, Dictionary<string, Rule> rules, CultureInfo culture)
+			Dictionary<TransientApplicationId, Objects.Application> apps, Dictionary<string, RuleModuleArchitecture.Rules.Rule> rules, CultureInfo culture)
 		{
 			if(xml_documents.Count == 0) {
 				return string.Empty;
@@ -1147,17 +1146,17 @@ namespace BriveTor.ASM.BusinessLogic
 			string result;
 			try
 			{
-				sh.BeginTran(Transaction.TransactionLengthEnum.medium_length);
+				sh.BeginTran(Transaction.TransactionLengthEnum.Medium);
 
 				User user = new AuthenticatedUser().GetUser(sh.Transaction, "administrator");
 				sh.CommitTran();
 
-				sh.BeginTran(Transaction.TransactionLengthEnum.medium_length);
+				sh.BeginTran(Transaction.TransactionLengthEnum.Medium);
 				// Retrieve all existing modules for the transaction configuration
 				var list_mods = new asm_rule_module().LookupAll(sh.Transaction, new BriveTor.ASM.DataLayer.BaseLayer.Clause());
 				sh.CommitTran();
 
-				sh.BeginTran(Transaction.TransactionLengthEnum.medium_length);
+				sh.BeginTran(Transaction.TransactionLengthEnum.Medium);
 				var modules = new List<RuleModule>();
 				foreach (var mod in list_mods)
 				{
@@ -1169,7 +1168,7 @@ namespace BriveTor.ASM.BusinessLogic
 				}
 				sh.CommitTran();
 
-				sh.BeginTran(Transaction.TransactionLengthEnum.medium_length);
+				sh.BeginTran(Transaction.TransactionLengthEnum.Medium);
 				var snapshotTable = new snap_image();
 				var snapshots = snapshotTable.LookupAll(sh.Transaction, new BriveTor.ASM.DataLayer.BaseLayer.Clause());
 				sh.CommitTran();
