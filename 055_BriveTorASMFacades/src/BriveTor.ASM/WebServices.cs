@@ -16,6 +16,7 @@ using BriveTor.ASM.Common.Exceptions;
 using BriveTor.ASM.Common.Interfaces;
 using Timer = System.Timers.Timer;
 using System.Web.Services.Protocols;
+using ASMLicensing = BriveTor.ASM.Common.WebServices.ASMLicensing;
 
 // runtime options go here
 namespace BriveTor.ASM

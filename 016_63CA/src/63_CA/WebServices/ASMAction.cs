@@ -12,20 +12,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name="ASMActionSoap", Namespace="http://brivetor.com/ASM/")]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase5))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ForwardPathReportCell))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase4))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase3))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase2))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase1))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ActionComplexity[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibility[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role2[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role[]))]
     public partial class ASMAction : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         private System.Threading.SendOrPostCallback ReadActionInfoPackOperationCompleted;
@@ -50,6 +50,20 @@ namespace BriveTor.ASM.Common.WebServices {
                         token,
                         rule_module_identifier,
                         skip_appsXrules});
+            return ((ActionInfoPack)(results[0]));
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginReadActionInfoPack(string token, string rule_module_identifier, bool skip_appsXrules, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("ReadActionInfoPack", new object[] {
+                        token,
+                        rule_module_identifier,
+                        skip_appsXrules}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public ActionInfoPack EndReadActionInfoPack(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
             return ((ActionInfoPack)(results[0]));
         }
         
@@ -84,6 +98,20 @@ namespace BriveTor.ASM.Common.WebServices {
                         rule_module_id,
                         action_info_pack,
                         delete_actions_not_in_pack});
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginSynchroniseActionInfoPack(string token, int rule_module_id, ActionInfoPack action_info_pack, bool delete_actions_not_in_pack, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("SynchroniseActionInfoPack", new object[] {
+                        token,
+                        rule_module_id,
+                        action_info_pack,
+                        delete_actions_not_in_pack}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public void EndSynchroniseActionInfoPack(System.IAsyncResult asyncResult) {
+            this.EndInvoke(asyncResult);
         }
         
         /// <remarks/>

@@ -12,20 +12,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name="ASMApplicationRelationshipSoap", Namespace="http://brivetor.com/ASM/")]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase5))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ForwardPathReportCell))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase4))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase3))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase2))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase1))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ActionComplexity[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibility[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role2[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role[]))]
     public partial class ASMApplicationRelationship : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         private System.Threading.SendOrPostCallback ReadDirectOperationCompleted;
@@ -68,6 +68,19 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
+        public System.IAsyncResult BeginReadDirect(string token, long[] ids, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("ReadDirect", new object[] {
+                        token,
+                        ids}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public Relationship[] EndReadDirect(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
+            return ((Relationship[])(results[0]));
+        }
+        
+        /// <remarks/>
         public void ReadDirectAsync(string token, long[] ids) {
             this.ReadDirectAsync(token, ids, null);
         }
@@ -95,6 +108,19 @@ namespace BriveTor.ASM.Common.WebServices {
             object[] results = this.Invoke("ReadApplicationRelationships", new object[] {
                         token,
                         application_id});
+            return ((ApplicationRelationship[])(results[0]));
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginReadApplicationRelationships(string token, int application_id, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("ReadApplicationRelationships", new object[] {
+                        token,
+                        application_id}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public ApplicationRelationship[] EndReadApplicationRelationships(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
             return ((ApplicationRelationship[])(results[0]));
         }
         
@@ -130,6 +156,19 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
+        public System.IAsyncResult BeginCreateDirect(string token, Relationship[] relationships, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("CreateDirect", new object[] {
+                        token,
+                        relationships}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public Relationship[] EndCreateDirect(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
+            return ((Relationship[])(results[0]));
+        }
+        
+        /// <remarks/>
         public void CreateDirectAsync(string token, Relationship[] relationships) {
             this.CreateDirectAsync(token, relationships, null);
         }
@@ -160,6 +199,18 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
+        public System.IAsyncResult BeginDeleteDirect(string token, long[] ids, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("DeleteDirect", new object[] {
+                        token,
+                        ids}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public void EndDeleteDirect(System.IAsyncResult asyncResult) {
+            this.EndInvoke(asyncResult);
+        }
+        
+        /// <remarks/>
         public void DeleteDirectAsync(string token, long[] ids) {
             this.DeleteDirectAsync(token, ids, null);
         }
@@ -186,6 +237,18 @@ namespace BriveTor.ASM.Common.WebServices {
         public ProcessingTask RebuildAnalysedRelationships(string token) {
             object[] results = this.Invoke("RebuildAnalysedRelationships", new object[] {
                         token});
+            return ((ProcessingTask)(results[0]));
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginRebuildAnalysedRelationships(string token, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("RebuildAnalysedRelationships", new object[] {
+                        token}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public ProcessingTask EndRebuildAnalysedRelationships(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
             return ((ProcessingTask)(results[0]));
         }
         

@@ -12,20 +12,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name="ASMAuthoriserSoap", Namespace="http://brivetor.com/ASM/")]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase5))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ForwardPathReportCell))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase4))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase3))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase2))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase1))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ActionComplexity[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibility[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role2[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role[]))]
     public partial class ASMAuthoriser : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         private System.Threading.SendOrPostCallback LoginOperationCompleted;
@@ -55,6 +55,25 @@ namespace BriveTor.ASM.Common.WebServices {
                         minor,
                         build,
                         revision});
+            return ((LoginResult)(results[0]));
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginLogin(string username, string password, string db_identifier, bool ForceLogOff, int major, int minor, int build, int revision, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("Login", new object[] {
+                        username,
+                        password,
+                        db_identifier,
+                        ForceLogOff,
+                        major,
+                        minor,
+                        build,
+                        revision}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public LoginResult EndLogin(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
             return ((LoginResult)(results[0]));
         }
         
@@ -92,6 +111,18 @@ namespace BriveTor.ASM.Common.WebServices {
             this.Invoke("LogOff", new object[] {
                         Username,
                         Token});
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginLogOff(string Username, string Token, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("LogOff", new object[] {
+                        Username,
+                        Token}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public void EndLogOff(System.IAsyncResult asyncResult) {
+            this.EndInvoke(asyncResult);
         }
         
         /// <remarks/>

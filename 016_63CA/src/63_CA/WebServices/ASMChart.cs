@@ -12,20 +12,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name="ASMChartSoap", Namespace="http://webservices.example/ASM/")]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase5))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ForwardPathReportCell))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase4))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase3))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase2))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase1))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ActionComplexity[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibility[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role2[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role[]))]
     public partial class ASMChart : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         private System.Threading.SendOrPostCallback GetRagChartPieDataOperationCompleted;
@@ -47,6 +47,22 @@ namespace BriveTor.ASM.Common.WebServices {
                         image_id,
                         pre_image_id,
                         custom_report_id});
+            return ((Chart)(results[0]));
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginGetRagChartPieData(string token, string module_identifier, System.Nullable<int> image_id, System.Nullable<int> pre_image_id, int custom_report_id, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("GetRagChartPieData", new object[] {
+                        token,
+                        module_identifier,
+                        image_id,
+                        pre_image_id,
+                        custom_report_id}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public Chart EndGetRagChartPieData(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
             return ((Chart)(results[0]));
         }
         

@@ -12,20 +12,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name="ASMCompatibilityManagementSoap", Namespace="http://brivetor.com/ASM/")]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase5))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ForwardPathReportCell))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase4))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase3))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase2))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase1))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ActionComplexity[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibility[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role2[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role[]))]
     public partial class ASMCompatibilityManagement : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         private System.Threading.SendOrPostCallback ReadOperationCompleted;
@@ -45,7 +45,7 @@ namespace BriveTor.ASM.Common.WebServices {
         public event ReadCompletedEventHandler ReadCompleted;
         
         /// <remarks/>
-        public event CreateCompletedEventHandler2 CreateCompleted;
+        public event CreateCompletedEventHandler1 CreateCompleted;
         
         /// <remarks/>
         public event SetStatusCompletedEventHandler SetStatusCompleted;
@@ -60,6 +60,22 @@ namespace BriveTor.ASM.Common.WebServices {
                         token,
                         application_ids,
                         hash});
+            hash = ((string)(results[1]));
+            is_up_to_date = ((bool)(results[2]));
+            return ((Application[])(results[0]));
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginRead(string token, int[] application_ids, string hash, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("Read", new object[] {
+                        token,
+                        application_ids,
+                        hash}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public Application[] EndRead(System.IAsyncResult asyncResult, out string hash, out bool is_up_to_date) {
+            object[] results = this.EndInvoke(asyncResult);
             hash = ((string)(results[1]));
             is_up_to_date = ((bool)(results[2]));
             return ((Application[])(results[0]));
@@ -98,6 +114,19 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
+        public System.IAsyncResult BeginCreate(string token, Attribute[] attribute, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("Create", new object[] {
+                        token,
+                        attribute}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public int[] EndCreate(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
+            return ((int[])(results[0]));
+        }
+        
+        /// <remarks/>
         public void CreateAsync(string token, Attribute[] attribute) {
             this.CreateAsync(token, attribute, null);
         }
@@ -115,7 +144,7 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnCreateOperationCompleted(object arg) {
             if ((this.CreateCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.CreateCompleted(this, new CreateCompletedEventArgs2(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.CreateCompleted(this, new CreateCompletedEventArgs1(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -126,6 +155,19 @@ namespace BriveTor.ASM.Common.WebServices {
                         token,
                         app_compat_id,
                         status});
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginSetStatus(string token, int app_compat_id, ApplicationCompatibilityComment status, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("SetStatus", new object[] {
+                        token,
+                        app_compat_id,
+                        status}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public void EndSetStatus(System.IAsyncResult asyncResult) {
+            this.EndInvoke(asyncResult);
         }
         
         /// <remarks/>
@@ -158,6 +200,19 @@ namespace BriveTor.ASM.Common.WebServices {
                         token,
                         app_compat_id,
                         status_id});
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginDeleteStatus(string token, int app_compat_id, int status_id, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("DeleteStatus", new object[] {
+                        token,
+                        app_compat_id,
+                        status_id}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public void EndDeleteStatus(System.IAsyncResult asyncResult) {
+            this.EndInvoke(asyncResult);
         }
         
         /// <remarks/>

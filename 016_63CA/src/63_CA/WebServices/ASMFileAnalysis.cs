@@ -12,20 +12,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name="ASMFileAnalysisSoap", Namespace="http://brivetor.com/ASM/")]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase5))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ForwardPathReportCell))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase4))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase3))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase2))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase1))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ActionComplexity[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibility[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role2[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role[]))]
     public partial class ASMFileAnalysis : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         private System.Threading.SendOrPostCallback GetSPAConfigurationOperationCompleted;
@@ -53,6 +53,18 @@ namespace BriveTor.ASM.Common.WebServices {
         public System.Xml.XmlNode GetSPAConfiguration(string token) {
             object[] results = this.Invoke("GetSPAConfiguration", new object[] {
                         token});
+            return ((System.Xml.XmlNode)(results[0]));
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginGetSPAConfiguration(string token, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("GetSPAConfiguration", new object[] {
+                        token}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public System.Xml.XmlNode EndGetSPAConfiguration(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
             return ((System.Xml.XmlNode)(results[0]));
         }
         
@@ -88,6 +100,20 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
+        public System.IAsyncResult BeginLoadRunTimeAnalysis(string token, string guididentifier, byte[] gzipped_file_data, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("LoadRunTimeAnalysis", new object[] {
+                        token,
+                        guididentifier,
+                        gzipped_file_data}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public int EndLoadRunTimeAnalysis(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
+            return ((int)(results[0]));
+        }
+        
+        /// <remarks/>
         public void LoadRunTimeAnalysisAsync(string token, string guididentifier, byte[] gzipped_file_data) {
             this.LoadRunTimeAnalysisAsync(token, guididentifier, gzipped_file_data, null);
         }
@@ -118,6 +144,21 @@ namespace BriveTor.ASM.Common.WebServices {
                         guididentifier,
                         identifier,
                         gzipped_file_data});
+            return ((int)(results[0]));
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginLoadSecurityData(string token, string guididentifier, string identifier, byte[] gzipped_file_data, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("LoadSecurityData", new object[] {
+                        token,
+                        guididentifier,
+                        identifier,
+                        gzipped_file_data}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public int EndLoadSecurityData(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
             return ((int)(results[0]));
         }
         

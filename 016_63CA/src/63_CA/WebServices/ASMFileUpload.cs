@@ -12,20 +12,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name="ASMFileUploadSoap", Namespace="http://brivetor.com/ASM/")]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase5))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ForwardPathReportCell))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase4))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase3))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase2))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase1))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ActionComplexity[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibility[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role2[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role[]))]
     public partial class ASMFileUpload : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         private System.Threading.SendOrPostCallback BeginOperationCompleted;
@@ -55,6 +55,20 @@ namespace BriveTor.ASM.Common.WebServices {
                         token,
                         hash,
                         description});
+            return ((FileUploadSegment)(results[0]));
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginBegin(string token, byte[] hash, string description, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("Begin", new object[] {
+                        token,
+                        hash,
+                        description}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public FileUploadSegment EndBegin(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
             return ((FileUploadSegment)(results[0]));
         }
         
@@ -93,6 +107,21 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
+        public System.IAsyncResult BeginUpload(string token, byte[] hash, long offset, byte[] data, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("Upload", new object[] {
+                        token,
+                        hash,
+                        offset,
+                        data}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public FileUploadSegment EndUpload(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
+            return ((FileUploadSegment)(results[0]));
+        }
+        
+        /// <remarks/>
         public void UploadAsync(string token, byte[] hash, long offset, byte[] data) {
             this.UploadAsync(token, hash, offset, data, null);
         }
@@ -123,6 +152,19 @@ namespace BriveTor.ASM.Common.WebServices {
                         token,
                         hash,
                         size});
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginEnd(string token, byte[] hash, long size, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("End", new object[] {
+                        token,
+                        hash,
+                        size}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public void EndEnd(System.IAsyncResult asyncResult) {
+            this.EndInvoke(asyncResult);
         }
         
         /// <remarks/>

@@ -12,20 +12,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name="ASMLicensingSoap", Namespace="http://brivetor.com/ASM/")]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase5))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ForwardPathReportCell))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase4))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase3))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase2))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase1))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ActionComplexity[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibility[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role2[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role[]))]
     public partial class ASMLicensing : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         private System.Threading.SendOrPostCallback ReadOperationCompleted;
@@ -66,6 +66,22 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
+        public System.IAsyncResult BeginRead(string token, int[] application_ids, string hash, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("Read", new object[] {
+                        token,
+                        application_ids,
+                        hash}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public Application[] EndRead(System.IAsyncResult asyncResult, out string hash, out bool is_up_to_date) {
+            object[] results = this.EndInvoke(asyncResult);
+            hash = ((string)(results[1]));
+            is_up_to_date = ((bool)(results[2]));
+            return ((Application[])(results[0]));
+        }
+        
+        /// <remarks/>
         public void ReadAsync(string token, int[] application_ids, string hash) {
             this.ReadAsync(token, application_ids, hash, null);
         }
@@ -93,6 +109,17 @@ namespace BriveTor.ASM.Common.WebServices {
         public void RationalUnlock(string token) {
             this.Invoke("RationalUnlock", new object[] {
                         token});
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginRationalUnlock(string token, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("RationalUnlock", new object[] {
+                        token}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public void EndRationalUnlock(System.IAsyncResult asyncResult) {
+            this.EndInvoke(asyncResult);
         }
         
         /// <remarks/>
@@ -126,6 +153,19 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
+        public System.IAsyncResult BeginHasEntitlement(string token, string module, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("HasEntitlement", new object[] {
+                        token,
+                        module}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public bool EndHasEntitlement(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
+            return ((bool)(results[0]));
+        }
+        
+        /// <remarks/>
         public void HasEntitlementAsync(string token, string module) {
             this.HasEntitlementAsync(token, module, null);
         }
@@ -152,6 +192,18 @@ namespace BriveTor.ASM.Common.WebServices {
         public LicenseEntitlement[] ReadEntitlements(string token) {
             object[] results = this.Invoke("ReadEntitlements", new object[] {
                         token});
+            return ((LicenseEntitlement[])(results[0]));
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginReadEntitlements(string token, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("ReadEntitlements", new object[] {
+                        token}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public LicenseEntitlement[] EndReadEntitlements(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
             return ((LicenseEntitlement[])(results[0]));
         }
         

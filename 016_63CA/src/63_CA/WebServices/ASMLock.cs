@@ -12,20 +12,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name="ASMLockSoap", Namespace="http://brivetor.com/ASM/")]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase5))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ForwardPathReportCell))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase4))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase3))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase2))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase1))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ActionComplexity[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibility[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role2[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role[]))]
     public partial class ASMLock : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         private System.Threading.SendOrPostCallback ReadWithFilterOperationCompleted;
@@ -53,6 +53,23 @@ namespace BriveTor.ASM.Common.WebServices {
                         login,
                         acquired_after,
                         still_locked});
+            return ((Lock[])(results[0]));
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginReadWithFilter(string token, string item, System.Nullable<int> item_id, string login, System.Nullable<System.DateTime> acquired_after, System.Nullable<bool> still_locked, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("ReadWithFilter", new object[] {
+                        token,
+                        item,
+                        item_id,
+                        login,
+                        acquired_after,
+                        still_locked}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public Lock[] EndReadWithFilter(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
             return ((Lock[])(results[0]));
         }
         
@@ -88,6 +105,18 @@ namespace BriveTor.ASM.Common.WebServices {
             this.Invoke("Release", new object[] {
                         token,
                         ids});
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginRelease(string token, int[] ids, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("Release", new object[] {
+                        token,
+                        ids}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public void EndRelease(System.IAsyncResult asyncResult) {
+            this.EndInvoke(asyncResult);
         }
         
         /// <remarks/>

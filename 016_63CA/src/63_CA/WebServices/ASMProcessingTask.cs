@@ -12,20 +12,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name="ASMProcessingTaskSoap", Namespace="http://brivetor.com/ASM/")]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase5))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ForwardPathReportCell))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase4))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase3))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase2))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase1))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ActionComplexity[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibility[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role2[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role[]))]
     public partial class ASMProcessingTask : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         private System.Threading.SendOrPostCallback ReadOperationCompleted;
@@ -66,6 +66,22 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
+        public System.IAsyncResult BeginRead(string token, int[] application_ids, string hash, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("Read", new object[] {
+                        token,
+                        application_ids,
+                        hash}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public Application[] EndRead(System.IAsyncResult asyncResult, out string hash, out bool is_up_to_date) {
+            object[] results = this.EndInvoke(asyncResult);
+            hash = ((string)(results[1]));
+            is_up_to_date = ((bool)(results[2]));
+            return ((Application[])(results[0]));
+        }
+        
+        /// <remarks/>
         public void ReadAsync(string token, int[] application_ids, string hash) {
             this.ReadAsync(token, application_ids, hash, null);
         }
@@ -93,6 +109,18 @@ namespace BriveTor.ASM.Common.WebServices {
         public ProcessingTask[] GetFailedTasks(string token) {
             object[] results = this.Invoke("GetFailedTasks", new object[] {
                         token});
+            return ((ProcessingTask[])(results[0]));
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginGetFailedTasks(string token, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("GetFailedTasks", new object[] {
+                        token}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public ProcessingTask[] EndGetFailedTasks(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
             return ((ProcessingTask[])(results[0]));
         }
         
@@ -126,6 +154,18 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
+        public System.IAsyncResult BeginSetAcknowledged(string token, int[] taskids, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("SetAcknowledged", new object[] {
+                        token,
+                        taskids}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public void EndSetAcknowledged(System.IAsyncResult asyncResult) {
+            this.EndInvoke(asyncResult);
+        }
+        
+        /// <remarks/>
         public void SetAcknowledgedAsync(string token, int[] taskids) {
             this.SetAcknowledgedAsync(token, taskids, null);
         }
@@ -153,6 +193,18 @@ namespace BriveTor.ASM.Common.WebServices {
             this.Invoke("Cancel", new object[] {
                         token,
                         ids});
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginCancel(string token, int[] ids, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("Cancel", new object[] {
+                        token,
+                        ids}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public void EndCancel(System.IAsyncResult asyncResult) {
+            this.EndInvoke(asyncResult);
         }
         
         /// <remarks/>

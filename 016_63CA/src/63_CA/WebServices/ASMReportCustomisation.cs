@@ -12,20 +12,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name="ASMReportCustomisationSoap", Namespace="http://brivetor.com/ASM/")]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase5))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ForwardPathReportCell))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase4))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase3))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase2))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase1))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ActionComplexity[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibility[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role2[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role[]))]
     public partial class ASMReportCustomisation : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         private System.Threading.SendOrPostCallback ReadOperationCompleted;
@@ -51,16 +51,16 @@ namespace BriveTor.ASM.Common.WebServices {
         public event ReadCompletedEventHandler ReadCompleted;
         
         /// <remarks/>
-        public event CreateCompletedEventHandler2 CreateCompleted;
+        public event CreateCompletedEventHandler1 CreateCompleted;
         
         /// <remarks/>
-        public event UpdateCompletedEventHandler3 UpdateCompleted;
+        public event UpdateCompletedEventHandler1 UpdateCompleted;
         
         /// <remarks/>
         public event RetreiveCompletedEventHandler RetreiveCompleted;
         
         /// <remarks/>
-        public event DeleteCompletedEventHandler3 DeleteCompleted;
+        public event DeleteCompletedEventHandler DeleteCompleted;
         
         /// <remarks/>
         public event ExportCompletedEventHandler ExportCompleted;
@@ -75,6 +75,22 @@ namespace BriveTor.ASM.Common.WebServices {
                         token,
                         application_ids,
                         hash});
+            hash = ((string)(results[1]));
+            is_up_to_date = ((bool)(results[2]));
+            return ((Application[])(results[0]));
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginRead(string token, int[] application_ids, string hash, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("Read", new object[] {
+                        token,
+                        application_ids,
+                        hash}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public Application[] EndRead(System.IAsyncResult asyncResult, out string hash, out bool is_up_to_date) {
+            object[] results = this.EndInvoke(asyncResult);
             hash = ((string)(results[1]));
             is_up_to_date = ((bool)(results[2]));
             return ((Application[])(results[0]));
@@ -113,6 +129,19 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
+        public System.IAsyncResult BeginCreate(string token, Attribute[] attribute, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("Create", new object[] {
+                        token,
+                        attribute}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public int[] EndCreate(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
+            return ((int[])(results[0]));
+        }
+        
+        /// <remarks/>
         public void CreateAsync(string token, Attribute[] attribute) {
             this.CreateAsync(token, attribute, null);
         }
@@ -130,7 +159,7 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnCreateOperationCompleted(object arg) {
             if ((this.CreateCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.CreateCompleted(this, new CreateCompletedEventArgs2(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.CreateCompleted(this, new CreateCompletedEventArgs1(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -140,6 +169,19 @@ namespace BriveTor.ASM.Common.WebServices {
             object[] results = this.Invoke("Update", new object[] {
                         token,
                         attribute_details});
+            return ((int[])(results[0]));
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginUpdate(string token, Attribute[] attribute_details, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("Update", new object[] {
+                        token,
+                        attribute_details}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public int[] EndUpdate(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
             return ((int[])(results[0]));
         }
         
@@ -161,7 +203,7 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnUpdateOperationCompleted(object arg) {
             if ((this.UpdateCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.UpdateCompleted(this, new UpdateCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.UpdateCompleted(this, new UpdateCompletedEventArgs1(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -171,6 +213,19 @@ namespace BriveTor.ASM.Common.WebServices {
             object[] results = this.Invoke("Retreive", new object[] {
                         token,
                         entity});
+            return ((ReportCustomisation1)(results[0]));
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginRetreive(string token, ReportCustomisation1 entity, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("Retreive", new object[] {
+                        token,
+                        entity}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public ReportCustomisation1 EndRetreive(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
             return ((ReportCustomisation1)(results[0]));
         }
         
@@ -206,6 +261,19 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
+        public System.IAsyncResult BeginDelete(string token, int[] application_ids, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("Delete", new object[] {
+                        token,
+                        application_ids}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public ProcessingTask EndDelete(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
+            return ((ProcessingTask)(results[0]));
+        }
+        
+        /// <remarks/>
         public void DeleteAsync(string token, int[] application_ids) {
             this.DeleteAsync(token, application_ids, null);
         }
@@ -223,7 +291,7 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnDeleteOperationCompleted(object arg) {
             if ((this.DeleteCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.DeleteCompleted(this, new DeleteCompletedEventArgs3(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.DeleteCompleted(this, new DeleteCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -233,6 +301,19 @@ namespace BriveTor.ASM.Common.WebServices {
             object[] results = this.Invoke("Export", new object[] {
                         token,
                         identifiers});
+            return ((string)(results[0]));
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginExport(string token, string[] identifiers, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("Export", new object[] {
+                        token,
+                        identifiers}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public string EndExport(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
             return ((string)(results[0]));
         }
         
@@ -264,6 +345,19 @@ namespace BriveTor.ASM.Common.WebServices {
             object[] results = this.Invoke("Import", new object[] {
                         token,
                         xml});
+            return ((string)(results[0]));
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginImport(string token, string xml, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("Import", new object[] {
+                        token,
+                        xml}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public string EndImport(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
             return ((string)(results[0]));
         }
         

@@ -12,20 +12,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name="ASMRoleSoap", Namespace="http://brivetor.com/ASM/")]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase5))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ForwardPathReportCell))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase4))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase3))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase2))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase1))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ActionComplexity[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibility[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role2[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role[]))]
     public partial class ASMRole : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         private System.Threading.SendOrPostCallback CreateOperationCompleted;
@@ -48,16 +48,16 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        public event CreateCompletedEventHandler2 CreateCompleted;
+        public event CreateCompletedEventHandler1 CreateCompleted;
         
         /// <remarks/>
         public event ReadCompletedEventHandler ReadCompleted;
         
         /// <remarks/>
-        public event UpdateCompletedEventHandler3 UpdateCompleted;
+        public event UpdateCompletedEventHandler1 UpdateCompleted;
         
         /// <remarks/>
-        public event DeleteCompletedEventHandler3 DeleteCompleted;
+        public event DeleteCompletedEventHandler DeleteCompleted;
         
         /// <remarks/>
         public event ReadFacilitiesCompletedEventHandler ReadFacilitiesCompleted;
@@ -74,6 +74,19 @@ namespace BriveTor.ASM.Common.WebServices {
             object[] results = this.Invoke("Create", new object[] {
                         token,
                         attribute});
+            return ((int[])(results[0]));
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginCreate(string token, Attribute[] attribute, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("Create", new object[] {
+                        token,
+                        attribute}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public int[] EndCreate(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
             return ((int[])(results[0]));
         }
         
@@ -95,7 +108,7 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnCreateOperationCompleted(object arg) {
             if ((this.CreateCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.CreateCompleted(this, new CreateCompletedEventArgs2(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.CreateCompleted(this, new CreateCompletedEventArgs1(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -106,6 +119,22 @@ namespace BriveTor.ASM.Common.WebServices {
                         token,
                         application_ids,
                         hash});
+            hash = ((string)(results[1]));
+            is_up_to_date = ((bool)(results[2]));
+            return ((Application[])(results[0]));
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginRead(string token, int[] application_ids, string hash, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("Read", new object[] {
+                        token,
+                        application_ids,
+                        hash}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public Application[] EndRead(System.IAsyncResult asyncResult, out string hash, out bool is_up_to_date) {
+            object[] results = this.EndInvoke(asyncResult);
             hash = ((string)(results[1]));
             is_up_to_date = ((bool)(results[2]));
             return ((Application[])(results[0]));
@@ -144,6 +173,19 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
+        public System.IAsyncResult BeginUpdate(string token, Attribute[] attribute_details, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("Update", new object[] {
+                        token,
+                        attribute_details}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public int[] EndUpdate(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
+            return ((int[])(results[0]));
+        }
+        
+        /// <remarks/>
         public void UpdateAsync(string token, Attribute[] attribute_details) {
             this.UpdateAsync(token, attribute_details, null);
         }
@@ -161,7 +203,7 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnUpdateOperationCompleted(object arg) {
             if ((this.UpdateCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.UpdateCompleted(this, new UpdateCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.UpdateCompleted(this, new UpdateCompletedEventArgs1(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -171,6 +213,19 @@ namespace BriveTor.ASM.Common.WebServices {
             object[] results = this.Invoke("Delete", new object[] {
                         token,
                         application_ids});
+            return ((ProcessingTask)(results[0]));
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginDelete(string token, int[] application_ids, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("Delete", new object[] {
+                        token,
+                        application_ids}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public ProcessingTask EndDelete(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
             return ((ProcessingTask)(results[0]));
         }
         
@@ -192,7 +247,7 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnDeleteOperationCompleted(object arg) {
             if ((this.DeleteCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.DeleteCompleted(this, new DeleteCompletedEventArgs3(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.DeleteCompleted(this, new DeleteCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -202,6 +257,19 @@ namespace BriveTor.ASM.Common.WebServices {
             object[] results = this.Invoke("ReadFacilities", new object[] {
                         token,
                         role_id});
+            return ((Facility1[])(results[0]));
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginReadFacilities(string token, int role_id, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("ReadFacilities", new object[] {
+                        token,
+                        role_id}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public Facility1[] EndReadFacilities(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
             return ((Facility1[])(results[0]));
         }
         
@@ -237,6 +305,19 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
+        public System.IAsyncResult BeginAddFacilities(string token, int role_id, int[] facility_ids, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("AddFacilities", new object[] {
+                        token,
+                        role_id,
+                        facility_ids}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public void EndAddFacilities(System.IAsyncResult asyncResult) {
+            this.EndInvoke(asyncResult);
+        }
+        
+        /// <remarks/>
         public void AddFacilitiesAsync(string token, int role_id, int[] facility_ids) {
             this.AddFacilitiesAsync(token, role_id, facility_ids, null);
         }
@@ -266,6 +347,19 @@ namespace BriveTor.ASM.Common.WebServices {
                         token,
                         role_id,
                         facility_ids});
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginRemoveFacilities(string token, int role_id, int[] facility_ids, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("RemoveFacilities", new object[] {
+                        token,
+                        role_id,
+                        facility_ids}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public void EndRemoveFacilities(System.IAsyncResult asyncResult) {
+            this.EndInvoke(asyncResult);
         }
         
         /// <remarks/>

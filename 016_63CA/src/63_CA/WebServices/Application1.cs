@@ -8,7 +8,7 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(TypeName="Application", Namespace="http://tools.example/ASM/")]
-    public partial class Application1 : DefaultEntityBase5 {
+    public partial class Application1 : DefaultEntityBase1 {
         
         private string productNameField;
         

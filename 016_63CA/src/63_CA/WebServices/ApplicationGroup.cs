@@ -7,8 +7,8 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://asm-services.example/ASM/")]
-    public partial class ApplicationGroup : DefaultEntityBase4 {
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://tools.example/ASM/")]
+    public partial class ApplicationGroup : DefaultEntityBase1 {
         
         private ApplicationGroupType groupTypeField;
         

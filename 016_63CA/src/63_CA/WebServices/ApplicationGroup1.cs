@@ -7,7 +7,7 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(TypeName="ApplicationGroup", Namespace="http://tools.example/ASM/")]
+    [System.Xml.Serialization.XmlTypeAttribute(TypeName="ApplicationGroup", Namespace="http://asm-services.example/ASM/")]
     public partial class ApplicationGroup1 : DefaultEntityBase5 {
         
         private ApplicationGroupType1 groupTypeField;

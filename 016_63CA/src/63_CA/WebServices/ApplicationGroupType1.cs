@@ -5,7 +5,7 @@ namespace BriveTor.ASM.Common.WebServices {
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.SerializableAttribute()]
-    [System.Xml.Serialization.XmlTypeAttribute(TypeName="ApplicationGroupType", Namespace="http://tools.example/ASM/")]
+    [System.Xml.Serialization.XmlTypeAttribute(TypeName="ApplicationGroupType", Namespace="http://asm-services.example/ASM/")]
     public enum ApplicationGroupType1 {
         
         /// <remarks/>

@@ -8,7 +8,7 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(TypeName="Attribute", Namespace="http://vendor.example/ASM/")]
-    public partial class Attribute1 : DefaultEntityBase2 {
+    public partial class Attribute1 : DefaultEntityBase4 {
         
         private int attributeIDField;
         

@@ -8,6 +8,6 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://asm-services.example/ASM/")]
-    public partial class Country : DefaultEntityBase4 {
+    public partial class Country : DefaultEntityBase5 {
     }
 }

@@ -16,10 +16,10 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        public User[] Result {
+        public User1[] Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((User[])(this.results[0]));
+                return ((User1[])(this.results[0]));
             }
         }
     }

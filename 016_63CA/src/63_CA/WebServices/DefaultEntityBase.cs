@@ -3,15 +3,15 @@ namespace BriveTor.ASM.Common.WebServices {
     
     
     /// <remarks/>
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Facility1))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role2))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(Solution))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(SolutionTemplate))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ExternDataSource))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Facility1))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ExternDataSource))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibilityComment))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(Attribute))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(Application))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ProcessingTask))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(SubAction))]

@@ -3,12 +3,13 @@ namespace BriveTor.ASM.Common.WebServices {
     
     
     /// <remarks/>
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Fingerprint))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Application1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationGroup))]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(TypeName="DefaultEntityBase", Namespace="http://services.example/ASM/")]
+    [System.Xml.Serialization.XmlTypeAttribute(TypeName="DefaultEntityBase", Namespace="http://tools.example/ASM/")]
     public partial class DefaultEntityBase1 {
         
         private int idField;

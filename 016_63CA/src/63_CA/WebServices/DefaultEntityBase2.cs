@@ -3,18 +3,14 @@ namespace BriveTor.ASM.Common.WebServices {
     
     
     /// <remarks/>
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ProcessingTask1))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationComplexity))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Attribute1))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Rule))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RuleGroup))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RuleModule))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ServiceCall))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Facility))]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(TypeName="DefaultEntityBase", Namespace="http://vendor.example/ASM/")]
+    [System.Xml.Serialization.XmlTypeAttribute(TypeName="DefaultEntityBase", Namespace="http://softwaremanager.example/ASM/")]
     public partial class DefaultEntityBase2 {
         
         private int idField;

@@ -3,14 +3,12 @@ namespace BriveTor.ASM.Common.WebServices {
     
     
     /// <remarks/>
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ServiceCall))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Facility))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Fingerprint))]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(TypeName="DefaultEntityBase", Namespace="http://softwaremanager.example/ASM/")]
+    [System.Xml.Serialization.XmlTypeAttribute(TypeName="DefaultEntityBase", Namespace="http://services.example/ASM/")]
     public partial class DefaultEntityBase3 {
         
         private int idField;

@@ -3,14 +3,18 @@ namespace BriveTor.ASM.Common.WebServices {
     
     
     /// <remarks/>
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationGroup))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Country))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationComplexity))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Attribute1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Rule))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RuleGroup))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RuleModule))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ProcessingTask1))]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(TypeName="DefaultEntityBase", Namespace="http://asm-services.example/ASM/")]
+    [System.Xml.Serialization.XmlTypeAttribute(TypeName="DefaultEntityBase", Namespace="http://vendor.example/ASM/")]
     public partial class DefaultEntityBase4 {
         
         private int idField;

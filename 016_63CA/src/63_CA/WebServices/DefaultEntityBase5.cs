@@ -3,13 +3,14 @@ namespace BriveTor.ASM.Common.WebServices {
     
     
     /// <remarks/>
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Application1))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationGroup1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Country))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role2))]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(TypeName="DefaultEntityBase", Namespace="http://tools.example/ASM/")]
+    [System.Xml.Serialization.XmlTypeAttribute(TypeName="DefaultEntityBase", Namespace="http://asm-services.example/ASM/")]
     public partial class DefaultEntityBase5 {
         
         private int idField;

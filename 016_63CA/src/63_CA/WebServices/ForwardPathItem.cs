@@ -8,7 +8,7 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://assessment.example/ASM/")]
-    public partial class ForwardPathItem : MarshalByRefObject1 {
+    public partial class ForwardPathItem : MarshalByRefObject {
         
         private int idField;
         

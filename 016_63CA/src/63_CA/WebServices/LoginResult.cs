@@ -12,7 +12,7 @@ namespace BriveTor.ASM.Common.WebServices {
         
         private string tokenField;
         
-        private User1 authenticatedUserField;
+        private User authenticatedUserField;
         
         /// <remarks/>
         public string Token {
@@ -25,7 +25,7 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        public User1 AuthenticatedUser {
+        public User AuthenticatedUser {
             get {
                 return this.authenticatedUserField;
             }

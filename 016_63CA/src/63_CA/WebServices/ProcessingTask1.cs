@@ -8,7 +8,7 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(TypeName="ProcessingTask", Namespace="http://vendor.example/ASM/")]
-    public partial class ProcessingTask1 : DefaultEntityBase2 {
+    public partial class ProcessingTask1 : DefaultEntityBase4 {
         
         private string descriptionField;
         

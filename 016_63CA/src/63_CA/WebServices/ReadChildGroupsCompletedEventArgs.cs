@@ -16,10 +16,10 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        public ApplicationGroup1[] Result {
+        public ApplicationGroup[] Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((ApplicationGroup1[])(this.results[0]));
+                return ((ApplicationGroup[])(this.results[0]));
             }
         }
     }

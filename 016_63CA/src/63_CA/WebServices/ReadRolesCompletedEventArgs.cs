@@ -16,10 +16,10 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        public Role[] Result {
+        public Role1[] Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((Role[])(this.results[0]));
+                return ((Role1[])(this.results[0]));
             }
         }
     }

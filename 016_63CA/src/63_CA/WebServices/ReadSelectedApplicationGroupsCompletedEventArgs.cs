@@ -16,10 +16,10 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        public ApplicationGroup[] Result {
+        public ApplicationGroup1[] Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((ApplicationGroup[])(this.results[0]));
+                return ((ApplicationGroup1[])(this.results[0]));
             }
         }
     }

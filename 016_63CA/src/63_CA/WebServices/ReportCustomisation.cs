@@ -8,7 +8,7 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://vendor.example/ASM/")]
-    public partial class ReportCustomisation : DefaultEntityBase2 {
+    public partial class ReportCustomisation : DefaultEntityBase4 {
         
         private string descriptionField;
         

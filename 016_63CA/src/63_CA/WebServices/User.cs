@@ -7,7 +7,7 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://asm-services.example/ASM/")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://brivetor.com/ASM/")]
     public partial class User {
         
         private string passwordField;
@@ -16,7 +16,7 @@ namespace BriveTor.ASM.Common.WebServices {
         
         private string loginNameField;
         
-        private Role1 assignedRoleField;
+        private Role assignedRoleField;
         
         private string emailField;
         
@@ -103,7 +103,7 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        public Role1 AssignedRole {
+        public Role AssignedRole {
             get {
                 return this.assignedRoleField;
             }

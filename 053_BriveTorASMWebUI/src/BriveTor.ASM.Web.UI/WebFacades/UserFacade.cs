@@ -14,7 +14,7 @@ namespace BriveTor.ASM.Common.WebFacades
         {
             try
             {
-                Version assv = Assembly.GetExecutingAssembly().GetName().Version;
+                System.Version assv = Assembly.GetExecutingAssembly().GetName().Version;
                 return WebServiceFactory.ASMAuthoriser.Login(user, pswd, db_identifier, ForceLogOff, assv.Major, assv.Minor, assv.Build, assv.Revision);
             }
             catch ( SoapException e )

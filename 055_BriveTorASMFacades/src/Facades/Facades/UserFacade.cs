@@ -9,6 +9,7 @@ using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Common.Properties;
 using BriveTor.ASM.Common.WebServices;
+using Version = System.Version;
 
 namespace BriveTor.ASM.Facades
 {
