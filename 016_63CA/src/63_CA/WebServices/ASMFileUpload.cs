@@ -91,7 +91,7 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnBeginOperationCompleted(object arg) {
             if ((this.BeginCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.BeginCompleted(this, new BeginCompletedEventArgs1(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.BeginCompleted(this, new BeginCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         

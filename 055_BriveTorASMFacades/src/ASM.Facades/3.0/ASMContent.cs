@@ -4,7 +4,7 @@ namespace BriveTor.ASM.Facades
     {
         public ASMFileUpload() : base()
         {
-            BriveTor.ASM.Facades.WebServiceFactory.InitWebServiceUrl(this);
+            BriveTor.ASM.WebServiceFactory.InitWebServiceUrl(this);
         }
     }
 }
