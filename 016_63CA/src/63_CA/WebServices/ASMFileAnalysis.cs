@@ -13,7 +13,7 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name="ASMFileAnalysisSoap", Namespace="http://brivetor.com/ASM/")]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase5))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(System.MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ForwardPathReportCell))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase4))]

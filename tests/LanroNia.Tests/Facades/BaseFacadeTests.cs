@@ -1,0 +1,127 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Security;
+using System.Text;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using BriveTor.ASM;
+using BriveTor.ASM.Common.Exceptions;
+using BriveTor.ASM.Common.Interfaces;
+using BriveTor.ASM.Common.WebServices;
+using BriveTor.ASM.Facades;
+using BriveTor.ASM.Facades.Interfaces;
+using Xunit;
+
+namespace LanroNia.Tests.Facades
+{
+    // A facade call goes through WebServiceFactory's SOAP proxy to the web site; the fault the site
+    // answers with is unwrapped into the client's own exception and shown as the facade's warning.
+    public class BaseFacadeTests
+    {
+        class Profile : IUserProfile
+        {
+            public User UserInfo { get; set; }
+            public string Session { get; set; }
+            public bool AutoLogin { get; set; }
+            public string Username { get; set; }
+            public string Password { get; set; }
+            public string DatabaseIdentifier { get; set; }
+            public IPersistentData Data { get { return null; } }
+        }
+
+        // Answers one SOAP request on 127.0.0.1 with a fault carrying the server's message; returns the request seen.
+        static Task<string> ServeFault(string faultstring)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Start();
+            WebServiceFactory.WebServicesBaseUrl = "http://127.0.0.1:" + port + "/";
+            return Task.Run(() =>
+            {
+                try
+                {
+                    var ctx = listener.GetContext();
+                    string request = new StreamReader(ctx.Request.InputStream).ReadToEnd();
+                    byte[] body = Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><soap:Fault>"
+                        + "<faultcode>soap:Server</faultcode><faultstring>" + SecurityElement.Escape(faultstring) + "</faultstring><detail /></soap:Fault></soap:Body></soap:Envelope>");
+                    ctx.Response.StatusCode = 500;
+                    ctx.Response.ContentType = "text/xml; charset=utf-8";
+                    ctx.Response.OutputStream.Write(body, 0, body.Length);
+                    ctx.Response.Close();
+                    return ctx.Request.Url.AbsolutePath + " " + request;
+                }
+                finally
+                {
+                    listener.Close();
+                }
+            });
+        }
+
+        // Runs the facade call and closes the warning it shows; returns the warning's title and text.
+        static string[] WarningShownBy(System.Action call)
+        {
+            string[] shown = null;
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                foreach (Form form in System.Windows.Forms.Application.OpenForms)
+                {
+                    FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    if (text != null)
+                    {
+                        shown = new[] { form.Text, (string)text.GetValue(form) };
+                        form.Close();
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+            try
+            {
+                call();
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+            return shown;
+        }
+
+        [Fact]
+        public void AWrappedServerFaultIsShownAsTheClientsOwnException()
+        {
+            var served = ServeFault("Server was unable to process request. ---> <WrappedException type=\""
+                + typeof(ASMException).AssemblyQualifiedName + "\">The session has expired</WrappedException>");
+            BaseFacade.UserProfile = new Profile { Session = "token-1" };
+            VMConfiguration[] configs = null;
+
+            string[] warning = WarningShownBy(() => configs = VMConfigurationFacade.RetrieveUserVMConfigurations());
+
+            Assert.Empty(configs);
+            Assert.Equal(new[] { "There was an error retrieving Virtual Machine Configurations", "The session has expired" }, warning);
+            Assert.True(served.Wait(10000));
+            Assert.StartsWith("/ASMVMConfiguration.asmx ", served.Result);
+            Assert.Contains("<token>token-1</token>", served.Result);
+        }
+
+        [Fact]
+        public void AnUnwrappedServerFaultIsShownAsTheServerSentIt()
+        {
+            var served = ServeFault("Server was unable to process request. ---> No database configuration was defined");
+            BaseFacade.UserProfile = new Profile { Session = "token-2" };
+
+            string[] warning = WarningShownBy(() => VMConfigurationFacade.RetrieveUserVMConfigurations());
+
+            Assert.Equal("There was an error retrieving Virtual Machine Configurations", warning[0]);
+            Assert.Contains("No database configuration was defined", warning[1]);
+            Assert.True(served.Wait(10000));
+        }
+    }
+}
