@@ -85,11 +85,11 @@ namespace BriveTor.ASM.BusinessLogic
 		{
 			var t = asm_application_group_type.GetConstants(transaction);
 
-			if (group_type_id == t.Collection) { return ApplicationGroupType.APPLICATION_GROUP_FAMILY; }
+			if (group_type_id == t.Collection) { return ApplicationGroupType.Collection; }
 			else if (group_type_id == t.Family) { throw new Exception("Family type groups are no longer used"); }
-			else if (group_type_id == t.Group) { return ApplicationGroupType.APPLICATION_GROUP; }
-			else if (group_type_id == t.Middleware) { return ApplicationGroupType.APPLICATION_GROUP_MIDDLEWARE; }
-			else if (group_type_id == t.Suite) { return ApplicationGroupType.APPLICATION_GROUP_SUITE; }
+			else if (group_type_id == t.Group) { return ApplicationGroupType.Group; }
+			else if (group_type_id == t.Middleware) { return ApplicationGroupType.Middleware; }
+			else if (group_type_id == t.Suite) { return ApplicationGroupType.Suite; }
 			else { throw new Exception("Unknown group type id"); }
 		}
 
@@ -281,7 +281,7 @@ namespace BriveTor.ASM.BusinessLogic
 
         static private void DepthFirstRecurseTree(Transaction tr, int parent_id, Action<int> fn)
         {
-            var children = ReadChildGroups(tr, ApplicationGroupType.APPLICATION_GROUP, parent_id, false).Select(c => c.Id);
+            var children = ReadChildGroups(tr, ApplicationGroupType.Group, parent_id, false).Select(c => c.Id);
             foreach (var child_id in children)
             {
                 DepthFirstRecurseTree(tr, child_id, fn);
@@ -363,7 +363,7 @@ namespace BriveTor.ASM.BusinessLogic
             }
 
             // Specific check for families - may not have a valid family without a Primary app id
-            if ((group.GroupType == ApplicationGroupType.APPLICATION_GROUP_FAMILY)
+            if ((group.GroupType == ApplicationGroupType.Collection)
                 && (group.PrimaryApplicationId == null))
             {
                 throw new ASMException("Failed to create the ApplicationFamily with a null PrimaryApplication");
@@ -601,7 +601,7 @@ namespace BriveTor.ASM.BusinessLogic
             t.Create(tran);
            
             // Add the item to the queue
-            ProcessingQueue.AddQueueItem(tran, t.key_id, aGroupParams, ProcessingQueueItem.ProductOperation.AddApplicationToMultipleGroups);
+            ProcessingQueue.AddQueueItem(tran, t.key_id, aGroupParams, ProcessingQueueItem.ProductOperation.AssignApplicationGroups);
             
 
             return t.key_id;
@@ -610,7 +610,7 @@ namespace BriveTor.ASM.BusinessLogic
         static public int AddApplicationsToMultipleGroups_FromQueue(Transaction tran, string token, int queue_item_id)
         {
             // 1. Get the item out of the queue
-            var item = ProcessingQueue.GetSingleQueueItem(tran, queue_item_id, ProcessingQueueItem.Queues.Inbound, ProcessingQueueItem.QueueStatus.Processing);
+            var item = ProcessingQueue.GetSingleQueueItem(tran, queue_item_id, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.Processing);
 
             if (item.TaskID != null)
             {
@@ -640,7 +640,7 @@ namespace BriveTor.ASM.BusinessLogic
                     ProcessingTaskProcessor p = new ProcessingTaskProcessor(_add_applications_to_multiple_groups, tran, new object[] { aGroupParams.application_group_id_list, aGroupParams.guid_identifiers });
                     
                     // Record that the thing is going
-                    ProcessingQueue.UpdateQueueItemStatus(tran, queue_item_id, ProcessingQueueItem.Queues.Inbound, ProcessingQueueItem.QueueStatus.Completed);
+                    ProcessingQueue.UpdateQueueItemStatus(tran, queue_item_id, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.Completed);
 
                     // Start
                     p.Start(task);
@@ -648,13 +648,13 @@ namespace BriveTor.ASM.BusinessLogic
                 }
                 else
                 {
-                    ProcessingQueue.UpdateQueueItemStatus(tran, queue_item_id, ProcessingQueueItem.Queues.Inbound, ProcessingQueueItem.QueueStatus.Error);
+                    ProcessingQueue.UpdateQueueItemStatus(tran, queue_item_id, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.Failed);
                     return 0;
                 }  
             }
             else
             {
-                ProcessingQueue.UpdateQueueItemStatus(tran, queue_item_id, ProcessingQueueItem.Queues.Inbound, ProcessingQueueItem.QueueStatus.Error);
+                ProcessingQueue.UpdateQueueItemStatus(tran, queue_item_id, ProcessingQueueItem.Queues.ProcessingQueue, ProcessingQueueItem.QueueStatus.Failed);
                 return 0;
             }
         }
@@ -672,7 +672,7 @@ namespace BriveTor.ASM.BusinessLogic
                 Singleton<TokenConfigurations>.Instance.GetTokenDBConfiguration(token), 
                 token))
             {
-                helper.Transaction.BeginTran( Transaction.TransactionLengthEnum.PROCESSING);
+                helper.Transaction.BeginTran( Transaction.TransactionLengthEnum.Long);
 
                 // Reaquire the task
                 ProcessingTask task = new ProcessingTask(helper.Transaction, task_id);
@@ -763,7 +763,7 @@ namespace BriveTor.ASM.BusinessLogic
         }
         public static bool isGroupASuiteOrFamily(ApplicationGroupObject group)
         {
-            return group.GroupType == ApplicationGroupType.APPLICATION_GROUP_FAMILY || group.GroupType == ApplicationGroupType.APPLICATION_GROUP_SUITE;
+            return group.GroupType == ApplicationGroupType.Collection || group.GroupType == ApplicationGroupType.Suite;
         }
         public void RemoveApplication(ApplicationId app_id)
         {
@@ -1045,13 +1045,13 @@ namespace BriveTor.ASM.BusinessLogic
         {
             switch (applicationGroupType)
             {
-                case ApplicationGroupType.APPLICATION_GROUP_FAMILY:
+                case ApplicationGroupType.Collection:
                     return asm_application_group_type.GetConstants(tr).Collection;
-                case ApplicationGroupType.APPLICATION_GROUP:
+                case ApplicationGroupType.Group:
                     return asm_application_group_type.GetConstants(tr).Group;
-                case ApplicationGroupType.APPLICATION_GROUP_MIDDLEWARE:
+                case ApplicationGroupType.Middleware:
                     return asm_application_group_type.GetConstants(tr).Middleware;
-                case ApplicationGroupType.APPLICATION_GROUP_SUITE:
+                case ApplicationGroupType.Suite:
                     return asm_application_group_type.GetConstants(tr).Suite;
                 default:
                     throw new ArgumentException();
@@ -1121,9 +1121,9 @@ namespace BriveTor.ASM.BusinessLogic
             {
                 default:
                     throw new Exception("Unknown ApplicationGroupType value: " + filter.ToString());
-                case ApplicationGroupType.APPLICATION_GROUP_FAMILY:
-                case ApplicationGroupType.APPLICATION_GROUP:
-                case ApplicationGroupType.APPLICATION_GROUP_SUITE:
+                case ApplicationGroupType.Collection:
+                case ApplicationGroupType.Group:
+                case ApplicationGroupType.Suite:
                     grouptype = ApplicationGroup.Convert(tr, filter);
 
                     User user = (new AuthenticatedUser()).GetUser(tr);
