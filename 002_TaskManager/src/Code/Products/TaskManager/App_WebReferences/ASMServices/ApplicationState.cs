@@ -1,0 +1,29 @@
+namespace ASMServices {
+    using System.Xml.Serialization;
+    
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://brivetor.com/ASM/")]
+    public enum ApplicationState {
+        
+        /// <remarks/>
+        Importing,
+        
+        /// <remarks/>
+        Processing,
+        
+        /// <remarks/>
+        Ready,
+        
+        /// <remarks/>
+        Deleted,
+        
+        /// <remarks/>
+        Stale,
+        
+        /// <remarks/>
+        Analysed,
+    }
+}

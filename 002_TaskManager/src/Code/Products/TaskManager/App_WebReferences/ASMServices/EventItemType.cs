@@ -1,0 +1,20 @@
+namespace ASMServices {
+    using System.Xml.Serialization;
+    
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://brivetor.com/ASM/")]
+    public enum EventItemType {
+        
+        /// <remarks/>
+        Information,
+        
+        /// <remarks/>
+        Warning,
+        
+        /// <remarks/>
+        Error,
+    }
+}

@@ -1,0 +1,38 @@
+namespace ASMServices {
+    using System.Xml.Serialization;
+    
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://brivetor.com/ASM/")]
+    public enum ProductOperation {
+        
+        /// <remarks/>
+        Import,
+        
+        /// <remarks/>
+        Analysis,
+        
+        /// <remarks/>
+        ApplicationLoad,
+        
+        /// <remarks/>
+        AttachExtraData,
+        
+        /// <remarks/>
+        LoadRunTimeAnalysis,
+        
+        /// <remarks/>
+        LoadSecurityData,
+        
+        /// <remarks/>
+        AssignApplicationGroups,
+        
+        /// <remarks/>
+        LoadManagedEnvironmentData,
+        
+        /// <remarks/>
+        PlatformMaintenance,
+    }
+}

@@ -1,0 +1,23 @@
+namespace ASMServices {
+    using System.Xml.Serialization;
+    
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://brivetor.com/ASM/")]
+    public enum QueueStatus {
+        
+        /// <remarks/>
+        Processing,
+        
+        /// <remarks/>
+        Queued,
+        
+        /// <remarks/>
+        Completed,
+        
+        /// <remarks/>
+        All,
+    }
+}

@@ -1,0 +1,5 @@
+namespace ASMServices {
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
+    public delegate void SearchCompletedEventHandler(object sender, SearchCompletedEventArgs e);
+}

@@ -1,0 +1,29 @@
+namespace ASMServices {
+    using System.Xml.Serialization;
+    
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://brivetor.com/ASM/")]
+    public enum StatusEnum {
+        
+        /// <remarks/>
+        QUEUED,
+        
+        /// <remarks/>
+        PAUSED,
+        
+        /// <remarks/>
+        RUNNING,
+        
+        /// <remarks/>
+        CANCELLED,
+        
+        /// <remarks/>
+        FAILED,
+        
+        /// <remarks/>
+        COMPLETED,
+    }
+}
