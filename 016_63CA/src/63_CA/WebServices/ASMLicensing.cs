@@ -30,6 +30,10 @@ namespace BriveTor.ASM.Common.WebServices {
         
         private System.Threading.SendOrPostCallback ReadOperationCompleted;
         
+        private System.Threading.SendOrPostCallback ReadUsesOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback UseOperationCompleted;
+        
         private System.Threading.SendOrPostCallback RationalUnlockOperationCompleted;
         
         private System.Threading.SendOrPostCallback HasEntitlementOperationCompleted;
@@ -43,6 +47,12 @@ namespace BriveTor.ASM.Common.WebServices {
         
         /// <remarks/>
         public event ReadCompletedEventHandler ReadCompleted;
+        
+        /// <remarks/>
+        public event ReadUsesCompletedEventHandler ReadUsesCompleted;
+        
+        /// <remarks/>
+        public event UseCompletedEventHandler UseCompleted;
         
         /// <remarks/>
         public event RationalUnlockCompletedEventHandler RationalUnlockCompleted;
@@ -101,6 +111,96 @@ namespace BriveTor.ASM.Common.WebServices {
             if ((this.ReadCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
                 this.ReadCompleted(this, new ReadCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+            }
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/ReadUses", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public Use[] ReadUses(string token, ref string last_hash) {
+            object[] results = this.Invoke("ReadUses", new object[] {
+                        token,
+                        last_hash});
+            last_hash = ((string)(results[1]));
+            return ((Use[])(results[0]));
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginReadUses(string token, string last_hash, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("ReadUses", new object[] {
+                        token,
+                        last_hash}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public Use[] EndReadUses(System.IAsyncResult asyncResult, out string last_hash) {
+            object[] results = this.EndInvoke(asyncResult);
+            last_hash = ((string)(results[1]));
+            return ((Use[])(results[0]));
+        }
+        
+        /// <remarks/>
+        public void ReadUsesAsync(string token, string last_hash) {
+            this.ReadUsesAsync(token, last_hash, null);
+        }
+        
+        /// <remarks/>
+        public void ReadUsesAsync(string token, string last_hash, object userState) {
+            if ((this.ReadUsesOperationCompleted == null)) {
+                this.ReadUsesOperationCompleted = new System.Threading.SendOrPostCallback(this.OnReadUsesOperationCompleted);
+            }
+            this.InvokeAsync("ReadUses", new object[] {
+                        token,
+                        last_hash}, this.ReadUsesOperationCompleted, userState);
+        }
+        
+        private void OnReadUsesOperationCompleted(object arg) {
+            if ((this.ReadUsesCompleted != null)) {
+                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
+                this.ReadUsesCompleted(this, new ReadUsesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+            }
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/Use", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public Use[] Use(string token, Use[] uses_in) {
+            object[] results = this.Invoke("Use", new object[] {
+                        token,
+                        uses_in});
+            return ((Use[])(results[0]));
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginUse(string token, Use[] uses_in, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("Use", new object[] {
+                        token,
+                        uses_in}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public Use[] EndUse(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
+            return ((Use[])(results[0]));
+        }
+        
+        /// <remarks/>
+        public void UseAsync(string token, Use[] uses_in) {
+            this.UseAsync(token, uses_in, null);
+        }
+        
+        /// <remarks/>
+        public void UseAsync(string token, Use[] uses_in, object userState) {
+            if ((this.UseOperationCompleted == null)) {
+                this.UseOperationCompleted = new System.Threading.SendOrPostCallback(this.OnUseOperationCompleted);
+            }
+            this.InvokeAsync("Use", new object[] {
+                        token,
+                        uses_in}, this.UseOperationCompleted, userState);
+        }
+        
+        private void OnUseOperationCompleted(object arg) {
+            if ((this.UseCompleted != null)) {
+                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
+                this.UseCompleted(this, new UseCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         

@@ -34,5 +34,8 @@ namespace BriveTor.ASM.Common.WebServices {
         
         /// <remarks/>
         PlatformMaintenance,
+        
+        /// <remarks/>
+        LoadFileAnalysis,
     }
 }

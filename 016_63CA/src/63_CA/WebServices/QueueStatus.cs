@@ -19,5 +19,26 @@ namespace BriveTor.ASM.Common.WebServices {
         
         /// <remarks/>
         All,
+        
+        /// <remarks/>
+        Failed,
+        
+        /// <remarks/>
+        New,
+        
+        /// <remarks/>
+        Deferred,
+        
+        /// <remarks/>
+        ReadyForProcessing,
+        
+        /// <remarks/>
+        Discarded,
+        
+        /// <remarks/>
+        Pending,
+        
+        /// <remarks/>
+        Collected,
     }
 }

@@ -10,5 +10,8 @@ namespace BriveTor.ASM.Common.WebServices {
         
         /// <remarks/>
         ImportQueue,
+        
+        /// <remarks/>
+        ProcessingQueue,
     }
 }

@@ -34,5 +34,8 @@ namespace ASMServices {
         
         /// <remarks/>
         PlatformMaintenance,
+        
+        /// <remarks/>
+        LoadFileAnalysis,
     }
 }

@@ -19,5 +19,26 @@ namespace ASMServices {
         
         /// <remarks/>
         All,
+        
+        /// <remarks/>
+        Failed,
+        
+        /// <remarks/>
+        New,
+        
+        /// <remarks/>
+        Deferred,
+        
+        /// <remarks/>
+        ReadyForProcessing,
+        
+        /// <remarks/>
+        Discarded,
+        
+        /// <remarks/>
+        Pending,
+        
+        /// <remarks/>
+        Collected,
     }
 }

@@ -10,5 +10,8 @@ namespace ASMServices {
         
         /// <remarks/>
         ImportQueue,
+        
+        /// <remarks/>
+        ProcessingQueue,
     }
 }
