@@ -180,7 +180,7 @@ namespace BriveTor.ASM.Facades
         /// </summary>
         /// <param name="PrivilegeNames"></param>
         /// <returns></returns>
-        public static bool CheckRolePermission(string[] PrivilegeNames)
+        public static bool CheckRolePermission(params string[] PrivilegeNames)
         {
             try
             {
