@@ -12,23 +12,27 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name="ASMLicensingSoap", Namespace="http://brivetor.com/ASM/")]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase5))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(System.MarshalByRefObject))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ForwardPathReportCell))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase4))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase3))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase2))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase1))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ActionComplexity[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibility[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role2[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role[]))]
     public partial class ASMLicensing : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         private System.Threading.SendOrPostCallback ReadOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback ReadUsesOperationCompleted;
+        
+        private System.Threading.SendOrPostCallback UseOperationCompleted;
         
         private System.Threading.SendOrPostCallback RationalUnlockOperationCompleted;
         
@@ -43,6 +47,12 @@ namespace BriveTor.ASM.Common.WebServices {
         
         /// <remarks/>
         public event ReadCompletedEventHandler ReadCompleted;
+        
+        /// <remarks/>
+        public event ReadUsesCompletedEventHandler ReadUsesCompleted;
+        
+        /// <remarks/>
+        public event UseCompletedEventHandler UseCompleted;
         
         /// <remarks/>
         public event RationalUnlockCompletedEventHandler RationalUnlockCompleted;
@@ -60,6 +70,22 @@ namespace BriveTor.ASM.Common.WebServices {
                         token,
                         application_ids,
                         hash});
+            hash = ((string)(results[1]));
+            is_up_to_date = ((bool)(results[2]));
+            return ((Application[])(results[0]));
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginRead(string token, int[] application_ids, string hash, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("Read", new object[] {
+                        token,
+                        application_ids,
+                        hash}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public Application[] EndRead(System.IAsyncResult asyncResult, out string hash, out bool is_up_to_date) {
+            object[] results = this.EndInvoke(asyncResult);
             hash = ((string)(results[1]));
             is_up_to_date = ((bool)(results[2]));
             return ((Application[])(results[0]));
@@ -89,10 +115,111 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/ReadUses", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public Use[] ReadUses(string token, ref string last_hash) {
+            object[] results = this.Invoke("ReadUses", new object[] {
+                        token,
+                        last_hash});
+            last_hash = ((string)(results[1]));
+            return ((Use[])(results[0]));
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginReadUses(string token, string last_hash, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("ReadUses", new object[] {
+                        token,
+                        last_hash}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public Use[] EndReadUses(System.IAsyncResult asyncResult, out string last_hash) {
+            object[] results = this.EndInvoke(asyncResult);
+            last_hash = ((string)(results[1]));
+            return ((Use[])(results[0]));
+        }
+        
+        /// <remarks/>
+        public void ReadUsesAsync(string token, string last_hash) {
+            this.ReadUsesAsync(token, last_hash, null);
+        }
+        
+        /// <remarks/>
+        public void ReadUsesAsync(string token, string last_hash, object userState) {
+            if ((this.ReadUsesOperationCompleted == null)) {
+                this.ReadUsesOperationCompleted = new System.Threading.SendOrPostCallback(this.OnReadUsesOperationCompleted);
+            }
+            this.InvokeAsync("ReadUses", new object[] {
+                        token,
+                        last_hash}, this.ReadUsesOperationCompleted, userState);
+        }
+        
+        private void OnReadUsesOperationCompleted(object arg) {
+            if ((this.ReadUsesCompleted != null)) {
+                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
+                this.ReadUsesCompleted(this, new ReadUsesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+            }
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/Use", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public Use[] Use(string token, Use[] uses_in) {
+            object[] results = this.Invoke("Use", new object[] {
+                        token,
+                        uses_in});
+            return ((Use[])(results[0]));
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginUse(string token, Use[] uses_in, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("Use", new object[] {
+                        token,
+                        uses_in}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public Use[] EndUse(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
+            return ((Use[])(results[0]));
+        }
+        
+        /// <remarks/>
+        public void UseAsync(string token, Use[] uses_in) {
+            this.UseAsync(token, uses_in, null);
+        }
+        
+        /// <remarks/>
+        public void UseAsync(string token, Use[] uses_in, object userState) {
+            if ((this.UseOperationCompleted == null)) {
+                this.UseOperationCompleted = new System.Threading.SendOrPostCallback(this.OnUseOperationCompleted);
+            }
+            this.InvokeAsync("Use", new object[] {
+                        token,
+                        uses_in}, this.UseOperationCompleted, userState);
+        }
+        
+        private void OnUseOperationCompleted(object arg) {
+            if ((this.UseCompleted != null)) {
+                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
+                this.UseCompleted(this, new UseCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+            }
+        }
+        
+        /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/RationalUnlock", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public void RationalUnlock(string token) {
             this.Invoke("RationalUnlock", new object[] {
                         token});
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginRationalUnlock(string token, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("RationalUnlock", new object[] {
+                        token}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public void EndRationalUnlock(System.IAsyncResult asyncResult) {
+            this.EndInvoke(asyncResult);
         }
         
         /// <remarks/>
@@ -126,6 +253,19 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
+        public System.IAsyncResult BeginHasEntitlement(string token, string module, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("HasEntitlement", new object[] {
+                        token,
+                        module}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public bool EndHasEntitlement(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
+            return ((bool)(results[0]));
+        }
+        
+        /// <remarks/>
         public void HasEntitlementAsync(string token, string module) {
             this.HasEntitlementAsync(token, module, null);
         }
@@ -152,6 +292,18 @@ namespace BriveTor.ASM.Common.WebServices {
         public LicenseEntitlement[] ReadEntitlements(string token) {
             object[] results = this.Invoke("ReadEntitlements", new object[] {
                         token});
+            return ((LicenseEntitlement[])(results[0]));
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginReadEntitlements(string token, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("ReadEntitlements", new object[] {
+                        token}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public LicenseEntitlement[] EndReadEntitlements(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
             return ((LicenseEntitlement[])(results[0]));
         }
         

@@ -1,4 +1,4 @@
-namespace BriveTor.ASM.Common.WebServices {
+namespace ASMServices {
     using System.Xml.Serialization;
     
     
@@ -6,20 +6,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public partial class DeleteCompletedEventArgs3 : System.ComponentModel.AsyncCompletedEventArgs {
+    public partial class GetSelectionByNameCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
         private object[] results;
         
-        internal DeleteCompletedEventArgs3(object[] results, System.Exception exception, bool cancelled, object userState) : 
+        internal GetSelectionByNameCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
             this.results = results;
         }
         
         /// <remarks/>
-        public ProcessingTask Result {
+        public int[] Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((ProcessingTask)(this.results[0]));
+                return ((int[])(this.results[0]));
             }
         }
     }

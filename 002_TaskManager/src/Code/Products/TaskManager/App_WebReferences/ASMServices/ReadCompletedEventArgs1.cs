@@ -1,4 +1,4 @@
-namespace BriveTor.ASM.Common.WebServices {
+namespace ASMServices {
     using System.Xml.Serialization;
     
     
@@ -6,20 +6,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public partial class UpdateCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+    public partial class ReadCompletedEventArgs1 : System.ComponentModel.AsyncCompletedEventArgs {
         
         private object[] results;
         
-        internal UpdateCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+        internal ReadCompletedEventArgs1(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
             this.results = results;
         }
         
         /// <remarks/>
-        public int[] Result {
+        public ApplicationGroup[] Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((int[])(this.results[0]));
+                return ((ApplicationGroup[])(this.results[0]));
             }
         }
     }
