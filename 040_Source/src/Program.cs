@@ -111,20 +111,20 @@ namespace BriveTor.ASM {
 					splash.Refresh();
                     strUsername = oLoginForm.Username;
                     password = oLoginForm.Password;
-					loginMode = UserFacade.LoginMode.None;
+					loginMode = UserFacade.LoginMode.Normal;
     
                     if (oLoginForm.IntegratedLogin) {
 						if (oLoginForm.IgnoreAutologin) {
-							loginMode = UserFacade.LoginMode.Discovery_NewLogin;
+							loginMode = UserFacade.LoginMode.Integrated;
 						} else {
-							loginMode = UserFacade.LoginMode.DiscoveryAutoLogin;
+							loginMode = UserFacade.LoginMode.AutoIntegrated;
 						}
                     }
 
                     lr = UserFacade.LoginUser(strUsername, password, oLoginForm.SelectedSite.DatabaseIdentifier, forcelogoff, loginMode);
                     splash.Refresh();
 					if (lr == null) {
-						if (loginMode == UserFacade.LoginMode.DiscoveryAutoLogin) {
+						if (loginMode == UserFacade.LoginMode.AutoIntegrated) {
 							oLoginForm.IntegratedLogin = false;
 							continue;
 						}

@@ -17,6 +17,7 @@ using BriveTor.ASM.Profiles;
 using Application = BriveTor.ASM.Common.WebServices.Application;
 using Infragistics.Win.UltraWinDataSource;
 using Infragistics.Win.UltraWinGrid;
+using CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction;
 using BriveTor.ASM.Security;
 
 namespace BriveTor.ASM.Applications

@@ -11,7 +11,6 @@ using System.Threading;
 using System.Windows.Forms;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.Client.Controls.ClientSiteEditor;
-using BriveTor.ASM.Common.Client.Controls.Help;
 using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Properties;
 using System.Globalization;

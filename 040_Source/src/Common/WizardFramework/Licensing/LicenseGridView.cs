@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win;
+using Appearance = Infragistics.Win.Appearance;
 
 using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Common.WebServices;

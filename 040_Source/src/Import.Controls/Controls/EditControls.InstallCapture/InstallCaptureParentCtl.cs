@@ -7,6 +7,7 @@ using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinProgressBar;
+using ProgressBarStyle = Infragistics.Win.UltraWinProgressBar.ProgressBarStyle;
 using System.Data.SqlClient;
 using BriveTor.ASM.Import.Controls.EditorControls.EditorClasses;
 

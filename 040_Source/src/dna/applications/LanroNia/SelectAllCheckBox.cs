@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
+using ColumnHeader = Infragistics.Win.UltraWinGrid.ColumnHeader;
 
 
 namespace BriveTor.ASM.Integration

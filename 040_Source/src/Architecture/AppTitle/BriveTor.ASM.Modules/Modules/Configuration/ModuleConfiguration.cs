@@ -22,6 +22,8 @@ using BriveTor.ASM.Profiles;
 
 using Action = BriveTor.ASM.Common.WebServices.Action;
 using Attribute = BriveTor.ASM.Common.WebServices.Attribute;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
+using Rule = BriveTor.ASM.Common.WebServices.Rule;
 
 
 namespace BriveTor.ASM.Modules.Configuration
