@@ -34,6 +34,9 @@ namespace BriveTor.ASM
         }
         public static void Initialize(APARTMENTTYPE threadType)
         {
+            // COM security is Windows' own; elsewhere (Mono) there is none to set
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                return;
             try {
                 CoInitializeSecurity(IntPtr.Zero, 0, IntPtr.Zero, IntPtr.Zero, RPC_C_AUTHN_LEVEL_NONE, RPC_C_IMP_LEVEL_IMPERSONATE, IntPtr.Zero, 0, IntPtr.Zero);
             }

@@ -133,7 +133,7 @@ namespace BriveTor.ASM
 			
 			// Windows Vista and later have Application Recovery support through their API however
 			// they are no longer the part of the managed API - but does exist as a unmanaged DLL call
-			if (Environment.OSVersion.Version.Major > 5) 
+			if (Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version.Major > 5) 
 			{
 				RegisterApplicationRecoveryCallback(ptr, IntPtr.Zero, 0, RestartFlags.NONE);
 			}
