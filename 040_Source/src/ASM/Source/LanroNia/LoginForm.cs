@@ -15,6 +15,7 @@ using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Properties;
 using System.Globalization;
 using Microsoft.Win32;
+using Registry = Microsoft.Win32.Registry;
 
 #endregion
 

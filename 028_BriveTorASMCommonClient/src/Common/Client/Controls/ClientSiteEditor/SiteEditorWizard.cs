@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using BriveTor.ASM.Common.WebServices;
 
 namespace BriveTor.ASM.Common.Client.Controls.ClientSiteEditor
 {
@@ -65,7 +64,7 @@ namespace BriveTor.ASM.Common.Client.Controls.ClientSiteEditor
                 string url = txtUrl.Text.Trim();
                 if (!url.EndsWith("/"))
                     url += "/";
-                ASMConfig asm = new ASMConfig();
+                WebServices.ASMConfig asm = new WebServices.ASMConfig();
                 asm.Url = url + "ASMConfig.asmx";
                 LastEnumeratedDatabases = asm.GetDBIdentifiers();
                 cbDatabase.Items.Clear();
