@@ -11,11 +11,11 @@ using System.Threading;
 using System.Windows.Forms;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.Client.Controls.ClientSiteEditor;
-using BriveTor.ASM.Common.Client.Controls.Help;
 using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Properties;
 using System.Globalization;
 using Microsoft.Win32;
+using Registry = Microsoft.Win32.Registry;
 
 #endregion
 
@@ -134,7 +134,7 @@ namespace BriveTor.ASM
 			
 			// Windows Vista and later have Application Recovery support through their API however
 			// they are no longer the part of the managed API - but does exist as a unmanaged DLL call
-			if (Environment.OSVersion.Version.Major > 5) 
+			if (Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version.Major > 5) 
 			{
 				RegisterApplicationRecoveryCallback(ptr, IntPtr.Zero, 0, RestartFlags.NONE);
 			}
