@@ -9,6 +9,10 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture
         None = -1,
 		Green = 0,
 		Amber = 5,
-		Red = 10
+		Red = 10,
+		/// <summary>
+		/// Not analysed (the reports' rag 99).
+		/// </summary>
+		Unchecked = 99
 	}
 }

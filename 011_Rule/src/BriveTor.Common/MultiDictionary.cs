@@ -58,5 +58,21 @@ namespace BriveTor.ASM.Common
                 }
             }
         }
+
+        /// <summary>
+        /// The keys, each once.
+        /// </summary>
+        public IEnumerable<K> Keys
+        {
+            get { return _values.Keys; }
+        }
+
+        /// <summary>
+        /// Every key with its list of values.
+        /// </summary>
+        public IEnumerable<KeyValuePair<K, List<V>>> GetShallowEnumerator()
+        {
+            return _values;
+        }
     }
 }

@@ -162,7 +162,7 @@ namespace BriveTor.ASM.BusinessLogic.Relationships
         private RelationshipDefinition get_prov_definition(Transaction tr)
         {
             if (_prov_relationship_definition == null)
-                _prov_relationship_definition = RelationshipDefinition.EnsureExists(tr, "ProviderRelationship", "Resource Provider", "The left actor provides the resource represented by the right actor.", RelationshipDefinition.RelationshipTypeEnum.ClientServer, false, RelationshipDefinition.RelationshipSourceEnum.Analysis);
+                _prov_relationship_definition = RelationshipDefinition.EnsureExists(tr, "ProviderRelationship", "Resource Provider", "The left actor provides the resource represented by the right actor.", Objects.Relationships.RelationshipDefinition.RelationshipTypeEnum.LeftDependsOnRight, false, Objects.Relationships.RelationshipDefinition.RelationshipSourceEnum.ANALYSIS);
             return _prov_relationship_definition;
         }
 
@@ -371,7 +371,7 @@ namespace BriveTor.ASM.BusinessLogic.Relationships
                 {
                     if (!_relationship_definitions.TryGetData(tr.DBL_Transaction.DBConfiguration, out res))
                     {
-                        res = RelationshipDefinition.EnsureExists(tr, "ApplicationRelationship", "ApplicationRelationship", "The left application is dependent upon the right application.", RelationshipDefinition.RelationshipTypeEnum.ClientServer, false, RelationshipDefinition.RelationshipSourceEnum.Analysis);
+                        res = RelationshipDefinition.EnsureExists(tr, "ApplicationRelationship", "ApplicationRelationship", "The left application is dependent upon the right application.", Objects.Relationships.RelationshipDefinition.RelationshipTypeEnum.LeftDependsOnRight, false, Objects.Relationships.RelationshipDefinition.RelationshipSourceEnum.ANALYSIS);
                         _relationship_definitions.SetData(tr.DBL_Transaction.DBConfiguration, res, false);
                     }
                 }

@@ -586,7 +586,7 @@ namespace BriveTor.ASM.BusinessLogic
         void updateApplicationStates(
             Transaction bol_tran,
             int osID,
-            List<ImageConfigurationProfile> imageConfigurationProfiles)
+            List<Objects.ImageConfigurationProfile> imageConfigurationProfiles)
         {
 
             //keep track of modules to stale

@@ -31,10 +31,10 @@ namespace BriveTor.ASM.BusinessLogic
         }
 
         // lists loaded OS snapshots
-        public static List<OSSnapshot> ReadLoadedSnapshots (Transaction bol_tran)
+        public static List<Objects.OSSnapshot> ReadLoadedSnapshots (Transaction bol_tran)
         {
 
-            List<OSSnapshot> retVal = new List<OSSnapshot>();
+            List<Objects.OSSnapshot> retVal = new List<Objects.OSSnapshot>();
 
             DataLayer.BaseLayer.Transaction tran = (DataLayer.BaseLayer.Transaction) bol_tran.DBL_Transaction;
 
@@ -47,7 +47,7 @@ namespace BriveTor.ASM.BusinessLogic
             {
                 while (reader.Read())
                 {
-                    OSSnapshot snap = new OSSnapshot();
+                    Objects.OSSnapshot snap = new Objects.OSSnapshot();
                     snap.ProductName = (String)reader[0]; 
                     snap.Modified = (DateTime)reader[1];
                     retVal.Add(snap);
@@ -461,7 +461,7 @@ namespace BriveTor.ASM.BusinessLogic
 
         public static void PerformMaintenance(Transaction transaction, ProcessingTask task)
         {
-            using (AppLock app_lck = AppLock.Acquire(transaction, "db_maintenance_lock", AppLock.LockMode.Exclusive_2, new TimeSpan(0, 0, 1)))
+            using (AppLock app_lck = AppLock.Acquire(transaction, "db_maintenance_lock", AppLock.LockMode.Exclusive, new TimeSpan(0, 0, 1)))
             {
                 Maintenance maintenance = new Maintenance (transaction, task);
                 maintenance.Run();
@@ -471,7 +471,7 @@ namespace BriveTor.ASM.BusinessLogic
         // gets the os image from the id if it exists.
         internal static OSImageItem GetImage(int image_id, Transaction transaction)
         {
-            return BriveTor.ASM.BusinessLogic.Objects.OSSnapshot.GetOSImage(image_id, transaction);
+            return BriveTor.ASM.BusinessLogic.OSSnapshot.GetOSImage(image_id, transaction);
         }
 
         public static Objects.ImageConfigurationProfile UpdateProfileWithDefaults(Transaction tr, Objects.ImageConfigurationProfile profile)

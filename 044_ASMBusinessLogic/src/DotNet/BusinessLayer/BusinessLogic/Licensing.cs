@@ -443,7 +443,7 @@ namespace BriveTor.ASM.BusinessLogic
         private static void RationalUnlockImpl(Common.BusinessLogic.Transaction cbol_tran)
         {
             using (LicenseClient licenseClient = new LicenseClientFactory().GetLicenseClient(cbol_tran)) {
-                List<BusinessLogic.Objects.RuleModule> ruleModules = BusinessLogic.Objects.RuleModule.ReadAll(cbol_tran);
+                List<BusinessLogic.Objects.RuleModule> ruleModules = BusinessLogic.RuleModule.ReadAll(cbol_tran);
 
                 Dictionary<string, string> productNameToURL = new Dictionary<string, string>();
 

@@ -25,7 +25,7 @@ namespace BriveTor.ASM.BusinessLogic.Relationships
             biz_entity.Id = del_entity.relation_definition_id;
             biz_entity.Name = del_entity.name;
             biz_entity.Identifier = del_entity.identifier;
-            biz_entity.RelationshipSource = del_entity.user_defined ? Objects.Relationships.RelationshipDefinition.RelationshipSourceEnum.SystemAnalyser : Objects.Relationships.RelationshipDefinition.RelationshipSourceEnum.SystemBatch;
+            biz_entity.RelationshipSource = del_entity.user_defined ? Objects.Relationships.RelationshipDefinition.RelationshipSourceEnum.USER_DEFINED : Objects.Relationships.RelationshipDefinition.RelationshipSourceEnum.ANALYSIS;
             biz_entity.SurvivesApplicationReload = del_entity.sticky;
             biz_entity.RelationshipType = get_relationship_type_from_entity(del_entity);
             return biz_entity;
@@ -57,7 +57,7 @@ namespace BriveTor.ASM.BusinessLogic.Relationships
         }
         private static void set_relationship_entity_from_type(BriveTor.ASM.BusinessLogic.Objects.Relationships.RelationshipDefinition.RelationshipTypeEnum value, D.rel_relation_definition del_entity)
         {
-            if (value == BriveTor.ASM.BusinessLogic.Objects.Relationships.RelationshipDefinition.RelationshipTypeEnum.LeftToRight)
+            if (value == BriveTor.ASM.BusinessLogic.Objects.Relationships.RelationshipDefinition.RelationshipTypeEnum.LeftDependsOnRight)
             {
                 del_entity.left_to_right = true;
                 del_entity.sibling = false;
@@ -71,10 +71,10 @@ namespace BriveTor.ASM.BusinessLogic.Relationships
         private static BriveTor.ASM.BusinessLogic.Objects.Relationships.RelationshipDefinition.RelationshipTypeEnum get_relationship_type_from_entity(D.rel_relation_definition del_entity)
         {
             BriveTor.ASM.BusinessLogic.Objects.Relationships.RelationshipDefinition.RelationshipTypeEnum res =
-                BriveTor.ASM.BusinessLogic.Objects.Relationships.RelationshipDefinition.RelationshipTypeEnum.LeftToRight;
+                BriveTor.ASM.BusinessLogic.Objects.Relationships.RelationshipDefinition.RelationshipTypeEnum.LeftDependsOnRight;
             if (del_entity.left_to_right == true)
             {
-                res = BriveTor.ASM.BusinessLogic.Objects.Relationships.RelationshipDefinition.RelationshipTypeEnum.LeftToRight;
+                res = BriveTor.ASM.BusinessLogic.Objects.Relationships.RelationshipDefinition.RelationshipTypeEnum.LeftDependsOnRight;
             }
             if (del_entity.sibling == true)
             {
@@ -92,7 +92,7 @@ namespace BriveTor.ASM.BusinessLogic.Relationships
 
             search_entity.name = name;
             search_entity.sticky = sticky;
-            search_entity.user_defined = source == BriveTor.ASM.BusinessLogic.Objects.Relationships.RelationshipDefinition.RelationshipSourceEnum.SystemAnalyser;
+            search_entity.user_defined = source == BriveTor.ASM.BusinessLogic.Objects.Relationships.RelationshipDefinition.RelationshipSourceEnum.USER_DEFINED;
 
             D.rel_relation_definition[] res_arr = search_entity.Lookup(tr);
 

@@ -574,7 +574,7 @@ namespace BriveTor.ASM.BusinessLogic
                         // change the user selection to the given application ids
                         shg.BeginTran();
                         int map_id = UserSelectedApplicationsHelper.SetSelection(shg.Transaction, user.DELEntity.user_id,
-                                                                      Selection.Explicit,
+                                                                      Selection.ReportingDataSave,
                                                                       save_analysis_results_applications);
                         shg.CommitTran();
 
@@ -672,12 +672,12 @@ namespace BriveTor.ASM.BusinessLogic
             {
                 var applicationIdList = applicationIds.Select(a => (int)a.GetSticky(tran)).ToList();
                 var applicationRuleModuleIds = ruleModules.Select(m => m.DELEntity.rule_module_id).ToList();
-                List<Application> applications = new Application(tran).Read(applicationIds).ToList();
+                List<Objects.Application> applications = new Application(tran).Read(applicationIds).ToList();
                 List<ApplicationRuleModuleState> appliationRuleModuleStates = Application.ReadApplicationStates(tran, applicationIdList, applicationRuleModuleIds);
                 foreach (var stickyAppId in applicationIdList)
                 {
-                    Application app = applications.Single(a => a.Id == stickyAppId);
-                    bool isWebApp = app.SourceCategory == Application.SourceCategoryEnum.WebApp;
+                    Objects.Application app = applications.Single(a => a.Id == stickyAppId);
+                    bool isWebApp = app.SourceCategory == Objects.Application.SourceCategoryEnum.WebApp;
                     var appRuleModules =
                         ruleModules.Where(
                             r =>

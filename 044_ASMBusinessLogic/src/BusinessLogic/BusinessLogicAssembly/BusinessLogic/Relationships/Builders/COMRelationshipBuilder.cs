@@ -80,9 +80,9 @@ namespace BriveTor.ASM.BusinessLogic.Relationships.Builders
 						"COMRelationship",
 						"COM",
 						"The left file instantiates the COM objects with the specified CLSID.",
-						ASM.BusinessLogic.Objects.Relationships.RelationshipDefinition.RelationshipTypeEnum.Dependency,
+						ASM.BusinessLogic.Objects.Relationships.RelationshipDefinition.RelationshipTypeEnum.LeftDependsOnRight,
 						false,
-						ASM.BusinessLogic.Objects.Relationships.RelationshipDefinition.RelationshipSourceEnum.Static
+						ASM.BusinessLogic.Objects.Relationships.RelationshipDefinition.RelationshipSourceEnum.ANALYSIS
 						);
 			}
 			return _relationship_definition;

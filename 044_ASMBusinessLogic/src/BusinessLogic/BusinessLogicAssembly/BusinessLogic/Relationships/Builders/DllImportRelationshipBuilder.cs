@@ -122,11 +122,11 @@ namespace BriveTor.ASM.BusinessLogic.Relationships.Builders
 								"DllImportRelationship",
 								"API Import",
 								"The left file's PE import section declares imports that are provided by the right file.",
-								ASM.BusinessLogic.Objects.Relationships.RelationshipDefinition.RelationshipTypeEnum.Dependency,
+								ASM.BusinessLogic.Objects.Relationships.RelationshipDefinition.RelationshipTypeEnum.LeftDependsOnRight,
 								false,
-								ASM.BusinessLogic.Objects.Relationships.RelationshipDefinition.RelationshipSourceEnum.Static
+								ASM.BusinessLogic.Objects.Relationships.RelationshipDefinition.RelationshipSourceEnum.ANALYSIS
 								);
-						_relationship_definitions.SetData(tr.DBL_Transaction.DBConfiguration, ret);
+						_relationship_definitions.SetData(tr.DBL_Transaction.DBConfiguration, ret, false);
 					}
 				}
 			}

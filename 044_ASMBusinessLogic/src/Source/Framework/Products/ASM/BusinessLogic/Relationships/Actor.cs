@@ -66,7 +66,7 @@ namespace BriveTor.ASM.BusinessLogic.Relationships
             if (actor_type_id == rel_actor_type.Application(tr))
                 return BriveTor.ASM.BusinessLogic.Objects.Relationships.Actor.ActorTypeEnum.Application;
             if (actor_type_id == rel_actor_type.Class(tr))
-                return BriveTor.ASM.BusinessLogic.Objects.Relationships.Actor.ActorTypeEnum.COMClass;
+                return BriveTor.ASM.BusinessLogic.Objects.Relationships.Actor.ActorTypeEnum.Class;
             if (actor_type_id == rel_actor_type.Clsid(tr))
                 return BriveTor.ASM.BusinessLogic.Objects.Relationships.Actor.ActorTypeEnum.CLSID;
             if (actor_type_id == rel_actor_type.File(tr))
@@ -76,7 +76,7 @@ namespace BriveTor.ASM.BusinessLogic.Relationships
             if (actor_type_id == rel_actor_type.OSDirectoryFilename(tr))
                 return Objects.Relationships.Actor.ActorTypeEnum.OSDirectoryFilename;
             if (actor_type_id == rel_actor_type.OSRegRootKeyValue(tr))
-                return (BriveTor.ASM.BusinessLogic.Objects.Relationships.Actor.ActorTypeEnum.RegistryKeyValue);
+                return (BriveTor.ASM.BusinessLogic.Objects.Relationships.Actor.ActorTypeEnum.OSRegRootKeyValue);
             throw new BriveTor.ASM.Common.Exceptions.ASMException("ActorTypeEnum and rel_actor_type mismatch");
         }
 

@@ -17,7 +17,7 @@ namespace BriveTor.ASM.BusinessLogic.Relationships
             : base(tr, del_entity)
         { }
 
-        internal static Relationship EnsureRelationshipExists(Transaction tr, long left_actor_id, long right_actor_id, int rel_def_id, string description, long? parent_id)
+        internal static Relationship EnsureRelationshipExists(Transaction tr, long left_actor_id, long right_actor_id, int rel_def_id, string description, long? parent_id = null)
         {
             Relationship rel = null;
             rel_relates_to tg_rel = new rel_relates_to();
