@@ -76,7 +76,7 @@ namespace BriveTor.ASM.BusinessLogic
                 bo.InstallationId = pkg.InstallationId;
                 bo.Installation = pkg.Installation;
                 bo.Command = pkg.Command;
-                bo.DriveLetter = (pkg.Flags & 1L) != 0L ? (string.IsNullOrEmpty(pkg.DriveLetter) ? '*' : pkg.DriveLetter[0]) : (char?)null;
+                bo.DriveLetter = (pkg.Flags & moe_installation.DeployedPackage.Flag.MapDrive) != 0 ? (string.IsNullOrEmpty(pkg.DriveLetter) ? '*' : pkg.DriveLetter[0]) : (char?)null;
                 bo.Source = pkg.Source;
                 bo.SourceType = pkg.SourceType;
                 bo.Instance = pkg.Instance;

@@ -15,7 +15,7 @@ namespace BriveTor.ASM.BusinessLogic
         {
             get
             {
-                return ServerConfiguration.Instance.InstanceIdentifier == null ? @"" : ServerConfiguration.Instance.InstanceIdentifier;
+                return Singleton<ServerConfiguration>.Instance.InstanceIdentifier == null ? @"" : Singleton<ServerConfiguration>.Instance.InstanceIdentifier;
             }
         }
 	}

@@ -585,7 +585,7 @@ namespace BriveTor.ASM.BusinessLogic
             prod_product_user_selection puss = new prod_product_user_selection();
 
             var res = puss.LookupWhere(Transaction,
-                s => s.name == "Default");
+                new DataLayer.BaseLayer.ClauseBuilder(puss).MakeClause("name", "=", "Default"));
 
             if (res.Any())
             {

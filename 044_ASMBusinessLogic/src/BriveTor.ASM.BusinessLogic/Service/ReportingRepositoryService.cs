@@ -414,7 +414,7 @@ namespace BriveTor.ASM.BusinessLogic
                 
                 using (var sh = new ServiceHelper(tr.DBL_Transaction.DBConfiguration))
                 {
-                    rmm = RuleModuleManagers.Instance.GetRuleModuleManager(tr.DBL_Transaction.DBConfiguration.Identifier);
+                    rmm = Singleton<RuleModuleManagers>.Instance.GetRuleModuleManager(tr.DBL_Transaction.DBConfiguration.Identifier);
                     rmids = rmm.GetRuleModuleProductEnumerable();
                 }
 

@@ -677,7 +677,7 @@ namespace BriveTor.ASM.BusinessLogic
                 foreach (var stickyAppId in applicationIdList)
                 {
                     Objects.Application app = applications.Single(a => a.Id == stickyAppId);
-                    bool isWebApp = app.SourceCategory == Objects.Application.SourceCategoryEnum.WebApp;
+                    bool isWebApp = app.SourceCategory == Objects.Application.SourceCategoryEnum.WebApplication;
                     var appRuleModules =
                         ruleModules.Where(
                             r =>
