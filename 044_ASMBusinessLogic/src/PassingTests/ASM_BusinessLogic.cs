@@ -38,6 +38,14 @@ namespace BriveTor.ASM.BusinessLogic
             RetrieveRole();
         }
 
+        /// <summary>
+        /// The user's id (prod_user.user_id), as the reports take it.
+        /// </summary>
+        public int Id
+        {
+            get { return DELEntity.user_id; }
+        }
+
         ///<summary>
         /// Returns true if the user is currently logged on to the ProcessingQueue via ODBC a web service or other mechanism
         /// (Independant of any tracked sessions, since sessions may be inactive)

@@ -41,7 +41,7 @@ namespace BriveTor.ASM.BusinessLogic
 			//an Exception we still want to to have the default set of applications.  If we don't have
 			//any set of applications that we want to display we will use the default application set.
 			//This will be catered for in the next if statement.
-			if (crd.FormModuleName.Equals(ReportHelper.ReportRepresentatives[ReportType.Overview].Identifier, StringComparison.InvariantCultureIgnoreCase)
+			if (crd.FormModuleName.Equals(ReportHelper.ReportRepresentatives[ReportType.OverviewSummary].Identifier, StringComparison.InvariantCultureIgnoreCase)
 				|| ((crd.SelectedAppSIDs == null || crd.SelectedAppSIDs.Count == 0) && (crd.AppSIDs == null || crd.AppSIDs.Count == 0)))
 			{
 				//set the set of applcations I want to analyse
@@ -90,7 +90,7 @@ namespace BriveTor.ASM.BusinessLogic
 					{
 						throw new ASMException("form data insert token is missing in output xslt file");
 					}
-                    string param = string.Format("<report user='{0}' login='{1}' token='{2}'", System.Security.SecurityElement.Escape(user.FullName), System.Security.SecurityElement.Escape(user.LoginName), System.Security.SecurityElement.Escape(crd.FormToken));
+                    string param = string.Format("<report user='{0}' login='{1}' token='{2}'", System.Security.SecurityElement.Escape(user.FullName), System.Security.SecurityElement.Escape(user.DELEntity.login), System.Security.SecurityElement.Escape(crd.FormToken));
 				    if (crd._query_app_sid.HasValue)
 				    {
 				        param = string.Format("{0} app_sid='{1}'", param, crd._query_app_sid.Value);
@@ -288,8 +288,8 @@ namespace BriveTor.ASM.BusinessLogic
 		{
 			var user = new AuthenticatedUser().GetUser(tr);
             var all_modules = RuleModule.ReadAll(tr).Where(mod => mod.Licensed && mod.Active).ToList();
-            var query = new RuleModuleArchitecture.Queries.OverviewSummary(tr, all_modules);
-		    var app_ids = UserSelectedApplicationsHelper.GetSelection(tr, user.DELEntity.user_id); 
+            var query = new RuleModuleArchitecture.Queries.OverviewSummary(tr, all_modules, userID);
+		    var app_ids = UserSelectedApplicationsHelper.GetSelection(tr, user.DELEntity.user_id, Selection.Default); 
 			if (!app_ids.Any())
 			{
 				app_ids = sticky_ids;
@@ -1019,8 +1019,8 @@ namespace BriveTor.ASM.BusinessLogic
 			string url = @"";
 			switch(rut.resolution)
             {
-                case RuleModuleManager.Resolution.Overview:
-                case RuleModuleManager.Resolution.OverviewSummary:
+                case RuleModuleManager.Resolution.overview:
+                case RuleModuleManager.Resolution.overview_csv:
 					string download_location;	//Results will be placed into this folder afterwards
 					string excelfilename;
 					download_location = Path.GetDirectoryName(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().CodeBase)).Replace("file:\\", "") + "\\download\\";

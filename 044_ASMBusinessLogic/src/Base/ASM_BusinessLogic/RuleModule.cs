@@ -883,7 +883,7 @@ namespace BriveTor.ASM.BusinessLogic {
             if (tech_preview) {
 
                 switch (resolution) {
-                    case RuleModuleManager.Resolution.PDF:
+                    case RuleModuleManager.Resolution.pdf_summary:
 
                         tech_preview_banner = GetTechnicalPreviewPDFText(banner_text);
                         break;
