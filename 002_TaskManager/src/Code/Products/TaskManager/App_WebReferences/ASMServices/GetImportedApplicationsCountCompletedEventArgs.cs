@@ -1,4 +1,4 @@
-namespace BriveTor.ASM.Common.WebServices {
+namespace ASMServices {
     using System.Xml.Serialization;
     
     
@@ -6,20 +6,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public partial class CreateCompletedEventArgs2 : System.ComponentModel.AsyncCompletedEventArgs {
+    public partial class GetImportedApplicationsCountCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
         private object[] results;
         
-        internal CreateCompletedEventArgs2(object[] results, System.Exception exception, bool cancelled, object userState) : 
+        internal GetImportedApplicationsCountCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
             this.results = results;
         }
         
         /// <remarks/>
-        public int[] Result {
+        public int Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((int[])(this.results[0]));
+                return ((int)(this.results[0]));
             }
         }
     }

@@ -1,4 +1,4 @@
-namespace BriveTor.ASM.Common.WebServices {
+namespace ASMServices {
     using System.Xml.Serialization;
     
     
@@ -6,20 +6,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public partial class BeginCompletedEventArgs1 : System.ComponentModel.AsyncCompletedEventArgs {
+    public partial class ReadSingleGroupCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
         private object[] results;
         
-        internal BeginCompletedEventArgs1(object[] results, System.Exception exception, bool cancelled, object userState) : 
+        internal ReadSingleGroupCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
             this.results = results;
         }
         
         /// <remarks/>
-        public FileUploadSegment Result {
+        public ApplicationGroup Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((FileUploadSegment)(this.results[0]));
+                return ((ApplicationGroup)(this.results[0]));
             }
         }
     }
