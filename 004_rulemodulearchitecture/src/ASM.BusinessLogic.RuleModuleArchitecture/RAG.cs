@@ -10,9 +10,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture
 		Green = 0,
 		Amber = 5,
 		Red = 10,
-		/// <summary>
-		/// Not analysed (the reports' rag 99).
-		/// </summary>
-		Unchecked = 99
+        // the licence bucket of applications without a rule status
+        Unchecked = None
 	}
 }

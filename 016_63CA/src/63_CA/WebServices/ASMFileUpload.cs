@@ -12,20 +12,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name="ASMFileUploadSoap", Namespace="http://brivetor.com/ASM/")]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase5))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(System.MarshalByRefObject))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ForwardPathReportCell))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase4))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase3))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase2))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase1))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ActionComplexity[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibility[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role2[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role[]))]
     public partial class ASMFileUpload : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         private System.Threading.SendOrPostCallback BeginOperationCompleted;
@@ -59,6 +59,20 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
+        public System.IAsyncResult BeginBegin(string token, byte[] hash, string description, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("Begin", new object[] {
+                        token,
+                        hash,
+                        description}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public FileUploadSegment EndBegin(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
+            return ((FileUploadSegment)(results[0]));
+        }
+        
+        /// <remarks/>
         public void BeginAsync(string token, byte[] hash, string description) {
             this.BeginAsync(token, hash, description, null);
         }
@@ -77,7 +91,7 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnBeginOperationCompleted(object arg) {
             if ((this.BeginCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.BeginCompleted(this, new BeginCompletedEventArgs1(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.BeginCompleted(this, new BeginCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -89,6 +103,21 @@ namespace BriveTor.ASM.Common.WebServices {
                         hash,
                         offset,
                         data});
+            return ((FileUploadSegment)(results[0]));
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginUpload(string token, byte[] hash, long offset, byte[] data, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("Upload", new object[] {
+                        token,
+                        hash,
+                        offset,
+                        data}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public FileUploadSegment EndUpload(System.IAsyncResult asyncResult) {
+            object[] results = this.EndInvoke(asyncResult);
             return ((FileUploadSegment)(results[0]));
         }
         
@@ -123,6 +152,19 @@ namespace BriveTor.ASM.Common.WebServices {
                         token,
                         hash,
                         size});
+        }
+        
+        /// <remarks/>
+        public System.IAsyncResult BeginEnd(string token, byte[] hash, long size, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("End", new object[] {
+                        token,
+                        hash,
+                        size}, callback, asyncState);
+        }
+        
+        /// <remarks/>
+        public void EndEnd(System.IAsyncResult asyncResult) {
+            this.EndInvoke(asyncResult);
         }
         
         /// <remarks/>
