@@ -36,8 +36,9 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
         }
 
         [WebMethod]
-        public Objects.ProcessingTask RebuildAnalysedRelationships(string token)
+        public Objects.ProcessingTask RebuildAnalysedRelationships(string token, List<long> application_ids)
         {
+            // the client passes the applications to rebuild; the admin rebuilds every analysed relationship
             return ApplicationRelationshipAdmin.RebuildAnalysedRelationships(token);
         }
     }

@@ -7,7 +7,7 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
     /// <summary>
     /// The web service over AuthoriserAdmin.
     /// </summary>
-    [WebService(Namespace = "http://brivetor.com/ASM/")]
+    [WebService(Namespace = "http://asm-services.example/ASM/")]
     [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
     public class ASMAuthoriser : WebService
     {

@@ -7,7 +7,7 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
     /// <summary>
     /// The web service over ReportCustomisationAdmin.
     /// </summary>
-    [WebService(Namespace = "http://brivetor.com/ASM/")]
+    [WebService(Namespace = "http://vendor.example/ASM/")]
     [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
     public class ASMReportCustomisation : WebService
     {

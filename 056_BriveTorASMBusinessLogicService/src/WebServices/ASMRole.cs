@@ -7,7 +7,7 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
     /// <summary>
     /// The web service over RoleAdmin.
     /// </summary>
-    [WebService(Namespace = "http://brivetor.com/ASM/")]
+    [WebService(Namespace = "http://softwaremanager.example/ASM/")]
     [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
     public class ASMRole : WebService
     {

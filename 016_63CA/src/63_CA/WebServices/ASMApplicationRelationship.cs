@@ -12,20 +12,8 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name="ASMApplicationRelationshipSoap", Namespace="http://brivetor.com/ASM/")]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase5))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(System.MarshalByRefObject))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ForwardPathReportCell))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase4))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase3))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase2))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase1))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ActionComplexity[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibility[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
     public partial class ASMApplicationRelationship : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         private System.Threading.SendOrPostCallback ReadDirectOperationCompleted;
@@ -98,7 +86,7 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnReadDirectOperationCompleted(object arg) {
             if ((this.ReadDirectCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ReadDirectCompleted(this, new ReadDirectCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ReadDirectCompleted(this, new ReadDirectCompletedEventArgs2(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -142,7 +130,7 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnReadApplicationRelationshipsOperationCompleted(object arg) {
             if ((this.ReadApplicationRelationshipsCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ReadApplicationRelationshipsCompleted(this, new ReadApplicationRelationshipsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ReadApplicationRelationshipsCompleted(this, new ReadApplicationRelationshipsCompletedEventArgs2(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -234,16 +222,18 @@ namespace BriveTor.ASM.Common.WebServices {
         
         /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/RebuildAnalysedRelationships", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public ProcessingTask RebuildAnalysedRelationships(string token) {
+        public ProcessingTask RebuildAnalysedRelationships(string token, long[] application_ids) {
             object[] results = this.Invoke("RebuildAnalysedRelationships", new object[] {
-                        token});
+                        token,
+                        application_ids});
             return ((ProcessingTask)(results[0]));
         }
         
         /// <remarks/>
-        public System.IAsyncResult BeginRebuildAnalysedRelationships(string token, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginRebuildAnalysedRelationships(string token, long[] application_ids, System.AsyncCallback callback, object asyncState) {
             return this.BeginInvoke("RebuildAnalysedRelationships", new object[] {
-                        token}, callback, asyncState);
+                        token,
+                        application_ids}, callback, asyncState);
         }
         
         /// <remarks/>
@@ -253,23 +243,24 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        public void RebuildAnalysedRelationshipsAsync(string token) {
-            this.RebuildAnalysedRelationshipsAsync(token, null);
+        public void RebuildAnalysedRelationshipsAsync(string token, long[] application_ids) {
+            this.RebuildAnalysedRelationshipsAsync(token, application_ids, null);
         }
         
         /// <remarks/>
-        public void RebuildAnalysedRelationshipsAsync(string token, object userState) {
+        public void RebuildAnalysedRelationshipsAsync(string token, long[] application_ids, object userState) {
             if ((this.RebuildAnalysedRelationshipsOperationCompleted == null)) {
                 this.RebuildAnalysedRelationshipsOperationCompleted = new System.Threading.SendOrPostCallback(this.OnRebuildAnalysedRelationshipsOperationCompleted);
             }
             this.InvokeAsync("RebuildAnalysedRelationships", new object[] {
-                        token}, this.RebuildAnalysedRelationshipsOperationCompleted, userState);
+                        token,
+                        application_ids}, this.RebuildAnalysedRelationshipsOperationCompleted, userState);
         }
         
         private void OnRebuildAnalysedRelationshipsOperationCompleted(object arg) {
             if ((this.RebuildAnalysedRelationshipsCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.RebuildAnalysedRelationshipsCompleted(this, new RebuildAnalysedRelationshipsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.RebuildAnalysedRelationshipsCompleted(this, new RebuildAnalysedRelationshipsCompletedEventArgs2(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         

@@ -11,21 +11,8 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Web.Services.WebServiceBindingAttribute(Name="ASMAuthoriserSoap", Namespace="http://brivetor.com/ASM/")]
+    [System.Web.Services.WebServiceBindingAttribute(Name="ASMAuthoriserSoap", Namespace="http://asm-services.example/ASM/")]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase5))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(System.MarshalByRefObject))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ForwardPathReportCell))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase4))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase3))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase2))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase1))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ActionComplexity[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibility[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role[]))]
     public partial class ASMAuthoriser : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         private System.Threading.SendOrPostCallback LoginOperationCompleted;
@@ -44,7 +31,7 @@ namespace BriveTor.ASM.Common.WebServices {
         public event LogOffCompletedEventHandler LogOffCompleted;
         
         /// <remarks/>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/Login", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://asm-services.example/ASM/Login", RequestNamespace="http://asm-services.example/ASM/", ResponseNamespace="http://asm-services.example/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public LoginResult Login(string username, string password, string db_identifier, bool ForceLogOff, int major, int minor, int build, int revision) {
             object[] results = this.Invoke("Login", new object[] {
                         username,
@@ -106,7 +93,7 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/LogOff", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://asm-services.example/ASM/LogOff", RequestNamespace="http://asm-services.example/ASM/", ResponseNamespace="http://asm-services.example/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public void LogOff(string Username, string Token) {
             this.Invoke("LogOff", new object[] {
                         Username,

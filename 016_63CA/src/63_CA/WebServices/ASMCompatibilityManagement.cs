@@ -12,20 +12,7 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name="ASMCompatibilityManagementSoap", Namespace="http://brivetor.com/ASM/")]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase5))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(System.MarshalByRefObject))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ForwardPathReportCell))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase4))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase3))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase2))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase1))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ActionComplexity[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibility[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role[]))]
     public partial class ASMCompatibilityManagement : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         private System.Threading.SendOrPostCallback ReadOperationCompleted;
@@ -42,10 +29,10 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        public event ReadCompletedEventHandler ReadCompleted;
+        public event ReadCompletedEventHandler3 ReadCompleted;
         
         /// <remarks/>
-        public event CreateCompletedEventHandler1 CreateCompleted;
+        public event CreateCompletedEventHandler6 CreateCompleted;
         
         /// <remarks/>
         public event SetStatusCompletedEventHandler SetStatusCompleted;
@@ -55,96 +42,98 @@ namespace BriveTor.ASM.Common.WebServices {
         
         /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/Read", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public Application[] Read(string token, int[] application_ids, ref string hash, out bool is_up_to_date) {
+        public ApplicationCompatibility[] Read(string token, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] System.Nullable<int> rule_module_id, [System.Xml.Serialization.XmlElementAttribute(IsNullable=true)] System.Nullable<int> application_id) {
             object[] results = this.Invoke("Read", new object[] {
                         token,
-                        application_ids,
-                        hash});
-            hash = ((string)(results[1]));
-            is_up_to_date = ((bool)(results[2]));
-            return ((Application[])(results[0]));
+                        rule_module_id,
+                        application_id});
+            return ((ApplicationCompatibility[])(results[0]));
         }
         
         /// <remarks/>
-        public System.IAsyncResult BeginRead(string token, int[] application_ids, string hash, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginRead(string token, System.Nullable<int> rule_module_id, System.Nullable<int> application_id, System.AsyncCallback callback, object asyncState) {
             return this.BeginInvoke("Read", new object[] {
                         token,
-                        application_ids,
-                        hash}, callback, asyncState);
+                        rule_module_id,
+                        application_id}, callback, asyncState);
         }
         
         /// <remarks/>
-        public Application[] EndRead(System.IAsyncResult asyncResult, out string hash, out bool is_up_to_date) {
+        public ApplicationCompatibility[] EndRead(System.IAsyncResult asyncResult) {
             object[] results = this.EndInvoke(asyncResult);
-            hash = ((string)(results[1]));
-            is_up_to_date = ((bool)(results[2]));
-            return ((Application[])(results[0]));
+            return ((ApplicationCompatibility[])(results[0]));
         }
         
         /// <remarks/>
-        public void ReadAsync(string token, int[] application_ids, string hash) {
-            this.ReadAsync(token, application_ids, hash, null);
+        public void ReadAsync(string token, System.Nullable<int> rule_module_id, System.Nullable<int> application_id) {
+            this.ReadAsync(token, rule_module_id, application_id, null);
         }
         
         /// <remarks/>
-        public void ReadAsync(string token, int[] application_ids, string hash, object userState) {
+        public void ReadAsync(string token, System.Nullable<int> rule_module_id, System.Nullable<int> application_id, object userState) {
             if ((this.ReadOperationCompleted == null)) {
                 this.ReadOperationCompleted = new System.Threading.SendOrPostCallback(this.OnReadOperationCompleted);
             }
             this.InvokeAsync("Read", new object[] {
                         token,
-                        application_ids,
-                        hash}, this.ReadOperationCompleted, userState);
+                        rule_module_id,
+                        application_id}, this.ReadOperationCompleted, userState);
         }
         
         private void OnReadOperationCompleted(object arg) {
             if ((this.ReadCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ReadCompleted(this, new ReadCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ReadCompleted(this, new ReadCompletedEventArgs3(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
         /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/Create", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public int[] Create(string token, Attribute[] attribute) {
+        public ApplicationCompatibility[] Create(string token, int[] rule_module_id_list, int application_id, ApplicationCompatibilityComment status) {
             object[] results = this.Invoke("Create", new object[] {
                         token,
-                        attribute});
-            return ((int[])(results[0]));
+                        rule_module_id_list,
+                        application_id,
+                        status});
+            return ((ApplicationCompatibility[])(results[0]));
         }
         
         /// <remarks/>
-        public System.IAsyncResult BeginCreate(string token, Attribute[] attribute, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginCreate(string token, int[] rule_module_id_list, int application_id, ApplicationCompatibilityComment status, System.AsyncCallback callback, object asyncState) {
             return this.BeginInvoke("Create", new object[] {
                         token,
-                        attribute}, callback, asyncState);
+                        rule_module_id_list,
+                        application_id,
+                        status}, callback, asyncState);
         }
         
         /// <remarks/>
-        public int[] EndCreate(System.IAsyncResult asyncResult) {
+        public ApplicationCompatibility[] EndCreate(System.IAsyncResult asyncResult) {
             object[] results = this.EndInvoke(asyncResult);
-            return ((int[])(results[0]));
+            return ((ApplicationCompatibility[])(results[0]));
         }
         
         /// <remarks/>
-        public void CreateAsync(string token, Attribute[] attribute) {
-            this.CreateAsync(token, attribute, null);
+        public void CreateAsync(string token, int[] rule_module_id_list, int application_id, ApplicationCompatibilityComment status) {
+            this.CreateAsync(token, rule_module_id_list, application_id, status, null);
         }
         
         /// <remarks/>
-        public void CreateAsync(string token, Attribute[] attribute, object userState) {
+        public void CreateAsync(string token, int[] rule_module_id_list, int application_id, ApplicationCompatibilityComment status, object userState) {
             if ((this.CreateOperationCompleted == null)) {
                 this.CreateOperationCompleted = new System.Threading.SendOrPostCallback(this.OnCreateOperationCompleted);
             }
             this.InvokeAsync("Create", new object[] {
                         token,
-                        attribute}, this.CreateOperationCompleted, userState);
+                        rule_module_id_list,
+                        application_id,
+                        status}, this.CreateOperationCompleted, userState);
         }
         
         private void OnCreateOperationCompleted(object arg) {
             if ((this.CreateCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.CreateCompleted(this, new CreateCompletedEventArgs1(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.CreateCompleted(this, new CreateCompletedEventArgs2(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         

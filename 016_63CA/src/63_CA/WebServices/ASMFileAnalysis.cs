@@ -12,20 +12,6 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name="ASMFileAnalysisSoap", Namespace="http://brivetor.com/ASM/")]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase5))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(System.MarshalByRefObject))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ForwardPathReportCell))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase4))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase3))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase2))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase1))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ActionComplexity[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibility[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role[]))]
     public partial class ASMFileAnalysis : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         private System.Threading.SendOrPostCallback GetSPAConfigurationOperationCompleted;
@@ -85,7 +71,7 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnGetSPAConfigurationOperationCompleted(object arg) {
             if ((this.GetSPAConfigurationCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetSPAConfigurationCompleted(this, new GetSPAConfigurationCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.GetSPAConfigurationCompleted(this, new GetSPAConfigurationCompletedEventArgs1(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -132,7 +118,7 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnLoadRunTimeAnalysisOperationCompleted(object arg) {
             if ((this.LoadRunTimeAnalysisCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.LoadRunTimeAnalysisCompleted(this, new LoadRunTimeAnalysisCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.LoadRunTimeAnalysisCompleted(this, new LoadRunTimeAnalysisCompletedEventArgs1(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -182,7 +168,7 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnLoadSecurityDataOperationCompleted(object arg) {
             if ((this.LoadSecurityDataCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.LoadSecurityDataCompleted(this, new LoadSecurityDataCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.LoadSecurityDataCompleted(this, new LoadSecurityDataCompletedEventArgs1(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         

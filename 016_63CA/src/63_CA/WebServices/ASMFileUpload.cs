@@ -12,20 +12,6 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name="ASMFileUploadSoap", Namespace="http://brivetor.com/ASM/")]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase5))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(System.MarshalByRefObject))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ForwardPathReportCell))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase4))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase3))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase2))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase1))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ActionComplexity[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibility[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role[]))]
     public partial class ASMFileUpload : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         private System.Threading.SendOrPostCallback BeginOperationCompleted;
@@ -40,7 +26,7 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        public event BeginCompletedEventHandler BeginCompleted;
+        public event BeginCompletedEventHandler1 BeginCompleted;
         
         /// <remarks/>
         public event UploadCompletedEventHandler UploadCompleted;
@@ -91,7 +77,7 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnBeginOperationCompleted(object arg) {
             if ((this.BeginCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.BeginCompleted(this, new BeginCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.BeginCompleted(this, new BeginCompletedEventArgs1(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -141,7 +127,7 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnUploadOperationCompleted(object arg) {
             if ((this.UploadCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.UploadCompleted(this, new UploadCompletedEventArgs1(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.UploadCompleted(this, new UploadCompletedEventArgs2(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         

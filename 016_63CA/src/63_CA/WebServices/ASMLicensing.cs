@@ -12,20 +12,6 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name="ASMLicensingSoap", Namespace="http://brivetor.com/ASM/")]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase5))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(System.MarshalByRefObject))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ForwardPathReportCell))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase4))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase3))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase2))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase1))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ActionComplexity[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibility[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role[]))]
     public partial class ASMLicensing : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         private System.Threading.SendOrPostCallback ReadOperationCompleted;
@@ -46,7 +32,7 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        public event ReadCompletedEventHandler ReadCompleted;
+        public event ReadCompletedEventHandler6 ReadCompleted;
         
         /// <remarks/>
         public event ReadUsesCompletedEventHandler ReadUsesCompleted;
@@ -65,52 +51,42 @@ namespace BriveTor.ASM.Common.WebServices {
         
         /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/Read", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public Application[] Read(string token, int[] application_ids, ref string hash, out bool is_up_to_date) {
+        public string Read(string token) {
             object[] results = this.Invoke("Read", new object[] {
-                        token,
-                        application_ids,
-                        hash});
-            hash = ((string)(results[1]));
-            is_up_to_date = ((bool)(results[2]));
-            return ((Application[])(results[0]));
+                        token});
+            return ((string)(results[0]));
         }
         
         /// <remarks/>
-        public System.IAsyncResult BeginRead(string token, int[] application_ids, string hash, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginRead(string token, System.AsyncCallback callback, object asyncState) {
             return this.BeginInvoke("Read", new object[] {
-                        token,
-                        application_ids,
-                        hash}, callback, asyncState);
+                        token}, callback, asyncState);
         }
         
         /// <remarks/>
-        public Application[] EndRead(System.IAsyncResult asyncResult, out string hash, out bool is_up_to_date) {
+        public string EndRead(System.IAsyncResult asyncResult) {
             object[] results = this.EndInvoke(asyncResult);
-            hash = ((string)(results[1]));
-            is_up_to_date = ((bool)(results[2]));
-            return ((Application[])(results[0]));
+            return ((string)(results[0]));
         }
         
         /// <remarks/>
-        public void ReadAsync(string token, int[] application_ids, string hash) {
-            this.ReadAsync(token, application_ids, hash, null);
+        public void ReadAsync(string token) {
+            this.ReadAsync(token, null);
         }
         
         /// <remarks/>
-        public void ReadAsync(string token, int[] application_ids, string hash, object userState) {
+        public void ReadAsync(string token, object userState) {
             if ((this.ReadOperationCompleted == null)) {
                 this.ReadOperationCompleted = new System.Threading.SendOrPostCallback(this.OnReadOperationCompleted);
             }
             this.InvokeAsync("Read", new object[] {
-                        token,
-                        application_ids,
-                        hash}, this.ReadOperationCompleted, userState);
+                        token}, this.ReadOperationCompleted, userState);
         }
         
         private void OnReadOperationCompleted(object arg) {
             if ((this.ReadCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ReadCompleted(this, new ReadCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ReadCompleted(this, new ReadCompletedEventArgs6(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -156,7 +132,7 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnReadUsesOperationCompleted(object arg) {
             if ((this.ReadUsesCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ReadUsesCompleted(this, new ReadUsesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ReadUsesCompleted(this, new ReadUsesCompletedEventArgs1(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -200,7 +176,7 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnUseOperationCompleted(object arg) {
             if ((this.UseCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.UseCompleted(this, new UseCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.UseCompleted(this, new UseCompletedEventArgs1(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -283,7 +259,7 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnHasEntitlementOperationCompleted(object arg) {
             if ((this.HasEntitlementCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.HasEntitlementCompleted(this, new HasEntitlementCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.HasEntitlementCompleted(this, new HasEntitlementCompletedEventArgs1(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -324,7 +300,7 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnReadEntitlementsOperationCompleted(object arg) {
             if ((this.ReadEntitlementsCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ReadEntitlementsCompleted(this, new ReadEntitlementsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ReadEntitlementsCompleted(this, new ReadEntitlementsCompletedEventArgs1(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         

@@ -12,20 +12,8 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name="ASMProcessingTaskSoap", Namespace="http://brivetor.com/ASM/")]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase5))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(System.MarshalByRefObject))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ForwardPathReportCell))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase4))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase3))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase2))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase1))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ActionComplexity[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibility[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ProcessingTask[]))]
     public partial class ASMProcessingTask : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         private System.Threading.SendOrPostCallback ReadOperationCompleted;
@@ -42,7 +30,7 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        public event ReadCompletedEventHandler ReadCompleted;
+        public event ReadCompletedEventHandler7 ReadCompleted;
         
         /// <remarks/>
         public event GetFailedTasksCompletedEventHandler GetFailedTasksCompleted;
@@ -55,52 +43,45 @@ namespace BriveTor.ASM.Common.WebServices {
         
         /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/Read", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public Application[] Read(string token, int[] application_ids, ref string hash, out bool is_up_to_date) {
+        public ProcessingTask[] Read(string token, int[] ids) {
             object[] results = this.Invoke("Read", new object[] {
                         token,
-                        application_ids,
-                        hash});
-            hash = ((string)(results[1]));
-            is_up_to_date = ((bool)(results[2]));
-            return ((Application[])(results[0]));
+                        ids});
+            return ((ProcessingTask[])(results[0]));
         }
         
         /// <remarks/>
-        public System.IAsyncResult BeginRead(string token, int[] application_ids, string hash, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginRead(string token, int[] ids, System.AsyncCallback callback, object asyncState) {
             return this.BeginInvoke("Read", new object[] {
                         token,
-                        application_ids,
-                        hash}, callback, asyncState);
+                        ids}, callback, asyncState);
         }
         
         /// <remarks/>
-        public Application[] EndRead(System.IAsyncResult asyncResult, out string hash, out bool is_up_to_date) {
+        public ProcessingTask[] EndRead(System.IAsyncResult asyncResult) {
             object[] results = this.EndInvoke(asyncResult);
-            hash = ((string)(results[1]));
-            is_up_to_date = ((bool)(results[2]));
-            return ((Application[])(results[0]));
+            return ((ProcessingTask[])(results[0]));
         }
         
         /// <remarks/>
-        public void ReadAsync(string token, int[] application_ids, string hash) {
-            this.ReadAsync(token, application_ids, hash, null);
+        public void ReadAsync(string token, int[] ids) {
+            this.ReadAsync(token, ids, null);
         }
         
         /// <remarks/>
-        public void ReadAsync(string token, int[] application_ids, string hash, object userState) {
+        public void ReadAsync(string token, int[] ids, object userState) {
             if ((this.ReadOperationCompleted == null)) {
                 this.ReadOperationCompleted = new System.Threading.SendOrPostCallback(this.OnReadOperationCompleted);
             }
             this.InvokeAsync("Read", new object[] {
                         token,
-                        application_ids,
-                        hash}, this.ReadOperationCompleted, userState);
+                        ids}, this.ReadOperationCompleted, userState);
         }
         
         private void OnReadOperationCompleted(object arg) {
             if ((this.ReadCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ReadCompleted(this, new ReadCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ReadCompleted(this, new ReadCompletedEventArgs7(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         

@@ -11,21 +11,8 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Web.Services.WebServiceBindingAttribute(Name="ASMReportCustomisationSoap", Namespace="http://brivetor.com/ASM/")]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase5))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(System.MarshalByRefObject))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ForwardPathReportCell))]
+    [System.Web.Services.WebServiceBindingAttribute(Name="ASMReportCustomisationSoap", Namespace="http://vendor.example/ASM/")]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase4))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase3))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase2))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase1))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ActionComplexity[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibility[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role[]))]
     public partial class ASMReportCustomisation : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         private System.Threading.SendOrPostCallback ReadOperationCompleted;
@@ -48,19 +35,19 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        public event ReadCompletedEventHandler ReadCompleted;
+        public event ReadCompletedEventHandler9 ReadCompleted;
         
         /// <remarks/>
-        public event CreateCompletedEventHandler1 CreateCompleted;
+        public event CreateCompletedEventHandler8 CreateCompleted;
         
         /// <remarks/>
-        public event UpdateCompletedEventHandler1 UpdateCompleted;
+        public event UpdateCompletedEventHandler3 UpdateCompleted;
         
         /// <remarks/>
         public event RetreiveCompletedEventHandler RetreiveCompleted;
         
         /// <remarks/>
-        public event DeleteCompletedEventHandler DeleteCompleted;
+        public event DeleteCompletedEventHandler5 DeleteCompleted;
         
         /// <remarks/>
         public event ExportCompletedEventHandler ExportCompleted;
@@ -69,173 +56,166 @@ namespace BriveTor.ASM.Common.WebServices {
         public event ImportCompletedEventHandler ImportCompleted;
         
         /// <remarks/>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/Read", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public Application[] Read(string token, int[] application_ids, ref string hash, out bool is_up_to_date) {
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://vendor.example/ASM/Read", RequestNamespace="http://vendor.example/ASM/", ResponseNamespace="http://vendor.example/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public ReportCustomisation[] Read(string token, int[] ids) {
             object[] results = this.Invoke("Read", new object[] {
                         token,
-                        application_ids,
-                        hash});
-            hash = ((string)(results[1]));
-            is_up_to_date = ((bool)(results[2]));
-            return ((Application[])(results[0]));
+                        ids});
+            return ((ReportCustomisation[])(results[0]));
         }
         
         /// <remarks/>
-        public System.IAsyncResult BeginRead(string token, int[] application_ids, string hash, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginRead(string token, int[] ids, System.AsyncCallback callback, object asyncState) {
             return this.BeginInvoke("Read", new object[] {
                         token,
-                        application_ids,
-                        hash}, callback, asyncState);
+                        ids}, callback, asyncState);
         }
         
         /// <remarks/>
-        public Application[] EndRead(System.IAsyncResult asyncResult, out string hash, out bool is_up_to_date) {
+        public ReportCustomisation[] EndRead(System.IAsyncResult asyncResult) {
             object[] results = this.EndInvoke(asyncResult);
-            hash = ((string)(results[1]));
-            is_up_to_date = ((bool)(results[2]));
-            return ((Application[])(results[0]));
+            return ((ReportCustomisation[])(results[0]));
         }
         
         /// <remarks/>
-        public void ReadAsync(string token, int[] application_ids, string hash) {
-            this.ReadAsync(token, application_ids, hash, null);
+        public void ReadAsync(string token, int[] ids) {
+            this.ReadAsync(token, ids, null);
         }
         
         /// <remarks/>
-        public void ReadAsync(string token, int[] application_ids, string hash, object userState) {
+        public void ReadAsync(string token, int[] ids, object userState) {
             if ((this.ReadOperationCompleted == null)) {
                 this.ReadOperationCompleted = new System.Threading.SendOrPostCallback(this.OnReadOperationCompleted);
             }
             this.InvokeAsync("Read", new object[] {
                         token,
-                        application_ids,
-                        hash}, this.ReadOperationCompleted, userState);
+                        ids}, this.ReadOperationCompleted, userState);
         }
         
         private void OnReadOperationCompleted(object arg) {
             if ((this.ReadCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ReadCompleted(this, new ReadCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ReadCompleted(this, new ReadCompletedEventArgs12(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
         /// <remarks/>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/Create", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public int[] Create(string token, Attribute[] attribute) {
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://vendor.example/ASM/Create", RequestNamespace="http://vendor.example/ASM/", ResponseNamespace="http://vendor.example/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public ReportCustomisation Create(string token, ReportCustomisation entity) {
             object[] results = this.Invoke("Create", new object[] {
                         token,
-                        attribute});
-            return ((int[])(results[0]));
+                        entity});
+            return ((ReportCustomisation)(results[0]));
         }
         
         /// <remarks/>
-        public System.IAsyncResult BeginCreate(string token, Attribute[] attribute, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginCreate(string token, ReportCustomisation entity, System.AsyncCallback callback, object asyncState) {
             return this.BeginInvoke("Create", new object[] {
                         token,
-                        attribute}, callback, asyncState);
+                        entity}, callback, asyncState);
         }
         
         /// <remarks/>
-        public int[] EndCreate(System.IAsyncResult asyncResult) {
+        public ReportCustomisation EndCreate(System.IAsyncResult asyncResult) {
             object[] results = this.EndInvoke(asyncResult);
-            return ((int[])(results[0]));
+            return ((ReportCustomisation)(results[0]));
         }
         
         /// <remarks/>
-        public void CreateAsync(string token, Attribute[] attribute) {
-            this.CreateAsync(token, attribute, null);
+        public void CreateAsync(string token, ReportCustomisation entity) {
+            this.CreateAsync(token, entity, null);
         }
         
         /// <remarks/>
-        public void CreateAsync(string token, Attribute[] attribute, object userState) {
+        public void CreateAsync(string token, ReportCustomisation entity, object userState) {
             if ((this.CreateOperationCompleted == null)) {
                 this.CreateOperationCompleted = new System.Threading.SendOrPostCallback(this.OnCreateOperationCompleted);
             }
             this.InvokeAsync("Create", new object[] {
                         token,
-                        attribute}, this.CreateOperationCompleted, userState);
+                        entity}, this.CreateOperationCompleted, userState);
         }
         
         private void OnCreateOperationCompleted(object arg) {
             if ((this.CreateCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.CreateCompleted(this, new CreateCompletedEventArgs1(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.CreateCompleted(this, new CreateCompletedEventArgs7(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
         /// <remarks/>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/Update", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public int[] Update(string token, Attribute[] attribute_details) {
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://vendor.example/ASM/Update", RequestNamespace="http://vendor.example/ASM/", ResponseNamespace="http://vendor.example/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public ReportCustomisation Update(string token, ReportCustomisation entity) {
             object[] results = this.Invoke("Update", new object[] {
                         token,
-                        attribute_details});
-            return ((int[])(results[0]));
+                        entity});
+            return ((ReportCustomisation)(results[0]));
         }
         
         /// <remarks/>
-        public System.IAsyncResult BeginUpdate(string token, Attribute[] attribute_details, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginUpdate(string token, ReportCustomisation entity, System.AsyncCallback callback, object asyncState) {
             return this.BeginInvoke("Update", new object[] {
                         token,
-                        attribute_details}, callback, asyncState);
+                        entity}, callback, asyncState);
         }
         
         /// <remarks/>
-        public int[] EndUpdate(System.IAsyncResult asyncResult) {
+        public ReportCustomisation EndUpdate(System.IAsyncResult asyncResult) {
             object[] results = this.EndInvoke(asyncResult);
-            return ((int[])(results[0]));
+            return ((ReportCustomisation)(results[0]));
         }
         
         /// <remarks/>
-        public void UpdateAsync(string token, Attribute[] attribute_details) {
-            this.UpdateAsync(token, attribute_details, null);
+        public void UpdateAsync(string token, ReportCustomisation entity) {
+            this.UpdateAsync(token, entity, null);
         }
         
         /// <remarks/>
-        public void UpdateAsync(string token, Attribute[] attribute_details, object userState) {
+        public void UpdateAsync(string token, ReportCustomisation entity, object userState) {
             if ((this.UpdateOperationCompleted == null)) {
                 this.UpdateOperationCompleted = new System.Threading.SendOrPostCallback(this.OnUpdateOperationCompleted);
             }
             this.InvokeAsync("Update", new object[] {
                         token,
-                        attribute_details}, this.UpdateOperationCompleted, userState);
+                        entity}, this.UpdateOperationCompleted, userState);
         }
         
         private void OnUpdateOperationCompleted(object arg) {
             if ((this.UpdateCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.UpdateCompleted(this, new UpdateCompletedEventArgs1(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.UpdateCompleted(this, new UpdateCompletedEventArgs2(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
         /// <remarks/>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/Retreive", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public ReportCustomisation1 Retreive(string token, ReportCustomisation1 entity) {
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://vendor.example/ASM/Retreive", RequestNamespace="http://vendor.example/ASM/", ResponseNamespace="http://vendor.example/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public ReportCustomisation Retreive(string token, ReportCustomisation entity) {
             object[] results = this.Invoke("Retreive", new object[] {
                         token,
                         entity});
-            return ((ReportCustomisation1)(results[0]));
+            return ((ReportCustomisation)(results[0]));
         }
         
         /// <remarks/>
-        public System.IAsyncResult BeginRetreive(string token, ReportCustomisation1 entity, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginRetreive(string token, ReportCustomisation entity, System.AsyncCallback callback, object asyncState) {
             return this.BeginInvoke("Retreive", new object[] {
                         token,
                         entity}, callback, asyncState);
         }
         
         /// <remarks/>
-        public ReportCustomisation1 EndRetreive(System.IAsyncResult asyncResult) {
+        public ReportCustomisation EndRetreive(System.IAsyncResult asyncResult) {
             object[] results = this.EndInvoke(asyncResult);
-            return ((ReportCustomisation1)(results[0]));
+            return ((ReportCustomisation)(results[0]));
         }
         
         /// <remarks/>
-        public void RetreiveAsync(string token, ReportCustomisation1 entity) {
+        public void RetreiveAsync(string token, ReportCustomisation entity) {
             this.RetreiveAsync(token, entity, null);
         }
         
         /// <remarks/>
-        public void RetreiveAsync(string token, ReportCustomisation1 entity, object userState) {
+        public void RetreiveAsync(string token, ReportCustomisation entity, object userState) {
             if ((this.RetreiveOperationCompleted == null)) {
                 this.RetreiveOperationCompleted = new System.Threading.SendOrPostCallback(this.OnRetreiveOperationCompleted);
             }
@@ -247,56 +227,54 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnRetreiveOperationCompleted(object arg) {
             if ((this.RetreiveCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.RetreiveCompleted(this, new RetreiveCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.RetreiveCompleted(this, new RetreiveCompletedEventArgs2(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
         /// <remarks/>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/Delete", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public ProcessingTask Delete(string token, int[] application_ids) {
-            object[] results = this.Invoke("Delete", new object[] {
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://vendor.example/ASM/Delete", RequestNamespace="http://vendor.example/ASM/", ResponseNamespace="http://vendor.example/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public void Delete(string token, int[] ids) {
+            this.Invoke("Delete", new object[] {
                         token,
-                        application_ids});
-            return ((ProcessingTask)(results[0]));
+                        ids});
         }
         
         /// <remarks/>
-        public System.IAsyncResult BeginDelete(string token, int[] application_ids, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginDelete(string token, int[] ids, System.AsyncCallback callback, object asyncState) {
             return this.BeginInvoke("Delete", new object[] {
                         token,
-                        application_ids}, callback, asyncState);
+                        ids}, callback, asyncState);
         }
         
         /// <remarks/>
-        public ProcessingTask EndDelete(System.IAsyncResult asyncResult) {
-            object[] results = this.EndInvoke(asyncResult);
-            return ((ProcessingTask)(results[0]));
+        public void EndDelete(System.IAsyncResult asyncResult) {
+            this.EndInvoke(asyncResult);
         }
         
         /// <remarks/>
-        public void DeleteAsync(string token, int[] application_ids) {
-            this.DeleteAsync(token, application_ids, null);
+        public void DeleteAsync(string token, int[] ids) {
+            this.DeleteAsync(token, ids, null);
         }
         
         /// <remarks/>
-        public void DeleteAsync(string token, int[] application_ids, object userState) {
+        public void DeleteAsync(string token, int[] ids, object userState) {
             if ((this.DeleteOperationCompleted == null)) {
                 this.DeleteOperationCompleted = new System.Threading.SendOrPostCallback(this.OnDeleteOperationCompleted);
             }
             this.InvokeAsync("Delete", new object[] {
                         token,
-                        application_ids}, this.DeleteOperationCompleted, userState);
+                        ids}, this.DeleteOperationCompleted, userState);
         }
         
         private void OnDeleteOperationCompleted(object arg) {
             if ((this.DeleteCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.DeleteCompleted(this, new DeleteCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.DeleteCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
         /// <remarks/>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/Export", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://vendor.example/ASM/Export", RequestNamespace="http://vendor.example/ASM/", ResponseNamespace="http://vendor.example/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public string Export(string token, string[] identifiers) {
             object[] results = this.Invoke("Export", new object[] {
                         token,
@@ -340,7 +318,7 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/Import", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://vendor.example/ASM/Import", RequestNamespace="http://vendor.example/ASM/", ResponseNamespace="http://vendor.example/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public string Import(string token, string xml) {
             object[] results = this.Invoke("Import", new object[] {
                         token,
@@ -379,7 +357,7 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnImportOperationCompleted(object arg) {
             if ((this.ImportCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ImportCompleted(this, new ImportCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ImportCompleted(this, new ImportCompletedEventArgs2(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         

@@ -11,21 +11,8 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Web.Services.WebServiceBindingAttribute(Name="ASMRoleSoap", Namespace="http://brivetor.com/ASM/")]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase5))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(System.MarshalByRefObject))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(MarshalByRefObject))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ForwardPathReportCell))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase4))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase3))]
+    [System.Web.Services.WebServiceBindingAttribute(Name="ASMRoleSoap", Namespace="http://softwaremanager.example/ASM/")]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase2))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipBaseOfActorActorRelationshipDefinition))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase1))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(DefaultEntityBase))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ActionComplexity[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibility[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role[]))]
     public partial class ASMRole : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         private System.Threading.SendOrPostCallback CreateOperationCompleted;
@@ -48,16 +35,16 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        public event CreateCompletedEventHandler1 CreateCompleted;
+        public event CreateCompletedEventHandler7 CreateCompleted;
         
         /// <remarks/>
-        public event ReadCompletedEventHandler ReadCompleted;
+        public event ReadCompletedEventHandler8 ReadCompleted;
         
         /// <remarks/>
-        public event UpdateCompletedEventHandler1 UpdateCompleted;
+        public event UpdateCompletedEventHandler2 UpdateCompleted;
         
         /// <remarks/>
-        public event DeleteCompletedEventHandler DeleteCompleted;
+        public event DeleteCompletedEventHandler4 DeleteCompleted;
         
         /// <remarks/>
         public event ReadFacilitiesCompletedEventHandler ReadFacilitiesCompleted;
@@ -69,195 +56,184 @@ namespace BriveTor.ASM.Common.WebServices {
         public event RemoveFacilitiesCompletedEventHandler RemoveFacilitiesCompleted;
         
         /// <remarks/>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/Create", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public int[] Create(string token, Attribute[] attribute) {
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://softwaremanager.example/ASM/Create", RequestNamespace="http://softwaremanager.example/ASM/", ResponseNamespace="http://softwaremanager.example/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public Role[] Create(string token, Role[] roles) {
             object[] results = this.Invoke("Create", new object[] {
                         token,
-                        attribute});
-            return ((int[])(results[0]));
+                        roles});
+            return ((Role[])(results[0]));
         }
         
         /// <remarks/>
-        public System.IAsyncResult BeginCreate(string token, Attribute[] attribute, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginCreate(string token, Role[] roles, System.AsyncCallback callback, object asyncState) {
             return this.BeginInvoke("Create", new object[] {
                         token,
-                        attribute}, callback, asyncState);
+                        roles}, callback, asyncState);
         }
         
         /// <remarks/>
-        public int[] EndCreate(System.IAsyncResult asyncResult) {
+        public Role[] EndCreate(System.IAsyncResult asyncResult) {
             object[] results = this.EndInvoke(asyncResult);
-            return ((int[])(results[0]));
+            return ((Role[])(results[0]));
         }
         
         /// <remarks/>
-        public void CreateAsync(string token, Attribute[] attribute) {
-            this.CreateAsync(token, attribute, null);
+        public void CreateAsync(string token, Role[] roles) {
+            this.CreateAsync(token, roles, null);
         }
         
         /// <remarks/>
-        public void CreateAsync(string token, Attribute[] attribute, object userState) {
+        public void CreateAsync(string token, Role[] roles, object userState) {
             if ((this.CreateOperationCompleted == null)) {
                 this.CreateOperationCompleted = new System.Threading.SendOrPostCallback(this.OnCreateOperationCompleted);
             }
             this.InvokeAsync("Create", new object[] {
                         token,
-                        attribute}, this.CreateOperationCompleted, userState);
+                        roles}, this.CreateOperationCompleted, userState);
         }
         
         private void OnCreateOperationCompleted(object arg) {
             if ((this.CreateCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.CreateCompleted(this, new CreateCompletedEventArgs1(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.CreateCompleted(this, new CreateCompletedEventArgs8(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
         /// <remarks/>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/Read", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public Application[] Read(string token, int[] application_ids, ref string hash, out bool is_up_to_date) {
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://softwaremanager.example/ASM/Read", RequestNamespace="http://softwaremanager.example/ASM/", ResponseNamespace="http://softwaremanager.example/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public Role[] Read(string token, int[] ids) {
             object[] results = this.Invoke("Read", new object[] {
                         token,
-                        application_ids,
-                        hash});
-            hash = ((string)(results[1]));
-            is_up_to_date = ((bool)(results[2]));
-            return ((Application[])(results[0]));
+                        ids});
+            return ((Role[])(results[0]));
         }
         
         /// <remarks/>
-        public System.IAsyncResult BeginRead(string token, int[] application_ids, string hash, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginRead(string token, int[] ids, System.AsyncCallback callback, object asyncState) {
             return this.BeginInvoke("Read", new object[] {
                         token,
-                        application_ids,
-                        hash}, callback, asyncState);
+                        ids}, callback, asyncState);
         }
         
         /// <remarks/>
-        public Application[] EndRead(System.IAsyncResult asyncResult, out string hash, out bool is_up_to_date) {
+        public Role[] EndRead(System.IAsyncResult asyncResult) {
             object[] results = this.EndInvoke(asyncResult);
-            hash = ((string)(results[1]));
-            is_up_to_date = ((bool)(results[2]));
-            return ((Application[])(results[0]));
+            return ((Role[])(results[0]));
         }
         
         /// <remarks/>
-        public void ReadAsync(string token, int[] application_ids, string hash) {
-            this.ReadAsync(token, application_ids, hash, null);
+        public void ReadAsync(string token, int[] ids) {
+            this.ReadAsync(token, ids, null);
         }
         
         /// <remarks/>
-        public void ReadAsync(string token, int[] application_ids, string hash, object userState) {
+        public void ReadAsync(string token, int[] ids, object userState) {
             if ((this.ReadOperationCompleted == null)) {
                 this.ReadOperationCompleted = new System.Threading.SendOrPostCallback(this.OnReadOperationCompleted);
             }
             this.InvokeAsync("Read", new object[] {
                         token,
-                        application_ids,
-                        hash}, this.ReadOperationCompleted, userState);
+                        ids}, this.ReadOperationCompleted, userState);
         }
         
         private void OnReadOperationCompleted(object arg) {
             if ((this.ReadCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ReadCompleted(this, new ReadCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ReadCompleted(this, new ReadCompletedEventArgs14(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
         /// <remarks/>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/Update", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public int[] Update(string token, Attribute[] attribute_details) {
-            object[] results = this.Invoke("Update", new object[] {
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://softwaremanager.example/ASM/Update", RequestNamespace="http://softwaremanager.example/ASM/", ResponseNamespace="http://softwaremanager.example/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public void Update(string token, Role[] roles) {
+            this.Invoke("Update", new object[] {
                         token,
-                        attribute_details});
-            return ((int[])(results[0]));
+                        roles});
         }
         
         /// <remarks/>
-        public System.IAsyncResult BeginUpdate(string token, Attribute[] attribute_details, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginUpdate(string token, Role[] roles, System.AsyncCallback callback, object asyncState) {
             return this.BeginInvoke("Update", new object[] {
                         token,
-                        attribute_details}, callback, asyncState);
+                        roles}, callback, asyncState);
         }
         
         /// <remarks/>
-        public int[] EndUpdate(System.IAsyncResult asyncResult) {
-            object[] results = this.EndInvoke(asyncResult);
-            return ((int[])(results[0]));
+        public void EndUpdate(System.IAsyncResult asyncResult) {
+            this.EndInvoke(asyncResult);
         }
         
         /// <remarks/>
-        public void UpdateAsync(string token, Attribute[] attribute_details) {
-            this.UpdateAsync(token, attribute_details, null);
+        public void UpdateAsync(string token, Role[] roles) {
+            this.UpdateAsync(token, roles, null);
         }
         
         /// <remarks/>
-        public void UpdateAsync(string token, Attribute[] attribute_details, object userState) {
+        public void UpdateAsync(string token, Role[] roles, object userState) {
             if ((this.UpdateOperationCompleted == null)) {
                 this.UpdateOperationCompleted = new System.Threading.SendOrPostCallback(this.OnUpdateOperationCompleted);
             }
             this.InvokeAsync("Update", new object[] {
                         token,
-                        attribute_details}, this.UpdateOperationCompleted, userState);
+                        roles}, this.UpdateOperationCompleted, userState);
         }
         
         private void OnUpdateOperationCompleted(object arg) {
             if ((this.UpdateCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.UpdateCompleted(this, new UpdateCompletedEventArgs1(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.UpdateCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
         /// <remarks/>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/Delete", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public ProcessingTask Delete(string token, int[] application_ids) {
-            object[] results = this.Invoke("Delete", new object[] {
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://softwaremanager.example/ASM/Delete", RequestNamespace="http://softwaremanager.example/ASM/", ResponseNamespace="http://softwaremanager.example/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public void Delete(string token, int[] ids) {
+            this.Invoke("Delete", new object[] {
                         token,
-                        application_ids});
-            return ((ProcessingTask)(results[0]));
+                        ids});
         }
         
         /// <remarks/>
-        public System.IAsyncResult BeginDelete(string token, int[] application_ids, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginDelete(string token, int[] ids, System.AsyncCallback callback, object asyncState) {
             return this.BeginInvoke("Delete", new object[] {
                         token,
-                        application_ids}, callback, asyncState);
+                        ids}, callback, asyncState);
         }
         
         /// <remarks/>
-        public ProcessingTask EndDelete(System.IAsyncResult asyncResult) {
-            object[] results = this.EndInvoke(asyncResult);
-            return ((ProcessingTask)(results[0]));
+        public void EndDelete(System.IAsyncResult asyncResult) {
+            this.EndInvoke(asyncResult);
         }
         
         /// <remarks/>
-        public void DeleteAsync(string token, int[] application_ids) {
-            this.DeleteAsync(token, application_ids, null);
+        public void DeleteAsync(string token, int[] ids) {
+            this.DeleteAsync(token, ids, null);
         }
         
         /// <remarks/>
-        public void DeleteAsync(string token, int[] application_ids, object userState) {
+        public void DeleteAsync(string token, int[] ids, object userState) {
             if ((this.DeleteOperationCompleted == null)) {
                 this.DeleteOperationCompleted = new System.Threading.SendOrPostCallback(this.OnDeleteOperationCompleted);
             }
             this.InvokeAsync("Delete", new object[] {
                         token,
-                        application_ids}, this.DeleteOperationCompleted, userState);
+                        ids}, this.DeleteOperationCompleted, userState);
         }
         
         private void OnDeleteOperationCompleted(object arg) {
             if ((this.DeleteCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.DeleteCompleted(this, new DeleteCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.DeleteCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
         /// <remarks/>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/ReadFacilities", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public Facility1[] ReadFacilities(string token, int role_id) {
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://softwaremanager.example/ASM/ReadFacilities", RequestNamespace="http://softwaremanager.example/ASM/", ResponseNamespace="http://softwaremanager.example/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public Facility[] ReadFacilities(string token, int role_id) {
             object[] results = this.Invoke("ReadFacilities", new object[] {
                         token,
                         role_id});
-            return ((Facility1[])(results[0]));
+            return ((Facility[])(results[0]));
         }
         
         /// <remarks/>
@@ -268,9 +244,9 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        public Facility1[] EndReadFacilities(System.IAsyncResult asyncResult) {
+        public Facility[] EndReadFacilities(System.IAsyncResult asyncResult) {
             object[] results = this.EndInvoke(asyncResult);
-            return ((Facility1[])(results[0]));
+            return ((Facility[])(results[0]));
         }
         
         /// <remarks/>
@@ -291,12 +267,12 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnReadFacilitiesOperationCompleted(object arg) {
             if ((this.ReadFacilitiesCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ReadFacilitiesCompleted(this, new ReadFacilitiesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ReadFacilitiesCompleted(this, new ReadFacilitiesCompletedEventArgs3(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
         /// <remarks/>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/AddFacilities", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://softwaremanager.example/ASM/AddFacilities", RequestNamespace="http://softwaremanager.example/ASM/", ResponseNamespace="http://softwaremanager.example/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public void AddFacilities(string token, int role_id, int[] facility_ids) {
             this.Invoke("AddFacilities", new object[] {
                         token,
@@ -341,7 +317,7 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/RemoveFacilities", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://softwaremanager.example/ASM/RemoveFacilities", RequestNamespace="http://softwaremanager.example/ASM/", ResponseNamespace="http://softwaremanager.example/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public void RemoveFacilities(string token, int role_id, int[] facility_ids) {
             this.Invoke("RemoveFacilities", new object[] {
                         token,

@@ -25,7 +25,7 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ActionComplexity[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibility[]))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1[]))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role[]))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role2[]))]
     public partial class ASMRuleVersion : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         private System.Threading.SendOrPostCallback RetreiveVersionLogDataTableOperationCompleted;

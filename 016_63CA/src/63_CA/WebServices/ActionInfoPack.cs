@@ -24,7 +24,7 @@ namespace BriveTor.ASM.Common.WebServices {
         
         private ActionVisibility[] visibilityField;
         
-        private RuleCustomisation[] ruleCustomisationsField;
+        private RuleCustomisation1[] ruleCustomisationsField;
         
         /// <remarks/>
         public ActionComplexity[] ActionComplexities {
@@ -97,7 +97,7 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        public RuleCustomisation[] RuleCustomisations {
+        public RuleCustomisation1[] RuleCustomisations {
             get {
                 return this.ruleCustomisationsField;
             }

@@ -9,7 +9,7 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ReportCustomisation1))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ExternDataSource))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationCompatibilityComment))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role2))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(Attribute))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(RelationshipDefinition))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(Application))]

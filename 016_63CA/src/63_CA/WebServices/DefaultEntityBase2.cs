@@ -4,7 +4,7 @@ namespace BriveTor.ASM.Common.WebServices {
     
     /// <remarks/>
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ServiceCall))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role1))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(Facility))]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.SerializableAttribute()]

@@ -5,7 +5,7 @@ namespace BriveTor.ASM.Common.WebServices {
     /// <remarks/>
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(ApplicationGroup1))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(Country))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role2))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(Role1))]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]

@@ -1,5 +1,5 @@
 namespace BriveTor.ASM.Common.WebServices {
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
-    public delegate void GetRagChartPieDataCompletedEventHandler(object sender, GetRagChartPieDataCompletedEventArgs1 e);
+    public delegate void GetRagChartPieDataCompletedEventHandler(object sender, GetRagChartPieDataCompletedEventArgs2 e);
 }

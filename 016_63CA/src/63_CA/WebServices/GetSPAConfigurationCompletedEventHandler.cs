@@ -1,5 +1,5 @@
 namespace BriveTor.ASM.Common.WebServices {
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
-    public delegate void GetSPAConfigurationCompletedEventHandler(object sender, GetSPAConfigurationCompletedEventArgs e);
+    public delegate void GetSPAConfigurationCompletedEventHandler(object sender, GetSPAConfigurationCompletedEventArgs1 e);
 }

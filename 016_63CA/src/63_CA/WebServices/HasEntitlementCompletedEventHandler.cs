@@ -1,5 +1,5 @@
 namespace BriveTor.ASM.Common.WebServices {
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
-    public delegate void HasEntitlementCompletedEventHandler(object sender, HasEntitlementCompletedEventArgs e);
+    public delegate void HasEntitlementCompletedEventHandler(object sender, HasEntitlementCompletedEventArgs1 e);
 }

@@ -1,5 +1,5 @@
 namespace BriveTor.ASM.Common.WebServices {
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
-    public delegate void ImportCompletedEventHandler(object sender, ImportCompletedEventArgs e);
+    public delegate void ImportCompletedEventHandler(object sender, ImportCompletedEventArgs2 e);
 }

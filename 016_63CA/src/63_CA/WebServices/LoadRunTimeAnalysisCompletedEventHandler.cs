@@ -1,5 +1,5 @@
 namespace BriveTor.ASM.Common.WebServices {
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
-    public delegate void LoadRunTimeAnalysisCompletedEventHandler(object sender, LoadRunTimeAnalysisCompletedEventArgs e);
+    public delegate void LoadRunTimeAnalysisCompletedEventHandler(object sender, LoadRunTimeAnalysisCompletedEventArgs1 e);
 }

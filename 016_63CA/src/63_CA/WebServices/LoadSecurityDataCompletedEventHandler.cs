@@ -1,5 +1,5 @@
 namespace BriveTor.ASM.Common.WebServices {
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
-    public delegate void LoadSecurityDataCompletedEventHandler(object sender, LoadSecurityDataCompletedEventArgs e);
+    public delegate void LoadSecurityDataCompletedEventHandler(object sender, LoadSecurityDataCompletedEventArgs1 e);
 }

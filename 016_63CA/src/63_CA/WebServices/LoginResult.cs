@@ -7,7 +7,7 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://brivetor.com/ASM/")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://asm-services.example/ASM/")]
     public partial class LoginResult {
         
         private string tokenField;

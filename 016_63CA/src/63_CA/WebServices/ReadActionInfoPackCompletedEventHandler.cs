@@ -1,5 +1,5 @@
 namespace BriveTor.ASM.Common.WebServices {
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
-    public delegate void ReadActionInfoPackCompletedEventHandler(object sender, ReadActionInfoPackCompletedEventArgs e);
+    public delegate void ReadActionInfoPackCompletedEventHandler(object sender, ReadActionInfoPackCompletedEventArgs1 e);
 }

@@ -1,5 +1,5 @@
 namespace BriveTor.ASM.Common.WebServices {
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
-    public delegate void ReadApplicationRelationshipsCompletedEventHandler(object sender, ReadApplicationRelationshipsCompletedEventArgs e);
+    public delegate void ReadApplicationRelationshipsCompletedEventHandler(object sender, ReadApplicationRelationshipsCompletedEventArgs2 e);
 }

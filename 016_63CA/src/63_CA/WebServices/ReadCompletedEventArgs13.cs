@@ -16,10 +16,10 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        public User1[] Result {
+        public User[] Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((User1[])(this.results[0]));
+                return ((User[])(this.results[0]));
             }
         }
     }

@@ -1,5 +1,5 @@
 namespace BriveTor.ASM.Common.WebServices {
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
-    public delegate void ReadDirectCompletedEventHandler(object sender, ReadDirectCompletedEventArgs e);
+    public delegate void ReadDirectCompletedEventHandler(object sender, ReadDirectCompletedEventArgs2 e);
 }

@@ -1,5 +1,5 @@
 namespace BriveTor.ASM.Common.WebServices {
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
-    public delegate void ReadEntitlementsCompletedEventHandler(object sender, ReadEntitlementsCompletedEventArgs e);
+    public delegate void ReadEntitlementsCompletedEventHandler(object sender, ReadEntitlementsCompletedEventArgs1 e);
 }

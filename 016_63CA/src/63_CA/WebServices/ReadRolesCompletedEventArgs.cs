@@ -16,10 +16,10 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        public Role1[] Result {
+        public Role[] Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((Role1[])(this.results[0]));
+                return ((Role[])(this.results[0]));
             }
         }
     }

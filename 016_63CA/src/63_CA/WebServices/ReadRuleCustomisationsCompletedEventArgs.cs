@@ -16,10 +16,10 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        public RuleCustomisation1[] Result {
+        public RuleCustomisation[] Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((RuleCustomisation1[])(this.results[0]));
+                return ((RuleCustomisation[])(this.results[0]));
             }
         }
     }

@@ -1,5 +1,5 @@
 namespace BriveTor.ASM.Common.WebServices {
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
-    public delegate void ReadUsesCompletedEventHandler(object sender, ReadUsesCompletedEventArgs e);
+    public delegate void ReadUsesCompletedEventHandler(object sender, ReadUsesCompletedEventArgs1 e);
 }

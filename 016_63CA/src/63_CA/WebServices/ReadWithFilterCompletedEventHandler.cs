@@ -1,5 +1,5 @@
 namespace BriveTor.ASM.Common.WebServices {
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
-    public delegate void ReadWithFilterCompletedEventHandler(object sender, ReadWithFilterCompletedEventArgs e);
+    public delegate void ReadWithFilterCompletedEventHandler(object sender, ReadWithFilterCompletedEventArgs1 e);
 }

@@ -1,5 +1,5 @@
 namespace BriveTor.ASM.Common.WebServices {
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
-    public delegate void RebuildAnalysedRelationshipsCompletedEventHandler(object sender, RebuildAnalysedRelationshipsCompletedEventArgs e);
+    public delegate void RebuildAnalysedRelationshipsCompletedEventHandler(object sender, RebuildAnalysedRelationshipsCompletedEventArgs2 e);
 }

@@ -14,7 +14,7 @@ namespace BriveTor.ASM.Common.WebServices {
         
         private string ruleModuleIdentifierField;
         
-        private RuleCustomisation1[] ruleCustomisationsField;
+        private RuleCustomisation[] ruleCustomisationsField;
         
         /// <remarks/>
         public string Description {
@@ -37,7 +37,7 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        public RuleCustomisation1[] RuleCustomisations {
+        public RuleCustomisation[] RuleCustomisations {
             get {
                 return this.ruleCustomisationsField;
             }

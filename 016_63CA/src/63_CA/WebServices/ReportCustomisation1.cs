@@ -14,7 +14,7 @@ namespace BriveTor.ASM.Common.WebServices {
         
         private string ruleModuleIdentifierField;
         
-        private RuleCustomisation[] ruleCustomisationsField;
+        private RuleCustomisation1[] ruleCustomisationsField;
         
         /// <remarks/>
         public string Description {
@@ -37,7 +37,7 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        public RuleCustomisation[] RuleCustomisations {
+        public RuleCustomisation1[] RuleCustomisations {
             get {
                 return this.ruleCustomisationsField;
             }

@@ -1,5 +1,5 @@
 namespace BriveTor.ASM.Common.WebServices {
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
-    public delegate void RetreiveCompletedEventHandler(object sender, RetreiveCompletedEventArgs e);
+    public delegate void RetreiveCompletedEventHandler(object sender, RetreiveCompletedEventArgs2 e);
 }

@@ -7,8 +7,8 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://brivetor.com/ASM/")]
-    public partial class Role : DefaultEntityBase {
+    [System.Xml.Serialization.XmlTypeAttribute(TypeName="Role", Namespace="http://softwaremanager.example/ASM/")]
+    public partial class Role : DefaultEntityBase2 {
         
         private string descriptionField;
         

@@ -7,8 +7,8 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(TypeName="Role", Namespace="http://softwaremanager.example/ASM/")]
-    public partial class Role1 : DefaultEntityBase2 {
+    [System.Xml.Serialization.XmlTypeAttribute(TypeName="Role", Namespace="http://asm-services.example/ASM/")]
+    public partial class Role1 : DefaultEntityBase5 {
         
         private string descriptionField;
         

@@ -7,8 +7,8 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(TypeName="Role", Namespace="http://asm-services.example/ASM/")]
-    public partial class Role2 : DefaultEntityBase5 {
+    [System.Xml.Serialization.XmlTypeAttribute(TypeName="Role", Namespace="http://brivetor.com/ASM/")]
+    public partial class Role2 : DefaultEntityBase {
         
         private string descriptionField;
         

@@ -7,7 +7,7 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(TypeName="RuleCustomisation", Namespace="http://vendor.example/ASM/")]
+    [System.Xml.Serialization.XmlTypeAttribute(TypeName="RuleCustomisation", Namespace="http://brivetor.com/ASM/")]
     public partial class RuleCustomisation1 {
         
         private string ruleIdentifierField;

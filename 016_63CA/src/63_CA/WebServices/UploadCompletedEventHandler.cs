@@ -1,5 +1,5 @@
 namespace BriveTor.ASM.Common.WebServices {
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
-    public delegate void UploadCompletedEventHandler(object sender, UploadCompletedEventArgs1 e);
+    public delegate void UploadCompletedEventHandler(object sender, UploadCompletedEventArgs2 e);
 }

@@ -1,5 +1,5 @@
 namespace BriveTor.ASM.Common.WebServices {
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
-    public delegate void UseCompletedEventHandler(object sender, UseCompletedEventArgs e);
+    public delegate void UseCompletedEventHandler(object sender, UseCompletedEventArgs1 e);
 }

@@ -7,7 +7,7 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://brivetor.com/ASM/")]
+    [System.Xml.Serialization.XmlTypeAttribute(TypeName="User", Namespace="http://asm-services.example/ASM/")]
     public partial class User {
         
         private string passwordField;
@@ -16,7 +16,7 @@ namespace BriveTor.ASM.Common.WebServices {
         
         private string loginNameField;
         
-        private Role assignedRoleField;
+        private Role1 assignedRoleField;
         
         private string emailField;
         
@@ -103,7 +103,7 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
-        public Role AssignedRole {
+        public Role1 AssignedRole {
             get {
                 return this.assignedRoleField;
             }

@@ -6,20 +6,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public partial class ImportCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+    public partial class CreateCompletedEventArgs2 : System.ComponentModel.AsyncCompletedEventArgs {
         
         private object[] results;
         
-        internal ImportCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+        internal CreateCompletedEventArgs2(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
             this.results = results;
         }
         
         /// <remarks/>
-        public string Result {
+        public ApplicationCompatibility[] Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
+                return ((ApplicationCompatibility[])(this.results[0]));
             }
         }
     }

@@ -6,20 +6,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public partial class ReadApplicationRelationshipsCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+    public partial class ImportCompletedEventArgs2 : System.ComponentModel.AsyncCompletedEventArgs {
         
         private object[] results;
         
-        internal ReadApplicationRelationshipsCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+        internal ImportCompletedEventArgs2(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
             this.results = results;
         }
         
         /// <remarks/>
-        public ApplicationRelationship[] Result {
+        public string Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((ApplicationRelationship[])(this.results[0]));
+                return ((string)(this.results[0]));
             }
         }
     }

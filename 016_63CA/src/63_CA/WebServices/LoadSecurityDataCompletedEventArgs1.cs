@@ -6,20 +6,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public partial class ReadActionInfoPackCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+    public partial class LoadSecurityDataCompletedEventArgs1 : System.ComponentModel.AsyncCompletedEventArgs {
         
         private object[] results;
         
-        internal ReadActionInfoPackCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+        internal LoadSecurityDataCompletedEventArgs1(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
             this.results = results;
         }
         
         /// <remarks/>
-        public ActionInfoPack Result {
+        public int Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((ActionInfoPack)(this.results[0]));
+                return ((int)(this.results[0]));
             }
         }
     }

@@ -6,20 +6,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public partial class LoadRunTimeAnalysisCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+    public partial class ReadCompletedEventArgs3 : System.ComponentModel.AsyncCompletedEventArgs {
         
         private object[] results;
         
-        internal LoadRunTimeAnalysisCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+        internal ReadCompletedEventArgs3(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
             this.results = results;
         }
         
         /// <remarks/>
-        public int Result {
+        public ApplicationCompatibility[] Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[0]));
+                return ((ApplicationCompatibility[])(this.results[0]));
             }
         }
     }

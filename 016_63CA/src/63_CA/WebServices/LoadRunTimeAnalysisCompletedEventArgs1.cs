@@ -6,28 +6,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public partial class ReadUsesCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+    public partial class LoadRunTimeAnalysisCompletedEventArgs1 : System.ComponentModel.AsyncCompletedEventArgs {
         
         private object[] results;
         
-        internal ReadUsesCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+        internal LoadRunTimeAnalysisCompletedEventArgs1(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
             this.results = results;
         }
         
         /// <remarks/>
-        public Use[] Result {
+        public int Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((Use[])(this.results[0]));
-            }
-        }
-        
-        /// <remarks/>
-        public string last_hash {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[1]));
+                return ((int)(this.results[0]));
             }
         }
     }

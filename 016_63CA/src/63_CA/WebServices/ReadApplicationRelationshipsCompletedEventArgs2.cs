@@ -6,20 +6,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public partial class UploadCompletedEventArgs1 : System.ComponentModel.AsyncCompletedEventArgs {
+    public partial class ReadApplicationRelationshipsCompletedEventArgs2 : System.ComponentModel.AsyncCompletedEventArgs {
         
         private object[] results;
         
-        internal UploadCompletedEventArgs1(object[] results, System.Exception exception, bool cancelled, object userState) : 
+        internal ReadApplicationRelationshipsCompletedEventArgs2(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
             this.results = results;
         }
         
         /// <remarks/>
-        public FileUploadSegment Result {
+        public ApplicationRelationship[] Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((FileUploadSegment)(this.results[0]));
+                return ((ApplicationRelationship[])(this.results[0]));
             }
         }
     }

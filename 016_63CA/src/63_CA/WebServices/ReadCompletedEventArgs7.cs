@@ -6,20 +6,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public partial class RebuildAnalysedRelationshipsCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+    public partial class ReadCompletedEventArgs7 : System.ComponentModel.AsyncCompletedEventArgs {
         
         private object[] results;
         
-        internal RebuildAnalysedRelationshipsCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+        internal ReadCompletedEventArgs7(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
             this.results = results;
         }
         
         /// <remarks/>
-        public ProcessingTask Result {
+        public ProcessingTask[] Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((ProcessingTask)(this.results[0]));
+                return ((ProcessingTask[])(this.results[0]));
             }
         }
     }

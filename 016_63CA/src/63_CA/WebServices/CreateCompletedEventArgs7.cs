@@ -6,20 +6,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public partial class UseCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+    public partial class CreateCompletedEventArgs7 : System.ComponentModel.AsyncCompletedEventArgs {
         
         private object[] results;
         
-        internal UseCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+        internal CreateCompletedEventArgs7(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
             this.results = results;
         }
         
         /// <remarks/>
-        public Use[] Result {
+        public ReportCustomisation Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((Use[])(this.results[0]));
+                return ((ReportCustomisation)(this.results[0]));
             }
         }
     }

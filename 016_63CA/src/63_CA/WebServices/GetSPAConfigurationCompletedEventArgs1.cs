@@ -6,20 +6,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public partial class ReadFacilitiesCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+    public partial class GetSPAConfigurationCompletedEventArgs1 : System.ComponentModel.AsyncCompletedEventArgs {
         
         private object[] results;
         
-        internal ReadFacilitiesCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+        internal GetSPAConfigurationCompletedEventArgs1(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
             this.results = results;
         }
         
         /// <remarks/>
-        public Facility1[] Result {
+        public System.Xml.XmlNode Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((Facility1[])(this.results[0]));
+                return ((System.Xml.XmlNode)(this.results[0]));
             }
         }
     }

@@ -6,20 +6,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public partial class GetSPAConfigurationCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+    public partial class UpdateCompletedEventArgs2 : System.ComponentModel.AsyncCompletedEventArgs {
         
         private object[] results;
         
-        internal GetSPAConfigurationCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+        internal UpdateCompletedEventArgs2(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
             this.results = results;
         }
         
         /// <remarks/>
-        public System.Xml.XmlNode Result {
+        public ReportCustomisation Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((System.Xml.XmlNode)(this.results[0]));
+                return ((ReportCustomisation)(this.results[0]));
             }
         }
     }

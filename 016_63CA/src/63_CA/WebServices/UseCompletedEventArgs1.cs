@@ -6,20 +6,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public partial class ReadDirectCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+    public partial class UseCompletedEventArgs1 : System.ComponentModel.AsyncCompletedEventArgs {
         
         private object[] results;
         
-        internal ReadDirectCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+        internal UseCompletedEventArgs1(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
             this.results = results;
         }
         
         /// <remarks/>
-        public Relationship[] Result {
+        public Use[] Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((Relationship[])(this.results[0]));
+                return ((Use[])(this.results[0]));
             }
         }
     }

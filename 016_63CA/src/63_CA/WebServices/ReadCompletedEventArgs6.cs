@@ -6,20 +6,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public partial class ReadEntitlementsCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+    public partial class ReadCompletedEventArgs6 : System.ComponentModel.AsyncCompletedEventArgs {
         
         private object[] results;
         
-        internal ReadEntitlementsCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+        internal ReadCompletedEventArgs6(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
             this.results = results;
         }
         
         /// <remarks/>
-        public LicenseEntitlement[] Result {
+        public string Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((LicenseEntitlement[])(this.results[0]));
+                return ((string)(this.results[0]));
             }
         }
     }

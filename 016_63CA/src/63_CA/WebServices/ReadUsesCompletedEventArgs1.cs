@@ -6,20 +6,28 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public partial class RetreiveCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+    public partial class ReadUsesCompletedEventArgs1 : System.ComponentModel.AsyncCompletedEventArgs {
         
         private object[] results;
         
-        internal RetreiveCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+        internal ReadUsesCompletedEventArgs1(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
             this.results = results;
         }
         
         /// <remarks/>
-        public ReportCustomisation1 Result {
+        public Use[] Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((ReportCustomisation1)(this.results[0]));
+                return ((Use[])(this.results[0]));
+            }
+        }
+        
+        /// <remarks/>
+        public string last_hash {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((string)(this.results[1]));
             }
         }
     }

@@ -6,20 +6,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public partial class GetRagChartPieDataCompletedEventArgs1 : System.ComponentModel.AsyncCompletedEventArgs {
+    public partial class CreateCompletedEventArgs4 : System.ComponentModel.AsyncCompletedEventArgs {
         
         private object[] results;
         
-        internal GetRagChartPieDataCompletedEventArgs1(object[] results, System.Exception exception, bool cancelled, object userState) : 
+        internal CreateCompletedEventArgs4(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
             this.results = results;
         }
         
         /// <remarks/>
-        public Chart Result {
+        public Role2[] Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((Chart)(this.results[0]));
+                return ((Role2[])(this.results[0]));
             }
         }
     }

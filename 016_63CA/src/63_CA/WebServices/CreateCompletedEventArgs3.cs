@@ -6,20 +6,20 @@ namespace BriveTor.ASM.Common.WebServices {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public partial class ReadWithFilterCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+    public partial class CreateCompletedEventArgs3 : System.ComponentModel.AsyncCompletedEventArgs {
         
         private object[] results;
         
-        internal ReadWithFilterCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+        internal CreateCompletedEventArgs3(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
             this.results = results;
         }
         
         /// <remarks/>
-        public Lock[] Result {
+        public ReportCustomisation Result {
             get {
                 this.RaiseExceptionIfNecessary();
-                return ((Lock[])(this.results[0]));
+                return ((ReportCustomisation)(this.results[0]));
             }
         }
     }

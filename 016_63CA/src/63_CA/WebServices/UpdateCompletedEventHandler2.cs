@@ -1,0 +1,5 @@
+namespace BriveTor.ASM.Common.WebServices {
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
+    public delegate void UpdateCompletedEventHandler2(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
+}
