@@ -10,6 +10,7 @@ namespace BriveTor.ASM.Common.DataSets
         public DashboardReports()
         {
             DataSetName = "DashboardReports";
+            Namespace = "http://tempuri.org/DashboardReports.xsd";
             Tables.Add(new DataTable("Reports"));
         }
     }

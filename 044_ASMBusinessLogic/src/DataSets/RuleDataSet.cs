@@ -13,10 +13,16 @@ namespace BriveTor.ASM.Common.DataSets
             Tables.Add(new VersionLogDataTable());
         }
 
+        [System.Xml.Serialization.XmlSchemaProvider("GetDataTableSchema")]
         public class VersionLogDataTable : DataTable
         {
             public VersionLogDataTable() : base("VersionLog")
             {
+            }
+
+            public static new System.Xml.Schema.XmlSchemaComplexType GetDataTableSchema(System.Xml.Schema.XmlSchemaSet xs)
+            {
+                return DataTable.GetDataTableSchema(xs);
             }
         }
     }

@@ -13,6 +13,7 @@ namespace BriveTor.ASM.Common.DataSets
         public RuleModuleDataSet()
         {
             DataSetName = "RuleModuleDataSet";
+            Namespace = "http://tempuri.org/RuleModuleDataSet.xsd";
             Tables.Add(new DataTable("asm_rule_module"));
             _asm_rule_group = new asm_rule_groupDataTable();
             Tables.Add(_asm_rule_group);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Web.Services;
+using BriveTor.ASM.Common.Exceptions;
 
 namespace BriveTor.ASM.BusinessLogic.Service.WebServices
 {
@@ -14,32 +15,72 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
         [WebMethod]
         public List<Objects.Relationships.Relationship> ReadDirect(string token, List<long> ids)
         {
-            return ApplicationRelationshipAdmin.ReadDirect(token, ids);
+            try
+            {
+                return ApplicationRelationshipAdmin.ReadDirect(token, ids);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.Relationships.ApplicationRelationship> ReadApplicationRelationships(string token, int application_id)
         {
-            return ApplicationRelationshipAdmin.ReadApplicationRelationships(token, application_id);
+            try
+            {
+                return ApplicationRelationshipAdmin.ReadApplicationRelationships(token, application_id);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.Relationships.Relationship> CreateDirect(string token, List<Objects.Relationships.Relationship> relationships)
         {
-            return ApplicationRelationshipAdmin.CreateDirect(token, relationships);
+            try
+            {
+                return ApplicationRelationshipAdmin.CreateDirect(token, relationships);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void DeleteDirect(string token, List<long> ids)
         {
-            ApplicationRelationshipAdmin.DeleteDirect(token, ids);
+            try
+            {
+                ApplicationRelationshipAdmin.DeleteDirect(token, ids);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public Objects.ProcessingTask RebuildAnalysedRelationships(string token, List<long> application_ids)
         {
-            // the client passes the applications to rebuild; the admin rebuilds every analysed relationship
-            return ApplicationRelationshipAdmin.RebuildAnalysedRelationships(token);
+            try
+            {
+                // the client passes the applications to rebuild; the admin rebuilds every analysed relationship
+                return ApplicationRelationshipAdmin.RebuildAnalysedRelationships(token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
     }
 }

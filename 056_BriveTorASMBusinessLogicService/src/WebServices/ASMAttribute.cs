@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Web.Services;
+using BriveTor.ASM.Common.Exceptions;
 using System.Xml.Serialization;
 using BriveTor.ASM.Common.BusinessLogic;
 
@@ -17,187 +18,435 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
         [WebMethod]
         public int[] Create(string token, List<Objects.Attribute> attribute)
         {
-            return AttributeAdmin.Create(token, attribute);
+            try
+            {
+                return AttributeAdmin.Create(token, attribute);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public int CreateGenericAttribute(string token, Objects.Attribute attribute)
         {
-            return AttributeAdmin.Create(token, attribute);
+            try
+            {
+                return AttributeAdmin.Create(token, attribute);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.Attribute> ReadAttributeNamesForEntityType(string token, string EntityType)
         {
-            return AttributeAdmin.Read(token, EntityType);
+            try
+            {
+                return AttributeAdmin.Read(token, EntityType);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<string> ReadAllEntityTypes(string token)
         {
-            return AttributeAdmin.Read(token);
+            try
+            {
+                return AttributeAdmin.Read(token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.Attribute> ReadAttributesForEntityType(string token, string entityType, int entityId)
         {
-            return AttributeAdmin.Read(token, entityType, entityId);
+            try
+            {
+                return AttributeAdmin.Read(token, entityType, entityId);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.Attribute> Read(string token, string entityType, System.Collections.Generic.List<int> attributeIds)
         {
-            return AttributeAdmin.Read(token, entityType, attributeIds);
+            try
+            {
+                return AttributeAdmin.Read(token, entityType, attributeIds);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public int[] Update(string token, List<Objects.Attribute> attribute_details)
         {
-            return AttributeAdmin.Update(token, attribute_details);
+            try
+            {
+                return AttributeAdmin.Update(token, attribute_details);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public int[] Delete(string token, string entityType, List<int> attributeIds)
         {
-            return AttributeAdmin.Delete(token, entityType, attributeIds);
+            try
+            {
+                return AttributeAdmin.Delete(token, entityType, attributeIds);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public string AddSingleAttribute(string token, Objects.SingleAttribute singleattribute)
         {
-            return AttributeAdmin.AddAttributeEx(token, singleattribute);
+            try
+            {
+                return AttributeAdmin.AddAttributeEx(token, singleattribute);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void UpdateSingleAttribute(string token, Objects.SingleAttribute singleattribute)
         {
-            AttributeAdmin.UpdateAttributeEx(token, singleattribute);
+            try
+            {
+                AttributeAdmin.UpdateAttributeEx(token, singleattribute);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void DeleteAttributeEx(string token, string unique_identifier)
         {
-            AttributeAdmin.DeleteAttributeEx(token, unique_identifier);
+            try
+            {
+                AttributeAdmin.DeleteAttributeEx(token, unique_identifier);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void SetSingleAttributeValue(string token, Objects.AttributeValue attvalue)
         {
-            AttributeAdmin.SetSingleAttributeValue(token, attvalue);
+            try
+            {
+                AttributeAdmin.SetSingleAttributeValue(token, attvalue);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void SetSingleAttributeValueInBulk(string token, Objects.AttributeValue value, List<int> app_ids)
         {
-            AttributeAdmin.SetSingleAttributeValueInBulk(token, value, app_ids);
+            try
+            {
+                AttributeAdmin.SetSingleAttributeValueInBulk(token, value, app_ids);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void SetSingleAttributeValuesInBulk(string token, List<Objects.AttributeValue> values, List<int> app_ids)
         {
-            AttributeAdmin.SetSingleAttributeValuesInBulk(token, values, app_ids);
+            try
+            {
+                AttributeAdmin.SetSingleAttributeValuesInBulk(token, values, app_ids);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void DeleteSingleAttributeValue(string token, Objects.AttributeValue attvalue)
         {
-            AttributeAdmin.DeleteSingleAttributeValue(token, attvalue);
+            try
+            {
+                AttributeAdmin.DeleteSingleAttributeValue(token, attvalue);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.SingleAttribute> GetAttributesForApplication(string token, int sticky_app_id)
         {
-            return AttributeAdmin.GetAttributesForApplication(token, sticky_app_id);
+            try
+            {
+                return AttributeAdmin.GetAttributesForApplication(token, sticky_app_id);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.AttributeValue> GetAttributeValuesForApplication(string token, int sticky_app_id)
         {
-            return AttributeAdmin.GetAttributeValuesForApplication(token, sticky_app_id);
+            try
+            {
+                return AttributeAdmin.GetAttributeValuesForApplication(token, sticky_app_id);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public int[] DeleteAttributeByName(string token, string entityType, string attributeName)
         {
-            return AttributeAdmin.Delete(token, entityType, attributeName);
+            try
+            {
+                return AttributeAdmin.Delete(token, entityType, attributeName);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public bool DeleteAttribute(string token, string entityType, int entityId, string attributeName, string attributeIdentifier)
         {
-            return AttributeAdmin.Delete(token, entityType, entityId, attributeName, attributeIdentifier);
+            try
+            {
+                return AttributeAdmin.Delete(token, entityType, entityId, attributeName, attributeIdentifier);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.SingleAttribute> GetAllAttributes(string token)
         {
-            return AttributeAdmin.GetAllAttributes(token);
+            try
+            {
+                return AttributeAdmin.GetAllAttributes(token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public int CreateAttributeList(string token, string name, string description)
         {
-            return AttributeAdmin.CreateAttributeList(token, name, description);
+            try
+            {
+                return AttributeAdmin.CreateAttributeList(token, name, description);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void UpdateAttributeList(string token, int picklistid, string newname, string newdescription)
         {
-            AttributeAdmin.UpdateAttributeList(token, picklistid, newname, newdescription);
+            try
+            {
+                AttributeAdmin.UpdateAttributeList(token, picklistid, newname, newdescription);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void DeleteAttributeList(string token, int picklistid)
         {
-            AttributeAdmin.DeleteAttributeList(token, picklistid);
+            try
+            {
+                AttributeAdmin.DeleteAttributeList(token, picklistid);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.AttributeList> GetAttributeLists(string token)
         {
-            return AttributeAdmin.GetAttributeLists(token);
+            try
+            {
+                return AttributeAdmin.GetAttributeLists(token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public int AddAttributeListItem(string token, int picklistid, string value)
         {
-            return AttributeAdmin.AddAttributeListItem(token, picklistid, value);
+            try
+            {
+                return AttributeAdmin.AddAttributeListItem(token, picklistid, value);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void UpdateAttributeListItem(string token, int pickvalueid, string newvalue)
         {
-            AttributeAdmin.UpdateAttributeListItem(token, pickvalueid, newvalue);
+            try
+            {
+                AttributeAdmin.UpdateAttributeListItem(token, pickvalueid, newvalue);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void DeleteAttributeListItem(string token, int pickvalueid)
         {
-            AttributeAdmin.DeleteAttributeListItem(token, pickvalueid);
+            try
+            {
+                AttributeAdmin.DeleteAttributeListItem(token, pickvalueid);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.AttributePickList> GetAllAttributePickLists(string token)
         {
-            return AttributeAdmin.GetAllAttributePickLists(token);
+            try
+            {
+                return AttributeAdmin.GetAllAttributePickLists(token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.AttributeListValue> GetAttributeListValues(string token, int picklistid)
         {
-            return AttributeAdmin.GetAttributeListValues(token, picklistid);
+            try
+            {
+                return AttributeAdmin.GetAttributeListValues(token, picklistid);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void AssignPickList(string token, int pick_list_id, string attribute_unique_identifier)
         {
-            AttributeAdmin.AssignPickList(token, pick_list_id, attribute_unique_identifier);
+            try
+            {
+                AttributeAdmin.AssignPickList(token, pick_list_id, attribute_unique_identifier);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void SetAttributeListValueOrder(string token, int value_id, int new_order)
         {
-            AttributeAdmin.SetAttributeListValueOrder(token, value_id, new_order);
+            try
+            {
+                AttributeAdmin.SetAttributeListValueOrder(token, value_id, new_order);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
     }
 }

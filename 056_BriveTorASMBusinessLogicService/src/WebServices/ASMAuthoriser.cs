@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Web.Services;
+using BriveTor.ASM.Common.Exceptions;
 
 namespace BriveTor.ASM.BusinessLogic.Service.WebServices
 {
@@ -17,13 +18,29 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
         [WebMethod]
         public Objects.LoginResult Login(string username, string password, string db_identifier, bool ForceLogOff, int major, int minor, int build, int revision)
         {
-            return AuthoriserAdmin.Login(username, password, db_identifier, ForceLogOff, new Version(major, minor, build, revision));
+            try
+            {
+                return AuthoriserAdmin.Login(username, password, db_identifier, ForceLogOff, new Version(major, minor, build, revision));
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void LogOff(string Username, string Token)
         {
-            AuthoriserAdmin.LogOff(Username, Token);
+            try
+            {
+                AuthoriserAdmin.LogOff(Username, Token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
     }
 }

@@ -1,4 +1,6 @@
+using System;
 using System.Web.Services;
+using BriveTor.ASM.Common.Exceptions;
 
 namespace BriveTor.ASM.BusinessLogic.Service.WebServices
 {
@@ -12,7 +14,15 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
         [WebMethod]
         public string[] GetDBIdentifiers()
         {
-            return Config.GetDBIdentifiers().ToArray();
+            try
+            {
+                return Config.GetDBIdentifiers().ToArray();
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
     }
 }

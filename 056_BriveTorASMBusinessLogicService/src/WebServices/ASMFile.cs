@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Web.Services;
+using BriveTor.ASM.Common.Exceptions;
 using System.Xml.Serialization;
 using BriveTor.ASM.Common.BusinessLogic;
 
@@ -17,7 +18,15 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
         [WebMethod]
         public string RetrieveContents(string token, int file_id)
         {
-            return FileAdmin.RetrieveContents(token, file_id);
+            try
+            {
+                return FileAdmin.RetrieveContents(token, file_id);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
     }
 }

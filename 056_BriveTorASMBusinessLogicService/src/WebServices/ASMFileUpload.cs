@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Web.Services;
+using BriveTor.ASM.Common.Exceptions;
 
 namespace BriveTor.ASM.BusinessLogic.Service.WebServices
 {
@@ -14,19 +15,43 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
         [WebMethod]
         public Objects.FileUploadSegment Begin(string token, byte[] hash, string description)
         {
-            return FileUpload.Begin(token, hash, description);
+            try
+            {
+                return FileUpload.Begin(token, hash, description);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public Objects.FileUploadSegment Upload(string token, byte[] hash, long offset, byte[] data)
         {
-            return FileUpload.Upload(token, hash, offset, data);
+            try
+            {
+                return FileUpload.Upload(token, hash, offset, data);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void End(string token, byte[] hash, long size)
         {
-            FileUpload.End(token, hash, size);
+            try
+            {
+                FileUpload.End(token, hash, size);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
     }
 }

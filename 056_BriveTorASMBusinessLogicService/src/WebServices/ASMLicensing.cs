@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Web.Services;
+using BriveTor.ASM.Common.Exceptions;
 using BriveTor.ASM.Common.BusinessLogic;
 
 namespace BriveTor.ASM.BusinessLogic.Service.WebServices
@@ -15,37 +16,85 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
         [WebMethod]
         public string Read(string token)
         {
-            return LicenseAdmin.Read(token);
+            try
+            {
+                return LicenseAdmin.Read(token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Use> ReadUses(string token, ref string last_hash)
         {
-            return LicenseAdmin.ReadUses(token, ref last_hash);
+            try
+            {
+                return LicenseAdmin.ReadUses(token, ref last_hash);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Use> Use(string token, List<Use> uses_in)
         {
-            return LicenseAdmin.Use(token, uses_in);
+            try
+            {
+                return LicenseAdmin.Use(token, uses_in);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void RationalUnlock(string token)
         {
-            LicenseAdmin.RationalUnlock(token);
+            try
+            {
+                LicenseAdmin.RationalUnlock(token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public bool HasEntitlement(string token, string module)
         {
-            return LicenseAdmin.HasEntitlement(token, module);
+            try
+            {
+                return LicenseAdmin.HasEntitlement(token, module);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.LicenseEntitlement> ReadEntitlements(string token)
         {
-            return LicenseAdmin.Entitlements(token);
+            try
+            {
+                return LicenseAdmin.Entitlements(token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
     }
 }

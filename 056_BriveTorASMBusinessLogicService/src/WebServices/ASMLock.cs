@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Web.Services;
+using BriveTor.ASM.Common.Exceptions;
 
 namespace BriveTor.ASM.BusinessLogic.Service.WebServices
 {
@@ -14,13 +15,29 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
         [WebMethod]
         public List<Objects.Lock> ReadWithFilter(string token, string item, int? item_id, string login, DateTime? acquired_after, bool? still_locked)
         {
-            return LockAdmin.ReadWithFilter(token, item, item_id, login, acquired_after, still_locked);
+            try
+            {
+                return LockAdmin.ReadWithFilter(token, item, item_id, login, acquired_after, still_locked);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void Release(string token, List<int> ids)
         {
-            LockAdmin.Release(token, ids);
+            try
+            {
+                LockAdmin.Release(token, ids);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
     }
 }

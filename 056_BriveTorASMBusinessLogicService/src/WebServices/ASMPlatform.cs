@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Web.Services;
+using BriveTor.ASM.Common.Exceptions;
 using System.Xml.Serialization;
 using BriveTor.ASM.Common.BusinessLogic;
 
@@ -17,92 +18,212 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
         [WebMethod]
         public Objects.Platform ReadLicenseInfo(string token)
         {
-            return PlatformAdmin.Read(token);
+            try
+            {
+                return PlatformAdmin.Read(token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void CreateDeprecatedTables(string token)
         {
-            PlatformAdmin.CreateDeprecatedTables(token);
+            try
+            {
+                PlatformAdmin.CreateDeprecatedTables(token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.OSSnapshot> ReadLoadedSnapshots(string token)
         {
-            return PlatformAdmin.ReadLoadedSnapshots(token);
+            try
+            {
+                return PlatformAdmin.ReadLoadedSnapshots(token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.OSImageItem> ReadLoadedOSImages(string token)
         {
-            return PlatformAdmin.ReadLoadedImages(token);
+            try
+            {
+                return PlatformAdmin.ReadLoadedImages(token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.DeprecatedMappingItem> ReadDeprecatedOSMappings(string token)
         {
-            return PlatformAdmin.ReadDeprecatedOSMappings(token);
+            try
+            {
+                return PlatformAdmin.ReadDeprecatedOSMappings(token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void UpdateDeprecatedOSMappings(string token, List<Objects.DeprecatedMappingItem> newmappings)
         {
-            PlatformAdmin.UpdateDeprecatedMappings(token, newmappings);
+            try
+            {
+                PlatformAdmin.UpdateDeprecatedMappings(token, newmappings);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public string ReadDatabaseName(string token)
         {
-            return PlatformAdmin.ReadDatabaseName(token);
+            try
+            {
+                return PlatformAdmin.ReadDatabaseName(token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public int PerformMaintenance(string token)
         {
-            return PlatformAdmin.PerformMaintenance(token);
+            try
+            {
+                return PlatformAdmin.PerformMaintenance(token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         [return: XmlElement(IsNullable=true)]
         public int? PerformMaintenanceFromQueue(string token, int queued_item_id)
         {
-            return PlatformAdmin.PerformMaintenanceFromQueue(token, queued_item_id);
+            try
+            {
+                return PlatformAdmin.PerformMaintenanceFromQueue(token, queued_item_id);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void DeleteLoadedImage(string token, int image_id)
         {
-            PlatformAdmin.DeleteLoadedImage(token, image_id);
+            try
+            {
+                PlatformAdmin.DeleteLoadedImage(token, image_id);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void RenameLoadedImage(string token, int image_id, string newname, string newdescription)
         {
-            PlatformAdmin.RenameLoadedImage(token, image_id, newname, newdescription);
+            try
+            {
+                PlatformAdmin.RenameLoadedImage(token, image_id, newname, newdescription);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.ImageConfigurationProfile> GetImageConfigurationProfiles(string token)
         {
-            return PlatformAdmin.GetImageConfigurationProfiles(token);
+            try
+            {
+                return PlatformAdmin.GetImageConfigurationProfiles(token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public Objects.ModuleImageConfiguration GetImageConfigurationForModule(string token, string profile, string mod_identifier, bool get_images, bool use_loaded_snapshots)
         {
-            return PlatformAdmin.GetImageConfigurationForModule(token, profile, mod_identifier, get_images, use_loaded_snapshots);
+            try
+            {
+                return PlatformAdmin.GetImageConfigurationForModule(token, profile, mod_identifier, get_images, use_loaded_snapshots);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public Objects.ImageConfigurationProfile UpdateProfileWithDefaults(string token, Objects.ImageConfigurationProfile profileToUpdate)
         {
-            return PlatformAdmin.UpdateProfileWithDefaults(token, profileToUpdate);
+            try
+            {
+                return PlatformAdmin.UpdateProfileWithDefaults(token, profileToUpdate);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public Boolean SaveImageConfigurationProfile(Objects.ImageConfigurationProfile changedProfile, string token)
         {
-            return PlatformAdmin.SaveImageConfigurationProfile(changedProfile, token);
+            try
+            {
+                return PlatformAdmin.SaveImageConfigurationProfile(changedProfile, token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Web.Services;
+using BriveTor.ASM.Common.Exceptions;
 using System.Xml.Serialization;
 using BriveTor.ASM.Common.BusinessLogic;
 
@@ -17,67 +18,155 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
         [WebMethod]
         public bool GetQueueEnabled(string token)
         {
-            return ProcessingQueueAdmin.GetQueueEnabled(token);
+            try
+            {
+                return ProcessingQueueAdmin.GetQueueEnabled(token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public bool InitialiseProcessingQueue(string token, out string queue_information)
         {
-            return ProcessingQueueAdmin.InitialiseProcessingQueue(token, out queue_information);
+            try
+            {
+                return ProcessingQueueAdmin.InitialiseProcessingQueue(token, out queue_information);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.EventLogItem> GetQueueProcessorEvents(string token, int historydays, int historyhours, int historymins)
         {
-            return ProcessingQueueAdmin.GetQueueProcessorEvents(token, historydays, historyhours, historymins);
+            try
+            {
+                return ProcessingQueueAdmin.GetQueueProcessorEvents(token, historydays, historyhours, historymins);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void CancelQueueItem(string token, int queue_item_id)
         {
-            ProcessingQueueAdmin.CancelQueueItem(token, queue_item_id);
+            try
+            {
+                ProcessingQueueAdmin.CancelQueueItem(token, queue_item_id);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void CancelAllQueuedItems(string token)
         {
-            ProcessingQueueAdmin.CancelAllQueuedItems(token);
+            try
+            {
+                ProcessingQueueAdmin.CancelAllQueuedItems(token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void SetQueueEnabled(string token, bool bEnabled)
         {
-            ProcessingQueueAdmin.SetQueueEnabled(token, bEnabled);
+            try
+            {
+                ProcessingQueueAdmin.SetQueueEnabled(token, bEnabled);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.ProcessingQueueTask> RetrieveAllQueuedTasks(string token)
         {
-            return ProcessingQueueAdmin.RetrieveAllQueueTasks(token);
+            try
+            {
+                return ProcessingQueueAdmin.RetrieveAllQueueTasks(token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.ProcessingQueueItem> RetrieveProcessingQueue(string token, Objects.ProcessingQueueItem.Queues queue, Objects.ProcessingQueueItem.QueueStatus status)
         {
-            return ProcessingQueueAdmin.RetrieveProcessingQueue(token, queue, status);
+            try
+            {
+                return ProcessingQueueAdmin.RetrieveProcessingQueue(token, queue, status);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void UpdateQueueItemStatus(string token, int queue_item_id, Objects.ProcessingQueueItem.Queues queue, Objects.ProcessingQueueItem.QueueStatus status)
         {
-            ProcessingQueueAdmin.UpdateProcessingQueueItem(token, queue_item_id, queue, status);
+            try
+            {
+                ProcessingQueueAdmin.UpdateProcessingQueueItem(token, queue_item_id, queue, status);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void CleanProcessingQueue(string token)
         {
-            ProcessingQueueAdmin.CleanupProcessingQueue(token);
+            try
+            {
+                ProcessingQueueAdmin.CleanupProcessingQueue(token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void OrphanAbandonedItems(string token)
         {
-            ProcessingQueueAdmin.OrphanAbandonedItems(token);
+            try
+            {
+                ProcessingQueueAdmin.OrphanAbandonedItems(token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Web.Services;
+using BriveTor.ASM.Common.Exceptions;
 
 namespace BriveTor.ASM.BusinessLogic.Service.WebServices
 {
@@ -14,25 +15,57 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
         [WebMethod]
         public List<Objects.ProcessingTask> Read(string token, List<int> ids)
         {
-            return ProcessingTaskAdmin.Read(token, ids);
+            try
+            {
+                return ProcessingTaskAdmin.Read(token, ids);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.ProcessingTask> GetFailedTasks(string token)
         {
-            return ProcessingTaskAdmin.GetFailedTasks(token);
+            try
+            {
+                return ProcessingTaskAdmin.GetFailedTasks(token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void SetAcknowledged(string token, int[] taskids)
         {
-            ProcessingTaskAdmin.SetAcknowledged(token, taskids);
+            try
+            {
+                ProcessingTaskAdmin.SetAcknowledged(token, taskids);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void Cancel(string token, List<int> ids)
         {
-            ProcessingTaskAdmin.Cancel(token, ids);
+            try
+            {
+                ProcessingTaskAdmin.Cancel(token, ids);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Web.Services;
+using BriveTor.ASM.Common.Exceptions;
 
 namespace BriveTor.ASM.BusinessLogic.Service.WebServices
 {
@@ -14,43 +15,99 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
         [WebMethod]
         public List<Objects.ReportCustomisation> Read(string token, List<int> ids)
         {
-            return ReportCustomisationAdmin.Read(token, ids);
+            try
+            {
+                return ReportCustomisationAdmin.Read(token, ids);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public Objects.ReportCustomisation Create(string token, Objects.ReportCustomisation entity)
         {
-            return ReportCustomisationAdmin.Create(token, entity);
+            try
+            {
+                return ReportCustomisationAdmin.Create(token, entity);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public Objects.ReportCustomisation Update(string token, Objects.ReportCustomisation entity)
         {
-            return ReportCustomisationAdmin.Update(token, entity);
+            try
+            {
+                return ReportCustomisationAdmin.Update(token, entity);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public Objects.ReportCustomisation Retreive(string token, Objects.ReportCustomisation entity)
         {
-            return ReportCustomisationAdmin.Retreive(token, entity);
+            try
+            {
+                return ReportCustomisationAdmin.Retreive(token, entity);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void Delete(string token, List<int> ids)
         {
-            ReportCustomisationAdmin.Delete(token, ids);
+            try
+            {
+                ReportCustomisationAdmin.Delete(token, ids);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public string Export(string token, string[] identifiers)
         {
-            return ReportCustomisationAdmin.Export(token, identifiers);
+            try
+            {
+                return ReportCustomisationAdmin.Export(token, identifiers);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public string Import(string token, string xml)
         {
-            return ReportCustomisationAdmin.Import(token, xml);
+            try
+            {
+                return ReportCustomisationAdmin.Import(token, xml);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
     }
 }

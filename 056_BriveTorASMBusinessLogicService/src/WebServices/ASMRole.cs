@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Web.Services;
+using BriveTor.ASM.Common.Exceptions;
 
 namespace BriveTor.ASM.BusinessLogic.Service.WebServices
 {
@@ -14,43 +15,99 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
         [WebMethod]
         public List<Objects.Role> Create(string token, List<Objects.Role> roles)
         {
-            return RoleAdmin.Create(token, roles);
+            try
+            {
+                return RoleAdmin.Create(token, roles);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.Role> Read(string token, List<int> ids)
         {
-            return RoleAdmin.Read(token, ids);
+            try
+            {
+                return RoleAdmin.Read(token, ids);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void Update(string token, List<Objects.Role> roles)
         {
-            RoleAdmin.Update(token, roles);
+            try
+            {
+                RoleAdmin.Update(token, roles);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void Delete(string token, List<int> ids)
         {
-            RoleAdmin.Delete(token, ids);
+            try
+            {
+                RoleAdmin.Delete(token, ids);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.Facility> ReadFacilities(string token, int role_id)
         {
-            return RoleAdmin.ReadFacilities(token, role_id);
+            try
+            {
+                return RoleAdmin.ReadFacilities(token, role_id);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void AddFacilities(string token, int role_id, List<int> facility_ids)
         {
-            RoleAdmin.AddFacilities(token, role_id, facility_ids);
+            try
+            {
+                RoleAdmin.AddFacilities(token, role_id, facility_ids);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void RemoveFacilities(string token, int role_id, List<int> facility_ids)
         {
-            RoleAdmin.RemoveFacilities(token, role_id, facility_ids);
+            try
+            {
+                RoleAdmin.RemoveFacilities(token, role_id, facility_ids);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Web.Services;
+using BriveTor.ASM.Common.Exceptions;
 using BriveTor.ASM.Common.DataSets;
 
 namespace BriveTor.ASM.BusinessLogic.Service.WebServices
@@ -15,7 +16,15 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
         [WebMethod]
         public RuleDataSet.VersionLogDataTable RetreiveVersionLogDataTable(string token, int rule_id)
         {
-            return RuleVersionAdmin.VersionLog(token, rule_id);
+            try
+            {
+                return RuleVersionAdmin.VersionLog(token, rule_id);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Web.Services;
+using BriveTor.ASM.Common.Exceptions;
 using System.Xml.Serialization;
 using BriveTor.ASM.Common.BusinessLogic;
 
@@ -17,115 +18,267 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
         [WebMethod]
         public List<Objects.SolutionTemplate> GetAllSolutionTemplates(string token)
         {
-            return SolutionAdmin.GetAllSolutionTemplates(token);
+            try
+            {
+                return SolutionAdmin.GetAllSolutionTemplates(token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public Objects.SolutionTemplate GetSolutionTemplateByIdentifier(string token, string identifier)
         {
-            return SolutionAdmin.GetSolutionTemplate(token, identifier);
+            try
+            {
+                return SolutionAdmin.GetSolutionTemplate(token, identifier);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public Objects.SolutionTemplate CreateSolutionTemplate(string token, Objects.SolutionTemplate template)
         {
-            return SolutionAdmin.CreateSolutionTemplate(token, template);
+            try
+            {
+                return SolutionAdmin.CreateSolutionTemplate(token, template);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void UpdateSolutionTemplate(string token, Objects.SolutionTemplate template)
         {
-            SolutionAdmin.UpdateSolutionTemplate(token, template);
+            try
+            {
+                SolutionAdmin.UpdateSolutionTemplate(token, template);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void DeleteSolutionTemplate(string token, string id)
         {
-            SolutionAdmin.DeleteSolutionTemplate(token, id);
+            try
+            {
+                SolutionAdmin.DeleteSolutionTemplate(token, id);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.Solution> GetAllSolutions(string token, int templateId)
         {
-            return SolutionAdmin.GetAllSolutions(token, templateId);
+            try
+            {
+                return SolutionAdmin.GetAllSolutions(token, templateId);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.Solution> GetAllSolutionsByIdentifier(string token, string templateIdentifier)
         {
-            return SolutionAdmin.GetAllSolutions(token, templateIdentifier);
+            try
+            {
+                return SolutionAdmin.GetAllSolutions(token, templateIdentifier);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public Objects.Solution GetSolution(string token, int id)
         {
-            return SolutionAdmin.GetSolution(token, id);
+            try
+            {
+                return SolutionAdmin.GetSolution(token, id);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public Objects.Solution GetSolutionByIdentifier(string token, string identifier)
         {
-            return SolutionAdmin.GetSolution(token, identifier);
+            try
+            {
+                return SolutionAdmin.GetSolution(token, identifier);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public Objects.Solution CreateSolution(string token, Objects.Solution solution)
         {
-            return SolutionAdmin.CreateSolution(token, solution);
+            try
+            {
+                return SolutionAdmin.CreateSolution(token, solution);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void UpdateSolution(string token, Objects.Solution solution)
         {
-            SolutionAdmin.UpdateSolution(token, solution);
+            try
+            {
+                SolutionAdmin.UpdateSolution(token, solution);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void DeleteSolution(string token, int id)
         {
-            SolutionAdmin.DeleteSolution(token, id);
+            try
+            {
+                SolutionAdmin.DeleteSolution(token, id);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void DeleteSolutionByIdentifier(string token, string identifier)
         {
-            SolutionAdmin.DeleteSolution(token, identifier);
+            try
+            {
+                SolutionAdmin.DeleteSolution(token, identifier);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.SolutionSetting> GetSettings(string token, int solutionId)
         {
-            return SolutionAdmin.GetSettings(token, solutionId);
+            try
+            {
+                return SolutionAdmin.GetSettings(token, solutionId);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.SolutionSetting> GetSettingsByIdentifier(string token, string solutionIdentifier)
         {
-            return SolutionAdmin.GetSettings(token, solutionIdentifier);
+            try
+            {
+                return SolutionAdmin.GetSettings(token, solutionIdentifier);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.SolutionSetting> CreateSettings(string token, int solutionId, List<Objects.SolutionSetting> settings)
         {
-            return SolutionAdmin.CreateSettings(token, solutionId, settings);
+            try
+            {
+                return SolutionAdmin.CreateSettings(token, solutionId, settings);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.SolutionSetting> CreateSettingsByIdentifier(string token, string solutionIdentifier, List<Objects.SolutionSetting> settings)
         {
-            return SolutionAdmin.CreateSettings(token, solutionIdentifier, settings);
+            try
+            {
+                return SolutionAdmin.CreateSettings(token, solutionIdentifier, settings);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void UpdateSettings(string token, List<Objects.SolutionSetting> settings)
         {
-            SolutionAdmin.UpdateSettings(token, settings);
+            try
+            {
+                SolutionAdmin.UpdateSettings(token, settings);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void DeleteSettings(string token, List<string> ids)
         {
-            SolutionAdmin.DeleteSettings(token, ids.ConvertAll(int.Parse));
+            try
+            {
+                SolutionAdmin.DeleteSettings(token, ids.ConvertAll(int.Parse));
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Web.Services;
+using BriveTor.ASM.Common.Exceptions;
 using System.Xml.Serialization;
 using BriveTor.ASM.Common.BusinessLogic;
 
@@ -17,119 +18,263 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
         [WebMethod]
         public List<Objects.User> Read(string token, List<int> user_ids)
         {
-            return UserAdmin.Read(token, user_ids);
+            try
+            {
+                return UserAdmin.Read(token, user_ids);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.Country> ReadCountries(string token)
         {
-            return UserAdmin.ReadCountries(token);
+            try
+            {
+                return UserAdmin.ReadCountries(token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.User> Create(string token, List<Objects.User> users)
         {
-            return UserAdmin.Create(token, users);
+            try
+            {
+                return UserAdmin.Create(token, users);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void Delete(string token, List<int> user_ids)
         {
-            UserAdmin.Delete(token, user_ids);
+            try
+            {
+                UserAdmin.Delete(token, user_ids);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void Update(string token, List<Objects.User> user_details)
         {
-            UserAdmin.Update(token, user_details);
+            try
+            {
+                UserAdmin.Update(token, user_details);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void UpdateSelectedApplicationGroups(string token, int user_id, List<int> application_group_ids)
         {
-            UserAdmin.UpdateSelectedApplicationGroups(token, user_id, application_group_ids);
+            try
+            {
+                UserAdmin.UpdateSelectedApplicationGroups(token, user_id, application_group_ids);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void AssignApplicationGroups(string token, int user_id, List<int> application_group_ids)
         {
-            UserAdmin.AssignApplicationGroup(token, user_id, application_group_ids);
+            try
+            {
+                UserAdmin.AssignApplicationGroup(token, user_id, application_group_ids);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void UnassignApplicationGroups(string token, int user_id, List<int> application_group_ids)
         {
-            UserAdmin.UnassignApplicationGroups(token, user_id, application_group_ids);
+            try
+            {
+                UserAdmin.UnassignApplicationGroups(token, user_id, application_group_ids);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.ApplicationGroup> ReadSelectedApplicationGroups(string token, int user_id)
         {
-            return UserAdmin.ReadSelectedApplicationGroups(token, user_id);
+            try
+            {
+                return UserAdmin.ReadSelectedApplicationGroups(token, user_id);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<Objects.Setting> ReadSettings(string token, List<string> settings_names)
         {
-            List<Objects.Setting> settings = new List<Objects.Setting>();
-            foreach (KeyValuePair<string, string> setting in UserAdmin.GetSettings(token, settings_names))
+            try
             {
-                settings.Add(new Objects.Setting(setting.Key, setting.Value));
+                List<Objects.Setting> settings = new List<Objects.Setting>();
+                foreach (KeyValuePair<string, string> setting in UserAdmin.GetSettings(token, settings_names))
+                {
+                    settings.Add(new Objects.Setting(setting.Key, setting.Value));
+                }
+                return settings;
             }
-            return settings;
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void SetSettings(string token, List<Objects.Setting> settings)
         {
-            Dictionary<string, string> values = new Dictionary<string, string>();
-            foreach (Objects.Setting setting in settings)
+            try
             {
-                values[setting.Name] = setting.Value;
+                Dictionary<string, string> values = new Dictionary<string, string>();
+                foreach (Objects.Setting setting in settings)
+                {
+                    values[setting.Name] = setting.Value;
+                }
+                UserAdmin.SetSettings(token, values);
             }
-            UserAdmin.SetSettings(token, values);
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public string Hash(string token)
         {
-            return UserAdmin.Hash(token);
+            try
+            {
+                return UserAdmin.Hash(token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public int SetSelection(string token, List<int> applicationIds, Selection selection)
         {
-            return UserAdmin.SetSelection(token, applicationIds, selection);
+            try
+            {
+                return UserAdmin.SetSelection(token, applicationIds, selection);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public int SetSelectionByName(string token, List<int> applicationIds, string selectionName)
         {
-            return UserAdmin.SetSelection(token, applicationIds, selectionName);
+            try
+            {
+                return UserAdmin.SetSelection(token, applicationIds, selectionName);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<int> GetSelection(string token, Selection selection)
         {
-            return UserAdmin.GetSelection(token, selection);
+            try
+            {
+                return UserAdmin.GetSelection(token, selection);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public List<int> GetSelectionByName(string token, string selectionName)
         {
-            return UserAdmin.GetSelection(token, selectionName);
+            try
+            {
+                return UserAdmin.GetSelection(token, selectionName);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public bool DeleteSelection(string token, Selection selection)
         {
-            return UserAdmin.DeleteSelection(token, selection);
+            try
+            {
+                return UserAdmin.DeleteSelection(token, selection);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public bool DeleteSelectionByName(string token, string selectionName)
         {
-            return UserAdmin.DeleteSelection(token, selectionName);
+            try
+            {
+                return UserAdmin.DeleteSelection(token, selectionName);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
     }

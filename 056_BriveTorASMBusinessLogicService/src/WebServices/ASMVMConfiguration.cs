@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Web.Services;
+using BriveTor.ASM.Common.Exceptions;
 using System.Xml.Serialization;
 using BriveTor.ASM.Common.BusinessLogic;
 
@@ -17,25 +18,57 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
         [WebMethod]
         public Objects.VMConfiguration[] RetrieveUserVMConfigurations(string token)
         {
-            return VMConfigurationAdmin.RetrieveUserVMConfigurations(token);
+            try
+            {
+                return VMConfigurationAdmin.RetrieveUserVMConfigurations(token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public Objects.VMConfiguration RetrieveUserVMConfiguration(string token, int id)
         {
-            return VMConfigurationAdmin.RetrieveUserVMConfiguration(token, id);
+            try
+            {
+                return VMConfigurationAdmin.RetrieveUserVMConfiguration(token, id);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public Objects.VMConfiguration[] SaveUserVMConfigurations(string token, Objects.VMConfiguration[] vmConfigurations)
         {
-            return VMConfigurationAdmin.SaveUserVMConfigurations(token, vmConfigurations);
+            try
+            {
+                return VMConfigurationAdmin.SaveUserVMConfigurations(token, vmConfigurations);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void DeleteUserVMConfigurations(string token, int[] ids)
         {
-            VMConfigurationAdmin.DeleteUserVMConfigurations(token, ids);
+            try
+            {
+                VMConfigurationAdmin.DeleteUserVMConfigurations(token, ids);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
     }
 }

@@ -13,7 +13,8 @@ namespace LanroNia.Tests.Server
 {
     // The web services as the client meets them: xsp4 serves 056's web folder (xsp4.sh, on 127.0.0.1 and a
     // free port) and a SOAP call goes through the .asmx to its Admin class. The databases of web.config
-    // name SQL Server on this machine, where none runs: a login ends in the server's own database error.
+    // name SQL Server on this machine, where none runs: a login ends in the server's own database error,
+    // wrapped as XMLExceptionWrapper wraps it.
     public class WebServicesTests
     {
         [SkippableFact]
@@ -24,20 +25,21 @@ namespace LanroNia.Tests.Server
             Version version = typeof(Config).Assembly.GetName().Version;
             string database = Config.GetDBIdentifiers()[0];
             string body =
-                "<Login xmlns=\"http://brivetor.com/ASM/\"><username>admin</username><password>secret</password>" +
+                "<Login xmlns=\"http://asm-services.example/ASM/\"><username>admin</username><password>secret</password>" +
                 "<db_identifier>" + database + "</db_identifier><ForceLogOff>true</ForceLogOff>" +
                 "<major>" + version.Major + "</major><minor>" + version.Minor + "</minor>" +
                 "<build>" + version.Build + "</build><revision>" + version.Revision + "</revision></Login>";
 
-            XmlDocument response = CallService("ASMAuthoriser.asmx", "http://brivetor.com/ASM/Login", body);
+            XmlDocument response = CallService("ASMAuthoriser.asmx", "http://asm-services.example/ASM/Login", body);
 
             var ns = new XmlNamespaceManager(response.NameTable);
             ns.AddNamespace("soap", "http://schemas.xmlsoap.org/soap/envelope/");
             XmlNode fault = response.SelectSingleNode("/soap:Envelope/soap:Body/soap:Fault", ns);
             Assert.NotNull(fault);
             string message = fault.SelectSingleNode("faultstring").InnerText;
-            Assert.Contains("AuthoriserAdmin.Login", message);
-            Assert.Contains("SqlException", message);
+            // the server wraps its error for the client's XMLExceptionWrapper.unwrap_and_throw
+            Assert.Contains("<WrappedException", message);
+            Assert.Contains("SQL Error", message);
         }
 
         static XmlDocument CallService(string asmx, string action, string body)
