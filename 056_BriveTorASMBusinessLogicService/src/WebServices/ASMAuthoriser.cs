@@ -1,13 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Web.Services;
+using BriveTor.ASM.Common.Exceptions;
 
 namespace BriveTor.ASM.BusinessLogic.Service.WebServices
 {
     /// <summary>
     /// The web service over AuthoriserAdmin.
     /// </summary>
-    [WebService(Namespace = "http://brivetor.com/ASM/")]
+    [WebService(Namespace = "http://asm-services.example/ASM/")]
     [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
     public class ASMAuthoriser : WebService
     {
@@ -17,13 +18,29 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
         [WebMethod]
         public Objects.LoginResult Login(string username, string password, string db_identifier, bool ForceLogOff, int major, int minor, int build, int revision)
         {
-            return AuthoriserAdmin.Login(username, password, db_identifier, ForceLogOff, new Version(major, minor, build, revision));
+            try
+            {
+                return AuthoriserAdmin.Login(username, password, db_identifier, ForceLogOff, new Version(major, minor, build, revision));
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
 
         [WebMethod]
         public void LogOff(string Username, string Token)
         {
-            AuthoriserAdmin.LogOff(Username, Token);
+            try
+            {
+                AuthoriserAdmin.LogOff(Username, Token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
         }
     }
 }
