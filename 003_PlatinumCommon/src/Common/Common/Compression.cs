@@ -28,5 +28,22 @@ namespace BriveTor.ASM.Common
             unzipped.Position = 0;
             return unzipped;
         }
+
+        public static void Decompress(Stream gzipped, Stream output)
+        {
+            using (GZipStream zip = new GZipStream(gzipped, CompressionMode.Decompress, true))
+            {
+                zip.CopyTo(output);
+            }
+        }
+
+        public static void Decompress(string gzipped_path, string output_path)
+        {
+            using (FileStream gzipped = File.OpenRead(gzipped_path))
+            using (FileStream output = File.Create(output_path))
+            {
+                Decompress(gzipped, output);
+            }
+        }
     }
 }

@@ -161,7 +161,7 @@ namespace BriveTor.ASM.BusinessLogic
 					return null;
 				}
 				
-				_prms = prms.ByteArrayToObject<ApplicationLoadParams>();
+				_prms = ProcessingQueueData.ByteArrayToObject<ApplicationLoadParams>(prms);
 				
 				_gzipped_known_msi_tables = new MemoryStream(_prms.gzipped_known_msi_tables);
 				_prms.gzipped_known_msi_tables = null;
