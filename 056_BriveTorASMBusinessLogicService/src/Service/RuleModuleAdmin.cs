@@ -15,6 +15,7 @@ using BriveTor.ASM.Common;
 namespace BriveTor.ASM.BusinessLogic.Service
 {
     using Rule = BriveTor.ASM.BusinessLogic.Objects.Rule;
+    using RuleGroup = BriveTor.ASM.BusinessLogic.Objects.RuleGroup;
     using RuleCustomisation = BriveTor.ASM.BusinessLogic.Objects.RuleCustomisation;
 
     public static class RuleModuleAdmin

@@ -9,6 +9,8 @@ using BriveTor.ASM.BusinessLogic.Service;
 
 namespace BriveTor.ASM.BusinessLogic.Service
 {
+    using ImageConfigurationProfile = BriveTor.ASM.BusinessLogic.Objects.ImageConfigurationProfile;
+
     public static class PlatformAdmin
     {
         #region OS Snapshot Loading
