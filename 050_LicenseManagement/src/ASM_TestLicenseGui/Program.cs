@@ -25,7 +25,7 @@ namespace ASM_TestLicenseGui
 
             Form form = new Form();
             form.Text = "BriveTor License Management";
-            form.ClientSize = host.Size;
+            form.ClientSize = new System.Drawing.Size(720, 600);
             form.Controls.Add(host);
             Application.Run(form);
         }

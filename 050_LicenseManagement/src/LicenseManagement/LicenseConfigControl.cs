@@ -94,6 +94,8 @@ namespace ASM_TestLicenseGui
             //
             // LicenseConfigControl
             //
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.pnlPage);
             this.Controls.Add(this.btnPrevious);
             this.Controls.Add(this.btnNext);

@@ -50,6 +50,8 @@ namespace ASM_TestLicenseGui
             //
             // WizardComplete
             //
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.lblComplete);
             this.Name = "WizardComplete";
             this.Size = new System.Drawing.Size(588, 454);
