@@ -28,7 +28,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
 		private void authorise_identity_for_service_call(Transaction tran, string token, MethodBase calling_method_type)
 		{
 			string serviceName = calling_method_type.DeclaringType.FullName + "::" + calling_method_type.Name;
-			bool can_access_service = Facade.WebService.CanCallService(tran.DBL_Transaction, token, serviceName);
+			bool can_access_service = BriveTor.ASM.DataLayer.StoredProcedure.Facade.WebService.CanCallService(tran.DBL_Transaction, token, serviceName);
 			if (!can_access_service)
 			{
 				throw new AccessDenied("Access denied for service call: " + serviceName);
