@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.Common.Exceptions;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 namespace BriveTor.ASM.BusinessLogic.Service
 {

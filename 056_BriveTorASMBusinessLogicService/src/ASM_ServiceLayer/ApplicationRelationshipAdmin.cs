@@ -6,6 +6,7 @@ using BriveTor.ASM.BusinessLogic.Relationships;
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.Common.Exceptions;
 using BriveTor.ASM.BusinessLogic.Objects.Relationships;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 namespace BriveTor.ASM.BusinessLogic.Service
 {
@@ -74,11 +75,11 @@ namespace BriveTor.ASM.BusinessLogic.Service
                     {
                         x.AddException(new ASMException("Relationship definitions for user created relationships must specify USER_DEFINED in the RelationshipSource field"));
                     }
-                    if (al.LeftActor.ActorTypeId != Objects.Relationships.Actor.ActorTypeEnum.APPLICATION)
+                    if (al.LeftActor.ActorTypeId != Objects.Relationships.Actor.ActorTypeEnum.Application)
                     {
                         x.AddException(new ASMException("The actor type for Application Relationship entries must be 'Application'."));
                     }
-                    if (al.RightActor.ActorTypeId != Objects.Relationships.Actor.ActorTypeEnum.APPLICATION)
+                    if (al.RightActor.ActorTypeId != Objects.Relationships.Actor.ActorTypeEnum.Application)
                     {
                         x.AddException(new ASMException("The actor type for Application Relationship entries must be 'Application'."));
                     }
@@ -124,7 +125,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
                         {
                             throw new ASMException("An attempt was made by a user to explicitly delete a non-user defined relationship");
                         }
-                        al.Delete(Relationships.Relationship.RelationshipDeletionEnum.DELETE_NON_HARD_LINKS);
+                        al.Delete(Relationships.Relationship.RelationshipDeletionEnum.ALL);
 
                     }
                     catch (Exception e)
@@ -146,13 +147,13 @@ namespace BriveTor.ASM.BusinessLogic.Service
         /// </summary>
         /// <param name="token">The session token</param>
         /// <returns>A processing task to monitor the progress of the relationship rebuilding</returns>
-        public static ProcessingTask RebuildAnalysedRelationships(string token)
+        public static Objects.ProcessingTask RebuildAnalysedRelationships(string token)
         {
             using (PermissionsServiceHelper sh = new PermissionsServiceHelper(token))
             {
                 sh.BeginTran();
                 RelationshipBuilder rb = new RelationshipBuilder(sh.Transaction);
-                ProcessingTask p = rb.RebuildRelationships(token);
+                Objects.ProcessingTask p = rb.RebuildRelationships(token);
                 sh.CommitTran();
                 return p;
                 

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.DataLayer.BaseLayer;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 #endregion
 
@@ -29,7 +30,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
 
                 var app_compat_list = new List<BusinessLogic.Objects.ApplicationCompatibility>();
 
-                var AppCompats = global::BriveTor.ASM.BusinessLogic.ApplicationCompatibility.Read(serviceHelper.Transaction, rule_module_id, application_id == null ? null : new ApplicationId(application_id.Value));
+                var AppCompats = global::BriveTor.ASM.BusinessLogic.ApplicationCompatibility.Read(serviceHelper.Transaction, rule_module_id, application_id == null ? null : new ApplicationId((StickyApplicationId)application_id.Value));
 
                 app_compat_list = global::BriveTor.ASM.BusinessLogic.ApplicationCompatibility.Convert(serviceHelper.Transaction, AppCompats);
 
@@ -60,7 +61,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
                 {
                     var app_compat_objs_list = new List<BusinessLogic.Objects.ApplicationCompatibility>();
 
-                    var AppCompats = global::BriveTor.ASM.BusinessLogic.ApplicationCompatibility.Read(serviceHelper.Transaction, rule_module_id, application_id == null ? null : new ApplicationId(application_id.Value));
+                    var AppCompats = global::BriveTor.ASM.BusinessLogic.ApplicationCompatibility.Read(serviceHelper.Transaction, rule_module_id, application_id == null ? null : new ApplicationId((StickyApplicationId)application_id.Value));
 
                     app_compat_objs_list = global::BriveTor.ASM.BusinessLogic.ApplicationCompatibility.Convert(serviceHelper.Transaction, AppCompats);
 
@@ -113,7 +114,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
                 dbObjs = global::BriveTor.ASM.BusinessLogic.ApplicationCompatibility.Create(
                     serviceHelper.Transaction,
                     rule_module_id_list,
-                    new ApplicationId(application_id),
+                    new ApplicationId((StickyApplicationId)application_id),
                     status,
                     new AuthenticatedUser().GetUser(serviceHelper.Transaction)
                 );
@@ -186,7 +187,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
                     if (appIdsToRefresh.Count > 0)
                         repo.RefreshDueToApplicationChange(appIdsToRefresh,
                                                            global::BriveTor.ASM.BusinessLogic.ReportingRepositoryAdmin.
-                                                               ReportQueries.KeyIssueSummary, null);
+                                                               ReportQueries.OverviewReport, null);
                 }
                 serviceHelper.CommitTran();
                 //END*****************************************

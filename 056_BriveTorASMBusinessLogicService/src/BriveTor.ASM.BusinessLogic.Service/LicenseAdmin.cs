@@ -50,7 +50,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
                 // If the token does not have admin rights then an exception will be thrown.
 
                 Licensing.RationalUnlock(h.Transaction);
-                ReportExtractor.RegenerateReportingRepository(h, null);
+                BusinessLogic.ReportExtractor.RegenerateReportingRepository(h, null);
                 h.CommitTran();
             }
         }

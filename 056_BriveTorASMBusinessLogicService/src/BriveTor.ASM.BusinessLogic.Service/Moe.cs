@@ -77,13 +77,13 @@ namespace BriveTor.ASM.BusinessLogic.Service
             }
         }
 
-        public static ProcessingTask[] GetImportTasks(string token, bool in_progress_only)
+        public static Objects.ProcessingTask[] GetImportTasks(string token, bool in_progress_only)
         {
             using (PermissionsServiceHelper h = new PermissionsServiceHelper(token))
             {
                 h.BeginTran( );
 
-                ProcessingTask[] x = BusinessLogic.Moe.GetImportTasks(h.Transaction, token, in_progress_only);
+                Objects.ProcessingTask[] x = BusinessLogic.Moe.GetImportTasks(h.Transaction, token, in_progress_only);
                 h.CommitTran();
                 return x;
             }

@@ -254,12 +254,12 @@ namespace BriveTor.ASM.BusinessLogic.Service
         /// <param name="groups"></param>
         /// <param name="rules"></param>
         public static void ReadModulesGroupsRulesCustomisations(string token, ref string hash, out List<BriveTor.ASM.BusinessLogic.Objects.RuleModule> modules,
-            out List<RuleGroup> groups, out List<Rule> rules, out List<ReportCustomisation> customisations, out List<BriveTor.ASM.BusinessLogic.Objects.Attribute> attributes)
+            out List<RuleGroup> groups, out List<Rule> rules, out List<Objects.ReportCustomisation> customisations, out List<BriveTor.ASM.BusinessLogic.Objects.Attribute> attributes)
         {
             modules = new List<BriveTor.ASM.BusinessLogic.Objects.RuleModule>();
             groups = new List<RuleGroup>();
             rules = new List<Rule>();
-            customisations = new List<ReportCustomisation>();
+            customisations = new List<Objects.ReportCustomisation>();
             attributes = new List<BriveTor.ASM.BusinessLogic.Objects.Attribute>();
 
             using (PermissionsServiceHelper sh = new PermissionsServiceHelper(token))
@@ -275,7 +275,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
                     //update the hash
                     hash = newHash;
 
-                    RuleModule.ReadModulesGroupsRulesCustomisations(sh.Transaction, ref modules, ref groups, ref rules, ref customisations, ref attributes);
+                    RuleModule.ReadModulesGroupsRulesCustomisations(sh.Transaction, out modules, out groups, out rules, out customisations, out attributes);
                 }
 
                 sh.Transaction.CommitTran();

@@ -7,6 +7,7 @@ using System.Text;
 using System.Threading;
 using System.Xml;
 using BriveTor.ASM.BusinessLogic.Service;
+using BriveTor.ASM.Common.WebConfig;
 using Xunit;
 
 namespace LanroNia.Tests.Server
@@ -17,13 +18,15 @@ namespace LanroNia.Tests.Server
     // wrapped as XMLExceptionWrapper wraps it.
     public class WebServicesTests
     {
-        [SkippableFact]
+        [Fact]
         public void LoginReachesAuthoriserAdminAndComesBackAsSoapFaultOfTheDatabaseError()
         {
-            Skip.If(typeof(Config).Assembly.GetType("BriveTor.ASM.BusinessLogic.Service.WebServices.ASMAuthoriser") == null,
-                "ASMAuthoriser is not in the build yet (AuthoriserAdmin waits on 044's ServiceHelper)");
             Version version = typeof(Config).Assembly.GetName().Version;
-            string database = Config.GetDBIdentifiers()[0];
+            // a database the server's web.config lists
+            var databases = new BriveTor.ASM.Common.DBConfigurations(false);
+            databases.Init(LanroNiaDatabasesConfiguration.LoadFromWebConfig(
+                WebConfig.LoadWebConfiguration(Path.Combine(FindRoot(), "056_BriveTorASMBusinessLogicService", "web"))));
+            string database = databases.ConvertToDBConfigs()[0].Identifier;
             string body =
                 "<Login xmlns=\"http://asm-services.example/ASM/\"><username>admin</username><password>secret</password>" +
                 "<db_identifier>" + database + "</db_identifier><ForceLogOff>true</ForceLogOff>" +

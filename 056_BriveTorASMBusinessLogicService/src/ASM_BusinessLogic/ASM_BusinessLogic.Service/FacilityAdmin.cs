@@ -10,6 +10,9 @@ using BriveTor.ASM.Common;
 
 namespace BriveTor.ASM.BusinessLogic.Service
 {
+    using Role = BriveTor.ASM.BusinessLogic.Objects.Role;
+    using ServiceCall = BriveTor.ASM.BusinessLogic.Objects.ServiceCall;
+
     public static class FacilityAdmin
     {
         /// <summary>
@@ -22,8 +25,8 @@ namespace BriveTor.ASM.BusinessLogic.Service
                 List<BriveTor.ASM.BusinessLogic.Objects.Role> lstRoles = new List<BriveTor.ASM.BusinessLogic.Objects.Role>();
 
                 svc.BeginTran(TransactionLengthEnum.Short);
-                BriveTor.ASM.BusinessLogic.Objects.Facility f = new BriveTor.ASM.BusinessLogic.Objects.Facility(svc.Transaction, facility_id);
-                List<Role> roles = f.GetRoles();
+                BriveTor.ASM.BusinessLogic.Facility f = new BriveTor.ASM.BusinessLogic.Facility(svc.Transaction, facility_id);
+                var roles = f.GetRoles();
                 foreach (Role r in roles)
                 {
                     lstRoles.Add(r);
@@ -38,14 +41,14 @@ namespace BriveTor.ASM.BusinessLogic.Service
         /// <summary>
         /// Read the facilitiy details
         /// </summary>
-        public static List<Facility> Read(string token, List<int> ids)
+        public static List<Objects.Facility> Read(string token, List<int> ids)
         {
             using (PermissionsServiceHelper svc = new PermissionsServiceHelper(token))
             {
                 List<BriveTor.ASM.BusinessLogic.Objects.Facility> lst;
 
                 svc.BeginTran(TransactionLengthEnum.Short);
-                lst = new BriveTor.ASM.BusinessLogic.Objects.Facility(svc.Transaction).Read(ids);
+                lst = new BriveTor.ASM.BusinessLogic.Facility(svc.Transaction).Read(ids);
                 svc.CommitTran();
 
                 return lst;
@@ -69,14 +72,14 @@ namespace BriveTor.ASM.BusinessLogic.Service
                     Facility f = null;
                     try
                     {
-                        f = new BriveTor.ASM.BusinessLogic.Objects.Facility(svc.Transaction, i);
+                        f = new BriveTor.ASM.BusinessLogic.Facility(svc.Transaction, i);
                     }
                     catch
                     {
                         invalidIDs.Add(i);
                         continue;
                     }
-                    List<BriveTor.ASM.BusinessLogic.Objects.ServiceCall> services = f.GetServices();
+                    var services = f.GetServices();
                     foreach (ServiceCall s in services)
                     {
                         lstServices.Add(s);

@@ -15,11 +15,11 @@ namespace BriveTor.ASM.BusinessLogic.Service
     {
         #region OS Snapshot Loading
 
-        public static Platform Read(string token)
+        public static Objects.Platform Read(string token)
         {
             using (PermissionsServiceHelper svc = new PermissionsServiceHelper(token))
             {
-                Platform plt;
+                Objects.Platform plt;
 
                 svc.BeginTran(TransactionLengthEnum.Short);
                 plt = Platform.GetPlatformLicensing(svc.Transaction);
@@ -29,11 +29,11 @@ namespace BriveTor.ASM.BusinessLogic.Service
             }
         }
 
-        public static List<OSSnapshot> ReadLoadedSnapshots(string token)
+        public static List<Objects.OSSnapshot> ReadLoadedSnapshots(string token)
         {
             using (PermissionsServiceHelper svc = new PermissionsServiceHelper(token))
             {
-                List<OSSnapshot> lst;
+                List<Objects.OSSnapshot> lst;
 
                 svc.BeginTran(TransactionLengthEnum.Short);
                 lst = Platform.ReadLoadedSnapshots(svc.Transaction);

@@ -8,26 +8,26 @@ namespace BriveTor.ASM.BusinessLogic.Service
 {
     public static class ProcessingTaskAdmin
     {
-        public static List<ProcessingTask> Read(string token, List<int> ids)
+        public static List<Objects.ProcessingTask> Read(string token, List<int> ids)
         {
             using (PermissionsServiceHelper svc = new PermissionsServiceHelper(token))
             {
 
                 svc.Transaction.BeginTran(TransactionLengthEnum.Short);
-                List<ProcessingTask> lsttasks = ProcessingTaskEx.ReadTasks(svc.Transaction, ids);
+                List<Objects.ProcessingTask> lsttasks = ProcessingTaskEx.ReadTasks(svc.Transaction, ids);
                 svc.Transaction.CommitTran();
 
                 return lsttasks;
             }
         }
 
-        public static List<ProcessingTask> GetFailedTasks(string token)
+        public static List<Objects.ProcessingTask> GetFailedTasks(string token)
         {
             using (PermissionsServiceHelper svc = new PermissionsServiceHelper(token))
             {
 
                 svc.Transaction.BeginTran(TransactionLengthEnum.Short);
-                List<ProcessingTask> lsttasks = ProcessingTask.GetFailedTasks(svc.Transaction);
+                List<Objects.ProcessingTask> lsttasks = ProcessingTask.GetFailedTasks(svc.Transaction);
                 svc.Transaction.CommitTran();
 
                 return lsttasks;

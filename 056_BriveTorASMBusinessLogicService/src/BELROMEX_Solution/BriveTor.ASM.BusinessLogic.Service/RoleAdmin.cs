@@ -5,6 +5,10 @@ using BriveTor.ASM.BusinessLogic.Objects;
 
 namespace BriveTor.ASM.BusinessLogic.Service
 {
+    using User = BriveTor.ASM.BusinessLogic.Objects.User;
+    using Role = BriveTor.ASM.BusinessLogic.Objects.Role;
+    using Facility = BriveTor.ASM.BusinessLogic.Objects.Facility;
+
     public static class RoleAdmin
     {
         public static List<User> ReadUsers(string token, Int32 role_id)
@@ -15,9 +19,9 @@ namespace BriveTor.ASM.BusinessLogic.Service
 
                 List<User> users = new List<User>();
 
-                List<DataLayer.EntityLayer.User> userEntities = new DataLayer.EntityLayer.Role(helper.Transaction, role_id).GetUsers();
+                List<BusinessLogic.User> userEntities = new BusinessLogic.Role(helper.Transaction, role_id).GetUsers();
 
-                foreach (DataLayer.EntityLayer.User entity in userEntities)
+                foreach (BusinessLogic.User entity in userEntities)
                 {
                     users.Add((User)entity);
                 }
@@ -36,9 +40,9 @@ namespace BriveTor.ASM.BusinessLogic.Service
 
                 List<Facility> facilities = new List<Facility>();
 
-                List<DataLayer.EntityLayer.Facility> facilityEntities = new DataLayer.EntityLayer.Role(helper.Transaction, role_id).GetFacilities();
+                List<BusinessLogic.Facility> facilityEntities = new BusinessLogic.Role(helper.Transaction, role_id).GetFacilities();
 
-                foreach (DataLayer.EntityLayer.Facility entity in facilityEntities)
+                foreach (BusinessLogic.Facility entity in facilityEntities)
                 {
                     facilities.Add((Facility)entity);
                 }
@@ -55,7 +59,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 helper.BeginTran();
                 
-                DataLayer.EntityLayer.Role role = new DataLayer.EntityLayer.Role(helper.Transaction, role_id);
+                BusinessLogic.Role role = new BusinessLogic.Role(helper.Transaction, role_id);
 
                 role.AddFacilities(facility_ids);
 
@@ -70,7 +74,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 helper.BeginTran();
 
-                DataLayer.EntityLayer.Role role = new DataLayer.EntityLayer.Role(helper.Transaction, role_id);
+                BusinessLogic.Role role = new BusinessLogic.Role(helper.Transaction, role_id);
 
                 role.RemoveFacilities(facility_ids);
 
@@ -84,7 +88,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 helper.BeginTran();
 
-                DataLayer.EntityLayer.Role entity = new DataLayer.EntityLayer.Role(helper.Transaction);
+                BusinessLogic.Role entity = new BusinessLogic.Role(helper.Transaction);
 
                 BriveTor.ASM.Common.Exceptions.BatchExceptions exceptions = new BriveTor.ASM.Common.Exceptions.BatchExceptions("Failed to create some roles");
 
@@ -116,7 +120,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 helper.BeginTran();
 
-                String str_roleHash = DataLayer.EntityLayer.Role.Hash(helper.Transaction);
+                String str_roleHash = BusinessLogic.Role.Hash(helper.Transaction);
 
                 helper.CommitTran();
 
@@ -130,7 +134,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 helper.BeginTran();
 
-                List<Role> roles = new DataLayer.EntityLayer.Role(helper.Transaction).Read(ids);
+                List<Role> roles = new BusinessLogic.Role(helper.Transaction).Read(ids);
 
                 helper.CommitTran();
 
@@ -144,7 +148,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 helper.BeginTran();
 
-                new DataLayer.EntityLayer.Role(helper.Transaction).Update(roles);
+                new BusinessLogic.Role(helper.Transaction).Update(roles);
 
                 helper.CommitTran();
             }
@@ -156,7 +160,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 helper.BeginTran();
 
-                new DataLayer.EntityLayer.Role(helper.Transaction).Delete(ids);
+                new BusinessLogic.Role(helper.Transaction).Delete(ids);
 
                 helper.CommitTran();
             }

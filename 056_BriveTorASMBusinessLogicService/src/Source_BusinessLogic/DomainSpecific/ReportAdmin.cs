@@ -6,6 +6,7 @@ using BriveTor.ASM.DataLayer;
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.BusinessLogic.Objects;
 using ForwardPathSharedOutput;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 namespace BriveTor.ASM.BusinessLogic.Service
 {
@@ -37,7 +38,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
         {
             using (PermissionsServiceHelper helper = new PermissionsServiceHelper(token))
             {
-                return ReportExtractor.RegenerateReportingRepository(helper);
+                return BusinessLogic.ReportExtractor.RegenerateReportingRepository(helper);
             }
         }
 
@@ -50,7 +51,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
         {
             using (PermissionsServiceHelper helper = new PermissionsServiceHelper(token))
             {
-                return ReportExtractor.RegenerateReportingRepository(helper, moduleIds);
+                return BusinessLogic.ReportExtractor.RegenerateReportingRepository(helper, moduleIds);
             }
         }
 
@@ -86,7 +87,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
         {
             using (PermissionsServiceHelper helper = new PermissionsServiceHelper(token))
             {
-                helper.BeginTran(Transaction.TransactionLengthEnum.long_running);
+                helper.BeginTran(Transaction.TransactionLengthEnum.Long);
 
                 ReportingRepository repos = new ReportingRepository();
                 repos.ValidateRepository(helper.Transaction, false);
@@ -190,7 +191,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
 
                 System.Data.DataTable result = new System.Data.DataTable();
                 ForwardPath fwObject = new ForwardPath();
-                result = fwObject.CacheImageData(helper.Transaction);
+                result = fwObject.CacheImageData(helper.Transaction, null);
 
                 helper.CommitTran();
                 return result;
@@ -205,7 +206,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
 
                 System.Data.DataTable result = new System.Data.DataTable();
                 ForwardPath fwObject = new ForwardPath();
-                result = fwObject.CachePreImageData(helper.Transaction);
+                result = fwObject.CachePreImageData(helper.Transaction, null);
 
                 helper.CommitTran();
                 return result;
@@ -342,11 +343,11 @@ namespace BriveTor.ASM.BusinessLogic.Service
         {
             using (PermissionsServiceHelper helper = new PermissionsServiceHelper(token))
             {
-                helper.BeginTran(Transaction.TransactionLengthEnum.long_running);
+                helper.BeginTran(Transaction.TransactionLengthEnum.Long);
                 User user = new AuthenticatedUser().GetUser(helper.Transaction);
                 ReportingRepositoryAdmin repos = new ReportingRepositoryAdmin(helper.Transaction, user);
                 List<int> app_ids = new List<int>(app_sids);
-                repos.RefreshDueToApplicationChange(app_ids, ReportingRepositoryAdmin.ReportQueries.All, null);
+                repos.RefreshDueToApplicationChange(app_ids, ReportingRepositoryAdmin.ReportQueries.AllReports, null);
                 helper.CommitTran();
             }
         }

@@ -14,7 +14,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             using (PermissionsServiceHelper sh = new PermissionsServiceHelper(token))
             {
                 sh.BeginTran();
-                DataLayer.BusinessLogic.Attribute bll = new DataLayer.BusinessLogic.Attribute(sh.Transaction);
+                BusinessLogic.Attribute bll = new BusinessLogic.Attribute(sh.Transaction);
 
                 var ints = new List<int>();
                 var exs = new BatchExceptions("Failed to create some attributes");
@@ -43,7 +43,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.BeginTran();
 
-                var bll = new DataLayer.BusinessLogic.Attribute(sh.Transaction);
+                var bll = new BusinessLogic.Attribute(sh.Transaction);
 
                 var retVal = 0;
                 var exs = new BatchExceptions("Failed to create some attributes");
@@ -72,7 +72,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 var attributes = new List<SingleAttribute>();
                 sh.BeginTran();
-                var bll = new DataLayer.BusinessLogic.Attribute(sh.Transaction);
+                var bll = new BusinessLogic.Attribute(sh.Transaction);
                 attributes = bll.GetAllAttributes();
                 sh.CommitTran();
                 return attributes;
@@ -85,7 +85,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.BeginTran();
 
-                DataLayer.BusinessLogic.Attribute bll = new DataLayer.BusinessLogic.Attribute(sh.Transaction);
+                BusinessLogic.Attribute bll = new BusinessLogic.Attribute(sh.Transaction);
 
                 return bll.Read(entityType, ids); ;
             }
@@ -98,7 +98,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.BeginTran();
 
-                var bll = new DataLayer.BusinessLogic.Attribute(sh.Transaction);
+                var bll = new BusinessLogic.Attribute(sh.Transaction);
                 pickListName = bll.AddSingleAttribute(attrib);
 
                 sh.CommitTran();
@@ -113,7 +113,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.BeginTran();
 
-                var bll = new DataLayer.BusinessLogic.Attribute(sh.Transaction);
+                var bll = new BusinessLogic.Attribute(sh.Transaction);
                 bll.UpdateSingleAttribute(updatedattrib);
 
                 sh.CommitTran();
@@ -127,7 +127,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.BeginTran();
 
-                var bll = new DataLayer.BusinessLogic.Attribute(sh.Transaction);
+                var bll = new BusinessLogic.Attribute(sh.Transaction);
                 bll.DeleteAttribute(unique_identifier);
 
                 sh.CommitTran();
@@ -141,7 +141,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.BeginTran();
 
-                var bll = new DataLayer.BusinessLogic.Attribute(sh.Transaction);
+                var bll = new BusinessLogic.Attribute(sh.Transaction);
                 bll.SetSingleAttributeValue(attvalue);
 
                 sh.CommitTran();
@@ -155,7 +155,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.BeginTran();
 
-                var bll = new DataLayer.BusinessLogic.Attribute(sh.Transaction);
+                var bll = new BusinessLogic.Attribute(sh.Transaction);
                 bll.DeleteSingleAttributeValue(attvalue);
 
                 sh.CommitTran();
@@ -170,7 +170,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.BeginTran();
 
-                var bll = new DataLayer.BusinessLogic.Attribute(sh.Transaction);
+                var bll = new BusinessLogic.Attribute(sh.Transaction);
                 attribs = bll.GetAttributesForApplication(sticky_app_id);
 
                 sh.CommitTran();
@@ -186,7 +186,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.BeginTran();
 
-                var bll = new DataLayer.BusinessLogic.Attribute(sh.Transaction);
+                var bll = new BusinessLogic.Attribute(sh.Transaction);
                 attribvals = bll.GetAttributeValuesForApplication(sticky_app_id);
 
                 sh.CommitTran();
@@ -201,7 +201,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.BeginTran();
 
-                var bll = new DataLayer.BusinessLogic.Attribute(sh.Transaction);
+                var bll = new BusinessLogic.Attribute(sh.Transaction);
                 retval = bll.CreateAttributeList(name, description);
                 
 
@@ -216,7 +216,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.BeginTran();
 
-                var bll = new DataLayer.BusinessLogic.Attribute(sh.Transaction);
+                var bll = new BusinessLogic.Attribute(sh.Transaction);
                 bll.UpdateAttributeList(picklistid, newname, newdescription);
 
 
@@ -230,7 +230,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.BeginTran();
 
-                var bll = new DataLayer.BusinessLogic.Attribute(sh.Transaction);
+                var bll = new BusinessLogic.Attribute(sh.Transaction);
                 bll.DeleteAttributeList(picklistid);
 
 
@@ -245,7 +245,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.BeginTran();
 
-                var bll = new DataLayer.BusinessLogic.Attribute(sh.Transaction);
+                var bll = new BusinessLogic.Attribute(sh.Transaction);
                 retvals = bll.GetAttributeLists();
 
 
@@ -261,7 +261,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.BeginTran();
 
-                var bll = new DataLayer.BusinessLogic.Attribute(sh.Transaction);
+                var bll = new BusinessLogic.Attribute(sh.Transaction);
                 retval = bll.AddAttributeListItem(picklistid, value);
 
 
@@ -277,7 +277,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.BeginTran();
 
-                var bll = new DataLayer.BusinessLogic.Attribute(sh.Transaction);
+                var bll = new BusinessLogic.Attribute(sh.Transaction);
                 bll.UpdateAttributeListItem(pickvalueid, newvalue);
 
 
@@ -291,7 +291,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.BeginTran();
 
-                var bll = new DataLayer.BusinessLogic.Attribute(sh.Transaction);
+                var bll = new BusinessLogic.Attribute(sh.Transaction);
                 bll.DeleteAttributeListItem(pickvalueid);
 
                 sh.CommitTran();
@@ -305,7 +305,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.BeginTran();
 
-                var bll = new DataLayer.BusinessLogic.Attribute(sh.Transaction);
+                var bll = new BusinessLogic.Attribute(sh.Transaction);
                 retvals = bll.GetAttributeListValues(picklistid);
                 
 
@@ -320,7 +320,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.BeginTran();
 
-                var bll = new DataLayer.BusinessLogic.Attribute(sh.Transaction);
+                var bll = new BusinessLogic.Attribute(sh.Transaction);
                 bll.AssignPickList(pick_list_id, attribute_unique_identifier);
                 
                 sh.CommitTran();
@@ -337,7 +337,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.BeginTran();
 
-                DataLayer.BusinessLogic.Attribute bll = new DataLayer.BusinessLogic.Attribute(sh.Transaction);
+                BusinessLogic.Attribute bll = new BusinessLogic.Attribute(sh.Transaction);
 
                 List<Objects.Attribute> list = bll.Read(EntityType);
 
@@ -351,7 +351,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.BeginTran();
 
-                DataLayer.BusinessLogic.Attribute bll = new DataLayer.BusinessLogic.Attribute(sh.Transaction);
+                BusinessLogic.Attribute bll = new BusinessLogic.Attribute(sh.Transaction);
                 
                 var reads = bll.ReadAttributesBySystemId(entityType, entityIdentifiers);
 
@@ -365,7 +365,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.BeginTran();
 
-                DataLayer.BusinessLogic.Attribute bll = new DataLayer.BusinessLogic.Attribute(sh.Transaction);
+                BusinessLogic.Attribute bll = new BusinessLogic.Attribute(sh.Transaction);
 
                 List<string> list = bll.ReadAllEntityTypes();
 
@@ -385,7 +385,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             using (sh)
             {
                 sh.BeginTran();
-                DataLayer.BusinessLogic.Attribute bll = new DataLayer.BusinessLogic.Attribute(sh.Transaction);
+                BusinessLogic.Attribute bll = new BusinessLogic.Attribute(sh.Transaction);
                 
                 foreach (Objects.Attribute attrib in attribs)
                 {
@@ -399,9 +399,9 @@ namespace BriveTor.ASM.BusinessLogic.Service
 
         public static int[] Delete(string token, string entityType, List<int> attribute_ids)
         {
-            using (BriveTor.ASM.Common.BusinessLogic.Transaction t = BriveTor.ASM.Common.BusinessLogic.TransactionFactory.Create(token , BriveTor.ASM.Common.BusinessLogic.Transaction.TransactionLengthEnum.Short))
+            using (BriveTor.ASM.Common.BusinessLogic.Transaction t = BriveTor.ASM.BusinessLogic.TransactionFactory.Create(token , BriveTor.ASM.Common.BusinessLogic.Transaction.TransactionLengthEnum.Short))
             {
-                BriveTor.ASM.DataLayer.BusinessLogic.Attribute bll = new BriveTor.ASM.DataLayer.BusinessLogic.Attribute(t);
+                BriveTor.ASM.BusinessLogic.Attribute bll = new BriveTor.ASM.BusinessLogic.Attribute(t);
 
                 var exs = new BriveTor.ASM.Common.Exceptions.BatchExceptions("Failed to delete some attributes");
                 foreach (int attribId in attribute_ids)
@@ -424,9 +424,9 @@ namespace BriveTor.ASM.BusinessLogic.Service
         public static int[] Delete(string token, string entityType, string attributeName)
         {
             var retVal = new int[1];
-            using (BriveTor.ASM.Common.BusinessLogic.Transaction t = BriveTor.ASM.Common.BusinessLogic.TransactionFactory.Create(token , BriveTor.ASM.Common.BusinessLogic.Transaction.TransactionLengthEnum.Short))
+            using (BriveTor.ASM.Common.BusinessLogic.Transaction t = BriveTor.ASM.BusinessLogic.TransactionFactory.Create(token , BriveTor.ASM.Common.BusinessLogic.Transaction.TransactionLengthEnum.Short))
             {
-                BriveTor.ASM.DataLayer.BusinessLogic.Attribute bll = new BriveTor.ASM.DataLayer.BusinessLogic.Attribute(t);
+                BriveTor.ASM.BusinessLogic.Attribute bll = new BriveTor.ASM.BusinessLogic.Attribute(t);
 
                 var exs = new BriveTor.ASM.Common.Exceptions.BatchExceptions("Failed to delete some attributes");
                 try
@@ -446,9 +446,9 @@ namespace BriveTor.ASM.BusinessLogic.Service
 
         public static bool Delete(string token, string entityType, int entityId, string attributeName, string attributeIdentifier)
         {
-            using (BriveTor.ASM.Common.BusinessLogic.Transaction t = BriveTor.ASM.Common.BusinessLogic.TransactionFactory.Create(token, BriveTor.ASM.Common.BusinessLogic.Transaction.TransactionLengthEnum.Short))
+            using (BriveTor.ASM.Common.BusinessLogic.Transaction t = BriveTor.ASM.BusinessLogic.TransactionFactory.Create(token, BriveTor.ASM.Common.BusinessLogic.Transaction.TransactionLengthEnum.Short))
             {
-                BriveTor.ASM.DataLayer.BusinessLogic.Attribute bll = new BriveTor.ASM.DataLayer.BusinessLogic.Attribute(t);
+                BriveTor.ASM.BusinessLogic.Attribute bll = new BriveTor.ASM.BusinessLogic.Attribute(t);
 
                 try
                 {
@@ -476,7 +476,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.BeginTran();
 
-                var bll = new DataLayer.BusinessLogic.Attribute(sh.Transaction);
+                var bll = new BusinessLogic.Attribute(sh.Transaction);
                 ret = bll.GetAllAttributePickLists();
 
                 sh.CommitTran();
@@ -490,7 +490,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.BeginTran();
 
-                var bll = new DataLayer.BusinessLogic.Attribute(sh.Transaction);
+                var bll = new BusinessLogic.Attribute(sh.Transaction);
                 bll.SetAttributeListValueOrder(value_id, new_order);
 
                 sh.CommitTran();
@@ -503,7 +503,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.BeginTran();
 
-                var bll = new DataLayer.BusinessLogic.Attribute(sh.Transaction);
+                var bll = new BusinessLogic.Attribute(sh.Transaction);
                 bll.SetSingleAttributeValueInBulk(value, app_ids);
 
                 sh.CommitTran();
@@ -525,7 +525,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.BeginTran();
 
-                var bll = new DataLayer.BusinessLogic.Attribute(sh.Transaction);
+                var bll = new BusinessLogic.Attribute(sh.Transaction);
                 bll.SetSingleAttributeValuesInBulk(values,appSIDs );
 
                 sh.CommitTran();

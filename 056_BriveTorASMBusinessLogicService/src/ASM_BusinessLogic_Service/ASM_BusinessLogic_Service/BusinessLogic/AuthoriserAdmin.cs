@@ -46,7 +46,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.BeginTran();
 
-                DataLayer.BusinessLogic.Authoriser bll = new DataLayer.BusinessLogic.Authoriser(sh.Transaction);
+                BusinessLogic.Authoriser bll = new BusinessLogic.Authoriser(sh.Transaction);
 
                 lr.Token = bll.Login(username, password, ForceLogOff);
 
@@ -75,7 +75,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.Transaction.BeginTran();
 
-                DataLayer.BusinessLogic.Authoriser bll = new DataLayer.BusinessLogic.Authoriser(sh.Transaction);
+                BusinessLogic.Authoriser bll = new BusinessLogic.Authoriser(sh.Transaction);
 
                 bll.LogOff(Username);
 

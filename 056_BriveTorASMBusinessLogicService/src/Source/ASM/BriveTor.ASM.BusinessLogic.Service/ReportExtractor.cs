@@ -19,10 +19,15 @@ using BriveTor.ASM.Common.Extensions;
 using BriveTor.ASM.Common.Tuples.Generic;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.DataLayer.EntityLayer;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 
 namespace BriveTor.ASM.BusinessLogic.Service
 {
+    using ApplicationCompatibility = BriveTor.ASM.BusinessLogic.Objects.ApplicationCompatibility;
+    using Report = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.Report;
+    using RuleModule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleModule;
+
     /// <summary>Provides services for extracting report data</summary>
     public static class ReportExtractor
     {

@@ -10,6 +10,7 @@ using BriveTor.ASM.DataLayer.StoredProcedure;
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.BusinessLogic.Objects;
 using static BriveTor.ASM.Common.BusinessLogic.Transaction;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 
 namespace BriveTor.ASM.BusinessLogic.Service
 {
@@ -47,7 +48,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
 
                 if (!is_up_to_date)
                     ret = app.Read(
-                        ApplicationId.BuildListFromInts(sticky_ids)
+                        ApplicationId.BuildListFromInts(sticky_ids, false)
                     );
                 // end Core application calls - return required
 
@@ -131,7 +132,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
                 // Core application calls
                 ret = Application.DeleteInProcessingTask(
                     sh.Transaction,
-                    ApplicationId.BuildListFromInts(sticky_ids),
+                    ApplicationId.BuildListFromInts(sticky_ids, false),
                     token
                 );
                 // end Core application calls - return required
@@ -248,7 +249,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
 
                 // Core application calls
                 var app = new Application(sh.Transaction);
-                pt = app.LoadICE(new ApplicationId(app_id), profile_name, profile_desc, profileXml, token);
+                pt = app.LoadICE(new ApplicationId((StickyApplicationId)app_id), profile_name, profile_desc, profileXml, token);
                 // end Core application calls - return required
 
                 sh.CommitTran();
@@ -427,7 +428,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.BeginTran(TransactionLengthEnum.Short);
 
-                var app = new Application(sh.Transaction, new ApplicationId(sticky_app_id));
+                var app = new Application(sh.Transaction, new ApplicationId((StickyApplicationId)sticky_app_id));
                 app.AttachExtraData(sh.Transaction, identifier, context, src_path, data);
 
                 sh.CommitTran();

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.DataLayer.StoredProcedure;
 using BriveTor.ASM.Common.BusinessLogic;
+using static BriveTor.ASM.Common.BusinessLogic.Transaction;
 
 namespace BriveTor.ASM.BusinessLogic.Service
 {

@@ -34,7 +34,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
         {
             using (PermissionsServiceHelper sh = new PermissionsServiceHelper(token))
             {
-                sh.BeginTran(BusinessLogic.Transaction.TransactionLengthEnum.Short);
+                sh.BeginTran(Common.BusinessLogic.Transaction.TransactionLengthEnum.Short);
 
                 List<BriveTor.ASM.BusinessLogic.ExternDataSource> ls_eds = BusinessLogic.ExternDataSource.Read(sh.Transaction, data_source_id, null);
                 List<BriveTor.ASM.BusinessLogic.Objects.ExternDataSource> ls_data_source = new List<BriveTor.ASM.BusinessLogic.Objects.ExternDataSource>();
@@ -53,7 +53,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
         {
             using (PermissionsServiceHelper sh = new PermissionsServiceHelper(token))
             {
-                sh.BeginTran(BusinessLogic.Transaction.TransactionLengthEnum.Short);
+                sh.BeginTran(Common.BusinessLogic.Transaction.TransactionLengthEnum.Short);
                 //Create an empty List for code level data source object
                 List<BriveTor.ASM.BusinessLogic.Objects.ExternDataSource> ls_data_source = new List<BriveTor.ASM.BusinessLogic.Objects.ExternDataSource>();
                 //read all the data source
@@ -77,7 +77,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
         {
             using (PermissionsServiceHelper sh = new PermissionsServiceHelper(token))
             {
-                sh.BeginTran(BusinessLogic.Transaction.TransactionLengthEnum.Short);
+                sh.BeginTran(Common.BusinessLogic.Transaction.TransactionLengthEnum.Short);
                 sh.CommitTran();
             }
             return true;
@@ -220,7 +220,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
                 List<int> git_st_ids = new List<int>();
                 List<BriveTor.ASM.Common.BusinessLogic.TransientApplicationId> lst_idsT = new List<BriveTor.ASM.Common.BusinessLogic.TransientApplicationId>();
 
-                sh.BeginTran(BusinessLogic.Transaction.TransactionLengthEnum.Short);
+                sh.BeginTran(Common.BusinessLogic.Transaction.TransactionLengthEnum.Short);
 
                 asm_sticky_application[] atat = asm_sticky_application.RetrieveAll(sh.Transaction);
                 foreach (asm_sticky_application applIdoj in atat)

@@ -18,7 +18,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
         {
             using (PermissionsServiceHelper sh = new PermissionsServiceHelper(token))
             {
-                sh.BeginTran(BusinessLogic.Transaction.TransactionLengthEnum.Short);
+                sh.BeginTran(Common.BusinessLogic.Transaction.TransactionLengthEnum.Short);
                 List<Objects.Fingerprint> lst = Fingerprint.GetAllFingerprints(sh.Transaction);
                 sh.CommitTran();
                 return lst;
@@ -34,7 +34,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
         {
             using (PermissionsServiceHelper sh = new PermissionsServiceHelper(token))
             {
-                sh.Transaction.BeginTran(Transaction.TransactionLengthEnum.Short);
+                sh.Transaction.BeginTran(Common.BusinessLogic.Transaction.TransactionLengthEnum.Short);
                 bool bEnabled = Fingerprint.GetFingerprintOverrideEnabled(sh.Transaction);
                 sh.Transaction.CommitTran();
 
@@ -51,7 +51,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
         {
             using (PermissionsServiceHelper sh = new PermissionsServiceHelper(token))
             {
-                sh.Transaction.BeginTran(Transaction.TransactionLengthEnum.Short);
+                sh.Transaction.BeginTran(Common.BusinessLogic.Transaction.TransactionLengthEnum.Short);
                 Fingerprint.SetFingerprintOverrideEnabled(sh.Transaction, bEnabled);
                 sh.Transaction.CommitTran();
             }
@@ -66,7 +66,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
         {
             using (PermissionsServiceHelper sh = new PermissionsServiceHelper(token))
             {
-                sh.BeginTran(BusinessLogic.Transaction.TransactionLengthEnum.Short);
+                sh.BeginTran(Common.BusinessLogic.Transaction.TransactionLengthEnum.Short);
                 List<Objects.Fingerprint> lst = Fingerprint.GetUnresolvedFingerprints(sh.Transaction);
                 sh.CommitTran();
                 return lst;
@@ -83,7 +83,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
         {
             using (PermissionsServiceHelper sh = new PermissionsServiceHelper(token))
             {
-                sh.BeginTran(BusinessLogic.Transaction.TransactionLengthEnum.Short);
+                sh.BeginTran(Common.BusinessLogic.Transaction.TransactionLengthEnum.Short);
                 List<Objects.Fingerprint> lst = Fingerprint.GetPossibleFingerprints(sh.Transaction, unresolved_fingerprint);
                 sh.CommitTran();
                 return lst;
@@ -100,7 +100,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
         {
             using (PermissionsServiceHelper sh = new PermissionsServiceHelper(token))
             {
-                sh.BeginTran(BusinessLogic.Transaction.TransactionLengthEnum.Short);
+                sh.BeginTran(Common.BusinessLogic.Transaction.TransactionLengthEnum.Short);
                 Fingerprint.ResolveFingerprint(sh.Transaction, unresolved_id, existing_id);
                 sh.CommitTran();
             }
@@ -116,7 +116,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
         {
             using (PermissionsServiceHelper sh = new PermissionsServiceHelper(token))
             {
-                sh.BeginTran(BusinessLogic.Transaction.TransactionLengthEnum.Short);
+                sh.BeginTran(Common.BusinessLogic.Transaction.TransactionLengthEnum.Short);
                 bool bRetVal = Fingerprint.Delete(sh.Transaction, fingerprint_ids);
                 sh.CommitTran();
                 return bRetVal;
@@ -132,7 +132,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
         {
             using (PermissionsServiceHelper sh = new PermissionsServiceHelper(token))
             {
-                sh.BeginTran(BusinessLogic.Transaction.TransactionLengthEnum.Short);
+                sh.BeginTran(Common.BusinessLogic.Transaction.TransactionLengthEnum.Short);
                 Fingerprint.NewApplications(sh.Transaction, fingerprint_ids);
                 sh.CommitTran();
             }

@@ -20,7 +20,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
         {
             using (PermissionsServiceHelper sh = new PermissionsServiceHelper(token))
             {
-                sh.BeginTran(BusinessLogic.Transaction.TransactionLengthEnum.Short);
+                sh.BeginTran(Common.BusinessLogic.Transaction.TransactionLengthEnum.Short);
                 List<Objects.Lock> locks = Lock.Read(sh.Transaction, ids);
                 sh.CommitTran();
 
@@ -46,7 +46,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
         {
             using (PermissionsServiceHelper sh = new PermissionsServiceHelper(token))
             {
-                sh.BeginTran(BusinessLogic.Transaction.TransactionLengthEnum.Short);
+                sh.BeginTran(Common.BusinessLogic.Transaction.TransactionLengthEnum.Short);
                 List<Objects.Lock> locks = Lock.ReadWithFilter(sh.Transaction, item, item_id, login, acquired_after, still_locked);
                 sh.CommitTran();
 
@@ -63,7 +63,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
         {
             using (PermissionsServiceHelper sh = new PermissionsServiceHelper(token))
             {
-                sh.BeginTran(BusinessLogic.Transaction.TransactionLengthEnum.Short);
+                sh.BeginTran(Common.BusinessLogic.Transaction.TransactionLengthEnum.Short);
 
                 BatchExceptions exceptions = new BatchExceptions("Failed to release the specified locks");
                 foreach (int lock_id in ids)
