@@ -72,6 +72,20 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
         }
 
         [WebMethod]
+        public int LoadZipped3(string token, string src_file, string original_src_file, bool src_is_signed, BriveTor.ASM.Common.XmlBinaryChunkerIn gzipped_known_msi_tables, BriveTor.ASM.Common.XmlBinaryChunkerIn gzipped_unknown_msi_tables, bool replace_existing, string import_errors, bool src_was_cached_msi, bool src_from_vm, bool loaded_msi_was_input_file, bool isWebApplication, string guid_identifier, long? installation_id, Objects.AttributeValue[] attributes)
+        {
+            try
+            {
+                return ApplicationAdmin.LoadEx(token, src_file, original_src_file, src_is_signed, gzipped_known_msi_tables.Stream, gzipped_unknown_msi_tables.Stream, replace_existing, import_errors, src_was_cached_msi, src_from_vm, loaded_msi_was_input_file, isWebApplication, guid_identifier, installation_id, attributes);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
+        }
+
+        [WebMethod]
         public void RefreshUnanalysedApplicationImageCombinations(string token)
         {
             try
