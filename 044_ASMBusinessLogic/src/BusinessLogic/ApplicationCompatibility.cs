@@ -110,15 +110,15 @@ namespace BriveTor.ASM.BusinessLogic
             if (deleted == null)
                 throw new BriveTor.ASM.Common.Exceptions.EntityNotFound("The compatibility entry has no status with id: " + status_id);
 
+            if (DELEntity.compatibility_status_id == status_id)
+            {
+                asm_compatibility_comment latest = comments.Where(c => c != deleted).OrderBy(c => c.created).LastOrDefault();
+                if (latest == null)
+                    DELEntity.Delete(Transaction);
+                else
+                    Choose(latest.compatibility_comment_id, false);
+            }
             deleted.Delete(Transaction);
-            if (DELEntity.compatibility_status_id != status_id)
-                return;
-
-            asm_compatibility_comment latest = comments.Where(c => c != deleted).OrderBy(c => c.created).LastOrDefault();
-            if (latest == null)
-                DELEntity.Delete(Transaction);
-            else
-                Choose(latest.compatibility_comment_id, false);
         }
 
         private asm_compatibility_comment[] ReadComments()
