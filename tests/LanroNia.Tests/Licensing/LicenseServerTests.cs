@@ -171,6 +171,20 @@ namespace LanroNia.Tests.Licensing
         }
 
         [Fact]
+        public void LicensesAreBoundToTheServersInstallationId()
+        {
+            // the installation id the admin GUI shows, from this machine's BIOS version and machine SID
+            string install_id = new LicenseManagerClient("127.0.0.1", _port.ToString()).MachineId;
+            var lockdown = (IServerLockdown)Activator.CreateInstance(Type.GetType(new LicenseFile().ServerLockdownProviderType + ", LanroNia"));
+            Assert.Null(lockdown.GetInstallIDErrors(install_id));
+
+            byte[] other_machine = Convert.FromBase64String(install_id + "==");
+            other_machine[15] ^= 0xff;
+            string refused = lockdown.GetInstallIDErrors(Convert.ToBase64String(other_machine).Replace("=", ""));
+            Assert.Equal("The provided Install ID does not match the License Server's Install ID - 1", refused);
+        }
+
+        [Fact]
         public void UnreachableServerIsReportedAndNotRetriedAtOnce()
         {
             int closed_port = LicenseServerFixture.FreePort();
