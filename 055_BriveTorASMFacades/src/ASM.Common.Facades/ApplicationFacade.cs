@@ -15,10 +15,11 @@ using BriveTor.ASM.Common.Extensions;
 using BriveTor.ASM.Common.WebServices;
 using Application = BriveTor.ASM.Common.WebServices.Application;
 using Service = BriveTor.ASM.Common.WebServices;
-using Properties = BriveTor.ASM.Common.Properties;
 
 namespace BriveTor.ASM.Facades
 {
+    using Properties = BriveTor.ASM.Common.Properties;
+
     public class ApplicationFacade : BaseFacade
     {
         public static bool GroupsInvalidated
@@ -614,7 +615,7 @@ namespace BriveTor.ASM.Facades
             foreach (var name in path_split)
             {
                 //Fetch the groups
-                groups = GetAllChildGroups(ApplicationGroupType.Normal, parent);
+                groups = GetAllChildGroups(ApplicationGroupType.Group, parent);
 
                 //Look for our group by name
                 matches = from c in groups where c.Name == name select c;
@@ -626,7 +627,7 @@ namespace BriveTor.ASM.Facades
                         {
                             ParentID = parent,
                             Name = name,
-                            GroupType = ApplicationGroupType.Normal,
+                            GroupType = ApplicationGroupType.Group,
                             Description = string.Empty
                         };
                     ret = CreateNewGroup(newGroup);
@@ -662,7 +663,7 @@ namespace BriveTor.ASM.Facades
             foreach (var gname in path_split)
             {
                 //Fetch the groups
-                groups = GetAllChildGroups(ApplicationGroupType.Normal, parent);
+                groups = GetAllChildGroups(ApplicationGroupType.Group, parent);
 
                 //Look for our group by name
                 matches = from c in groups where c.Name == gname select c;
@@ -737,7 +738,7 @@ namespace BriveTor.ASM.Facades
             {
                 bool notsupported = new bool();
                 string empty = string.Empty;
-                var applicationArray = WebServiceFactory.ASMApplication.Read(UserProfile.Session, appIds.ToArray(), ref empty, ref notsupported);
+                var applicationArray = WebServiceFactory.ASMApplication.Read(UserProfile.Session, appIds.ToArray(), ref empty, out notsupported);
                 if (applicationArray != null)
                 {
                     var apps = applicationArray.ToList();
@@ -815,7 +816,7 @@ namespace BriveTor.ASM.Facades
                 bool notsupported = new bool();
                 string empty = "";
 
-                var applicationArray = WebServiceFactory.ASMApplication.Read(UserProfile.Session, new[] {appId}, ref empty, ref notsupported);
+                var applicationArray = WebServiceFactory.ASMApplication.Read(UserProfile.Session, new[] {appId}, ref empty, out notsupported);
 
                 var app = applicationArray[0];
                 if (app != null)
@@ -860,7 +861,7 @@ namespace BriveTor.ASM.Facades
                     }
 
                     var apps =
-                        WebServiceFactory.ASMApplication.EndReadApplicationAliases(ret, ref _app_hash, out is_up_to_date);
+                        WebServiceFactory.ASMApplication.EndReadApplicationAliases(ret, out _app_hash, out is_up_to_date);
 
                     if (!is_up_to_date)
                     {
@@ -964,7 +965,7 @@ namespace BriveTor.ASM.Facades
         /// </summary>
         public static string GetGroupsStringRepresentation(List<int> groupIds)
         {
-            var groups = GetAllGroups(ApplicationGroupType.Normal);
+            var groups = GetAllGroups(ApplicationGroupType.Group);
             var checkedGroups = from g in groups where groupIds.Contains(g.Id) select g.Name;
             return checkedGroups.IEnumerableToString(", ");   
         }

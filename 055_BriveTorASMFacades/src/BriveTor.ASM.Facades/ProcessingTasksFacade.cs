@@ -252,7 +252,7 @@ namespace BriveTor.ASM.Facades
                 foreach (ProcessingTask t in tasks)
                 {
                     if (t != null)
-                        if (t.Status == StatusEnum.Started || t.Status == StatusEnum.New)
+                        if (t.Status == StatusEnum.RUNNING || t.Status == StatusEnum.QUEUED)
                         {
                             runningTasks.Add(t);
                         }

@@ -139,7 +139,7 @@ namespace BriveTor.ASM.Facades
 						{
 							scf.ShowDialog(parent, result);
 						}
-						read_uses = WebServiceFactory.ASMLicensing.EndReadUses(result, ref last_hash);
+						read_uses = WebServiceFactory.ASMLicensing.EndReadUses(result, out last_hash);
 						return read_uses;
 					}
 					catch(ServiceCallForm.CancelledException)

@@ -63,7 +63,7 @@ namespace BriveTor.ASM.Common.WebFacades
         {
             string hash = null;
             bool is_up_to_date = false;
-            var apps = WebServiceFactory.ASMApplication.Read(BaseFacade.Token, applicationIds, out hash, out is_up_to_date);
+            var apps = WebServiceFactory.ASMApplication.Read(BaseFacade.Token, applicationIds, ref hash, out is_up_to_date);
             if (apps != null && apps.Any())
             {
                 var appList = apps.ToList();

@@ -82,7 +82,7 @@ namespace BriveTor.ASM.Common.WebFacades
                 _rule_modules_hash = current_hash;
                 RuleModule[] modules =
                 WebServiceFactory.ASMRuleModule.ReadModulesGroupsRulesCustomisations(BaseFacade.Token,
-                                                                                      out current_hash,
+                                                                                      ref current_hash,
                                                                                       out _,
                                                                                       out Rule[] rules,
                                                                                       out _,

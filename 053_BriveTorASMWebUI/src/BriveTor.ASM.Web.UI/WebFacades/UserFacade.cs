@@ -39,7 +39,7 @@ namespace BriveTor.ASM.Common.WebFacades
 
         public static bool SetUserApplicationList( List<int> application_list )
         {
-            IAsyncResult async_result = WebServiceFactory.ASMUser.BeginSetSelection(BaseFacade.Token,  application_list.ToArray(), Selection.Current, 
+            IAsyncResult async_result = WebServiceFactory.ASMUser.BeginSetSelection(BaseFacade.Token,  application_list.ToArray(), Selection.Default, 
                                                                             null, null);
             WebServiceFactory.ASMUser.EndSetSelection(async_result);
             return true;
@@ -97,7 +97,7 @@ namespace BriveTor.ASM.Common.WebFacades
         }
         public static int[] GetUserApplicationList()
         {
-            IAsyncResult async_result = WebServiceFactory.ASMUser.BeginGetSelection(BaseFacade.Token, Selection.Current, null, null);
+            IAsyncResult async_result = WebServiceFactory.ASMUser.BeginGetSelection(BaseFacade.Token, Selection.Default, null, null);
             return WebServiceFactory.ASMUser.EndGetSelection(async_result);
         }
     }

@@ -310,7 +310,7 @@ namespace BriveTor.ASM.Facades
 
         public static bool SetUserApplicationList(List<int> applicationIds)
         {
-            return SetSelection(applicationIds, Selection.Applications) != int.MaxValue;
+            return SetSelection(applicationIds, Selection.Default) != int.MaxValue;
         }
 
         public static bool SetUserApplicationGroupList(int userId, int[] application_group_ids)
@@ -387,7 +387,7 @@ namespace BriveTor.ASM.Facades
 
         public static List<int> GetUserApplicationList()
         {
-            return GetSelection(Selection.Applications);
+            return GetSelection(Selection.Default);
         }
     }
 }

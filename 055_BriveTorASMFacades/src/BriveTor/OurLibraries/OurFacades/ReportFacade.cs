@@ -56,7 +56,7 @@ namespace BriveTor.ASM.Facades
         {
             try
             {
-                AppStringResult retstr = WebServiceFactory.ASMReportExtractor.TestForwardPath(BaseFacade.UserProfile.Session,
+                ForwardPathReportOutput retstr = WebServiceFactory.ASMReportExtractor.TestForwardPath(BaseFacade.UserProfile.Session,
                     selectionId);
 
                 return retstr.Outcome;

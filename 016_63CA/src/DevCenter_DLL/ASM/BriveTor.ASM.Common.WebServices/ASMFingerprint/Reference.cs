@@ -54,7 +54,7 @@ namespace BriveTor.ASM.Common.WebServices {
         public event ResolveFingerprintCompletedEventHandler ResolveFingerprintCompleted;
         
         /// <remarks/>
-        public event DeleteCompletedEventHandler DeleteCompleted;
+        public event DeleteCompletedEventHandler3 DeleteCompleted;
         
         /// <remarks/>
         public event NewApplicationsCompletedEventHandler NewApplicationsCompleted;
@@ -353,7 +353,7 @@ namespace BriveTor.ASM.Common.WebServices {
         private void OnDeleteOperationCompleted(object arg) {
             if ((this.DeleteCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.DeleteCompleted(this, new DeleteCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.DeleteCompleted(this, new DeleteCompletedEventArgs3(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         

@@ -1,0 +1,5 @@
+namespace BriveTor.ASM.Common.WebServices {
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "0.0.0.0")]
+    public delegate void GetRagChartImageBytesFromRagsCompletedEventHandler(object sender, GetRagChartImageBytesFromRagsCompletedEventArgs e);
+}
