@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="BriveTor.ASM.BusinessLogic.Service.WebServices.ASMDashboard, LanroNia" %>
