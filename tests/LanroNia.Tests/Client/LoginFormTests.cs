@@ -8,7 +8,9 @@ using Xunit;
 namespace LanroNia.Tests.Client
 {
     // The login form reads the user's site list (SiteList.xml under the application data folder); the site it logs in
-    // to, the one the client was started with (its first argument) or else the first, gives the web services' url.
+    // to, the one the client was started with (its first argument) or else the first, gives the web services' url
+    // (the client's one url, so not while the facade tests point it at their own server).
+    [Collection("WebServicesBaseUrl")]
     public class LoginFormTests : IDisposable
     {
         readonly string _config = Path.Combine(Path.GetTempPath(), "LanroNia.Tests." + Guid.NewGuid().ToString("N"));

@@ -19,6 +19,7 @@ namespace LanroNia.Tests.Facades
 {
     // A facade call goes through WebServiceFactory's SOAP proxy to the web site; the fault the site
     // answers with is unwrapped into the client's own exception and shown as the facade's warning.
+    [Collection("WebServicesBaseUrl")]
     public class BaseFacadeTests
     {
         class Profile : IUserProfile

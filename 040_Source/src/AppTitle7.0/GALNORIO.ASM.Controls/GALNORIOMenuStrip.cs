@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using BriveTor.ASM.Applications;
 using BriveTor.ASM.Administration;
-using BriveTor.ASM.Common.UIHelper;
+using static BriveTor.ASM.Common.UIHelper;
 using BriveTor.ASM.Common.WebServices;
 using BriveTor.ASM.Dialogs;
 using BriveTor.ASM.Facades;

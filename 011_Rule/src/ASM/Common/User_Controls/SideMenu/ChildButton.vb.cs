@@ -121,6 +121,7 @@ namespace BriveTor.ASM.Common.Controls.SideMenu
 		public new System.Windows.Forms.Cursor Cursor
 		{
 			get { return base.Cursor; }
+			set { base.Cursor = value; }
 		}
 
 		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
