@@ -21,7 +21,7 @@ namespace LanroNia.Tests.Client
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _config);
             ClientSiteList list = new ClientSiteList();
             list.Sites.Add(new ClientSite { Name = "First", Url = "http://127.0.0.1:8198", DatabaseIdentifier = "127.0.0.1:First" });
-            list.Sites.Add(new ClientSite { Name = "Second", Url = "http://127.0.0.1:8199", DatabaseIdentifier = "127.0.0.1:Second" });
+            list.Sites.Add(new ClientSite { Name = "Second", Url = "http://127.0.0.1:8197", DatabaseIdentifier = "127.0.0.1:Second" });
             list.Save(list.DefaultClientSiteListFilePath(false));
         }
 
@@ -45,7 +45,7 @@ namespace LanroNia.Tests.Client
             {
                 Assert.Equal(DialogResult.OK, form.DialogResult);
                 Assert.Equal("127.0.0.1:Second", form.SelectedSite.DatabaseIdentifier);
-                Assert.Equal("http://127.0.0.1:8199/", WebServiceFactory.WebServicesBaseUrl);
+                Assert.Equal("http://127.0.0.1:8197/", WebServiceFactory.WebServicesBaseUrl);
             }
             // the site logged in to comes first in the saved list
             ClientSiteList saved = new ClientSiteList();
