@@ -8,7 +8,9 @@ using Xunit;
 namespace LanroNia.Tests.Client
 {
     // The login form reads the user's site list (SiteList.xml under the application data folder); the site it logs in
-    // to, the one the client was started with (its first argument) or else the first, gives the web services' url.
+    // to, the one the client was started with (its first argument) or else the first, gives the web services' url
+    // (the client's one url, so not while the facade tests point it at their own server).
+    [Collection("WebServicesBaseUrl")]
     public class LoginFormTests : IDisposable
     {
         readonly string _config = Path.Combine(Path.GetTempPath(), "LanroNia.Tests." + Guid.NewGuid().ToString("N"));
@@ -19,7 +21,7 @@ namespace LanroNia.Tests.Client
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _config);
             ClientSiteList list = new ClientSiteList();
             list.Sites.Add(new ClientSite { Name = "First", Url = "http://127.0.0.1:8198", DatabaseIdentifier = "127.0.0.1:First" });
-            list.Sites.Add(new ClientSite { Name = "Second", Url = "http://127.0.0.1:8199", DatabaseIdentifier = "127.0.0.1:Second" });
+            list.Sites.Add(new ClientSite { Name = "Second", Url = "http://127.0.0.1:8197", DatabaseIdentifier = "127.0.0.1:Second" });
             list.Save(list.DefaultClientSiteListFilePath(false));
         }
 
@@ -43,7 +45,7 @@ namespace LanroNia.Tests.Client
             {
                 Assert.Equal(DialogResult.OK, form.DialogResult);
                 Assert.Equal("127.0.0.1:Second", form.SelectedSite.DatabaseIdentifier);
-                Assert.Equal("http://127.0.0.1:8199/", WebServiceFactory.WebServicesBaseUrl);
+                Assert.Equal("http://127.0.0.1:8197/", WebServiceFactory.WebServicesBaseUrl);
             }
             // the site logged in to comes first in the saved list
             ClientSiteList saved = new ClientSiteList();
