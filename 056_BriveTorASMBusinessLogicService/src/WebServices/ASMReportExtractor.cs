@@ -598,6 +598,21 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
             }
         }
 
+        [WebMethod]
+        public Objects.ReportExpandedDetails GetReportExpandedDetails(string token, string module_identifier, string rule_identifiers, int application_id, string conflicting_app_identifiers, string output_type)
+        {
+            try
+            {
+                List<int> conflicting_app_ids = new List<string>(conflicting_app_identifiers.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)).ConvertAll(int.Parse);
+                return ReportExtractor.RetrieveReportExpandedDetails(token, module_identifier, new List<string>(rule_identifiers.Split(',')), application_id, conflicting_app_ids);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
+        }
+
         /// <summary>
         /// The request's query values, which the callers send as name/value pairs.
         /// </summary>

@@ -44,6 +44,20 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
         }
 
         [WebMethod]
+        public Objects.SolutionTemplate GetSolutionTemplateByName(string token, string name)
+        {
+            try
+            {
+                return SolutionAdmin.GetAllSolutionTemplates(token).Find(template => template.Name == name);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
+        }
+
+        [WebMethod]
         public Objects.SolutionTemplate CreateSolutionTemplate(string token, Objects.SolutionTemplate template)
         {
             try
