@@ -44,8 +44,9 @@ namespace BriveTor.ASM.Integration
 
         private void RefreshSources()
         {
+            gridData.DataSource = null;
+            btnDeleteMapping.Enabled = false;
             gridSources.DataSource = ExternDataSourceFacade.ReadDataSource();
-            ShowSourceData();
         }
 
         private void ShowSourceData()
