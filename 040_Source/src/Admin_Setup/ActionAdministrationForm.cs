@@ -10,12 +10,11 @@ using BriveTor.ASM.Common.Controls;
 using Infragistics.Win.UltraWinGrid;
 
 using BriveTor.ASM.Common.WebServices;
-using BriveTor.ASM.Common.UIHelper;
+using static BriveTor.ASM.Common.UIHelper;
 using BriveTor.ASM.Facades;
 using BriveTor.ASM.Common.Extensions;
 using BriveTor.ASM.Properties;
 using BriveTor.ASM.Common;
-using BriveTor.ASM.Common.WebServices.Extensions;
 using BriveTor.ASM.Dialogs;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinToolbars;

@@ -7,11 +7,9 @@ using Infragistics.Win.UltraWinDataSource;
 using Infragistics.Win;
 
 using BriveTor.ASM.Common;
-using BriveTor.ASM.Common.UIHelper;
+using static BriveTor.ASM.Common.UIHelper;
 using BriveTor.ASM.Common.Extensions;
-using BriveTor.ASM.Common.Helpers;
 using BriveTor.ASM.Common.Interfaces;
-using BriveTor.ASM.Common.Permissions;
 using BriveTor.ASM.Applications.Controls;
 
 using BriveTor.ASM.Common.WebServices;

@@ -15,16 +15,9 @@ using BriveTor.ASM.Common.DataSets;
 using BriveTor.ASM.Common.Facades;
 using BriveTor.ASM.Import.Controls.EditorControls;
 using BriveTor.ASM.Import.Controls.EditorControls.EditorClasses;
-using BriveTor.ASM.Import.DataSets;
-using BriveTor.ASM.Import.Managers;
-using BriveTor.ASM.Kernel;
-using BriveTor.ASM.Operations;
 using BriveTor.ASM.Profiles;
 using BriveTor.ASM.Properties;
-using BriveTor.ASM.Scripting;
-using BriveTor.ASM.Upload;
 using BriveTor.ASM.Utilities;
-using BriveTor.ASM.WS;
 using AppVPackage;
 using Infragistics.Shared;
 using Infragistics.Win;
@@ -33,10 +26,7 @@ using TaskManager.Tasks;
 using Bitmap = System.Drawing.Bitmap;
 using BriveTor.ASM.Common.Interfaces;
 using BriveTor.ASM.Import.Controls;
-using TaskManager.Interfaces;
 using TaskManager;
-using BriveTor.ASM.Profiles.DynamicTargets;
-using TaskManager.Logging;
 
 
 namespace BriveTor.ASM.Import

@@ -20,7 +20,6 @@ using BriveTor.ASM.Common.Tuples.Generic;
 using BriveTor.ASM.Import.Controls;
 using BriveTor.ASM.Modules;
 using BriveTor.ASM.Profiles;
-using BriveTor.ASM.Scripting.Interfaces;
 using BriveTor.ASM.Spider.Common;
 using TaskManager;
 using TaskManager.Tasks.ASMFileSystemToMSITask.Config;

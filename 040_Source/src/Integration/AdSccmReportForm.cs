@@ -15,7 +15,6 @@ using BriveTor.ASM.Profiles;
 using BriveTor.ASM.Common.Reporting;
 using BriveTor.ASM.Common.Tuples.Generic;
 using BriveTor.ASM.Common.Properties;
-using BriveTor.ASM.Scripting.RuleEngine;
 using BriveTor.ASM.Common.Extensions;
 using TaskManager;
 using Infragistics.Win.UltraWinGrid;

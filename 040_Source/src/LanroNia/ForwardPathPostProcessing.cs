@@ -3,9 +3,7 @@ using System.IO;
 using System.Windows.Forms;
 using BriveTor.LanroNia.Scripting;
 using BriveTor.ASM.Common.Facades;
-using BriveTor.ASM.Common.Loggers;
 using BriveTor.ASM.Common.WebServices;
-using BriveTor.ASM.Common.Log;
 using System.Text;
 using BriveTor.MSI;
 

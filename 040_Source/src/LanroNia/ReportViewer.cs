@@ -21,7 +21,7 @@ namespace BriveTor.ASM
     using BriveTor.ASM.Common.Extensions;
     using BriveTor.ASM.Common.Reporting;
     using BriveTor.ASM.Common.Tuples.Generic;
-    using BriveTor.ASM.Common.UIHelper;
+    using static BriveTor.ASM.Common.UIHelper;
     using BriveTor.ASM.Common.WebServices;
     using BriveTor.ASM.Controls;
     using BriveTor.ASM.Facades;

@@ -19,7 +19,6 @@ using BriveTor.ASM.Applications;
 using BriveTor.ASM.Applications.Selection;
 using BriveTor.ASM.Analysis;
 using BriveTor.ASM.Common.Controls;
-using BriveTor.ASM.Common.Helpers;
 using BriveTor.ASM.Dialogs;
 using BriveTor.ASM.Facades;
 using BriveTor.ASM.Plugins;

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using BriveTor.ASM.Common.UIHelper;
+using static BriveTor.ASM.Common.UIHelper;
 
 namespace BriveTor.LanroNia.Discovery
 {

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.Client;
 using BriveTor.ASM.Common.WebServices;
-using BriveTor.ASM.WizardComponents.ItemViews;
 using BriveTor.ASM.Common.Facades;
 namespace BriveTor.ASM.Applications
 {

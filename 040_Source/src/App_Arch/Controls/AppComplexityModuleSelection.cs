@@ -10,7 +10,7 @@ using BriveTor.ASM.Common.Reporting;
 using BriveTor.ASM.Common.ViewModel;
 using BriveTor.ASM.Common.WebServices;
 using BriveTor.ASM.Controls;
-using BriveTor.ASM.Controls.ModuleInfoPanel;
+using static BriveTor.ASM.Controls.ModuleInfoPanel;
 using BriveTor.ASM.Facades;
 using BriveTor.ASM.Profiles;
 using BriveTor.ASM.Security;

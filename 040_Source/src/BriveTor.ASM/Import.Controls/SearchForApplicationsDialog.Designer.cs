@@ -1,4 +1,3 @@
-using BriveTor.ASM.Applications.Helpers;
 
 namespace BriveTor.ASM.Import.Controls
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using BriveTor.ASM.Common.Interfaces;
 using BriveTor.ASM.Common.Reporting;
-using BriveTor.ASM.Common.UIHelper;
+using static BriveTor.ASM.Common.UIHelper;
 using BriveTor.ASM.Common.WebServices;
 using BriveTor.ASM.Common.WizardFramework;
 using BriveTor.ASM.Common.WizardFramework.Classes;

@@ -14,7 +14,7 @@ using BriveTor.ASM.Properties;
 using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Settings.Application_Attributes;
 using BriveTor.ASM.Settings.Controls;
-using BriveTor.ASM.Common.UIHelper;
+using static BriveTor.ASM.Common.UIHelper;
 using BriveTor.ASM.Common.Client;
 using BriveTor.ASM.Settings;
 using ListView = System.Windows.Forms.ListView;

@@ -14,7 +14,6 @@ namespace BriveTor.ASM.Import
     using BriveTor.ASM.Common.Interfaces;
     using BriveTor.ASM.Common.WizardFramework;
     using BriveTor.ASM.Controls;
-    using BriveTor.ASM.Extensions;
     using BriveTor.ASM.Facades;
     using BriveTor.ASM.Import.Controls;
     using Infragistics.Win;

@@ -14,7 +14,7 @@ using BriveTor.ASM.Administration.Controls;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Common.Interfaces;
-using BriveTor.ASM.Common.UIHelper;
+using static BriveTor.ASM.Common.UIHelper;
 using BriveTor.ASM.Common.WebServices;
 using BriveTor.ASM.Controls;
 using BriveTor.ASM.Profiles;

@@ -1,15 +1,11 @@
 using System.Windows.Forms;
-using BriveTor.ASM.Common.WebServices.Extensions;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.Extensions;
 using BriveTor.ASM.Common.Client;
 using BriveTor.ASM;
-using BriveTor.ASM.Common.Profiles.VirtualImages;
 using BriveTor.ASM.Facades;
-using BriveTor.ASM.Common.Extensions.Virtual;
 using BriveTor.ASM.Security;
 using BriveTor.ASM.Common.WMIWrapper;
-using BriveTor.ASM.Common.Extensions.Environmental;
 
 namespace BriveTor.ASM.Settings.ImageConfiguration
 {

@@ -6,15 +6,12 @@ using System.Drawing;
 using BriveTor.ASM.Common.WebServices;
 using BriveTor.ASM.Utilities;
 using BriveTor.ASM.Controls;
-using BriveTor.MSI.MSIFile;
 
 using Extensions = BriveTor.ASM.Common.Extensions;
 using Path = System.IO.Path;
 
 using BriveTor.ASM.Common.Tuples.Generic;
-using TaskManager.Tasks.ASMDependencyScannerTask;
 using TaskManager.Tasks.ASMFileSystemToMSITask;
-using TaskManager.Tasks.MSIFileTasks;
 
 namespace BriveTor.ASM.Import
 {

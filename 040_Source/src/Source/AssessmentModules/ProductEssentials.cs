@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using BriveTor.ASM.Administration;
 using BriveTor.ASM.Import;
-using BriveTor.ASM.Discovery;
 using BriveTor.ASM.Analysis;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.Reporting;

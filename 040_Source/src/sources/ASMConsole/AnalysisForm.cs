@@ -3,7 +3,7 @@ using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Common.Interfaces;
 using BriveTor.ASM.Common.Properties;
-using BriveTor.ASM.Common.UIHelper;
+using static BriveTor.ASM.Common.UIHelper;
 using BriveTor.ASM.Common.WebServices;
 using BriveTor.ASM.Facades;
 using BriveTor.ASM.Import;

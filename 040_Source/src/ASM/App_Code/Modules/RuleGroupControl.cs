@@ -2,14 +2,12 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 
-using BriveTor.ASM.Common.Contracts.BLL.Rules;
 using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Common.WebServices;
 using System.Drawing;
 using BriveTor.ASM.Facades;
 using BriveTor.ASM.Security;
 using BriveTor.ASM.Common.Extensions;
-using BriveTor.ASM.Common.Logging;
 using BriveTor.ASM.Common.Exceptions;
 
 namespace BriveTor.ASM.Modules.Controls

@@ -5,7 +5,6 @@ using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Properties;
 using ASMDIALOGS;
-using BriveTor.ASM.OptionsUI;
 using BriveTor.ASM.Import;
 
 namespace BriveTor.ASM.Settings.Controls

@@ -2,8 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using BriveTor.ASM.Common.WizardFramework.Classes;
-using BriveTor.ASM.Common.UIHelper;
-using BriveTor.ASM.Common.DataConstants;
+using static BriveTor.ASM.Common.UIHelper;
 using BriveTor.ASM.Common.Modules;
 
 namespace BriveTor.ASM.Dialogs.First_Run_Wizard

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Properties;
-using BriveTor.Common;
 using BriveTor.ASM.Common.Client;
 using BriveTor.ASM.Import.Controls.EditorControls.EditorClasses;
 using AppCapture;

@@ -15,7 +15,7 @@ namespace BriveTor.ASM.Administration {
     using BriveTor.ASM.Common.Controls;
     using BriveTor.ASM.Common.Interfaces;
     using BriveTor.ASM.Controls;
-    using BriveTor.ASM.Common.UIHelper;
+    using static BriveTor.ASM.Common.UIHelper;
     using BriveTor.ASM.Common.Properties;
 
     public class ForwardPathPostProcessing : BaseForm, BriveTor.ASM.Common.Interfaces.ISelection {

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using BriveTor.ASM.Common.Interfaces;
 using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Properties;
-using BriveTor.ASM.Common.Service;
 
 namespace BriveTor.ASM.EmbeddedWizard
 {

@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
-using BriveTor.ASM.Common.Validation;
 
 namespace BriveTor.ASM.Administration
 {

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using BriveTor.ASM.Common.Extensions;
 using BriveTor.ASM.Common.Facades;
-using BriveTor.DataAccessLayer.BusinessLogicLayer;
 using System.Windows.Forms;
 using BriveTor.ASM.Analysis;
 using BriveTor.ASM.Common.Reporting;

@@ -1,4 +1,3 @@
-using BriveTor.ASM.Import.OS.FirstRunWizard;
 
 namespace BriveTor.ASM.Import.OS
 {

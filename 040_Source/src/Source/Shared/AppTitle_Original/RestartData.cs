@@ -7,7 +7,7 @@ using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.Extensions;
 using BriveTor.ASM.Import;
 using System.Text.RegularExpressions;
-using TaskManager.Tasks.VMExecutionProfile;
+using static TaskManager.Tasks.VMExecutionProfile;
 
 namespace BriveTor.ASM.Profiles
 {

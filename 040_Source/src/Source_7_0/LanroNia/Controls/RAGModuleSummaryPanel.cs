@@ -7,8 +7,6 @@ using System.Linq;
 using BriveTor.ASM.Common.WebServices;
 using System.Reflection;
 using BriveTor.ASM.Profiles;
-using BriveTor.ASM.Planning;
-using BriveTor.ASM.InventoryGroups;
 
 namespace BriveTor.ASM.Controls {
 	public class RAGModuleSummaryPanel: System.Windows.Forms.UserControl

@@ -1,4 +1,4 @@
-using BriveTor.ASM.Common.UIHelper;
+using static BriveTor.ASM.Common.UIHelper;
 using BriveTor.ASM.Common.WizardFramework;
 using System.Windows.Forms;
 namespace BriveTor.ASM.Dialogs.First_Run_Wizard

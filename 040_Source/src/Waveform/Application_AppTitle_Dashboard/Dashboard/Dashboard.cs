@@ -4,13 +4,10 @@ using System.Linq;
 using System.Windows.Forms;
 using BriveTor.ASM.Applications;
 using BriveTor.ASM.Common.Controls;
-using BriveTor.ASM.Common.UIHelper;
+using static BriveTor.ASM.Common.UIHelper;
 using BriveTor.ASM.Export;
 using BriveTor.ASM.Facades;
 using BriveTor.ASM.Import;
-using BriveTor.ASM.License;
-using BriveTor.ASM.Reports;
-using BriveTor.ASM.Workflows;
 using BriveTor.ASM.Properties;
 
 namespace BriveTor.ASM.Dashboard

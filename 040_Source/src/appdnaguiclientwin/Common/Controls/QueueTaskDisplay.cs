@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using BriveTor.ASM.Common.WebServices;
 using System.Threading;
-using BriveTor.ASM.Helpers;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinDataSource;

@@ -13,10 +13,8 @@ using BriveTor.ASM.Common.WebServices;
 using BriveTor.ASM.Common.Reporting;
 using BriveTor.ASM.Common.WizardFramework.Classes;
 using BriveTor.ASM.Common.WizardFramework;
-using BriveTor.ASM.Common.Security;
 using BriveTor.ASM.Facades;
 using BriveTor.ASM.Applications;
-using BriveTor.ASM.Infrastructure.UI;
 using BriveTor.ASM.Properties;
 
 using Application = BriveTor.ASM.Common.WebServices.Application;

@@ -15,10 +15,7 @@ using Infragistics.Shared;
 
 using BriveTor.ASM.Applications;
 using BriveTor.ASM.Common;
-using BriveTor.ASM.Common.ADO;
-using BriveTor.ASM.Common.Extensions.Xml;
 using BriveTor.ASM.Common.Facades;
-using BriveTor.ASM.Common.Formalization;
 using BriveTor.ASM.Common.Interfaces;
 using BriveTor.ASM.Common.Tuples.Generic;
 using TaskManager.Tasks;
@@ -26,14 +23,10 @@ using BriveTor.ASM.Controls;
 using BriveTor.ASM.Import.Controls;
 using BriveTor.ASM.Import.Controls.EditorControls;
 using BriveTor.ASM.Import.Controls.EditorControls.EditorClasses;
-using BriveTor.ASM.Import.Helper;
 using BriveTor.LanroNia.Scripting;
-using BriveTor.ASM.Import.Controls.SelfProvisioning;
-using BriveTor.ASM.Management.Controls;
+using static BriveTor.ASM.Import.Controls.SelfProvisioning;
 using BriveTor.ASM.Profiles;
 using BriveTor.ASM.Properties;
-using BriveTor.ASM.UtilityForms;
-using BriveTor.ASM.Wizards;
 using BriveTor.MSI;
 using BriveTor.ASM.Analysis;
 

@@ -11,10 +11,8 @@ using BriveTor.ASM.Facades;
 using BriveTor.ASM.Security;
 using BriveTor.ASM.Controls;
 using BriveTor.ASM.Common.Controls;
-using BriveTor.ASM.Common.Enums;
 using BriveTor.ASM.Profiles;
 using Ionic.Zip;
-using BriveTor.ASM.Security.Enums;
 
 namespace BriveTor.ASM.Modules.Controls
 {

@@ -1,4 +1,3 @@
-using BriveTor.ASM.Reporting;
 using BriveTor.ASM.Applications;
 
 namespace BriveTor.ASM.Common

@@ -8,7 +8,6 @@ using BriveTor.ASM.Common;
 using System.Windows.Forms;
 using BriveTor.ASM.Common.WizardFramework.Interfaces;
 using BriveTor.ASM.Modules.Controls;
-using BriveTor.ASM.Common.Configuration;
 using BriveTor.ASM.Plugins;
 
 

@@ -8,7 +8,7 @@ using BriveTor.ASM.Settings.ImageConfiguration;
 using BriveTor.ASM.Properties;
 using BriveTor.ASM.Settings.Controls;
 using BriveTor.ASM.Settings;
-using BriveTor.ASM.Common.UIHelper;
+using static BriveTor.ASM.Common.UIHelper;
 using BriveTor.ASM.Settings.Default_Image_Configuration;
 using ImageConfigurationProfile = BriveTor.ASM.Common.WebServices.ImageConfigurationProfile;
 using ModuleImageConfiguration = BriveTor.ASM.Common.WebServices.ModuleImageConfiguration;

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using BriveTor.ASM.Controls;
-using BriveTor.ASM.Import.Properties;
 
 namespace BriveTor.ASM.Import.Controls
 {

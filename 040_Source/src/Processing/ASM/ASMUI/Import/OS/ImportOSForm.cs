@@ -3,7 +3,7 @@ namespace BriveTor.ASM.Import.OS
     using BriveTor.ASM.Analysis;
     using BriveTor.ASM.Common;
     using BriveTor.ASM.Common.Controls;
-    using BriveTor.ASM.Common.UIHelper;
+    using static BriveTor.ASM.Common.UIHelper;
     using BriveTor.ASM.Common.WebServices;
     using BriveTor.ASM.Import.Controls;
     using BriveTor.ASM.Facades;

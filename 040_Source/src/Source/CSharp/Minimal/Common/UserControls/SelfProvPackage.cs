@@ -6,9 +6,6 @@ namespace BriveTor.ASM.Import.Controls
     using System.Xml.Serialization;
     using AppCapture;
     using BriveTor.ASM.Common;
-    using BriveTor.ASM.Common.CommonUI.Resources;
-    using BriveTor.ASM.Common.CommonUI.Utilities;
-    using BriveTor.Common;
     using System.Data;
     using System.ComponentModel;
     using TaskManager.Tasks;
