@@ -33,11 +33,11 @@ namespace BriveTor.ASM.Common.Client.Analysis
         public static int GetProgressValueFromProcessingTask(ProcessingTask task)
         {
             var progress = Convert.ToInt32(task.Progress);
-            if (task.Status == StatusEnum.Finished)
+            if (task.Status == StatusEnum.COMPLETED)
             {
                 progress = 100;
             }
-            else if (task.Status == StatusEnum.Processing && progress > 95)
+            else if (task.Status == StatusEnum.RUNNING && progress > 95)
             {
                 progress = 95;
             }

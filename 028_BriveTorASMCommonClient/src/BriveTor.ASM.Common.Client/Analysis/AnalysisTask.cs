@@ -157,7 +157,7 @@ namespace BriveTor.ASM.Common.Client.Analysis
         private void RaiseAnalysisFinished(object sender, TaskChangedEventArgs e)
         {
             taskController.OnStatusChanged -= OnStatusChanged;
-            Finished.Raise(this, new AnalysisFinishedEventArgs(e.Task != null? e.Task.Status : StatusEnum.Failed ));
+            Finished.Raise(this, new AnalysisFinishedEventArgs(e.Task != null? e.Task.Status : StatusEnum.FAILED ));
         }
 
         #endregion

@@ -12,9 +12,9 @@ namespace BriveTor.ASM.Common.Client.Tasks
             get
             {
                 return Task != null &&
-                    Task.Status != StatusEnum.Idle &&
-                    Task.Status != StatusEnum.Finished &&
-                    Task.Status != StatusEnum.Failed;
+                    Task.Status != StatusEnum.PAUSED &&
+                    Task.Status != StatusEnum.COMPLETED &&
+                    Task.Status != StatusEnum.FAILED;
             }
         }
 

@@ -128,7 +128,7 @@ namespace BriveTor.ASM.Common.Client.Tasks
                 {
                     RaiseStatusChangedEvent(CurrentTask);
 
-                    if (CurrentTask.Status == StatusEnum.Completed || CurrentTask.Status == StatusEnum.Cancelled || CurrentTask.Status == StatusEnum.Failed)
+                    if (CurrentTask.Status == StatusEnum.COMPLETED || CurrentTask.Status == StatusEnum.CANCELLED || CurrentTask.Status == StatusEnum.FAILED)
                         return false;
                     polls = 0;
                     continue;
