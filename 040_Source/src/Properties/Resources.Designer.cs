@@ -802,5 +802,41 @@ namespace BriveTor.ASM.Properties {
                 return ResourceManager.GetString("strSolutions", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Are you sure you want to delete the selected fingerprint?.
+        /// </summary>
+        internal static string FingerprintDeleteConfirm {
+            get {
+                return ResourceManager.GetString("FingerprintDeleteConfirm", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Are you sure you want to delete the selected fingerprints?.
+        /// </summary>
+        internal static string FingerprintDeleteConfirmPlural {
+            get {
+                return ResourceManager.GetString("FingerprintDeleteConfirmPlural", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Confirm Deletion.
+        /// </summary>
+        internal static string FingerprintForm_btnDelete_Click_Confirm_Deletion {
+            get {
+                return ResourceManager.GetString("FingerprintForm_btnDelete_Click_Confirm_Deletion", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to &lt;?xml version="1.0" encoding="utf-8"?&gt;.
+        /// </summary>
+        internal static string UIPermissions {
+            get {
+                return ResourceManager.GetString("UIPermissions", resourceCulture);
+            }
+        }
     }
 }

@@ -16,7 +16,7 @@ namespace BriveTor.ASM.GUI.Fingerprints
 	/// <summary>
 	/// Constructor
 	/// </summary>
-	public FingerprintForm() : base(UIHelper.HelpMapping.Fingerprints)
+	public FingerprintForm() : base(UIHelper.HelpMapping.FingerprintForm)
 	{
 	    InitializeComponent();
 

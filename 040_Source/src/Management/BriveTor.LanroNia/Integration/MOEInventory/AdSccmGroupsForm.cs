@@ -22,7 +22,7 @@ namespace BriveTor.ASM.Integration
 	{
 		private DateTime _latest_import = DateTime.MinValue;
 
-		public AdSccmGroupsForm() : base(UIHelper.HelpMapping.workspace_AD_SCCM)
+		public AdSccmGroupsForm() : base(UIHelper.HelpMapping.AdSccmGroupsForm)
 		{
 			InitializeComponent();
 
@@ -338,7 +338,7 @@ namespace BriveTor.ASM.Integration
 		private ASM.ApplicationGroupType GroupType()
 		{
 			if (radGroups.Checked)
-				return ASM.ApplicationGroupType.AppGroup;
+				return ASM.ApplicationGroupType.Group;
 			if (radSuites.Checked)
 				return ASM.ApplicationGroupType.Suite;
 			throw new Exception("No group type selected");
