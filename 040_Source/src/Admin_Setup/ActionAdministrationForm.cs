@@ -26,7 +26,7 @@ namespace BriveTor.ASM.Administration
         public RuleModule SelectedModule { get; set; }
 
         public ActionAdministrationForm()
-            : base(HelpMapping.ASM_ACTION_ADMINISTRATION)
+            : base(HelpMapping.ActionAdministrationForm)
         {
             InitializeComponent();
             InitModules();
