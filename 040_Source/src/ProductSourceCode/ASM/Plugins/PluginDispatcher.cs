@@ -24,7 +24,7 @@ namespace BriveTor.ASM.Plugins
 
             _plugins = PluginManager.GetSolutions(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath)).ToList();
 
-            var solutionTemplates = Facades.SolutionFacade.GetAllSolutionTemplates();
+            var solutionTemplates = Common.Facades.Facades.SolutionFacade.GetAllSolutionTemplates();
             foreach (var solutionTemplate in _plugins)
             {
                 if (solutionTemplates.All(dbt => dbt.Identifier != solutionTemplate.Id))
@@ -37,7 +37,7 @@ namespace BriveTor.ASM.Plugins
                         Enable = true
                     };
 
-                    Facades.SolutionFacade.CreateSolutionTemplate(dbTemplate);   
+                    Common.Facades.Facades.SolutionFacade.CreateSolutionTemplate(dbTemplate);   
                 }
             }
 
