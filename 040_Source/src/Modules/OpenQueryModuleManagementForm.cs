@@ -25,6 +25,8 @@ using BriveTor.ASM.Plugins;
 using BriveTor.ASM.Profiles;
 using Images = BriveTor.ASM.Properties.Resources;
 using BaseResources = BriveTor.ASM.Common.Properties.Resources;
+using Rule = BriveTor.ASM.Common.WebServices.Rule;
+using UltraTree_Drag_and_Drop_CS;
 
 namespace BriveTor.ASM.Modules
 {

@@ -18,6 +18,7 @@ using BriveTor.ASM.Plugins;
 using BriveTor.ASM.ProcessingTasks;
 using BriveTor.ASM.Profiles;
 using BriveTor.ASM.Security;
+using Application = System.Windows.Forms.Application;
 
 namespace BriveTor.ASM.Controls
 {

@@ -25,6 +25,8 @@ namespace BriveTor.ASM.Controls.SideMenu
     using System.Drawing.Drawing2D;
     using System.Linq;
     using System.Windows.Forms;
+    using Images = BriveTor.ASM.Images;
+    using Size = System.Drawing.Size;
 
     public class GALNORIOMenu : UserControl
     {

@@ -19,6 +19,7 @@ using Infragistics.Win.UltraWinDataSource;
 using Infragistics.Win.UltraWinGrid;
 using CellClickAction = Infragistics.Win.UltraWinGrid.CellClickAction;
 using BriveTor.ASM.Security;
+using UltraTree_Drag_and_Drop_CS;
 
 namespace BriveTor.ASM.Applications
 {
