@@ -838,5 +838,68 @@ namespace BriveTor.ASM.Properties {
                 return ResourceManager.GetString("UIPermissions", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Your selected Custom Reports were successfully saved to .
+        /// </summary>
+        internal static string OpenQueryExport_savedialog_FileOk_Your_selected_Custom_Reports_were_successfully_saved_to_ {
+            get {
+                return ResourceManager.GetString("OpenQueryExport_savedialog_FileOk_Your_selected_Custom_Reports_were_successfully_saved_to_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Export Successful.
+        /// </summary>
+        internal static string OpenQueryExport_savedialog_FileOk_Export_Successful {
+            get {
+                return ResourceManager.GetString("OpenQueryExport_savedialog_FileOk_Export_Successful", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please select some rules to export..
+        /// </summary>
+        internal static string OpenQueryExport_btnExport_Click_Please_select_some_rules_to_export_ {
+            get {
+                return ResourceManager.GetString("OpenQueryExport_btnExport_Click_Please_select_some_rules_to_export_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No items selected.
+        /// </summary>
+        internal static string OpenQueryExport_btnExport_Click_No_items_selected {
+            get {
+                return ResourceManager.GetString("OpenQueryExport_btnExport_Click_No_items_selected", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Custom Report Exports (*.xml)|*.xml.
+        /// </summary>
+        internal static string OpenQueryExport_btnExport_Click_Custom_Report_Exports____xml____xml {
+            get {
+                return ResourceManager.GetString("OpenQueryExport_btnExport_Click_Custom_Report_Exports____xml____xml", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to There was a problem exporting the custom reports: .
+        /// </summary>
+        internal static string OpenQueryExport_SerialiseandSave_There_was_a_problem_exporting_the_custom_reports__ {
+            get {
+                return ResourceManager.GetString("OpenQueryExport_SerialiseandSave_There_was_a_problem_exporting_the_custom_reports__", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Export Problem.
+        /// </summary>
+        internal static string OpenQueryExport_SerialiseandSave_Export_Problem {
+            get {
+                return ResourceManager.GetString("OpenQueryExport_SerialiseandSave_Export_Problem", resourceCulture);
+            }
+        }
     }
 }
