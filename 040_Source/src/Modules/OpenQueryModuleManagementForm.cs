@@ -19,13 +19,14 @@ using BriveTor.ASM.Applications;
 using BriveTor.ASM.Applications.Selection;
 using BriveTor.ASM.Analysis;
 using BriveTor.ASM.Common.Controls;
-using BriveTor.ASM.Common.Helpers;
 using BriveTor.ASM.Dialogs;
 using BriveTor.ASM.Facades;
 using BriveTor.ASM.Plugins;
 using BriveTor.ASM.Profiles;
 using Images = BriveTor.ASM.Properties.Resources;
 using BaseResources = BriveTor.ASM.Common.Properties.Resources;
+using Rule = BriveTor.ASM.Common.WebServices.Rule;
+using UltraTree_Drag_and_Drop_CS;
 
 namespace BriveTor.ASM.Modules
 {

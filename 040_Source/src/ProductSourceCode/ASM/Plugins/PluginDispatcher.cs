@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using BriveTor.ASM.Common.Extensions;
 using BriveTor.ASM.Common.Facades;
-using BriveTor.DataAccessLayer.BusinessLogicLayer;
 using System.Windows.Forms;
 using BriveTor.ASM.Analysis;
 using BriveTor.ASM.Common.Reporting;
@@ -25,7 +24,7 @@ namespace BriveTor.ASM.Plugins
 
             _plugins = PluginManager.GetSolutions(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath)).ToList();
 
-            var solutionTemplates = Facades.SolutionFacade.GetAllSolutionTemplates();
+            var solutionTemplates = Common.Facades.Facades.SolutionFacade.GetAllSolutionTemplates();
             foreach (var solutionTemplate in _plugins)
             {
                 if (solutionTemplates.All(dbt => dbt.Identifier != solutionTemplate.Id))
@@ -38,7 +37,7 @@ namespace BriveTor.ASM.Plugins
                         Enable = true
                     };
 
-                    Facades.SolutionFacade.CreateSolutionTemplate(dbTemplate);   
+                    Common.Facades.Facades.SolutionFacade.CreateSolutionTemplate(dbTemplate);   
                 }
             }
 
