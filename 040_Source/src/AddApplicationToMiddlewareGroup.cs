@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using BriveTor.ASM.Applications;
 using BriveTor.ASM.Common.Controls;
-using BriveTor.ASM.Common.Controls.ServiceCallForm;
+using static BriveTor.ASM.Common.Controls.ServiceCallForm;
 using BriveTor.ASM.Common.Properties;
 using BriveTor.ASM.Common.WebServices;
 using BriveTor.ASM.Facades;

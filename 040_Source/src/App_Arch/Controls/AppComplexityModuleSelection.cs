@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using BriveTor.ASM.Common.Controls.ServiceCallForm;
+using static BriveTor.ASM.Common.Controls.ServiceCallForm;
 using BriveTor.ASM.Common.Extensions;
 using BriveTor.ASM.Common.Reporting;
 using BriveTor.ASM.Common.ViewModel;

@@ -11,7 +11,8 @@ using BriveTor.ASM.Controls;
 using BriveTor.ASM.Facades;
 using BriveTor.ASM.Common.Extensions;
 using System.Linq;
-using BriveTor.ASM.Common.Controls.ServiceCallForm;
+using static BriveTor.ASM.Common.Controls.ServiceCallForm;
+using Rule = BriveTor.ASM.Common.WebServices.Rule;
 
 namespace BriveTor.ASM.Dialogs.First_Run_Wizard
 {

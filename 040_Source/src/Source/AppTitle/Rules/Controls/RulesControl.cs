@@ -13,6 +13,7 @@ using BriveTor.ASM.Controls;
 using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Profiles;
 using Ionic.Zip;
+using Rule = BriveTor.ASM.Common.WebServices.Rule;
 
 namespace BriveTor.ASM.Modules.Controls
 {

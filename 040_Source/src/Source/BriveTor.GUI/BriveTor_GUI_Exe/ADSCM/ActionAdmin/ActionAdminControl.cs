@@ -19,6 +19,7 @@ using BriveTor.ASM.Facades;
 using BriveTor.ASM.Properties;
 using Action = BriveTor.ASM.Common.WebServices.Action;
 using Attribute = BriveTor.ASM.Common.WebServices.Attribute;
+using Rule = BriveTor.ASM.Common.WebServices.Rule;
 
 namespace BriveTor.ASM.Administration
 {
