@@ -6,6 +6,7 @@ using BriveTor.ASM.Common.Facades;
 using BriveTor.ASM.Common.WebServices;
 using System.Text;
 using BriveTor.MSI;
+using MarshalByRefObject = System.MarshalByRefObject;
 
 namespace BriveTor.ASM.Administration
 {

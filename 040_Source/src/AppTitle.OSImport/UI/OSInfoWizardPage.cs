@@ -12,6 +12,7 @@ using BriveTor.ASM.Common.Extensions;
 using BriveTor.ASM.Common.ViewModel;
 using BriveTor.ASM.Facades;
 using BriveTor.ASM.Properties;
+using Version = System.Version;
 
 namespace BriveTor.ASM.Import.OS
 {

@@ -7,6 +7,7 @@ using System.Linq;
 using BriveTor.ASM.Common.WebServices;
 using System.Reflection;
 using BriveTor.ASM.Profiles;
+using Size = System.Drawing.Size;
 
 namespace BriveTor.ASM.Controls {
 	public class RAGModuleSummaryPanel: System.Windows.Forms.UserControl
