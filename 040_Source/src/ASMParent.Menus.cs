@@ -54,6 +54,15 @@ namespace BriveTor.ASM
 			sideMenu.ConfigurePermissions();
 		}
 
+		/// <summary>
+		/// Runs the first run wizard (the modules and settings to start with)
+		/// </summary>
+		public void ShowFirstRunDialog()
+		{
+			using (var wizard = new Dialogs.First_Run_Wizard.FirstRunWizardEx(this))
+				wizard.ShowDialog(this);
+		}
+
 		private void sideMenu_SideMenuClicked(Type formtoload, string customaction, object tag, OpenOperation op)
 		{
 			if (formtoload != null)

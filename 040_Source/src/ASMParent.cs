@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.Controls;
@@ -157,6 +158,19 @@ namespace BriveTor.ASM
 		public void RequestHelp(UIHelper.HelpMapping entry)
 		{
 			Process.Start(new ProcessStartInfo(WebServiceFactory.WebServicesBaseUrl + "LanroNiaHelp.aspx?context=" + (int)entry));
+		}
+
+		/// <summary>
+		/// Whether applications of the kind asked for are imported; if none are, says so
+		/// </summary>
+		public bool AreApplicationsImported(Func<Common.WebServices.Application, bool> filter)
+		{
+			bool upToDate = false;
+			Common.WebServices.Application[] applications = ApplicationFacade.GetAllApplications(Name, ref upToDate);
+			if (applications != null && applications.Any(filter))
+				return true;
+			MessageBox.Show(this, "There are no applications imported", Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+			return false;
 		}
 
 		#region Edit commands on the current view

@@ -22,6 +22,12 @@ namespace BriveTor.ASM.Common
         ApplicationDetail,
         SiteMap,
         EffortCalculator,
-        SearchBrowse
+        SearchBrowse,
+        Overview,
+        Issue,
+        Action,
+        ApplicationIssues,
+        ApplicationActions,
+        SolutionTemplateReport
     }
 }

@@ -116,7 +116,7 @@ namespace BriveTor.ASM.Controls
             edit.DropDownItems.Add(separator);
             AddMenuItem(edit, Properties.Resources.strGALNORIOMenuStripMenuSettings, null, (sender, e) => ASMParent.ShowSettings(SettingsContext.Reporting), false);
 
-            AddMenuItem(help, Properties.Resources.strGALNORIOMenuStripMenuHelp, Properties.Resources.strGALNORIOMenuStripShortcutF1, (sender, e) => ASMParent.RequestHelp(HelpMapping.NameOfEntry), false);
+            AddMenuItem(help, Properties.Resources.strGALNORIOMenuStripMenuHelp, Properties.Resources.strGALNORIOMenuStripShortcutF1, (sender, e) => ASMParent.RequestHelp(ASMParent.CurrentView != null ? ASMParent.CurrentView.HelpMapping : HelpMapping.None), false);
             AddMenuItem(help, Properties.Resources.strGALNORIOMenuStripMenuReleaseNotes, null, ReleaseNotesClick, false);
             AddMenuItem(help, Properties.Resources.strGALNORIOMenuStripMenuAbout, null, (sender, e) => new About().ShowDialog(), false);
 
@@ -173,7 +173,7 @@ namespace BriveTor.ASM.Controls
         private void ReleaseNotesClick(object sender, EventArgs e)
         {
 
-            ASMParent.RequestHelp(HelpMapping.UploadReleaseNotesQueriesAndSchema);
+            ASMParent.RequestHelp(HelpMapping.WhatsNew);
 
 
         }

@@ -77,7 +77,7 @@ namespace BriveTor.ASM.Plugins
             get { return (ASMParent)ParentForm ?? System.Windows.Forms.Application.OpenForms.OfType<ASMParent>().Single(); }
         }
 
-        public PluginHolderForm() : base(HelpMapping.Plugins)
+        public PluginHolderForm() : base(HelpMapping.Solutions)
         {
             _progressPicture = new PictureBox
             {
