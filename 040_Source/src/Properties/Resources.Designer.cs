@@ -901,5 +901,50 @@ namespace BriveTor.ASM.Properties {
                 return ResourceManager.GetString("OpenQueryExport_SerialiseandSave_Export_Problem", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to You cannot delete the current user ({0})..
+        /// </summary>
+        internal static string You_cannot_delete_the_current_user {
+            get {
+                return ResourceManager.GetString("You_cannot_delete_the_current_user", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Are you sure you want to delete the selected users?.
+        /// </summary>
+        internal static string UserManagementFormDeleteUsersDialogText {
+            get {
+                return ResourceManager.GetString("UserManagementFormDeleteUsersDialogText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete Users.
+        /// </summary>
+        internal static string UserManagementFormDeleteUsersDialogTitle {
+            get {
+                return ResourceManager.GetString("UserManagementFormDeleteUsersDialogTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to You cannot set the password for Active Directory linked users..
+        /// </summary>
+        internal static string You_cannot_set_the_password_for_AD_Linked_users {
+            get {
+                return ResourceManager.GetString("You_cannot_set_the_password_for_AD_Linked_users", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Password Change.
+        /// </summary>
+        internal static string Password_Change {
+            get {
+                return ResourceManager.GetString("Password_Change", resourceCulture);
+            }
+        }
     }
 }

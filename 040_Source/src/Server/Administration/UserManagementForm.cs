@@ -83,7 +83,7 @@ namespace BriveTor.ASM.Administration
         /// <summary>
         /// Initializes a new instance of the <see cref="UserManagementForm"/> class.
         /// </summary>
-        public UserManagementForm() : base(HelpMapping.AdministrationTask)
+        public UserManagementForm() : base(HelpMapping.UserManagementForm)
         {
             InitializeComponent();
 
@@ -305,7 +305,7 @@ namespace BriveTor.ASM.Administration
         /// </summary>
         /// <param name="userRole">The user role.</param>
         /// <returns></returns>
-        private Role GetRoleItemForUser(Role userRole)
+        private Role GetRoleItemForUser(Role1 userRole)
         {
             if (userRole != null)
             {
@@ -508,7 +508,7 @@ namespace BriveTor.ASM.Administration
                                                LoginName = userName,
                                                FirstName = Convert.ToString(entry.Properties["givenName"].Value),
                                                Surname = Convert.ToString(entry.Properties["sn"].Value),
-                                               AssignedRole = (Role) colRoles.Items[0],
+                                               AssignedRole = UserDataGridViewRow.ToUserRole((Role) colRoles.Items[0]),
                                                Password = string.Empty,
                                                ActiveDirectoryDomain = Convert.ToString(entry.Path),
                                                ActiveDirectorySynchronised = true,

@@ -710,7 +710,7 @@ namespace BriveTor.ASM.Integration
                 uDataSourceApps.Rows.Clear();
                 foreach (BriveTor.ASM.Common.WebServices.Application sticky in apps)
                 {
-							if (sticky.SourceCategory != SourceCategoryEnum.IREBUILT)
+							if (sticky.SourceCategory != SourceCategoryEnum.Snapshot)
 							{
 									UltraDataRow row = uDataSourceApps.Rows.Add();
 

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -63,6 +64,17 @@ namespace BriveTor.ASM.Common.Controls
                 DialogResult = DialogResult.OK;
                 return DialogResult;
             }
+            return owner == null ? ShowDialog() : ShowDialog(owner);
+        }
+
+        /// <summary>
+        /// Runs <paramref name="worker"/> while the dialog shows, and closes the dialog when it completes
+        /// (or is cancelled).
+        /// </summary>
+        public DialogResult ShowDialog(IWin32Window owner, BackgroundWorker worker)
+        {
+            worker.RunWorkerCompleted += delegate { CloseFinished(); };
+            Shown += delegate { worker.RunWorkerAsync(); };
             return owner == null ? ShowDialog() : ShowDialog(owner);
         }
 
