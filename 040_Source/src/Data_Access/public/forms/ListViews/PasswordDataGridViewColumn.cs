@@ -25,7 +25,7 @@ namespace BriveTor.ASM.Common.Controls
             TypeConverter valueTypeConverter, TypeConverter formattedValueTypeConverter, DataGridViewDataErrorContexts context)
         {
             string text = value as string;
-            if (!string.IsNullOrEmpty(text) && (context & DataGridViewDataErrorContexts.Display) != 0)
+            if (!string.IsNullOrEmpty(text))
             {
                 return new string(PASSWORD_CHAR, text.Length);
             }
