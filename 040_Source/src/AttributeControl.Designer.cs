@@ -122,19 +122,19 @@ namespace BriveTor.ASM.Applications.Controls
 
             switch (_attributeDefinition.Datatype)
             {
-                case AttributeDataType.Text:
+                case AttributeDataType.STRING:
                     CreateTextControl();
                     break;
-                case AttributeDataType.Number:
+                case AttributeDataType.FLOAT:
                     CreateNumberValueControl();
                     break;
-                case AttributeDataType.Date:
+                case AttributeDataType.DATE:
                     CreateDateControl(attributeDefinition);
                     break;
-                case AttributeDataType.Bool:
+                case AttributeDataType.BOOLEAN:
                     CreateBoolControl();
                     break;
-                case AttributeDataType.List:
+                case AttributeDataType.LIST:
                     CreateListControl(pickListValues);
                     break;
                 case AttributeDataType.RAG:
@@ -390,17 +390,17 @@ namespace BriveTor.ASM.Applications.Controls
             var toolTip = "";
             switch (value.DataType)
             {
-                case AttributeDataType.Text:
+                case AttributeDataType.STRING:
                     toolTip = value.TextValue;
                     toolTip1.SetToolTip(label, (prefix + toolTip));
                     return toolTip;
 
-                case AttributeDataType.Date:
+                case AttributeDataType.DATE:
                     toolTip = value.DateValue.ToShortDateString();
                     toolTip1.SetToolTip(label, (prefix + toolTip ));
                     return toolTip;
 
-                case AttributeDataType.Number:
+                case AttributeDataType.FLOAT:
                     if (value.FloatValue != null)
                     {
                         toolTip = value.FloatValue.Value.ToString(CultureInfo.InvariantCulture);
@@ -408,7 +408,7 @@ namespace BriveTor.ASM.Applications.Controls
                     }
                     return toolTip;
 
-                case AttributeDataType.Bool:
+                case AttributeDataType.BOOLEAN:
                     if (value.BoolValue != null)
                     {
                         toolTip = (value.BoolValue.Value ? Resources.Yes : Resources.No);
@@ -416,7 +416,7 @@ namespace BriveTor.ASM.Applications.Controls
                     }
                     return toolTip;
 
-                case AttributeDataType.List:
+                case AttributeDataType.LIST:
                     toolTip = value.PickValue;
                     toolTip1.SetToolTip(label, (prefix + toolTip  ));
                     return toolTip;
@@ -465,23 +465,23 @@ namespace BriveTor.ASM.Applications.Controls
                                      };
             switch (_attributeDefinition.Datatype)
             {
-                case AttributeDataType.Text:
+                case AttributeDataType.STRING:
                     attributeValue.TextValue = textValueControl.Text;
                     break;
 
-                case AttributeDataType.Number:
+                case AttributeDataType.FLOAT:
                     attributeValue.FloatValue = Convert.ToDouble(numberValueControl.Value);
                     break;
 
-                case AttributeDataType.Date:
+                case AttributeDataType.DATE:
                     attributeValue.DateValue = dateValueControl.Value;
                     break;
 
-                case AttributeDataType.Bool:
+                case AttributeDataType.BOOLEAN:
                     attributeValue.BoolValue = Convert.ToBoolean(boolValueControl.SelectedValue);
                     break;
 
-                case AttributeDataType.List:
+                case AttributeDataType.LIST:
                     if (listValueControl.SelectedValue != null)
                     {
                         attributeValue.PickValueId = Convert.ToInt32(listValueControl.SelectedValue);
@@ -550,30 +550,30 @@ namespace BriveTor.ASM.Applications.Controls
 
             switch (_attributeDefinition.Datatype)
             {
-                case AttributeDataType.Text:
+                case AttributeDataType.STRING:
                     if (textValueControl == null)
                         CreateTextControl();
                     textValueControl.Text = textValue;
                     break;
-                case AttributeDataType.Bool:
+                case AttributeDataType.BOOLEAN:
                     if (boolValueControl == null)
                         CreateBoolControl();
                     if (boolValue != null)
                         boolValueControl.SelectedValue = boolValue.Value;
                     break;
-                case AttributeDataType.Number:
+                case AttributeDataType.FLOAT:
                     if (numberValueControl == null)
                         CreateNumberValueControl();
                     if (floatValue != null)
                         numberValueControl.Value = Convert.ToDecimal(floatValue.Value);
                     break;
-                case AttributeDataType.List:
+                case AttributeDataType.LIST:
                     if (listValueControl == null)
                         CreateListControl(_pickListValues);
                     if (listValue != null)
                         listValueControl.SelectedValue = listValue.Value;
                     break;
-                case AttributeDataType.Date:
+                case AttributeDataType.DATE:
                     if (dateValueControl == null)
                         CreateDateControl(_attributeDefinition);
                     dateValueControl.Value = (dateValue != null) ? dateValue.Value : dateValueControl.MinDate;

@@ -160,5 +160,33 @@ namespace BriveTor.ASM {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+        
+        internal static System.Drawing.Bitmap rag_0 {
+            get {
+                object obj = ResourceManager.GetObject("rag_0", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap rag_5 {
+            get {
+                object obj = ResourceManager.GetObject("rag_5", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap rag_10 {
+            get {
+                object obj = ResourceManager.GetObject("rag_10", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap rag_99 {
+            get {
+                object obj = ResourceManager.GetObject("rag_99", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }

@@ -110,7 +110,7 @@ namespace BriveTor.ASM.Applications.Controls
                     if (tag != null && tag.GetType() == typeof(SingleAttribute))
                     {
                         var attr = tag as SingleAttribute;
-                        if (attr.Datatype == AttributeDataType.Text)
+                        if (attr.Datatype == AttributeDataType.STRING)
                         {
                             var name = attr.UniqueIdentifier;
                             switch (name)

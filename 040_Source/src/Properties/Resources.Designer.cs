@@ -901,5 +901,68 @@ namespace BriveTor.ASM.Properties {
                 return ResourceManager.GetString("OpenQueryExport_SerialiseandSave_Export_Problem", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Multiple applications.
+        /// </summary>
+        internal static string Multiple_applications {
+            get {
+                return ResourceManager.GetString("Multiple_applications", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0} applications selected.
+        /// </summary>
+        internal static string Multiple_applications_selected {
+            get {
+                return ResourceManager.GetString("Multiple_applications_selected", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to You have no custom application attributes.
+        /// </summary>
+        internal static string You_have_no_custom_application_attributes {
+            get {
+                return ResourceManager.GetString("You_have_no_custom_application_attributes", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Reports....
+        /// </summary>
+        internal static string Reports___ {
+            get {
+                return ResourceManager.GetString("Reports___", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Yes.
+        /// </summary>
+        internal static string Yes {
+            get {
+                return ResourceManager.GetString("Yes", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No.
+        /// </summary>
+        internal static string No {
+            get {
+                return ResourceManager.GetString("No", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to All modules.
+        /// </summary>
+        internal static string All_modules {
+            get {
+                return ResourceManager.GetString("All_modules", resourceCulture);
+            }
+        }
     }
 }

@@ -55,19 +55,19 @@ namespace BriveTor.ASM.Applications.Controls
                 col.Tag = sattr;
                 switch (sattr.Datatype)
                 {
-                    case AttributeDataType.Text:
+                    case AttributeDataType.STRING:
                         col.DataType = typeof(string);
                         break;
-                    case AttributeDataType.Date:
+                    case AttributeDataType.DATE:
                         col.DataType = typeof(DateTime);
                         break;
-                    case AttributeDataType.Float:
+                    case AttributeDataType.FLOAT:
                         col.DataType = typeof(double);
                         break;
-                    case AttributeDataType.Bool:
+                    case AttributeDataType.BOOLEAN:
                         col.DataType = typeof(string);
                         break;
-                    case AttributeDataType.Pick:
+                    case AttributeDataType.LIST:
                         col.DataType = typeof(string);
                         break;
                     case AttributeDataType.RAG:
@@ -128,22 +128,22 @@ namespace BriveTor.ASM.Applications.Controls
                 int index = uds.Band.Columns.IndexOf(attr.UniqueIdentifier);
                 switch (attr.DataType)
                 {
-                    case AttributeDataType.Text:
+                    case AttributeDataType.STRING:
                         objRow[index] = attr.TextValue;
                         break;
-                    case AttributeDataType.Date:
+                    case AttributeDataType.DATE:
                         objRow[index] = attr.DateValue;
                         break;
-                    case AttributeDataType.Bool:
+                    case AttributeDataType.BOOLEAN:
                         if (attr.BoolValue.HasValue)
                         {
                             objRow[index] = (attr.BoolValue.Value) ? Properties.Resources.Yes : Properties.Resources.No;
                         }
                         break;
-                    case AttributeDataType.Float:
+                    case AttributeDataType.FLOAT:
                         objRow[index] = attr.FloatValue;
                         break;
-                    case AttributeDataType.Pick:
+                    case AttributeDataType.LIST:
                         objRow[index] = attr.PickValue;
                         break;
                     case AttributeDataType.RAG:

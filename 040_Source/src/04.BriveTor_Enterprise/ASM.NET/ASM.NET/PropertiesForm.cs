@@ -11,6 +11,7 @@ using BriveTor.ASM.Utilities;
 using Application = BriveTor.ASM.Common.WebServices.Application;
 using DataGridViewTextBoxColumn = System.Windows.Forms.DataGridViewTextBoxColumn;
 using Label = System.Windows.Forms.Label;
+using Size = System.Drawing.Size;
 
 namespace BriveTor.ASM.Applications
 {
@@ -87,7 +88,7 @@ namespace BriveTor.ASM.Applications
             foreach (var appAttribute in ApplicationFacade.GetAllAttributes())
             {
                 List<AttributeListValue> thepicklist = null;
-                if (appAttribute.Datatype == AttributeDataType.ListOfValues && appAttribute.PickListId != null && this._picklists.ContainsKey(appAttribute.PickListId.Value))
+                if (appAttribute.Datatype == AttributeDataType.LIST && appAttribute.PickListId != null && this._picklists.ContainsKey(appAttribute.PickListId.Value))
                 {
                     thepicklist = this._picklists[appAttribute.PickListId.Value];
                 }
@@ -107,7 +108,7 @@ namespace BriveTor.ASM.Applications
             AttributeControl fake_one = new AttributeControl(
                 new SingleAttribute()
                 {
-                    Datatype = AttributeDataType.Text,
+                    Datatype = AttributeDataType.STRING,
                     ModuleDependant = false,
                     Locked = true,
                     Name = "Source",
@@ -154,7 +155,7 @@ namespace BriveTor.ASM.Applications
         private void InitiateGroups()
         {
             //get all groups
-            this._groups = ApplicationFacade.GetAllGroups(ApplicationGroupType.UserDefined);
+            this._groups = ApplicationFacade.GetAllGroups(ApplicationGroupType.Group);
 
             //first show all parent nodes (nodes without a parent) and add in their child nodes (nodes who have parents)
             foreach (var group in this._groups.Where(g => !g.ParentID.HasValue))
@@ -322,7 +323,7 @@ namespace BriveTor.ASM.Applications
             Load(
                 ApplicationFacade.GetAttributeValuesForApplication(application.Id),
                 ApplicationFacade
-                    .GetApplicationGroups(application.Id, ApplicationGroupType.UserDefined)
+                    .GetApplicationGroups(application.Id, ApplicationGroupType.Group)
                     .Select(o => o.Id),
                 false
                 );

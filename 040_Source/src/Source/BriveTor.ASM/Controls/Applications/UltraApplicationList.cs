@@ -277,11 +277,11 @@ namespace BriveTor.ASM.Applications.Controls
 
                     switch (att.DataType)
                     {
-                        case AttributeDataType.Float: data = att.FloatValue; break;
-                        case AttributeDataType.SingleText: data = att.TextValue; break;
-                        case AttributeDataType.Date: data = att.DateValue; break;
-                        case AttributeDataType.Boolean: if (att.BoolValue != null) data = (att.BoolValue.Value) ? BriveTor.ASM.Properties.Resources.Yes : BriveTor.ASM.Properties.Resources.No; break;
-                        case AttributeDataType.PickList: data = (att.PickValueId < 0) ? "" : att.PickValue; break;
+                        case AttributeDataType.FLOAT: data = att.FloatValue; break;
+                        case AttributeDataType.STRING: data = att.TextValue; break;
+                        case AttributeDataType.DATE: data = att.DateValue; break;
+                        case AttributeDataType.BOOLEAN: if (att.BoolValue != null) data = (att.BoolValue.Value) ? BriveTor.ASM.Properties.Resources.Yes : BriveTor.ASM.Properties.Resources.No; break;
+                        case AttributeDataType.LIST: data = (att.PickValueId < 0) ? "" : att.PickValue; break;
                         case AttributeDataType.RAG: data = UltraApplicationsHelper.GetRAGImage(att.RagValue); break;
                     }
 
