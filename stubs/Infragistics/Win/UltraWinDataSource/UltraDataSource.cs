@@ -384,6 +384,12 @@ namespace Infragistics.Win.UltraWinDataSource
             SetCellValue(Band.Columns[key], value);
         }
 
+        public void SetCellValue(string key, object value, bool suppressSyncWithCurrencyManager)
+        {
+            if (suppressSyncWithCurrencyManager) values[Band.Columns[key]] = value;
+            else SetCellValue(Band.Columns[key], value);
+        }
+
         public UltraDataRowsCollection GetChildRows(string bandKey)
         {
             return GetChildRows(Band.ChildBands[bandKey]);

@@ -27,7 +27,7 @@ namespace BriveTor.ASM.Applications
         public static Bitmap GetDocumentInfoImage()
         {
             return _document_info_16 ??
-                   (_document_info_16 = (Bitmap)BriveTor.ASM.Applications.Properties.Images.document_info_16.Clone());
+                   (_document_info_16 = (Bitmap)Properties.Images.document_info_16.Clone());
         }
 
         public static Bitmap GetApplicationStateImage(string applicationState, bool hasError)
@@ -39,25 +39,25 @@ namespace BriveTor.ASM.Applications
                     if (_extraction_succeeded_14x14_error == null)
                     {
                         _extraction_succeeded_16x16 =
-                            (Bitmap)BriveTor.ASM.Applications.Properties.Images.extraction_succeeded_16x16.Clone();
+                            (Bitmap)Properties.Images.extraction_succeeded_16x16.Clone();
 
                         _reports_16x16_32_error =
-                            (Bitmap)BriveTor.ASM.Applications.Properties.Images.reports_16x16_32_error.Clone();
+                            (Bitmap)Properties.Images.reports_16x16_32_error.Clone();
                         
                         _reports_16x16_32 =
-                            (Bitmap)BriveTor.ASM.Applications.Properties.Images.reports_16x16_32.Clone();
+                            (Bitmap)Properties.Images.reports_16x16_32.Clone();
 
                         _reports_stale_16x16_32_error =
-                            (Bitmap)BriveTor.ASM.Applications.Properties.Images.reports_stale_16x16_32_error.Clone();
+                            (Bitmap)Properties.Images.reports_stale_16x16_32_error.Clone();
                         
                         _reports_stale_16x16_32 =
-                            (Bitmap)BriveTor.ASM.Applications.Properties.Images.reports_stale_16x16_32.Clone();
+                            (Bitmap)Properties.Images.reports_stale_16x16_32.Clone();
 
                         _importing_16x16_32 =
-                            (Bitmap)BriveTor.ASM.Applications.Properties.Images.importing_16x16_32.Clone();
+                            (Bitmap)Properties.Images.importing_16x16_32.Clone();
 
                         _extraction_succeeded_14x14_error =
-                            (Bitmap)BriveTor.ASM.Applications.Properties.Images.extraction_succeeded_14x14_error.Clone();
+                            (Bitmap)Properties.Images.extraction_succeeded_14x14_error.Clone();
                     }
                 }
             }
@@ -117,14 +117,14 @@ namespace BriveTor.ASM.Applications
 
             switch (sourceCategory)
             {
-                case SourceCategoryEnum.CachedApplication:
+                case SourceCategoryEnum.Cached:
                     if (original_source.EndsWith(".sft", System.StringComparison.InvariantCultureIgnoreCase))
                     {
                         return _package_appv;
                     }
                     return _cached;
 
-                case SourceCategoryEnum.PackagedApplication:
+                case SourceCategoryEnum.Packaged:
                     if (original_source.EndsWith(".sft", System.StringComparison.InvariantCultureIgnoreCase) ||
                             original_source.EndsWith(".appv", System.StringComparison.InvariantCultureIgnoreCase))
                     {
@@ -132,7 +132,7 @@ namespace BriveTor.ASM.Applications
                     }
                     return _packaged;
 
-                case SourceCategoryEnum.SnapshotApplication:
+                case SourceCategoryEnum.Snapshot:
                     if (original_source.EndsWith(".sft", System.StringComparison.InvariantCultureIgnoreCase))
                         return _package_appv;
                     return _snapshot;
@@ -154,13 +154,13 @@ namespace BriveTor.ASM.Applications
         {
             switch (sourceCategory)
             {
-                case SourceCategoryEnum.CachedApplication:
+                case SourceCategoryEnum.Cached:
                     return "Cached Application";
 
-                case SourceCategoryEnum.PackagedApplication:
+                case SourceCategoryEnum.Packaged:
                     return "Packaged Application";
 
-                case SourceCategoryEnum.SnapshotApplication:
+                case SourceCategoryEnum.Snapshot:
                     return "Snapshot Application";
 
                 case SourceCategoryEnum.WebApplication:
