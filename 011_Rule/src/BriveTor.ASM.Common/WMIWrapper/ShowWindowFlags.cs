@@ -19,7 +19,6 @@ namespace BriveTor.ASM.Common.WMIWrapper
 		SW_SHOWNA = 8,
 		SW_RESTORE = 9,
 		SW_SHOWDEFAULT = 10,
-		SW_FORCEMINIMIZE = 11,
 		SW_MAX = 11,
 		Hide = SW_HIDE,
 		Hidden = SW_HIDE,
