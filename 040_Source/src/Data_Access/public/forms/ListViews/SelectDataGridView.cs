@@ -4,7 +4,7 @@ namespace BriveTor.ASM.Controls
 {
     /// <summary>
     /// A grid whose rows are chosen through a check box column (a SelectDataGridViewColumn):
-    /// selecting a row ticks its box and the other way round.
+    /// selecting all rows or inverting the selection sets their boxes to match.
     /// </summary>
     public class SelectDataGridView : DataGridView
     {
