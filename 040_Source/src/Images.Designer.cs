@@ -272,5 +272,228 @@ namespace BriveTor.ASM {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+        internal static System.Drawing.Bitmap back {
+            get {
+                object obj = ResourceManager.GetObject("back", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap next {
+            get {
+                object obj = ResourceManager.GetObject("next", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap check2 {
+            get {
+                object obj = ResourceManager.GetObject("check2", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap extraction_failed_16x16_32 {
+            get {
+                object obj = ResourceManager.GetObject("extraction_failed_16x16_32", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap unknown {
+            get {
+                object obj = ResourceManager.GetObject("unknown", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap loading16 {
+            get {
+                object obj = ResourceManager.GetObject("loading16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap rag_hidden {
+            get {
+                object obj = ResourceManager.GetObject("rag_hidden", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap rag_j_a {
+            get {
+                object obj = ResourceManager.GetObject("rag_j_a", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap rag_j_g {
+            get {
+                object obj = ResourceManager.GetObject("rag_j_g", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap rag_j_r {
+            get {
+                object obj = ResourceManager.GetObject("rag_j_r", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap rag_j_u {
+            get {
+                object obj = ResourceManager.GetObject("rag_j_u", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap rag_h_a {
+            get {
+                object obj = ResourceManager.GetObject("rag_h_a", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap rag_h_g {
+            get {
+                object obj = ResourceManager.GetObject("rag_h_g", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap rag_h_r {
+            get {
+                object obj = ResourceManager.GetObject("rag_h_r", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap rag_l_a_a {
+            get {
+                object obj = ResourceManager.GetObject("rag_l_a_a", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap rag_l_a_g {
+            get {
+                object obj = ResourceManager.GetObject("rag_l_a_g", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap rag_l_a_r {
+            get {
+                object obj = ResourceManager.GetObject("rag_l_a_r", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap rag_l_g_a {
+            get {
+                object obj = ResourceManager.GetObject("rag_l_g_a", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap rag_l_g_g {
+            get {
+                object obj = ResourceManager.GetObject("rag_l_g_g", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap rag_l_g_r {
+            get {
+                object obj = ResourceManager.GetObject("rag_l_g_r", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap rag_l_r_a {
+            get {
+                object obj = ResourceManager.GetObject("rag_l_r_a", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap rag_l_r_g {
+            get {
+                object obj = ResourceManager.GetObject("rag_l_r_g", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap rag_l_r_r {
+            get {
+                object obj = ResourceManager.GetObject("rag_l_r_r", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap rag_m_a_a {
+            get {
+                object obj = ResourceManager.GetObject("rag_m_a_a", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap rag_m_a_g {
+            get {
+                object obj = ResourceManager.GetObject("rag_m_a_g", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap rag_m_a_r {
+            get {
+                object obj = ResourceManager.GetObject("rag_m_a_r", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap rag_m_g_a {
+            get {
+                object obj = ResourceManager.GetObject("rag_m_g_a", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap rag_m_g_g {
+            get {
+                object obj = ResourceManager.GetObject("rag_m_g_g", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap rag_m_g_r {
+            get {
+                object obj = ResourceManager.GetObject("rag_m_g_r", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap rag_m_r_a {
+            get {
+                object obj = ResourceManager.GetObject("rag_m_r_a", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap rag_m_r_g {
+            get {
+                object obj = ResourceManager.GetObject("rag_m_r_g", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static System.Drawing.Bitmap rag_m_r_r {
+            get {
+                object obj = ResourceManager.GetObject("rag_m_r_r", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }

@@ -13,7 +13,9 @@ namespace BriveTor.MSI
             Direct = 2,
             Create = 3,
             CreateDirect = 4,
-            PatchFile = 16
+            PatchFile = 16,
+            msiOpenDatabaseModeReadOnly = ReadOnly,
+            msiOpenDatabaseModeTransact = Transact
         }
 
         [Flags]
@@ -26,7 +28,14 @@ namespace BriveTor.MSI
             UpdateMissingRow = 16,
             ChangeCodePage = 32,
             AllErrors = 63,
-            ViewTransform = 256
+            ViewTransform = 256,
+            NONE = 0,
+            ADDEXISTINGROW = AddExistingRow,
+            DELMISSINGROW = DelMissingRow,
+            ADDEXISTINGTABLE = AddExistingTable,
+            DELMISSINGTABLE = DelMissingTable,
+            UPDATEMISSINGROW = UpdateMissingRow,
+            CODEPAGE = ChangeCodePage
         }
 
         [Flags]
@@ -44,12 +53,28 @@ namespace BriveTor.MSI
             NewGreaterEqualBaseVersion = 512,
             NewGreaterBaseVersion = 1024,
             UpgradeCode = 2048,
-            AllValidations = 4095
+            AllValidations = 4095,
+            NONE = 0
         }
 
         private bool _disposed;
         private SafeMsiHandle _h;
         private String _backing_file;
+
+        /// <summary>
+        /// Opens the msi database at the path in the given mode
+        /// </summary>
+        public Database(String path, PersistModeEnum mode)
+        {
+            UInt32 h;
+            UInt32 er = Module1.MsiOpenDatabaseW(path, new IntPtr((Int32)mode), out h);
+            if (er != 0)
+            {
+                throw new Win32Exception((Int32)er, "Failed to open the msi database: " + path);
+            }
+            _h = new SafeMsiHandle(h, true);
+            _backing_file = path;
+        }
 
         private void DisposeManaged()
         {
@@ -120,6 +145,24 @@ namespace BriveTor.MSI
                 throw new Win32Exception((Int32)er, "Failed to generate an msi transmform to path: " + output_path);
             else
                 return true;
+        }
+
+        public void ApplyTransform(String transform_path, TransformErrorsEnum errors_to_suppress)
+        {
+            UInt32 er = Module1.MsiDatabaseApplyTransformW((UInt32)_h, transform_path, (Int32)errors_to_suppress);
+            if (er != 0)
+            {
+                throw new Win32Exception((Int32)er, "Failed to apply the transform: " + transform_path);
+            }
+        }
+
+        public void CreateTransformSummaryInfo(Database base_msi, String transform_path, TransformErrorsEnum errors_to_suppress, ValidationEnum validation)
+        {
+            UInt32 er = Module1.MsiCreateTransformSummaryInfoW((UInt32)_h, (UInt32)base_msi._h, transform_path, (Int32)errors_to_suppress, (Int32)validation);
+            if (er != 0)
+            {
+                throw new Win32Exception((Int32)er, "Failed to create the summary information of the transform: " + transform_path);
+            }
         }
 
         public void Commit()

@@ -59,6 +59,15 @@ internal static partial class Module1
 
     [DllImport("msi.dll", CharSet = CharSet.Unicode)]
     internal static extern unsafe UInt32 MsiDatabaseGenerateTransformW(UInt32 hDatabase, UInt32 hDatabaseReference, char* szTransformFile, Int32 iReserved1, Int32 iReserved2);
+
+    [DllImport("msi.dll", CharSet = CharSet.Unicode)]
+    internal static extern UInt32 MsiOpenDatabaseW(String szDatabasePath, IntPtr szPersist, out UInt32 phDatabase);
+
+    [DllImport("msi.dll", CharSet = CharSet.Unicode)]
+    internal static extern UInt32 MsiDatabaseApplyTransformW(UInt32 hDatabase, String szTransformFile, Int32 iErrorConditions);
+
+    [DllImport("msi.dll", CharSet = CharSet.Unicode)]
+    internal static extern UInt32 MsiCreateTransformSummaryInfoW(UInt32 hDatabase, UInt32 hDatabaseReference, String szTransformFile, Int32 iErrorConditions, Int32 iValidation);
 }
 
 // msi.h's MSIMODIFY: what MsiViewModify does with the record

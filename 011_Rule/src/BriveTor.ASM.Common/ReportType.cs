@@ -28,6 +28,33 @@ namespace BriveTor.ASM.Common
         Action,
         ApplicationIssues,
         ApplicationActions,
-        SolutionTemplateReport
+        SolutionTemplateReport,
+        HISTORYREPORT,
+        OSREPORT,
+        ACTION_REPORT,
+        ADMIN_IMPACT_BEFORE_INSTALL_REPORT,
+        ADMIN_IMPACT_AFTER_INSTALL_REPORT,
+        ADMIN_IMPACT_AFTER_BUILD_REPORT,
+        ADMIN_IMPACT_AFTER_REBUILD_REPORT,
+        ADMIN_IMPACT_ANALYSIS_REPORT,
+
+        // the same reports as named by the report viewer, the AD/SCCM report form and the batch export pages
+        None = Unknown,
+        ESTATE = EstateView,
+        ASSESSMENT_REPORT = AssessmentApplication,
+        COMPATIBILITY_SUMMARY = AssessmentApplication,
+        ACTION_VIEW = AssessmentAction,
+        PIVOT_ISSUES = PivotIssues,
+        PIVOT_ACTIONS = PivotActions,
+        COMPATIBILITY_DETAIL = ApplicationDetail,
+        SEARCH_BROWSE = SearchBrowse,
+        FORWARD_PATH = ForwardPath,
+        AssessmentIssues = AssessmentApplication,
+        App = AssessmentApplication,
+        Summary = AssessmentAction,
+        RemediationIssues = ApplicationDetail,
+        ModuleReport = ApplicationDetail,
+        RemediationAction = ActionDetail,
+        AppReport = ActionDetail
     }
 }

@@ -66,10 +66,11 @@ namespace BriveTor.ASM.Administration
         }
 
         /// <summary>
-        /// Adds a check box for each module, in the order given
+        /// Replaces the controls with a check box for each module, in the order given
         /// </summary>
         public void CreateContextUnsorted(IEnumerable<RuleModule> modules, bool selected)
         {
+            ClearControls();
             AddModules(modules, selected, typeof(CheckBox), true);
         }
 
@@ -99,6 +100,14 @@ namespace BriveTor.ASM.Administration
         public void DeselectAll()
         {
             contextControls.OfType<CheckBox>().ToList().ForEach(c => c.Checked = false);
+        }
+
+        /// <summary>
+        /// Checks the control of the module with the given identifier
+        /// </summary>
+        public void SelectModule(string identifier)
+        {
+            contextControls.OfType<CheckBox>().Where(c => c.Name == identifier).ToList().ForEach(c => c.Checked = true);
         }
 
         public void InvertSelection()

@@ -289,7 +289,7 @@ namespace BriveTor.ASM.Integration
             // pictLoading
             // 
             resources.ApplyResources(this.pictLoading, "pictLoading");
-            this.pictLoading.Image = global::BriveTor.ASM.Integration.Images.loading16;
+            this.pictLoading.Image = global::BriveTor.ASM.Images.loading16;
             this.pictLoading.Name = "pictLoading";
             this.pictLoading.TabStop = false;
             // 
@@ -370,7 +370,7 @@ namespace BriveTor.ASM.Integration
             // btnViewReport
             // 
             this.btnViewReport.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
-            this.btnViewReport.Image = global::BriveTor.ASM.Integration.Images.reports_16x16_32;
+            this.btnViewReport.Image = global::BriveTor.ASM.Images.reports_16x16_32;
             resources.ApplyResources(this.btnViewReport, "btnViewReport");
             this.btnViewReport.Name = "btnViewReport";
             this.btnViewReport.Click += new System.EventHandler(this.btnViewReport_Click);
@@ -391,7 +391,7 @@ namespace BriveTor.ASM.Integration
             // 
             // btnRefresh
             // 
-            this.btnRefresh.Image = global::BriveTor.ASM.Integration.Images.refresh;
+            this.btnRefresh.Image = global::BriveTor.ASM.Images.refresh;
             resources.ApplyResources(this.btnRefresh, "btnRefresh");
             this.btnRefresh.Name = "btnRefresh";
             this.btnRefresh.Click += new System.EventHandler(this.btnRefresh_Click);

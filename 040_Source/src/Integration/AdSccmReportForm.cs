@@ -19,6 +19,7 @@ using BriveTor.ASM.Common.Extensions;
 using TaskManager;
 using Infragistics.Win.UltraWinGrid;
 using ASMMoe = BriveTor.ASM.Facades.ASMMoe;
+using Application = System.Windows.Forms.Application;
 
 namespace BriveTor.ASM.Integration
 {
@@ -247,7 +248,7 @@ namespace BriveTor.ASM.Integration
                         facade.SetSelectedItems(UserProfile.Instance.Session, item_type.ToString(), items.ToArray());
                     }
                 }
-                BriveTor.ASM.Integration.ReportViewer view = parent.GetView(typeof(BriveTor.ASM.Integration.ReportViewer), false) as BriveTor.ASM.Integration.ReportViewer;
+                BriveTor.ASM.ReportViewer view = parent.GetView(typeof(BriveTor.ASM.ReportViewer), false) as BriveTor.ASM.ReportViewer;
                 if (view == null)
                 {
                     MessageBox.Show(Resources.Failed_to_invoke_the_report_viewer_,
@@ -255,7 +256,7 @@ namespace BriveTor.ASM.Integration
                     return;
                 }
                 parent.SwitchView(view);
-                view.GetReport(new CoreReportData(item_type, module_id));
+                view.GetReport(new CoreReportData(item_type, module_id), OpenOperation.OPEN);
             }
             catch (Exception e)
             {
@@ -937,7 +938,7 @@ namespace BriveTor.ASM.Integration
             }
 
             if (this.SelectionChanged != null)
-                this.SelectionChanged();
+                this.SelectionChanged(new int[0]);
         }
 
         private void TreeSelectAll(TreeNode node, bool? select)

@@ -34,6 +34,7 @@ namespace BriveTor.ASM
     using ScintillaNet;
     using Application = BriveTor.ASM.Common.WebServices.Application;
     using SelectionDialog = BriveTor.ASM.Applications.Selection.SelectionDialog;
+    using Registry = Microsoft.Win32.Registry;
 
     [PermissionSet(SecurityAction.Demand, Name = "FullTrust")]
     [ComVisible(true)]
@@ -459,7 +460,7 @@ namespace BriveTor.ASM
                         if (selectResult == DialogResult.OK)
                         {
 
-                            var allApplications = ApplicationFacade.GetAllStaleAnalysedApplicationsWithGui(ParentForm, false, "reportviewerstale", ref currentStale);
+                            var allApplications = ApplicationFacade.GetAllStaleAnalysedApplicationsWithGui(ParentForm, false, "reportviewerstale", out currentStale);
                             sids = allApplications.Select(app => app.Id).ToList();
                         }
                     }
@@ -721,7 +722,7 @@ namespace BriveTor.ASM
         [ComVisible(true)]
         public void ApplyingExternalDataSource(int compat_id)
         {
-            ExternDataSourceFacade.AcceptJournalAsync(compat_id);
+            ExternDataSourceFacade.AcceptJournalAsync(compat_id, false);
         }
 
         /// <summary>

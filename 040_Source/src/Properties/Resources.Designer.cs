@@ -1009,5 +1009,301 @@ namespace BriveTor.ASM.Properties {
                 return ResourceManager.GetString("All_modules", resourceCulture);
             }
         }
+        /// <summary>
+        ///   Looks up a localized string similar to Error.
+        /// </summary>
+        internal static string Error {
+            get {
+                return ResourceManager.GetString("Error", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Exporting the reports.
+        /// </summary>
+        internal static string ExportingReports {
+            get {
+                return ResourceManager.GetString("ExportingReports", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Are you sure you want to delete this journal record?.
+        /// </summary>
+        internal static string JournalViewDeleteJournalRecordDialogText {
+            get {
+                return ResourceManager.GetString("JournalViewDeleteJournalRecordDialogText", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Delete journal record.
+        /// </summary>
+        internal static string JournalViewDeleteJournalRecordDialogTitle {
+            get {
+                return ResourceManager.GetString("JournalViewDeleteJournalRecordDialogTitle", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[].
+        /// </summary>
+        internal static byte[] LanroNia_Fixes {
+            get {
+                object obj = ResourceManager.GetObject("LanroNia_Fixes", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Learn about report export.
+        /// </summary>
+        internal static string LearnAboutReportExport {
+            get {
+                return ResourceManager.GetString("LearnAboutReportExport", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to No formats selected.
+        /// </summary>
+        internal static string NoFormatsSelected {
+            get {
+                return ResourceManager.GetString("NoFormatsSelected", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to No reports selected.
+        /// </summary>
+        internal static string NoReportsSelected {
+            get {
+                return ResourceManager.GetString("NoReportsSelected", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Please select one or more formats..
+        /// </summary>
+        internal static string PleaseSelectOneOrMoreFormats {
+            get {
+                return ResourceManager.GetString("PleaseSelectOneOrMoreFormats", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Please select one or more reports..
+        /// </summary>
+        internal static string PleaseSelectOneOrMoreReports {
+            get {
+                return ResourceManager.GetString("PleaseSelectOneOrMoreReports", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Please select the report levels and the formats to export..
+        /// </summary>
+        internal static string PleaseSelectReportLevels {
+            get {
+                return ResourceManager.GetString("PleaseSelectReportLevels", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Please select the reports to export..
+        /// </summary>
+        internal static string PleaseSelectReports {
+            get {
+                return ResourceManager.GetString("PleaseSelectReports", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Progress.
+        /// </summary>
+        internal static string Progress {
+            get {
+                return ResourceManager.GetString("Progress", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Report export completed at {0}..
+        /// </summary>
+        internal static string ReportExportCompletedAtTime {
+            get {
+                return ResourceManager.GetString("ReportExportCompletedAtTime", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Report export completed at {0} with {1} errors..
+        /// </summary>
+        internal static string ReportExportCompletedAtTimeWithXErrors {
+            get {
+                return ResourceManager.GetString("ReportExportCompletedAtTimeWithXErrors", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Report Viewer.
+        /// </summary>
+        internal static string ReportViewerTitle {
+            get {
+                return ResourceManager.GetString("ReportViewerTitle", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Web page (*.html)|*.html.
+        /// </summary>
+        internal static string ReportViewer_ExportToHTMLFile_Web_page____html____html {
+            get {
+                return ResourceManager.GetString("ReportViewer_ExportToHTMLFile_Web_page____html____html", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Applications Selection.
+        /// </summary>
+        internal static string ReportViewer_GetApplications_Applications_Selection {
+            get {
+                return ResourceManager.GetString("ReportViewer_GetApplications_Applications_Selection", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to No matches highlighted in source, matches passed in are 0.
+        /// </summary>
+        internal static string ReportViewer_ShowFile_No_matches_highligted_in_source__matches_passed_in_are_0 {
+            get {
+                return ResourceManager.GetString("ReportViewer_ShowFile_No_matches_highligted_in_source__matches_passed_in_are_0", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Selection provider for such report can't be found.
+        /// </summary>
+        internal static string ReportViewer_buttonChangeSelection_Click_Selection_provider_for_such_report_can_t_be_found {
+            get {
+                return ResourceManager.GetString("ReportViewer_buttonChangeSelection_Click_Selection_provider_for_such_report_can_t_be_found", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Failed to generate the shim fix due to error: .
+        /// </summary>
+        internal static string ReportViewer_perform_shim_fix_Failed_to_generate_the_shim_fix_due_to_error__ {
+            get {
+                return ResourceManager.GetString("ReportViewer_perform_shim_fix_Failed_to_generate_the_shim_fix_due_to_error__", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Save fix shim.
+        /// </summary>
+        internal static string ReportViewer_perform_shim_fix_Save_fix_shim {
+            get {
+                return ResourceManager.GetString("ReportViewer_perform_shim_fix_Save_fix_shim", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Shim Generation Complete.
+        /// </summary>
+        internal static string ReportViewer_perform_shim_fix_Shim_Generation_Complete {
+            get {
+                return ResourceManager.GetString("ReportViewer_perform_shim_fix_Shim_Generation_Complete", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Shim database (*.sdb)|*.sdb|All files (*.*)|*.*.
+        /// </summary>
+        internal static string ReportViewer_perform_shim_fix_Shim_database____sdb____sdb_All_files__________ {
+            get {
+                return ResourceManager.GetString("ReportViewer_perform_shim_fix_Shim_database____sdb____sdb_All_files__________", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Successfully generated the shim database: .
+        /// </summary>
+        internal static string ReportViewer_perform_shim_fix_Successfully_generated_the_shim_database__ {
+            get {
+                return ResourceManager.GetString("ReportViewer_perform_shim_fix_Successfully_generated_the_shim_database__", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Failed to perform the transform fix due to error: .
+        /// </summary>
+        internal static string ReportViewer_perform_transform_fix_Failed_to_perform_the_transform_fix_due_to_error__ {
+            get {
+                return ResourceManager.GetString("ReportViewer_perform_transform_fix_Failed_to_perform_the_transform_fix_due_to_error__", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Save fix transform.
+        /// </summary>
+        internal static string ReportViewer_perform_transform_fix_Save_fix_transform {
+            get {
+                return ResourceManager.GetString("ReportViewer_perform_transform_fix_Save_fix_transform", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Successfully generated the transform: .
+        /// </summary>
+        internal static string ReportViewer_perform_transform_fix_Successfully_generated_the_transform__ {
+            get {
+                return ResourceManager.GetString("ReportViewer_perform_transform_fix_Successfully_generated_the_transform__", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Transform Generation Complete.
+        /// </summary>
+        internal static string ReportViewer_perform_transform_fix_Transform_Generation_Complete {
+            get {
+                return ResourceManager.GetString("ReportViewer_perform_transform_fix_Transform_Generation_Complete", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Transform (*.mst)|*.mst|All files (*.*)|*.*.
+        /// </summary>
+        internal static string ReportViewer_perform_transform_fix_Transform____mst____mst_All_files__________ {
+            get {
+                return ResourceManager.GetString("ReportViewer_perform_transform_fix_Transform____mst____mst_All_files__________", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Select Report Levels.
+        /// </summary>
+        internal static string SelectReportLevels {
+            get {
+                return ResourceManager.GetString("SelectReportLevels", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Select Reports.
+        /// </summary>
+        internal static string SelectReports {
+            get {
+                return ResourceManager.GetString("SelectReports", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to Please locate the source MSI for application .
+        /// </summary>
+        internal static string ReportViewer_perform_transform_fix_Please_locate_the_src_msi_for_application__ {
+            get {
+                return ResourceManager.GetString("ReportViewer_perform_transform_fix_Please_locate_the_src_msi_for_application__", resourceCulture);
+            }
+        }
     }
 }

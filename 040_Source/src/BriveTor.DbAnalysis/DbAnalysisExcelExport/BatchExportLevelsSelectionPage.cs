@@ -7,6 +7,8 @@ using System.Windows.Forms;
 
 namespace BriveTor.ASM.Export
 {
+    using Settings = BriveTor.ASM.Properties.Settings;
+
     public partial class BatchExportLevelsSelectionPage : WizardPageBase
     {
         new protected BatchExportGlobalData Data

@@ -56,8 +56,8 @@ namespace BriveTor.ASM.Export
 
         private IEnumerable<RuleModule> GetModules()
         {
-            bool hasWebApps = Data.Applications.Any(app => app.SourceCategory == SourceCategoryEnum.ASP);
-            bool hasNotWebApps = Data.Applications.Any(app => app.SourceCategory != SourceCategoryEnum.ASP);
+            bool hasWebApps = Data.Applications.Any(app => app.SourceCategory == SourceCategoryEnum.WebApplication);
+            bool hasNotWebApps = Data.Applications.Any(app => app.SourceCategory != SourceCategoryEnum.WebApplication);
 
             List<RuleModule> licensedModules = ModuleFacade.GetLicensedActiveModules(true);
             List<RuleModule> modules = new List<RuleModule>();

@@ -1,3 +1,5 @@
+using BriveTor.ASM.Administration;
+
 namespace BriveTor.ASM.Export
 {
     partial class BatchExportModulesSelectionPage

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using BriveTor.ASM.Common;
+using BriveTor.ASM.Common.Reporting;
 using BriveTor.ASM.Common.WebServices;
 
 namespace BriveTor.ASM.Export

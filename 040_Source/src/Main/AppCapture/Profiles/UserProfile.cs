@@ -82,6 +82,32 @@ namespace BriveTor.ASM.Profiles
             get { return _guiPreferences; }
         }
 
+        /// <summary>
+        /// The folder the client writes its temporary files (exports, reports, lists) to
+        /// </summary>
+        public string FilesTempLocation
+        {
+            get { return System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "LanroNia")).FullName; }
+        }
+
+        /// <summary>
+        /// The user's setting of the given name (kept on the server), empty when it has none
+        /// </summary>
+        public string GetUserSetting(string name)
+        {
+            string value;
+            return Preferences.TryGetValue(name, out value) && value != null ? value : string.Empty;
+        }
+
+        /// <summary>
+        /// Sets the user's setting of the given name and saves the settings to the server
+        /// </summary>
+        public void SetUserSetting(string name, string value)
+        {
+            Preferences[name] = value;
+            SavePreferences();
+        }
+
         public bool IsProductionManagerEnabled()
         {
             return LicensingFacade.HasEntitlement("Production Manager");

@@ -7,7 +7,7 @@ using Infragistics.Win.UltraWinGrid;
 using ColumnHeader = Infragistics.Win.UltraWinGrid.ColumnHeader;
 
 
-namespace BriveTor.ASM.Integration
+namespace BriveTor.ASM.Common.Controls
 {
 	class SelectAllCheckBox: IUIElementCreationFilter
 	{

@@ -366,19 +366,19 @@ namespace BriveTor.ASM.Applications.Controls
             switch (status)
             {
                     
-                case CompatibilityCommentEnum.Green:
+                case CompatibilityCommentEnum.COMPATIBLE:
                     compIcon = ResizeBitmap(Images.rag_j_g, 16, 16);
                     break;
-                case CompatibilityCommentEnum.Red:
+                case CompatibilityCommentEnum.INCOMPATIBLE:
                     compIcon = ResizeBitmap(Images.rag_j_r, 16, 16);
                     break;
-                case CompatibilityCommentEnum.Amber:
+                case CompatibilityCommentEnum.KNOWN_ISSUES:
                     compIcon = ResizeBitmap(Images.rag_j_a, 16, 16);
                     break;
-                case CompatibilityCommentEnum.Unknown:
+                case CompatibilityCommentEnum.UNKNOWN:
                     compIcon = ResizeBitmap(Images.rag_j_u, 16, 16);
                     break;
-                case CompatibilityCommentEnum.ProvisionallyGreen:
+                case CompatibilityCommentEnum.EXT_COMPATIBLE_GREEN:
                     switch (trust)
                     {
                         case TrustEnum.Low:
@@ -392,7 +392,7 @@ namespace BriveTor.ASM.Applications.Controls
                             break;
                     }
                     break;
-                case CompatibilityCommentEnum.ProvisionallyAmber:
+                case CompatibilityCommentEnum.EXT_COMPATIBLE_AMBER:
                     switch (trust)
                     {
                         case TrustEnum.Low:
@@ -406,7 +406,7 @@ namespace BriveTor.ASM.Applications.Controls
                             break;
                     }
                     break;
-                case CompatibilityCommentEnum.ProvisionallyRed:
+                case CompatibilityCommentEnum.EXT_COMPATIBLE_RED:
                     switch (trust)
                     {
                         case TrustEnum.Low:
@@ -420,7 +420,7 @@ namespace BriveTor.ASM.Applications.Controls
                             break;
                     }
                     break;
-                case CompatibilityCommentEnum.KnownIssues:
+                case CompatibilityCommentEnum.EXT_ISSUES_GREEN:
                     switch (trust)
                     {
                         case TrustEnum.Low:
@@ -434,7 +434,7 @@ namespace BriveTor.ASM.Applications.Controls
                             break;
                     }
                     break;
-                case CompatibilityCommentEnum.ProvisionallyKnownIssues:
+                case CompatibilityCommentEnum.EXT_ISSUES_AMBER:
                     switch (trust)
                     {
                         case TrustEnum.Low:
@@ -448,7 +448,7 @@ namespace BriveTor.ASM.Applications.Controls
                             break;
                     }
                     break;
-                case CompatibilityCommentEnum.ProvisionallyKnownIssuesRed:
+                case CompatibilityCommentEnum.EXT_ISSUES_RED:
                     switch (trust)
                     {
                         case TrustEnum.Low:
@@ -462,7 +462,7 @@ namespace BriveTor.ASM.Applications.Controls
                             break;
                     }
                     break;
-                case CompatibilityCommentEnum.Incompatible:
+                case CompatibilityCommentEnum.EXT_INCOMPATIBLE_GREEN:
                     switch (trust)
                     {
                         case TrustEnum.Low:
@@ -476,7 +476,7 @@ namespace BriveTor.ASM.Applications.Controls
                             break;
                     }
                     break;
-                case CompatibilityCommentEnum.ProvisionallyIncompatibleAmber:
+                case CompatibilityCommentEnum.EXT_INCOMPATIBLE_AMBER:
                     switch (trust)
                     {
                         case TrustEnum.Low:
@@ -490,7 +490,7 @@ namespace BriveTor.ASM.Applications.Controls
                             break;
                     }
                     break;
-                case CompatibilityCommentEnum.ProvisionallyIncompatibile:
+                case CompatibilityCommentEnum.EXT_INCOMPATIBLE_RED:
                     switch (trust)
                     {
                         case TrustEnum.Low:
@@ -516,14 +516,14 @@ namespace BriveTor.ASM.Applications.Controls
         private CompatibilityCommentEnum GetCompatibilityCommentEnum()
         {
             if (StatusIncompatible)
-                return CompatibilityCommentEnum.Red;
+                return CompatibilityCommentEnum.INCOMPATIBLE;
             if (StatusKnownIssues)
-                return CompatibilityCommentEnum.Amber;
+                return CompatibilityCommentEnum.KNOWN_ISSUES;
             if (StatusUnkown)
-                return CompatibilityCommentEnum.Unknown;
+                return CompatibilityCommentEnum.UNKNOWN;
             if (StatusCompatible)
-                return CompatibilityCommentEnum.Green;
-            return CompatibilityCommentEnum.Unknown;
+                return CompatibilityCommentEnum.COMPATIBLE;
+            return CompatibilityCommentEnum.UNKNOWN;
         }
 
         private ApplicationCompatibilityComment GetCompatibilityCommentObject()

@@ -18,6 +18,7 @@ using BriveTor.ASM.Applications;
 using BriveTor.ASM.Properties;
 
 using Application = BriveTor.ASM.Common.WebServices.Application;
+using Action = System.Action;
 
 namespace BriveTor.ASM.Export
 {
@@ -382,7 +383,7 @@ namespace BriveTor.ASM.Export
 		{
 			List<int> appIDs = null;
 
-			List<int> sel = UserFacade.GetSelection(Selection.ApplicationView);
+			List<int> sel = UserFacade.GetSelection(Selection.Default);
 			if (sel.Any())
 			{
 				appIDs = new List<int>(sel);
@@ -424,7 +425,7 @@ namespace BriveTor.ASM.Export
 
 					if (result == DialogResult.OK)
 					{
-						var aps = ApplicationFacade.GetAllStaleAnalysedApplicationsWithGui(this.ParentForm, false, "reportviewerstale", ref licensed);
+						var aps = ApplicationFacade.GetAllStaleAnalysedApplicationsWithGui(this.ParentForm, false, "reportviewerstale", out licensed);
 						appIDs = aps.Select(app => app.Id).ToList();
 					}
 				}
@@ -706,7 +707,7 @@ namespace BriveTor.ASM.Export
 			List<Enum> rst = new List<Enum>();
 			foreach (Enum val in Enum.GetValues(formats.GetType()))
 			{
-				if (formats.HasFlag(val))
+				if (formats.HasFlag(val) && !rst.Contains(val))
 				{
 					rst.Add(val);
 				}

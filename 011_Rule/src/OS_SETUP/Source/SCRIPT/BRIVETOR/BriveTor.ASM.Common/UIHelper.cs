@@ -487,6 +487,13 @@ namespace BriveTor.ASM.Common
             /// Help for Solutions
             /// </summary>
             Solutions = 16317,
+            // the same help pages as named by the report viewer, the AD/SCCM report form and the batch export pages
+            ACTIONREPORT = ReportViewer,
+            AD_REPORT = AdSccmReportForm,
+            GETSTARTED = ImportingApplications,
+            dbAnalysisWizardBatchExportPage2 = ReportExports,
+            dbAnalysisWizardBatchExportPage3 = ReportExports,
+            IDD_BATCH_EXPORT_EXPORT_PROGRESS = ReportExports,
         }
     }
 }
