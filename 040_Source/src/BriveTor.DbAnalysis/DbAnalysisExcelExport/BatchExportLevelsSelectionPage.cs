@@ -58,8 +58,8 @@ namespace BriveTor.ASM.Export
 
         private void chkOverview_CheckedChanged(object sender, EventArgs e)
         {
-            if (chkOverview.Checked) { Data.ReportLevels.Add(ReportType.Overview); } 
-            else { Data.ReportLevels.Remove(ReportType.Overview); }
+            if (chkOverview.Checked) { Data.ReportLevels.Add(ReportType.OverviewSummary); } 
+            else { Data.ReportLevels.Remove(ReportType.OverviewSummary); }
 
             Settings.Default.RepExport_Level_Overview = chkOverview.Checked;
             Settings.Default.Save();

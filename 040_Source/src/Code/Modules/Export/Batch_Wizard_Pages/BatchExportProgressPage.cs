@@ -268,7 +268,7 @@ namespace BriveTor.ASM.Export
 		{
 			switch (level)
 			{
-				case ReportType.Overview:
+				case ReportType.OverviewSummary:
 				case ReportType.Summary:
 				case ReportType.App:
 					{
@@ -277,7 +277,7 @@ namespace BriveTor.ASM.Export
 						int? imageIdInt = null;
 						int? preImageIdInt = null;
 
-						if (level != ReportType.Overview)
+						if (level != ReportType.OverviewSummary)
 						{
 							imageDependenciesforProfileModuleByName = PlatformFacade.GetImageDependenciesforProfileModuleByName("default", reportIdentifier);
 							reportKey = reportIdentifier;
@@ -544,7 +544,7 @@ namespace BriveTor.ASM.Export
 
 		private string PathFor(ReportInfo report, string dir)
 		{
-			if (report.ReportType == ReportType.Overview)
+			if (report.ReportType == ReportType.OverviewSummary)
 				return dir;
 
 			if ((report.ReportType == ReportType.Summary || report.ReportType == ReportType.App))
@@ -630,13 +630,13 @@ namespace BriveTor.ASM.Export
 
 			var exportFormats = ExtractExportFormats(passData.Format);
 
-			if (passData.ReportLevels.Contains(ReportType.Overview))
+			if (passData.ReportLevels.Contains(ReportType.OverviewSummary))
 			{
 				foreach (ExportType export in exportFormats)
 				{
 					if (export == ExportType.Mht || export == ExportType.PlainText)
 					{
-						reportsToExport.Add(new ReportInfo() { ExportType = export, ReportType = ReportType.Overview, Module = new RuleModule { Identifier = "overview_suammry", Name = BriveTor.ASM.Common.Reporting.ReportExportNames.Constants.Overview } });
+						reportsToExport.Add(new ReportInfo() { ExportType = export, ReportType = ReportType.OverviewSummary, Module = new RuleModule { Identifier = "overview_suammry", Name = BriveTor.ASM.Common.Reporting.ReportExportNames.Constants.Overview } });
 					}
 				}
 			}
@@ -645,7 +645,7 @@ namespace BriveTor.ASM.Export
 			{
 				foreach (var rl in passData.ReportLevels)
 				{
-					if (rl != ReportType.Overview)
+					if (rl != ReportType.OverviewSummary)
 					{
 						if (rl == ReportType.Action)
 						{
