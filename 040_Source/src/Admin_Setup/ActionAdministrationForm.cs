@@ -219,7 +219,7 @@ namespace BriveTor.ASM.Administration
             ExportActions(selectedModules,
                 SelectedModule.Name + " Module Settings Export - Including Actions",
                 this.ParentForm,
-                SerializationFlagsEnum.LicenseControlled | SerializationFlagsEnum.ExcludingPolicies,
+                SerializationFlagsEnum.RuleModuleActions | SerializationFlagsEnum.RuleModuleCalculatorProperties,
                 CalcPropertyNames
                 );
         }
@@ -227,7 +227,7 @@ namespace BriveTor.ASM.Administration
         private void tsbImport_Click(object sender, EventArgs e)
         {
             int[] selectedModules = new int[] { SelectedModule.Id };
-            ImportActions(selectedModules, SerializationFlagsEnum.LicenseControlled | SerializationFlagsEnum.ExcludingPolicies
+            ImportActions(selectedModules, SerializationFlagsEnum.RuleModuleActions | SerializationFlagsEnum.RuleModuleCalculatorProperties
                 );
         }
     }

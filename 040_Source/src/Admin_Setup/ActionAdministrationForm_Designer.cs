@@ -90,14 +90,14 @@ namespace BriveTor.ASM.Administration
             // 
             // tsbExport
             // 
-            this.tsbExport.Image = global::BriveTor.ASM.Administration.Images.export;
+            this.tsbExport.Image = global::BriveTor.ASM.Images.export;
             resources.ApplyResources(this.tsbExport, "tsbExport");
             this.tsbExport.Name = "tsbExport";
             this.tsbExport.Click += new System.EventHandler(this.tsbExport_Click);
             // 
             // tsbImport
             // 
-            this.tsbImport.Image = global::BriveTor.ASM.Administration.Images.import;
+            this.tsbImport.Image = global::BriveTor.ASM.Images.import;
             resources.ApplyResources(this.tsbImport, "tsbImport");
             this.tsbImport.Name = "tsbImport";
             this.tsbImport.Click += new System.EventHandler(this.tsbImport_Click);

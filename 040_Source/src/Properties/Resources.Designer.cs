@@ -1009,5 +1009,104 @@ namespace BriveTor.ASM.Properties {
                 return ResourceManager.GetString("All_modules", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Connection Configurations (*.xml)|*.xml|All files (*.*)|*.*.
+        /// </summary>
+        internal static string ActionAdministrationForm_ImportActions_Connection_Configurations___xml____xml_All_files___________ {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ImportActions_Connection_Configurations___xml____xml_All_files___________", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Export Success.
+        /// </summary>
+        internal static string ActionAdministrationForm_ExportActions_Export_Success {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ExportActions_Export_Success", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Exporting of customisations succeeded..
+        /// </summary>
+        internal static string ActionAdministrationForm_ExportActions_Exporting_of_customisations_succeeded_ {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ExportActions_Exporting_of_customisations_succeeded_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error.
+        /// </summary>
+        internal static string ActionAdministrationForm_ExportActions_Error {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ExportActions_Error", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error exporting customisations.
+        /// </summary>
+        internal static string ActionAdministrationForm_ExportActions_Error_exporting_customisations {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ExportActions_Error_exporting_customisations", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Import Success.
+        /// </summary>
+        internal static string ActionAdministrationForm_ImportActions_Import_Success {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ImportActions_Import_Success", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Importing of actions succeeded..
+        /// </summary>
+        internal static string ActionAdministrationForm_ImportActions_Importing_of_actions_succeeded_ {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ImportActions_Importing_of_actions_succeeded_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error importing actions.
+        /// </summary>
+        internal static string ActionAdministrationForm_ImportActions_Error_importing_actions {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ImportActions_Error_importing_actions", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Action import failed.
+        /// </summary>
+        internal static string ActionAdministrationForm_ImportActions_Action_import_failed {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ImportActions_Action_import_failed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to XML file is empty.
+        /// </summary>
+        internal static string ActionAdministrationForm_ImportActions_XML_file_is_empty {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ImportActions_XML_file_is_empty", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error importing customisations.
+        /// </summary>
+        internal static string ActionAdministrationForm_ImportActions_Error_importing_customisations {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ImportActions_Error_importing_customisations", resourceCulture);
+            }
+        }
     }
 }
