@@ -8,7 +8,7 @@ namespace BriveTor.ASM.Dialogs.First_Run_Wizard
 {
     public partial class ServerSelection : WizardPageBase<FirstRunGlobalData>
     {
-        public ServerSelection() : base("Server", "Select your Server operating systems", "Need Help?", UIHelper.HelpMapping.serverSelectionWizard) 
+        public ServerSelection() : base("Server", "Select your Server operating systems", "Need Help?", UIHelper.HelpMapping.ConfigureModulesWizard) 
         {
             InitializeComponent();
         }

@@ -13,7 +13,7 @@ namespace BriveTor.ASM.Dialogs.First_Run_Wizard
         bool _win8licensed;
         bool _x64licensed;
 
-        public DesktopSelection() : base("Desktop", "Select your Desktop operating systems", "Need Help?", HelpConstants.IDH_WZ_FIRSTRUN_WELCOME)
+        public DesktopSelection() : base("Desktop", "Select your Desktop operating systems", "Need Help?", HelpMapping.ConfigureModulesWizard)
         {
             InitializeComponent();
         }

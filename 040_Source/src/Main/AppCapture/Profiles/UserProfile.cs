@@ -82,6 +82,24 @@ namespace BriveTor.ASM.Profiles
             get { return _guiPreferences; }
         }
 
+        /// <summary>
+        /// A setting of the user, kept with the preferences on the server ("" when the user has none)
+        /// </summary>
+        public string GetUserSetting(string name)
+        {
+            string value;
+            return Preferences.TryGetValue(name, out value) && value != null ? value : String.Empty;
+        }
+
+        /// <summary>
+        /// Sets a setting of the user and saves the preferences on the server
+        /// </summary>
+        public void SetUserSetting(string name, string value)
+        {
+            Preferences[name] = value;
+            SavePreferences();
+        }
+
         public bool IsProductionManagerEnabled()
         {
             return LicensingFacade.HasEntitlement("Production Manager");

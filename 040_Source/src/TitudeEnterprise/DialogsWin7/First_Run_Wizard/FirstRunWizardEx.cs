@@ -14,7 +14,7 @@ public class FirstRunWizardEx : WizardHostWorkFlowForm
         this._controller.AsmParent = asmparent;
 		base.WizardController = this._controller;
 		this._controller.OnWizardFinished += new FirstRunWizardController.WizardFinished(this._controller_OnWizardFinished);
-		base.HelpContextOverride = HelpMapping.FirstRunWizard;
+		base.HelpContextOverride = HelpMapping.ConfigureModulesWizard;
 	}
 	private void _controller_OnWizardFinished()
 	{

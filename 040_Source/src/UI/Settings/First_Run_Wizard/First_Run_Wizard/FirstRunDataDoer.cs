@@ -653,7 +653,7 @@ namespace BriveTor.ASM.Dialogs.First_Run_Wizard
                      myitem.Sourcecode = fwscript;
                      myitem.Username = null;
                      myitem.Active = true;
-                     myitem.Type = ForwardPathType.Overview;
+                     myitem.Type = ForwardPathType.UserDefined;
                      ReportFacade.CreateNewForwardPathDefinition(myitem);
                      ReportFacade.SetActiveForwardPathScript(myitem);
                  }
