@@ -63,7 +63,7 @@ namespace BriveTor.ASM.Plugins
 
         private void SolutionOnConfig(object sender, EventArgs eventArgs)
         {
-            if (!ASMParent.AreApplicationsImported(a => a.SourceCategory == SourceCategoryEnum.ApplicationsSource))
+            if (!ASMParent.AreApplicationsImported(a => a.SourceCategory != SourceCategoryEnum.WebApplication))
             {
                 return;
             }
