@@ -14,7 +14,6 @@ namespace BriveTor.ASM.Dialogs.First_Run_Wizard
         private RadioButton optNo;
         private Label lblSubtitle;
         private GroupBox grpIE;
-        private FlowLayoutPanel flpIE;
         private CheckBox chkIE732;
         private CheckBox chkIE764;
         private CheckBox chkIE832;
@@ -138,6 +137,7 @@ namespace BriveTor.ASM.Dialogs.First_Run_Wizard
         private CheckBox NewCheckBox(string name, string text, int tabIndex)
         {
             CheckBox check = new CheckBox();
+            check.Location = new System.Drawing.Point(tabIndex % 2 == 0 ? 25 : 210, 20 + 23 * (tabIndex / 2));
             check.AutoSize = true;
             check.Name = name;
             check.TabIndex = tabIndex;
@@ -152,7 +152,6 @@ namespace BriveTor.ASM.Dialogs.First_Run_Wizard
             this.optNo = new System.Windows.Forms.RadioButton();
             this.lblSubtitle = new System.Windows.Forms.Label();
             this.grpIE = new System.Windows.Forms.GroupBox();
-            this.flpIE = new System.Windows.Forms.FlowLayoutPanel();
             this.chkIE732 = NewCheckBox("chkIE732", "Internet Explorer 7 (32-bit)", 0);
             this.chkIE764 = NewCheckBox("chkIE764", "Internet Explorer 7 (64-bit)", 1);
             this.chkIE832 = NewCheckBox("chkIE832", "Internet Explorer 8 (32-bit)", 2);
@@ -167,7 +166,6 @@ namespace BriveTor.ASM.Dialogs.First_Run_Wizard
             this.chkFireFox = NewCheckBox("chkFireFox", "Firefox", 0);
             this.chkWebKit = NewCheckBox("chkWebKit", "WebKit (Chrome, Safari)", 1);
             this.grpIE.SuspendLayout();
-            this.flpIE.SuspendLayout();
             this.grpOther.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -192,21 +190,13 @@ namespace BriveTor.ASM.Dialogs.First_Run_Wizard
             // 
             // grpIE
             // 
-            this.grpIE.Controls.Add(this.flpIE);
+            this.grpIE.Controls.AddRange(new Control[] { this.chkIE732, this.chkIE764, this.chkIE832, this.chkIE864, this.chkIE932, this.chkIE964, this.chkIE1032, this.chkIE1064, this.chkIE1132, this.chkIE1164 });
             this.grpIE.Location = new System.Drawing.Point(78, 80);
             this.grpIE.Name = "grpIE";
-            this.grpIE.Size = new System.Drawing.Size(402, 140);
+            this.grpIE.Size = new System.Drawing.Size(402, 134);
             this.grpIE.TabIndex = 2;
             this.grpIE.TabStop = false;
             this.grpIE.Text = "Internet Explorer";
-            // 
-            // flpIE
-            // 
-            this.flpIE.Controls.AddRange(new Control[] { this.chkIE732, this.chkIE764, this.chkIE832, this.chkIE864, this.chkIE932, this.chkIE964, this.chkIE1032, this.chkIE1064, this.chkIE1132, this.chkIE1164 });
-            this.flpIE.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.flpIE.FlowDirection = System.Windows.Forms.FlowDirection.TopDown;
-            this.flpIE.Name = "flpIE";
-            this.flpIE.TabIndex = 0;
             // 
             // grpOther
             // 
@@ -241,8 +231,7 @@ namespace BriveTor.ASM.Dialogs.First_Run_Wizard
             this.Controls.Add(this.optNo);
             this.Name = "WebSelection";
             this.grpIE.ResumeLayout(false);
-            this.flpIE.ResumeLayout(false);
-            this.flpIE.PerformLayout();
+            this.grpIE.PerformLayout();
             this.grpOther.ResumeLayout(false);
             this.grpOther.PerformLayout();
             this.ResumeLayout(false);
