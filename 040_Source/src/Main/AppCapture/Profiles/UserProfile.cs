@@ -91,16 +91,16 @@ namespace BriveTor.ASM.Profiles
         }
 
         /// <summary>
-        /// The user's setting of the given name (kept on the server), empty when it has none
+        /// A setting of the user, kept with the preferences on the server ("" when the user has none)
         /// </summary>
         public string GetUserSetting(string name)
         {
             string value;
-            return Preferences.TryGetValue(name, out value) && value != null ? value : string.Empty;
+            return Preferences.TryGetValue(name, out value) && value != null ? value : String.Empty;
         }
 
         /// <summary>
-        /// Sets the user's setting of the given name and saves the settings to the server
+        /// Sets a setting of the user and saves the preferences on the server
         /// </summary>
         public void SetUserSetting(string name, string value)
         {
