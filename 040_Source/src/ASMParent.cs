@@ -86,6 +86,21 @@ namespace BriveTor.ASM
 		/// </summary>
 		public BaseForm LastView { get; private set; }
 
+		private Applications.PropertiesForm _applicationPropertiesForm;
+
+		/// <summary>
+		/// The dialog of the application properties (attributes, groups) the views open
+		/// </summary>
+		public Applications.PropertiesForm ApplicationPropertiesForm
+		{
+			get
+			{
+				if (_applicationPropertiesForm == null || _applicationPropertiesForm.IsDisposed)
+					_applicationPropertiesForm = new Applications.PropertiesForm();
+				return _applicationPropertiesForm;
+			}
+		}
+
 		/// <summary>
 		/// Returns the view of the type, made the first time it is asked for
 		/// </summary>

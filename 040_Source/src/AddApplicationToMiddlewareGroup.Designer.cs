@@ -37,7 +37,7 @@ namespace BriveTor.ASM.Applications.Controls
             this.uDataSourceApplications = new Infragistics.Win.UltraWinDataSource.UltraDataSource(this.components);
             this.panel2 = new System.Windows.Forms.Panel();
             this.panel1 = new System.Windows.Forms.Panel();
-            this.ultraApplicationList1 = new BriveTor.ASM.Applications.UltraApplicationList();
+            this.ultraApplicationList1 = new BriveTor.ASM.Applications.Controls.UltraApplicationList();
             ((System.ComponentModel.ISupportInitialize)(this.uDataSourceApplications)).BeginInit();
             this.panel2.SuspendLayout();
             this.panel1.SuspendLayout();

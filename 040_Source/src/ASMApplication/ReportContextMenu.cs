@@ -1,9 +1,11 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using Size = System.Drawing.Size;
 using System.Linq;
 using System.Windows.Forms;
 using System.Diagnostics;
+using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.Reporting;
 using BriveTor.ASM.Profiles;
 using BriveTor.ASM.Common.WebServices;
@@ -36,7 +38,7 @@ namespace BriveTor.ASM
 		{
 			_crd = crd;
 
-			if (crd.Type == ReportType.Application)
+			if (crd.Type == ReportType.ApplicationDetail)
 			{
 				SetReport(crd);
 			}
@@ -64,7 +66,7 @@ namespace BriveTor.ASM
 		/// </summary>
 		private void lnkQS_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
-			SetReport(new CoreReportData(ReportType.Estate_Info, _crd.RuleModuleIdentifier));
+			SetReport(new CoreReportData(ReportType.EstateView, _crd.RuleModuleIdentifier));
 			Close();
 		}
 

@@ -22,7 +22,7 @@ namespace BriveTor.ASM.Applications {
         /// <summary>
         /// Constructs an instance of this type.
         /// </summary>
-        public FamiliesForm() : base(BriveTor.ASM.Common.UIHelper.HelpMapping.TaskFamilies) {
+        public FamiliesForm() : base(BriveTor.ASM.Common.UIHelper.HelpMapping.FamiliesForm) {
             InitializeComponent();
 
             ultraApplicationList1.ultraGridApplications.AllowDrop = true;
@@ -62,7 +62,7 @@ namespace BriveTor.ASM.Applications {
             bool gui;
             var apps = BriveTor.ASM.Facades.ApplicationFacade.GetAllApplicationsWithGui(this.ParentForm, true, "applist", out gui);
 
-            foreach (var app in apps.Where(a => a.SourceCategory != SourceCategoryEnum.REPACKAPP)) {
+            foreach (var app in apps.Where(a => a.SourceCategory != SourceCategoryEnum.Snapshot)) {
                 UltraApplicationsHelper.UltraDataRowAddRet(source, app, true);
             }
 

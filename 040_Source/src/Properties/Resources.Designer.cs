@@ -1009,5 +1009,131 @@ namespace BriveTor.ASM.Properties {
                 return ResourceManager.GetString("All_modules", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Empty {0} cannot be saved.
+        /// </summary>
+        internal static string GroupsCaptionEmptyGroupsCannotBeSaved {
+            get {
+                return ResourceManager.GetString("GroupsCaptionEmptyGroupsCannotBeSaved", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to These {0} have no applications and cannot be saved. Add applications to them or delete them:.
+        /// </summary>
+        internal static string GroupsMessageEmptyGroupsCannotBeSaved {
+            get {
+                return ResourceManager.GetString("GroupsMessageEmptyGroupsCannotBeSaved", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Confirm deletion.
+        /// </summary>
+        internal static string GroupsCaptionConfirmDelete {
+            get {
+                return ResourceManager.GetString("GroupsCaptionConfirmDelete", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Are you sure you want to delete the marked {0} and applications?.
+        /// </summary>
+        internal static string GroupsMessageConfirmDelete {
+            get {
+                return ResourceManager.GetString("GroupsMessageConfirmDelete", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to show the applications: .
+        /// </summary>
+        internal static string ApplicationForm_Activated_ {
+            get {
+                return ResourceManager.GetString("ApplicationForm_Activated_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error.
+        /// </summary>
+        internal static string ApplicationForm_Activated_Error {
+            get {
+                return ResourceManager.GetString("ApplicationForm_Activated_Error", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Connection Configurations (*.xml)|*.xml|All files (*.*)|*.*.
+        /// </summary>
+        internal static string ApplicationForm_btnExport_Click_Connection_Configurations___xml____xml_All_files___________ {
+            get {
+                return ResourceManager.GetString("ApplicationForm_btnExport_Click_Connection_Configurations___xml____xml_All_files___________", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to show report.
+        /// </summary>
+        internal static string ApplicationForm_btnReportExtractorGo_Click_Unable_to_show_report {
+            get {
+                return ResourceManager.GetString("ApplicationForm_btnReportExtractorGo_Click_Unable_to_show_report", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Failed to retrieve the report.
+        /// </summary>
+        internal static string ApplicationForm_btnViewReport_Click_Failed_to_retrieve_the_report {
+            get {
+                return ResourceManager.GetString("ApplicationForm_btnViewReport_Click_Failed_to_retrieve_the_report", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please select some applications..
+        /// </summary>
+        internal static string EmptyAppSelection {
+            get {
+                return ResourceManager.GetString("EmptyAppSelection", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please select some applications before viewing a report..
+        /// </summary>
+        internal static string EmptyAppsListBeforeCreateReport {
+            get {
+                return ResourceManager.GetString("EmptyAppsListBeforeCreateReport", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please select some applications for analysis..
+        /// </summary>
+        internal static string GroupForm_btnAnalyse_Click_Please_select_some_applications_for_analysis_ {
+            get {
+                return ResourceManager.GetString("GroupForm_btnAnalyse_Click_Please_select_some_applications_for_analysis_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The marked groups hold no applications. Please mark groups with applications..
+        /// </summary>
+        internal static string MessageNoApplicationsSelected {
+            get {
+                return ResourceManager.GetString("MessageNoApplicationsSelected", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please select the report that you would like to view for these groups..
+        /// </summary>
+        internal static string MessageSelectReport {
+            get {
+                return ResourceManager.GetString("MessageSelectReport", resourceCulture);
+            }
+        }
     }
 }

@@ -13,7 +13,7 @@ namespace BriveTor.ASM.Applications
         private System.ComponentModel.IContainer components;
 
         public FamiliesGroupView()
-            : base(ApplicationGroupType.FamilyGroup) {
+            : base(ApplicationGroupType.Middleware) {
             InitializeComponent();
 
             MainContextMenu.MenuItems.Add(new MenuItem("Use this Application as the master RAG status", new EventHandler(contextMenu_Click)));

@@ -273,7 +273,7 @@ namespace BriveTor.ASM.Applications {
             if (this._groupType == ApplicationGroupType.Middleware)
                 return "families";
 
-            if (this._groupType == ApplicationGroupType.MiddlewareSuite)
+            if (this._groupType == ApplicationGroupType.Suite)
                 return "suites";
 
             return "collections";

@@ -51,7 +51,7 @@ namespace BriveTor.ASM.Applications
         /// <summary>
         /// Default constructor.
         /// </summary>
-        public GroupForm() : base(UIHelper.HelpMapping.Groups)
+        public GroupForm() : base(UIHelper.HelpMapping.GroupForm)
         {
             LastCtrl = null;
             InitializeComponent();
@@ -119,11 +119,11 @@ namespace BriveTor.ASM.Applications
         private void PopulateGroups(UltraTreeNode treeparent, ApplicationGroup parent)
         {
             int? pgroup = (parent == null ? null : (int?)parent.Id);
-            ApplicationGroup[] childgroups = ApplicationFacade.GetAllChildGroups(ApplicationGroupType.DISCOVERY, pgroup);
+            ApplicationGroup[] childgroups = ApplicationFacade.GetAllChildGroups(ApplicationGroupType.Group, pgroup);
             foreach (ApplicationGroup grp in childgroups)
             {
                 UltraTreeNode node = null;
-                if (grp.GroupType == ApplicationGroupType.DISCOVERY)
+                if (grp.GroupType == ApplicationGroupType.Group)
                 {
                     if (parent == null)
                     {
@@ -471,7 +471,7 @@ namespace BriveTor.ASM.Applications
         /// </summary>
         private void btnCreateGroup_Click(object sender, EventArgs e)
         {
-            CreateGroupDialog dlg = new CreateGroupDialog {CreateMode = true, GroupType = ApplicationGroupType.DISCOVERY};
+            CreateGroupDialog dlg = new CreateGroupDialog {CreateMode = true, GroupType = ApplicationGroupType.Group};
             ApplicationGroup navigateGroup = null;
             bool navigateGroupSelected = false;
             UltraTreeNode navigateNode = null;
@@ -517,7 +517,7 @@ namespace BriveTor.ASM.Applications
                 {
                     newgroup.ParentID = dlg.NavigationGroup.Id;
                 }
-                newgroup.GroupType = ApplicationGroupType.DISCOVERY; // currently only support this group
+                newgroup.GroupType = ApplicationGroupType.Group; // currently only support this group
                 newgroup = ApplicationFacade.CreateNewGroup(newgroup);
                 if (newgroup != null)
                 {
@@ -972,7 +972,7 @@ namespace BriveTor.ASM.Applications
                 if (apps.Count > 0)
                 {
                     UserProfile.Instance.SessionData.CurrentReportIdentifier = UserProfile.Instance.SessionData.CurrentModule.Identifier;
-                    ReportType reportType = UserProfile.Instance.SessionData.CurrentReportIdentifier.Equals(ReportHelper.ReportRepresentatives[ReportType.ApplicationAssessment].Identifier, StringComparison.InvariantCultureIgnoreCase) ? ReportType.ApplicationAssessment : ReportType.OverviewSummary;
+                    ReportType reportType = UserProfile.Instance.SessionData.CurrentReportIdentifier.Equals(ReportHelper.ReportRepresentatives[ReportType.AssessmentApplication].Identifier, StringComparison.InvariantCultureIgnoreCase) ? ReportType.AssessmentApplication : ReportType.OverviewSummary;
                     ReportContextMenu contextMenu = new ReportContextMenu();
                     contextMenu.ShowAssessment(new CoreReportData(reportType, UserProfile.Instance.SessionData.CurrentModule.Identifier), OpenOperation.OPEN);
                 }
@@ -1391,10 +1391,10 @@ namespace BriveTor.ASM.Applications
 
         private static List<Application> FilterAppsToAdd(int groupId, List<Application> applications)
         {
-            Func<Application, SourceCategoryEnum> getSimpleCategory = a => a.SourceCategory == SourceCategoryEnum.WindowsApp ? SourceCategoryEnum.WindowsApp : SourceCategoryEnum.Unknown;
+            Func<Application, SourceCategoryEnum> getSimpleCategory = a => a.SourceCategory == SourceCategoryEnum.WebApplication ? SourceCategoryEnum.WebApplication : SourceCategoryEnum.Packaged;
         
             var reportApps = ApplicationFacade.GetGroupApplications(groupId);
-            var groupType = SourceCategoryEnum.Undefined;
+            var groupType = SourceCategoryEnum.Unknown;
             if (reportApps.Any())
             {
                 //we know what we are dealing with - we have an existing group with one or more apps
@@ -1663,7 +1663,7 @@ namespace BriveTor.ASM.Applications
                 e.TreeNode.Nodes.Clear();
                
                 PopulateGroups(e.TreeNode, grp);
-                if (grp.GroupType == ApplicationGroupType.DISCOVERY && grp.NumApps > 0)
+                if (grp.GroupType == ApplicationGroupType.Group && grp.NumApps > 0)
                 {
                     Application[] apps = ApplicationFacade.GetGroupApplications(grp.Id);
                     if (apps != null)

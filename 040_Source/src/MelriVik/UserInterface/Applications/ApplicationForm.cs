@@ -20,6 +20,7 @@ using BriveTor.ASM.Common.WizardFramework.Controls;
 using System.Text.RegularExpressions;
 using BriveTor.ASM.Security;
 using System.Drawing;
+using Size = System.Drawing.Size;
 using Infragistics.Win.UltraWinDataSource;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTree;
@@ -118,7 +119,7 @@ namespace BriveTor.ASM.Applications
 
         public bool ExternalSet { get; set; }
 
-        public ApplicationForm() : base(HelpMapping.Applications)
+        public ApplicationForm() : base(HelpMapping.ApplicationForm)
         {
             CurrentApplicationGroup = "not grouped";
             Overview_summary_module = null;
@@ -336,8 +337,8 @@ namespace BriveTor.ASM.Applications
                     if (FilterOutWebApps)
                     {
                         Applications =
-                        Applications.Where(a => a.SourceCategory == SourceCategoryEnum.MSIPackage ||
-                                                a.SourceCategory == SourceCategoryEnum.AppvPackage).ToArray();
+                        Applications.Where(a => a.SourceCategory == SourceCategoryEnum.Packaged ||
+                                                a.SourceCategory == SourceCategoryEnum.Cached).ToArray();
                     }
 
                 }
@@ -441,7 +442,7 @@ namespace BriveTor.ASM.Applications
 
         private void FillCollectionBands(ApplicationGroupType applicationGroupType, List<int> selectedAppArray)
         {
-            var groups = ApplicationFacade.GetAllChildGroups(applicationGroupType);
+            var groups = ApplicationFacade.GetAllChildGroups(applicationGroupType, null);
 
             foreach (var applicationGroup in groups)
             {
@@ -463,7 +464,7 @@ namespace BriveTor.ASM.Applications
                 {
                     var originalAppEntity = Applications.FirstOrDefault(o => o.Id.Equals(apl.Id));
 
-                    if (originalAppEntity != null && originalAppEntity.SourceCategory.Equals(SourceCategoryEnum.MSIPackage))
+                    if (originalAppEntity != null && originalAppEntity.SourceCategory.Equals(SourceCategoryEnum.Packaged))
                         apl.Attributes = Applications.FirstOrDefault(o => o.Id.Equals(apl.Id)).Attributes;
 
                     foreach (UltraDataRow row in uDataSourceApplications.Rows)
@@ -709,7 +710,7 @@ namespace BriveTor.ASM.Applications
                             form.ShowDialog(this);
 
                             //If successfully deleted, then remove from app list and groups.
-                            if (form.Task.Status == StatusEnum.Complete)
+                            if (form.Task.Status == StatusEnum.COMPLETED)
                             {
                                 foreach (var row in ultraApplicationList1.ultraGridApplications.Rows)
                                     row.Selected = appsToDelete.Contains((int)row.Cells["ApplicationId"].Value);
@@ -719,7 +720,7 @@ namespace BriveTor.ASM.Applications
 
                                 // Delete Applications from Group
                                 UserProfile.Instance.PersistentData.ApplicationSIDs.Clear();
-                                var groupList = ApplicationFacade.GetAllApplicationGroups(ApplicationGroupType.Standard);
+                                var groupList = ApplicationFacade.GetAllApplicationGroups(ApplicationGroupType.Group);
                                 foreach (var item in groupList)
                                 {
                                     ApplicationFacade.DeleteFromGroup(item.Id, appsToDelete.ToArray());
@@ -761,7 +762,7 @@ namespace BriveTor.ASM.Applications
 
                     ReportContextMenu controlletje = new ReportContextMenu();
                     controlletje.ShowAssessment(ReportHelper.ReportRepresentatives.Any(o => o.Value.Identifier.Equals(module.Identifier)) == false ? 
-                        new CoreReportData(ReportType.Summary, UserProfile.Instance.SessionData.CurrentModule.Identifier) : 
+                        new CoreReportData(ReportType.Overview, UserProfile.Instance.SessionData.CurrentModule.Identifier) : 
                         new CoreReportData(ReportHelper.ReportRepresentatives.FirstOrDefault(o => o.Value.Identifier.Equals(module.Identifier)).Key, UserProfile.Instance.SessionData.CurrentModule.Identifier), OpenOperation.OPEN);
                 }
                 else
@@ -834,10 +835,10 @@ namespace BriveTor.ASM.Applications
         internal ModuleType GetAnalysisModuleType()
         {
             var apps = GetSelectedApplications();
-            if (apps.Count(a => a.SourceCategory == SourceCategoryEnum.WebImport) == apps.Count)
+            if (apps.Count(a => a.SourceCategory == SourceCategoryEnum.WebApplication) == apps.Count)
                 return ModuleType.Web;
 
-            if (apps.Count(a => a.SourceCategory == SourceCategoryEnum.MSIPackage || a.SourceCategory == SourceCategoryEnum.AppvPackage) == apps.Count)
+            if (apps.Count(a => a.SourceCategory == SourceCategoryEnum.Packaged || a.SourceCategory == SourceCategoryEnum.Cached) == apps.Count)
                 return ModuleType.Desktop;
 
             return ModuleType.All;

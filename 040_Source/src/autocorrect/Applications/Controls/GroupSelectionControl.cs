@@ -289,7 +289,7 @@ namespace BriveTor.ASM.Applications.Controls
                 PopulateGroupsNonLazy(
                     null,
                     null,
-                    ApplicationFacade.GetAllGroups(ApplicationGroupType.ApplicationGroup));
+                    ApplicationFacade.GetAllGroups(ApplicationGroupType.Group));
             }
 
             if (!restoreGroupsApplicationSelection)
@@ -297,7 +297,7 @@ namespace BriveTor.ASM.Applications.Controls
                 return;
             }
 
-            var savedIds = UserFacade.GetUserApplicationGroupList(UserProfile.Instance.UserInfo.Id).Where(g => g.GroupType == ApplicationGroupType.ApplicationGroup).Select(x => x.Id).ToList();
+            var savedIds = UserFacade.GetUserApplicationGroupList(UserProfile.Instance.UserInfo.Id).Where(g => g.GroupType == ApplicationGroupType.Group).Select(x => x.Id).ToList();
             List<string> selectedGroupNames = new List<string>();
             DFSTraverse(groupTreeEditor.Nodes, node =>
                 {
@@ -385,7 +385,7 @@ namespace BriveTor.ASM.Applications.Controls
         {
             ApplicationGroup[] childGroups;
             childGroups = ApplicationFacade.GetAllChildGroups(
-                    ApplicationGroupType.ApplicationGroup,
+                    ApplicationGroupType.Group,
                     group.Id);
 
             return childGroups.Length > 0;
@@ -643,7 +643,7 @@ namespace BriveTor.ASM.Applications.Controls
             List<Application> currentlist = parentlist;
 
             ApplicationGroup[] groupList = ApplicationFacade.GetAllChildGroups(
-                    ApplicationGroupType.ApplicationGroup,
+                    ApplicationGroupType.Group,
                     group_id);
 
             foreach (ApplicationGroup group in groupList)
@@ -685,13 +685,13 @@ namespace BriveTor.ASM.Applications.Controls
             if (parent == null)
             {
                 childGroups = ApplicationFacade.GetAllChildGroups(
-                    ApplicationGroupType.ApplicationGroup,
+                    ApplicationGroupType.Group,
                     null);
             }
             else
             {
                 childGroups = ApplicationFacade.GetAllChildGroups(
-                    ApplicationGroupType.ApplicationGroup,
+                    ApplicationGroupType.Group,
                     parent.Id);
             }
 
@@ -700,14 +700,14 @@ namespace BriveTor.ASM.Applications.Controls
                 newNode = null;
                 if (parent == null)
                 {
-                    if (child.GroupType == ApplicationGroupType.ApplicationGroup)
+                    if (child.GroupType == ApplicationGroupType.Group)
                     {
                         newNode = this.AddTreeGroup(child);
                     }
                 }
                 else
                 {
-                    if (child.GroupType == ApplicationGroupType.ApplicationGroup)
+                    if (child.GroupType == ApplicationGroupType.Group)
                     {
                         newNode = this.AddTreeGroup(treeparent, child);
                     }
