@@ -21,15 +21,6 @@ namespace BriveTor.ASM.Common.Controls
         /// <param name="message">the message</param>
         /// <param name="cancellable">whether to offer Cancel beside OK</param>
         public ThemedMessageBox(string caption, string heading, string message, bool cancellable)
-            : this(caption, heading, message, cancellable ? MessageBoxButtons.OKCancel : MessageBoxButtons.OK)
-        {
-        }
-
-        /// <param name="caption">title of the window</param>
-        /// <param name="heading">what happened, in short</param>
-        /// <param name="message">the message</param>
-        /// <param name="buttons">the buttons offered, as in a MessageBox</param>
-        public ThemedMessageBox(string caption, string heading, string message, MessageBoxButtons buttons)
         {
             Text = caption;
             StartPosition = FormStartPosition.CenterParent;
@@ -52,29 +43,16 @@ namespace BriveTor.ASM.Common.Controls
             _message.Location = new Point(12, 40);
             _message.Size = new Size(396, 88);
 
-            Controls.AddRange(new Control[] { _heading, _message });
-            DialogResult[] results = Results(buttons);
-            for (int i = 0; i < results.Length; i++)
+            Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Size = new Size(75, 23) };
+            ok.Location = new Point(cancellable ? 252 : 333, 136);
+            Controls.AddRange(new Control[] { _heading, _message, ok });
+            AcceptButton = ok;
+            CancelButton = ok;
+            if (cancellable)
             {
-                Button button = new Button { Text = results[i].ToString(), DialogResult = results[i], Size = new Size(75, 23) };
-                button.Location = new Point(333 - 81 * (results.Length - 1 - i), 136);
-                Controls.Add(button);
-                if (i == 0)
-                    AcceptButton = button;
-                CancelButton = button;
-            }
-        }
-
-        private static DialogResult[] Results(MessageBoxButtons buttons)
-        {
-            switch (buttons)
-            {
-                case MessageBoxButtons.OKCancel: return new[] { DialogResult.OK, DialogResult.Cancel };
-                case MessageBoxButtons.AbortRetryIgnore: return new[] { DialogResult.Abort, DialogResult.Retry, DialogResult.Ignore };
-                case MessageBoxButtons.YesNoCancel: return new[] { DialogResult.Yes, DialogResult.No, DialogResult.Cancel };
-                case MessageBoxButtons.YesNo: return new[] { DialogResult.Yes, DialogResult.No };
-                case MessageBoxButtons.RetryCancel: return new[] { DialogResult.Retry, DialogResult.Cancel };
-                default: return new[] { DialogResult.OK };
+                Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Size = new Size(75, 23), Location = new Point(333, 136) };
+                Controls.Add(cancel);
+                CancelButton = cancel;
             }
         }
     }

@@ -762,7 +762,7 @@ namespace BriveTor.ASM.Applications
 
                     ReportContextMenu controlletje = new ReportContextMenu();
                     controlletje.ShowAssessment(ReportHelper.ReportRepresentatives.Any(o => o.Value.Identifier.Equals(module.Identifier)) == false ? 
-                        new CoreReportData(ReportType.Overview, UserProfile.Instance.SessionData.CurrentModule.Identifier) : 
+                        new CoreReportData(ReportType.Summary, UserProfile.Instance.SessionData.CurrentModule.Identifier) : 
                         new CoreReportData(ReportHelper.ReportRepresentatives.FirstOrDefault(o => o.Value.Identifier.Equals(module.Identifier)).Key, UserProfile.Instance.SessionData.CurrentModule.Identifier), OpenOperation.OPEN);
                 }
                 else
