@@ -41,6 +41,11 @@ namespace BriveTor.ASM
 		public string SubTitle { get; set; }
 
 		/// <summary>
+		/// Whether the view keeps its titles out of the main window's header (a view shown inside a dialog or another view)
+		/// </summary>
+		public bool HideHeader { get; set; }
+
+		/// <summary>
 		/// The main window showing this view
 		/// </summary>
 		protected ASMParent TopParent
@@ -63,7 +68,7 @@ namespace BriveTor.ASM
 		public virtual void Activated()
 		{
 			SetTitles();
-			if (TopParent != null)
+			if (TopParent != null && !HideHeader)
 				TopParent.OverrideTitles(Title, SubTitle);
 		}
 
