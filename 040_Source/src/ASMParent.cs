@@ -62,6 +62,20 @@ namespace BriveTor.ASM
 		partial void ViewSwitched();
 
 		/// <summary>
+		/// Opens the side menu's reports on the report of the module
+		/// </summary>
+		/// <param name="moduleIdentifier">identifier of the rule module whose report is shown</param>
+		public void ShowReportActiveInSideMenu(string moduleIdentifier)
+		{
+			NavigateSideMenuToReport(moduleIdentifier);
+		}
+
+		/// <summary>
+		/// Opens the side menu's reports on the report of the module
+		/// </summary>
+		partial void NavigateSideMenuToReport(string moduleIdentifier);
+
+		/// <summary>
 		/// Whether the site is served by LanroNia's own web server
 		/// </summary>
 		public bool UsingAWS { get; private set; }
