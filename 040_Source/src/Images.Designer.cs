@@ -273,16 +273,23 @@ namespace BriveTor.ASM {
             }
         }
         
-        internal static System.Drawing.Bitmap family_16 {
+        internal static System.Drawing.Bitmap export {
             get {
-                object obj = ResourceManager.GetObject("family_16", resourceCulture);
+                object obj = ResourceManager.GetObject("export", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
         
-        internal static System.Drawing.Bitmap export {
+        internal static System.Drawing.Bitmap loading48 {
             get {
-                object obj = ResourceManager.GetObject("export", resourceCulture);
+                object obj = ResourceManager.GetObject("loading48", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap family_16 {
+            get {
+                object obj = ResourceManager.GetObject("family_16", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
