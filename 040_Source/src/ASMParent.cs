@@ -10,6 +10,7 @@ using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Common.Interfaces;
 using BriveTor.ASM.Facades;
 using BriveTor.ASM.Profiles;
+using BriveTor.ASM.Settings;
 
 namespace BriveTor.ASM
 {
@@ -158,6 +159,22 @@ namespace BriveTor.ASM
 		public void RequestHelp(UIHelper.HelpMapping entry)
 		{
 			Process.Start(new ProcessStartInfo(WebServiceFactory.WebServicesBaseUrl + "LanroNiaHelp.aspx?context=" + (int)entry));
+		}
+
+		/// <summary>
+		/// Opens the settings dialog on the page of the context; when the user saves, the view shown is told
+		/// </summary>
+		/// <returns>whether the settings were saved</returns>
+		public bool ShowSettings(SettingsContext context)
+		{
+			using (SettingsForm settings = new SettingsForm(context))
+			{
+				if (settings.ShowDialog(this) != DialogResult.OK)
+					return false;
+			}
+			if (CurrentView != null)
+				CurrentView.SettingsSaved();
+			return true;
 		}
 
 		/// <summary>

@@ -1009,5 +1009,104 @@ namespace BriveTor.ASM.Properties {
                 return ResourceManager.GetString("All_modules", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Import and Analyze.
+        /// </summary>
+        internal static string strBaseSettingsControlImportAnalyze {
+            get {
+                return ResourceManager.GetString("strBaseSettingsControlImportAnalyze", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Web Import.
+        /// </summary>
+        internal static string strBaseSettingsControlWebImport {
+            get {
+                return ResourceManager.GetString("strBaseSettingsControlWebImport", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to OS Image Configuration.
+        /// </summary>
+        internal static string strBaseSettingsControlOSImageCfg {
+            get {
+                return ResourceManager.GetString("strBaseSettingsControlOSImageCfg", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Simultaneous imports (1-20).
+        /// </summary>
+        internal static string ImportAnalysis_SetThreadCountMaximum_Simultaneous_Imports_1_20_ {
+            get {
+                return ResourceManager.GetString("ImportAnalysis_SetThreadCountMaximum_Simultaneous_Imports_1_20_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Simultaneous imports (1-3).
+        /// </summary>
+        internal static string ImportAnalysis_SetThreadCountMaximum_Simultaneous_Imports_1_3_ {
+            get {
+                return ResourceManager.GetString("ImportAnalysis_SetThreadCountMaximum_Simultaneous_Imports_1_3_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Direct Import.
+        /// </summary>
+        internal static string WebImport_InitializeComponent_Direct_Import {
+            get {
+                return ResourceManager.GetString("WebImport_InitializeComponent_Direct_Import", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Include sub-domains.
+        /// </summary>
+        internal static string WebImport_InitializeComponent_Include_sub_domains {
+            get {
+                return ResourceManager.GetString("WebImport_InitializeComponent_Include_sub_domains", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Select the OS image each module analyzes applications against..
+        /// </summary>
+        internal static string strImageConfigurationProfileViewSelectImageDesc {
+            get {
+                return ResourceManager.GetString("strImageConfigurationProfileViewSelectImageDesc", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to  Applications.
+        /// </summary>
+        internal static string Dashboard_GetApplicationSummary__Applications {
+            get {
+                return ResourceManager.GetString("Dashboard_GetApplicationSummary__Applications", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Web applications: .
+        /// </summary>
+        internal static string Dashboard_GetApplicationSummary_Web_applications__ {
+            get {
+                return ResourceManager.GetString("Dashboard_GetApplicationSummary_Web_applications__", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Desktop applications: .
+        /// </summary>
+        internal static string Dashboard_GetApplicationSummary_Desktop_applications__ {
+            get {
+                return ResourceManager.GetString("Dashboard_GetApplicationSummary_Desktop_applications__", resourceCulture);
+            }
+        }
     }
 }

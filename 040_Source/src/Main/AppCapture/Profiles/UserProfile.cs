@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.IO;
 using BriveTor.ASM.Common.Interfaces;
 using BriveTor.ASM.Common.WebServices;
 using BriveTor.ASM.Facades;
@@ -81,6 +83,223 @@ namespace BriveTor.ASM.Profiles
         {
             get { return _guiPreferences; }
         }
+
+        #region Import and web import options
+
+        /// <summary>
+        /// The intermediate folder of App-V (SFT) conversions changed
+        /// </summary>
+        public event EventHandler<PathEventArgs> SFTFolderLocationChanged;
+
+        /// <summary>
+        /// Whether the MSI detail extractor tasks keep their logs changed
+        /// </summary>
+        public event Action<object, object> SaveMsiDetailExtractorTaskLogsLocationChanged;
+
+        /// <summary>
+        /// The number of simultaneous imports changed
+        /// </summary>
+        public event Action<object, object> TMThreadCountChanged;
+
+        public bool AutoAnalyze
+        {
+            get { return ReadPreference("AutoAnalyze", false); }
+            set { WritePreference("AutoAnalyze", value); }
+        }
+
+        public string SFTIntermediateFolder
+        {
+            get { return ReadPreference("SFTIntermediateFolder", string.Empty); }
+            set
+            {
+                if (value == SFTIntermediateFolder)
+                    return;
+                WritePreference("SFTIntermediateFolder", value);
+                if (SFTFolderLocationChanged != null)
+                    SFTFolderLocationChanged(this, new PathEventArgs(value));
+            }
+        }
+
+        public bool SaveMsiDetailExtractorTaskLogs
+        {
+            get { return ReadPreference("SaveMsiDetailExtractorTaskLogs", false); }
+            set
+            {
+                if (value == SaveMsiDetailExtractorTaskLogs)
+                    return;
+                WritePreference("SaveMsiDetailExtractorTaskLogs", value);
+                if (SaveMsiDetailExtractorTaskLogsLocationChanged != null)
+                    SaveMsiDetailExtractorTaskLogsLocationChanged(this, value);
+            }
+        }
+
+        public int TMThreadCount
+        {
+            get { return ReadPreference("TMThreadCount", 1); }
+            set
+            {
+                if (value == TMThreadCount)
+                    return;
+                WritePreference("TMThreadCount", value);
+                if (TMThreadCountChanged != null)
+                    TMThreadCountChanged(this, value);
+            }
+        }
+
+        public bool SelectAllMSTsOnLoadingMSIs
+        {
+            get { return ReadPreference("SelectAllMSTsOnLoadingMSIs", false); }
+            set { WritePreference("SelectAllMSTsOnLoadingMSIs", value); }
+        }
+
+        public bool ExpandAllMSTsOnLoadingMSIs
+        {
+            get { return ReadPreference("ExpandAllMSTsOnLoadingMSIs", false); }
+            set { WritePreference("ExpandAllMSTsOnLoadingMSIs", value); }
+        }
+
+        public bool ImportIceEnabled
+        {
+            get { return ReadPreference("ImportIceEnabled", false); }
+            set { WritePreference("ImportIceEnabled", value); }
+        }
+
+        public string ImportIceCub
+        {
+            get { return ReadPreference("ImportIceCub", string.Empty); }
+            set { WritePreference("ImportIceCub", value); }
+        }
+
+        public string ImportIceEngine
+        {
+            get { return ReadPreference("ImportIceEngine", string.Empty); }
+            set { WritePreference("ImportIceEngine", value); }
+        }
+
+        public string ImportIceParameters
+        {
+            get { return ReadPreference("ImportIceParameters", string.Empty); }
+            set { WritePreference("ImportIceParameters", value); }
+        }
+
+        public string[] DirectedSpider_InclusionList
+        {
+            get { return ReadPreference("DirectedSpider_InclusionList", string.Empty).Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries); }
+            set { WritePreference("DirectedSpider_InclusionList", string.Join("\n", value)); }
+        }
+
+        public bool DirectedSpider_SavePackageLogs
+        {
+            get { return ReadPreference("DirectedSpider_SavePackageLogs", false); }
+            set { WritePreference("DirectedSpider_SavePackageLogs", value); }
+        }
+
+        public int DirectedSpider_Timeout
+        {
+            get { return ReadPreference("DirectedSpider_Timeout", 60); }
+            set { WritePreference("DirectedSpider_Timeout", value); }
+        }
+
+        public int DirectedSpider_Depth
+        {
+            get { return ReadPreference("DirectedSpider_Depth", 3); }
+            set { WritePreference("DirectedSpider_Depth", value); }
+        }
+
+        public bool DirectedSpider_AutoCloseDialogs
+        {
+            get { return ReadPreference("DirectedSpider_AutoCloseDialogs", true); }
+            set { WritePreference("DirectedSpider_AutoCloseDialogs", value); }
+        }
+
+        public string WebSpider_ResultsLocation
+        {
+            get { return ReadPreference("WebSpider_ResultsLocation", Path.Combine(Path.GetTempPath(), "WebCapture")); }
+            set { WritePreference("WebSpider_ResultsLocation", value); }
+        }
+
+        public int DirectedSpider_ThreadCount
+        {
+            get { return ReadPreference("DirectedSpider_ThreadCount", 1); }
+            set { WritePreference("DirectedSpider_ThreadCount", value); }
+        }
+
+        public bool DirectedSpider_VirtualDirectoryRestriction
+        {
+            get { return ReadPreference("DirectedSpider_VirtualDirectoryRestriction", true); }
+            set { WritePreference("DirectedSpider_VirtualDirectoryRestriction", value); }
+        }
+
+        public bool DirectedSpider_DetectForms
+        {
+            get { return ReadPreference("DirectedSpider_DetectForms", true); }
+            set { WritePreference("DirectedSpider_DetectForms", value); }
+        }
+
+        public bool DirectedSpider_IncludeSubdomains
+        {
+            get { return ReadPreference("DirectedSpider_IncludeSubdomains", false); }
+            set { WritePreference("DirectedSpider_IncludeSubdomains", value); }
+        }
+
+        public bool DirectedSpider_AllowProxyAuthentication
+        {
+            get { return ReadPreference("DirectedSpider_AllowProxyAuthentication", false); }
+            set { WritePreference("DirectedSpider_AllowProxyAuthentication", value); }
+        }
+
+        public bool DirectedSpider_CaptureDelay
+        {
+            get { return ReadPreference("DirectedSpider_CaptureDelay", false); }
+            set { WritePreference("DirectedSpider_CaptureDelay", value); }
+        }
+
+        public int DirectedSpider_CaptureDelayValue
+        {
+            get { return ReadPreference("DirectedSpider_CaptureDelayValue", 1000); }
+            set { WritePreference("DirectedSpider_CaptureDelayValue", value); }
+        }
+
+        public bool DirectedSpider_AllowDuplicates
+        {
+            get { return ReadPreference("DirectedSpider_AllowDuplicates", false); }
+            set { WritePreference("DirectedSpider_AllowDuplicates", value); }
+        }
+
+        public int DirectedSpider_CaptureDuplicatesDiffRatio
+        {
+            get { return ReadPreference("DirectedSpider_CaptureDuplicatesDiffRatio", 10); }
+            set { WritePreference("DirectedSpider_CaptureDuplicatesDiffRatio", value); }
+        }
+
+        public int DirectedSpider_AllowedDuplicatesCount
+        {
+            get { return ReadPreference("DirectedSpider_AllowedDuplicatesCount", 5); }
+            set { WritePreference("DirectedSpider_AllowedDuplicatesCount", value); }
+        }
+
+        /// <summary>
+        /// Reads the user's preference of the name, or the default when it isn't set
+        /// </summary>
+        private static T ReadPreference<T>(string name, T defaultValue)
+        {
+            string value;
+            if (!Preferences.TryGetValue(PreferencePrefix + name, out value) || string.IsNullOrEmpty(value))
+                return defaultValue;
+            return (T)Convert.ChangeType(value, typeof(T), CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// Sets the user's preference of the name; SavePreferences keeps it on the server
+        /// </summary>
+        private static void WritePreference(string name, object value)
+        {
+            Preferences[PreferencePrefix + name] = Convert.ToString(value, CultureInfo.InvariantCulture);
+        }
+
+        private const string PreferencePrefix = "BriveTor.ASM.Profiles.UserPreferences.";
+
+        #endregion
 
         public bool IsProductionManagerEnabled()
         {

@@ -187,7 +187,7 @@ namespace BriveTor.ASM.Settings
             }
             else
             {
-                _modules = ModuleFacade.GetLicensedActiveModules(refresh: true);
+                _modules = ModuleFacade.GetLicensedActiveModules(true);
                 return _modules;
             }
         }
@@ -199,7 +199,7 @@ namespace BriveTor.ASM.Settings
         {
             if (!ProcessingTasksFacade.IsOSSnapshotLoading())
             {
-                ImageConfigurationProfile[] imageProfiles = PlatformFacade.GetImageConfigurationProfiles(forceLoadImages : true);
+                ImageConfigurationProfile[] imageProfiles = PlatformFacade.GetImageConfigurationProfiles(true);
                 snapShotsAreLoading = false;
                 return imageProfiles;
             }

@@ -327,6 +327,14 @@ namespace BriveTor.ASM.Common
             /// </summary>
             Settings_Web_Import = 16065,
             /// <summary>
+            /// Help form for the import and analysis options (the settings page of Import and Analyze)
+            /// </summary>
+            HelpOptionsImport = Settings_Import_and_Analyze,
+            /// <summary>
+            /// Help form for the OS image configuration options
+            /// </summary>
+            FilteringOptionsImageConfig = Settings_OS_Image_Configuration,
+            /// <summary>
             /// Help form for AD/SCCM flow.
             /// </summary>
             Settings_ActiveDirectory = 16287,
