@@ -64,8 +64,8 @@ namespace BriveTor.ASM.Dashboard
 
             linkApplications.Visible = applications.Any();
 
-            lWebApps.Text = Resources.Dashboard_GetApplicationSummary_Web_applications__ + applications.Count(o => o.SourceCategory == BriveTor.ASM.Common.WebServices.SourceCategoryEnum.webApp);
-            lApps.Text = Resources.Dashboard_GetApplicationSummary_Desktop_applications__ + applications.Count(o => o.SourceCategory != BriveTor.ASM.Common.WebServices.SourceCategoryEnum.webApp);
+            lWebApps.Text = Resources.Dashboard_GetApplicationSummary_Web_applications__ + applications.Count(o => o.SourceCategory == BriveTor.ASM.Common.WebServices.SourceCategoryEnum.WebApplication);
+            lApps.Text = Resources.Dashboard_GetApplicationSummary_Desktop_applications__ + applications.Count(o => o.SourceCategory != BriveTor.ASM.Common.WebServices.SourceCategoryEnum.WebApplication);
         }
         
 		private void panel1_Paint(object sender, PaintEventArgs e)
