@@ -145,6 +145,29 @@ namespace BriveTor.ASM
 		}
 
 		/// <summary>
+		/// Has the view of the type read its data again: the view shown is made anew now, a kept one the
+		/// next time it is shown
+		/// </summary>
+		/// <param name="viewType">a BaseForm type</param>
+		/// <param name="show">show the view too</param>
+		public void RefreshView(Type viewType, bool show)
+		{
+			BaseForm view;
+			if (CurrentView != null && CurrentView.GetType() == viewType)
+			{
+				SwitchView(viewType, true);
+				return;
+			}
+			if (_views.TryGetValue(viewType, out view))
+			{
+				_views.Remove(viewType);
+				view.Dispose();
+			}
+			if (show)
+				SwitchView(viewType);
+		}
+
+		/// <summary>
 		/// Shows the title and subtitle of the view
 		/// </summary>
 		public void OverrideTitles(string title, string subTitle)

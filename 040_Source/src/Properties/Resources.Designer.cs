@@ -1108,5 +1108,149 @@ namespace BriveTor.ASM.Properties {
                 return ResourceManager.GetString("Dashboard_GetApplicationSummary_Desktop_applications__", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Create attribute.
+        /// </summary>
+        internal static string Create_attribute {
+            get {
+                return ResourceManager.GetString("Create_attribute", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Let's get the basics.
+        /// </summary>
+        internal static string Let_s_get_the_basics {
+            get {
+                return ResourceManager.GetString("Let_s_get_the_basics", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to What are application attributes?.
+        /// </summary>
+        internal static string What_are_application_attributes {
+            get {
+                return ResourceManager.GetString("What_are_application_attributes", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Set display options.
+        /// </summary>
+        internal static string Set_display_options {
+            get {
+                return ResourceManager.GetString("Set_display_options", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Where do you want to see these attributes?.
+        /// </summary>
+        internal static string Where_do_you_want_to_see_these_attributes {
+            get {
+                return ResourceManager.GetString("Where_do_you_want_to_see_these_attributes", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Reports: Remediation Actions and Remediation Issues.
+        /// </summary>
+        internal static string Reports__Remedation_Actions_and_Remediation_Issues {
+            get {
+                return ResourceManager.GetString("Reports__Remedation_Actions_and_Remediation_Issues", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Reports: Application Actions and Issues (Issue and Action View).
+        /// </summary>
+        internal static string Reports__Application_Actions_and_Issues__Issue_and_Action_View {
+            get {
+                return ResourceManager.GetString("Reports__Application_Actions_and_Issues__Issue_and_Action_View", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Application selection screen.
+        /// </summary>
+        internal static string Application_selection_screen {
+            get {
+                return ResourceManager.GetString("Application_selection_screen", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to (non report dependant only).
+        /// </summary>
+        internal static string Non_report_dependant_only {
+            get {
+                return ResourceManager.GetString("Non_report_dependant_only", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Report: Overview Summary.
+        /// </summary>
+        internal static string Report__Overview_Summary {
+            get {
+                return ResourceManager.GetString("Report__Overview_Summary", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Are you sure you want to delete this attribute?.
+        /// </summary>
+        internal static string Are_you_sure_you_want_to_delete_this_attribute_ {
+            get {
+                return ResourceManager.GetString("Are_you_sure_you_want_to_delete_this_attribute_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete attribute.
+        /// </summary>
+        internal static string Delete_attribute {
+            get {
+                return ResourceManager.GetString("Delete_attribute", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cannot delete a system attribute.
+        /// </summary>
+        internal static string Cannot_delete_a_system_attribute {
+            get {
+                return ResourceManager.GetString("Cannot_delete_a_system_attribute", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete Attribute list.
+        /// </summary>
+        internal static string ApplicationAttributes_DeleteSelectedList_Delete_Attribute_list {
+            get {
+                return ResourceManager.GetString("ApplicationAttributes_DeleteSelectedList_Delete_Attribute_list", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to delete attribute list(s).
+        /// </summary>
+        internal static string ApplicationAttributes_DeleteSelectedList_Unable_to_delete_attribute_list_s_ {
+            get {
+                return ResourceManager.GetString("ApplicationAttributes_DeleteSelectedList_Unable_to_delete_attribute_list_s_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0}.
+        /// </summary>
+        internal static string ApplicationAttributes_DeleteSelectedList_ {
+            get {
+                return ResourceManager.GetString("ApplicationAttributes_DeleteSelectedList_", resourceCulture);
+            }
+        }
     }
 }

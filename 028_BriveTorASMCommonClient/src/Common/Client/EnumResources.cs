@@ -13,11 +13,11 @@ namespace BriveTor.ASM.Common.Client
             {
                 return _attributeDataTypeText ?? (_attributeDataTypeText = new Dictionary<AttributeDataType, string>()
                 {
-                    {AttributeDataType.Text, "Text"},
-                    {AttributeDataType.List, "List"},
-                    {AttributeDataType.YesNo, "Yes/No"},
-                    {AttributeDataType.Number, "Number"},
-                    {AttributeDataType.Date, "Date"},
+                    {AttributeDataType.STRING, "Text"},
+                    {AttributeDataType.LIST, "List"},
+                    {AttributeDataType.BOOLEAN, "Yes/No"},
+                    {AttributeDataType.FLOAT, "Number"},
+                    {AttributeDataType.DATE, "Date"},
                     {AttributeDataType.RAG, "RAG"}
                 });
             }
@@ -33,7 +33,7 @@ namespace BriveTor.ASM.Common.Client
                     return 6000;
                 case RAG.Green:
                     return 400;
-                case RAG.Invalid:
+                case RAG.Unknown:
                     return 150;
                 default:
                     return 0;

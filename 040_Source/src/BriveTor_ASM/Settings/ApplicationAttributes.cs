@@ -18,6 +18,7 @@ using static BriveTor.ASM.Common.UIHelper;
 using BriveTor.ASM.Common.Client;
 using BriveTor.ASM.Settings;
 using ListView = System.Windows.Forms.ListView;
+using Application = System.Windows.Forms.Application;
 
 
 namespace BriveTor.ASM.Settings
@@ -175,7 +176,7 @@ namespace BriveTor.ASM.Settings
                         att.PickListId = id; // rebind to the new attribute list
                     }
 
-                    if (att.Datatype == AttributeDataType.List)
+                    if (att.Datatype == AttributeDataType.LIST)
                     {
                         try
                         {
@@ -810,7 +811,7 @@ namespace BriveTor.ASM.Settings
                 newlistitems = newAttributeWizard.Controller.Data.itemsInList
             };
 
-            if (al != null && newAttributeWizard.Controller.Data.Attribute.Datatype == AttributeDataType.List &&
+            if (al != null && newAttributeWizard.Controller.Data.Attribute.Datatype == AttributeDataType.LIST &&
                 !string.IsNullOrEmpty(al.Name))
             {
                 row[1] += " : " + al.Name;
@@ -850,7 +851,7 @@ namespace BriveTor.ASM.Settings
         private AttributeList AddListNameToAttributeText(object[] newAtt, SingleAttribute att)
         {
             AttributeList fetched = null;
-            if (att.Datatype == AttributeDataType.List)
+            if (att.Datatype == AttributeDataType.LIST)
             {
                 if (att.PickListId != null)
                 {

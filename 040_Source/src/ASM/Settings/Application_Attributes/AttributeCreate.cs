@@ -6,6 +6,8 @@ namespace BriveTor.ASM.Settings.Application_Attributes
     using System.Collections.Generic;
     using System.Drawing;
     using System.Windows.Forms;
+    using Action = System.Action;
+    using Size = System.Drawing.Size;
 
     using Common.WebServices;
     using Common.WizardFramework.Classes;

@@ -32,7 +32,7 @@ namespace BriveTor.ASM.Settings.Application_Attributes.Pages
 
 
         public AttributeCreateBasics()
-            : base(global::BriveTor.ASM.Properties.Resources.Create_attribute, global::BriveTor.ASM.Properties.Resources.Let_s_get_the_basics, global::BriveTor.ASM.Properties.Resources.What_are_application_attributes)
+            : base(global::BriveTor.ASM.Properties.Resources.Create_attribute, global::BriveTor.ASM.Properties.Resources.Let_s_get_the_basics, global::BriveTor.ASM.Properties.Resources.What_are_application_attributes, global::BriveTor.ASM.Common.UIHelper.HelpMapping.ApplicationAttributes)
         {
             InitializeComponent();
         }
@@ -51,13 +51,13 @@ namespace BriveTor.ASM.Settings.Application_Attributes.Pages
         public override void Activate()
         {
 
-            this.Host.SetButtonStates(string.IsNullOrEmpty(this.tbName.Text.Trim()) ? ButtonConfiguration.Finish : ButtonConfiguration.NextFinish);
+            this.Host.SetButtonStates(string.IsNullOrEmpty(this.tbName.Text.Trim()) ? ButtonConfiguration.Cancel : ButtonConfiguration.NOBackNextCancel);
             base.Activate();
         }
 
         public override ButtonConfiguration InitialButtonConfiguration
         {
-            get { return ButtonConfiguration.Finish; }
+            get { return ButtonConfiguration.Cancel; }
         }
 
         public string CreateUniqueIdentifier(string str)
@@ -96,7 +96,7 @@ namespace BriveTor.ASM.Settings.Application_Attributes.Pages
             attribute.ModuleDependant = this.cReportDependent.Checked;
             
             attribute.Datatype = (AttributeDataType) this.cbDataType.SelectedValue;
-            if (attribute.Datatype != AttributeDataType.List)
+            if (attribute.Datatype != AttributeDataType.LIST)
             {
                 AttributeData data = Data as AttributeData;
                 data.CreateNewListToBeCreated = false;
@@ -130,14 +130,14 @@ namespace BriveTor.ASM.Settings.Application_Attributes.Pages
 
         private void tbName_TextChanged(object sender, EventArgs e)
         {
-            this.Host.SetButtonStates(string.IsNullOrEmpty(this.tbName.Text.Trim()) ? ButtonConfiguration.Finish : ButtonConfiguration.NextFinish);
+            this.Host.SetButtonStates(string.IsNullOrEmpty(this.tbName.Text.Trim()) ? ButtonConfiguration.Cancel : ButtonConfiguration.NOBackNextCancel);
         }
 
         private void comboBox1_SelectedIndexChanged(object sender, EventArgs e)
         {
             List<WizardPageBase> newPages = new List<WizardPageBase>();
 
-            if (this.cbDataType.SelectedValue.Equals(AttributeDataType.List))
+            if (this.cbDataType.SelectedValue.Equals(AttributeDataType.LIST))
                 newPages.Add(new AttributeManageListPage());
 
             newPages.Add(new AttributeCreateDisplay());

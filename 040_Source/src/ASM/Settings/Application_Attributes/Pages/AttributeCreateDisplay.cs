@@ -15,7 +15,7 @@ namespace BriveTor.ASM.Settings.Application_Attributes.Pages
         private Label label1;
 
         public AttributeCreateDisplay()
-            : base(global::BriveTor.ASM.Properties.Resources.Set_display_options, global::BriveTor.ASM.Properties.Resources.Where_do_you_want_to_see_these_attributes, global::BriveTor.ASM.Properties.Resources.What_are_application_attributes)
+            : base(global::BriveTor.ASM.Properties.Resources.Set_display_options, global::BriveTor.ASM.Properties.Resources.Where_do_you_want_to_see_these_attributes, global::BriveTor.ASM.Properties.Resources.What_are_application_attributes, global::BriveTor.ASM.Common.UIHelper.HelpMapping.ApplicationAttributes)
         {
             InitializeComponent();
             cbRemedation.Text = Properties.Resources.Reports__Remedation_Actions_and_Remediation_Issues;
@@ -34,7 +34,7 @@ namespace BriveTor.ASM.Settings.Application_Attributes.Pages
 
         public override ButtonConfiguration InitialButtonConfiguration
         {
-            get { return ButtonConfiguration.BackFinish; }
+            get { return ButtonConfiguration.BackFinishCancel; }
         }
 
         public override bool OnNext()
