@@ -50,6 +50,8 @@ namespace BriveTor.ASM
 				IsLicenseServerAvailable = false;
 			}
 			InitializeMenus();
+			// the splash shown while logging in closes once the window shows (views find the window as Application.OpenForms[0])
+			Shown += (sender, e) => { if (Program.SplashForm != null) Program.StopSplashScreen(); };
 		}
 
 		/// <summary>
