@@ -1011,6 +1011,231 @@ namespace BriveTor.ASM.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Connection Configurations (*.xml)|*.xml|All files (*.*)|*.*.
+        /// </summary>
+        internal static string ActionAdministrationForm_ImportActions_Connection_Configurations___xml____xml_All_files___________ {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ImportActions_Connection_Configurations___xml____xml_All_files___________", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Export Success.
+        /// </summary>
+        internal static string ActionAdministrationForm_ExportActions_Export_Success {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ExportActions_Export_Success", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Exporting of customisations succeeded..
+        /// </summary>
+        internal static string ActionAdministrationForm_ExportActions_Exporting_of_customisations_succeeded_ {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ExportActions_Exporting_of_customisations_succeeded_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error.
+        /// </summary>
+        internal static string ActionAdministrationForm_ExportActions_Error {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ExportActions_Error", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error exporting customisations.
+        /// </summary>
+        internal static string ActionAdministrationForm_ExportActions_Error_exporting_customisations {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ExportActions_Error_exporting_customisations", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Import Success.
+        /// </summary>
+        internal static string ActionAdministrationForm_ImportActions_Import_Success {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ImportActions_Import_Success", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Importing of actions succeeded..
+        /// </summary>
+        internal static string ActionAdministrationForm_ImportActions_Importing_of_actions_succeeded_ {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ImportActions_Importing_of_actions_succeeded_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error importing actions.
+        /// </summary>
+        internal static string ActionAdministrationForm_ImportActions_Error_importing_actions {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ImportActions_Error_importing_actions", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Action import failed.
+        /// </summary>
+        internal static string ActionAdministrationForm_ImportActions_Action_import_failed {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ImportActions_Action_import_failed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to XML file is empty.
+        /// </summary>
+        internal static string ActionAdministrationForm_ImportActions_XML_file_is_empty {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ImportActions_XML_file_is_empty", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error importing customisations.
+        /// </summary>
+        internal static string ActionAdministrationForm_ImportActions_Error_importing_customisations {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ImportActions_Error_importing_customisations", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Empty {0} cannot be saved.
+        /// </summary>
+        internal static string GroupsCaptionEmptyGroupsCannotBeSaved {
+            get {
+                return ResourceManager.GetString("GroupsCaptionEmptyGroupsCannotBeSaved", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to These {0} have no applications and cannot be saved. Add applications to them or delete them:.
+        /// </summary>
+        internal static string GroupsMessageEmptyGroupsCannotBeSaved {
+            get {
+                return ResourceManager.GetString("GroupsMessageEmptyGroupsCannotBeSaved", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Confirm deletion.
+        /// </summary>
+        internal static string GroupsCaptionConfirmDelete {
+            get {
+                return ResourceManager.GetString("GroupsCaptionConfirmDelete", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Are you sure you want to delete the marked {0} and applications?.
+        /// </summary>
+        internal static string GroupsMessageConfirmDelete {
+            get {
+                return ResourceManager.GetString("GroupsMessageConfirmDelete", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to show the applications: .
+        /// </summary>
+        internal static string ApplicationForm_Activated_ {
+            get {
+                return ResourceManager.GetString("ApplicationForm_Activated_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error.
+        /// </summary>
+        internal static string ApplicationForm_Activated_Error {
+            get {
+                return ResourceManager.GetString("ApplicationForm_Activated_Error", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Connection Configurations (*.xml)|*.xml|All files (*.*)|*.*.
+        /// </summary>
+        internal static string ApplicationForm_btnExport_Click_Connection_Configurations___xml____xml_All_files___________ {
+            get {
+                return ResourceManager.GetString("ApplicationForm_btnExport_Click_Connection_Configurations___xml____xml_All_files___________", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to show report.
+        /// </summary>
+        internal static string ApplicationForm_btnReportExtractorGo_Click_Unable_to_show_report {
+            get {
+                return ResourceManager.GetString("ApplicationForm_btnReportExtractorGo_Click_Unable_to_show_report", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Failed to retrieve the report.
+        /// </summary>
+        internal static string ApplicationForm_btnViewReport_Click_Failed_to_retrieve_the_report {
+            get {
+                return ResourceManager.GetString("ApplicationForm_btnViewReport_Click_Failed_to_retrieve_the_report", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please select some applications..
+        /// </summary>
+        internal static string EmptyAppSelection {
+            get {
+                return ResourceManager.GetString("EmptyAppSelection", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please select some applications before viewing a report..
+        /// </summary>
+        internal static string EmptyAppsListBeforeCreateReport {
+            get {
+                return ResourceManager.GetString("EmptyAppsListBeforeCreateReport", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please select some applications for analysis..
+        /// </summary>
+        internal static string GroupForm_btnAnalyse_Click_Please_select_some_applications_for_analysis_ {
+            get {
+                return ResourceManager.GetString("GroupForm_btnAnalyse_Click_Please_select_some_applications_for_analysis_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The marked groups hold no applications. Please mark groups with applications..
+        /// </summary>
+        internal static string MessageNoApplicationsSelected {
+            get {
+                return ResourceManager.GetString("MessageNoApplicationsSelected", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please select the report that you would like to view for these groups..
+        /// </summary>
+        internal static string MessageSelectReport {
+            get {
+                return ResourceManager.GetString("MessageSelectReport", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Import and Analyze.
         /// </summary>
         internal static string strBaseSettingsControlImportAnalyze {
