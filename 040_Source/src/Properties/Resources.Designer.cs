@@ -1009,5 +1009,105 @@ namespace BriveTor.ASM.Properties {
                 return ResourceManager.GetString("All_modules", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Analysis started at {0}.
+        /// </summary>
+        internal static string AnalysisMessageStartedAt {
+            get {
+                return ResourceManager.GetString("AnalysisMessageStartedAt", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Analysis finished at {0}.
+        /// </summary>
+        internal static string AnalysisMessageFinishedAt {
+            get {
+                return ResourceManager.GetString("AnalysisMessageFinishedAt", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0} - {1} - {2}: {3}.
+        /// </summary>
+        internal static string AnalysisFormatFullRuleName {
+            get {
+                return ResourceManager.GetString("AnalysisFormatFullRuleName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Processing: {0}.
+        /// </summary>
+        internal static string AnalysisMessageRuleProcessing {
+            get {
+                return ResourceManager.GetString("AnalysisMessageRuleProcessing", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to LanroNia.
+        /// </summary>
+        internal static string ProgramParentWindowTitle {
+            get {
+                return ResourceManager.GetString("ProgramParentWindowTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Analysis Error.
+        /// </summary>
+        internal static string AnalysisTitleError {
+            get {
+                return ResourceManager.GetString("AnalysisTitleError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The analysis task failed.
+        /// </summary>
+        internal static string AnalysisMessageCaptionTaskFailure {
+            get {
+                return ResourceManager.GetString("AnalysisMessageCaptionTaskFailure", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The analysis did not complete: {0}.
+        /// </summary>
+        internal static string AnalysisMessageTaskFailed {
+            get {
+                return ResourceManager.GetString("AnalysisMessageTaskFailed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0} of {1} rules processed.
+        /// </summary>
+        internal static string AnalysisStatusModuleRuleProceessed {
+            get {
+                return ResourceManager.GetString("AnalysisStatusModuleRuleProceessed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Report Error.
+        /// </summary>
+        internal static string AnalysisMessageCaptionReportError {
+            get {
+                return ResourceManager.GetString("AnalysisMessageCaptionReportError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The report could not be opened.
+        /// </summary>
+        internal static string AnalysisMessageReportError {
+            get {
+                return ResourceManager.GetString("AnalysisMessageReportError", resourceCulture);
+            }
+        }
+
     }
 }

@@ -26,7 +26,7 @@ namespace BriveTor.ASM.Analysis
         BaseForm analysisContextView;
 
         public AnalysisForm()
-            : base(HelpMapping.AnalyzeTask)
+            : base(HelpMapping.AnalysisForm)
         {
             InitializeComponent();
         }

@@ -43,7 +43,7 @@ namespace BriveTor.ASM.Administration
 		
 
         public AppComplexity()
-            : base (HelpMapping.actionAssessApplicabilityComplexity) 
+            : base (HelpMapping.AppComplexity) 
         {
             InitializeComponent();
             prevNextButtons.OnWordExport += new PrevNextButtons.WordExport(prevNextButtons_OnWordExport);

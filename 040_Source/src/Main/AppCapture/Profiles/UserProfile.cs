@@ -59,6 +59,11 @@ namespace BriveTor.ASM.Profiles
         #endregion
 
         /// <summary>
+        /// The report last picked after an analysis (the analysis wizard opens it again).
+        /// </summary>
+        public string AnalysisSelectedReport { get; set; }
+
+        /// <summary>
         /// Preferences of the user kept between sessions
         /// </summary>
         public PersistentData PersistentData

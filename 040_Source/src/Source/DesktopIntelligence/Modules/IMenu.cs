@@ -14,6 +14,7 @@ namespace BriveTor.ASM.Modules
 
 	public enum ModuleType
 	{
+        None = -1,
         All = 0,
 		Desktop = 1,
 		Web = 2,		

@@ -9,6 +9,7 @@ using BriveTor.ASM.Common.Client.Tasks;
 using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Common.WebServices;
 using BriveTor.ASM.Properties;
+using Size = System.Drawing.Size;
 
 namespace BriveTor.ASM.Analysis
 {
@@ -123,17 +124,17 @@ namespace BriveTor.ASM.Analysis
         /// <param name="e">The <see cref="AnalysisFinishedEventArgs" /> instance containing the event data.</param>
         private void OnAnalysisFinished(object sender, AnalysisFinishedEventArgs e)
         {
-            if (e.Status == StatusEnum.Failed)
+            if (e.Status == StatusEnum.FAILED)
             {
                 new ThemedMessageBox(Resources.AnalysisTitleError, Resources.AnalysisMessageCaptionTaskFailure, string.Format(Resources.AnalysisMessageTaskFailed, this.lastTaskResult), false).ShowDialog();
                 this.txtLog.AppendError(this.lastTaskResult);
             }
 
-            if ((e.Status == StatusEnum.Failed) || (e.Status == StatusEnum.Cancelled))
+            if ((e.Status == StatusEnum.FAILED) || (e.Status == StatusEnum.CANCELLED))
             {
                 this.SetButtonsForUncompletedAnalysis();
 
-                if (e.Status == StatusEnum.Cancelled)
+                if (e.Status == StatusEnum.CANCELLED)
                 {
                     this.RaiseRequestBack();
                 }
@@ -385,7 +386,7 @@ namespace BriveTor.ASM.Analysis
         /// <returns></returns>
         private bool IsTaskFinished(StatusEnum taskStatus)
         {
-            return taskStatus == StatusEnum.Completed || taskStatus == StatusEnum.Cancelled || taskStatus == StatusEnum.Failed;
+            return taskStatus == StatusEnum.COMPLETED || taskStatus == StatusEnum.CANCELLED || taskStatus == StatusEnum.FAILED;
         }
 
         /// <summary>

@@ -92,7 +92,7 @@ namespace BriveTor.ASM.Analysis
                     ReportViewer reportViewer = this.TopParent.GetView(typeof(ReportViewer), false) as ReportViewer;
 
                     CoreReportData reportData = GetReportDataForModule();
-                    int? selectionID = UserFacade.SetSelection(info.GetAllSelectedApplications(), Selection.Analyse);                        
+                    int? selectionID = UserFacade.SetSelection(info.GetAllSelectedApplications(), Selection.Analysys);                        
                     if (reportViewer != null && reportData != null)
                     {
                         reportViewer.GetReport(reportData, OpenOperation.OPEN,null, selectionID);                            

@@ -5,6 +5,7 @@ using System.IO;
 using System.Windows.Forms;
 using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Common.WebServices;
+using FontStyle = System.Drawing.FontStyle;
 
 namespace BriveTor.ASM.Controls.InnerControls
 {
