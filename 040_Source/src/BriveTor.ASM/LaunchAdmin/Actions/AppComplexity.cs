@@ -37,7 +37,7 @@ namespace BriveTor.ASM.Administration
 
         private bool _wordExportInProgress = false;
         
-        public Complexity complexityVars;
+        public ComplexityModel complexityVars;
 
         public UserControl CurrentPage { get; set; }
 		

@@ -24,7 +24,7 @@ namespace BriveTor.ASM.Common.ViewModel
             _model = model;
         }
 
-        protected void OnPropertyChanged(string propertyName)
+        protected virtual void OnPropertyChanged(string propertyName)
         {
             if (PropertyChanged != null)
             {
