@@ -1108,6 +1108,15 @@ namespace BriveTor.ASM.Properties {
                 return ResourceManager.GetString("AnalysisMessageReportError", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Not started.
+        /// </summary>
+        internal static string ImportFormTaskNotStarted {
+            get {
+                return ResourceManager.GetString("ImportFormTaskNotStarted", resourceCulture);
+            }
+        }
 
     }
 }

@@ -232,7 +232,7 @@ namespace BriveTor.ASM.Administration
         private static String SelectedGroupsNames(IEnumerable<Application> selectedApplications)
         {
             var groups = UserFacade.GetUserApplicationGroupList(UserProfile.Instance.UserInfo.Id)
-                .Where(g => (g.GroupType == ApplicationGroupType.Dynamic)).ToList();
+                .Where(g => (g.GroupType == ApplicationGroupType.Group)).ToList();
 
             List<int> filteredOutApps = selectedApplications.Select(aa=>aa.Id).ToList();
             Predicate<ApplicationGroup> isFully = 
@@ -419,7 +419,7 @@ namespace BriveTor.ASM.Administration
             bool pend = false;
             var result = ReportFacade.GetAllRAGforApps(ParentForm,
                 localPData.OriginalSelectedApplications.Select(a => a.Id).ToArray(), localPData.SelectedModule.Id,
-                ref pend);
+                out pend, BaseFacade.OptionsEnum.WithoutGui);
             e.Result = result;
         }
 
@@ -481,7 +481,7 @@ namespace BriveTor.ASM.Administration
             // 
             // pictProgress
             // 
-            this.pictProgress.Image = global::BriveTor.ASM.Administration.Images.loading48;
+            this.pictProgress.Image = global::BriveTor.ASM.Images.loading48;
             resources.ApplyResources(this.pictProgress, "pictProgress");
             this.pictProgress.Name = "pictProgress";
             this.pictProgress.TabStop = false;

@@ -24,6 +24,7 @@ using Infragistics.Win.UltraWinChart;
 using Infragistics.UltraChart.Resources;
 using Infragistics.UltraChart.Shared.Styles;
 using System.Drawing;
+using Size = System.Drawing.Size;
 
 
 namespace BriveTor.ASM.Administration

@@ -65,7 +65,7 @@ namespace BriveTor.ASM.Administration
             // 
             // btnBack
             // 
-            this.btnBack.Image = global::BriveTor.ASM.Administration.Images.back;
+            this.btnBack.Image = global::BriveTor.ASM.Images.back;
             this.btnBack.Name = "btnBack";
             this.btnBack.Size = new System.Drawing.Size(72, 20);
             this.btnBack.Text = "Previous";
@@ -78,7 +78,7 @@ namespace BriveTor.ASM.Administration
             // 
             // btnSaveSettings
             // 
-            this.btnSaveSettings.Image = global::BriveTor.ASM.Administration.Images.Save;
+            this.btnSaveSettings.Image = global::BriveTor.ASM.Images.Save;
             this.btnSaveSettings.Name = "btnSaveSettings";
             this.btnSaveSettings.Size = new System.Drawing.Size(51, 20);
             this.btnSaveSettings.Text = "Save";
@@ -87,7 +87,7 @@ namespace BriveTor.ASM.Administration
             // btnNext
             // 
             this.btnNext.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
-            this.btnNext.Image = global::BriveTor.ASM.Administration.Images.next;
+            this.btnNext.Image = global::BriveTor.ASM.Images.next;
             this.btnNext.Name = "btnNext";
             this.btnNext.Size = new System.Drawing.Size(51, 20);
             this.btnNext.Text = "Next";
@@ -96,7 +96,7 @@ namespace BriveTor.ASM.Administration
             // 
             // btnWordExport
             // 
-            this.btnWordExport.Image = global::BriveTor.ASM.Administration.Images.export;
+            this.btnWordExport.Image = global::BriveTor.ASM.Images.export;
             this.btnWordExport.Name = "btnWordExport";
             this.btnWordExport.Size = new System.Drawing.Size(60, 20);
             this.btnWordExport.Text = "Export";
@@ -105,7 +105,7 @@ namespace BriveTor.ASM.Administration
             // btnChangeSelection
             // 
             this.btnChangeSelection.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
-            this.btnChangeSelection.Image = global::BriveTor.ASM.Administration.Images.check2;
+            this.btnChangeSelection.Image = global::BriveTor.ASM.Images.check2;
             this.btnChangeSelection.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.btnChangeSelection.Name = "btnChangeSelection";
             this.btnChangeSelection.Size = new System.Drawing.Size(119, 20);
@@ -116,7 +116,7 @@ namespace BriveTor.ASM.Administration
             // btnChangeThresholds
             // 
             this.btnChangeThresholds.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
-            this.btnChangeThresholds.Image = global::BriveTor.ASM.Administration.Images.check2;
+            this.btnChangeThresholds.Image = global::BriveTor.ASM.Images.check2;
             this.btnChangeThresholds.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.btnChangeThresholds.Name = "btnChangeThresholds";
             this.btnChangeThresholds.Size = new System.Drawing.Size(129, 20);

@@ -513,7 +513,7 @@ namespace BriveTor.ASM.Controls {
             // 
             resources.ApplyResources(this.borderPictureBox1, "borderPictureBox1");
             this.borderPictureBox1.BackColor = System.Drawing.Color.Transparent;
-            this.borderPictureBox1.BackgroundImage = global::BriveTor.ASM.Controls.Images.chart;
+            this.borderPictureBox1.BackgroundImage = global::BriveTor.ASM.Images.chart;
             this.borderPictureBox1.Name = "borderPictureBox1";
             this.tlpData.SetRowSpan(this.borderPictureBox1, 4);
             this.borderPictureBox1.TabStop = false;
@@ -521,7 +521,7 @@ namespace BriveTor.ASM.Controls {
             // lnkModuleInfoSummaryRed
             // 
             resources.ApplyResources(this.lnkModuleInfoSummaryRed, "lnkModuleInfoSummaryRed");
-            this.lnkModuleInfoSummaryRed.Image = global::BriveTor.ASM.Controls.Images.rag_10;
+            this.lnkModuleInfoSummaryRed.Image = global::BriveTor.ASM.Images.rag_10;
             this.lnkModuleInfoSummaryRed.LinkBehavior = System.Windows.Forms.LinkBehavior.NeverUnderline;
             this.lnkModuleInfoSummaryRed.LinkColor = System.Drawing.Color.Black;
             this.lnkModuleInfoSummaryRed.Name = "lnkModuleInfoSummaryRed";
@@ -544,7 +544,7 @@ namespace BriveTor.ASM.Controls {
             // lnkModuleInfoSummaryAmber
             // 
             resources.ApplyResources(this.lnkModuleInfoSummaryAmber, "lnkModuleInfoSummaryAmber");
-            this.lnkModuleInfoSummaryAmber.Image = global::BriveTor.ASM.Controls.Images.rag_5;
+            this.lnkModuleInfoSummaryAmber.Image = global::BriveTor.ASM.Images.rag_5;
             this.lnkModuleInfoSummaryAmber.LinkBehavior = System.Windows.Forms.LinkBehavior.NeverUnderline;
             this.lnkModuleInfoSummaryAmber.LinkColor = System.Drawing.Color.Black;
             this.lnkModuleInfoSummaryAmber.Name = "lnkModuleInfoSummaryAmber";
@@ -557,7 +557,7 @@ namespace BriveTor.ASM.Controls {
             // lnkModuleInfoSummaryGreen
             // 
             resources.ApplyResources(this.lnkModuleInfoSummaryGreen, "lnkModuleInfoSummaryGreen");
-            this.lnkModuleInfoSummaryGreen.Image = global::BriveTor.ASM.Controls.Images.rag_0;
+            this.lnkModuleInfoSummaryGreen.Image = global::BriveTor.ASM.Images.rag_0;
             this.lnkModuleInfoSummaryGreen.LinkBehavior = System.Windows.Forms.LinkBehavior.NeverUnderline;
             this.lnkModuleInfoSummaryGreen.LinkColor = System.Drawing.Color.Black;
             this.lnkModuleInfoSummaryGreen.Name = "lnkModuleInfoSummaryGreen";
@@ -565,7 +565,7 @@ namespace BriveTor.ASM.Controls {
             // linkLabel1
             // 
             resources.ApplyResources(this.linkLabel1, "linkLabel1");
-            this.linkLabel1.Image = global::BriveTor.ASM.Controls.Images.rag_99;
+            this.linkLabel1.Image = global::BriveTor.ASM.Images.rag_99;
             this.linkLabel1.LinkBehavior = System.Windows.Forms.LinkBehavior.NeverUnderline;
             this.linkLabel1.LinkColor = System.Drawing.Color.Black;
             this.linkLabel1.Name = "linkLabel1";

@@ -10,6 +10,7 @@ namespace BriveTor.ASM.Controls
     using BriveTor.ASM.Controls.SideMenu;
     using BriveTor.ASM.Profiles;
     using BriveTor.ASM.Utilities;
+    using Size = System.Drawing.Size;
 	
     /// <summary>
     /// This control displays aggregate module group information.

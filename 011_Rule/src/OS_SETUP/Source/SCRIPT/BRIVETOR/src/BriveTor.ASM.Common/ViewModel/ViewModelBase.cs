@@ -24,9 +24,14 @@ namespace BriveTor.ASM.Common.ViewModel
             _model = model;
         }
 
+        /// <summary>
+        /// True while the model is set in bulk: no property change is told until it is false again.
+        /// </summary>
+        protected bool SwallowPropertyChanged { get; set; }
+
         protected virtual void OnPropertyChanged(string propertyName)
         {
-            if (PropertyChanged != null)
+            if (PropertyChanged != null && !SwallowPropertyChanged)
             {
                 PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
             }
