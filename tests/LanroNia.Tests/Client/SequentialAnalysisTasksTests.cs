@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using BriveTor.ASM.Common.Client.Analysis;
+using BriveTor.ASM.Common.Client.Tasks;
 using BriveTor.ASM.Common.WebServices;
 using Xunit;
 
@@ -26,6 +27,15 @@ namespace LanroNia.Tests.Client
             Assert.IsType<ArgumentException>(Assert.Single(failures));
             Assert.Equal(StatusEnum.FAILED, Assert.Single(finished));
             Assert.Empty(tasks.StartedTaskIds);
+        }
+
+        // A cancelled task has ended (as a failed or completed one has): the analysis then reports Finished and the wizard goes back.
+        [Theory]
+        [InlineData(StatusEnum.RUNNING, true)]
+        [InlineData(StatusEnum.CANCELLED, false)]
+        public void TaskRunsUntilItsLastStatus(StatusEnum status, bool running)
+        {
+            Assert.Equal(running, new TaskChangedEventArgs(new ProcessingTask { Status = status }).TaskIsRunning);
         }
     }
 }

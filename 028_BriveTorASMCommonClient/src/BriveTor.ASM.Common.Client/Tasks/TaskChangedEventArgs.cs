@@ -13,6 +13,7 @@ namespace BriveTor.ASM.Common.Client.Tasks
             {
                 return Task != null &&
                     Task.Status != StatusEnum.PAUSED &&
+                    Task.Status != StatusEnum.CANCELLED &&
                     Task.Status != StatusEnum.COMPLETED &&
                     Task.Status != StatusEnum.FAILED;
             }
