@@ -8,6 +8,7 @@ using BriveTor.ASM.Common.Client.Analysis;
 using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Common.Interfaces;
 using BriveTor.ASM.Common.WebServices;
+using BriveTor.ASM.Common.WizardFramework.Controls;
 using BriveTor.ASM.Modules;
 using BriveTor.ASM.Profiles;
 using Size = System.Drawing.Size;
@@ -68,13 +69,26 @@ namespace BriveTor.ASM.Analysis
             int appCount = info.AnyApplications() ? info.GetAllSelectedApplications().Count : 0;
             this.lblApplications.Text = appCount == 1 ? "1 application selected" : appCount + " applications selected";
 
-            List<RuleModule> modules = this.GetModulesToShow(info);
-            info.ApplyModuleTargetProducts(modules);
-
             this.moduleOverviewPanel.Clear();
-            this.moduleOverviewPanel.AddModules(modules, this.GetPreselectedModuleIds(info), info.GetDetailsForTargetModules(modules));
+            try
+            {
+                List<RuleModule> modules = this.GetModulesToShow(info);
+                info.ApplyModuleTargetProducts(modules);
 
-            this.EnableWizardButton(EmbeddedWizard.WizardButtonType.Next, appCount > 0);
+                // Per-module details are known for the analysis' own modules only
+                Dictionary<int, string> details = info.AnyTargetModules() || info.Modules != null ? info.GetDetailsForTargetModules(modules) : null;
+
+                this.moduleOverviewPanel.AddModules(modules, this.GetPreselectedModuleIds(info), details);
+                this.EnableWizardButton(EmbeddedWizard.WizardButtonType.Next, appCount > 0);
+            }
+            catch (Exception ex)
+            {
+                this.EnableWizardButton(EmbeddedWizard.WizardButtonType.Next, false);
+                ErrorForm ef = new ErrorForm();
+                ef.Message = ex.Message;
+                ef.Technical = ex.ToString();
+                ef.ShowDialog(this);
+            }
         }
 
         /// <summary>
