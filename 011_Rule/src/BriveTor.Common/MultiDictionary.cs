@@ -23,6 +23,14 @@ namespace BriveTor.ASM.Common
             list.Add(value);
         }
 
+        /// <summary>
+        /// Removes every key and value.
+        /// </summary>
+        public void Clear()
+        {
+            _values.Clear();
+        }
+
         public bool ContainsKey(K key)
         {
             return _values.ContainsKey(key);

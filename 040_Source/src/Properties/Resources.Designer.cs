@@ -1009,5 +1009,185 @@ namespace BriveTor.ASM.Properties {
                 return ResourceManager.GetString("All_modules", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Connection Configurations (*.xml)|*.xml|All files (*.*)|*.*.
+        /// </summary>
+        internal static string ModuleScreenCommon_ExportCustomisations_Connection_Configurations___xml____xml_All_files___________ {
+            get {
+                return ResourceManager.GetString("ModuleScreenCommon_ExportCustomisations_Connection_Configurations___xml____xml_All_files___________", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error.
+        /// </summary>
+        internal static string ModuleScreenCommon_ImportCustomisations_Error {
+            get {
+                return ResourceManager.GetString("ModuleScreenCommon_ImportCustomisations_Error", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error importing customisations.
+        /// </summary>
+        internal static string ModuleScreenCommon_ImportCustomisations_Error_importing_customisations {
+            get {
+                return ResourceManager.GetString("ModuleScreenCommon_ImportCustomisations_Error_importing_customisations", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to XML file is empty.
+        /// </summary>
+        internal static string ModuleScreenCommon_ImportCustomisations_XML_file_is_empty {
+            get {
+                return ResourceManager.GetString("ModuleScreenCommon_ImportCustomisations_XML_file_is_empty", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Import Success.
+        /// </summary>
+        internal static string ModuleScreenCommon_ImportCustomisations_Import_Success {
+            get {
+                return ResourceManager.GetString("ModuleScreenCommon_ImportCustomisations_Import_Success", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Importing of customisations succeeded..
+        /// </summary>
+        internal static string ModuleScreenCommon_ImportCustomisations_Importing_of_customisations_succeeded_ {
+            get {
+                return ResourceManager.GetString("ModuleScreenCommon_ImportCustomisations_Importing_of_customisations_succeeded_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No licensed modules.
+        /// </summary>
+        internal static string ModuleScreenCommon_ExportCustomisations_No_licensed_modules {
+            get {
+                return ResourceManager.GetString("ModuleScreenCommon_ExportCustomisations_No_licensed_modules", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No licensed modules to export..
+        /// </summary>
+        internal static string ModuleScreenCommon_ExportCustomisations_No_licensed_modules_to_export_ {
+            get {
+                return ResourceManager.GetString("ModuleScreenCommon_ExportCustomisations_No_licensed_modules_to_export_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Modules must be licensed to export the customisations.
+        /// </summary>
+        internal static string ModuleScreenCommon_ExportCustomisations_Modules_must_be_licensed_to_export_the_customisations {
+            get {
+                return ResourceManager.GetString("ModuleScreenCommon_ExportCustomisations_Modules_must_be_licensed_to_export_the_customisations", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Export Success.
+        /// </summary>
+        internal static string ModuleScreenCommon_ExportCustomisations_Export_Success {
+            get {
+                return ResourceManager.GetString("ModuleScreenCommon_ExportCustomisations_Export_Success", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Exporting of customisations succeeded..
+        /// </summary>
+        internal static string ModuleScreenCommon_ExportCustomisations_Exporting_of_customisations_succeeded_ {
+            get {
+                return ResourceManager.GetString("ModuleScreenCommon_ExportCustomisations_Exporting_of_customisations_succeeded_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error exporting customisations.
+        /// </summary>
+        internal static string ModuleScreenCommon_ExportCustomisations_Error_exporting_customisations {
+            get {
+                return ResourceManager.GetString("ModuleScreenCommon_ExportCustomisations_Error_exporting_customisations", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Algorithm changes.
+        /// </summary>
+        internal static string ModuleConfigCaptionAnalysisPrompt {
+            get {
+                return ResourceManager.GetString("ModuleConfigCaptionAnalysisPrompt", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to You have changed the algorithms. Do you want to save the changes, and analyze the applications again with them?.
+        /// </summary>
+        internal static string ModuleConfigMessageAnalysisPrompt {
+            get {
+                return ResourceManager.GetString("ModuleConfigMessageAnalysisPrompt", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Save changes.
+        /// </summary>
+        internal static string Save_changes {
+            get {
+                return ResourceManager.GetString("Save_changes", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Would you like to save your current changes? Clicking on 'No' will discard changes you have made..
+        /// </summary>
+        internal static string RuleCategoriesForm_cbCustomisations_SelectedIndexChanged_Would_you_like_to_save_your_current_changes__clicking_on__No__will_discard_changes_you_have_made_ {
+            get {
+                return ResourceManager.GetString("RuleCategoriesForm_cbCustomisations_SelectedIndexChanged_Would_you_like_to_save_your_current_changes__clicking_on__No__will_discard_changes_you_have_made_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to This Action Detail is used as a choice and can't be deleted..
+        /// </summary>
+        internal static string ActionAdminControl_btn_subaction_delete_Click_ {
+            get {
+                return ResourceManager.GetString("ActionAdminControl_btn_subaction_delete_Click_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Can't delete Action Detail.
+        /// </summary>
+        internal static string ActionAdminControl_btn_subaction_delete_Click_Can_t_delete_Action_Detail {
+            get {
+                return ResourceManager.GetString("ActionAdminControl_btn_subaction_delete_Click_Can_t_delete_Action_Detail", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to This Action has an Action Detail that is used as a choice and can't be deleted..
+        /// </summary>
+        internal static string ActionAdminControl_btn_action_delete_Click_ {
+            get {
+                return ResourceManager.GetString("ActionAdminControl_btn_action_delete_Click_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Can't delete Action.
+        /// </summary>
+        internal static string ActionAdminControl_btn_action_delete_Click_Can_t_delete_Action {
+            get {
+                return ResourceManager.GetString("ActionAdminControl_btn_action_delete_Click_Can_t_delete_Action", resourceCulture);
+            }
+        }
     }
 }

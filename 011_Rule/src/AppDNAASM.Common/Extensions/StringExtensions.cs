@@ -30,5 +30,15 @@ namespace BriveTor.ASM.Common.Extensions
         {
             return text.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(id => int.Parse(id.Trim())).ToList();
         }
+
+        /// <summary>
+        /// The text made a legal SQL column name: each character other than a letter, digit or
+        /// underscore becomes an underscore, and a name starting with a digit gets one in front.
+        /// </summary>
+        public static string ToLegalSqlColumnName(this string text)
+        {
+            string name = new string(text.Select(c => char.IsLetterOrDigit(c) || c == '_' ? c : '_').ToArray());
+            return name.Length == 0 || char.IsDigit(name[0]) ? "_" + name : name;
+        }
     }
 }

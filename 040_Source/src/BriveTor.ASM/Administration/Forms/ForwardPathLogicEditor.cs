@@ -5,6 +5,7 @@ using BriveTor.ASM.Common.Controls;
 using static BriveTor.ASM.Common.UIHelper;
 using BriveTor.ASM.Common.WebServices;
 using Infragistics.Shared;
+using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using System.Collections.Generic;
 using System.Drawing;

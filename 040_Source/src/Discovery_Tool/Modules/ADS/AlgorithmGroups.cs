@@ -16,6 +16,7 @@ using BriveTor.ASM.Profiles;
 using BriveTor.ASM.Properties;
 using OverriddenListBox;
 using Attribute = BriveTor.ASM.Common.WebServices.Attribute;
+using Size = System.Drawing.Size;
 
 namespace BriveTor.ASM.Modules
 {
@@ -74,7 +75,7 @@ namespace BriveTor.ASM.Modules
                 Attribute[] attributes;
 
                 _customisation_lookup.Clear(); // This is very important to ensure it always gets updated
-                ModuleFacade.ReadModulesGroupsRulesCustomisations(out _db_sync, out modules, out groups, out rules, out customisations, out attributes);
+                ModuleFacade.ReadModulesGroupsRulesCustomisations(ref _db_sync, out modules, out groups, out rules, out customisations, out attributes);
 
                 // Repopulate modules lookup where the Active field is true:
                 _module_lookup.Clear();

@@ -8,6 +8,7 @@ using Infragistics.Win.UltraWinTree;
 using BriveTor.ASM.Common.Extensions;
 using BriveTor.ASM.Common.WizardFramework;
 using System.Drawing;
+using Size = System.Drawing.Size;
 
 namespace BriveTor.ASM.Administration
 {

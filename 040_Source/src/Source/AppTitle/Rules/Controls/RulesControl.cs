@@ -14,6 +14,7 @@ using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Profiles;
 using Ionic.Zip;
 using Rule = BriveTor.ASM.Common.WebServices.Rule;
+using Size = System.Drawing.Size;
 
 namespace BriveTor.ASM.Modules.Controls
 {

@@ -24,6 +24,7 @@ using Action = BriveTor.ASM.Common.WebServices.Action;
 using Attribute = BriveTor.ASM.Common.WebServices.Attribute;
 using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 using Rule = BriveTor.ASM.Common.WebServices.Rule;
+using Size = System.Drawing.Size;
 
 
 namespace BriveTor.ASM.Modules.Configuration

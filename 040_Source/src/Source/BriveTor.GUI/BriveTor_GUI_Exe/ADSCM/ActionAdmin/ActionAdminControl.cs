@@ -20,6 +20,7 @@ using BriveTor.ASM.Properties;
 using Action = BriveTor.ASM.Common.WebServices.Action;
 using Attribute = BriveTor.ASM.Common.WebServices.Attribute;
 using Rule = BriveTor.ASM.Common.WebServices.Rule;
+using Size = System.Drawing.Size;
 
 namespace BriveTor.ASM.Administration
 {
