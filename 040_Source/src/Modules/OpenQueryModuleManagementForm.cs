@@ -27,6 +27,7 @@ using Images = BriveTor.ASM.Properties.Resources;
 using BaseResources = BriveTor.ASM.Common.Properties.Resources;
 using Rule = BriveTor.ASM.Common.WebServices.Rule;
 using UltraTree_Drag_and_Drop_CS;
+using DropLinePositionEnum = UltraTree_Drag_and_Drop_CS.DropLinePositionEnum;
 
 namespace BriveTor.ASM.Modules
 {
@@ -85,7 +86,7 @@ namespace BriveTor.ASM.Modules
 		private System.Windows.Forms.ToolStripButton tsImagesButton;
 
 		public OpenQueryModuleManagementForm()
-			: base(Common.UIHelper.HelpMapping.MM_Open_Query)
+			: base(Common.UIHelper.HelpMapping.OpenQueryModuleManagementForm)
 		{
 			InitializeComponent();
 		}

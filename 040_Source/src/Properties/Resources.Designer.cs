@@ -1189,5 +1189,50 @@ namespace BriveTor.ASM.Properties {
                 return ResourceManager.GetString("ActionAdminControl_btn_action_delete_Click_Can_t_delete_Action", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to &lt;?xml version="1.0" encoding="utf-8"?&gt;.
+        /// </summary>
+        internal static string OpenQueryRuleTemplates {
+            get {
+                return ResourceManager.GetString("OpenQueryRuleTemplates", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Importing....
+        /// </summary>
+        internal static string OpenQueryModuleManagementForm_importdialog_OnImportModule_Importing___ {
+            get {
+                return ResourceManager.GetString("OpenQueryModuleManagementForm_importdialog_OnImportModule_Importing___", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please note.
+        /// </summary>
+        internal static string OpenQueryModuleManagementForm_ReportObsoleteAlgorithms_Please_note {
+            get {
+                return ResourceManager.GetString("OpenQueryModuleManagementForm_ReportObsoleteAlgorithms_Please_note", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Custom report changes.
+        /// </summary>
+        internal static string OpenQueryCaptionAnalysisPrompt {
+            get {
+                return ResourceManager.GetString("OpenQueryCaptionAnalysisPrompt", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Your custom reports have changed. Do you want to analyze the applications again with them?.
+        /// </summary>
+        internal static string OpenQueryMessageAnalysisPrompt {
+            get {
+                return ResourceManager.GetString("OpenQueryMessageAnalysisPrompt", resourceCulture);
+            }
+        }
     }
 }

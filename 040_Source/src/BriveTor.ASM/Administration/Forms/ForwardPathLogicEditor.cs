@@ -127,7 +127,7 @@ namespace BriveTor.ASM.Administration
 
         #region Constructors
 
-		public ForwardPathLogicEditor() : base(HelpMapping.Spe_Forwardpathscenarioscripts)
+		public ForwardPathLogicEditor() : base(HelpMapping.ForwardPathLogicEditor)
 		{
 			InitializeComponent();
             

@@ -49,7 +49,7 @@ namespace BriveTor.ASM.Administration {
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
 
         public ForwardPathPostProcessing()
-            : base(HelpMapping.Forwardpath_PostProcessing) {
+            : base(HelpMapping.ForwardPathPostProcessing) {
             InitializeComponent();
             this.GenerateForwardPath();
             this.btnTestReportExport.Visible = false;

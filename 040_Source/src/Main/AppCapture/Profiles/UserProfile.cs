@@ -82,6 +82,26 @@ namespace BriveTor.ASM.Profiles
             get { return _guiPreferences; }
         }
 
+        /// <summary>
+        /// Whether the custom reports view offers to analyze the applications after its changes are saved
+        /// (until the user ticks "Don't show this again"); kept with the user's settings on the server
+        /// </summary>
+        public bool CustomReportAnalysisPrompt
+        {
+            get
+            {
+                string value;
+                return !Preferences.TryGetValue(PrefKeyCustomReportAnalysisPrompt, out value) || value != bool.FalseString;
+            }
+            set
+            {
+                Preferences[PrefKeyCustomReportAnalysisPrompt] = value.ToString();
+                SavePreferences();
+            }
+        }
+
+        private const string PrefKeyCustomReportAnalysisPrompt = "BriveTor.ASM.Profiles.UserProfile.CustomReportAnalysisPrompt";
+
         public bool IsProductionManagerEnabled()
         {
             return LicensingFacade.HasEntitlement("Production Manager");

@@ -1,3 +1,5 @@
+using System;
+
 namespace BriveTor.ASM.Common.ViewModel
 {
     /// <summary>
@@ -5,5 +7,18 @@ namespace BriveTor.ASM.Common.ViewModel
     /// </summary>
     public interface IDelegateCommand
     {
+        /// <summary>
+        /// Raised when whether the command can run may have changed
+        /// </summary>
+        event EventHandler CanExecuteChanged;
+
+        bool CanExecute(object parameter);
+
+        void Execute(object parameter);
+
+        /// <summary>
+        /// Tells the bound controls to ask CanExecute again
+        /// </summary>
+        void RaiseCanExecuteChanged();
     }
 }
