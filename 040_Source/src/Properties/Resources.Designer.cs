@@ -1234,5 +1234,78 @@ namespace BriveTor.ASM.Properties {
                 return ResourceManager.GetString("OpenQueryMessageAnalysisPrompt", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Your Task script has been saved, and no problems were found..
+        /// </summary>
+        internal static string ForwardPathLogicEditor_VerifyActionScript_Your_Task_script_has_been_saved__and_no_problems_were_found_ {
+            get {
+                return ResourceManager.GetString("ForwardPathLogicEditor_VerifyActionScript_Your_Task_script_has_been_saved__and_no_problems_were_found_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Saved and Verified.
+        /// </summary>
+        internal static string ForwardPathLogicEditor_VerifyActionScript_Saved_and_Verified {
+            get {
+                return ResourceManager.GetString("ForwardPathLogicEditor_VerifyActionScript_Saved_and_Verified", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Your Task script has been saved, but a problem was found: .
+        /// </summary>
+        internal static string ForwardPathLogicEditor_VerifyActionScript_ {
+            get {
+                return ResourceManager.GetString("ForwardPathLogicEditor_VerifyActionScript_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Problems found.
+        /// </summary>
+        internal static string ForwardPathLogicEditor_VerifyActionScript_Problems_found {
+            get {
+                return ResourceManager.GetString("ForwardPathLogicEditor_VerifyActionScript_Problems_found", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to These properties can be accessed via the currentApplication object that is passed into the Forward Path method..
+        /// </summary>
+        internal static string ForwardPathLogicEditor_tvPropertyExplorer_AfterSelect_These_properties_can_be_accessed_via_the_currentApplication_object_that_is_passed_into_the_Forward_Path_method_ {
+            get {
+                return ResourceManager.GetString("ForwardPathLogicEditor_tvPropertyExplorer_AfterSelect_These_properties_can_be_accessed_via_the_currentApplication_object_that_is_passed_into_the_Forward_Path_method_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The current script has changed. Do you want to save the changes?.
+        /// </summary>
+        internal static string ForwardPathLogicEditor_CheckSaveRequired_ {
+            get {
+                return ResourceManager.GetString("ForwardPathLogicEditor_CheckSaveRequired_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Save changes?.
+        /// </summary>
+        internal static string ForwardPathLogicEditor_CheckSaveRequired_Save_changes {
+            get {
+                return ResourceManager.GetString("ForwardPathLogicEditor_CheckSaveRequired_Save_changes", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a resource of type System.Byte[].
+        /// </summary>
+        internal static byte[] Documentation {
+            get {
+                object obj = ResourceManager.GetObject("Documentation", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
     }
 }

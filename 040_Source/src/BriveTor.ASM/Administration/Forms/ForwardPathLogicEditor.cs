@@ -6,6 +6,7 @@ using static BriveTor.ASM.Common.UIHelper;
 using BriveTor.ASM.Common.WebServices;
 using Infragistics.Shared;
 using Infragistics.Win;
+using FontStyle = System.Drawing.FontStyle;
 using Infragistics.Win.UltraWinGrid;
 using System.Collections.Generic;
 using System.Drawing;
@@ -484,7 +485,7 @@ namespace BriveTor.ASM.Administration
             {
                 foreach (var fwitem in allfwitems)
                 {
-                    if (fwitem.Type == ForwardPathType.ActionSampleScript || fwitem.Type == ForwardPathType.ActionUserDefined)
+                    if (fwitem.Type == ForwardPathType.SampleAction || fwitem.Type == ForwardPathType.UserDefinedAction)
                     {
                         if (outcome.ToUpper().Trim() == fwitem.Name.ToUpper().Trim())
                         {
@@ -544,7 +545,7 @@ namespace BriveTor.ASM.Administration
                     scriptDescription = scriptitem.Name;
                 }
 
-                if (scriptitem.Type == ForwardPathType.UserDefined || scriptitem.Type == ForwardPathType.SampleScript)
+                if (scriptitem.Type == ForwardPathType.UserDefined || scriptitem.Type == ForwardPathType.Sample)
                 {
                     var newnode = userRoot.Nodes.Add(scriptDescription, scriptDescription, 8,8);
                     newnode.Tag = scriptitem;
@@ -558,7 +559,7 @@ namespace BriveTor.ASM.Administration
                 }
 
                 // Put the sample and user defined scripts for action scripts together
-                if (scriptitem.Type == ForwardPathType.ActionUserDefined || scriptitem.Type == ForwardPathType.ActionSampleScript)
+                if (scriptitem.Type == ForwardPathType.UserDefinedAction || scriptitem.Type == ForwardPathType.SampleAction)
                 {
                     TreeNode newnode;
 
@@ -602,7 +603,7 @@ namespace BriveTor.ASM.Administration
             newActionItem.Sourcecode = defaultActionScript;
             newActionItem.Username = null;
             newActionItem.Active = false;
-            newActionItem.Type = ForwardPathType.ActionUserDefined;
+            newActionItem.Type = ForwardPathType.UserDefinedAction;
 
             ReportFacade.CreateNewForwardPathDefinition(newActionItem);
 
@@ -745,9 +746,9 @@ namespace BriveTor.ASM.Administration
                     var item = (ForwardPathItem)selNode.Tag;
 
                     if (item.Type == ForwardPathType.UserDefined ||
-                        item.Type == ForwardPathType.ActionUserDefined || 
-                        item.Type == ForwardPathType.SampleScript ||
-                        item.Type == ForwardPathType.ActionSampleScript)
+                        item.Type == ForwardPathType.UserDefinedAction || 
+                        item.Type == ForwardPathType.Sample ||
+                        item.Type == ForwardPathType.SampleAction)
                     {
                         _currentselecteditem = item;
 
@@ -756,7 +757,7 @@ namespace BriveTor.ASM.Administration
                             _lastscenarioselected = item;
                         }
 
-                        if (item.Type == ForwardPathType.ActionUserDefined)
+                        if (item.Type == ForwardPathType.UserDefinedAction)
                         {
                             _lastactionselected = item;
                         }
@@ -767,17 +768,17 @@ namespace BriveTor.ASM.Administration
                             _lasttypeselected = ScriptType.UserDefined;
                         }
 
-                        if (item.Type == ForwardPathType.ActionUserDefined)
+                        if (item.Type == ForwardPathType.UserDefinedAction)
                         {
                             _lasttypeselected = ScriptType.ActionUserDefined;
                         }
 
-                        if (item.Type == ForwardPathType.SampleScript)
+                        if (item.Type == ForwardPathType.Sample)
                         {
                             _lasttypeselected = ScriptType.SampleScript;
                         }
 
-                        if (item.Type == ForwardPathType.ActionSampleScript)
+                        if (item.Type == ForwardPathType.SampleAction)
                         {
                             _lasttypeselected = ScriptType.ActionSampleScript;
                         }
@@ -785,19 +786,19 @@ namespace BriveTor.ASM.Administration
                         SetCurrentScript(item);
                     }
 
-                    if (item.Type == ForwardPathType.UserDefined || item.Type == ForwardPathType.SampleScript)
+                    if (item.Type == ForwardPathType.UserDefined || item.Type == ForwardPathType.Sample)
                     {
                         lblSavedDescription.Text = item.Description;
                         lblSavedName.Text = item.Name;
                     }
 
-                    if (item.Type == ForwardPathType.ActionUserDefined)
+                    if (item.Type == ForwardPathType.UserDefinedAction)
                     {
                         lblActionscriptdescription.Text = item.Description;
                         lblActionscriptname.Text = item.Name;
                     }
 
-                    if (item.Type == ForwardPathType.ActionSampleScript)
+                    if (item.Type == ForwardPathType.SampleAction)
                     {
                         lblActionscriptdescription.Text = item.Description;
                         lblActionscriptname.Text = item.Name;
@@ -895,12 +896,12 @@ namespace BriveTor.ASM.Administration
 
         private void propertiesToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (_currentselecteditem.Type == ForwardPathType.UserDefined || _currentselecteditem.Type == ForwardPathType.SampleScript)
+            if (_currentselecteditem.Type == ForwardPathType.UserDefined || _currentselecteditem.Type == ForwardPathType.Sample)
             {
                 ShowScriptPropertiesDialog(true);
             }
 
-            if (_currentselecteditem.Type == ForwardPathType.ActionUserDefined || _currentselecteditem.Type == ForwardPathType.ActionSampleScript)
+            if (_currentselecteditem.Type == ForwardPathType.UserDefinedAction || _currentselecteditem.Type == ForwardPathType.SampleAction)
             {
                 ShowActionPropertiesDialog(true);
             }
@@ -912,12 +913,12 @@ namespace BriveTor.ASM.Administration
             {
                 if (_currentselecteditem.Type == ForwardPathType.UserDefined)
                 {
-                    _currentselecteditem.Type = ForwardPathType.SampleScript;
+                    _currentselecteditem.Type = ForwardPathType.Sample;
                 }
 
-                if (_currentselecteditem.Type == ForwardPathType.ActionUserDefined)
+                if (_currentselecteditem.Type == ForwardPathType.UserDefinedAction)
                 {
-                    _currentselecteditem.Type = ForwardPathType.ActionSampleScript;
+                    _currentselecteditem.Type = ForwardPathType.SampleAction;
                 }
 
                 ReportFacade.UpdateSingleForwardPathItem(_currentselecteditem);
@@ -942,7 +943,7 @@ namespace BriveTor.ASM.Administration
 
             if (_lasttypeselected == ScriptType.ActionSampleScript)
             {
-                _currentsampleselected.Type = ForwardPathType.ActionUserDefined;
+                _currentsampleselected.Type = ForwardPathType.UserDefinedAction;
                 ReportFacade.UpdateSingleForwardPathItem(_currentsampleselected);
                 SetCurrentScript(_currentsampleselected);
                 SetSampleSourceWindowVisible(false);
@@ -958,7 +959,7 @@ namespace BriveTor.ASM.Administration
 
             if (_lasttypeselected == ScriptType.ActionUserDefined)
             {
-                _currentselecteditem.Type = ForwardPathType.ActionUserDefined;
+                _currentselecteditem.Type = ForwardPathType.UserDefinedAction;
                 ReportFacade.UpdateSingleForwardPathItem(_currentselecteditem);
                 RefreshScripts();
             }
@@ -981,17 +982,17 @@ namespace BriveTor.ASM.Administration
                             newTaskScriptToolStripMenuItem.Visible = true;
                         }
 
-                        if (((ForwardPathItem) e.Node.Tag).Type == ForwardPathType.SampleScript)
+                        if (((ForwardPathItem) e.Node.Tag).Type == ForwardPathType.Sample)
                         {
                             newTaskScriptToolStripMenuItem.Visible = true;
                         }
 
-                        if (((ForwardPathItem) e.Node.Tag).Type == ForwardPathType.ActionUserDefined)
+                        if (((ForwardPathItem) e.Node.Tag).Type == ForwardPathType.UserDefinedAction)
                         {
                             newTaskScriptToolStripMenuItem.Visible = false;
                         }
 
-                        if (((ForwardPathItem) e.Node.Tag).Type == ForwardPathType.ActionSampleScript)
+                        if (((ForwardPathItem) e.Node.Tag).Type == ForwardPathType.SampleAction)
                         {
                             newTaskScriptToolStripMenuItem.Visible = false;
                         }
@@ -1072,7 +1073,7 @@ namespace BriveTor.ASM.Administration
 
         private void VerifyActionScript(bool quiet)
         {
-            if (_currentselecteditem.Type == ForwardPathType.ActionSampleScript || _currentselecteditem.Type == ForwardPathType.ActionUserDefined)
+            if (_currentselecteditem.Type == ForwardPathType.SampleAction || _currentselecteditem.Type == ForwardPathType.UserDefinedAction)
             {
                 
                 System.Threading.ThreadStart childref = () =>
@@ -1155,7 +1156,7 @@ namespace BriveTor.ASM.Administration
                     RefreshScripts();
                 }
 
-                if (_currentselecteditem.Type == ForwardPathType.SampleScript || _currentselecteditem.Type == ForwardPathType.UserDefined)
+                if (_currentselecteditem.Type == ForwardPathType.Sample || _currentselecteditem.Type == ForwardPathType.UserDefined)
                 {
                     var compileresult = ReportFacade.VerifyForwardPathLogic(_currentselecteditem);
                     if (compileresult != null)
@@ -1192,7 +1193,7 @@ namespace BriveTor.ASM.Administration
                 }
                 else
                 {
-                    if (_currentselecteditem.Type == ForwardPathType.ActionSampleScript || _currentselecteditem.Type == ForwardPathType.ActionUserDefined)
+                    if (_currentselecteditem.Type == ForwardPathType.SampleAction || _currentselecteditem.Type == ForwardPathType.UserDefinedAction)
                     {
                         VerifyActionScript(quiet);
                     }
@@ -1437,12 +1438,12 @@ namespace BriveTor.ASM.Administration
         {
             if (_currentselecteditem != null)
             {
-                if (_currentselecteditem.Type == ForwardPathType.UserDefined || _currentselecteditem.Type == ForwardPathType.SampleScript)
+                if (_currentselecteditem.Type == ForwardPathType.UserDefined || _currentselecteditem.Type == ForwardPathType.Sample)
                 {
                     ShowScriptPropertiesDialog(true);
                 }
 
-                if (_currentselecteditem.Type == ForwardPathType.ActionUserDefined || _currentselecteditem.Type == ForwardPathType.ActionSampleScript)
+                if (_currentselecteditem.Type == ForwardPathType.UserDefinedAction || _currentselecteditem.Type == ForwardPathType.SampleAction)
                 {
                     ShowActionPropertiesDialog(true);
                 }
