@@ -273,6 +273,20 @@ namespace BriveTor.ASM {
             }
         }
         
+        internal static System.Drawing.Bitmap export {
+            get {
+                object obj = ResourceManager.GetObject("export", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap loading48 {
+            get {
+                object obj = ResourceManager.GetObject("loading48", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
         internal static System.Drawing.Bitmap fix_available_32x32 {
             get {
                 object obj = ResourceManager.GetObject("fix_available_32x32", resourceCulture);
@@ -318,13 +332,6 @@ namespace BriveTor.ASM {
         internal static System.Drawing.Bitmap tick_off {
             get {
                 object obj = ResourceManager.GetObject("tick_off", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        internal static System.Drawing.Bitmap export {
-            get {
-                object obj = ResourceManager.GetObject("export", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }

@@ -88,19 +88,29 @@ namespace BriveTor.ASM.Profiles
         /// </summary>
         public bool CustomReportAnalysisPrompt
         {
-            get
-            {
-                string value;
-                return !Preferences.TryGetValue(PrefKeyCustomReportAnalysisPrompt, out value) || value != bool.FalseString;
-            }
-            set
-            {
-                Preferences[PrefKeyCustomReportAnalysisPrompt] = value.ToString();
-                SavePreferences();
-            }
+            get { return GetUserSetting(PrefKeyCustomReportAnalysisPrompt) != bool.FalseString; }
+            set { SetUserSetting(PrefKeyCustomReportAnalysisPrompt, value.ToString()); }
         }
 
         private const string PrefKeyCustomReportAnalysisPrompt = "BriveTor.ASM.Profiles.UserProfile.CustomReportAnalysisPrompt";
+
+        /// <summary>
+        /// A setting of the user, kept with the preferences on the server ("" when the user has none)
+        /// </summary>
+        public string GetUserSetting(string name)
+        {
+            string value;
+            return Preferences.TryGetValue(name, out value) && value != null ? value : String.Empty;
+        }
+
+        /// <summary>
+        /// Sets a setting of the user and saves the preferences on the server
+        /// </summary>
+        public void SetUserSetting(string name, string value)
+        {
+            Preferences[name] = value;
+            SavePreferences();
+        }
 
         public bool IsProductionManagerEnabled()
         {
