@@ -62,6 +62,20 @@ namespace BriveTor.ASM
 		partial void ViewSwitched();
 
 		/// <summary>
+		/// Opens the side menu's reports on the report of the module
+		/// </summary>
+		/// <param name="moduleIdentifier">identifier of the rule module whose report is shown</param>
+		public void ShowReportActiveInSideMenu(string moduleIdentifier)
+		{
+			NavigateSideMenuToReport(moduleIdentifier);
+		}
+
+		/// <summary>
+		/// Opens the side menu's reports on the report of the module
+		/// </summary>
+		partial void NavigateSideMenuToReport(string moduleIdentifier);
+
+		/// <summary>
 		/// Whether the site is served by LanroNia's own web server
 		/// </summary>
 		public bool UsingAWS { get; private set; }
@@ -85,6 +99,21 @@ namespace BriveTor.ASM
 		/// The view shown before the current one
 		/// </summary>
 		public BaseForm LastView { get; private set; }
+
+		private Applications.PropertiesForm _applicationPropertiesForm;
+
+		/// <summary>
+		/// The dialog of the application properties (attributes, groups) the views open
+		/// </summary>
+		public Applications.PropertiesForm ApplicationPropertiesForm
+		{
+			get
+			{
+				if (_applicationPropertiesForm == null || _applicationPropertiesForm.IsDisposed)
+					_applicationPropertiesForm = new Applications.PropertiesForm();
+				return _applicationPropertiesForm;
+			}
+		}
 
 		/// <summary>
 		/// Returns the view of the type, made the first time it is asked for

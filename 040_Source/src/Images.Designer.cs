@@ -287,6 +287,34 @@ namespace BriveTor.ASM {
             }
         }
         
+        internal static System.Drawing.Bitmap family_16 {
+            get {
+                object obj = ResourceManager.GetObject("family_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap ico_analyse_24x24 {
+            get {
+                object obj = ResourceManager.GetObject("ico_analyse_24x24", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap search {
+            get {
+                object obj = ResourceManager.GetObject("search", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap document_text {
+            get {
+                object obj = ResourceManager.GetObject("document_text", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
         internal static System.Drawing.Bitmap fix_available_32x32 {
             get {
                 object obj = ResourceManager.GetObject("fix_available_32x32", resourceCulture);
@@ -336,13 +364,6 @@ namespace BriveTor.ASM {
             }
         }
         
-        internal static System.Drawing.Bitmap document_text {
-            get {
-                object obj = ResourceManager.GetObject("document_text", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
         internal static System.Drawing.Bitmap zoom_out {
             get {
                 object obj = ResourceManager.GetObject("zoom_out", resourceCulture);
@@ -385,13 +406,6 @@ namespace BriveTor.ASM {
             }
         }
         
-        internal static System.Drawing.Bitmap ico_analyse_24x24 {
-            get {
-                object obj = ResourceManager.GetObject("ico_analyse_24x24", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
         internal static System.Drawing.Bitmap window {
             get {
                 object obj = ResourceManager.GetObject("window", resourceCulture);
@@ -416,13 +430,6 @@ namespace BriveTor.ASM {
         internal static System.Drawing.Bitmap ico_groups_16x16 {
             get {
                 object obj = ResourceManager.GetObject("ico_groups_16x16", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        internal static System.Drawing.Bitmap search {
-            get {
-                object obj = ResourceManager.GetObject("search", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
