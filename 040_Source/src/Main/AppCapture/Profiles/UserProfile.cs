@@ -307,6 +307,18 @@ namespace BriveTor.ASM.Profiles
         #endregion
 
         /// <summary>
+        /// Whether the custom reports view offers to analyze the applications after its changes are saved
+        /// (until the user ticks "Don't show this again"); kept with the user's settings on the server
+        /// </summary>
+        public bool CustomReportAnalysisPrompt
+        {
+            get { return GetUserSetting(PrefKeyCustomReportAnalysisPrompt) != bool.FalseString; }
+            set { SetUserSetting(PrefKeyCustomReportAnalysisPrompt, value.ToString()); }
+        }
+
+        private const string PrefKeyCustomReportAnalysisPrompt = "BriveTor.ASM.Profiles.UserProfile.CustomReportAnalysisPrompt";
+
+        /// <summary>
         /// A setting of the user, kept with the preferences on the server ("" when the user has none)
         /// </summary>
         public string GetUserSetting(string name)
