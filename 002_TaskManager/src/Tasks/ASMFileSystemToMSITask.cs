@@ -8,6 +8,7 @@ using ASMServices;
 using System.Data.SqlClient;
 using System.Runtime.InteropServices;
 using System.Xml.Serialization;
+using System.Security;
 using System.Security.Permissions;
 using System.Xml.Xsl;
 using System.Xml.XPath;

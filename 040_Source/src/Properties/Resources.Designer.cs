@@ -1009,5 +1009,113 @@ namespace BriveTor.ASM.Properties {
                 return ResourceManager.GetString("All_modules", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The relationships were saved. No module is affected by the c.
+        /// </summary>
+        internal static string OSImportMessageNoAffectedModules {
+            get {
+                return ResourceManager.GetString("OSImportMessageNoAffectedModules", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No affected modules.
+        /// </summary>
+        internal static string OSImportCaptionNoAffectedModules {
+            get {
+                return ResourceManager.GetString("OSImportCaptionNoAffectedModules", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Nothing needed to be done..
+        /// </summary>
+        internal static string OSImportMessageNoTaskNeeded {
+            get {
+                return ResourceManager.GetString("OSImportMessageNoTaskNeeded", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The file is not a valid OS snapshot MSI: its snapshot descri.
+        /// </summary>
+        internal static string OSImportMessageInvalidMsi {
+            get {
+                return ResourceManager.GetString("OSImportMessageInvalidMsi", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Invalid OS snapshot.
+        /// </summary>
+        internal static string OSImportCaptionInvalidMsi {
+            get {
+                return ResourceManager.GetString("OSImportCaptionInvalidMsi", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please select the OS snapshot MSI to import..
+        /// </summary>
+        internal static string OSImportMessageInvalidFile {
+            get {
+                return ResourceManager.GetString("OSImportMessageInvalidFile", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Invalid file.
+        /// </summary>
+        internal static string OSImportCaptionInvalidFile {
+            get {
+                return ResourceManager.GetString("OSImportCaptionInvalidFile", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The selected file is not an .msi file.\r\nDo you want to imp.
+        /// </summary>
+        internal static string OSImportQuestionSpecifyMsi {
+            get {
+                return ResourceManager.GetString("OSImportQuestionSpecifyMsi", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Not an MSI file.
+        /// </summary>
+        internal static string OSImportCaptionSpecifyMsi {
+            get {
+                return ResourceManager.GetString("OSImportCaptionSpecifyMsi", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The file {0} does not exist.\r\nPlease select an existing OS.
+        /// </summary>
+        internal static string OSImportMessageFileNotExist {
+            get {
+                return ResourceManager.GetString("OSImportMessageFileNotExist", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please enter a name and a description for the OS image..
+        /// </summary>
+        internal static string OSImportMessageNoNameDescription {
+            get {
+                return ResourceManager.GetString("OSImportMessageNoNameDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Name and description required.
+        /// </summary>
+        internal static string OSImportCaptionNoNameDescription {
+            get {
+                return ResourceManager.GetString("OSImportCaptionNoNameDescription", resourceCulture);
+            }
+        }
     }
 }

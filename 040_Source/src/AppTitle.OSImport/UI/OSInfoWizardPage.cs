@@ -10,6 +10,7 @@ using System.Xml;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.Extensions;
 using BriveTor.ASM.Common.ViewModel;
+using BriveTor.ASM.Common.WebServices;
 using BriveTor.ASM.Facades;
 using BriveTor.ASM.Properties;
 using Version = System.Version;

@@ -11,6 +11,8 @@ using BriveTor.ASM.EmbeddedWizard;
 using BriveTor.ASM.Properties;
 using BriveTor.ASM.Facades;
 using BriveTor.ASM.Modules;
+using FontStyle = System.Drawing.FontStyle;
+using Size = System.Drawing.Size;
 
 namespace BriveTor.ASM.Import.OS
 {
@@ -138,12 +140,12 @@ namespace BriveTor.ASM.Import.OS
 
             if (apps.Any()) // only then we need to display more specific messages
             {
-                if (apps.All(a => a.SourceCategory == SourceCategoryEnum.IIS)) // if only web modules apply
+                if (apps.All(a => a.SourceCategory == SourceCategoryEnum.WebApplication)) // if only web modules apply
                 {
                     this.analysisModuleType = ModuleType.Web;
                     this.analysisModules = allModules.Where(r => r.ProductName == "WebApp Compatibility Manager").ToList();
                 }
-                else if (apps.All(a => a.SourceCategory != SourceCategoryEnum.IIS))
+                else if (apps.All(a => a.SourceCategory != SourceCategoryEnum.WebApplication))
                 {
                     this.analysisModuleType = ModuleType.Desktop;
                     this.analysisModules = allModules.Where(r => r.ProductName != "WebApp Compatibility Manager").ToList();

@@ -167,6 +167,10 @@ namespace BriveTor.ASM.Common
             /// </summary>
             ImportOSForm = 16045,
             /// <summary>
+            /// The OS image list (ImportOSForm) under the name it reads
+            /// </summary>
+            OSImageList = ImportOSForm,
+            /// <summary>
             /// Help for import OS Image
             /// </summary>
             ImportOSImage = 16046,
