@@ -22,7 +22,7 @@ using BriveTor.ASM.Modules;
 using BriveTor.ASM.Profiles;
 using BriveTor.ASM.Spider.Common;
 using TaskManager;
-using TaskManager.Tasks.ASMFileSystemToMSITask.Config;
+using ProductInfo = TaskManager.Tasks.ASMFileSystemToMSITask.Config.ProductInfo;
 using BriveTor.ASM.Security;
 using BriveTor.ASM.Facades;
 using BriveTor.ASM.Dialogs;
@@ -646,7 +646,7 @@ namespace BriveTor.ASM.Import
                                                 WebServiceFactory.WebServicesBaseUrl, 
                                                 TaskConfig.OuterXml, 
                                                 UserProfile.Instance.Session, 
-                                                3) { Configuration = {OutputLocation = TaskManager.Config.OutputLocationEnum.Session, CommonFolder = UserProfile.Instance.FilesTempLocation},
+                                                3) { Configuration = {OutputLocation = TaskManager.Config.OutputLocationEnum.COMMON_FOLDER, CommonFolder = UserProfile.Instance.FilesTempLocation},
                                                                                ResultsDir = UserProfile.Instance.FilesLogLocation};
 
             _tm.TaskStatusChanged += new TaskManager.GuiTaskBroker.TaskStatusChangedDelegate(OnTaskStatusChanged);
