@@ -1117,5 +1117,14 @@ namespace BriveTor.ASM.Properties {
                 return ResourceManager.GetString("OSImportCaptionNoNameDescription", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please select the web applications to import..
+        /// </summary>
+        internal static string WebCaptureSelectFileForImport {
+            get {
+                return ResourceManager.GetString("WebCaptureSelectFileForImport", resourceCulture);
+            }
+        }
     }
 }

@@ -11,7 +11,7 @@ using Extensions = BriveTor.ASM.Common.Extensions;
 using Path = System.IO.Path;
 
 using BriveTor.ASM.Common.Tuples.Generic;
-using TaskManager.Tasks.ASMFileSystemToMSITask;
+using Config = TaskManager.Tasks.ASMFileSystemToMSITask.Config;
 
 namespace BriveTor.ASM.Import
 {

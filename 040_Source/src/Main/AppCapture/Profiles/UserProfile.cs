@@ -82,6 +82,53 @@ namespace BriveTor.ASM.Profiles
             get { return _guiPreferences; }
         }
 
+        #region Web capture (DirectedSpider) preferences
+
+        public bool DirectedSpider_DetectForms { get { return bool.Parse(WebCapturePreference("DetectForms", "True")); } }
+
+        public bool DirectedSpider_IncludeSubdomains { get { return bool.Parse(WebCapturePreference("IncludeSubdomains", "False")); } }
+
+        /// <summary>
+        /// The other domains the spider may follow links into (';' between them)
+        /// </summary>
+        public string[] DirectedSpider_InclusionList { get { return WebCapturePreference("InclusionList", "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries); } }
+
+        public int DirectedSpider_Depth { get { return int.Parse(WebCapturePreference("Depth", "2")); } }
+
+        public bool DirectedSpider_VirtualDirectoryRestriction { get { return bool.Parse(WebCapturePreference("VirtualDirectoryRestriction", "False")); } }
+
+        public bool DirectedSpider_AutoCloseDialogs { get { return bool.Parse(WebCapturePreference("AutoCloseDialogs", "True")); } }
+
+        /// <summary>
+        /// Seconds the spider waits for a page
+        /// </summary>
+        public int DirectedSpider_Timeout { get { return int.Parse(WebCapturePreference("Timeout", "60")); } }
+
+        public bool DirectedSpider_AllowProxyAuthentication { get { return bool.Parse(WebCapturePreference("AllowProxyAuthentication", "False")); } }
+
+        public bool DirectedSpider_AllowDuplicates { get { return bool.Parse(WebCapturePreference("AllowDuplicates", "False")); } }
+
+        public int DirectedSpider_AllowedDuplicatesCount { get { return int.Parse(WebCapturePreference("AllowedDuplicatesCount", "3")); } }
+
+        public int DirectedSpider_CaptureDuplicatesDiffRatio { get { return int.Parse(WebCapturePreference("CaptureDuplicatesDiffRatio", "10")); } }
+
+        public bool DirectedSpider_CaptureDelay { get { return bool.Parse(WebCapturePreference("CaptureDelay", "False")); } }
+
+        public int DirectedSpider_CaptureDelayValue { get { return int.Parse(WebCapturePreference("CaptureDelayValue", "0")); } }
+
+        /// <summary>
+        /// Where the spider writes the captured sites
+        /// </summary>
+        public string WebSpider_ResultsLocation { get { return WebCapturePreference("ResultsLocation", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "WebCapture")); } }
+
+        private static string WebCapturePreference(string name, string defaultValue)
+        {
+            string value;
+            return Preferences.TryGetValue("BriveTor.ASM.Profiles.UserProfile.DirectedSpider_" + name, out value) && !string.IsNullOrEmpty(value) ? value : defaultValue;
+        }
+
+        #endregion
+
         public bool IsProductionManagerEnabled()
         {
             return LicensingFacade.HasEntitlement("Production Manager");
