@@ -1016,6 +1016,11 @@ namespace BriveTor.ASM.Properties {
         internal static string OSImportMessageNoAffectedModules {
             get {
                 return ResourceManager.GetString("OSImportMessageNoAffectedModules", resourceCulture);
+        ///   Looks up a localized string similar to Connection Configurations (*.xml)|*.xml|All files (*.*)|*.*.
+        /// </summary>
+        internal static string ActionAdministrationForm_ImportActions_Connection_Configurations___xml____xml_All_files___________ {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ImportActions_Connection_Configurations___xml____xml_All_files___________", resourceCulture);
             }
         }
         
@@ -1025,6 +1030,11 @@ namespace BriveTor.ASM.Properties {
         internal static string OSImportCaptionNoAffectedModules {
             get {
                 return ResourceManager.GetString("OSImportCaptionNoAffectedModules", resourceCulture);
+        ///   Looks up a localized string similar to Export Success.
+        /// </summary>
+        internal static string ActionAdministrationForm_ExportActions_Export_Success {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ExportActions_Export_Success", resourceCulture);
             }
         }
         
@@ -1034,6 +1044,11 @@ namespace BriveTor.ASM.Properties {
         internal static string OSImportMessageNoTaskNeeded {
             get {
                 return ResourceManager.GetString("OSImportMessageNoTaskNeeded", resourceCulture);
+        ///   Looks up a localized string similar to Exporting of customisations succeeded..
+        /// </summary>
+        internal static string ActionAdministrationForm_ExportActions_Exporting_of_customisations_succeeded_ {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ExportActions_Exporting_of_customisations_succeeded_", resourceCulture);
             }
         }
         
@@ -1043,6 +1058,11 @@ namespace BriveTor.ASM.Properties {
         internal static string OSImportMessageInvalidMsi {
             get {
                 return ResourceManager.GetString("OSImportMessageInvalidMsi", resourceCulture);
+        ///   Looks up a localized string similar to Error.
+        /// </summary>
+        internal static string ActionAdministrationForm_ExportActions_Error {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ExportActions_Error", resourceCulture);
             }
         }
         
@@ -1052,6 +1072,11 @@ namespace BriveTor.ASM.Properties {
         internal static string OSImportCaptionInvalidMsi {
             get {
                 return ResourceManager.GetString("OSImportCaptionInvalidMsi", resourceCulture);
+        ///   Looks up a localized string similar to Error exporting customisations.
+        /// </summary>
+        internal static string ActionAdministrationForm_ExportActions_Error_exporting_customisations {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ExportActions_Error_exporting_customisations", resourceCulture);
             }
         }
         
@@ -1061,6 +1086,11 @@ namespace BriveTor.ASM.Properties {
         internal static string OSImportMessageInvalidFile {
             get {
                 return ResourceManager.GetString("OSImportMessageInvalidFile", resourceCulture);
+        ///   Looks up a localized string similar to Import Success.
+        /// </summary>
+        internal static string ActionAdministrationForm_ImportActions_Import_Success {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ImportActions_Import_Success", resourceCulture);
             }
         }
         
@@ -1070,6 +1100,11 @@ namespace BriveTor.ASM.Properties {
         internal static string OSImportCaptionInvalidFile {
             get {
                 return ResourceManager.GetString("OSImportCaptionInvalidFile", resourceCulture);
+        ///   Looks up a localized string similar to Importing of actions succeeded..
+        /// </summary>
+        internal static string ActionAdministrationForm_ImportActions_Importing_of_actions_succeeded_ {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ImportActions_Importing_of_actions_succeeded_", resourceCulture);
             }
         }
         
@@ -1079,6 +1114,11 @@ namespace BriveTor.ASM.Properties {
         internal static string OSImportQuestionSpecifyMsi {
             get {
                 return ResourceManager.GetString("OSImportQuestionSpecifyMsi", resourceCulture);
+        ///   Looks up a localized string similar to Error importing actions.
+        /// </summary>
+        internal static string ActionAdministrationForm_ImportActions_Error_importing_actions {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ImportActions_Error_importing_actions", resourceCulture);
             }
         }
         
@@ -1088,6 +1128,11 @@ namespace BriveTor.ASM.Properties {
         internal static string OSImportCaptionSpecifyMsi {
             get {
                 return ResourceManager.GetString("OSImportCaptionSpecifyMsi", resourceCulture);
+        ///   Looks up a localized string similar to Action import failed.
+        /// </summary>
+        internal static string ActionAdministrationForm_ImportActions_Action_import_failed {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ImportActions_Action_import_failed", resourceCulture);
             }
         }
         
@@ -1097,6 +1142,11 @@ namespace BriveTor.ASM.Properties {
         internal static string OSImportMessageFileNotExist {
             get {
                 return ResourceManager.GetString("OSImportMessageFileNotExist", resourceCulture);
+        ///   Looks up a localized string similar to XML file is empty.
+        /// </summary>
+        internal static string ActionAdministrationForm_ImportActions_XML_file_is_empty {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ImportActions_XML_file_is_empty", resourceCulture);
             }
         }
         
@@ -1106,6 +1156,11 @@ namespace BriveTor.ASM.Properties {
         internal static string OSImportMessageNoNameDescription {
             get {
                 return ResourceManager.GetString("OSImportMessageNoNameDescription", resourceCulture);
+        ///   Looks up a localized string similar to Error importing customisations.
+        /// </summary>
+        internal static string ActionAdministrationForm_ImportActions_Error_importing_customisations {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ImportActions_Error_importing_customisations", resourceCulture);
             }
         }
         
@@ -1115,6 +1170,11 @@ namespace BriveTor.ASM.Properties {
         internal static string OSImportCaptionNoNameDescription {
             get {
                 return ResourceManager.GetString("OSImportCaptionNoNameDescription", resourceCulture);
+        ///   Looks up a localized string similar to Empty {0} cannot be saved.
+        /// </summary>
+        internal static string GroupsCaptionEmptyGroupsCannotBeSaved {
+            get {
+                return ResourceManager.GetString("GroupsCaptionEmptyGroupsCannotBeSaved", resourceCulture);
             }
         }
         
@@ -1124,6 +1184,470 @@ namespace BriveTor.ASM.Properties {
         internal static string WebCaptureSelectFileForImport {
             get {
                 return ResourceManager.GetString("WebCaptureSelectFileForImport", resourceCulture);
+        ///   Looks up a localized string similar to These {0} have no applications and cannot be saved. Add applications to them or delete them:.
+        /// </summary>
+        internal static string GroupsMessageEmptyGroupsCannotBeSaved {
+            get {
+                return ResourceManager.GetString("GroupsMessageEmptyGroupsCannotBeSaved", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Confirm deletion.
+        /// </summary>
+        internal static string GroupsCaptionConfirmDelete {
+            get {
+                return ResourceManager.GetString("GroupsCaptionConfirmDelete", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Are you sure you want to delete the marked {0} and applications?.
+        /// </summary>
+        internal static string GroupsMessageConfirmDelete {
+            get {
+                return ResourceManager.GetString("GroupsMessageConfirmDelete", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to show the applications: .
+        /// </summary>
+        internal static string ApplicationForm_Activated_ {
+            get {
+                return ResourceManager.GetString("ApplicationForm_Activated_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error.
+        /// </summary>
+        internal static string ApplicationForm_Activated_Error {
+            get {
+                return ResourceManager.GetString("ApplicationForm_Activated_Error", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Connection Configurations (*.xml)|*.xml|All files (*.*)|*.*.
+        /// </summary>
+        internal static string ApplicationForm_btnExport_Click_Connection_Configurations___xml____xml_All_files___________ {
+            get {
+                return ResourceManager.GetString("ApplicationForm_btnExport_Click_Connection_Configurations___xml____xml_All_files___________", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to show report.
+        /// </summary>
+        internal static string ApplicationForm_btnReportExtractorGo_Click_Unable_to_show_report {
+            get {
+                return ResourceManager.GetString("ApplicationForm_btnReportExtractorGo_Click_Unable_to_show_report", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Failed to retrieve the report.
+        /// </summary>
+        internal static string ApplicationForm_btnViewReport_Click_Failed_to_retrieve_the_report {
+            get {
+                return ResourceManager.GetString("ApplicationForm_btnViewReport_Click_Failed_to_retrieve_the_report", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please select some applications..
+        /// </summary>
+        internal static string EmptyAppSelection {
+            get {
+                return ResourceManager.GetString("EmptyAppSelection", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please select some applications before viewing a report..
+        /// </summary>
+        internal static string EmptyAppsListBeforeCreateReport {
+            get {
+                return ResourceManager.GetString("EmptyAppsListBeforeCreateReport", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please select some applications for analysis..
+        /// </summary>
+        internal static string GroupForm_btnAnalyse_Click_Please_select_some_applications_for_analysis_ {
+            get {
+                return ResourceManager.GetString("GroupForm_btnAnalyse_Click_Please_select_some_applications_for_analysis_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The marked groups hold no applications. Please mark groups with applications..
+        /// </summary>
+        internal static string MessageNoApplicationsSelected {
+            get {
+                return ResourceManager.GetString("MessageNoApplicationsSelected", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please select the report that you would like to view for these groups..
+        /// </summary>
+        internal static string MessageSelectReport {
+            get {
+                return ResourceManager.GetString("MessageSelectReport", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Import and Analyze.
+        /// </summary>
+        internal static string strBaseSettingsControlImportAnalyze {
+            get {
+                return ResourceManager.GetString("strBaseSettingsControlImportAnalyze", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Web Import.
+        /// </summary>
+        internal static string strBaseSettingsControlWebImport {
+            get {
+                return ResourceManager.GetString("strBaseSettingsControlWebImport", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to OS Image Configuration.
+        /// </summary>
+        internal static string strBaseSettingsControlOSImageCfg {
+            get {
+                return ResourceManager.GetString("strBaseSettingsControlOSImageCfg", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Simultaneous imports (1-20).
+        /// </summary>
+        internal static string ImportAnalysis_SetThreadCountMaximum_Simultaneous_Imports_1_20_ {
+            get {
+                return ResourceManager.GetString("ImportAnalysis_SetThreadCountMaximum_Simultaneous_Imports_1_20_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Simultaneous imports (1-3).
+        /// </summary>
+        internal static string ImportAnalysis_SetThreadCountMaximum_Simultaneous_Imports_1_3_ {
+            get {
+                return ResourceManager.GetString("ImportAnalysis_SetThreadCountMaximum_Simultaneous_Imports_1_3_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Direct Import.
+        /// </summary>
+        internal static string WebImport_InitializeComponent_Direct_Import {
+            get {
+                return ResourceManager.GetString("WebImport_InitializeComponent_Direct_Import", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Include sub-domains.
+        /// </summary>
+        internal static string WebImport_InitializeComponent_Include_sub_domains {
+            get {
+                return ResourceManager.GetString("WebImport_InitializeComponent_Include_sub_domains", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Select the OS image each module analyzes applications against..
+        /// </summary>
+        internal static string strImageConfigurationProfileViewSelectImageDesc {
+            get {
+                return ResourceManager.GetString("strImageConfigurationProfileViewSelectImageDesc", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to  Applications.
+        /// </summary>
+        internal static string Dashboard_GetApplicationSummary__Applications {
+            get {
+                return ResourceManager.GetString("Dashboard_GetApplicationSummary__Applications", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Web applications: .
+        /// </summary>
+        internal static string Dashboard_GetApplicationSummary_Web_applications__ {
+            get {
+                return ResourceManager.GetString("Dashboard_GetApplicationSummary_Web_applications__", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Desktop applications: .
+        /// </summary>
+        internal static string Dashboard_GetApplicationSummary_Desktop_applications__ {
+            get {
+                return ResourceManager.GetString("Dashboard_GetApplicationSummary_Desktop_applications__", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Create attribute.
+        /// </summary>
+        internal static string Create_attribute {
+            get {
+                return ResourceManager.GetString("Create_attribute", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Let's get the basics.
+        /// </summary>
+        internal static string Let_s_get_the_basics {
+            get {
+                return ResourceManager.GetString("Let_s_get_the_basics", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to What are application attributes?.
+        /// </summary>
+        internal static string What_are_application_attributes {
+            get {
+                return ResourceManager.GetString("What_are_application_attributes", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Set display options.
+        /// </summary>
+        internal static string Set_display_options {
+            get {
+                return ResourceManager.GetString("Set_display_options", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Where do you want to see these attributes?.
+        /// </summary>
+        internal static string Where_do_you_want_to_see_these_attributes {
+            get {
+                return ResourceManager.GetString("Where_do_you_want_to_see_these_attributes", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Reports: Remediation Actions and Remediation Issues.
+        /// </summary>
+        internal static string Reports__Remedation_Actions_and_Remediation_Issues {
+            get {
+                return ResourceManager.GetString("Reports__Remedation_Actions_and_Remediation_Issues", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Reports: Application Actions and Issues (Issue and Action View).
+        /// </summary>
+        internal static string Reports__Application_Actions_and_Issues__Issue_and_Action_View {
+            get {
+                return ResourceManager.GetString("Reports__Application_Actions_and_Issues__Issue_and_Action_View", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Application selection screen.
+        /// </summary>
+        internal static string Application_selection_screen {
+            get {
+                return ResourceManager.GetString("Application_selection_screen", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to (non report dependant only).
+        /// </summary>
+        internal static string Non_report_dependant_only {
+            get {
+                return ResourceManager.GetString("Non_report_dependant_only", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Report: Overview Summary.
+        /// </summary>
+        internal static string Report__Overview_Summary {
+            get {
+                return ResourceManager.GetString("Report__Overview_Summary", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Are you sure you want to delete this attribute?.
+        /// </summary>
+        internal static string Are_you_sure_you_want_to_delete_this_attribute_ {
+            get {
+                return ResourceManager.GetString("Are_you_sure_you_want_to_delete_this_attribute_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete attribute.
+        /// </summary>
+        internal static string Delete_attribute {
+            get {
+                return ResourceManager.GetString("Delete_attribute", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cannot delete a system attribute.
+        /// </summary>
+        internal static string Cannot_delete_a_system_attribute {
+            get {
+                return ResourceManager.GetString("Cannot_delete_a_system_attribute", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete Attribute list.
+        /// </summary>
+        internal static string ApplicationAttributes_DeleteSelectedList_Delete_Attribute_list {
+            get {
+                return ResourceManager.GetString("ApplicationAttributes_DeleteSelectedList_Delete_Attribute_list", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to delete attribute list(s).
+        /// </summary>
+        internal static string ApplicationAttributes_DeleteSelectedList_Unable_to_delete_attribute_list_s_ {
+            get {
+                return ResourceManager.GetString("ApplicationAttributes_DeleteSelectedList_Unable_to_delete_attribute_list_s_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0}.
+        /// </summary>
+        internal static string ApplicationAttributes_DeleteSelectedList_ {
+            get {
+                return ResourceManager.GetString("ApplicationAttributes_DeleteSelectedList_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Analysis started at {0}.
+        /// </summary>
+        internal static string AnalysisMessageStartedAt {
+            get {
+                return ResourceManager.GetString("AnalysisMessageStartedAt", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Analysis finished at {0}.
+        /// </summary>
+        internal static string AnalysisMessageFinishedAt {
+            get {
+                return ResourceManager.GetString("AnalysisMessageFinishedAt", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0} - {1} - {2}: {3}.
+        /// </summary>
+        internal static string AnalysisFormatFullRuleName {
+            get {
+                return ResourceManager.GetString("AnalysisFormatFullRuleName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Processing: {0}.
+        /// </summary>
+        internal static string AnalysisMessageRuleProcessing {
+            get {
+                return ResourceManager.GetString("AnalysisMessageRuleProcessing", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to LanroNia.
+        /// </summary>
+        internal static string ProgramParentWindowTitle {
+            get {
+                return ResourceManager.GetString("ProgramParentWindowTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Analysis Error.
+        /// </summary>
+        internal static string AnalysisTitleError {
+            get {
+                return ResourceManager.GetString("AnalysisTitleError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The analysis task failed.
+        /// </summary>
+        internal static string AnalysisMessageCaptionTaskFailure {
+            get {
+                return ResourceManager.GetString("AnalysisMessageCaptionTaskFailure", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The analysis did not complete: {0}.
+        /// </summary>
+        internal static string AnalysisMessageTaskFailed {
+            get {
+                return ResourceManager.GetString("AnalysisMessageTaskFailed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0} of {1} rules processed.
+        /// </summary>
+        internal static string AnalysisStatusModuleRuleProceessed {
+            get {
+                return ResourceManager.GetString("AnalysisStatusModuleRuleProceessed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Report Error.
+        /// </summary>
+        internal static string AnalysisMessageCaptionReportError {
+            get {
+                return ResourceManager.GetString("AnalysisMessageCaptionReportError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The report could not be opened.
+        /// </summary>
+        internal static string AnalysisMessageReportError {
+            get {
+                return ResourceManager.GetString("AnalysisMessageReportError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Not started.
+        /// </summary>
+        internal static string ImportFormTaskNotStarted {
+            get {
+                return ResourceManager.GetString("ImportFormTaskNotStarted", resourceCulture);
             }
         }
     }
