@@ -301,41 +301,6 @@ namespace BriveTor.ASM {
             }
         }
         
-        internal static System.Drawing.Bitmap downloadicon {
-            get {
-                object obj = ResourceManager.GetObject("downloadicon", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        internal static System.Drawing.Bitmap msi_install_icon24 {
-            get {
-                object obj = ResourceManager.GetObject("msi_install_icon24", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        internal static System.Drawing.Bitmap back {
-            get {
-                object obj = ResourceManager.GetObject("back", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        internal static System.Drawing.Bitmap next {
-            get {
-                object obj = ResourceManager.GetObject("next", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        internal static System.Drawing.Bitmap browse {
-            get {
-                object obj = ResourceManager.GetObject("browse", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
         internal static System.Drawing.Bitmap search {
             get {
                 object obj = ResourceManager.GetObject("search", resourceCulture);
@@ -357,6 +322,13 @@ namespace BriveTor.ASM {
             }
         }
         
+        internal static System.Drawing.Bitmap back {
+            get {
+                object obj = ResourceManager.GetObject("back", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
         internal static System.Drawing.Bitmap stop {
             get {
                 object obj = ResourceManager.GetObject("stop", resourceCulture);
@@ -367,6 +339,13 @@ namespace BriveTor.ASM {
         internal static System.Drawing.Bitmap loading16 {
             get {
                 object obj = ResourceManager.GetObject("loading16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap next {
+            get {
+                object obj = ResourceManager.GetObject("next", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
@@ -437,6 +416,27 @@ namespace BriveTor.ASM {
         internal static System.Drawing.Bitmap reports_icon48_refelect_qui {
             get {
                 object obj = ResourceManager.GetObject("reports_icon48_refelect_qui", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap downloadicon {
+            get {
+                object obj = ResourceManager.GetObject("downloadicon", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap msi_install_icon24 {
+            get {
+                object obj = ResourceManager.GetObject("msi_install_icon24", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap browse {
+            get {
+                object obj = ResourceManager.GetObject("browse", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }

@@ -1011,11 +1011,6 @@ namespace BriveTor.ASM.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The relationships were saved. No module is affected by the c.
-        /// </summary>
-        internal static string OSImportMessageNoAffectedModules {
-            get {
-                return ResourceManager.GetString("OSImportMessageNoAffectedModules", resourceCulture);
         ///   Looks up a localized string similar to Connection Configurations (*.xml)|*.xml|All files (*.*)|*.*.
         /// </summary>
         internal static string ActionAdministrationForm_ImportActions_Connection_Configurations___xml____xml_All_files___________ {
@@ -1025,11 +1020,6 @@ namespace BriveTor.ASM.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to No affected modules.
-        /// </summary>
-        internal static string OSImportCaptionNoAffectedModules {
-            get {
-                return ResourceManager.GetString("OSImportCaptionNoAffectedModules", resourceCulture);
         ///   Looks up a localized string similar to Export Success.
         /// </summary>
         internal static string ActionAdministrationForm_ExportActions_Export_Success {
@@ -1039,11 +1029,6 @@ namespace BriveTor.ASM.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Nothing needed to be done..
-        /// </summary>
-        internal static string OSImportMessageNoTaskNeeded {
-            get {
-                return ResourceManager.GetString("OSImportMessageNoTaskNeeded", resourceCulture);
         ///   Looks up a localized string similar to Exporting of customisations succeeded..
         /// </summary>
         internal static string ActionAdministrationForm_ExportActions_Exporting_of_customisations_succeeded_ {
@@ -1053,11 +1038,6 @@ namespace BriveTor.ASM.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The file is not a valid OS snapshot MSI: its snapshot descri.
-        /// </summary>
-        internal static string OSImportMessageInvalidMsi {
-            get {
-                return ResourceManager.GetString("OSImportMessageInvalidMsi", resourceCulture);
         ///   Looks up a localized string similar to Error.
         /// </summary>
         internal static string ActionAdministrationForm_ExportActions_Error {
@@ -1067,11 +1047,6 @@ namespace BriveTor.ASM.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Invalid OS snapshot.
-        /// </summary>
-        internal static string OSImportCaptionInvalidMsi {
-            get {
-                return ResourceManager.GetString("OSImportCaptionInvalidMsi", resourceCulture);
         ///   Looks up a localized string similar to Error exporting customisations.
         /// </summary>
         internal static string ActionAdministrationForm_ExportActions_Error_exporting_customisations {
@@ -1081,11 +1056,6 @@ namespace BriveTor.ASM.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Please select the OS snapshot MSI to import..
-        /// </summary>
-        internal static string OSImportMessageInvalidFile {
-            get {
-                return ResourceManager.GetString("OSImportMessageInvalidFile", resourceCulture);
         ///   Looks up a localized string similar to Import Success.
         /// </summary>
         internal static string ActionAdministrationForm_ImportActions_Import_Success {
@@ -1095,11 +1065,6 @@ namespace BriveTor.ASM.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Invalid file.
-        /// </summary>
-        internal static string OSImportCaptionInvalidFile {
-            get {
-                return ResourceManager.GetString("OSImportCaptionInvalidFile", resourceCulture);
         ///   Looks up a localized string similar to Importing of actions succeeded..
         /// </summary>
         internal static string ActionAdministrationForm_ImportActions_Importing_of_actions_succeeded_ {
@@ -1109,11 +1074,6 @@ namespace BriveTor.ASM.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The selected file is not an .msi file.\r\nDo you want to imp.
-        /// </summary>
-        internal static string OSImportQuestionSpecifyMsi {
-            get {
-                return ResourceManager.GetString("OSImportQuestionSpecifyMsi", resourceCulture);
         ///   Looks up a localized string similar to Error importing actions.
         /// </summary>
         internal static string ActionAdministrationForm_ImportActions_Error_importing_actions {
@@ -1123,11 +1083,6 @@ namespace BriveTor.ASM.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Not an MSI file.
-        /// </summary>
-        internal static string OSImportCaptionSpecifyMsi {
-            get {
-                return ResourceManager.GetString("OSImportCaptionSpecifyMsi", resourceCulture);
         ///   Looks up a localized string similar to Action import failed.
         /// </summary>
         internal static string ActionAdministrationForm_ImportActions_Action_import_failed {
@@ -1137,11 +1092,6 @@ namespace BriveTor.ASM.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The file {0} does not exist.\r\nPlease select an existing OS.
-        /// </summary>
-        internal static string OSImportMessageFileNotExist {
-            get {
-                return ResourceManager.GetString("OSImportMessageFileNotExist", resourceCulture);
         ///   Looks up a localized string similar to XML file is empty.
         /// </summary>
         internal static string ActionAdministrationForm_ImportActions_XML_file_is_empty {
@@ -1151,11 +1101,6 @@ namespace BriveTor.ASM.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Please enter a name and a description for the OS image..
-        /// </summary>
-        internal static string OSImportMessageNoNameDescription {
-            get {
-                return ResourceManager.GetString("OSImportMessageNoNameDescription", resourceCulture);
         ///   Looks up a localized string similar to Error importing customisations.
         /// </summary>
         internal static string ActionAdministrationForm_ImportActions_Error_importing_customisations {
@@ -1165,11 +1110,6 @@ namespace BriveTor.ASM.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Name and description required.
-        /// </summary>
-        internal static string OSImportCaptionNoNameDescription {
-            get {
-                return ResourceManager.GetString("OSImportCaptionNoNameDescription", resourceCulture);
         ///   Looks up a localized string similar to Empty {0} cannot be saved.
         /// </summary>
         internal static string GroupsCaptionEmptyGroupsCannotBeSaved {
@@ -1179,11 +1119,6 @@ namespace BriveTor.ASM.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Please select the web applications to import..
-        /// </summary>
-        internal static string WebCaptureSelectFileForImport {
-            get {
-                return ResourceManager.GetString("WebCaptureSelectFileForImport", resourceCulture);
         ///   Looks up a localized string similar to These {0} have no applications and cannot be saved. Add applications to them or delete them:.
         /// </summary>
         internal static string GroupsMessageEmptyGroupsCannotBeSaved {
@@ -1648,6 +1583,123 @@ namespace BriveTor.ASM.Properties {
         internal static string ImportFormTaskNotStarted {
             get {
                 return ResourceManager.GetString("ImportFormTaskNotStarted", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The relationships were saved. No module is affected by the c.
+        /// </summary>
+        internal static string OSImportMessageNoAffectedModules {
+            get {
+                return ResourceManager.GetString("OSImportMessageNoAffectedModules", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No affected modules.
+        /// </summary>
+        internal static string OSImportCaptionNoAffectedModules {
+            get {
+                return ResourceManager.GetString("OSImportCaptionNoAffectedModules", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Nothing needed to be done..
+        /// </summary>
+        internal static string OSImportMessageNoTaskNeeded {
+            get {
+                return ResourceManager.GetString("OSImportMessageNoTaskNeeded", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The file is not a valid OS snapshot MSI: its snapshot descri.
+        /// </summary>
+        internal static string OSImportMessageInvalidMsi {
+            get {
+                return ResourceManager.GetString("OSImportMessageInvalidMsi", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Invalid OS snapshot.
+        /// </summary>
+        internal static string OSImportCaptionInvalidMsi {
+            get {
+                return ResourceManager.GetString("OSImportCaptionInvalidMsi", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please select the OS snapshot MSI to import..
+        /// </summary>
+        internal static string OSImportMessageInvalidFile {
+            get {
+                return ResourceManager.GetString("OSImportMessageInvalidFile", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Invalid file.
+        /// </summary>
+        internal static string OSImportCaptionInvalidFile {
+            get {
+                return ResourceManager.GetString("OSImportCaptionInvalidFile", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The selected file is not an .msi file.\r\nDo you want to imp.
+        /// </summary>
+        internal static string OSImportQuestionSpecifyMsi {
+            get {
+                return ResourceManager.GetString("OSImportQuestionSpecifyMsi", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Not an MSI file.
+        /// </summary>
+        internal static string OSImportCaptionSpecifyMsi {
+            get {
+                return ResourceManager.GetString("OSImportCaptionSpecifyMsi", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The file {0} does not exist.\r\nPlease select an existing OS.
+        /// </summary>
+        internal static string OSImportMessageFileNotExist {
+            get {
+                return ResourceManager.GetString("OSImportMessageFileNotExist", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please enter a name and a description for the OS image..
+        /// </summary>
+        internal static string OSImportMessageNoNameDescription {
+            get {
+                return ResourceManager.GetString("OSImportMessageNoNameDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Name and description required.
+        /// </summary>
+        internal static string OSImportCaptionNoNameDescription {
+            get {
+                return ResourceManager.GetString("OSImportCaptionNoNameDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please select the web applications to import..
+        /// </summary>
+        internal static string WebCaptureSelectFileForImport {
+            get {
+                return ResourceManager.GetString("WebCaptureSelectFileForImport", resourceCulture);
             }
         }
     }
