@@ -831,6 +831,16 @@ namespace BriveTor.ASM.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized resource of type System.Byte[].
+        /// </summary>
+        internal static byte[] WordReportTransform {
+            get {
+                object obj = ResourceManager.GetObject("WordReportTransform", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to &lt;?xml version="1.0" encoding="utf-8"?&gt;.
         /// </summary>
         internal static string UIPermissions {

@@ -83,6 +83,20 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
         }
 
         [WebMethod]
+        public string RetrieveReportCover(string token)
+        {
+            try
+            {
+                return ReportCustomisationAdmin.RetrieveReportCover(token);
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
+        }
+
+        [WebMethod]
         public string Export(string token, string[] identifiers)
         {
             try

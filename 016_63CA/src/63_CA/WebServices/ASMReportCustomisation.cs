@@ -274,6 +274,14 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://vendor.example/ASM/RetrieveReportCover", RequestNamespace="http://vendor.example/ASM/", ResponseNamespace="http://vendor.example/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public string RetrieveReportCover(string token) {
+            object[] results = this.Invoke("RetrieveReportCover", new object[] {
+                        token});
+            return ((string)(results[0]));
+        }
+        
+        /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://vendor.example/ASM/Export", RequestNamespace="http://vendor.example/ASM/", ResponseNamespace="http://vendor.example/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public string Export(string token, string[] identifiers) {
             object[] results = this.Invoke("Export", new object[] {

@@ -336,7 +336,7 @@ namespace BriveTor.ASM.Administration
             return rv;
         }
 
-        private static void GetOSImageIDs(string reportIdentifier, ref Int32? preImageID, ref Int32? postImageID)
+        internal static void GetOSImageIDs(string reportIdentifier, ref Int32? preImageID, ref Int32? postImageID)
         {
             var profile = PlatformFacade.GetImageDependenciesforProfileModuleByName("default", reportIdentifier);
             if (profile == null)

@@ -66,6 +66,24 @@ namespace BriveTor.ASM.BusinessLogic.Service
             }
         }
 
+        /// <summary>
+        /// The report cover image (base64) the user set; empty for the default cover.
+        /// </summary>
+        public static string RetrieveReportCover(string token)
+        {
+            using (PermissionsServiceHelper helper = new PermissionsServiceHelper(token))
+            {
+                helper.BeginTran();
+                User user = new AuthenticatedUser().GetUser(helper.Transaction);
+                Dictionary<string, string> settings = user.GetSettings(new List<string> { ReportCoverSetting });
+                helper.CommitTran();
+                string cover;
+                return settings.TryGetValue(ReportCoverSetting, out cover) && cover != null ? cover : string.Empty;
+            }
+        }
+
+        public static readonly string ReportCoverSetting = @"BriveTor.ASM.Reporting.ReportCover";
+
         public static void Delete(string token, List<int> ids)
         {
             using (PermissionsServiceHelper helper = new PermissionsServiceHelper(token))
