@@ -21,6 +21,7 @@ namespace BriveTor.ASM.Integration
             wizardHost.WizardController = _controller;
             _controller.OnRequestSCCMStateData += (site, stateData) => stateData.LoadXml(ASMMoe.GetSCCMStateData());
             _controller.OnRequestExportToolDownload += () => Process.Start(WebServiceFactory.WebServicesBaseUrl + ASMMoe.PrepareExportToolDownload());
+            _controller.OnUploadExtractedData = IntegrationImportWizardEx.UploadAndImport;
         }
     }
 }

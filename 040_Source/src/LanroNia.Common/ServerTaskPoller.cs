@@ -104,9 +104,9 @@ namespace BriveTor.ASM.Common
         /// </summary>
         private bool TaskHasFinishedStatus(StatusEnum status)
         {
-            return status == StatusEnum.Success ||
-                   status == StatusEnum.Failed  ||
-                   status == StatusEnum.Canceled;
+            return status == StatusEnum.COMPLETED ||
+                   status == StatusEnum.FAILED  ||
+                   status == StatusEnum.CANCELLED;
         }
 
         #endregion

@@ -57,5 +57,18 @@ namespace BriveTor.ASM.Facades
                 throw;
             }
         }
+
+        public static int QueueImport(string description, byte[] hash)
+        {
+            try
+            {
+                return WebServiceFactory.ASMMoe.QueueImport(BaseFacade.UserProfile.Session, description, hash);
+            }
+            catch (System.Web.Services.Protocols.SoapException se)
+            {
+                XMLExceptionWrapper.unwrap_and_throw(se);
+                throw;
+            }
+        }
     }
 }

@@ -183,7 +183,7 @@ namespace BriveTor.ASM.Integration.SCCMExportWizard
 		{
 			try
 			{
-				Connection adsconn = new Connection(_cancel, new TimeSpan(0, 10, 0));
+				Ads.Connection adsconn = new Ads.Connection(_cancel, new TimeSpan(0, 10, 0));
 				adsconn.Open(txtDomaincontroller.Text, txtUsername.Text, txtPassword.Text);
 				return "";
 			}

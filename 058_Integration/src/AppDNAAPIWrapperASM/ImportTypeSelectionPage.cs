@@ -8,7 +8,6 @@ using BriveTor.ASM.Common.WizardFramework.Controls;
 using BriveTor.ASM.Common;
 using System.ComponentModel;
 using System.Threading;
-using BriveTor.ASM.Common.Helpers;
 using System.Xml;
 #endregion
 namespace BriveTor.ASM.Integration.SCCMExportWizard

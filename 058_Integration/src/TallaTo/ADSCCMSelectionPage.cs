@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Management;
 using BriveTor.ASM.Common.WizardFramework.Classes;
-using BriveTor.ASM.Common.UIHelper;
+using static BriveTor.ASM.Common.UIHelper;
 
 namespace BriveTor.ASM.Integration.SCCMExportWizard
 {

@@ -8,9 +8,10 @@ namespace BriveTor.ASM.Common.GenericData
     /// <summary>
     /// An entity of a BriveTor Meta XML generic data document being written: its values and
     /// child entities are held until the Writer writes it, when the next entity or relation
-    /// of its parent comes, or when the parent is written.
+    /// of its parent comes, or when the parent is written. Entities read from a source (ConfigMgr's
+    /// WqlObject) give their values by name and free what they hold on Dispose.
     /// </summary>
-    public class Entity
+    public class Entity : IDisposable
     {
         private string _type;
         private string _id;
@@ -47,6 +48,24 @@ namespace BriveTor.ASM.Common.GenericData
         {
             if (value != null)
                 _values.Add(new KeyValuePair<string, object>(name, value));
+        }
+
+        /// <summary>
+        /// The value of the name (the last one added), or null
+        /// </summary>
+        public virtual object this[string index]
+        {
+            get
+            {
+                for (int i = _values.Count - 1; i >= 0; i--)
+                    if (_values[i].Key == index)
+                        return _values[i].Value;
+                return null;
+            }
+        }
+
+        public virtual void Dispose()
+        {
         }
 
         public virtual void AddRelation(string name, string src_type, string src_id, string dst_type, string dst_id)

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using BriveTor.CYRETIX.Common.WizardFramework.Classes;
-using BriveTor.CYRETIX.Common.WizardFramework.Interface;
-using BriveTor.CYRETIX.Common.WizardFramework.UI;
+using BriveTor.ASM.Common.WizardFramework.Classes;
 using System.Xml;
 
-namespace BriveTor.CYRETIX.Integration.SCCMExportWizard
+namespace BriveTor.ASM.Integration.SCCMExportWizard
 {
     public class IntegrationImportController : WizardControllerBase
     {

@@ -57,7 +57,7 @@ public class Collector : IDisposable
 		return GuidConverter (obj);
 	}
 
-	public void Collect (Entity xml, Dictionary <string, bool> dns)
+	public void Collect (Common.GenericData.Entity xml, Dictionary <string, bool> dns)
 	{
 		int total = (dns.Keys.Count * 4 + 2);
 		int current = 0;
@@ -98,7 +98,7 @@ public class Collector : IDisposable
 			Callback (100, "Export complete");
 	}
 
-	public void Collect (Entity xml)
+	public void Collect (Common.GenericData.Entity xml)
 	{
 		Dictionary<string, bool> dns = new Dictionary<string, bool> ();
 		dns[_ads.DefaultContext] = true;
@@ -109,7 +109,7 @@ public class Collector : IDisposable
 	public string DomainName { get { return _ads.DomainName; } }
 	public string NetbiosDomainName { get { return _ads.NetbiosDomainName; } }
 
-	void WriteIndirectGroupMembers (Entity xml, Dictionary<string, bool> groups, string membertype,
+	void WriteIndirectGroupMembers (Common.GenericData.Entity xml, Dictionary<string, bool> groups, string membertype,
 			string membersid, string groupsid)
 	{
 		if (!_group_memberof.ContainsKey (groupsid))
@@ -124,7 +124,7 @@ public class Collector : IDisposable
 		}
 	}
 
-	void WriteGroupMembers (Entity xml, string type, string sid, string[] memberof)
+	void WriteGroupMembers (Common.GenericData.Entity xml, string type, string sid, string[] memberof)
 	{
 		Dictionary<string, bool> done = new Dictionary<string, bool> ();
 		foreach (string g in memberof) {
@@ -170,7 +170,7 @@ public class Collector : IDisposable
 
 	Dictionary<string, string> _group_dn_to_sid;
 
-	void GetGroups (Entity xml, string dn, bool subtree)
+	void GetGroups (Common.GenericData.Entity xml, string dn, bool subtree)
 	{
 		Dictionary<string, object> groupdns = new Dictionary<string, object> ();
 		using (GroupEnumerator iter = new GroupEnumerator (_ads, dn, subtree)) {
@@ -181,7 +181,7 @@ public class Collector : IDisposable
 						continue;
 
 					string gsidstr = sid.Value;
-					Entity xmlgroup = xml.AddEntity ("AdGroup", gsidstr);
+					Common.GenericData.Entity xmlgroup = xml.AddEntity ("AdGroup", gsidstr);
 					xmlgroup.AddValue ("DN", group.Dn);
 					xmlgroup.AddValue ("SecurityIdentifier", gsidstr);
 					xmlgroup.AddValue ("GroupType", group.GroupType.ToString ());
@@ -206,7 +206,7 @@ public class Collector : IDisposable
 			WriteGroupMembers (xml, "AdGroup", sid, _group_memberof[sid]);
 	}
 
-	void GetUsers (Entity xml, string dn, bool subtree)
+	void GetUsers (Common.GenericData.Entity xml, string dn, bool subtree)
 	{
 		using (UserEnumerator iter = new UserEnumerator (_ads, dn, subtree)) {
 			for (User user; (user = iter.Next ()) != null;) {
@@ -215,7 +215,7 @@ public class Collector : IDisposable
 					if (sid == null)
 						continue;
 					string usidstr = sid.Value;
-					Entity xmlgroup = xml.AddEntity ("AdUser", usidstr);
+					Common.GenericData.Entity xmlgroup = xml.AddEntity ("AdUser", usidstr);
 					xmlgroup.AddValue ("DN", user.Dn);
 					xmlgroup.AddValue ("SecurityIdentifier", usidstr);
 					xmlgroup.AddValue ("CommonName", user["cn"]);
@@ -260,7 +260,7 @@ public class Collector : IDisposable
 
 	}
 
-	void GetComputers (Entity xml, string dn, bool subtree)
+	void GetComputers (Common.GenericData.Entity xml, string dn, bool subtree)
 	{
 		using (ComputerEnumerator iter = new ComputerEnumerator (_ads, dn, subtree)) {
 			for (Computer computer; (computer = iter.Next ()) != null;) {
@@ -269,7 +269,7 @@ public class Collector : IDisposable
 					if (sid == null)
 						continue;
 					string csidstr = sid.Value;
-					Entity xmlcomp = xml.AddEntity ("AdComputer", csidstr);
+					Common.GenericData.Entity xmlcomp = xml.AddEntity ("AdComputer", csidstr);
 					xmlcomp.AddValue ("DN", computer.Dn);
 					xmlcomp.AddValue ("SecurityIdentifier", csidstr);
 					xmlcomp.AddValue ("CommonName", computer["cn"]);
@@ -293,17 +293,17 @@ public class Collector : IDisposable
 		}
 	}
 
-	void GetCategories (Entity xml)
+	void GetCategories (Common.GenericData.Entity xml)
 	{
 		using (CategoryEnumerator iter = new CategoryEnumerator (_ads)) {
 			for (Category category; (category = iter.Next ()) != null;) {
 				using (category) {
-					Entity xmlcat = xml.AddEntity ("AdCategory", (string) category["cn"]);
+					Common.GenericData.Entity xmlcat = xml.AddEntity ("AdCategory", (string) category["cn"]);
 					xmlcat.AddValue ("CommonName", category["cn"]);
 
 					foreach (Category.Description desc in category.Descriptions)
 					{
-						Entity xmlcodname = xmlcat.AddEntity ("AdCategoryCodeName");
+						Common.GenericData.Entity xmlcodname = xmlcat.AddEntity ("AdCategoryCodeName");
 						xmlcodname.AddValue ("Code", desc.code);
 						xmlcodname.AddValue ("Name", desc.name);
 					}
@@ -336,7 +336,7 @@ public class Collector : IDisposable
 		public List<SecurityIdentifier> denysids;
 	}
 
-	void GetPackages (Entity xml)
+	void GetPackages (Common.GenericData.Entity xml)
 	{
 		_gpos = new Dictionary<Guid, GpoInfo> ();
 
@@ -345,7 +345,7 @@ public class Collector : IDisposable
 				using (package) {
 					string pid = new Guid (package["objectGuid"] as byte[]).ToString ();
 
-					Entity xmlpackage = xml.AddEntity ("AdPackage", pid);
+					Common.GenericData.Entity xmlpackage = xml.AddEntity ("AdPackage", pid);
 					xmlpackage.AddValue ("User", package.user);
 					xmlpackage.AddValue ("GpoID", package.gpoid);
 					xmlpackage.AddValue ("Category", package["Categories"]);
@@ -490,7 +490,7 @@ public class Collector : IDisposable
 		public Som.Options options;
 	}
 
-	void WriteSomMembers (Entity xml, string member, string member_id, string som)
+	void WriteSomMembers (Common.GenericData.Entity xml, string member, string member_id, string som)
 	{
 		som = som.ToLower ();
 		bool first = true;
@@ -501,14 +501,14 @@ public class Collector : IDisposable
 		}
 	}
 
-	void GetSoms (Entity xml, string dn, bool subtree)
+	void GetSoms (Common.GenericData.Entity xml, string dn, bool subtree)
 	{
 		_soms = new Dictionary<string, SomInfo> ();
 
 		using (SomEnumerator iter = new SomEnumerator (_ads, dn, subtree)) {
 			for (Som som; (som = iter.Next ()) != null;) {
 				using (som) {
-					Entity entity = xml.AddEntity ("AdSom", som.Dn.ToLower ());
+					Common.GenericData.Entity entity = xml.AddEntity ("AdSom", som.Dn.ToLower ());
 					entity.AddValue ("CanonicalName", som["canonicalName"]);
 					entity.AddValue ("CommonName", som["cn"]);
 					entity.AddValue ("CreateTimeStamp", som["createTimeStamp"]);
@@ -524,11 +524,11 @@ public class Collector : IDisposable
 				}
 			}
 		}
-		foreach (string dn in _soms.Keys)
-			WriteSomMembers (xml, "AdSom", dn, _soms[dn].parent);
+		foreach (string som_dn in _soms.Keys)
+			WriteSomMembers (xml, "AdSom", som_dn, _soms[som_dn].parent);
 	}
 
-	void GetAssignedPackages (Entity xml, User assignee, bool isuser)
+	void GetAssignedPackages (Common.GenericData.Entity xml, User assignee, bool isuser)
 	{
 		_access_check.SetContext (_ads, assignee);
 		string dn = assignee.Dn.ToLower ();

@@ -2,6 +2,7 @@ using System;
 using System.DirectoryServices;
 using System.Management;
 using System.IO;
+using BriveTor.ASM.Common.GenericData;
 using WbemScripting;
 
 namespace BriveTor.ASM.Integration.SCCMExportWizard

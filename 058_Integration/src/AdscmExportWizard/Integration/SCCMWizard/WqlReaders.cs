@@ -5,6 +5,7 @@ using System.DirectoryServices;
 using System.DirectoryServices.Protocols;
 using System.Threading;
 using WbemScripting;
+using BriveTor.ASM.Common.GenericData;
 
 namespace BriveTor.ASM.Integration.SCCMExportWizard
 {

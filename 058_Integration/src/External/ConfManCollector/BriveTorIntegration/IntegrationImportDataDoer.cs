@@ -357,27 +357,27 @@ namespace BriveTor.ASM.Integration.SCCMExportWizard
             string message = "" ;
             switch (status)
             {
-                case Common.WebServices.StatusEnum.Queued:
+                case Common.WebServices.StatusEnum.QUEUED:
                     message = "Queued";
                     break;
 
-                case Common.WebServices.StatusEnum.Paused:
+                case Common.WebServices.StatusEnum.PAUSED:
                     message = "Paused";
                     break;
 
-                case Common.WebServices.StatusEnum.Running:
+                case Common.WebServices.StatusEnum.RUNNING:
                     message = "Running";
                     break;
 
-                case Common.WebServices.StatusEnum.Canceled:
+                case Common.WebServices.StatusEnum.CANCELLED:
                     message = "Canceled";
                     break;
 
-                case Common.WebServices.StatusEnum.Failed:
+                case Common.WebServices.StatusEnum.FAILED:
                     message = "Failed";
                     break;
 
-                case Common.WebServices.StatusEnum.Complete:
+                case Common.WebServices.StatusEnum.COMPLETED:
                 default:
                     message = "Complete";
                     break;
@@ -385,7 +385,7 @@ namespace BriveTor.ASM.Integration.SCCMExportWizard
 
             int percent = 100;
 
-            if (status == Common.WebServices.StatusEnum.Queued || status == Common.WebServices.StatusEnum.Running)
+            if (status == Common.WebServices.StatusEnum.QUEUED || status == Common.WebServices.StatusEnum.RUNNING)
             {
                 percent = 0;
             }

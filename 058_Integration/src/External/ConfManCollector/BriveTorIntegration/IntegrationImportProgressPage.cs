@@ -1,7 +1,7 @@
 using System.Linq;
 using System.Windows.Forms;
 using BriveTor.ASM.Common.WizardFramework.Classes;
-using BriveTor.ASM.Common.UIHelper;
+using static BriveTor.ASM.Common.UIHelper;
 using BriveTor.ASM.Common.WizardFramework.Controls;
 using System.ComponentModel;
 using BriveTor.ASM.Integration.ExportTool;

@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using BriveTor.ASM.Common.WizardFramework.Classes;
 using BriveTor.ASM.Common.WizardFramework.Controls;
-using BriveTor.ASM.Common.UIHelper;
+using static BriveTor.ASM.Common.UIHelper;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System;

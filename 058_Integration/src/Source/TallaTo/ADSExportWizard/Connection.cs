@@ -458,6 +458,16 @@ namespace BriveTor.ASM.Integration.Ads
 
     public class GpoEnumerator : Enumerator
     {
+        public GpoEnumerator(Connection connection, Guid gpoid)
+            : base(connection, string.Format("CN={{{0}}},CN=Policies,CN=System,{1}", gpoid, connection.DomainDn), SearchScope.Base,
+            "(objectClass=groupPolicyContainer)",
+            new string[] {
+                "flags",
+                "ntSecurityDescriptor",
+            })
+        {
+        }
+
         public new Gpo Next()
         {
             System.DirectoryServices.Protocols.SearchResultEntry obj = base.Next();

@@ -31,7 +31,18 @@ namespace BriveTor.ASM.Common.WizardFramework.Classes
         NOBackVerbAnalyzeClose = 4194304,
         BackCloseRequestReboot = 8388608,
         BackCloseRequestRebootNow = 16777216,
-        CloseRequestReboot = 33554432
+        CloseRequestReboot = 33554432,
+        // the names the AD/ConfigMgr import wizard's pages use
+        Next = NOBackNextCancel,
+        NextOnly = NOBackNext,
+        NextBackCancel = BackNextCancel,
+        AllExceptFinish = BackNextCancel,
+        AllExceptNext = BackFinishCancel,
+        FinishOnandBack = BackFinishCancel,
+        Finish = FinishOnly,
+        OnlyOK = FinishOnly,
+        OnlyCancel = Cancel,
+        CancelOnly = Cancel
     }
 
     [FlagsAttribute]

@@ -259,6 +259,15 @@ namespace BriveTor.ASM.Common
             /// </summary>
             SCCMDisconnectedImport = 16286,
             /// <summary>
+            /// The pages of the connected AD/ConfigMgr import wizard: its help
+            /// </summary>
+            AdsPage = SCCMConnectedImport,
+            ImportTypesPage = SCCMConnectedImport,
+            integrationimportwizard_exportprogress = SCCMConnectedImport,
+            integrationimportwizard_exportsummary = SCCMConnectedImport,
+            SourceSelection = SCCMConnectedImport,
+            ADIntegrationWizard = IntegratingAD_SCCM,
+            /// <summary>
             /// Help for package linking
             /// </summary>
             PackageLinkForm = 16077,
