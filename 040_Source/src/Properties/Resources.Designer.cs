@@ -1009,5 +1009,14 @@ namespace BriveTor.ASM.Properties {
                 return ResourceManager.GetString("All_modules", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Not started.
+        /// </summary>
+        internal static string ImportFormTaskNotStarted {
+            get {
+                return ResourceManager.GetString("ImportFormTaskNotStarted", resourceCulture);
+            }
+        }
     }
 }
