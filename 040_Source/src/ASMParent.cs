@@ -10,6 +10,7 @@ using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Common.Interfaces;
 using BriveTor.ASM.Facades;
 using BriveTor.ASM.Profiles;
+using BriveTor.ASM.Settings;
 
 namespace BriveTor.ASM
 {
@@ -49,6 +50,8 @@ namespace BriveTor.ASM
 				IsLicenseServerAvailable = false;
 			}
 			InitializeMenus();
+			// the splash shown while logging in closes once the window shows (views find the window as Application.OpenForms[0])
+			Shown += (sender, e) => { if (Program.SplashForm != null) Program.StopSplashScreen(); };
 		}
 
 		/// <summary>
@@ -60,6 +63,20 @@ namespace BriveTor.ASM
 		/// Tells the menus that another view is shown
 		/// </summary>
 		partial void ViewSwitched();
+
+		/// <summary>
+		/// Opens the side menu's reports on the report of the module
+		/// </summary>
+		/// <param name="moduleIdentifier">identifier of the rule module whose report is shown</param>
+		public void ShowReportActiveInSideMenu(string moduleIdentifier)
+		{
+			NavigateSideMenuToReport(moduleIdentifier);
+		}
+
+		/// <summary>
+		/// Opens the side menu's reports on the report of the module
+		/// </summary>
+		partial void NavigateSideMenuToReport(string moduleIdentifier);
 
 		/// <summary>
 		/// Whether the site is served by LanroNia's own web server
@@ -85,6 +102,21 @@ namespace BriveTor.ASM
 		/// The view shown before the current one
 		/// </summary>
 		public BaseForm LastView { get; private set; }
+
+		private Applications.PropertiesForm _applicationPropertiesForm;
+
+		/// <summary>
+		/// The dialog of the application properties (attributes, groups) the views open
+		/// </summary>
+		public Applications.PropertiesForm ApplicationPropertiesForm
+		{
+			get
+			{
+				if (_applicationPropertiesForm == null || _applicationPropertiesForm.IsDisposed)
+					_applicationPropertiesForm = new Applications.PropertiesForm();
+				return _applicationPropertiesForm;
+			}
+		}
 
 		/// <summary>
 		/// Returns the view of the type, made the first time it is asked for
@@ -144,6 +176,29 @@ namespace BriveTor.ASM
 		}
 
 		/// <summary>
+		/// Has the view of the type read its data again: the view shown is made anew now, a kept one the
+		/// next time it is shown
+		/// </summary>
+		/// <param name="viewType">a BaseForm type</param>
+		/// <param name="show">show the view too</param>
+		public void RefreshView(Type viewType, bool show)
+		{
+			BaseForm view;
+			if (CurrentView != null && CurrentView.GetType() == viewType)
+			{
+				SwitchView(viewType, true);
+				return;
+			}
+			if (_views.TryGetValue(viewType, out view))
+			{
+				_views.Remove(viewType);
+				view.Dispose();
+			}
+			if (show)
+				SwitchView(viewType);
+		}
+
+		/// <summary>
 		/// Shows the title and subtitle of the view
 		/// </summary>
 		public void OverrideTitles(string title, string subTitle)
@@ -158,6 +213,22 @@ namespace BriveTor.ASM
 		public void RequestHelp(UIHelper.HelpMapping entry)
 		{
 			Process.Start(new ProcessStartInfo(WebServiceFactory.WebServicesBaseUrl + "LanroNiaHelp.aspx?context=" + (int)entry));
+		}
+
+		/// <summary>
+		/// Opens the settings dialog on the page of the context; when the user saves, the view shown is told
+		/// </summary>
+		/// <returns>whether the settings were saved</returns>
+		public bool ShowSettings(SettingsContext context)
+		{
+			using (SettingsForm settings = new SettingsForm(context))
+			{
+				if (settings.ShowDialog(this) != DialogResult.OK)
+					return false;
+			}
+			if (CurrentView != null)
+				CurrentView.SettingsSaved();
+			return true;
 		}
 
 		/// <summary>

@@ -1011,11 +1011,1289 @@ namespace BriveTor.ASM.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Connection Configurations (*.xml)|*.xml|All files (*.*)|*.*.
+        /// </summary>
+        internal static string ActionAdministrationForm_ImportActions_Connection_Configurations___xml____xml_All_files___________ {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ImportActions_Connection_Configurations___xml____xml_All_files___________", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Export Success.
+        /// </summary>
+        internal static string ActionAdministrationForm_ExportActions_Export_Success {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ExportActions_Export_Success", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Exporting of customisations succeeded..
+        /// </summary>
+        internal static string ActionAdministrationForm_ExportActions_Exporting_of_customisations_succeeded_ {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ExportActions_Exporting_of_customisations_succeeded_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error.
+        /// </summary>
+        internal static string ActionAdministrationForm_ExportActions_Error {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ExportActions_Error", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error exporting customisations.
+        /// </summary>
+        internal static string ActionAdministrationForm_ExportActions_Error_exporting_customisations {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ExportActions_Error_exporting_customisations", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Import Success.
+        /// </summary>
+        internal static string ActionAdministrationForm_ImportActions_Import_Success {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ImportActions_Import_Success", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Importing of actions succeeded..
+        /// </summary>
+        internal static string ActionAdministrationForm_ImportActions_Importing_of_actions_succeeded_ {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ImportActions_Importing_of_actions_succeeded_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error importing actions.
+        /// </summary>
+        internal static string ActionAdministrationForm_ImportActions_Error_importing_actions {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ImportActions_Error_importing_actions", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Action import failed.
+        /// </summary>
+        internal static string ActionAdministrationForm_ImportActions_Action_import_failed {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ImportActions_Action_import_failed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to XML file is empty.
+        /// </summary>
+        internal static string ActionAdministrationForm_ImportActions_XML_file_is_empty {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ImportActions_XML_file_is_empty", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error importing customisations.
+        /// </summary>
+        internal static string ActionAdministrationForm_ImportActions_Error_importing_customisations {
+            get {
+                return ResourceManager.GetString("ActionAdministrationForm_ImportActions_Error_importing_customisations", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Empty {0} cannot be saved.
+        /// </summary>
+        internal static string GroupsCaptionEmptyGroupsCannotBeSaved {
+            get {
+                return ResourceManager.GetString("GroupsCaptionEmptyGroupsCannotBeSaved", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to These {0} have no applications and cannot be saved. Add applications to them or delete them:.
+        /// </summary>
+        internal static string GroupsMessageEmptyGroupsCannotBeSaved {
+            get {
+                return ResourceManager.GetString("GroupsMessageEmptyGroupsCannotBeSaved", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Confirm deletion.
+        /// </summary>
+        internal static string GroupsCaptionConfirmDelete {
+            get {
+                return ResourceManager.GetString("GroupsCaptionConfirmDelete", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Are you sure you want to delete the marked {0} and applications?.
+        /// </summary>
+        internal static string GroupsMessageConfirmDelete {
+            get {
+                return ResourceManager.GetString("GroupsMessageConfirmDelete", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to show the applications: .
+        /// </summary>
+        internal static string ApplicationForm_Activated_ {
+            get {
+                return ResourceManager.GetString("ApplicationForm_Activated_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error.
+        /// </summary>
+        internal static string ApplicationForm_Activated_Error {
+            get {
+                return ResourceManager.GetString("ApplicationForm_Activated_Error", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Connection Configurations (*.xml)|*.xml|All files (*.*)|*.*.
+        /// </summary>
+        internal static string ApplicationForm_btnExport_Click_Connection_Configurations___xml____xml_All_files___________ {
+            get {
+                return ResourceManager.GetString("ApplicationForm_btnExport_Click_Connection_Configurations___xml____xml_All_files___________", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to show report.
+        /// </summary>
+        internal static string ApplicationForm_btnReportExtractorGo_Click_Unable_to_show_report {
+            get {
+                return ResourceManager.GetString("ApplicationForm_btnReportExtractorGo_Click_Unable_to_show_report", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Failed to retrieve the report.
+        /// </summary>
+        internal static string ApplicationForm_btnViewReport_Click_Failed_to_retrieve_the_report {
+            get {
+                return ResourceManager.GetString("ApplicationForm_btnViewReport_Click_Failed_to_retrieve_the_report", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please select some applications..
+        /// </summary>
+        internal static string EmptyAppSelection {
+            get {
+                return ResourceManager.GetString("EmptyAppSelection", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please select some applications before viewing a report..
+        /// </summary>
+        internal static string EmptyAppsListBeforeCreateReport {
+            get {
+                return ResourceManager.GetString("EmptyAppsListBeforeCreateReport", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please select some applications for analysis..
+        /// </summary>
+        internal static string GroupForm_btnAnalyse_Click_Please_select_some_applications_for_analysis_ {
+            get {
+                return ResourceManager.GetString("GroupForm_btnAnalyse_Click_Please_select_some_applications_for_analysis_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The marked groups hold no applications. Please mark groups with applications..
+        /// </summary>
+        internal static string MessageNoApplicationsSelected {
+            get {
+                return ResourceManager.GetString("MessageNoApplicationsSelected", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please select the report that you would like to view for these groups..
+        /// </summary>
+        internal static string MessageSelectReport {
+            get {
+                return ResourceManager.GetString("MessageSelectReport", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Import and Analyze.
+        /// </summary>
+        internal static string strBaseSettingsControlImportAnalyze {
+            get {
+                return ResourceManager.GetString("strBaseSettingsControlImportAnalyze", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Web Import.
+        /// </summary>
+        internal static string strBaseSettingsControlWebImport {
+            get {
+                return ResourceManager.GetString("strBaseSettingsControlWebImport", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to OS Image Configuration.
+        /// </summary>
+        internal static string strBaseSettingsControlOSImageCfg {
+            get {
+                return ResourceManager.GetString("strBaseSettingsControlOSImageCfg", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Simultaneous imports (1-20).
+        /// </summary>
+        internal static string ImportAnalysis_SetThreadCountMaximum_Simultaneous_Imports_1_20_ {
+            get {
+                return ResourceManager.GetString("ImportAnalysis_SetThreadCountMaximum_Simultaneous_Imports_1_20_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Simultaneous imports (1-3).
+        /// </summary>
+        internal static string ImportAnalysis_SetThreadCountMaximum_Simultaneous_Imports_1_3_ {
+            get {
+                return ResourceManager.GetString("ImportAnalysis_SetThreadCountMaximum_Simultaneous_Imports_1_3_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Direct Import.
+        /// </summary>
+        internal static string WebImport_InitializeComponent_Direct_Import {
+            get {
+                return ResourceManager.GetString("WebImport_InitializeComponent_Direct_Import", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Include sub-domains.
+        /// </summary>
+        internal static string WebImport_InitializeComponent_Include_sub_domains {
+            get {
+                return ResourceManager.GetString("WebImport_InitializeComponent_Include_sub_domains", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Select the OS image each module analyzes applications against..
+        /// </summary>
+        internal static string strImageConfigurationProfileViewSelectImageDesc {
+            get {
+                return ResourceManager.GetString("strImageConfigurationProfileViewSelectImageDesc", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to  Applications.
+        /// </summary>
+        internal static string Dashboard_GetApplicationSummary__Applications {
+            get {
+                return ResourceManager.GetString("Dashboard_GetApplicationSummary__Applications", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Web applications: .
+        /// </summary>
+        internal static string Dashboard_GetApplicationSummary_Web_applications__ {
+            get {
+                return ResourceManager.GetString("Dashboard_GetApplicationSummary_Web_applications__", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Desktop applications: .
+        /// </summary>
+        internal static string Dashboard_GetApplicationSummary_Desktop_applications__ {
+            get {
+                return ResourceManager.GetString("Dashboard_GetApplicationSummary_Desktop_applications__", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Create attribute.
+        /// </summary>
+        internal static string Create_attribute {
+            get {
+                return ResourceManager.GetString("Create_attribute", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Let's get the basics.
+        /// </summary>
+        internal static string Let_s_get_the_basics {
+            get {
+                return ResourceManager.GetString("Let_s_get_the_basics", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to What are application attributes?.
+        /// </summary>
+        internal static string What_are_application_attributes {
+            get {
+                return ResourceManager.GetString("What_are_application_attributes", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Set display options.
+        /// </summary>
+        internal static string Set_display_options {
+            get {
+                return ResourceManager.GetString("Set_display_options", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Where do you want to see these attributes?.
+        /// </summary>
+        internal static string Where_do_you_want_to_see_these_attributes {
+            get {
+                return ResourceManager.GetString("Where_do_you_want_to_see_these_attributes", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Reports: Remediation Actions and Remediation Issues.
+        /// </summary>
+        internal static string Reports__Remedation_Actions_and_Remediation_Issues {
+            get {
+                return ResourceManager.GetString("Reports__Remedation_Actions_and_Remediation_Issues", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Reports: Application Actions and Issues (Issue and Action View).
+        /// </summary>
+        internal static string Reports__Application_Actions_and_Issues__Issue_and_Action_View {
+            get {
+                return ResourceManager.GetString("Reports__Application_Actions_and_Issues__Issue_and_Action_View", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Application selection screen.
+        /// </summary>
+        internal static string Application_selection_screen {
+            get {
+                return ResourceManager.GetString("Application_selection_screen", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to (non report dependant only).
+        /// </summary>
+        internal static string Non_report_dependant_only {
+            get {
+                return ResourceManager.GetString("Non_report_dependant_only", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Report: Overview Summary.
+        /// </summary>
+        internal static string Report__Overview_Summary {
+            get {
+                return ResourceManager.GetString("Report__Overview_Summary", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Are you sure you want to delete this attribute?.
+        /// </summary>
+        internal static string Are_you_sure_you_want_to_delete_this_attribute_ {
+            get {
+                return ResourceManager.GetString("Are_you_sure_you_want_to_delete_this_attribute_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete attribute.
+        /// </summary>
+        internal static string Delete_attribute {
+            get {
+                return ResourceManager.GetString("Delete_attribute", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cannot delete a system attribute.
+        /// </summary>
+        internal static string Cannot_delete_a_system_attribute {
+            get {
+                return ResourceManager.GetString("Cannot_delete_a_system_attribute", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete Attribute list.
+        /// </summary>
+        internal static string ApplicationAttributes_DeleteSelectedList_Delete_Attribute_list {
+            get {
+                return ResourceManager.GetString("ApplicationAttributes_DeleteSelectedList_Delete_Attribute_list", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to delete attribute list(s).
+        /// </summary>
+        internal static string ApplicationAttributes_DeleteSelectedList_Unable_to_delete_attribute_list_s_ {
+            get {
+                return ResourceManager.GetString("ApplicationAttributes_DeleteSelectedList_Unable_to_delete_attribute_list_s_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0}.
+        /// </summary>
+        internal static string ApplicationAttributes_DeleteSelectedList_ {
+            get {
+                return ResourceManager.GetString("ApplicationAttributes_DeleteSelectedList_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Analysis started at {0}.
+        /// </summary>
+        internal static string AnalysisMessageStartedAt {
+            get {
+                return ResourceManager.GetString("AnalysisMessageStartedAt", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Analysis finished at {0}.
+        /// </summary>
+        internal static string AnalysisMessageFinishedAt {
+            get {
+                return ResourceManager.GetString("AnalysisMessageFinishedAt", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0} - {1} - {2}: {3}.
+        /// </summary>
+        internal static string AnalysisFormatFullRuleName {
+            get {
+                return ResourceManager.GetString("AnalysisFormatFullRuleName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Processing: {0}.
+        /// </summary>
+        internal static string AnalysisMessageRuleProcessing {
+            get {
+                return ResourceManager.GetString("AnalysisMessageRuleProcessing", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to LanroNia.
+        /// </summary>
+        internal static string ProgramParentWindowTitle {
+            get {
+                return ResourceManager.GetString("ProgramParentWindowTitle", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Analysis Error.
+        /// </summary>
+        internal static string AnalysisTitleError {
+            get {
+                return ResourceManager.GetString("AnalysisTitleError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The analysis task failed.
+        /// </summary>
+        internal static string AnalysisMessageCaptionTaskFailure {
+            get {
+                return ResourceManager.GetString("AnalysisMessageCaptionTaskFailure", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The analysis did not complete: {0}.
+        /// </summary>
+        internal static string AnalysisMessageTaskFailed {
+            get {
+                return ResourceManager.GetString("AnalysisMessageTaskFailed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0} of {1} rules processed.
+        /// </summary>
+        internal static string AnalysisStatusModuleRuleProceessed {
+            get {
+                return ResourceManager.GetString("AnalysisStatusModuleRuleProceessed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Report Error.
+        /// </summary>
+        internal static string AnalysisMessageCaptionReportError {
+            get {
+                return ResourceManager.GetString("AnalysisMessageCaptionReportError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The report could not be opened.
+        /// </summary>
+        internal static string AnalysisMessageReportError {
+            get {
+                return ResourceManager.GetString("AnalysisMessageReportError", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Not started.
         /// </summary>
         internal static string ImportFormTaskNotStarted {
             get {
                 return ResourceManager.GetString("ImportFormTaskNotStarted", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Connection Configurations (*.xml)|*.xml|All files (*.*)|*.*.
+        /// </summary>
+        internal static string ModuleScreenCommon_ExportCustomisations_Connection_Configurations___xml____xml_All_files___________ {
+            get {
+                return ResourceManager.GetString("ModuleScreenCommon_ExportCustomisations_Connection_Configurations___xml____xml_All_files___________", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error.
+        /// </summary>
+        internal static string ModuleScreenCommon_ImportCustomisations_Error {
+            get {
+                return ResourceManager.GetString("ModuleScreenCommon_ImportCustomisations_Error", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error importing customisations.
+        /// </summary>
+        internal static string ModuleScreenCommon_ImportCustomisations_Error_importing_customisations {
+            get {
+                return ResourceManager.GetString("ModuleScreenCommon_ImportCustomisations_Error_importing_customisations", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to XML file is empty.
+        /// </summary>
+        internal static string ModuleScreenCommon_ImportCustomisations_XML_file_is_empty {
+            get {
+                return ResourceManager.GetString("ModuleScreenCommon_ImportCustomisations_XML_file_is_empty", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Import Success.
+        /// </summary>
+        internal static string ModuleScreenCommon_ImportCustomisations_Import_Success {
+            get {
+                return ResourceManager.GetString("ModuleScreenCommon_ImportCustomisations_Import_Success", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Importing of customisations succeeded..
+        /// </summary>
+        internal static string ModuleScreenCommon_ImportCustomisations_Importing_of_customisations_succeeded_ {
+            get {
+                return ResourceManager.GetString("ModuleScreenCommon_ImportCustomisations_Importing_of_customisations_succeeded_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No licensed modules.
+        /// </summary>
+        internal static string ModuleScreenCommon_ExportCustomisations_No_licensed_modules {
+            get {
+                return ResourceManager.GetString("ModuleScreenCommon_ExportCustomisations_No_licensed_modules", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No licensed modules to export..
+        /// </summary>
+        internal static string ModuleScreenCommon_ExportCustomisations_No_licensed_modules_to_export_ {
+            get {
+                return ResourceManager.GetString("ModuleScreenCommon_ExportCustomisations_No_licensed_modules_to_export_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Modules must be licensed to export the customisations.
+        /// </summary>
+        internal static string ModuleScreenCommon_ExportCustomisations_Modules_must_be_licensed_to_export_the_customisations {
+            get {
+                return ResourceManager.GetString("ModuleScreenCommon_ExportCustomisations_Modules_must_be_licensed_to_export_the_customisations", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Export Success.
+        /// </summary>
+        internal static string ModuleScreenCommon_ExportCustomisations_Export_Success {
+            get {
+                return ResourceManager.GetString("ModuleScreenCommon_ExportCustomisations_Export_Success", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Exporting of customisations succeeded..
+        /// </summary>
+        internal static string ModuleScreenCommon_ExportCustomisations_Exporting_of_customisations_succeeded_ {
+            get {
+                return ResourceManager.GetString("ModuleScreenCommon_ExportCustomisations_Exporting_of_customisations_succeeded_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error exporting customisations.
+        /// </summary>
+        internal static string ModuleScreenCommon_ExportCustomisations_Error_exporting_customisations {
+            get {
+                return ResourceManager.GetString("ModuleScreenCommon_ExportCustomisations_Error_exporting_customisations", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Algorithm changes.
+        /// </summary>
+        internal static string ModuleConfigCaptionAnalysisPrompt {
+            get {
+                return ResourceManager.GetString("ModuleConfigCaptionAnalysisPrompt", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to You have changed the algorithms. Do you want to save the changes, and analyze the applications again with them?.
+        /// </summary>
+        internal static string ModuleConfigMessageAnalysisPrompt {
+            get {
+                return ResourceManager.GetString("ModuleConfigMessageAnalysisPrompt", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Save changes.
+        /// </summary>
+        internal static string Save_changes {
+            get {
+                return ResourceManager.GetString("Save_changes", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Would you like to save your current changes? Clicking on 'No' will discard changes you have made..
+        /// </summary>
+        internal static string RuleCategoriesForm_cbCustomisations_SelectedIndexChanged_Would_you_like_to_save_your_current_changes__clicking_on__No__will_discard_changes_you_have_made_ {
+            get {
+                return ResourceManager.GetString("RuleCategoriesForm_cbCustomisations_SelectedIndexChanged_Would_you_like_to_save_your_current_changes__clicking_on__No__will_discard_changes_you_have_made_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to This Action Detail is used as a choice and can't be deleted..
+        /// </summary>
+        internal static string ActionAdminControl_btn_subaction_delete_Click_ {
+            get {
+                return ResourceManager.GetString("ActionAdminControl_btn_subaction_delete_Click_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Can't delete Action Detail.
+        /// </summary>
+        internal static string ActionAdminControl_btn_subaction_delete_Click_Can_t_delete_Action_Detail {
+            get {
+                return ResourceManager.GetString("ActionAdminControl_btn_subaction_delete_Click_Can_t_delete_Action_Detail", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to This Action has an Action Detail that is used as a choice and can't be deleted..
+        /// </summary>
+        internal static string ActionAdminControl_btn_action_delete_Click_ {
+            get {
+                return ResourceManager.GetString("ActionAdminControl_btn_action_delete_Click_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Can't delete Action.
+        /// </summary>
+        internal static string ActionAdminControl_btn_action_delete_Click_Can_t_delete_Action {
+            get {
+                return ResourceManager.GetString("ActionAdminControl_btn_action_delete_Click_Can_t_delete_Action", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to &lt;?xml version="1.0" encoding="utf-8"?&gt;.
+        /// </summary>
+        internal static string OpenQueryRuleTemplates {
+            get {
+                return ResourceManager.GetString("OpenQueryRuleTemplates", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Importing....
+        /// </summary>
+        internal static string OpenQueryModuleManagementForm_importdialog_OnImportModule_Importing___ {
+            get {
+                return ResourceManager.GetString("OpenQueryModuleManagementForm_importdialog_OnImportModule_Importing___", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please note.
+        /// </summary>
+        internal static string OpenQueryModuleManagementForm_ReportObsoleteAlgorithms_Please_note {
+            get {
+                return ResourceManager.GetString("OpenQueryModuleManagementForm_ReportObsoleteAlgorithms_Please_note", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Custom report changes.
+        /// </summary>
+        internal static string OpenQueryCaptionAnalysisPrompt {
+            get {
+                return ResourceManager.GetString("OpenQueryCaptionAnalysisPrompt", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Your custom reports have changed. Do you want to analyze the applications again with them?.
+        /// </summary>
+        internal static string OpenQueryMessageAnalysisPrompt {
+            get {
+                return ResourceManager.GetString("OpenQueryMessageAnalysisPrompt", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Your Task script has been saved, and no problems were found..
+        /// </summary>
+        internal static string ForwardPathLogicEditor_VerifyActionScript_Your_Task_script_has_been_saved__and_no_problems_were_found_ {
+            get {
+                return ResourceManager.GetString("ForwardPathLogicEditor_VerifyActionScript_Your_Task_script_has_been_saved__and_no_problems_were_found_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Saved and Verified.
+        /// </summary>
+        internal static string ForwardPathLogicEditor_VerifyActionScript_Saved_and_Verified {
+            get {
+                return ResourceManager.GetString("ForwardPathLogicEditor_VerifyActionScript_Saved_and_Verified", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Your Task script has been saved, but a problem was found: .
+        /// </summary>
+        internal static string ForwardPathLogicEditor_VerifyActionScript_ {
+            get {
+                return ResourceManager.GetString("ForwardPathLogicEditor_VerifyActionScript_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Problems found.
+        /// </summary>
+        internal static string ForwardPathLogicEditor_VerifyActionScript_Problems_found {
+            get {
+                return ResourceManager.GetString("ForwardPathLogicEditor_VerifyActionScript_Problems_found", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to These properties can be accessed via the currentApplication object that is passed into the Forward Path method..
+        /// </summary>
+        internal static string ForwardPathLogicEditor_tvPropertyExplorer_AfterSelect_These_properties_can_be_accessed_via_the_currentApplication_object_that_is_passed_into_the_Forward_Path_method_ {
+            get {
+                return ResourceManager.GetString("ForwardPathLogicEditor_tvPropertyExplorer_AfterSelect_These_properties_can_be_accessed_via_the_currentApplication_object_that_is_passed_into_the_Forward_Path_method_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The current script has changed. Do you want to save the changes?.
+        /// </summary>
+        internal static string ForwardPathLogicEditor_CheckSaveRequired_ {
+            get {
+                return ResourceManager.GetString("ForwardPathLogicEditor_CheckSaveRequired_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Save changes?.
+        /// </summary>
+        internal static string ForwardPathLogicEditor_CheckSaveRequired_Save_changes {
+            get {
+                return ResourceManager.GetString("ForwardPathLogicEditor_CheckSaveRequired_Save_changes", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a resource of type System.Byte[].
+        /// </summary>
+        internal static byte[] Documentation {
+            get {
+                object obj = ResourceManager.GetObject("Documentation", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to Error.
+        /// </summary>
+        internal static string Error {
+            get {
+                return ResourceManager.GetString("Error", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Exporting the reports.
+        /// </summary>
+        internal static string ExportingReports {
+            get {
+                return ResourceManager.GetString("ExportingReports", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Are you sure you want to delete this journal record?.
+        /// </summary>
+        internal static string JournalViewDeleteJournalRecordDialogText {
+            get {
+                return ResourceManager.GetString("JournalViewDeleteJournalRecordDialogText", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Delete journal record.
+        /// </summary>
+        internal static string JournalViewDeleteJournalRecordDialogTitle {
+            get {
+                return ResourceManager.GetString("JournalViewDeleteJournalRecordDialogTitle", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Learn about report export.
+        /// </summary>
+        internal static string LearnAboutReportExport {
+            get {
+                return ResourceManager.GetString("LearnAboutReportExport", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to No formats selected.
+        /// </summary>
+        internal static string NoFormatsSelected {
+            get {
+                return ResourceManager.GetString("NoFormatsSelected", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to No reports selected.
+        /// </summary>
+        internal static string NoReportsSelected {
+            get {
+                return ResourceManager.GetString("NoReportsSelected", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Please select one or more formats..
+        /// </summary>
+        internal static string PleaseSelectOneOrMoreFormats {
+            get {
+                return ResourceManager.GetString("PleaseSelectOneOrMoreFormats", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Please select one or more reports..
+        /// </summary>
+        internal static string PleaseSelectOneOrMoreReports {
+            get {
+                return ResourceManager.GetString("PleaseSelectOneOrMoreReports", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Please select the report levels and the formats to export..
+        /// </summary>
+        internal static string PleaseSelectReportLevels {
+            get {
+                return ResourceManager.GetString("PleaseSelectReportLevels", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Please select the reports to export..
+        /// </summary>
+        internal static string PleaseSelectReports {
+            get {
+                return ResourceManager.GetString("PleaseSelectReports", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Progress.
+        /// </summary>
+        internal static string Progress {
+            get {
+                return ResourceManager.GetString("Progress", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Report export completed at {0}..
+        /// </summary>
+        internal static string ReportExportCompletedAtTime {
+            get {
+                return ResourceManager.GetString("ReportExportCompletedAtTime", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Report export completed at {0} with {1} errors..
+        /// </summary>
+        internal static string ReportExportCompletedAtTimeWithXErrors {
+            get {
+                return ResourceManager.GetString("ReportExportCompletedAtTimeWithXErrors", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Report Viewer.
+        /// </summary>
+        internal static string ReportViewerTitle {
+            get {
+                return ResourceManager.GetString("ReportViewerTitle", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Web page (*.html)|*.html.
+        /// </summary>
+        internal static string ReportViewer_ExportToHTMLFile_Web_page____html____html {
+            get {
+                return ResourceManager.GetString("ReportViewer_ExportToHTMLFile_Web_page____html____html", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Applications Selection.
+        /// </summary>
+        internal static string ReportViewer_GetApplications_Applications_Selection {
+            get {
+                return ResourceManager.GetString("ReportViewer_GetApplications_Applications_Selection", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to No matches highlighted in source, matches passed in are 0.
+        /// </summary>
+        internal static string ReportViewer_ShowFile_No_matches_highligted_in_source__matches_passed_in_are_0 {
+            get {
+                return ResourceManager.GetString("ReportViewer_ShowFile_No_matches_highligted_in_source__matches_passed_in_are_0", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Selection provider for such report can't be found.
+        /// </summary>
+        internal static string ReportViewer_buttonChangeSelection_Click_Selection_provider_for_such_report_can_t_be_found {
+            get {
+                return ResourceManager.GetString("ReportViewer_buttonChangeSelection_Click_Selection_provider_for_such_report_can_t_be_found", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Failed to generate the shim fix due to error: .
+        /// </summary>
+        internal static string ReportViewer_perform_shim_fix_Failed_to_generate_the_shim_fix_due_to_error__ {
+            get {
+                return ResourceManager.GetString("ReportViewer_perform_shim_fix_Failed_to_generate_the_shim_fix_due_to_error__", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Save fix shim.
+        /// </summary>
+        internal static string ReportViewer_perform_shim_fix_Save_fix_shim {
+            get {
+                return ResourceManager.GetString("ReportViewer_perform_shim_fix_Save_fix_shim", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Shim Generation Complete.
+        /// </summary>
+        internal static string ReportViewer_perform_shim_fix_Shim_Generation_Complete {
+            get {
+                return ResourceManager.GetString("ReportViewer_perform_shim_fix_Shim_Generation_Complete", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Shim database (*.sdb)|*.sdb|All files (*.*)|*.*.
+        /// </summary>
+        internal static string ReportViewer_perform_shim_fix_Shim_database____sdb____sdb_All_files__________ {
+            get {
+                return ResourceManager.GetString("ReportViewer_perform_shim_fix_Shim_database____sdb____sdb_All_files__________", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Successfully generated the shim database: .
+        /// </summary>
+        internal static string ReportViewer_perform_shim_fix_Successfully_generated_the_shim_database__ {
+            get {
+                return ResourceManager.GetString("ReportViewer_perform_shim_fix_Successfully_generated_the_shim_database__", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Failed to perform the transform fix due to error: .
+        /// </summary>
+        internal static string ReportViewer_perform_transform_fix_Failed_to_perform_the_transform_fix_due_to_error__ {
+            get {
+                return ResourceManager.GetString("ReportViewer_perform_transform_fix_Failed_to_perform_the_transform_fix_due_to_error__", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Save fix transform.
+        /// </summary>
+        internal static string ReportViewer_perform_transform_fix_Save_fix_transform {
+            get {
+                return ResourceManager.GetString("ReportViewer_perform_transform_fix_Save_fix_transform", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Successfully generated the transform: .
+        /// </summary>
+        internal static string ReportViewer_perform_transform_fix_Successfully_generated_the_transform__ {
+            get {
+                return ResourceManager.GetString("ReportViewer_perform_transform_fix_Successfully_generated_the_transform__", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Transform Generation Complete.
+        /// </summary>
+        internal static string ReportViewer_perform_transform_fix_Transform_Generation_Complete {
+            get {
+                return ResourceManager.GetString("ReportViewer_perform_transform_fix_Transform_Generation_Complete", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Transform (*.mst)|*.mst|All files (*.*)|*.*.
+        /// </summary>
+        internal static string ReportViewer_perform_transform_fix_Transform____mst____mst_All_files__________ {
+            get {
+                return ResourceManager.GetString("ReportViewer_perform_transform_fix_Transform____mst____mst_All_files__________", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Select Report Levels.
+        /// </summary>
+        internal static string SelectReportLevels {
+            get {
+                return ResourceManager.GetString("SelectReportLevels", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Select Reports.
+        /// </summary>
+        internal static string SelectReports {
+            get {
+                return ResourceManager.GetString("SelectReports", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Please locate the source MSI for application .
+        /// </summary>
+        internal static string ReportViewer_perform_transform_fix_Please_locate_the_src_msi_for_application__ {
+            get {
+                return ResourceManager.GetString("ReportViewer_perform_transform_fix_Please_locate_the_src_msi_for_application__", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized resource of type System.Byte[].
+        /// </summary>
+        internal static byte[] LanroNia_Fixes {
+            get {
+                object obj = ResourceManager.GetObject("LanroNia_Fixes", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The relationships were saved. No module is affected by the c.
+        /// </summary>
+        internal static string OSImportMessageNoAffectedModules {
+            get {
+                return ResourceManager.GetString("OSImportMessageNoAffectedModules", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No affected modules.
+        /// </summary>
+        internal static string OSImportCaptionNoAffectedModules {
+            get {
+                return ResourceManager.GetString("OSImportCaptionNoAffectedModules", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Nothing needed to be done..
+        /// </summary>
+        internal static string OSImportMessageNoTaskNeeded {
+            get {
+                return ResourceManager.GetString("OSImportMessageNoTaskNeeded", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The file is not a valid OS snapshot MSI: its snapshot descri.
+        /// </summary>
+        internal static string OSImportMessageInvalidMsi {
+            get {
+                return ResourceManager.GetString("OSImportMessageInvalidMsi", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Invalid OS snapshot.
+        /// </summary>
+        internal static string OSImportCaptionInvalidMsi {
+            get {
+                return ResourceManager.GetString("OSImportCaptionInvalidMsi", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please select the OS snapshot MSI to import..
+        /// </summary>
+        internal static string OSImportMessageInvalidFile {
+            get {
+                return ResourceManager.GetString("OSImportMessageInvalidFile", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Invalid file.
+        /// </summary>
+        internal static string OSImportCaptionInvalidFile {
+            get {
+                return ResourceManager.GetString("OSImportCaptionInvalidFile", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The selected file is not an .msi file.\r\nDo you want to imp.
+        /// </summary>
+        internal static string OSImportQuestionSpecifyMsi {
+            get {
+                return ResourceManager.GetString("OSImportQuestionSpecifyMsi", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Not an MSI file.
+        /// </summary>
+        internal static string OSImportCaptionSpecifyMsi {
+            get {
+                return ResourceManager.GetString("OSImportCaptionSpecifyMsi", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The file {0} does not exist.\r\nPlease select an existing OS.
+        /// </summary>
+        internal static string OSImportMessageFileNotExist {
+            get {
+                return ResourceManager.GetString("OSImportMessageFileNotExist", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please enter a name and a description for the OS image..
+        /// </summary>
+        internal static string OSImportMessageNoNameDescription {
+            get {
+                return ResourceManager.GetString("OSImportMessageNoNameDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Name and description required.
+        /// </summary>
+        internal static string OSImportCaptionNoNameDescription {
+            get {
+                return ResourceManager.GetString("OSImportCaptionNoNameDescription", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please select the web applications to import..
+        /// </summary>
+        internal static string WebCaptureSelectFileForImport {
+            get {
+                return ResourceManager.GetString("WebCaptureSelectFileForImport", resourceCulture);
             }
         }
     }

@@ -24,6 +24,7 @@ using Infragistics.Win.UltraWinChart;
 using Infragistics.UltraChart.Resources;
 using Infragistics.UltraChart.Shared.Styles;
 using System.Drawing;
+using Size = System.Drawing.Size;
 
 
 namespace BriveTor.ASM.Administration
@@ -37,13 +38,13 @@ namespace BriveTor.ASM.Administration
 
         private bool _wordExportInProgress = false;
         
-        public Complexity complexityVars;
+        public ComplexityModel complexityVars;
 
         public UserControl CurrentPage { get; set; }
 		
 
         public AppComplexity()
-            : base (HelpMapping.actionAssessApplicabilityComplexity) 
+            : base (HelpMapping.AppComplexity) 
         {
             InitializeComponent();
             prevNextButtons.OnWordExport += new PrevNextButtons.WordExport(prevNextButtons_OnWordExport);

@@ -167,6 +167,10 @@ namespace BriveTor.ASM.Common
             /// </summary>
             ImportOSForm = 16045,
             /// <summary>
+            /// The OS image list (ImportOSForm) under the name it reads
+            /// </summary>
+            OSImageList = ImportOSForm,
+            /// <summary>
             /// Help for import OS Image
             /// </summary>
             ImportOSImage = 16046,
@@ -336,6 +340,14 @@ namespace BriveTor.ASM.Common
             /// </summary>
             Settings_Web_Import = 16065,
             /// <summary>
+            /// Help form for the import and analysis options (the settings page of Import and Analyze)
+            /// </summary>
+            HelpOptionsImport = Settings_Import_and_Analyze,
+            /// <summary>
+            /// Help form for the OS image configuration options
+            /// </summary>
+            FilteringOptionsImageConfig = Settings_OS_Image_Configuration,
+            /// <summary>
             /// Help form for AD/SCCM flow.
             /// </summary>
             Settings_ActiveDirectory = 16287,
@@ -496,6 +508,13 @@ namespace BriveTor.ASM.Common
             /// Help for Solutions
             /// </summary>
             Solutions = 16317,
+            // the same help pages as named by the report viewer, the AD/SCCM report form and the batch export pages
+            ACTIONREPORT = ReportViewer,
+            AD_REPORT = AdSccmReportForm,
+            GETSTARTED = ImportingApplications,
+            dbAnalysisWizardBatchExportPage2 = ReportExports,
+            dbAnalysisWizardBatchExportPage3 = ReportExports,
+            IDD_BATCH_EXPORT_EXPORT_PROGRESS = ReportExports,
         }
     }
 }
