@@ -22,7 +22,7 @@ using BriveTor.ASM.Dialogs;
 using Infragistics.Win.UltraWinGrid;
 using TaskManager;
 using TaskManager.Tasks;
-using TaskManager.Tasks.ASMFileSystemToMSITask.Config;
+using static TaskManager.Tasks.ASMFileSystemToMSITask.Config;
 
 using Resources = BriveTor.ASM.Properties.Resources;
 

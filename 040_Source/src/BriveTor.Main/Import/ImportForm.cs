@@ -21,7 +21,6 @@ using BriveTor.ASM.Import.Controls;
 using BriveTor.ASM.Import.Controls.EditorControls;
 using BriveTor.ASM.Profiles;
 using BriveTor.ASM.Properties;
-using DigitalRiver.MSIWrapperLib;
 using System.Windows.Forms.VisualStyles;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
@@ -33,7 +32,6 @@ using BriveTor.ASM.Export;
 using TaskManager.Tasks.VMExecutionTaskControls;
 using BriveTor.ASM.Security;
 using Infragistics.Shared;
-using MSIWrapperLib;
 
 namespace BriveTor.ASM.Import
 {

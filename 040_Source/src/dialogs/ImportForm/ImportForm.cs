@@ -1,6 +1,5 @@
 using System.IO;
 using System.Windows.Forms;
-using Ascentn.MsiViz;
 using BriveTor.ASM.Analysis;
 using BriveTor.ASM.Applications;
 using BriveTor.ASM.Common;

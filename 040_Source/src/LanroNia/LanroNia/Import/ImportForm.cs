@@ -13,8 +13,8 @@ using BriveTor.ASM.Common.DataSets;
 using BriveTor.ASM.Common.Interfaces;
 using BriveTor.ASM.Import.Controls.EditorControls.EditorClasses;
 using BriveTor.ASM.Profiles;
-using TaskManager.Tasks.ASMFileSystemToMSITask;
-using TaskManager.Tasks.ASMFileSystemToMSITask.Config;
+using static TaskManager.Tasks.ASMFileSystemToMSITask;
+using static TaskManager.Tasks.ASMFileSystemToMSITask.Config;
 using BriveTor.MSI;
 
 namespace BriveTor.ASM.Import

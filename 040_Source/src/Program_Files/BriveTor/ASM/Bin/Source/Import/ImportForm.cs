@@ -13,22 +13,16 @@ using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Common.Interfaces;
 using BriveTor.ASM.Common.Tuples.Generic;
 using BriveTor.ASM.Common.WebServices;
-using BriveTor.ASM.Data;
 using BriveTor.ASM.Facades;
 using BriveTor.ASM.Import.Controls;
-using BriveTor.ASM.Journal;
 using BriveTor.ASM.Profiles;
-using BriveTor.ASM.Scripting;
 using System.Xml.Serialization;
 using System.Xml.Linq;
-using BriveTor.ASM.Common.Icons;
 using Infragistics.Win.UltraWinGrid;
 using TaskManager;
 using TaskManager.Tasks;
 using BriveTor.ASM.Common.Extensions;
 using BriveTor.ASM.Common.WMIWrapper;
-using BriveTor.ASM.Common.Icons.ColourEngines;
-using BriveTor.ASM.Shell;
 
 
 namespace BriveTor.ASM.Import {
