@@ -276,11 +276,11 @@ namespace BriveTor.ASM.Import
             {
                 if (task.HasWarning)
                     Result.WarningsCount += 1;
-                if (task.Status == TaskManager.TaskStatus.Succeeded)
+                if (task.Status == TaskManager.TaskStatus.COMPLETE)
                     Result.SucceededCount += 1;
-                else if (task.Status == TaskManager.TaskStatus.Failed)
+                else if (task.Status == TaskManager.TaskStatus.FAILED)
                     Result.FailedCount += 1;
-                else if (task.Status == TaskManager.TaskStatus.Cancelled)
+                else if (task.Status == TaskManager.TaskStatus.CANCELLED)
                     Result.CancelledCount += 1;
             }
             return Result;
@@ -301,7 +301,7 @@ namespace BriveTor.ASM.Import
             Id = null;
             foreach (FileTask task in Tasks)
             {
-                task.Status = TaskManager.TaskStatus.NotStarted;
+                task.Status = TaskManager.TaskStatus.NONE;
             }
 
             ProgressInfo.Reset();
