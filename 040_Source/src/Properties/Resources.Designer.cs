@@ -2306,5 +2306,95 @@ namespace BriveTor.ASM.Properties {
                 return ResourceManager.GetString("WebCaptureSelectFileForImport", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Comma Separated Files (*.csv)|*.csv|All Files (*.*)|*.*.
+        /// </summary>
+        internal static string ImportApplicationList_btnLookupFile_Click_Comma_Separated_Files____csv____csv_All_Files__________ {
+            get {
+                return ResourceManager.GetString("ImportApplicationList_btnLookupFile_Click_Comma_Separated_Files____csv____csv_All_Files__________", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Minimum Column Specification not met, please ensure you have at least one row header called Filename.
+        /// </summary>
+        internal static string ImportApplicationList_ExtractImportData_Minimum_Column_Specification_not_met__please_ensure_you_have_at_least_one_row_header_called_Filename {
+            get {
+                return ResourceManager.GetString("ImportApplicationList_ExtractImportData_Minimum_Column_Specification_not_met__please_ensure_you_have_at_least_one_row_header_called_Filename", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Minimum Column Specification not met, please ensure you have at least one row header called URL.
+        /// </summary>
+        internal static string ImportApplicationList_ExtractWebImportData_Minimum_Column_Specification_not_met__please_ensure_you_have_at_least_one_row_header_called_URL {
+            get {
+                return ResourceManager.GetString("ImportApplicationList_ExtractWebImportData_Minimum_Column_Specification_not_met__please_ensure_you_have_at_least_one_row_header_called_URL", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The import list could not be used as it is. .
+        /// </summary>
+        internal static string ImportApplicationList_Initialise_ {
+            get {
+                return ResourceManager.GetString("ImportApplicationList_Initialise_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error.
+        /// </summary>
+        internal static string ImportApplicationList_Initialise_Error {
+            get {
+                return ResourceManager.GetString("ImportApplicationList_Initialise_Error", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error reading file.
+        /// </summary>
+        internal static string ImportApplicationList_Initialise_Error_reading_file {
+            get {
+                return ResourceManager.GetString("ImportApplicationList_Initialise_Error_reading_file", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Incompatible type.
+        /// </summary>
+        internal static string ImportApplicationList_Initialise_Incompatible_type {
+            get {
+                return ResourceManager.GetString("ImportApplicationList_Initialise_Incompatible_type", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No Filename.
+        /// </summary>
+        internal static string ImportApplicationList_Initialise_No_Filename {
+            get {
+                return ResourceManager.GetString("ImportApplicationList_Initialise_No_Filename", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please provide a filename to import..
+        /// </summary>
+        internal static string ImportApplicationList_Initialise_Please_provide_a_filename_to_import_ {
+            get {
+                return ResourceManager.GetString("ImportApplicationList_Initialise_Please_provide_a_filename_to_import_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The data format is not compatible for the import..
+        /// </summary>
+        internal static string ImportApplicationList_Initialise_The_data_format_is_not_compatible_for_the_import_ {
+            get {
+                return ResourceManager.GetString("ImportApplicationList_Initialise_The_data_format_is_not_compatible_for_the_import_", resourceCulture);
+            }
+        }
     }
 }

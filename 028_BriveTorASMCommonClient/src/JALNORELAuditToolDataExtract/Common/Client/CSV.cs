@@ -169,19 +169,19 @@ namespace BriveTor.ASM.Common.Client
                 var type = (AttributeDataType) Enum.Parse(typeof (AttributeDataType), x[1]);
                 switch (type)
                 {
-                    case AttributeDataType.Number:
+                    case AttributeDataType.FLOAT:
                         datatype = typeof (float);
                         break;
-                    case AttributeDataType.Date:
+                    case AttributeDataType.DATE:
                         datatype = typeof (DateTime);
                         break;
-                    case AttributeDataType.YesNo:
+                    case AttributeDataType.BOOLEAN:
                         datatype = typeof (bool);
                         break;
                     case AttributeDataType.RAG:
                         datatype = typeof (RAG);
                         break;
-                    case AttributeDataType.List:
+                    case AttributeDataType.LIST:
                         datatype = typeof (AttributeListValue);
                         break;
                     default:

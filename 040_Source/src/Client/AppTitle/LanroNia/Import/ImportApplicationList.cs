@@ -313,7 +313,7 @@ namespace BriveTor.ASM.Import
                 if (bool.TryParse(value.ToString(), out testVal))
                 {
                     attrVal.BoolValue = (bool)value;
-                    attrVal.DataType = AttributeDataType.Boolean;
+                    attrVal.DataType = AttributeDataType.BOOLEAN;
                 }
                 return attrVal;
             }
@@ -341,7 +341,7 @@ namespace BriveTor.ASM.Import
 
                 if (attributeListValue != null)
                 {
-                    attrVal.DataType = AttributeDataType.List;
+                    attrVal.DataType = AttributeDataType.LIST;
                     attrVal.PickValue = attributeListValue.Value;
                     attrVal.PickValueId = attributeListValue.PickvalueID;
                     return attrVal;
@@ -353,7 +353,7 @@ namespace BriveTor.ASM.Import
                 if (float.TryParse(value.ToString(), out testVal))
                 {
                     attrVal.FloatValue = testVal;
-                    attrVal.DataType = AttributeDataType.Float;
+                    attrVal.DataType = AttributeDataType.FLOAT;
                 }
                 return attrVal;
             }
@@ -363,14 +363,14 @@ namespace BriveTor.ASM.Import
                 if (DateTime.TryParse(value.ToString(), out testVal))
                 {
                     attrVal.DateValue = (DateTime)value;
-                    attrVal.DataType = AttributeDataType.Date;
+                    attrVal.DataType = AttributeDataType.DATE;
                 }
                 return attrVal;
             }
             if (column.DataType == typeof(string))
             {
                 attrVal.TextValue = (string)value;
-                attrVal.DataType = AttributeDataType.String;
+                attrVal.DataType = AttributeDataType.STRING;
                 return attrVal;
             }
 
@@ -411,7 +411,7 @@ namespace BriveTor.ASM.Import
                 if (dt.Columns.Contains(static_url))
                 {
                     string urlString = dr[static_url].ToString();
-                    if (UrlHelper.IsValidURL(urlString, ref uri))
+                    if (UrlHelper.IsValidURL(urlString, out uri))
                     {
                         webApplicationData.url = uri.AbsoluteUri;
                     }
@@ -427,7 +427,7 @@ namespace BriveTor.ASM.Import
                     webApplicationData.sourceData = dr[static_sourcefolder].ToString();
                 }
 
-                ProcessingFile processingfile = new ProcessingFile(ProcessingFile.FILE_PROCESSING_TYPE.WEB_DATABASE, webApplicationData);
+                ProcessingFile processingfile = new ProcessingFile(3, webApplicationData);
 
                 if (dt.Columns.Contains(static_webgroup))
                 {
