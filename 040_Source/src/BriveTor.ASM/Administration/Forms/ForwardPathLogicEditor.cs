@@ -1083,6 +1083,7 @@ namespace BriveTor.ASM.Administration
 
                     try
                     {
+                        using (new ScriptExecutor(Compileparams)) { }
                         if (!quiet)
                         {
                             MessageBox.Show(Resources.ForwardPathLogicEditor_VerifyActionScript_Your_Task_script_has_been_saved__and_no_problems_were_found_, Resources.ForwardPathLogicEditor_VerifyActionScript_Saved_and_Verified, MessageBoxButtons.OK, MessageBoxIcon.Information);

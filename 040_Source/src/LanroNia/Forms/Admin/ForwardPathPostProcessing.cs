@@ -169,7 +169,7 @@ namespace BriveTor.ASM.Administration {
             List<ForwardPathItem> scripts = ReportFacade.RetrieveForwardPathLogicDefinitons();
             if (scripts != null) {
                 foreach (var s in scripts) {
-                    if (s.Type == ForwardPathType.ActionScript) {
+                    if (s.Type == ForwardPathType.UserDefinedAction) {
                         if (_scripts_by_outcome.ContainsKey(s.Name) ) {
                             throw new ApplicationException("Cannot continue while there are duplicate scripts with the name: " + s.Name );
                         }
@@ -522,7 +522,7 @@ namespace BriveTor.ASM.Administration {
                 gridSampleoutput.Rows.Band.Columns["Log"].Hidden = true;
             }
             if (gridSampleoutput.Rows.Band.Columns.Exists(Column_Selected)) {
-                gridSampleoutput.Rows.Band.Columns[Column_Selected].Style = ColumnStyle.CheckBox;
+                gridSampleoutput.Rows.Band.Columns[Column_Selected].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.CheckBox;
                 gridSampleoutput.Rows.Band.Columns[Column_Selected].Header.Caption = "";
                 gridSampleoutput.EventManager.AllEventsEnabled = true;
                 gridSampleoutput.EventManager.SetEnabled(GridEventIds.CheckStateChanged, true);

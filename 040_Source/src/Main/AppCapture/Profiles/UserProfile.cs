@@ -223,6 +223,12 @@ namespace BriveTor.ASM.Profiles
             set { WritePreference("WebSpider_ResultsLocation", value); }
         }
 
+        public string FilesTempLocation
+        {
+            get { return ReadPreference("FilesTempLocation", Path.GetTempPath()); }
+            set { WritePreference("FilesTempLocation", value); }
+        }
+
         public int DirectedSpider_ThreadCount
         {
             get { return ReadPreference("DirectedSpider_ThreadCount", 1); }

@@ -28,6 +28,19 @@ namespace AppCapture.Controls
 			}
 		}
 
+		public LogControl LogControl
+		{
+			get { return _log_ctrl; }
+		}
+
+		public void ExpandLog()
+		{
+			if (_last_log_width == 0)
+				_last_log_width = _split.Width / 3;
+			if (!LogExpanded())
+				pictureBox1_Click(this, EventArgs.Empty);
+		}
+
 		private void LogPanelControl_Load(object sender, EventArgs e)
 		{
 			_split.Panel2MinSize = btnLogExpand.Width + 6;
