@@ -223,12 +223,6 @@ namespace BriveTor.ASM.Profiles
             set { WritePreference("WebSpider_ResultsLocation", value); }
         }
 
-        public string FilesTempLocation
-        {
-            get { return ReadPreference("FilesTempLocation", Path.GetTempPath()); }
-            set { WritePreference("FilesTempLocation", value); }
-        }
-
         public int DirectedSpider_ThreadCount
         {
             get { return ReadPreference("DirectedSpider_ThreadCount", 1); }
@@ -323,6 +317,14 @@ namespace BriveTor.ASM.Profiles
         }
 
         private const string PrefKeyCustomReportAnalysisPrompt = "BriveTor.ASM.Profiles.UserProfile.CustomReportAnalysisPrompt";
+
+        /// <summary>
+        /// The folder the client writes its temporary files (exports, reports, lists) to
+        /// </summary>
+        public string FilesTempLocation
+        {
+            get { return System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "LanroNia")).FullName; }
+        }
 
         /// <summary>
         /// A setting of the user, kept with the preferences on the server ("" when the user has none)

@@ -18,6 +18,7 @@ using BriveTor.ASM.Applications;
 using BriveTor.ASM.Properties;
 
 using Application = BriveTor.ASM.Common.WebServices.Application;
+using Action = System.Action;
 
 namespace BriveTor.ASM.Export
 {
@@ -267,7 +268,7 @@ namespace BriveTor.ASM.Export
 		{
 			switch (level)
 			{
-				case ReportType.Overview:
+				case ReportType.OverviewSummary:
 				case ReportType.Summary:
 				case ReportType.App:
 					{
@@ -276,7 +277,7 @@ namespace BriveTor.ASM.Export
 						int? imageIdInt = null;
 						int? preImageIdInt = null;
 
-						if (level != ReportType.Overview)
+						if (level != ReportType.OverviewSummary)
 						{
 							imageDependenciesforProfileModuleByName = PlatformFacade.GetImageDependenciesforProfileModuleByName("default", reportIdentifier);
 							reportKey = reportIdentifier;
@@ -382,7 +383,7 @@ namespace BriveTor.ASM.Export
 		{
 			List<int> appIDs = null;
 
-			List<int> sel = UserFacade.GetSelection(Selection.ApplicationView);
+			List<int> sel = UserFacade.GetSelection(Selection.Default);
 			if (sel.Any())
 			{
 				appIDs = new List<int>(sel);
@@ -424,7 +425,7 @@ namespace BriveTor.ASM.Export
 
 					if (result == DialogResult.OK)
 					{
-						var aps = ApplicationFacade.GetAllStaleAnalysedApplicationsWithGui(this.ParentForm, false, "reportviewerstale", ref licensed);
+						var aps = ApplicationFacade.GetAllStaleAnalysedApplicationsWithGui(this.ParentForm, false, "reportviewerstale", out licensed);
 						appIDs = aps.Select(app => app.Id).ToList();
 					}
 				}
@@ -543,7 +544,7 @@ namespace BriveTor.ASM.Export
 
 		private string PathFor(ReportInfo report, string dir)
 		{
-			if (report.ReportType == ReportType.Overview)
+			if (report.ReportType == ReportType.OverviewSummary)
 				return dir;
 
 			if ((report.ReportType == ReportType.Summary || report.ReportType == ReportType.App))
@@ -629,13 +630,13 @@ namespace BriveTor.ASM.Export
 
 			var exportFormats = ExtractExportFormats(passData.Format);
 
-			if (passData.ReportLevels.Contains(ReportType.Overview))
+			if (passData.ReportLevels.Contains(ReportType.OverviewSummary))
 			{
 				foreach (ExportType export in exportFormats)
 				{
 					if (export == ExportType.Mht || export == ExportType.PlainText)
 					{
-						reportsToExport.Add(new ReportInfo() { ExportType = export, ReportType = ReportType.Overview, Module = new RuleModule { Identifier = "overview_suammry", Name = BriveTor.ASM.Common.Reporting.ReportExportNames.Constants.Overview } });
+						reportsToExport.Add(new ReportInfo() { ExportType = export, ReportType = ReportType.OverviewSummary, Module = new RuleModule { Identifier = "overview_suammry", Name = BriveTor.ASM.Common.Reporting.ReportExportNames.Constants.Overview } });
 					}
 				}
 			}
@@ -644,7 +645,7 @@ namespace BriveTor.ASM.Export
 			{
 				foreach (var rl in passData.ReportLevels)
 				{
-					if (rl != ReportType.Overview)
+					if (rl != ReportType.OverviewSummary)
 					{
 						if (rl == ReportType.Action)
 						{
@@ -706,7 +707,7 @@ namespace BriveTor.ASM.Export
 			List<Enum> rst = new List<Enum>();
 			foreach (Enum val in Enum.GetValues(formats.GetType()))
 			{
-				if (formats.HasFlag(val))
+				if (formats.HasFlag(val) && !rst.Contains(val))
 				{
 					rst.Add(val);
 				}

@@ -167,6 +167,10 @@ namespace BriveTor.ASM.Common
             /// </summary>
             ImportOSForm = 16045,
             /// <summary>
+            /// The OS image list (ImportOSForm) under the name it reads
+            /// </summary>
+            OSImageList = ImportOSForm,
+            /// <summary>
             /// Help for import OS Image
             /// </summary>
             ImportOSImage = 16046,
@@ -258,6 +262,15 @@ namespace BriveTor.ASM.Common
             /// Help form for sccm disconnected import.
             /// </summary>
             SCCMDisconnectedImport = 16286,
+            /// <summary>
+            /// The pages of the connected AD/ConfigMgr import wizard: its help
+            /// </summary>
+            AdsPage = SCCMConnectedImport,
+            ImportTypesPage = SCCMConnectedImport,
+            integrationimportwizard_exportprogress = SCCMConnectedImport,
+            integrationimportwizard_exportsummary = SCCMConnectedImport,
+            SourceSelection = SCCMConnectedImport,
+            ADIntegrationWizard = IntegratingAD_SCCM,
             /// <summary>
             /// Help for package linking
             /// </summary>
@@ -495,6 +508,13 @@ namespace BriveTor.ASM.Common
             /// Help for Solutions
             /// </summary>
             Solutions = 16317,
+            // the same help pages as named by the report viewer, the AD/SCCM report form and the batch export pages
+            ACTIONREPORT = ReportViewer,
+            AD_REPORT = AdSccmReportForm,
+            GETSTARTED = ImportingApplications,
+            dbAnalysisWizardBatchExportPage2 = ReportExports,
+            dbAnalysisWizardBatchExportPage3 = ReportExports,
+            IDD_BATCH_EXPORT_EXPORT_PROGRESS = ReportExports,
         }
     }
 }
