@@ -23,7 +23,7 @@ namespace BriveTor.LanroNia.Scripting {
 		event CancelRequestedDelegate OnCancelRequested;
 	}
 
-	internal interface IAdvancedController {
+	internal interface IAdvancedController : IActionController {
 		string WebServicesToken { get; }
 		string WebServicesBaseUrl { get; }
 		ILanroNiaFunctions LanroNiaFunctions { get; }

@@ -68,6 +68,25 @@ internal static partial class Module1
 
     [DllImport("msi.dll", CharSet = CharSet.Unicode)]
     internal static extern UInt32 MsiCreateTransformSummaryInfoW(UInt32 hDatabase, UInt32 hDatabaseReference, String szTransformFile, Int32 iErrorConditions, Int32 iValidation);
+
+    [DllImport("kernel32.dll")]
+    internal static extern unsafe Int32 FreeLibrary(HINSTANCE__* hLibModule);
+
+    [DllImport("advapi32.dll")]
+    internal static extern Int32 IsTextUnicode(UInt32 lpv, Int32 iSize, Int32 lpiResult);
+}
+
+// windows.h's HINSTANCE (DECLARE_HANDLE): the module handle the exe unwrapper holds its library under
+internal struct HINSTANCE__
+{
+    internal Int32 unused;
+}
+
+// a string as the exe wrapper's resource holds it: the address of its text, then its length in bytes
+internal struct StringResource
+{
+    internal UInt32 text;
+    internal UInt32 length;
 }
 
 // msi.h's MSIMODIFY: what MsiViewModify does with the record

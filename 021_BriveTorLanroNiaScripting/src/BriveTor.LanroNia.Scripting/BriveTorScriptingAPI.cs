@@ -12,6 +12,7 @@ using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.WebServices;
 using TaskManager;
 using TaskManager.Tasks;
+using Logger = TaskManager.Logger;
 using System.Web.Services.Protocols;
 using BriveTor.ASM.Common.WMIWrapper;
 using System.Xml;
@@ -509,10 +510,10 @@ namespace BriveTor.LanroNia.Scripting
                     return VMExecutionProfile.Command.WaitTypeEnum.NoWait;
 
                 case WaitOptions.WaitOnJob:
-                    return VMExecutionProfile.Command.WaitTypeEnum.WaitOnJob;
+                    return VMExecutionProfile.Command.WaitTypeEnum.WaitForJob;
 
                 case WaitOptions.WaitOnProcess:
-                    return VMExecutionProfile.Command.WaitTypeEnum.WaitOnProcess;
+                    return VMExecutionProfile.Command.WaitTypeEnum.WaitForProcess;
 
                 default:
                     throw new ApplicationException("Unknown WaitOptions value");
