@@ -754,5 +754,12 @@ namespace BriveTor.ASM {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+
+        internal static System.Drawing.Bitmap InfoIcon64 {
+            get {
+                object obj = ResourceManager.GetObject("InfoIcon64", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }

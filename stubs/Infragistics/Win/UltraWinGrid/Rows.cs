@@ -664,6 +664,11 @@ namespace Infragistics.Win.UltraWinGrid
             }
         }
 
+        /// <summary>Drops an edit not yet written to the row: this stand-in writes a value at once, so there is none to drop.</summary>
+        public void CancelUpdate()
+        {
+        }
+
         /// <summary>The value as shown: through the column's value list and format.</summary>
         public string Text
         {

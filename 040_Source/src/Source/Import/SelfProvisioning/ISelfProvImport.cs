@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using SelfProvisioning;
+using static BriveTor.ASM.Import.Controls.SelfProvisioning;
 
 namespace BriveTor.ASM.Import.Controls
 {
