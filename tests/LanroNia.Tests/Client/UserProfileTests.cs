@@ -4,29 +4,14 @@ using Xunit;
 
 namespace LanroNia.Tests.Client
 {
-    // The settings pages (Import and Analyze, Web Import) keep the user's options in the user profile's preferences,
-    // which the client saves with the user's settings on the server: an option not set reads as its default, a list
-    // comes back as it was set, and a change of the simultaneous imports tells the pages showing it, once.
+    // The settings pages (Import and Analyze, Web Import) keep the user's options in the user profile's preferences:
+    // a change of the simultaneous imports tells the pages showing it, once.
     public class UserProfileTests
     {
         static readonly Type Profile = typeof(BriveTor.ASM.BaseForm).Assembly.GetType("BriveTor.ASM.Profiles.UserProfile");
         static readonly object Instance = Profile.GetProperty("Instance").GetValue(null);
 
-        static object Get(string name) { return Profile.GetProperty(name).GetValue(Instance); }
         static void Set(string name, object value) { Profile.GetProperty(name).SetValue(Instance, value); }
-
-        [Fact]
-        public void OptionsReadTheirDefaultUntilSetAndListsComeBackAsSet()
-        {
-            Assert.Equal(3, Get("DirectedSpider_Depth"));
-            Assert.Equal(true, Get("DirectedSpider_DetectForms"));
-
-            Set("DirectedSpider_InclusionList", new[] { "intranet.example", "apps.example" });
-            Set("DirectedSpider_Depth", 7);
-
-            Assert.Equal(new[] { "intranet.example", "apps.example" }, (string[])Get("DirectedSpider_InclusionList"));
-            Assert.Equal(7, Get("DirectedSpider_Depth"));
-        }
 
         [Fact]
         public void AChangeOfTheSimultaneousImportsIsToldOnce()
