@@ -8,6 +8,7 @@ namespace BriveTor.LanroNia.Scripting {
 	public enum ShowWindowOptions {
 		Normal,
 		Hidden,
+		Maximized,
 	}
 
 	/// <summary>

@@ -85,5 +85,14 @@ namespace BriveTor.ASM {
                 return ResourceManager.GetString("ImportFormRevamp_CanClose_There_are_tasks_running_that_prevent_this_form_from_being_closed__Please_cancel_any_pending_Application_import_before_closing_", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Failed to start the import due to error: .
+        /// </summary>
+        internal static string ImportFormRevamp_BeginTask_Failed_to_start_the_import_due_to_error__ {
+            get {
+                return ResourceManager.GetString("ImportFormRevamp_BeginTask_Failed_to_start_the_import_due_to_error__", resourceCulture);
+            }
+        }
     }
 }

@@ -761,5 +761,47 @@ namespace BriveTor.ASM {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+        
+        internal static System.Drawing.Bitmap ShimScreen1_ {
+            get {
+                object obj = ResourceManager.GetObject("ShimScreen1_", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap ShimScreen2 {
+            get {
+                object obj = ResourceManager.GetObject("ShimScreen2", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap ShimScreen3 {
+            get {
+                object obj = ResourceManager.GetObject("ShimScreen3", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap ShimScreen4 {
+            get {
+                object obj = ResourceManager.GetObject("ShimScreen4", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap module_desktopwebapp_64 {
+            get {
+                object obj = ResourceManager.GetObject("module_desktopwebapp_64", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap Computer {
+            get {
+                object obj = ResourceManager.GetObject("Computer", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }

@@ -497,6 +497,9 @@ namespace BriveTor.LanroNia.Scripting
                 case ShowWindowOptions.Normal:
                     return ShowWindowFlags.ShowNormal;
 
+                case ShowWindowOptions.Maximized:
+                    return ShowWindowFlags.SW_SHOWMAXIMIZED;
+
                 default:
                     throw new ApplicationException("Unknown ShowWindowOptions value");
             }

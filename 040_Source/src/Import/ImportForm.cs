@@ -185,7 +185,7 @@ namespace BriveTor.ASM.Import
                                     .Concat(TableInstallCapture.Rows.OfType<DataRow>());
             var selectedRows = allRows.Where(r => r.RowState != DataRowState.Deleted &&
                                                 r.Field<bool>(selectedToken)).ToArray();
-            var completedRows = selectedRows.Any(r => r.Field<ProcessingFile>(processingfileToken).Status == TaskStatus.OK);
+            var completedRows = selectedRows.Any(r => r.Field<ProcessingFile>(processingfileToken).Status == TaskStatus.COMPLETE);
 
             if (completedRows)
             {

@@ -2396,5 +2396,356 @@ namespace BriveTor.ASM.Properties {
                 return ResourceManager.GetString("ImportApplicationList_Initialise_The_data_format_is_not_compatible_for_the_import_", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Direct Import ({0}/{1}).
+        /// </summary>
+        internal static string Direct_Import___0 {
+            get {
+                return ResourceManager.GetString("Direct_Import___0", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Install Capture ({0}/{1}).
+        /// </summary>
+        internal static string Install_Capture___0 {
+            get {
+                return ResourceManager.GetString("Install_Capture___0", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Found: .
+        /// </summary>
+        internal static string Found {
+            get {
+                return ResourceManager.GetString("Found", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Enable Self Provisioning with a Production Manager license. Contact BriveTor or your service provider.
+        /// </summary>
+        internal static string ImportFormRevamp_ImportFormRevamp_Load_Enable_Self_Provisioning_with_a_Production_Manager_license__Contact_BriveTor_or_your_service_provider {
+            get {
+                return ResourceManager.GetString("ImportFormRevamp_ImportFormRevamp_Load_Enable_Self_Provisioning_with_a_Production_Manager_license__Contact_BriveTor_or_your_service_provider", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Self Provisioning allows for application capture by expert users, independent of the LanroNia software.
+        /// </summary>
+        internal static string ImportFormRevamp_ImportFormRevamp_Load_Self_Provisioning_allows_for_application_capture_by_expert_users__independent_of_the_LanroNia_software {
+            get {
+                return ResourceManager.GetString("ImportFormRevamp_ImportFormRevamp_Load_Self_Provisioning_allows_for_application_capture_by_expert_users__independent_of_the_LanroNia_software", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Loading failed.
+        /// </summary>
+        internal static string ImportFormTaksLoadingFailed {
+            get {
+                return ResourceManager.GetString("ImportFormTaksLoadingFailed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Loading cancelled.
+        /// </summary>
+        internal static string ImportFormTaskLoadingCancelled {
+            get {
+                return ResourceManager.GetString("ImportFormTaskLoadingCancelled", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Loading Completed Successfully.
+        /// </summary>
+        internal static string Loading_Completed_Successfully {
+            get {
+                return ResourceManager.GetString("Loading_Completed_Successfully", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No applications were successfully imported..
+        /// </summary>
+        internal static string ImportForm_Analyse_No_applications_were_successfully_imported_ {
+            get {
+                return ResourceManager.GetString("ImportForm_Analyse_No_applications_were_successfully_imported_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Warning.
+        /// </summary>
+        internal static string ImportForm_Analyse_Warning {
+            get {
+                return ResourceManager.GetString("ImportForm_Analyse_Warning", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Before you can use Install Capture to import an application, you need to set up a virtual machine configuration..
+        /// </summary>
+        internal static string ImportForm_BtnWizardImportClick_Before_you_can_use_Install_Capture_to_import_an_application__you_need_to_set_up_a_virtual_machine_configuration_ {
+            get {
+                return ResourceManager.GetString("ImportForm_BtnWizardImportClick_Before_you_can_use_Install_Capture_to_import_an_application__you_need_to_set_up_a_virtual_machine_configuration_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Missing.
+        /// </summary>
+        internal static string ImportForm_BtnWizardImportClick_Missing {
+            get {
+                return ResourceManager.GetString("ImportForm_BtnWizardImportClick_Missing", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Drag event failed.
+        /// </summary>
+        internal static string ImportForm_LoadCurrentImportGrid_Drag_event_failed {
+            get {
+                return ResourceManager.GetString("ImportForm_LoadCurrentImportGrid_Drag_event_failed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Restore Data.
+        /// </summary>
+        internal static string ImportForm_ReadRestartDetails_Restore_Data {
+            get {
+                return ResourceManager.GetString("ImportForm_ReadRestartDetails_Restore_Data", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The data file is in incorrect format..
+        /// </summary>
+        internal static string ImportForm_ReadRestartDetails_The_data_file_is_in_incorrect_format_ {
+            get {
+                return ResourceManager.GetString("ImportForm_ReadRestartDetails_The_data_file_is_in_incorrect_format_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Configure.
+        /// </summary>
+        internal static string ImportForm_StartImport_Configure {
+            get {
+                return ResourceManager.GetString("ImportForm_StartImport_Configure", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Failed to start the import.
+        /// </summary>
+        internal static string ImportForm_StartImport_Failed_to_start_the_import {
+            get {
+                return ResourceManager.GetString("ImportForm_StartImport_Failed_to_start_the_import", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Failed to start the import due to error:.
+        /// </summary>
+        internal static string ImportForm_StartImport_Failed_to_start_the_import_due_to_error_ {
+            get {
+                return ResourceManager.GetString("ImportForm_StartImport_Failed_to_start_the_import_due_to_error_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No VM configuration was selected.
+        /// </summary>
+        internal static string ImportForm_StartImport_No_VM_configuration_was_selected {
+            get {
+                return ResourceManager.GetString("ImportForm_StartImport_No_VM_configuration_was_selected", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The selected VM configuration was not usable.
+        /// </summary>
+        internal static string ImportForm_StartImport_The_selected_VM_configuration_was_not_usable {
+            get {
+                return ResourceManager.GetString("ImportForm_StartImport_The_selected_VM_configuration_was_not_usable", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Test.
+        /// </summary>
+        internal static string ImportForm_StartImport_Test {
+            get {
+                return ResourceManager.GetString("ImportForm_StartImport_Test", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to write to log file location.
+        /// </summary>
+        internal static string ImportForm_StartImport_Unable_to_write_to_log_file_location {
+            get {
+                return ResourceManager.GetString("ImportForm_StartImport_Unable_to_write_to_log_file_location", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Unable to write to temp file location.
+        /// </summary>
+        internal static string ImportForm_StartImport_Unable_to_write_to_temp_file_location {
+            get {
+                return ResourceManager.GetString("ImportForm_StartImport_Unable_to_write_to_temp_file_location", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error.
+        /// </summary>
+        internal static string ImportForm_btnFindMSIWrappers_Click_Error {
+            get {
+                return ResourceManager.GetString("ImportForm_btnFindMSIWrappers_Click_Error", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to None Selected.
+        /// </summary>
+        internal static string ImportForm_btnFindMSIWrappers_Click_None_Selected {
+            get {
+                return ResourceManager.GetString("ImportForm_btnFindMSIWrappers_Click_None_Selected", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Log.
+        /// </summary>
+        internal static string ImportForm_gridInstallCapture_InitializeLayout_Log {
+            get {
+                return ResourceManager.GetString("ImportForm_gridInstallCapture_InitializeLayout_Log", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Hide progress panel.
+        /// </summary>
+        internal static string ImportForm_progressPanelText_Hide_progress_panel {
+            get {
+                return ResourceManager.GetString("ImportForm_progressPanelText_Hide_progress_panel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Show progress panel.
+        /// </summary>
+        internal static string ImportForm_progressPanelText_Show_progress_panel {
+            get {
+                return ResourceManager.GetString("ImportForm_progressPanelText_Show_progress_panel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Search Error.
+        /// </summary>
+        internal static string Search_Error {
+            get {
+                return ResourceManager.GetString("Search_Error", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Directory Path is not valid, please re-enter or browse to directory.
+        /// </summary>
+        internal static string SearchForApplicationsDialog_btnSearch_Click_Directory_Path_is_not_valid__please_re_enter_or_browse_to_directory {
+            get {
+                return ResourceManager.GetString("SearchForApplicationsDialog_btnSearch_Click_Directory_Path_is_not_valid__please_re_enter_or_browse_to_directory", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Starting search...........
+        /// </summary>
+        internal static string SearchForApplicationsDialog_btnSearch_Click_Starting_search__________ {
+            get {
+                return ResourceManager.GetString("SearchForApplicationsDialog_btnSearch_Click_Starting_search__________", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Searching Completed ....
+        /// </summary>
+        internal static string SearchForApplicationsDialog_bwtFindFiles_RunWorkerCompleted_Searching_Completed____ {
+            get {
+                return ResourceManager.GetString("SearchForApplicationsDialog_bwtFindFiles_RunWorkerCompleted_Searching_Completed____", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Selected for Import.
+        /// </summary>
+        internal static string Selected_for_Import {
+            get {
+                return ResourceManager.GetString("Selected_for_Import", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Overwrite status?.
+        /// </summary>
+        internal static string SelfProvisioning_btnPublish_Click_Overwrite_status_ {
+            get {
+                return ResourceManager.GetString("SelfProvisioning_btnPublish_Click_Overwrite_status_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Publishing will overwrite the existing status of the appcapture. Are you sure you want to do this?.
+        /// </summary>
+        internal static string SelfProvisioning_btnPublish_Click_Publishing_will_overwrite_the_existing_status_of_the_appcapture__Are_you_sure_you_want_to_do_this_ {
+            get {
+                return ResourceManager.GetString("SelfProvisioning_btnPublish_Click_Publishing_will_overwrite_the_existing_status_of_the_appcapture__Are_you_sure_you_want_to_do_this_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Updating status.
+        /// </summary>
+        internal static string Updating_status {
+            get {
+                return ResourceManager.GetString("Updating_status", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Effort.
+        /// </summary>
+        internal static string pws_Effort {
+            get {
+                return ResourceManager.GetString("pws_Effort", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Organisation.
+        /// </summary>
+        internal static string pws_Organisation {
+            get {
+                return ResourceManager.GetString("pws_Organisation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Overview.
+        /// </summary>
+        internal static string pws_Overview {
+            get {
+                return ResourceManager.GetString("pws_Overview", resourceCulture);
+            }
+        }
     }
 }

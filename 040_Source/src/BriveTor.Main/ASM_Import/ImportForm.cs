@@ -469,19 +469,19 @@ namespace BriveTor.ASM.Import
 
       switch (status.Status)
       {
-        case TaskStatus.Cancelled:
+        case TaskStatus.CANCELLED:
           CancelledFileGui(file);
           break;
 
-        case TaskStatus.Succeeded:
+        case TaskStatus.COMPLETE:
           SuccessfulFileGui(file,false);
           break;
 
-        case TaskStatus.Failed:
+        case TaskStatus.FAILED:
           FailedFileGui(file);
           break;
 
-        case TaskStatus.RequireInput:
+        case TaskStatus.NEED_INPUT:
           var rowIndexInstallCapture = IsFileInTable(file, "InstallCapture");
           if (rowIndexInstallCapture != -1)
           {
@@ -489,12 +489,12 @@ namespace BriveTor.ASM.Import
           }
           break;
 
-        case TaskStatus.Running:
+        case TaskStatus.RUNNING:
           RunningFileGui(file);
           break;
       }
 
-      if (status.HasWarnings && status.Status != TaskStatus.Failed)
+      if (status.HasWarnings && status.Status != TaskStatus.FAILED)
       {
         file.StatusImage = Images.warning;
         file.ProgressInfo.ColourMode = ProgressColourModes.Warning;
@@ -709,7 +709,7 @@ namespace BriveTor.ASM.Import
       file.ProgressInfo.PartBeingDone = false;
       file.ProgressInfo.PartStatus = Resources.ImportFormTaskLoadingCancelled;
       
-      file.Status = TaskStatus.Failed;
+      file.Status = TaskStatus.FAILED;
       file.RaiseOnTasksProcessed();
     }
 
@@ -746,7 +746,7 @@ namespace BriveTor.ASM.Import
       file.ProgressInfo.StatusMode = ProgressStatusModes.Complete;
       file.ProgressInfo.PartsDone = file.Tasks.GetTasksProcessedCount();
       file.ProgressInfo.PartBeingDone = false;
-      file.Status = TaskStatus.Succeeded;
+      file.Status = TaskStatus.COMPLETE;
     }
 
     private void FailedFileGui(ProcessingFile file)
@@ -757,7 +757,7 @@ namespace BriveTor.ASM.Import
       file.ProgressInfo.PartsDone = file.Tasks.GetTasksProcessedCount();
       file.ProgressInfo.PartBeingDone = false;
       file.StatusImage = Images.extraction_failed_16x16_32;
-      file.Status = TaskStatus.Failed;
+      file.Status = TaskStatus.FAILED;
       // Set the batch status.
        file.RaiseOnTasksProcessed();
     }

@@ -298,7 +298,7 @@ namespace BriveTor.ASM.Import
 		/// <summary>
 		///     Initialize the import form
 		/// </summary>
-		public ImportForm() : base(HelpMapping.Import_Applications)
+		public ImportForm() : base(HelpMapping.ImportForm)
 		{
 			TasksCount = 0;
 			InitializeComponent();
@@ -435,7 +435,7 @@ namespace BriveTor.ASM.Import
 			if (((LinkLabel)sender).Text.ToUpper() == "BROWSE")
 				btnBrowse_Click(null, null);
 			if (((LinkLabel)sender).Text.ToUpper() == "IMPORTING APPLICATIONS")
-				this.ASMParent.RequestHelp(HelpMapping.Importing_Applications);
+				this.ASMParent.RequestHelp(HelpMapping.ImportingApplications);
 		}
 
 		/// <summary>

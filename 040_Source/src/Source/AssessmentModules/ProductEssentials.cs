@@ -72,7 +72,7 @@ namespace BriveTor.ASM.Feature_Maps
             UserProfile.Instance.SessionData.CurrentReportIdentifier = module.Identifier;
             UserProfile.Instance.SessionData.CurrentModule = module;
             ReportContextMenu menu = new ReportContextMenu();
-            menu.ShowAssessment(new CoreReportData(ReportType.RuleBaseSummary, module.Identifier), OpenOperation.OPEN);
+            menu.ShowAssessment(new CoreReportData(ReportType.OverviewSummary, module.Identifier), OpenOperation.OPEN);
             FindForm().Close();
         }
 

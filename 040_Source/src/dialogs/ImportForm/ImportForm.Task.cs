@@ -74,13 +74,13 @@ namespace BriveTor.ASM.Import
 
             switch (status)
             {
-                case TaskStatus.notstarted:
+                case TaskStatus.NONE:
                     retStatus = STATUS.STATUS_NOTSTARTED;
                     break;
-                case TaskStatus.completed:
-                    retStatus = war ? STATUS.STATUS_COMPLETE_WITHWARNINGS : STATUS.STATUS_COMPLETE;
+                case TaskStatus.COMPLETE:
+                    retStatus = war ? STATUS.STATUS_WARNING : STATUS.STATUS_SUCCESS;
                     break;
-                case TaskStatus.failed:
+                case TaskStatus.FAILED:
                     retStatus = STATUS.STATUS_FAILURE;
                     break;
             }
@@ -528,7 +528,7 @@ namespace BriveTor.ASM.Import
                 //  1. The file was selected for manual analysis AND was successfully processed
                 //  2. The file was auto selected, regardless of success/failure
                 if (!string.IsNullOrEmpty(file.FileFullName) && 
-                    ((file.Result != null && file.Result.Succeeded) || auto_analyse && !string.IsNullOrEmpty(file.FileFullName) && file.Status == TaskStatus.completed))
+                    ((file.Result != null && file.Result.Succeeded) || auto_analyse && !string.IsNullOrEmpty(file.FileFullName) && file.Status == TaskStatus.COMPLETE))
                 {
                     xnl = navtaskresults.Select(string.Format("//File[@target=\"{0}\"]/ASMMsiLoaderTask", file.FileFullName));
                     if (xnl.MoveNext())
@@ -687,7 +687,7 @@ namespace BriveTor.ASM.Import
             //Search back from the end of the tasks list to find a task gui..
             foreach (FileTask tsk in file.Tasks)
             {
-                if (tsk.Status != TaskStatus.notstarted)
+                if (tsk.Status != TaskStatus.NONE)
                     lastvisibletask = tsk;
             }
             

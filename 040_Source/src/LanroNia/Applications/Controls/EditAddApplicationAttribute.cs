@@ -231,7 +231,7 @@ namespace BriveTor.ASM.Applications.Controls
             {
                 switch (selected.Datatype)
                 {
-                    case AttributeDataType.Integer:
+                    case AttributeDataType.FLOAT:
                         NumericUpDown upDown = new NumericUpDown();
                         upDown.Maximum = System.Int32.MaxValue;
                         upDown.Minimum = System.Int32.MinValue;
@@ -241,21 +241,21 @@ namespace BriveTor.ASM.Applications.Controls
                             upDown.Value = Convert.ToDecimal(editValue.FloatValue.GetValueOrDefault());
                         PositionControlInTable(upDown);
                         break;
-                    case AttributeDataType.String:
+                    case AttributeDataType.STRING:
                         TextBox tb = new TextBox();
                         tb.LostFocus += tb_LostFocus;
                         ReintroduceNewControl(tb);
                         if (FormMode == Mode.Edit) tb.Text = editValue.TextValue;
                         PositionControlInTable(tb);
                         break;
-                    case AttributeDataType.Date:
+                    case AttributeDataType.DATE:
                         DateTimePicker picker = new DateTimePicker();
                         picker.ValueChanged += picker_ValueChanged;
                         ReintroduceNewControl(picker);
                         if (FormMode == Mode.Edit) picker.Value = editValue.DateValue;
                         PositionControlInTable(picker);
                         break;
-                    case AttributeDataType.Boolean:
+                    case AttributeDataType.BOOLEAN:
                         CheckBox cb = new CheckBox();
                         cb.CheckStateChanged += cb_CheckStateChanged;
                         ReintroduceNewControl(cb);

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using BriveTor.ASM.Common.Extensions;
 using BriveTor.ASM.Common.Interfaces;
 using BriveTor.ASM.Common.WebServices;
 using BriveTor.ASM.Facades;
@@ -187,6 +189,31 @@ namespace BriveTor.ASM.Profiles
             set { WritePreference("ImportIceParameters", value); }
         }
 
+        /// <summary>
+        /// The keys of the ICE settings above, as the import reads them with GetUserSetting
+        /// </summary>
+        public const string CFGKEY_IMPORT_ICE_ENABLED = PreferencePrefix + "ImportIceEnabled";
+        public const string CFGKEY_IMPORT_ICE_CUB = PreferencePrefix + "ImportIceCub";
+        public const string CFGKEY_IMPORT_ICE_EXE = PreferencePrefix + "ImportIceEngine";
+        public const string CFGKEY_IMPORT_ICE_PARAMS = PreferencePrefix + "ImportIceParameters";
+
+        /// <summary>
+        /// The file the import's list was last saved to (the restore offers it again)
+        /// </summary>
+        public string ImportBackupLocation
+        {
+            get { return ReadPreference("ImportBackupLocation", string.Empty); }
+            set { WritePreference("ImportBackupLocation", value); }
+        }
+
+        /// <summary>
+        /// The application groups the files added to the import are put in (comma separated ids; none by default)
+        /// </summary>
+        public List<int> ImportGroupIds
+        {
+            get { return ReadPreference("ImportGroupIds", string.Empty).ToListOfInt(); }
+        }
+
         public string[] DirectedSpider_InclusionList
         {
             get { return ReadPreference("DirectedSpider_InclusionList", string.Empty).Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries); }
@@ -324,6 +351,14 @@ namespace BriveTor.ASM.Profiles
         public string FilesTempLocation
         {
             get { return System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "LanroNia")).FullName; }
+        }
+
+        /// <summary>
+        /// The folder the import's tasks write their logs and results to
+        /// </summary>
+        public string FilesLogLocation
+        {
+            get { return System.IO.Directory.CreateDirectory(System.IO.Path.Combine(FilesTempLocation, "Logs")).FullName; }
         }
 
         /// <summary>

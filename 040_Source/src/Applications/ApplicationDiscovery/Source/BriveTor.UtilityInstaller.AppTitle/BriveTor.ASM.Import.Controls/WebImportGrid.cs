@@ -876,16 +876,16 @@ namespace BriveTor.ASM.Import.Controls
 
             switch (status.Status)
             {
-                case TaskManager.TaskStatus.Canceled:
+                case TaskManager.TaskStatus.CANCELLED:
                     file.StatusImage = Images.stop;
                     file.ProgressInfo.ColourMode = ProgressColourModes.Error;
                     file.ProgressInfo.StatusMode = ProgressStatusModes.Complete;
                     file.ProgressInfo.PartsDone = file.Tasks.GetTasksProcessedCount();
                     file.ProgressInfo.PartBeingDone = false;
                     file.ProgressInfo.PartStatus = Resources.ImportFormTaskLoadingCancelled;
-                    file.Status = TaskManager.TaskStatus.FailedOrIssued;
+                    file.Status = TaskManager.TaskStatus.FAILED;
                     break;
-                case TaskManager.TaskStatus.Complete:
+                case TaskManager.TaskStatus.COMPLETE:
                     if (status.HasWarnings)
                     {
                         file.StatusImage = Images.warning;
@@ -900,29 +900,29 @@ namespace BriveTor.ASM.Import.Controls
                     file.ProgressInfo.PartsDone = file.Tasks.GetTasksProcessedCount();
                     file.ProgressInfo.PartBeingDone = false;
                     file.ProgressInfo.PartStatus = Resources.Loading_Completed_Successfully;
-                    file.Status = TaskManager.TaskStatus.Complete;
+                    file.Status = TaskManager.TaskStatus.COMPLETE;
                     break;
-                case TaskManager.TaskStatus.FailedOrIssued:
+                case TaskManager.TaskStatus.FAILED:
                     file.ProgressInfo.ColourMode = ProgressColourModes.Error;
                     file.ProgressInfo.StatusMode = ProgressStatusModes.Complete;
                     file.ProgressInfo.PartStatus = Resources.ImportFormTaksLoadingFailed;
                     file.ProgressInfo.PartsDone = file.Tasks.GetTasksProcessedCount();
                     file.ProgressInfo.PartBeingDone = false;
                     file.StatusImage = Images.extraction_failed_16x16_32;
-                    file.Status = TaskManager.TaskStatus.FailedOrIssued;
+                    file.Status = TaskManager.TaskStatus.FAILED;
                     break;
-                case TaskManager.TaskStatus.InProgress:
+                case TaskManager.TaskStatus.RUNNING:
                     file.StatusImage = Images.importing_16x16_32;
                     file.ProgressInfo.PartBeingDone = true;
                     file.ProgressInfo.PartsDone = file.Tasks.GetTasksProcessedCount();
                     file.ProgressInfo.StatusMode = ProgressStatusModes.Increment;
                     break;
-                case TaskManager.TaskStatus.Scheduled:
+                case TaskManager.TaskStatus.NONE:
                     break;
             }
 
             // This will overwrite a file that was set to Complete.
-            if (status.HasWarnings && status.Status != TaskManager.TaskStatus.FailedOrIssued)
+            if (status.HasWarnings && status.Status != TaskManager.TaskStatus.FAILED)
             {
                 file.StatusImage = Images.warning;
                 file.ProgressInfo.ColourMode = ProgressColourModes.Warning;

@@ -425,11 +425,11 @@ namespace BriveTor.ASM.Import {
                             case "FAILED":
 
                                 FailedFileGui(newFile);
-                                newFile.Status = TaskStatus.Failed;
+                                newFile.Status = TaskStatus.FAILED;
                                 taskStatusId = STATUS.STATUS_FAILURE;
                                 break;
                             case "NONE":
-                                newFile.Status = TaskStatus.None;
+                                newFile.Status = TaskStatus.NONE;
                                 newFile.ProgressInfo.ColourMode = ProgressColourModes.None;
 
                                 break;
@@ -438,24 +438,24 @@ namespace BriveTor.ASM.Import {
                                 if (indexOfFileInICTable != -1) {
                                     RequiringInputGui(indexOfFileInICTable);
                                 }
-                                newFile.Status = TaskStatus.RequiringInput;
+                                newFile.Status = TaskStatus.NEED_INPUT;
                                 break;
                             case "CANCELLED":
                                 CancelledFileGui(newFile);
-                                newFile.Status = TaskStatus.Cancelled;
+                                newFile.Status = TaskStatus.CANCELLED;
                                 break;
                             case "COMPLETE":
                                 bool displayWarningResult = string.CompareOrdinal(application.Warnings, "True") == 0;
                                 SuccessfulFileGui(newFile, displayWarningResult);
-                                newFile.Status = TaskStatus.Succeeded;
-                                taskStatusId = displayWarningResult ? STATUS.STATUS_SUCCESS_WITH_WARNING : STATUS.STATUS_SUCCESS;
+                                newFile.Status = TaskStatus.COMPLETE;
+                                taskStatusId = displayWarningResult ? STATUS.STATUS_WARNING : STATUS.STATUS_SUCCESS;
                                 break;
                             case "RUNNING":
                                 FailedFileGui(newFile);
                                 break;
 
                             default:
-                                newFile.Status = TaskStatus.None;
+                                newFile.Status = TaskStatus.NONE;
                                 break;
                         }
 
