@@ -77,10 +77,14 @@ namespace Infragistics.Win.UltraWinEditors
     {
     }
 
-    public class UltraTextEditor : TextBox
+    public class UltraTextEditor : TextBox, ISupportInitialize
     {
         private Appearance appearance = new Appearance();
         private readonly EditorButtonsCollection buttonsRight = new EditorButtonsCollection();
+
+        public void BeginInit() { }
+
+        public void EndInit() { }
 
         public Appearance Appearance
         {
