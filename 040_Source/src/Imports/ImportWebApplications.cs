@@ -32,6 +32,7 @@ using GALNORIOToolStrip = BriveTor.ASM.Common.Controls.GALNORIOToolStrip;
 using CommonResources = BriveTor.ASM.Common.Properties.Resources;
 using Resources = BriveTor.ASM.Properties.Resources;
 using Settings = BriveTor.ASM.Properties.Settings;
+using Logger = BriveTor.ASM.Common.Logger;
 
 namespace BriveTor.ASM.Import
 {
@@ -53,7 +54,7 @@ namespace BriveTor.ASM.Import
         {
             InitializeComponent();
             
-            this.groupSelectionControl1.PopulateAllGroups(showAll: false, selected: true);
+            this.groupSelectionControl1.PopulateAllGroups(false, true);
             this.currentGrid = this.webImportGrid;
             this.webImportGrid.SelectionChanged += webImportGrid_SelectionChanged;
 
@@ -803,7 +804,7 @@ namespace BriveTor.ASM.Import
 
             path = path.Replace("/", "\\");
             msiToMsiTask.Attributes.Append(docParent.CreateAttribute("WIXPath")).InnerText = Path.GetDirectoryName(path);
-            msiToMsiTask.Attributes.Append(docParent.CreateAttribute("HeatOptions")).InnerText = Settings.Default.HeatCommandSettings;
+            msiToMsiTask.Attributes.Append(docParent.CreateAttribute("HeatOptions")).InnerText = Properties.Settings.Default.HeatCommandSettings;
 
             XmlNode fileCommands = msiToMsiTask.SelectSingleNode("FileCommands");
 

@@ -21,5 +21,15 @@ namespace BriveTor.ASM.Common
         public FileSystemInfo File { get; private set; }
 
         public string ExecutionProfile { get; private set; }
+
+        /// <summary>
+        /// The group the file is to be imported into, if one was named
+        /// </summary>
+        public string GroupName { get; set; }
+
+        /// <summary>
+        /// A pattern on the file's path whose groups Product, Manufacturer and Version name the product, if one was given
+        /// </summary>
+        public string ProductPathMappingRegex { get; set; }
     }
 }

@@ -25,6 +25,7 @@ using TaskManager.Tasks;
 using static TaskManager.Tasks.ASMFileSystemToMSITask.Config;
 
 using Resources = BriveTor.ASM.Properties.Resources;
+using Logger = BriveTor.ASM.Common.Logger;
 
 #endregion
 

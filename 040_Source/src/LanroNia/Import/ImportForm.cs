@@ -144,9 +144,83 @@ namespace BriveTor.ASM.Import
                 return true;
 
             var taskStatus = task.Status;
-            return taskStatus == StatusEnum.Abandoned
-                || taskStatus == StatusEnum.Error
-                || taskStatus == StatusEnum.Success;
+            return taskStatus == StatusEnum.CANCELLED
+                || taskStatus == StatusEnum.FAILED
+                || taskStatus == StatusEnum.COMPLETED;
+        }
+
+        private static ProcessingTask LookupProcessingTask(IEnumerable<ProcessingTask> tasks, int taskId)
+        {
+            return tasks.FirstOrDefault(t => t != null && t.Id == taskId);
+        }
+
+        /// <summary>
+        /// The file of the import grids with the given path (null when none has it)
+        /// </summary>
+        private ProcessingFile LookupProcessingFile(string fileFullName)
+        {
+            return GridProcessingFiles().FirstOrDefault(f => string.Equals(f.FileFullName, fileFullName, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// The file of the import grids that the application with the given GUID was loaded from (null when none was)
+        /// </summary>
+        private ProcessingFile LookupProcessingFileByGUID(string guidIdentifier)
+        {
+            return GridProcessingFiles().FirstOrDefault(f => f.GuidIdentifier == guidIdentifier);
+        }
+
+        private List<ProcessingFile> GridProcessingFiles()
+        {
+            return TableDirect.Rows.Cast<System.Data.DataRow>().Concat(TableInstallCapture.Rows.Cast<System.Data.DataRow>())
+                .Select(r => r[processingfileToken] as ProcessingFile).Where(f => f != null).ToList();
+        }
+
+        /// <summary>
+        /// Shows on the file what the server task running for it is doing
+        /// </summary>
+        private void UpdateRunningTaskStatus(ProcessingTask task, ProcessingFile file)
+        {
+            if (task == null || task.Status != StatusEnum.RUNNING)
+                return;
+
+            file.ProgressInfo.PartStatus = string.IsNullOrEmpty(task.CurrentAction) ? task.Description : task.CurrentAction;
+            RunningFileGui(file);
+        }
+
+        /// <summary>
+        /// Shows the file as loaded once every server task of it has completed
+        /// </summary>
+        private void UpdateCompletedTaskStatus(ProcessingTask[] tasks, ProcessingFile file)
+        {
+            if (tasks.Any(t => t == null || t.Status != StatusEnum.COMPLETED))
+                return;
+
+            if (file.ProgressInfo.ColourMode != ProgressColourModes.Warning)
+            {
+                file.StatusImage = Images.check2;
+                file.ProgressInfo.ColourMode = ProgressColourModes.Success;
+            }
+            file.ProgressInfo.PartStatus = Resources.Loading_Completed_Successfully;
+            file.ProgressInfo.StatusMode = ProgressStatusModes.Complete;
+            file.ProgressInfo.PartBeingDone = false;
+        }
+
+        /// <summary>
+        /// Shows the file as failed when a server task of it has failed or was cancelled, and logs the server's result
+        /// </summary>
+        private void UpdateFailedTaskStatus(ProcessingTask[] tasks, ProcessingFile file)
+        {
+            var failedTask = tasks.FirstOrDefault(t => t != null && (t.Status == StatusEnum.FAILED || t.Status == StatusEnum.CANCELLED));
+            if (failedTask == null)
+                return;
+
+            AppendProcessingFileLog(file, string.Format("{0}{1}: {2}{0}", Environment.NewLine, failedTask.Description, failedTask.Result));
+            file.StatusImage = Images.extraction_failed_16x16_32;
+            file.ProgressInfo.ColourMode = ProgressColourModes.Error;
+            file.ProgressInfo.StatusMode = ProgressStatusModes.Complete;
+            file.ProgressInfo.PartStatus = Resources.ImportFormTaksLoadingFailed;
+            file.ProgressInfo.PartBeingDone = false;
         }
 
         private void serverTaskpoller_ProgressChanged(object sender, ProgressChangedEventArgs e)
@@ -206,7 +280,7 @@ namespace BriveTor.ASM.Import
                     {
                         foreach (var filePath in filePaths)
                         {
-                            var importList = new ImportApplicationList(BriveTor.ASM.Import.Forms.ImportApplicationList.IMPORT_TYPE.PACKAGE);
+                            var importList = new ImportApplicationList(ImportApplicationList.IMPORT_TYPE.PACKAGE);
                             importList.Initialise(filePath);
                             if (importList.Status != ImportApplicationList.IMPORT_LIST_STATUS.SUCCESS) { break; }
                             LoadImportGridsWithImportList();
@@ -266,9 +340,9 @@ namespace BriveTor.ASM.Import
         {
             BackgroundWorker worker = new BackgroundWorker() { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
 
-            worker.ProgressChanged += (o, e) => { progressPopup.SafeInvoke(() => { progressPopup.Progress = (ImportProgress)e.UserState; }); };
+            worker.ProgressChanged += (o, e) => { UIHelper.SafeInvoke(progressPopup, () => { progressPopup.Progress = (ImportProgress)e.UserState; }); };
 
-            worker.RunWorkerCompleted += (o, e) => { progressPopup.SafeInvoke(progressPopup.Close); };
+            worker.RunWorkerCompleted += (o, e) => { UIHelper.SafeInvoke(progressPopup, progressPopup.Close); };
 
             worker.DoWork += (o, e) =>
             {
@@ -280,7 +354,7 @@ namespace BriveTor.ASM.Import
                     timeOfPrevFirst100 = DateTime.Now;
                 }
 
-                this.SafeInvoke(() =>
+                UIHelper.SafeInvoke(this, () =>
                 {
                     gridInstallCapture.SuspendLayout();
                     gridDirectImport.SuspendLayout();
@@ -292,7 +366,7 @@ namespace BriveTor.ASM.Import
                     if (IsFileAdded(totalFiles[i].File.FullName)) { continue; }
 
                     int j = i;
-                    this.SafeInvoke(() => { AddFileRow(totalFiles[j].File.Name, totalFiles[j].File.FullName, UserProfile.Instance.ImportGroupIds, totalFiles[j].ExecutionProfile, true, null, false); });
+                    UIHelper.SafeInvoke(this, () => { AddFileRow(totalFiles[j].File.Name, totalFiles[j].File.FullName, UserProfile.Instance.ImportGroupIds, totalFiles[j].ExecutionProfile, true, null, false); });
 
                     if (timeOfPrevFirst100.HasValue && (i % 100) == 0)
                     {
@@ -322,7 +396,7 @@ namespace BriveTor.ASM.Import
                     }
                 }
                 
-                this.SafeInvoke(() => { UpdateGrids(); });
+                UIHelper.SafeInvoke(this, () => { UpdateGrids(); });
             };
 
             return worker;
@@ -331,7 +405,7 @@ namespace BriveTor.ASM.Import
         private BackgroundWorker CreateFoldersBackgroundWorker(List<FileInfoEx> totalFiles, IEnumerable<string> folders, ImportProgressDialog progressPopup, FolderImportDialog folderPopup)
         {
             BackgroundWorker folderWorker = new BackgroundWorker() { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
-            folderWorker.ProgressChanged += (o, e) => { progressPopup.SafeInvoke(() => { folderPopup.Progress = (BrowseProgress)e.UserState; }); };
+            folderWorker.ProgressChanged += (o, e) => { UIHelper.SafeInvoke(progressPopup, () => { folderPopup.Progress = (BrowseProgress)e.UserState; }); };
 
             FileTraverser traverser = new FileTraverser(folders);
 
@@ -341,7 +415,7 @@ namespace BriveTor.ASM.Import
                 travArgs.Cancel = folderWorker.CancellationPending;
             };
 
-            traverser.OnErrorOccured += (o, e) => folderPopup.SafeInvoke(() => { folderPopup.AddLogEntries(new List<ErrorEntry>() { e }); });
+            traverser.OnErrorOccured += (o, e) => UIHelper.SafeInvoke(folderPopup, () => { folderPopup.AddLogEntries(new List<ErrorEntry>() { e }); });
 
             folderWorker.DoWork += (o, e) =>
             {

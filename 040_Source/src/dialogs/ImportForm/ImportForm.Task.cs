@@ -18,6 +18,7 @@ using BriveTor.ASM.Controls;
 using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Analysis;
 using BriveTor.ASM.Facades;
+using Logger = BriveTor.ASM.Common.Logger;
 namespace BriveTor.ASM.Import
 {
     partial class ImportForm
@@ -459,7 +460,7 @@ namespace BriveTor.ASM.Import
 
             Action gotohelp = () =>
             {
-                ASMParent.RequestHelp(HelpContext);
+                ASMParent.RequestHelp(HelpMapping);
             };
 
             // If there are VM imports AND we haven't set up any VMs, show the error.

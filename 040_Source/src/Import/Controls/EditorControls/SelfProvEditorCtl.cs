@@ -73,8 +73,8 @@ namespace BriveTor.ASM.Import.Controls.EditorControls
             RefreshRenderControl();
         }
 
-        private string _useAutoClickRepName = Settings.Default.UseAutoClickReplaceableName;
-        private string _useAutoClickRepValue = Settings.Default.UseAutoClickReplaceableValue;
+        private string _useAutoClickRepName = Properties.Settings.Default.UseAutoClickReplaceableName;
+        private string _useAutoClickRepValue = Properties.Settings.Default.UseAutoClickReplaceableValue;
         private SelfProvisioning _importFormInstance;
         private bool isRefreshing;
         private InstallCaptureChild installCaptureChild;
