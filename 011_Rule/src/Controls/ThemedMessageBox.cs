@@ -11,9 +11,9 @@ namespace BriveTor.ASM.Common.Controls
     public class ThemedMessageBox : Form
     {
         private readonly Label _heading = new Label();
-        private readonly Label _message = new Label();
+        public readonly RichTextBox txtMessage = new RichTextBox { ReadOnly = true, BorderStyle = BorderStyle.None, TabStop = false };
         private readonly Button _ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Size = new Size(75, 23) };
-        private readonly Button _cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Size = new Size(75, 23), Visible = false };
+        public readonly Button btnCancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Size = new Size(75, 23), Visible = false };
         private readonly Button _extra = new Button { DialogResult = DialogResult.Yes, Size = new Size(75, 23), Visible = false };
         private bool _extraShown;
         private bool _cancelShown;
@@ -54,12 +54,13 @@ namespace BriveTor.ASM.Common.Controls
             _heading.Size = new Size(396, 22);
             _heading.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 
-            _message.Text = message;
-            _message.Font = BriveTorFonts.Text;
-            _message.ForeColor = BriveTorColours.TextDark;
-            _message.Location = new Point(12, 40);
-            _message.Size = new Size(396, 88);
-            _message.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            txtMessage.Text = message;
+            txtMessage.Font = BriveTorFonts.Text;
+            txtMessage.ForeColor = BriveTorColours.TextDark;
+            txtMessage.BackColor = BackColor;
+            txtMessage.Location = new Point(12, 40);
+            txtMessage.Size = new Size(396, 88);
+            txtMessage.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 
             if (buttons == MessageBoxButtons.YesNo || buttons == MessageBoxButtons.YesNoCancel)
             {
@@ -70,15 +71,15 @@ namespace BriveTor.ASM.Common.Controls
             }
             _cancelShown = buttons == MessageBoxButtons.OKCancel || buttons == MessageBoxButtons.YesNoCancel;
             _extra.Visible = _extraShown;
-            _cancel.Visible = _cancelShown;
+            btnCancel.Visible = _cancelShown;
 
             _dontShowAgain.Location = new Point(12, 140);
             _dontShowAgain.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
-            foreach (Button button in new[] { _extra, _ok, _cancel })
+            foreach (Button button in new[] { _extra, _ok, btnCancel })
                 button.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            Controls.AddRange(new Control[] { _heading, _message, _dontShowAgain, _extra, _ok, _cancel });
+            Controls.AddRange(new Control[] { _heading, txtMessage, _dontShowAgain, _extra, _ok, btnCancel });
             AcceptButton = _extraShown ? _extra : _ok;
-            CancelButton = _cancelShown ? _cancel : _ok;
+            CancelButton = _cancelShown ? btnCancel : _ok;
             LayoutButtons();
         }
 
@@ -87,10 +88,10 @@ namespace BriveTor.ASM.Common.Controls
         /// </summary>
         public bool HideMessageContent
         {
-            get { return !_message.Visible; }
+            get { return !txtMessage.Visible; }
             set
             {
-                _message.Visible = !value;
+                txtMessage.Visible = !value;
                 ClientSize = new Size(ClientSize.Width, value ? 82 : 170);
             }
         }
@@ -133,7 +134,7 @@ namespace BriveTor.ASM.Common.Controls
 
         public void SetCancelButtonText(string text)
         {
-            SetButtonText(_cancel, text);
+            SetButtonText(btnCancel, text);
         }
 
         public void SetExtraButtonText(string text)
@@ -154,9 +155,9 @@ namespace BriveTor.ASM.Common.Controls
         private void LayoutButtons()
         {
             int right = ClientSize.Width - 12;
-            foreach (Button button in new[] { _cancel, _ok, _extra })
+            foreach (Button button in new[] { btnCancel, _ok, _extra })
             {
-                if ((button == _extra && !_extraShown) || (button == _cancel && !_cancelShown))
+                if ((button == _extra && !_extraShown) || (button == btnCancel && !_cancelShown))
                     continue;
                 button.Location = new Point(right - button.Width, ClientSize.Height - 34);
                 right -= button.Width + 6;

@@ -144,9 +144,9 @@ namespace BriveTor.ASM.Import
                 return true;
 
             var taskStatus = task.Status;
-            return taskStatus == StatusEnum.Abandoned
-                || taskStatus == StatusEnum.Error
-                || taskStatus == StatusEnum.Success;
+            return taskStatus == StatusEnum.CANCELLED
+                || taskStatus == StatusEnum.FAILED
+                || taskStatus == StatusEnum.COMPLETED;
         }
 
         private void serverTaskpoller_ProgressChanged(object sender, ProgressChangedEventArgs e)

@@ -735,7 +735,7 @@ namespace BriveTor.ASM.Import.Controls
 
         private void btnLoadPublished_Click(object sender, EventArgs e)
         {            
-            SearchForApplicationsDialog search = new BriveTor.ASM.Common.Controls.SearchForApplicationsDialog();
+            SearchForApplicationsDialog search = new SearchForApplicationsDialog();
 
             search.cbFilname.SelectedIndex = -1;
             search.cbFilname.Text = "appcapture.desc";
@@ -860,7 +860,7 @@ namespace BriveTor.ASM.Import.Controls
 
         private void tspLoadResults_Click(object sender, EventArgs e)
         {
-            SearchForApplicationsDialog search = new BriveTor.ASM.Common.Controls.SearchForApplicationsDialog();
+            SearchForApplicationsDialog search = new SearchForApplicationsDialog();
 
             search.cbFilname.SelectedIndex = -1;
             search.cbFilname.Text = "*appcapture.result";

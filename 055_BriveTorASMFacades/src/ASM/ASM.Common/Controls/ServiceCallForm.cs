@@ -68,13 +68,13 @@ namespace BriveTor.ASM.Common.Controls
         }
 
         /// <summary>
-        /// Runs <paramref name="worker"/> while the dialog shows, and closes the dialog when it completes
-        /// (or is cancelled).
+        /// Runs <paramref name="worker"/> (with <paramref name="argument"/>) while the dialog shows, and
+        /// closes the dialog when it completes (or is cancelled).
         /// </summary>
-        public DialogResult ShowDialog(IWin32Window owner, BackgroundWorker worker)
+        public DialogResult ShowDialog(IWin32Window owner, BackgroundWorker worker, object argument = null)
         {
             worker.RunWorkerCompleted += delegate { CloseFinished(); };
-            Shown += delegate { worker.RunWorkerAsync(); };
+            Shown += delegate { worker.RunWorkerAsync(argument); };
             return owner == null ? ShowDialog() : ShowDialog(owner);
         }
 

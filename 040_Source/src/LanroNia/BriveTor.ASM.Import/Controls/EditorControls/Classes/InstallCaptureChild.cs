@@ -11,7 +11,7 @@ namespace BriveTor.ASM.Import.Controls.EditorControls.EditorClasses
     /// </summary>
     class InstallCaptureChild : INotifyPropertyChanged
     {
-        private ProcessingFile file;
+        private IProcessingFile file;
         private List<VMExecutionProfile> profiles;
         private bool automatic;
         private bool loadInputFile;
@@ -24,7 +24,7 @@ namespace BriveTor.ASM.Import.Controls.EditorControls.EditorClasses
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public InstallCaptureChild(ProcessingFile file, List<VMExecutionProfile> profiles)
+        public InstallCaptureChild(IProcessingFile file, List<VMExecutionProfile> profiles)
         {
             this.file = file;
             this.profiles = new List<VMExecutionProfile>(profiles);
@@ -32,7 +32,7 @@ namespace BriveTor.ASM.Import.Controls.EditorControls.EditorClasses
             this.loadInputFile = file.SetOutputFileToInputFile;
         }
 
-        public ProcessingFile ProcessingFile
+        public IProcessingFile ProcessingFile
         {
             get { return this.file; }
         }

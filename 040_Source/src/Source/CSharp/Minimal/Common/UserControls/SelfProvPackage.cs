@@ -110,11 +110,11 @@ namespace BriveTor.ASM.Import.Controls
                     return StatusEnum.Cancelled;
                 case CaptureResult.StatusEnum.Complete:
                     return StatusEnum.Complete;
-                case CaptureResult.StatusEnum.Failed:
+                case CaptureResult.StatusEnum.Error:
                     return StatusEnum.Failed;
-                case CaptureResult.StatusEnum.Added:
+                case CaptureResult.StatusEnum.Pending:
                     return StatusEnum.Added;
-                case CaptureResult.StatusEnum.Started:
+                case CaptureResult.StatusEnum.Running:
                     return StatusEnum.Started;
                 default:
                     return StatusEnum.Added;
