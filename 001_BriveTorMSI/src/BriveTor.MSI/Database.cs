@@ -119,6 +119,14 @@ namespace BriveTor.MSI
             get { return _h; }
         }
 
+        /// <summary>
+        /// The database's summary information; update_count is how many properties may be changed
+        /// </summary>
+        public SummaryInfo GetSummaryInfo(UInt32 update_count)
+        {
+            return new SummaryInfo(this, update_count);
+        }
+
         public unsafe bool GenerateTransform(Database base_msi, String output_path)
         {
             MarshalledString m_output_path = output_path == null ? null : new MarshalledString(output_path);

@@ -69,8 +69,23 @@ internal static partial class Module1
     [DllImport("msi.dll", CharSet = CharSet.Unicode)]
     internal static extern UInt32 MsiCreateTransformSummaryInfoW(UInt32 hDatabase, UInt32 hDatabaseReference, String szTransformFile, Int32 iErrorConditions, Int32 iValidation);
 
+    [DllImport("msi.dll", CharSet = CharSet.Unicode)]
+    internal static extern UInt32 MsiGetSummaryInformationW(UInt32 hDatabase, String szDatabasePath, UInt32 uiUpdateCount, out UInt32 phSummaryInfo);
+
+    [DllImport("msi.dll", CharSet = CharSet.Unicode)]
+    internal static extern UInt32 MsiSummaryInfoGetPropertyW(UInt32 hSummaryInfo, UInt32 uiProperty, out UInt32 puiDataType, out Int32 piValue, out Int64 pftValue, StringBuilder szValueBuf, ref UInt32 pcchValueBuf);
+
     [DllImport("kernel32.dll")]
     internal static extern unsafe Int32 FreeLibrary(HINSTANCE__* hLibModule);
+
+    [DllImport("kernel32.dll")]
+    internal static extern unsafe Int32 CloseHandle(void* hObject);
+
+    // the marshal context's delete[] of a native string it holds (msclr's NativePointerHolder)
+    internal static unsafe void ajw(sbyte* ptr)
+    {
+        Marshal.FreeHGlobal(new IntPtr(ptr));
+    }
 
     [DllImport("advapi32.dll")]
     internal static extern Int32 IsTextUnicode(UInt32 lpv, Int32 iSize, Int32 lpiResult);
