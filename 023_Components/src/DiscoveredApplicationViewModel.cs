@@ -6,11 +6,9 @@ using System.ComponentModel;
 using BriveTor.LanroNia.Discovery.Models;
 using System.Windows;
 using System.Windows.Input;
-using BriveTor.LanroNia.Discovery.ViewModels;
 using BriveTor.ASM.Common;
 using System.Threading;
 
-using BriveTor.LanroNia.Discovery.Common;
 using BriveTor.ASM.Common.WebServices;
 
 namespace BriveTor.LanroNia.Discovery

@@ -1013,7 +1013,9 @@ namespace BriveTor.LanroNia.Discovery
             this.btnVisualise.Size = new System.Drawing.Size(56, 20);
             this.btnVisualise.Text = "Visualise";
             this.btnVisualise.Visible = false;
+#if WPF // btnVisualise_Click is kept out with VisualiseDiscoveredApplicationsControl (see the .cs)
             this.btnVisualise.Click += new System.EventHandler(this.btnVisualise_Click);
+#endif
             // 
             // toolStripSeparator2
             // 

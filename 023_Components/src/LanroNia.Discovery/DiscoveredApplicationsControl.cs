@@ -14,6 +14,7 @@ using BriveTor.ASM.Common.Interfaces;
 using BriveTor.ASM.Common.WebServices;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
+using Size = System.Drawing.Size;
 
 namespace BriveTor.LanroNia.Discovery
 {
@@ -785,6 +786,7 @@ namespace BriveTor.LanroNia.Discovery
             }
         }
 
+#if WPF // VisualiseDiscoveredApplicationsControl (WPF .xaml) can't be compiled here and is kept out; btnVisualise is hidden and has no Click handler
         private void btnVisualise_Click(object sender, EventArgs e)
         {
             if (_view_model == null)
@@ -806,6 +808,7 @@ namespace BriveTor.LanroNia.Discovery
             frm.BackColor = System.Drawing.Color.Black;
             frm.Show(this);
         }
+#endif
 
         private void btnChoosePackage_Click(object sender, EventArgs e)
         {

@@ -73,10 +73,15 @@ namespace BriveTor.ASM.Common.Controls
         /// </summary>
         public DialogResult ShowDialog(IWin32Window owner, BackgroundWorker worker)
         {
-            worker.RunWorkerCompleted += delegate { CloseFinished(); };
+            worker.RunWorkerCompleted += (sender, e) => { Error = e.Error; CloseFinished(); };
             Shown += delegate { worker.RunWorkerAsync(); };
             return owner == null ? ShowDialog() : ShowDialog(owner);
         }
+
+        /// <summary>
+        /// The error the worker of ShowDialog(owner, worker) ended with, if any.
+        /// </summary>
+        public Exception Error { get; private set; }
 
         protected override void OnShown(EventArgs e)
         {

@@ -195,6 +195,14 @@ namespace BriveTor.ASM.Common
             /// </summary>
             LakesideApplicationDiscoveryControl = 16051,
             /// <summary>
+            /// Application discovery (LakesideApplicationDiscoveryControl) under the name its action link reads
+            /// </summary>
+            DiscoveryInstallActionLink = LakesideApplicationDiscoveryControl,
+            /// <summary>
+            /// The discovery settings (Settings_Discovery) under the name its help link reads
+            /// </summary>
+            DiscoveryInstallHelpLink = Settings_Discovery,
+            /// <summary>
             /// Help form for License Advanced tab
             /// </summary>
             LicenseAdvancedPage = 16257,
