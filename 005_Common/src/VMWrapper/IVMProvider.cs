@@ -37,7 +37,8 @@ namespace BriveTor.ASM.Common.VMWrapper
         Saving,
         TurningOff,
         MergingDrives,
-        DeleteMachine
+        DeleteMachine,
+        On = Running
     }
 
     public interface IVirtualMachine

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.VMWrapper;
 using BriveTor.ASM.Common.WMIWrapper;
-using VMExecutionProfile;
+using static TaskManager.Tasks.VMExecutionProfile;
 
 namespace TaskManager.Tasks
 {

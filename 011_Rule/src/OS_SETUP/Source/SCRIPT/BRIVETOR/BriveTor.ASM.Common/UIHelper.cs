@@ -515,6 +515,8 @@ namespace BriveTor.ASM.Common
             dbAnalysisWizardBatchExportPage2 = ReportExports,
             dbAnalysisWizardBatchExportPage3 = ReportExports,
             IDD_BATCH_EXPORT_EXPORT_PROGRESS = ReportExports,
+            // the VM system check that VMExecutionTask shows before a capture
+            TASKS_STARTING_TEST_FORM = VMConfigSystemCheck,
         }
     }
 }

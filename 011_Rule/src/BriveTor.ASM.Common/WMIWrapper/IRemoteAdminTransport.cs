@@ -1,0 +1,13 @@
+using System;
+using System.IO;
+
+namespace BriveTor.ASM.Common.WMIWrapper
+{
+	/// <summary>
+	/// A connection to the RemoteAdmin agent running inside a virtual machine (over a named pipe or TCP).
+	/// </summary>
+	public interface IRemoteAdminTransport : IDisposable
+	{
+		Stream Stream { get; }
+	}
+}
