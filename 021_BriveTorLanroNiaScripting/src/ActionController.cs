@@ -100,5 +100,6 @@ namespace BriveTor.LanroNia.Scripting {
 	public enum CaptureOutputOptions {
 		Capture,
 		Ignore,
+		None = Ignore,
 	}
 }

@@ -8,6 +8,7 @@ namespace TaskManager
 			SIBLING = 0,
 			SIBLING_FOLDER = 1,
 			COMMON_FOLDER = 2,
+			ExplicitInNamedVar = 3, // each task's output path is named in its own configuration
 		}
 		
 		string _common_folder;

@@ -525,7 +525,7 @@ namespace BriveTor.ASM.Import {
         }
 
         private VMExecutionProfile.Command.WaitTypeEnum GetWaitType(string waitType) {
-            VMExecutionProfile.Command.WaitTypeEnum ret = VMExecutionProfile.Command.WaitTypeEnum.Fixed;
+            VMExecutionProfile.Command.WaitTypeEnum ret = VMExecutionProfile.Command.WaitTypeEnum.NoWait;
             if (waitType.Length > 0) {
                 ret = (VMExecutionProfile.Command.WaitTypeEnum)Enum.Parse(typeof(VMExecutionProfile.Command.WaitTypeEnum), waitType);
             }
