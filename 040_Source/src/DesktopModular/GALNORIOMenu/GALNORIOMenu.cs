@@ -10,6 +10,7 @@ namespace BriveTor.ASM.Controls.SideMenu
     using BriveTor.ASM.Common.Reporting;
     using BriveTor.ASM.Common.WebServices;
     using BriveTor.ASM.Common.WebServices.Security;
+    using BriveTor.ASM.Discovery;
     using BriveTor.ASM.Facades;
     using BriveTor.ASM.Import;
     using BriveTor.ASM.Import.OS;

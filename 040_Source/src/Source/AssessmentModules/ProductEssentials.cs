@@ -13,6 +13,7 @@ using System.Diagnostics;
 using BriveTor.ASM.Profiles;
 using BriveTor.ASM.Integration;
 using BriveTor.ASM.Common.WebServices;
+using BriveTor.ASM.Discovery;
 using Application = System.Windows.Forms.Application;
 
 namespace BriveTor.ASM.Feature_Maps
