@@ -101,5 +101,6 @@ namespace BriveTor.LanroNia.Scripting {
 	public enum CaptureOutputOptions {
 		Capture,
 		Ignore,
+		None = Ignore,
 	}
 }

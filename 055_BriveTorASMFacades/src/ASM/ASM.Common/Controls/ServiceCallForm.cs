@@ -68,15 +68,20 @@ namespace BriveTor.ASM.Common.Controls
         }
 
         /// <summary>
-        /// Runs <paramref name="worker"/> while the dialog shows, and closes the dialog when it completes
-        /// (or is cancelled).
+        /// Runs <paramref name="worker"/> (with <paramref name="argument"/>) while the dialog shows, and
+        /// closes the dialog when it completes (or is cancelled).
         /// </summary>
-        public DialogResult ShowDialog(IWin32Window owner, BackgroundWorker worker)
+        public DialogResult ShowDialog(IWin32Window owner, BackgroundWorker worker, object argument = null)
         {
-            worker.RunWorkerCompleted += delegate { CloseFinished(); };
-            Shown += delegate { worker.RunWorkerAsync(); };
+            worker.RunWorkerCompleted += (sender, e) => { Error = e.Error; CloseFinished(); };
+            Shown += delegate { worker.RunWorkerAsync(argument); };
             return owner == null ? ShowDialog() : ShowDialog(owner);
         }
+
+        /// <summary>
+        /// The error the worker of ShowDialog(owner, worker) ended with, if any.
+        /// </summary>
+        public Exception Error { get; private set; }
 
         protected override void OnShown(EventArgs e)
         {

@@ -195,6 +195,14 @@ namespace BriveTor.ASM.Common
             /// </summary>
             LakesideApplicationDiscoveryControl = 16051,
             /// <summary>
+            /// Application discovery (LakesideApplicationDiscoveryControl) under the name its action link reads
+            /// </summary>
+            DiscoveryInstallActionLink = LakesideApplicationDiscoveryControl,
+            /// <summary>
+            /// The discovery settings (Settings_Discovery) under the name its help link reads
+            /// </summary>
+            DiscoveryInstallHelpLink = Settings_Discovery,
+            /// <summary>
             /// Help form for License Advanced tab
             /// </summary>
             LicenseAdvancedPage = 16257,
@@ -515,6 +523,8 @@ namespace BriveTor.ASM.Common
             dbAnalysisWizardBatchExportPage2 = ReportExports,
             dbAnalysisWizardBatchExportPage3 = ReportExports,
             IDD_BATCH_EXPORT_EXPORT_PROGRESS = ReportExports,
+            // the VM system check that VMExecutionTask shows before a capture
+            TASKS_STARTING_TEST_FORM = VMConfigSystemCheck,
         }
     }
 }
