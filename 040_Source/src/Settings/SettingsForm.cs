@@ -23,6 +23,7 @@ namespace BriveTor.ASM.Settings
             AddPage(new ImportAnalysis());
             AddPage(new WebImport());
             AddPage(new DefaultImageConfiguration());
+            AddPage(new ApplicationAttributes());
 
             lstPages.SelectedItem = _pages.FirstOrDefault(page => page.Context == context) ?? _pages.First();
         }
