@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 
 namespace BriveTor.ASM.Common.WMIWrapper
 {
@@ -8,6 +7,5 @@ namespace BriveTor.ASM.Common.WMIWrapper
 	/// </summary>
 	public interface IRemoteAdminTransport : IDisposable
 	{
-		Stream Stream { get; }
 	}
 }

@@ -1,4 +1,3 @@
-using System.IO;
 using System.IO.Pipes;
 
 namespace BriveTor.ASM.Common.WMIWrapper
@@ -18,11 +17,6 @@ namespace BriveTor.ASM.Common.WMIWrapper
 		{
 			_pipe = new NamedPipeClientStream( string.IsNullOrEmpty( machine_name ) ? "." : machine_name, PIPE_NAME, PipeDirection.InOut );
 			_pipe.Connect( CONNECT_TIMEOUT_MS );
-		}
-
-		public Stream Stream
-		{
-			get { return _pipe; }
 		}
 
 		public void Dispose()

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Net.Sockets;
 
 namespace BriveTor.ASM.Common.WMIWrapper
@@ -18,11 +17,6 @@ namespace BriveTor.ASM.Common.WMIWrapper
 			if( cancel_callback != null )
 				cancel_callback();
 			_client = new TcpClient( machine_name, port );
-		}
-
-		public Stream Stream
-		{
-			get { return _client.GetStream(); }
 		}
 
 		public void Dispose()

@@ -96,7 +96,7 @@ namespace BriveTor.ASM.Common.Controls
         private Label[] _status_labels;
         private Label lblError;
         private Button btnHelp;
-        protected Button btnCancel;
+        private Button btnCancel;
         protected FlowLayoutPanel pnlButtons;
         private volatile bool _cancel_requested;
         private bool _running;
