@@ -138,6 +138,9 @@ namespace BriveTor.MSI
 			ValidateNew = 9,
 			ValidateField = 10,
 			ValidateDelete = 11,
+			// as the rule modules' fixes name them
+			UpsertIfExisting = Update,
+			MarkForDeletion = Delete,
 		};
 
 		private static string _serialization_name = "Modification";

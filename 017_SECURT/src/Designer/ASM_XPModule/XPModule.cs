@@ -7,11 +7,9 @@ using System.Globalization;
 
 using BriveTor.ASM;
 using BriveTor.ASM.Common;
-using BriveTor.ASM.Common.Database.SQLHelpers;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Collections;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 

@@ -380,6 +380,33 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
             HTMLDOMElementAttribute = 21,
             WE_GetMixedContentFiles_Rule = 22,
             GetMixedContentFilesForSpecificDataType_Rule = 23,
+            // the desktop modules' reports: XP
+            FIX                   = 24,
+            NODEP                 = 25,
+            X64                   = 26,
+            X64BIT                = 27,
+            X86                   = 28,
+            // Vista (its summary is the module summary)
+            ResultsSummary        = vistarulemodule_summary,
+            ByComponent           = 29,
+            ByFile                = 30,
+            AppsByFileOrComponent = 31,
+            ByRule                = 32,
+            ApplicationCentric    = 33,
+            ModuleCentric         = 34,
+            // Windows 7 (all its fixes are the module summary)
+            ALL_FIXES             = vistarulemodule_summary,
+            CODE_CHANGES          = 35,
+            INSTALLER             = 36,
+            RUNTIME_ENV           = 37,
+            CODE_SCANNER          = 38,
+            PRE_INSTALL           = 39,
+            WRAPPING              = 40,
+            BPA                   = 41,
+            ANOMALIES             = 42,
+            CORRELATION           = 43,
+            OBSOLETE              = 44,
+            NONE                  = 45,
         };
 
         public Resolution GetResolution(string rule_module_identifier, string resolution)

@@ -2,12 +2,10 @@ using System;
 using System.Data;
 
 using BriveTor.ASM.Common;
-using BriveTor.ASM.Common.Database.SQLHelpers;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.DataLayer.EntityLayer;
 
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Collections;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 

@@ -65,7 +65,7 @@ namespace BriveTor.ASM.XPModule.SECURT
 
 						/* Get or create a new cell view appropriate to this application. */
 						cell.Recycle();
-						cell.RAG = (int) rag;
+						cell.RAG = rag;
 
 						last_application_id = application_id;
 					}
