@@ -5,7 +5,6 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.DataLayer.EntityLayer;
-using BriveTor.ASM.BusinessLogic.BusinessLogic;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.RuleModules;
 

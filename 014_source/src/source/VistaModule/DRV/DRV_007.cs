@@ -11,7 +11,6 @@ using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.VistaModule.DRV;
 
-using ASM_VistaModule;
 
 namespace BriveTor.ASM.VistaModule.DRV
 {
