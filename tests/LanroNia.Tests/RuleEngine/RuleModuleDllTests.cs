@@ -28,6 +28,7 @@ namespace LanroNia.Tests.RuleEngine
         // one line a module: [InlineData("<assembly>", "<module class>", "<xml file>")]
         [InlineData("ASM_XPModule", "XPRuleModule", "asm_xpmodule.xml")]
         [InlineData("ASM_VistaModule", "VistaRuleModule", "asm_vistamodule.xml")]
+        [InlineData("ASM_Win7", "Win7Module", "asm_win7.xml")]
         public void ModuleBuildsTheGroupsAndRulesOfItsXml(string assembly, string module_class, string xml_file)
         {
             string dll = Path.Combine(RuleModuleDir, assembly + ".dll");

@@ -87,8 +87,8 @@ namespace BriveTor.ASM.VistaModule.HARDCODEDVISTA
                 CellFields    micro_cell_fields = new CellFields();
                 Microcell     mc = new Microcell(micro_cell_fields);
                 int          prev_app_id = Int32.MaxValue;
-                string          rule_group_id = this.Parent.Identifier;
-                string          rule_id = this.Identifier;
+                string       rule_group_id = this.Parent.Identifier;
+                string       rule_id = this.Identifier;
 
                 micro_cell_fields.Add("filename");
                 micro_cell_fields.Add("section");

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.DataLayer.EntityLayer;

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.DataLayer.EntityLayer;
@@ -54,7 +55,7 @@ namespace BriveTor.ASM.Win7Logo.WRP7
                             cell = new Cell(cell_fields_1);
                         }
                         cell.Recycle();
-                        cell.RAG = RAG.GREEN;
+                        cell.RAG = RAG.Green;
                         last_application_id = application_id;
                     }
 

@@ -5,6 +5,7 @@ using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 
 namespace BriveTor.ASM.Win7Logo.BEST7

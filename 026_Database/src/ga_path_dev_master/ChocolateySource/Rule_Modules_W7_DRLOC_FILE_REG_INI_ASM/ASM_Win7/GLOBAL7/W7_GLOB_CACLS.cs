@@ -9,7 +9,6 @@ using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.BusinessLogic.Repositories;
 
 namespace BriveTor.ASM.Win7Logo.GLOBAL7
 {

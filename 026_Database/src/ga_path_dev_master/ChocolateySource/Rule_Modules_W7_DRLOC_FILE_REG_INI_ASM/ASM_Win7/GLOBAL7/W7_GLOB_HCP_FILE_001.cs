@@ -6,7 +6,6 @@ using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.DataLayer.EntityLayer;
-using BriveTor.ASM.BusinessLogic.Repositories;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
@@ -110,8 +109,8 @@ namespace BriveTor.ASM.Win7Logo.GLOBAL7
                 CellFields micro_cell_fields = new CellFields();
                 Microcell mc = new Microcell(micro_cell_fields);
                 int prev_app_id = Int32.MaxValue;
-                int rule_group_id = this.Parent.Identifier;
-                int rule_id = this.Identifier;
+                string rule_group_id = this.Parent.Identifier;
+                string rule_id = this.Identifier;
 
                 micro_cell_fields.Add("key");
                 micro_cell_fields.Add("filename");

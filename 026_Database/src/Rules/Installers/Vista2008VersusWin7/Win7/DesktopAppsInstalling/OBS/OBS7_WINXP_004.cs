@@ -4,7 +4,6 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.Common.RuleModules.dep;
 using BriveTor.ASM.Common;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.ReportObjectTypes;
 
 namespace BriveTor.ASM.Win7Logo.OBS7
 {

@@ -1,0 +1,10 @@
+-- DEP_005: files that call functions Windows Vista deprecated (NetDDE shares, WinHelp).
+SELECT DISTINCT mf.[application_id], mf.[long_filename], mf.[target_path], mf.[version], mf.[version_number], fn.[name]
+FROM [dbo].[msi_file] mf
+INNER JOIN [dbo].[asm_fileinfo] fi ON fi.[hash] = mf.[file_hash]
+INNER JOIN [dbo].[asm_fileinfo_import_function] ifn ON ifn.[fileinfo_id] = fi.[fileinfo_id]
+INNER JOIN [dbo].[asm_function] fn ON fn.[function_id] = ifn.[function_id]
+WHERE mf.[application_id] IN ({APP_IDS})
+  AND fn.[name] IN ('NDdeShareAddA', 'NDdeShareAddW', 'NDdeShareDelA', 'NDdeShareDelW', 'NDdeShareEnumA', 'NDdeShareEnumW', 'NDdeShareGetInfoA',
+  'NDdeShareGetInfoW', 'NDdeShareSetInfoA', 'NDdeShareSetInfoW', 'NDdeGetErrorStringA', 'NDdeGetErrorStringW', 'WinHelpA', 'WinHelpW')
+ORDER BY mf.[application_id]

@@ -1,0 +1,145 @@
+using System;
+using System.Text;
+using System.Data;
+using BriveTor.ASM.Common;
+using BriveTor.ASM.Common.RuleModules;
+using BriveTor.ASM.DataLayer.BaseLayer;
+using BriveTor.ASM.DataLayer.EntityLayer;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
+
+namespace BriveTor.ASM.Win7Logo.HARDCODED7
+{
+    //=================================================================
+    // RULE_ID: "W7_HCP_FILE_001"
+    // TITLE  : "Windows 7 Logo: Hardcoded file access paths using MSI and MSP"
+    // GROUP  : "GLOBAL"
+    //
+    // DESCR  : "This rule detects a hardcoded path in the MSI Tables : MoveFiles,
+    //                                                                   IniFile
+    //                                                                   MsiSNFile
+    //                                                                   Media.cabinet
+    //                                                                   TypeLib
+    //                                                                   File.File
+    //                                                                   Component.Component 
+    //                                                                   Binary.Binary
+    //                                                                   Icon.Icon
+    //                                                                   Verb.Argument
+    //                                                                   RemoveFile.DirProperty
+    //                                                                   Patch.DisplayName
+    //                                                                   Patch.LocalPackage
+    //                                                            strings in the MSP Xpressed Records: TargetPath
+    //                                                                                                 ItemValue 
+    //                                                                                                 DisplayName
+    //                                                                                                 LocalPackage
+    //                                       "
+    // SQL    : W7_HCP_FILE_001.sql
+    //=================================================================
+    class W7_HCP_FILE_001 : RulePropertiesImplementation
+    {
+        private class MyView : View<MyView>
+        {
+            public int?      _application_id = null;
+            public string    _key;
+            public string    _filename;
+            public string    _target_path;
+            public string    _version;                                        
+            public long?     _version_number = null;
+
+            protected static MyView ObjectFactory(object[] aValues)
+            {
+                MyView row = new MyView();
+                int i = 0;
+                row._application_id = aValues[i] == System.DBNull.Value ? (int?)null : (int)aValues[i];
+                row._key = aValues[++i] == System.DBNull.Value ? null : (string)aValues[i];
+                row._filename = aValues[++i] == System.DBNull.Value ? null : (string)aValues[i];
+                row._target_path = aValues[++i] == System.DBNull.Value ? null : (string)aValues[i];
+                row._version = aValues[++i] == System.DBNull.Value ? null : (string)aValues[i];
+                row._version_number = aValues[++i] == System.DBNull.Value ? (long?)null : (long)aValues[i];
+
+                return row;
+            }
+
+            protected static void BindParams(Transaction aTran) { }
+            protected override void Marshal(Transaction aTran) { }
+            protected override void Unmarshal(Transaction aTran) { }
+
+            public static MyView[] RetrieveMyView(Transaction tran, ReportDataGenerator caller)
+            {
+                lock (typeof(MyView))
+                {
+                    // prepare search list
+                    StringBuilder sb = new StringBuilder();
+                    DataTable dir = BriveTor.ASM.DataLayer.EntityLayer.asm_globalisation_lookup.GetStringsByType(tran, "Directory");
+                    foreach (DataRow dr in dir.Rows)
+                        sb.Append(string.Format("{0}mf.[target_path] LIKE '%\\{1}\\%'", sb.Length == 0 ? "" : " OR ", dr["value"].ToString().Replace("'", "''")));
+
+
+
+                    string cmd_text = Resource.GetStringResource("BriveTor.ASM.Win7.HARDCODED.W7_HCP_FILE_001.sql");
+
+                    // prepare search list
+                    cmd_text = cmd_text.Replace("{APP_IDS}", caller.ApplicationIDs);
+                    cmd_text = cmd_text.Replace("{LIKE_DIRECTORY_LIST}", sb.ToString());
+
+                    tran.Cmd.CommandText = cmd_text;
+                    tran.Cmd.CommandType = CommandType.Text;
+
+                    return View<MyView>.AsynchExecuteAndConstructArray(tran, caller.SqlExecutingCallback, caller.SqlExecutingCallbackPollInterval);
+                }
+            }
+        }
+
+        public W7_HCP_FILE_001(RuleGroup rule_group)
+            : base(rule_group)
+        {
+        }
+
+        public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
+        {
+            MyView[] rows = MyView.RetrieveMyView(tran, caller);
+            if (rows == null)
+                return;
+            if (rows != null && rows.Length > 0)
+            {
+                CellFields cell_fields = new CellFields();
+                Cell cell = null;
+                CellFields micro_cell_fields = new CellFields();
+                Microcell mc = new Microcell(micro_cell_fields);
+                int prev_app_id = Int32.MaxValue;
+                string rule_group_id = this.Parent.Identifier;
+                string rule_id = this.Identifier;
+
+                micro_cell_fields.Add("key");
+                micro_cell_fields.Add("filename");
+                micro_cell_fields.Add("target_path");
+                micro_cell_fields.Add("version");
+                micro_cell_fields.Add("version_number", ValueTypeEnum.Int64);
+
+                foreach (MyView r in rows)
+                {
+                    int app_id = r._application_id.Value;
+                    if (prev_app_id != app_id)
+                    {
+                        if (cell != null)
+                            caller.Report.SetCell(tran, prev_app_id, rule_group_id, rule_id, cell, caller);
+                        else
+                            cell = new Cell(cell_fields);
+                        cell.Recycle();
+                        cell.RAG = base.rag;
+                        prev_app_id = app_id;
+                    }
+                    mc["key"] = r._key;
+                    mc["filename"] = r._filename;
+                    mc["target_path"] = r._target_path;
+                    mc["version"] = r._version;
+                    mc["version_number"] = r._version_number;
+                    cell.Add(mc);
+                }
+
+                caller.Report.SetCell(tran, prev_app_id, rule_group_id, rule_id, cell, caller);
+            }
+        }
+    }
+}
