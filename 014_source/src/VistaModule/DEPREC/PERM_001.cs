@@ -14,7 +14,7 @@ namespace BriveTor.ASM.VistaModule.DEPREC
 {
     /// <summary>
     /// De-precated Action(s) 
-    ///     Issue: Deprecated registry permissions does not apply to Windows Server 2008, and can no longer be used.
+    ///     Issue: Deprecated registry permissions does not apply to Windows Vista, and can no longer be used.
     ///     Fix: Pre-load the supported permission into the database.
     /// </summary>
     internal class PERM_001 : RulePropertiesImplementation

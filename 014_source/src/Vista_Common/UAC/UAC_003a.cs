@@ -9,7 +9,7 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 namespace BriveTor.ASM.VistaModule.UAC
 {
     /// <summary>
-    /// Rundll32 usage in the report applications/images for 8R2.
+    /// Rundll32 usage in the report applications/images for Windows Vista.
     /// </summary>
     class UAC_003a : RulePropertiesImplementation, IImageRule
     {

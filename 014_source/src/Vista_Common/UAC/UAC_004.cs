@@ -10,7 +10,7 @@ namespace BriveTor.ASM.VistaModule.UAC
 {
     /// <summary>
     /// There are setup files that relies on Windows Installer files with older versions than
-    /// what ships in 8R2.
+    /// what ships in Windows Vista.
     /// </summary>
     class UAC_004 : RulePropertiesImplementation
     {

@@ -10,7 +10,7 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 namespace BriveTor.ASM.VistaModule.UAC
 {
     /// <summary>
-    /// Elevated custom actions in 8R2
+    /// Elevated custom actions in Windows Vista
     /// </summary>
     class UAC_005a : RulePropertiesImplementation, IImageRule
     {

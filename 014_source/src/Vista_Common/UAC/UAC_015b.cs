@@ -257,7 +257,7 @@ namespace BriveTor.ASM.VistaModule.UAC
     	   name=""" + filename + @"""
     	   type=""win32""/>
 
-    	<description>This manifest was produced by LanroNia to elevate the exe on Windows Server 2008 R2</description>
+    	<description>This manifest was produced by LanroNia to elevate the exe on Windows Vista</description>
     	<!-- Identify the application security requirements. -->
     	<trustInfo xmlns=""urn:schemas-microsoft-com:asm.v3"">
     		<security>

@@ -12,7 +12,7 @@ using BriveTor.MSI;
 namespace BriveTor.ASM.VistaModule.UAC
 {
     /// <summary>
-    /// Lists any control panel files that an application depends on and may need changing to enable them to run on Windows Server 2008R2.
+    /// Lists any control panel files that an application depends on and may need changing to enable them to run on Windows Vista.
     /// </summary>
     /// <remarks></remarks>
     internal class UAC_024a:  RulePropertiesImplementation

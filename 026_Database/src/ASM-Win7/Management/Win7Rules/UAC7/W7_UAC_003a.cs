@@ -9,7 +9,7 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 namespace BriveTor.ASM.Win7Logo.UAC7
 {
     /// <summary>
-    /// Rundll32 usage in the report applications/images for 8R2.
+    /// Rundll32 usage in the report applications/images for Windows 7.
     /// </summary>
     class W7_UAC_003a : RulePropertiesImplementation, IImageRule
     {

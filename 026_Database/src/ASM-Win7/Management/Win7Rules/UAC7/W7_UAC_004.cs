@@ -10,7 +10,7 @@ namespace BriveTor.ASM.Win7Logo.UAC7
 {
     /// <summary>
     /// There are setup files that relies on Windows Installer files with older versions than
-    /// what ships in 8R2.
+    /// what ships in Windows 7.
     /// </summary>
     class W7_UAC_004 : RulePropertiesImplementation
     {

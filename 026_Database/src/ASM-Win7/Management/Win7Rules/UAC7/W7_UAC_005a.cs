@@ -10,7 +10,7 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 namespace BriveTor.ASM.Win7Logo.UAC7
 {
     /// <summary>
-    /// Elevated custom actions in 8R2
+    /// Elevated custom actions in Windows 7
     /// </summary>
     class W7_UAC_005a : RulePropertiesImplementation, IImageRule
     {

@@ -16,7 +16,7 @@ namespace BriveTor.ASM.Win7Logo.UAC7
 {
     /// <summary>
     /// Lists any file or XML manifest that contains the keywords setup, install, update or patch that 
-    /// might prevent the application from running on Windows Server 2008R2.
+    /// might prevent the application from running on Windows 7.
     /// </summary>
     /// <remarks></remarks>
     internal class W7_UAC_010:  RulePropertiesImplementation

@@ -12,7 +12,7 @@ using BriveTor.MSI;
 namespace BriveTor.ASM.Win7Logo.UAC7
 {
     /// <summary>
-    /// Lists any control panel files that an application depends on and may need changing to enable them to run on Windows Server 2008R2.
+    /// Lists any control panel files that an application depends on and may need changing to enable them to run on Windows 7.
     /// </summary>
     /// <remarks></remarks>
     internal class W7_UAC_024a:  RulePropertiesImplementation
