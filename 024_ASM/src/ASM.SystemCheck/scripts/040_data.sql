@@ -1,0 +1,65 @@
+-- The rows the entity layer's constants are read from (Library.Initialise, 022: each GetConstants looks its rows up by
+-- these names).
+
+INSERT INTO [dbo].[asm_application_group_type] ([application_group_name])
+SELECT v.[application_group_name] FROM (VALUES (N'Group'), (N'Middleware'), (N'Suite'), (N'Family'), (N'Collection')) AS v ([application_group_name])
+WHERE NOT EXISTS (SELECT * FROM [dbo].[asm_application_group_type] AS t WHERE t.[application_group_name] = v.[application_group_name])
+GO
+
+INSERT INTO [dbo].[asm_manifest_type] ([manifest_type])
+SELECT v.[manifest_type] FROM (VALUES (N'Create Process'), (N'Isolation Aware'), (N'Isolation Aware No Static')) AS v ([manifest_type])
+WHERE NOT EXISTS (SELECT * FROM [dbo].[asm_manifest_type] AS t WHERE t.[manifest_type] = v.[manifest_type])
+GO
+
+INSERT INTO [dbo].[asm_parameter_type] ([parameter_type])
+SELECT v.[parameter_type] FROM (VALUES (N'uint8'), (N'uint16'), (N'uint32'), (N'uint64'), (N'string'), (N'unknown')) AS v ([parameter_type])
+WHERE NOT EXISTS (SELECT * FROM [dbo].[asm_parameter_type] AS t WHERE t.[parameter_type] = v.[parameter_type])
+GO
+
+INSERT INTO [dbo].[asm_source_category] ([source_category])
+SELECT v.[source_category] FROM (VALUES (N'Packaged'), (N'Snapshot'), (N'Cached'), (N'WebApplication'), (N'Unknown')) AS v ([source_category])
+WHERE NOT EXISTS (SELECT * FROM [dbo].[asm_source_category] AS t WHERE t.[source_category] = v.[source_category])
+GO
+
+INSERT INTO [dbo].[asm_sticky_application_state] ([sticky_application_state])
+SELECT v.[sticky_application_state] FROM (VALUES (N'Analysed'), (N'Importing'), (N'Ready'), (N'Processing'), (N'Stale'), (N'Deleted')) AS v ([sticky_application_state])
+WHERE NOT EXISTS (SELECT * FROM [dbo].[asm_sticky_application_state] AS t WHERE t.[sticky_application_state] = v.[sticky_application_state])
+GO
+
+INSERT INTO [dbo].[msi_key_path_type] ([key_path_type])
+SELECT v.[key_path_type] FROM (VALUES (N'Registry'), (N'File'), (N'ODBCDataSource')) AS v ([key_path_type])
+WHERE NOT EXISTS (SELECT * FROM [dbo].[msi_key_path_type] AS t WHERE t.[key_path_type] = v.[key_path_type])
+GO
+
+INSERT INTO [dbo].[prod_permission] ([name])
+SELECT v.[name] FROM (VALUES (N'Enabled'), (N'Disabled'), (N'Not set')) AS v ([name])
+WHERE NOT EXISTS (SELECT * FROM [dbo].[prod_permission] AS t WHERE t.[name] = v.[name])
+GO
+
+INSERT INTO [dbo].[prod_product] ([name])
+SELECT v.[name] FROM (VALUES (N'lanroNia')) AS v ([name])
+WHERE NOT EXISTS (SELECT * FROM [dbo].[prod_product] AS t WHERE t.[name] = v.[name])
+GO
+
+INSERT INTO [dbo].[prod_task_status] ([task_status])
+SELECT v.[task_status] FROM (VALUES (N'QUEUED'), (N'PAUSED'), (N'RUNNING'), (N'CANCELLED'), (N'FAILED'), (N'COMPLETED')) AS v ([task_status])
+WHERE NOT EXISTS (SELECT * FROM [dbo].[prod_task_status] AS t WHERE t.[task_status] = v.[task_status])
+GO
+
+INSERT INTO [dbo].[rel_actor_type] ([identifier])
+SELECT v.[identifier] FROM (VALUES (N'asm_application'), (N'msi_file'), (N'msi_class'), (N'asm_fileinfo'), (N'clsid'), (N'snap_os_regroot_regkey_regvalue'), (N'snap_os_directory_filename')) AS v ([identifier])
+WHERE NOT EXISTS (SELECT * FROM [dbo].[rel_actor_type] AS t WHERE t.[identifier] = v.[identifier])
+GO
+
+INSERT INTO [dbo].[rep_type] ([identifier])
+SELECT v.[identifier] FROM (VALUES (N'int32'), (N'int64'), (N'string'), (N'datetime'), (N'version'), (N'xml')) AS v ([identifier])
+WHERE NOT EXISTS (SELECT * FROM [dbo].[rep_type] AS t WHERE t.[identifier] = v.[identifier])
+GO
+
+INSERT INTO [dbo].[prod_component] ([component], [product_id])
+SELECT v.[component], p.[product_id]
+FROM (VALUES (N'installer'), (N'BOL'), (N'GUI')) AS v ([component])
+CROSS JOIN [dbo].[prod_product] AS p
+WHERE p.[name] = N'lanroNia'
+AND NOT EXISTS (SELECT * FROM [dbo].[prod_component] AS t WHERE t.[component] = v.[component] AND t.[product_id] = p.[product_id])
+GO
