@@ -40,7 +40,7 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
                             string db_script_file;
                             try
                             {
-                                db_script_file = Singleton<ServerConfiguration>.Instance.SQLScriptsDir + "\\automatic-scripts.sql";
+                                db_script_file = Path.Combine(Singleton<ServerConfiguration>.Instance.SQLScriptsDir, "automatic-scripts.sql");
                                 using (StreamReader reader = File.OpenText(db_script_file))
                                 {
                                  int script_number = SqlScripts.Singleton.BriveTorSql(reader.BaseStream);
