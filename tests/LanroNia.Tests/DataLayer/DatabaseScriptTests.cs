@@ -83,14 +83,22 @@ namespace LanroNia.Tests.DataLayer
             {
                 char c = sql[i];
                 Match m;
+                if (c == '-' && !in_string && i + 1 < sql.Length && sql[i + 1] == '-')
+                {
+                    int end = sql.IndexOf('\n', i);
+                    if (end < 0) end = sql.Length;
+                    result.Append(sql, i, end - i);
+                    i = end - 1;
+                    continue;
+                }
                 if (c == '\'') in_string = !in_string;
-                else if (c == '{' && !in_string && (m = Regex.Match(sql.Substring(i), @"^\{(\w+)\}")).Success)
+                else if (c == '{' && !in_string && (m = Regex.Match(sql.Substring(i), @"^\{%?(\w+)%?\}")).Success)
                 {
                     string name = m.Groups[1].Value.ToUpperInvariant();
                     char before = i > 0 ? sql[i - 1] : ' ', after = i + m.Length < sql.Length ? sql[i + m.Length] : ' ';
                     if (char.IsLetterOrDigit(before) || before == '_' || before == '[' || before == '.' || char.IsLetterOrDigit(after) || after == '_' || after == ']' || after == '(' || name.EndsWith("_FUNC") || name.EndsWith("_TABLE"))
                         result.Append(NamePart);
-                    else if (name.EndsWith("CLAUSE") || name.EndsWith("FILTER"))
+                    else if (name.EndsWith("CLAUSE") || name.EndsWith("FILTER") || name.Contains("SNIPPET"))
                         result.Append(' ');
                     else
                         result.Append('1');
