@@ -72,7 +72,7 @@ namespace LanroNia.Tests.DataLayer
             return sql;
         }
 
-        // The callers' placeholders ({APP_IDS}, {MODULE}, {OS_FUNC}, ...) as they are filled: a name part where they
+        // The callers' placeholders ({APP_IDS}, {MODULE}, {OS_FUNC}, %APP_SID%, ...) as they are filled: a name part where they
         // stand in a name, nothing for a clause, a number elsewhere; those inside string literals stay.
         const string NamePart = "__ph__";
         static string FillPlaceholders(string sql)
@@ -92,9 +92,9 @@ namespace LanroNia.Tests.DataLayer
                     continue;
                 }
                 if (c == '\'') in_string = !in_string;
-                else if (c == '{' && !in_string && (m = Regex.Match(sql.Substring(i), @"^\{%?(\w+)%?\}")).Success)
+                else if ((c == '{' || c == '%') && !in_string && (m = Regex.Match(sql.Substring(i), @"^(?:\{%?(\w+)%?\}|%([A-Z][A-Z_]*)%)")).Success)
                 {
-                    string name = m.Groups[1].Value.ToUpperInvariant();
+                    string name = (m.Groups[1].Value + m.Groups[2].Value).ToUpperInvariant();
                     char before = i > 0 ? sql[i - 1] : ' ', after = i + m.Length < sql.Length ? sql[i + m.Length] : ' ';
                     if (char.IsLetterOrDigit(before) || before == '_' || before == '[' || before == '.' || char.IsLetterOrDigit(after) || after == '_' || after == ']' || after == '(' || name.EndsWith("_FUNC") || name.EndsWith("_TABLE"))
                         result.Append(NamePart);
