@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.DataLayer.EntityLayer;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Scenarios;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 using System.IO;
@@ -12,6 +11,7 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using System.Xml;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.BusinessLogic.Objects;
+using RuleGroup = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleGroup;
 
 namespace BriveTor.ASM.InteroperabilityModule.CLASSES
 {

@@ -11,6 +11,7 @@ using BriveTor.ASM.DataLayer.BaseLayer;
 
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.Common;
+using RuleGroup = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleGroup;
 
 namespace BriveTor.ASM.InteroperabilityModule.KEYPATHS
 {

@@ -23,6 +23,7 @@ namespace BriveTor.ASM.InteroperabilityModule {
     using ODBCDrivers = BriveTor.ASM.InteroperabilityModule.ODBCDRIVERS;
     using ODBCDataSources = BriveTor.ASM.InteroperabilityModule.ODBCDATASOURCES;
     using MIMETypes = BriveTor.ASM.InteroperabilityModule.MIMETYPES;
+    using Report = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.Report;
 
 
     [GuidAttribute("D775802F-F829-553B-CB11-8937609336B2")]

@@ -12,6 +12,7 @@ namespace BriveTor.ASM.InteroperabilityModule.KEYPATHS {
     using Reports = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
     using System.Xml;
     using BriveTor.ASM.Common.RuleModules;
+    using RuleGroup = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleGroup;
 
     /// <summary>
     /// Rule:   CC_051_NSPNSP

@@ -368,6 +368,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
             // the module summary, as the modules name it
             Summary               = vistarulemodule_summary,
             SUMMARY               = vistarulemodule_summary,
+            RULE_SUMMARY          = vistarulemodule_summary,
             // the overview summary and its pdf, as the report extractor names them
             Overview              = overview,
             OverviewSummary       = overview_csv,
@@ -380,6 +381,11 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
             HTMLDOMElementAttribute = 21,
             WE_GetMixedContentFiles_Rule = 22,
             GetMixedContentFilesForSpecificDataType_Rule = 23,
+            // the report views of the Interoperability, XenApp, AppStream and Virtualisation modules
+            FILES_REREGISTER, FILES_REDIRECT, FILES_REPACKAGE, FILES_MERGE, REGISTRY_REGISTRY, COM_CAPTURE_INTEROP,
+            LOCAL_COMPAT, TS_COMPAT, VM_COMPAT, VO_COMPAT, APP_VOLUME,
+            All, Custom, Fresh, Scripts, Virtualise,
+            Industry, Generic, OSPackaging, ProColor, StandardUser, Environment,
         };
 
         public Resolution GetResolution(string rule_module_identifier, string resolution)

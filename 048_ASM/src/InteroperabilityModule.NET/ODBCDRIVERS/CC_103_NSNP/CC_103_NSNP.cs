@@ -4,15 +4,13 @@ using System.Data;
 using System.Xml;
 
 using BriveTor.ASM.Common;
-using BriveTor.ASM.Common.XML;
 using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.BusinessLogic.Objects;
-using BriveTor.ASM.BusinessLogic.DistributedProcessing;
-using BriveTor.ASM.BusinessLogic.DistributedProcessing.Engine;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.Common.RuleModules;
+using RuleGroup = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleGroup;
 
 
 namespace BriveTor.ASM.InteroperabilityModule.ODBCDRIVERS

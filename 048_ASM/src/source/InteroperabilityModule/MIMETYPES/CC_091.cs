@@ -10,7 +10,7 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 using BriveTor.ASM.BusinessLogic.Objects;
-using BriveTor.ASM.BusinessLogic.Extensions;
+using RuleGroup = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleGroup;
 
 namespace BriveTor.ASM.InteroperabilityModule.MIMETYPES
 {

@@ -4,7 +4,6 @@ namespace BriveTor.ASM.InteroperabilityModule.TYPELIBS
   using System.Collections.Generic;
   using BriveTor.ASM.DataLayer.BaseLayer;
   using BriveTor.ASM.Common.RuleModules;
-  using BriveTor.ASM.Objects;
   using BriveTor.ASM.Common;
   using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
   using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
@@ -14,6 +13,7 @@ namespace BriveTor.ASM.InteroperabilityModule.TYPELIBS
   using System.Xml;
   
   using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
+  using RuleGroup = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleGroup;
     /// <summary>
     /// This rule checks for TypeLib conflicts between applications which are considered to be NSC (Non Shared 
     /// Configuration).  If they are an NSC application, the rule checks for different versions of the same TypeLibID 

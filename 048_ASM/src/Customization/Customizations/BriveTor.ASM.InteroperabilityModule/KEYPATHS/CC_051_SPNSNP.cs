@@ -12,6 +12,7 @@ using BriveTor.ASM.Common;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using RuleGroup = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleGroup;
 
 namespace BriveTor.ASM.InteroperabilityModule.KEYPATHS
 {

@@ -6,11 +6,11 @@ using BriveTor.ASM.Common;
 using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Constraints;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.Common.Exceptions;
 using BriveTor.ASM.Common.RuleModules;
+using RuleGroup = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleGroup;
 
 namespace BriveTor.ASM.InteroperabilityModule.ODBCDATASOURCES
 {

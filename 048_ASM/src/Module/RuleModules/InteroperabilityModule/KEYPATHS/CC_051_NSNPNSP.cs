@@ -7,17 +7,15 @@ using System.Xml.Serialization;
 
 using BriveTor.ASM.BusinessLogic;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Heuristics;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Actions;
-using BriveTor.ASM.BusinessLogic.Logger;
 using BaseLayer = BriveTor.ASM.DataLayer.BaseLayer;
 using EntityLayer = BriveTor.ASM.DataLayer.EntityLayer;
 using EF = BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.BusinessLogic.Objects;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.RuleModules;
+using RuleGroup = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleGroup;
 #endregion
 
 namespace BriveTor.ASM.InteroperabilityModule.KEYPATHS

@@ -9,7 +9,6 @@ using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.BusinessLogic;
-using BriveTor.ASM.DataLayer.BaseLayer.Struct;
 
 namespace BriveTor.ASM.InteroperabilityModule.FILES
 {

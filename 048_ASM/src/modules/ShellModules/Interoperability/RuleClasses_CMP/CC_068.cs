@@ -8,7 +8,6 @@ using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.RuleModules;
 using System.Collections.Generic;
 using BriveTor.ASM.BusinessLogic;
-using BriveTor.ASM.DataLayer.BaseLayer.Struct;
 
 namespace BriveTor.ASM.InteroperabilityModule.INIFILES
 {

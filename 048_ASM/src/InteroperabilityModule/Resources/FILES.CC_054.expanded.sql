@@ -1,0 +1,18 @@
+-- CC_054: the files that two applications install to the same path from different components or in different versions: those of application {APPLICATION_ID} against the applications {CONFLICTING_APP_IDS}.
+SELECT ca.[componentid] AS [Current Component ID],
+       ca.[component] AS [Current Component],
+       ra.[version] AS [Current Version],
+       ra.[target_path] + '\' + ra.[long_filename] AS [Shared Target Path],
+       rb.[version] AS [Conflicting Version],
+       app.[product_name] AS [Conflicting Product Name],
+       cb.[componentid] AS [Conflicting Component ID],
+       cb.[component] AS [Conflicting Component],
+       cb.[application_id] AS [conflicting_application_id]
+FROM [dbo].[msi_file] ra
+INNER JOIN [dbo].[msi_component] ca ON ca.[application_id] = ra.[application_id] AND ca.[component] = ra.[component_]
+INNER JOIN [dbo].[msi_file] rb ON rb.[target_path] = ra.[target_path] AND rb.[long_filename] = ra.[long_filename] AND rb.[application_id] <> ra.[application_id]
+INNER JOIN [dbo].[msi_component] cb ON cb.[application_id] = rb.[application_id] AND cb.[component] = rb.[component_]
+INNER JOIN [dbo].[asm_application] app ON app.[application_id] = cb.[application_id]
+WHERE (cb.[componentid] <> ca.[componentid] OR ISNULL(rb.[version], '') <> ISNULL(ra.[version], ''))
+  AND ca.[application_id] = {APPLICATION_ID} AND cb.[application_id] IN ({CONFLICTING_APP_IDS})
+ORDER BY cb.[application_id]

@@ -1,0 +1,18 @@
+-- CC_091: MIME content types that two applications both register for the same extension.
+-- A row for each application and each application it conflicts with: the number of conflicting resources and the
+-- conflicting application's details.
+SELECT c.[application_id], c.[conflicting_application_id], COUNT(*) AS [count],
+       app.[product_name], app.[version], app.[version_number], app.[manufacturer], app.[source]
+FROM (
+    SELECT ca.[application_id], cb.[application_id] AS [conflicting_application_id]
+    FROM [dbo].[msi_mime] ra
+    INNER JOIN [dbo].[msi_extension] ea ON ea.[application_id] = ra.[application_id] AND ea.[extension] = ra.[extension_]
+    INNER JOIN [dbo].[msi_component] ca ON ca.[application_id] = ea.[application_id] AND ca.[component] = ea.[component_]
+    INNER JOIN [dbo].[msi_mime] rb ON rb.[contenttype] = ra.[contenttype] AND rb.[extension_] = ra.[extension_] AND rb.[application_id] <> ra.[application_id]
+    INNER JOIN [dbo].[msi_extension] eb ON eb.[application_id] = rb.[application_id] AND eb.[extension] = rb.[extension_]
+    INNER JOIN [dbo].[msi_component] cb ON cb.[application_id] = eb.[application_id] AND cb.[component] = eb.[component_]
+    WHERE cb.[componentid] <> ca.[componentid]
+) c
+INNER JOIN [dbo].[asm_application] app ON app.[application_id] = c.[conflicting_application_id]
+GROUP BY c.[application_id], c.[conflicting_application_id], app.[product_name], app.[version], app.[version_number], app.[manufacturer], app.[source]
+ORDER BY c.[application_id], c.[conflicting_application_id]

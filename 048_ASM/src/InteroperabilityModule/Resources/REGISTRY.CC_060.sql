@@ -1,0 +1,17 @@
+-- CC_060: registry values that two applications write to the same key and name with different data.
+-- A row for each application and each application it conflicts with: the number of conflicting resources and the
+-- conflicting application's details.
+SELECT c.[application_id], c.[conflicting_application_id], COUNT(*) AS [count],
+       app.[product_name], app.[version], app.[version_number], app.[manufacturer], app.[source]
+FROM (
+    SELECT ca.[application_id], cb.[application_id] AS [conflicting_application_id]
+    FROM [dbo].[msi_registry] ra
+    INNER JOIN [dbo].[msi_component] ca ON ca.[application_id] = ra.[application_id] AND ca.[component] = ra.[component_]
+    INNER JOIN [dbo].[msi_registry] rb ON rb.[expanded_target_path] = ra.[expanded_target_path] AND rb.[application_id] <> ra.[application_id]
+    INNER JOIN [dbo].[msi_component] cb ON cb.[application_id] = rb.[application_id] AND cb.[component] = rb.[component_]
+    WHERE ISNULL(rb.[value_resolved], ISNULL(rb.[value], '')) <> ISNULL(ra.[value_resolved], ISNULL(ra.[value], '')) AND cb.[componentid] <> ca.[componentid]
+      AND ca.[application_id] IN ({APP_TIDS})
+) c
+INNER JOIN [dbo].[asm_application] app ON app.[application_id] = c.[conflicting_application_id]
+GROUP BY c.[application_id], c.[conflicting_application_id], app.[product_name], app.[version], app.[version_number], app.[manufacturer], app.[source]
+ORDER BY c.[application_id], c.[conflicting_application_id]

@@ -1,0 +1,19 @@
+-- CC_064: shortcuts that two applications both create at the same path.
+-- A row for each application and each application it conflicts with: the number of conflicting resources and the
+-- conflicting application's details.
+SELECT c.[application_id], c.[conflicting_application_id], COUNT(*) AS [count],
+       app.[product_name], app.[version], app.[version_number], app.[manufacturer], app.[source]
+FROM (
+    SELECT ca.[application_id], cb.[application_id] AS [conflicting_application_id]
+    FROM [dbo].[msi_shortcut] ra
+    INNER JOIN [dbo].[msi_component] ca ON ca.[application_id] = ra.[application_id] AND ca.[component] = ra.[component_]
+    INNER JOIN [dbo].[msi_directory] da ON da.[application_id] = ra.[application_id] AND da.[directory] = ra.[directory_]
+    INNER JOIN [dbo].[msi_shortcut] rb ON rb.[application_id] <> ra.[application_id]
+        AND SUBSTRING(rb.[name], CHARINDEX('|', rb.[name]) + 1, 255) = SUBSTRING(ra.[name], CHARINDEX('|', ra.[name]) + 1, 255)
+    INNER JOIN [dbo].[msi_directory] db ON db.[application_id] = rb.[application_id] AND db.[directory] = rb.[directory_] AND db.[target_path] = da.[target_path]
+    INNER JOIN [dbo].[msi_component] cb ON cb.[application_id] = rb.[application_id] AND cb.[component] = rb.[component_]
+    WHERE cb.[componentid] <> ca.[componentid]
+) c
+INNER JOIN [dbo].[asm_application] app ON app.[application_id] = c.[conflicting_application_id]
+GROUP BY c.[application_id], c.[conflicting_application_id], app.[product_name], app.[version], app.[version_number], app.[manufacturer], app.[source]
+ORDER BY c.[application_id], c.[conflicting_application_id]

@@ -1,0 +1,21 @@
+-- CC_064_NSNP: the shortcuts that two applications both create at the same path (both components non-shared and non-permanent): those of application {APPLICATION_ID} against the applications {CONFLICTING_APP_IDS}.
+SELECT ca.[componentid] AS [Current Component ID],
+       ca.[component] AS [Current Component],
+       ca.[key_path] AS [Current KeyPath],
+       da.[target_path] + '\' + SUBSTRING(ra.[name], CHARINDEX('|', ra.[name]) + 1, 255) AS [Shared Target Path],
+       app.[product_name] AS [Conflicting Product Name],
+       cb.[componentid] AS [Conflicting Component ID],
+       cb.[component] AS [Conflicting Component],
+       cb.[key_path] AS [Conflicting KeyPath],
+       cb.[application_id] AS [conflicting_application_id]
+FROM [dbo].[msi_shortcut] ra
+INNER JOIN [dbo].[msi_component] ca ON ca.[application_id] = ra.[application_id] AND ca.[component] = ra.[component_]
+INNER JOIN [dbo].[msi_directory] da ON da.[application_id] = ra.[application_id] AND da.[directory] = ra.[directory_]
+INNER JOIN [dbo].[msi_shortcut] rb ON rb.[application_id] <> ra.[application_id]
+    AND SUBSTRING(rb.[name], CHARINDEX('|', rb.[name]) + 1, 255) = SUBSTRING(ra.[name], CHARINDEX('|', ra.[name]) + 1, 255)
+INNER JOIN [dbo].[msi_directory] db ON db.[application_id] = rb.[application_id] AND db.[directory] = rb.[directory_] AND db.[target_path] = da.[target_path]
+INNER JOIN [dbo].[msi_component] cb ON cb.[application_id] = rb.[application_id] AND cb.[component] = rb.[component_]
+INNER JOIN [dbo].[asm_application] app ON app.[application_id] = cb.[application_id]
+WHERE cb.[componentid] <> ca.[componentid] AND (ISNULL(ca.[attributes], 0) & 8) = 0 AND (ISNULL(cb.[attributes], 0) & 8) = 0 AND (ISNULL(ca.[attributes], 0) & 16) = 0 AND (ISNULL(cb.[attributes], 0) & 16) = 0
+  AND ca.[application_id] = {APPLICATION_ID} AND cb.[application_id] IN ({CONFLICTING_APP_IDS})
+ORDER BY cb.[application_id]

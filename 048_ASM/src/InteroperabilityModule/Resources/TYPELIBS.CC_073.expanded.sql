@@ -1,0 +1,19 @@
+-- CC_073: the type libraries (LIBID and language) that components of two applications both register: those of application {APPLICATION_ID} against the applications {CONFLICTING_APP_IDS}.
+SELECT ca.[componentid] AS [Current Component ID],
+       ca.[component] AS [Current Component],
+       ca.[key_path] AS [Current KeyPath],
+       ra.[libid] AS [Shared TypeLib ID],
+       ra.[language] AS [Shared Language],
+       app.[product_name] AS [Conflicting Product Name],
+       cb.[componentid] AS [Conflicting Component ID],
+       cb.[component] AS [Conflicting Component],
+       cb.[key_path] AS [Conflicting KeyPath],
+       cb.[application_id] AS [conflicting_application_id]
+FROM [dbo].[msi_typelib] ra
+INNER JOIN [dbo].[msi_component] ca ON ca.[application_id] = ra.[application_id] AND ca.[component] = ra.[component_]
+INNER JOIN [dbo].[msi_typelib] rb ON rb.[libid] = ra.[libid] AND ISNULL(rb.[language], 0) = ISNULL(ra.[language], 0) AND rb.[application_id] <> ra.[application_id]
+INNER JOIN [dbo].[msi_component] cb ON cb.[application_id] = rb.[application_id] AND cb.[component] = rb.[component_]
+INNER JOIN [dbo].[asm_application] app ON app.[application_id] = cb.[application_id]
+WHERE cb.[componentid] <> ca.[componentid]
+  AND ca.[application_id] = {APPLICATION_ID} AND cb.[application_id] IN ({CONFLICTING_APP_IDS})
+ORDER BY cb.[application_id]
