@@ -11,6 +11,10 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture
 		Amber = 5,
 		Red = 10,
         // the licence bucket of applications without a rule status
-        Unchecked = None
+        Unchecked = None,
+        // as the XenApp module's performance rules name them: their cells report measures, with no rule status or green
+        NONE = None,
+        Black = None,
+        GREEN = Green
 	}
 }

@@ -4,10 +4,9 @@ using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.DataTypes;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
-using Common = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Common;
+using Common = BriveTor.ASM.XenAppRuleModule.Common;
 
 namespace BriveTor.ASM.XenAppRuleModule.
 	PERF

@@ -97,7 +97,7 @@ namespace BriveTor.ASM.XenAppRuleModule.PERF
             }
            public static MyView[] Retrieve16BitEntries(Transaction tran, ReportDataGenerator caller){
                 tran.CreateCommand(); // create or clear a command
-                string sql_string  = Common.Resource.GetStringResource("BriveTor.ASM.XenAppRuleModule.PERF.T16_001.sql"); 
+                string sql_string  = BriveTor.ASM.Common.Resource.GetStringResource("BriveTor.ASM.XenAppRuleModule.PERF.T16_001.sql"); 
                 sql_string = sql_string.Replace("{APP_IDS}", caller.ApplicationIDs); 
                 tran.Cmd.CommandText = sql_string;
                 tran.Cmd.CommandType = System.Data.CommandType.Text;

@@ -161,7 +161,7 @@ namespace BriveTor.ASM.XenAppRuleModule.PERMS
                     adminOnly.Append("'" + adminOnlyInstallAPIs[i].ToString() + "A',");
                 }
             }
-            string sql_string = Common.Resource.GetStringResource("BriveTor.ASM.XenAppRuleModule.PERMS.TLPU_001.sql");
+            string sql_string = BriveTor.ASM.Common.Resource.GetStringResource("BriveTor.ASM.XenAppRuleModule.PERMS.TLPU_001.sql");
             sql_string = sql_string.Replace("{APP_IDS}", caller.ApplicationIDs);
             sql_string = sql_string.Replace("{API_CALLS}", sqlApis.ToString());
             sql_string = sql_string.Replace("{API_CALLS2}", adminOnly.ToString());

@@ -179,7 +179,7 @@ namespace BriveTor.ASM.XenAppRuleModule.PERMS
                     }
                 }
 
-                string sql_string = Common.Resource.GetStringResource("BriveTor.ASM.XenAppRuleModule.PERMS.TLPU_002.sql");
+                string sql_string = BriveTor.ASM.Common.Resource.GetStringResource("BriveTor.ASM.XenAppRuleModule.PERMS.TLPU_002.sql");
                 sql_string = sql_string.Replace("{APP_IDS}", caller.ApplicationIDs);
                 sql_string = sql_string.Replace("{API_CALLS2}", sqlApis.ToString());
                 tran.Cmd.CommandText = sql_string;

@@ -1,5 +1,4 @@
 using System;
-using BriveTor.ASM.BusinessLogic.Data;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.RuleModules;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BriveTor.ASM.BusinessLogic.Data;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.RuleModules;

@@ -1,7 +1,6 @@
 using System.Data;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.RuleModules;
-using BriveTor.ASM.Common.Sql;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;

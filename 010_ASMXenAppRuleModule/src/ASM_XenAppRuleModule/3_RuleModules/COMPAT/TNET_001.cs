@@ -8,7 +8,6 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.DataLayer.BaseLayer;
-using BriveTor.ASM.BusinessLogic.Data.BriveTorBusinessLogic.Specification.Implementation;
 namespace BriveTor.ASM.XenAppRuleModule.COMPAT
 {
     class TNET_001 : RulePropertiesImplementation

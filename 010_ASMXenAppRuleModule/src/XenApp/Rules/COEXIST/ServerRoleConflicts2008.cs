@@ -12,7 +12,7 @@ namespace BriveTor.ASM.XenAppRuleModule.COEXIST
 	class ServerRoleConflicts2008 : RulePropertiesImplementation
 	{
 
-		private static string sql_resource_name = "BriveTor.ASM.XenAppRuleModule.COEXIST.TOLAPF.sql";
+		private static string sql_resource_name = "BriveTor.ASM.XenAppRuleModule.COEXIST.TOLAPR.sql";
 		private static SQLOnlyRule.MicrocellFormat[] cell_fields_def =
 		{
 			new SQLOnlyRule.MicrocellFormat(1, typeof(string), "product_one"),

@@ -8,20 +8,6 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.DataLayer.BaseLayer;
-using DependencyNamespace;
-using ComponentNamespace;
-using ExecutableComponentNamespace;
-using DLLNamespace;
-using JavaClassNamespace;
-using ClrComponentNamespace;
-using ClrClassNamespace;
-using ActiveXServerNamespace;
-using ICFComponentNamespace;
-using JavaFileNamespace;
-using SimFileNamespace;
-using SimRepositoryNamespace;
-using ProductNamespace;
-using BriveTor.ASM.XenAppRuleModule.MODEL;
 
 namespace BriveTor.ASM.XenAppRuleModule.RUNTIME {
 	internal class TREG_VIOL_001 : RulePropertiesImplementation {
