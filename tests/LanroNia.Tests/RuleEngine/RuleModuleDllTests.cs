@@ -28,6 +28,7 @@ namespace LanroNia.Tests.RuleEngine
         // one line a module: [InlineData("<assembly>", "<module class>", "<xml file>")]
         [InlineData("ASM_InteroperabilityModule", "InteroperabilityRuleModule", "asm_interoperabilitymodule.xml")]
         [InlineData("ASM_XenAppRuleModule", "XenAppRuleModule", "asm_xenapprulemodule.xml")]
+        [InlineData("ASM_ObrotroAppStreamModule", "ObrotroAppStreamModule", "asm_citrixappstreamingmodule.xml")]
         public void ModuleBuildsTheGroupsAndRulesOfItsXml(string assembly, string module_class, string xml_file)
         {
             string dll = Path.Combine(RuleModuleDir, assembly + ".dll");

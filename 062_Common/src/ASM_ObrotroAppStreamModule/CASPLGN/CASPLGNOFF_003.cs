@@ -6,7 +6,6 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.DataLayer.BaseLayer;
-using BriveTor.ASM.DataLayer.Catalog;
 
 namespace BriveTor.ASM.ObrotroAppStreamModule.CASPLGN
 {

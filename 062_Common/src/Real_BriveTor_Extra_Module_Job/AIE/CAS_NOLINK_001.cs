@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.ApplicationLayer;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.Common;

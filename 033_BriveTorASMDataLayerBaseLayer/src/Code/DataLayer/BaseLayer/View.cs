@@ -163,5 +163,11 @@ namespace BriveTor.ASM.DataLayer.BaseLayer
 			}
 			return final_array ;
 		}
+
+		// whether a column of a row that the view's ObjectFactory reads holds no value
+		protected static bool ColumnIsNull(object aValue)
+		{
+			return aValue == null || aValue == System.DBNull.Value ;
+		}
 	}
 }

@@ -10,6 +10,7 @@ namespace BriveTor.ASM.ObrotroAppStreamModule.CASDCOM
     using BriveTor.ASM.Common;
     using BriveTor.ASM.Common.RuleModules;
     using BriveTor.ASM.DataLayer.BaseLayer;
+    using RuleAttribute = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Attributes.RuleAttribute;
 
     [Rule]
     class CASDCOM_002: RulePropertiesImplementation

@@ -9,6 +9,7 @@ namespace BriveTor.ASM.ObrotroAppStreamModule.CASINTLNK
     using BriveTor.ASM.Common.RuleModules;
     using BriveTor.ASM.Common.RuleModules.intlink;
     using BriveTor.ASM.DataLayer.BaseLayer;
+    using RuleAttribute = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Attributes.RuleAttribute;
 
     [Rule]
     class CASCOM_005 : com

@@ -10,6 +10,7 @@ namespace BriveTor.ASM.ObrotroAppStreamModule.CASINTLNK
     using BriveTor.ASM.Common;
     using BriveTor.ASM.Common.RuleModules;
     using BriveTor.ASM.DataLayer.BaseLayer;
+    using RuleAttribute = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Attributes.RuleAttribute;
 
     [Rule]
     class CASDEPND_001: RulePropertiesImplementation

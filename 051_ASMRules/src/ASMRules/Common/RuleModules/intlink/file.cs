@@ -15,7 +15,7 @@ namespace BriveTor.ASM.Common.RuleModules.intlink
         {
         }
 
-        // the SQL table function of the target OS snapshot, e.g. [dbo].[snap_os_windows_xp]()
+        // the SQL function that gives the os_id of the target OS snapshot, e.g. [dbo].[snap_os_windows_xp]()
         public abstract string OSFunction { get; }
 
         // the environment of the target OS, as the modules' RequiredEnvironments name it

@@ -2,11 +2,10 @@ using System;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common.RuleModules;
-using BriveTor.ASM.BusinessLogic.SystemAnalysis;
 using BriveTor.ASM.DataLayer.BaseLayer;
-using BriveTor.ASM.DataLayer.BaseLayer.SqlSupport;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.Common;
+using RuleModules = BriveTor.ASM.Common.RuleModules;
 
 
 namespace BriveTor.ASM.ObrotroAppStreamModule.CASMHL

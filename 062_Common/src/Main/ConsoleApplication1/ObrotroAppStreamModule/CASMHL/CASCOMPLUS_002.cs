@@ -3,8 +3,8 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.DataLayer.BaseLayer.SqlSupport;
 using BriveTor.ASM.Common;
+using RuleModules = BriveTor.ASM.Common.RuleModules;
 
 namespace BriveTor.ASM.ObrotroAppStreamModule.CASMHL
 {

@@ -622,7 +622,10 @@ namespace BriveTor.ASM.Common.RuleModules
 		    AUTOSTART = 2,
 		    DEMANDSTART = 3,
 		    DISABLED = 4,
-		    UNKNOWN = 5
+		    UNKNOWN = 5,
+		    // as the AppStream module's service rules name them
+		    BOOT_START = BOOT,
+		    SYSTEM_START = SYSTEM
 	    }
     }
 }
