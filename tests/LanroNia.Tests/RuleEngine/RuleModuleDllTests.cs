@@ -29,6 +29,7 @@ namespace LanroNia.Tests.RuleEngine
         [InlineData("ASM_InteroperabilityModule", "InteroperabilityRuleModule", "asm_interoperabilitymodule.xml")]
         [InlineData("ASM_XenAppRuleModule", "XenAppRuleModule", "asm_xenapprulemodule.xml")]
         [InlineData("ASM_ObrotroAppStreamModule", "ObrotroAppStreamModule", "asm_citrixappstreamingmodule.xml")]
+        [InlineData("ASM_VirtualisationModule", "VirtualisationRuleModule", "asm_virtualisationmodule.xml")]
         public void ModuleBuildsTheGroupsAndRulesOfItsXml(string assembly, string module_class, string xml_file)
         {
             string dll = Path.Combine(RuleModuleDir, assembly + ".dll");

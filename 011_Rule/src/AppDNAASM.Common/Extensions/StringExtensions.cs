@@ -40,5 +40,17 @@ namespace BriveTor.ASM.Common.Extensions
             string name = new string(text.Select(c => char.IsLetterOrDigit(c) || c == '_' ? c : '_').ToArray());
             return name.Length == 0 || char.IsDigit(name[0]) ? "_" + name : name;
         }
+
+        /// <summary>
+        /// The text with each value of the pairs (old value, new value, old value, new value, ...) replaced in turn.
+        /// </summary>
+        public static string MultipleReplace(this string text, string[] pairs)
+        {
+            for (int i = 0; i + 1 < pairs.Length; i += 2)
+            {
+                text = text.Replace(pairs[i], pairs[i + 1]);
+            }
+            return text;
+        }
     }
 }

@@ -10,7 +10,7 @@ namespace BriveTor.ASM.VirtualisationModule.VMHL
     * application.
     * ================================================================*/
 
-    [AppVVersion(AppVVersion.AppVVersions.V5_Full)]
+    [AppVVersion(AppVVersion.V5_Full)]
     public class VWINSRVC_001 : SqlOnlyRule
     {
         protected override SQLOnlyRule.MicrocellFormat[] CellFields

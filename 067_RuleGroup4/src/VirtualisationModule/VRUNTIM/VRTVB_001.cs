@@ -3,14 +3,12 @@ using BriveTor.ASM.Common;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.DataLayer.BaseLayer;
-using BriveTor.ASM.ConfigurationData.DNAData2;
-using BriveTor.ASM.ConfigurationData.Module;
 using System.Data;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 
 namespace BriveTor.ASM.VirtualisationModule.VRUNTIM
 {
-	[AppVVersion(BriveTor.ASM.Common.AppVVersion.AppVVersions.V5_Full)]
+	[AppVVersion(BriveTor.ASM.Common.AppVVersion.V5_Full)]
 	class VRTVB_001 : RulePropertiesImplementation
 	{
 		public VRTVB_001(RuleGroup rule_group) : base(rule_group) { }

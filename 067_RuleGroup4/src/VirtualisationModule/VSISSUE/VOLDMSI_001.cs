@@ -1,10 +1,11 @@
 using System;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.Common.RuleModules;
 
 namespace BriveTor.ASM.VirtualisationModule.VSISSUE
 {
-    [AppVVersion(AppVVersion.AppVVersions.V5_Full)]
+    [AppVVersion(AppVVersion.V5_Full)]
     class VOLDMSI_001 : RulePropertiesImplementation
     {
         private static string sql_resource_name = "BriveTor.ASM.VirtualisationModule.VSISSUE.VOLDMSI_001.sql";

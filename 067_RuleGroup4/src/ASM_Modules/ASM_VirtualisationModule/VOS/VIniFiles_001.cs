@@ -5,7 +5,6 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Attributes;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common;
-using BriveTor.ASM.Common.Attributes;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.DataLayer.BaseLayer;
 

@@ -20,7 +20,7 @@ namespace BriveTor.ASM.VirtualisationModule.VLIMIT
     /// <summary>
     /// Microsoft Office 2010 suite installed
     /// </summary>
-    [AppVVersion(Common.AppVVersion.BitFlags.Sequencer4_7p6 | Common.AppVVersion.BitFlags.Sequencer4_7p7)]
+    [AppVVersion(Common.AppVVersion.Sequencer4_7p6 | Common.AppVVersion.Sequencer4_7p7)]
     public class VMSOFFICE_002 : VirtualisationModule.Rules.MSOfficeFileBaseDetectionRule
     {
         #region Constructors
@@ -40,7 +40,7 @@ namespace BriveTor.ASM.VirtualisationModule.VLIMIT
     /// <summary>
     /// Microsoft Office 2013 suite installed
     /// </summary>
-    [AppVVersion(Common.AppVVersion.BitFlags.Sequencer4_7p6 | Common.AppVVersion.BitFlags.Sequencer4_7p7)]
+    [AppVVersion(Common.AppVVersion.Sequencer4_7p6 | Common.AppVVersion.Sequencer4_7p7)]
     public class VMSOFFICE_001 : VirtualisationModule.Rules.MSOfficeFileBaseDetectionRule
     {
         #region Constructors

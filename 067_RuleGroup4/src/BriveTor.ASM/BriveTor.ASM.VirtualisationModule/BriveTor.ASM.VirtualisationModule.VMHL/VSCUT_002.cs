@@ -6,13 +6,12 @@ using BriveTor.ASM.DataLayer.BaseLayer;
 
 namespace BriveTor.ASM.VirtualisationModule.VMHL
 {
-    using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.CommonView;
     using BriveTor.ASM.Common;
     using BriveTor.ASM.Common.RuleModules;
     using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
     using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 
-    [ AppVVersion(Common.AppVVersion.BitFlags.Sequencer4_7p6 | Common.AppVVersion.BitFlags.Sequencer4_7p7) ]
+    [ AppVVersion(Common.AppVVersion.Sequencer4_7p6 | Common.AppVVersion.Sequencer4_7p7) ]
     public class VSCUT_002 : RulePropertiesImplementation
     {
     	public VSCUT_002(RuleGroup rule_group) :
@@ -36,7 +35,7 @@ namespace BriveTor.ASM.VirtualisationModule.VMHL
         };
     }
 
-    [ AppVVersion(Common.AppVVersion.BitFlags.Sequencer4_7p6 | Common.AppVVersion.BitFlags.Sequencer4_7p7) ]
+    [ AppVVersion(Common.AppVVersion.Sequencer4_7p6 | Common.AppVVersion.Sequencer4_7p7) ]
     public class VSRV_004 : RulePropertiesImplementation
     {
         internal class BinaryView : View<BinaryView>

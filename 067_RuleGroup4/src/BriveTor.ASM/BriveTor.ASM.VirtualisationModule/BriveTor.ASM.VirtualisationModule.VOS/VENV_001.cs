@@ -9,7 +9,7 @@ namespace BriveTor.ASM.VirtualisationModule.VOS
     using BriveTor.ASM.DataLayer.BaseLayer;
     using BriveTor.ASM.Common.RuleModules;
 
-    [ AppVVersion(Common.AppVVersion.BitFlags.Sequencer4_7p6 | Common.AppVVersion.BitFlags.Sequencer4_7p7) ]
+    [ AppVVersion(Common.AppVVersion.Sequencer4_7p6 | Common.AppVVersion.Sequencer4_7p7) ]
     public class VENV_001 : RulePropertiesImplementation
     {
     	public VENV_001(RuleGroup rule_group) :

@@ -4,13 +4,12 @@ using BriveTor.ASM.DataLayer.BaseLayer;
 
 namespace BriveTor.ASM.VirtualisationModule.VOS
 {
-    using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.CommonView;
     using BriveTor.ASM.Common;
     using BriveTor.ASM.Common.RuleModules;
     using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
     using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 
-    [AppVVersion(Common.AppVVersion.BitFlags.Sequencer4_7p6 | Common.AppVVersion.BitFlags.Sequencer4_7p7)]
+    [AppVVersion(Common.AppVVersion.Sequencer4_7p6 | Common.AppVVersion.Sequencer4_7p7)]
     class VFTA_002 : RulePropertiesImplementation
     {
         #region Types

@@ -1,6 +1,5 @@
 using System;
 using BriveTor.ASM.DataLayer.BaseLayer;
-using db = BriveTor.ASM.DataLayer.BaseLayer.DataInteractionEx;
 using BriveTor.ASM.Common;
 
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;

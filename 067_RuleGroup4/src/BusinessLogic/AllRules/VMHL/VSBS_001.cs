@@ -2,7 +2,6 @@ using System;
 using System.Text;
 
 using BriveTor.ASM.DataLayer.BaseLayer;
-using db = BriveTor.ASM.DataLayer.BaseLayer.DataInteractionEx;
 using BriveTor.ASM.BusinessLogic;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.RuleModules;

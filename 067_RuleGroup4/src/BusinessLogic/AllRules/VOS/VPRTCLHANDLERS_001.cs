@@ -1,11 +1,11 @@
 using BriveTor.ASM.DataLayer.BaseLayer;
-using db = BriveTor.ASM.DataLayer.BaseLayer.DataInteractionEx;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic;
 using BriveTor.ASM.Common.RuleModules.Rules;
 using BriveTor.ASM.Common.RuleModules;
+using MicrocellFormat = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.SQLOnlyRule.MicrocellFormat;
 
 namespace BriveTor.ASM.VirtualisationModule.VOS
 {

@@ -1,7 +1,6 @@
 using System;
 
 using BriveTor.ASM.DataLayer.BaseLayer;
-using db = BriveTor.ASM.DataLayer.BaseLayer.DataInteractionEx;
 using BriveTor.ASM.BusinessLogic;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;

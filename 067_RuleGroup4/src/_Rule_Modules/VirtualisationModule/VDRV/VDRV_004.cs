@@ -5,7 +5,6 @@ using BriveTor.ASM.Common;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.Common.Logging;
 using BriveTor.ASM.Common.RuleModules;
 
 namespace BriveTor.ASM.VirtualisationModule.VMHL
@@ -229,7 +228,7 @@ namespace BriveTor.ASM.VirtualisationModule.VMHL
                 tran.Cmd.CommandText = sql.ToString();
                 tran.Cmd.CommandType = System.Data.CommandType.Text;
 
-                return AsynchExecuteAndConstructArray(tran, new View<MyView>.AsynchExecutingCallback(caller.SqlExecutingCallback), caller.SqlExecutingCallbackPollInterval, null);
+                return AsynchExecuteAndConstructArray(tran, caller.SqlExecutingCallback, caller.SqlExecutingCallbackPollInterval, null);
             }
 
             #endregion

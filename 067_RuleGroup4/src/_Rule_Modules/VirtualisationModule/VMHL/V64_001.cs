@@ -133,7 +133,7 @@ namespace BriveTor.ASM.VirtualisationModule.VMHL
                 tran.Cmd.CommandText = sql;
                 tran.Cmd.CommandType = System.Data.CommandType.Text;
 
-                return AsynchExecuteAndConstructArray(tran, new View<MyView>.AsynchExecutingCallback(caller.SqlExecutingCallback), caller.SqlExecutingCallbackPollInterval, null);
+                return AsynchExecuteAndConstructArray(tran, caller.SqlExecutingCallback, caller.SqlExecutingCallbackPollInterval, null);
             }
 
             #endregion

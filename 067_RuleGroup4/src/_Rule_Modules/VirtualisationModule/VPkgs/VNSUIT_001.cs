@@ -2,7 +2,6 @@ using System;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.KB;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.Common.RuleModules;
 
@@ -141,7 +140,7 @@ namespace BriveTor.ASM.VirtualisationModule.VMHL
                 tran.Cmd.CommandText = sql;
                 tran.Cmd.CommandType = System.Data.CommandType.Text;
 
-                return AsynchExecuteAndConstructArray(tran, new View<MyView>.AsynchExecutingCallback(caller.SqlExecutingCallback), caller.SqlExecutingCallbackPollInterval, null);
+                return AsynchExecuteAndConstructArray(tran, caller.SqlExecutingCallback, caller.SqlExecutingCallbackPollInterval, null);
             }
             #endregion
         }

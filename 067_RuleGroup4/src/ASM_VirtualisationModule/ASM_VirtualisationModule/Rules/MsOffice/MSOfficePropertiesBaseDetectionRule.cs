@@ -3,6 +3,7 @@ namespace BriveTor.ASM.VirtualisationModule.Rules
     using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
     using BriveTor.ASM.Common.Extensions;
     using BriveTor.ASM.Common.RuleModules.Rules;
+    using MicrocellFormat = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.SQLOnlyRule.MicrocellFormat;
 
     public class MSOfficePropertiesBaseDetectionRule : SqlOnlyRule
     {

@@ -6,7 +6,6 @@ namespace BriveTor.ASM.VirtualisationModule.VCMN
     using BriveTor.ASM.Common;
     using BriveTor.ASM.Common.RuleModules;
     using BriveTor.ASM.DataLayer.BaseLayer;
-    using BriveTor.ASM.DataTypes;
 
     internal class VCMN_003 : RulePropertiesImplementation
     {

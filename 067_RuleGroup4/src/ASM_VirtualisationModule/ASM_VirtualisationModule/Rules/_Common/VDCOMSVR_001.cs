@@ -6,7 +6,6 @@ namespace BriveTor.ASM.VirtualisationModule.VDCOM
     using BriveTor.ASM.Common.RuleModules;
     using BriveTor.ASM.Common.RuleModules.dcomsvr;
     using BriveTor.ASM.DataLayer.BaseLayer;
-    using BriveTor.ASM.DataTypes;
 
     [AppVVersion((AppVVersion)23)]
     public class VDCOMSVR_001 : RulePropertiesImplementation

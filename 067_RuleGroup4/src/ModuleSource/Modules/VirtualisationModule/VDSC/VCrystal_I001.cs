@@ -6,6 +6,7 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.Common.RuleModules.Shared;
+using Identity = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Identity;
 
 namespace BriveTor.ASM.VirtualisationModule.VDSC
 {

@@ -1,8 +1,5 @@
 using System;
-using BriveTor.ASM.DataLayer.ConcreteLayer;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Xml;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Options;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.Common.RuleModules;

@@ -1,18 +1,14 @@
 using System;
 using System.Data.SqlClient;
-using System.Windows.Forms;
 
 namespace BriveTor.ASM.VirtualisationModule.VDSC
 {
 	using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 	using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 	using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
-    using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Xml;
     using BriveTor.ASM.Common;
     using BriveTor.ASM.DataLayer.BaseLayer;
-    using BriveTor.ASM.DataLayer.ConcreteLayer;
     using BriveTor.ASM.Common.RuleModules;
-    using BriveTor.ASM.Common.RuleModules.Shared.Importing;
     using BriveTor.ASM.Common.RuleModules.Shared;
 
     [AppVVersion(AppVVersion.V0_23)]

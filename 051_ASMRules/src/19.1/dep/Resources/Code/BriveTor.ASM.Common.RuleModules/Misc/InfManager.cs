@@ -612,7 +612,9 @@ namespace BriveTor.ASM.Common.RuleModules
 	    {
 		    KERNEL_DRIVER = 1,
 		    FILE_SYSTEM_DRIVER = 2,
-		    UNKNOWN
+		    UNKNOWN,
+		    // as the Virtualisation module's shortcut rule names it
+		    SERVICE_KERNEL_DRIVER = KERNEL_DRIVER
 	    }
 
 	    public enum INF_SERVICE_STARTTYPE
@@ -623,7 +625,7 @@ namespace BriveTor.ASM.Common.RuleModules
 		    DEMANDSTART = 3,
 		    DISABLED = 4,
 		    UNKNOWN = 5,
-		    // as the AppStream module's service rules name them
+		    // as the AppStream and Virtualisation modules' service rules name them
 		    BOOT_START = BOOT,
 		    SYSTEM_START = SYSTEM
 	    }

@@ -1,0 +1,177 @@
+using System;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.Common.RuleModules;
+using BriveTor.ASM.DataLayer.BaseLayer;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
+using BriveTor.ASM.Common;
+using RuleModules = BriveTor.ASM.Common.RuleModules;
+
+namespace BriveTor.ASM.VirtualisationModule.VMHL
+{
+    internal class VCOMPLUS_002 : RuleModules.RulePropertiesImplementation
+    {
+        // Types
+        private class MyView : View<MyView>
+        {
+            // Fields
+
+            public int? _application_id = null;
+            public string _complus;
+            public string _target_path;
+            public string _candidate;
+            public string _registry_key;
+            public string _filename;
+
+            // Methods
+
+            public MyView() : base() { }
+
+            static protected MyView ObjectFactory(Object[] aValues)
+            {
+                MyView iao_MyView = new MyView();
+
+                Int32 i = 0;
+
+                iao_MyView._application_id = aValues[i] == DBNull.Value ? (Int32?)null : (Int32)aValues[i]; i++;
+
+                iao_MyView._complus = aValues[i] == DBNull.Value ? null : (String)aValues[i]; i++;
+
+                iao_MyView._target_path = aValues[i] == DBNull.Value ? null : (String)aValues[i]; i++;
+
+                iao_MyView._candidate = aValues[i] == DBNull.Value ? null : (String)aValues[i]; i++;
+
+                iao_MyView._registry_key = aValues[i] == DBNull.Value ? null : (String)aValues[i]; i++;
+
+                iao_MyView._filename = aValues[i] == DBNull.Value ? null : (String)aValues[i]; i++;
+
+                return iao_MyView;
+            }
+
+            static protected void BindParams(Transaction aTran)
+            {
+                return;
+            }
+
+            protected override void Marshal(Transaction aTran)
+            {
+                return;
+            }
+
+            protected override void Unmarshal(Transaction aTran)
+            { return; }
+
+            public static MyView[] RetrieveFiles(Transaction tran, ReportDataGenerator caller)
+            {
+
+                tran.CreateCommand();
+
+                String s_sql;
+
+                s_sql = Resource.GetStringResource("BriveTor.ASM.VirtualisationModule.VMHL.VCOMPLUS_002.sql");
+
+                s_sql = s_sql.Replace("{APP_IDS}", caller.ApplicationIDs);
+
+                tran.Cmd.CommandText = s_sql;
+                tran.Cmd.CommandType = System.Data.CommandType.Text;
+
+                return AsynchExecuteAndConstructArray(tran, caller.SqlExecutingCallback, caller.SqlExecutingCallbackPollInterval, null);
+            }
+        }
+
+        public VCOMPLUS_002(RuleGroup rule_group)
+            : base(rule_group)
+        { }
+
+
+        public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
+        {
+            VCOMPLUS_002.MyView[] appsref;
+
+            appsref = VCOMPLUS_002.MyView.RetrieveFiles(tran, caller);
+
+            //note that appsref might be null in the event of a cancelled operation
+            if (appsref == null) return;
+
+            if (appsref.Length > 0)
+            {
+
+                CellFields cell_fields_def;
+                Cell current_cell;
+
+                //define the report structure
+                cell_fields_def = new CellFields();
+
+
+                //define microcell structure
+                Microcell mc;
+                CellFields mc_cf;
+                mc_cf = new CellFields();
+                mc_cf.Add("complus");
+                mc_cf.Add("target_path");
+                mc_cf.Add("candidate");
+                mc_cf.Add("registry_key");
+                mc_cf.Add("filename");
+
+                mc = new Microcell(mc_cf);
+
+                //store application id out of loop
+                Int32 cur_app_id;
+                Int32 tmp_id;
+                cur_app_id = System.Int32.MaxValue;
+
+                current_cell = null;
+
+                foreach (MyView file_rec in appsref)
+                {
+                    // flush results when dealing with a new application
+                    tmp_id = (Int32)file_rec._application_id;
+                    if (cur_app_id != tmp_id)
+                    {
+                        // Is this the first row?
+
+                        if (current_cell != null)
+                        {
+                            caller.Report.SetCell(
+                                tran,
+                                cur_app_id,
+                                this.Parent.Identifier,
+                                this.Identifier,
+                                current_cell,
+                                caller
+                            );
+
+                            current_cell.Recycle();
+                        }
+                        else
+                        {
+                            current_cell = new Cell(cell_fields_def);
+                        }
+
+                        current_cell.RAG = rag;
+                        cur_app_id = tmp_id;
+                    }
+
+                    mc["complus"] = file_rec._complus;
+                    mc["target_path"] = file_rec._target_path;
+                    mc["candidate"] = file_rec._candidate;
+                    mc["registry_key"] = file_rec._registry_key;
+                    mc["filename"] = file_rec._filename;
+
+                    current_cell.Add(mc);
+                }
+
+                if ((current_cell != null) && (current_cell.MicrocellCount > 0))
+                {
+                    caller.Report.SetCell(
+                        tran,
+                        cur_app_id,
+                        this.Parent.Identifier,
+                        this.Identifier,
+                        current_cell,
+                        caller
+                    );
+                }
+            }
+        }
+    }
+}
