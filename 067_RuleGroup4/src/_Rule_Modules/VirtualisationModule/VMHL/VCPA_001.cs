@@ -4,11 +4,10 @@ using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.Common;
-using RuleModules = BriveTor.ASM.Common.RuleModules;
 
 namespace BriveTor.ASM.VirtualisationModule.VMHL
 {
-    internal class VCPA_001 : RuleModules.RulePropertiesImplementation
+    internal class VCPA_001 : RulePropertiesImplementation
     {
         // Types
         private class MyView : View<MyView>

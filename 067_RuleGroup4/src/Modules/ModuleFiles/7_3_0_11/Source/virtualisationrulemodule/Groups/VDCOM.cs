@@ -6,13 +6,9 @@ namespace BriveTor.ASM.VirtualisationModule.VDCOM
 {
     public class VDCOM : RuleGroupPropertiesImplementation
     {
-
         public VDCOM(RuleModule rule_module)
             : base(rule_module)
         {
-
-
         }
-
     }
 }

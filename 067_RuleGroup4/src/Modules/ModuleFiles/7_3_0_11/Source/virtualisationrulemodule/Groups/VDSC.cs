@@ -6,13 +6,9 @@ namespace BriveTor.ASM.VirtualisationModule.VDSC
 {
     public class VDSC : RuleGroupPropertiesImplementation
     {
-
         public VDSC(RuleModule rule_module)
             : base(rule_module)
         {
-
-
         }
-
     }
 }

@@ -6,13 +6,9 @@ namespace BriveTor.ASM.VirtualisationModule.VINTLNK
 {
     public class VINTLNK : RuleGroupPropertiesImplementation
     {
-
         public VINTLNK(RuleModule rule_module)
             : base(rule_module)
         {
-
-
         }
-
     }
 }

@@ -6,13 +6,9 @@ namespace BriveTor.ASM.VirtualisationModule.VLIMIT
 {
     public class VLIMIT : RuleGroupPropertiesImplementation
     {
-
         public VLIMIT(RuleModule rule_module)
             : base(rule_module)
         {
-
-
         }
-
     }
 }

@@ -6,13 +6,9 @@ namespace BriveTor.ASM.VirtualisationModule.VMHL
 {
     public class VMHL : RuleGroupPropertiesImplementation
     {
-
         public VMHL(RuleModule rule_module)
             : base(rule_module)
         {
-
-
         }
-
     }
 }

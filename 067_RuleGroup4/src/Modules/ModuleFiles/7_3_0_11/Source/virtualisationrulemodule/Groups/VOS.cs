@@ -6,13 +6,9 @@ namespace BriveTor.ASM.VirtualisationModule.VOS
 {
     public class VOS : RuleGroupPropertiesImplementation
     {
-
         public VOS(RuleModule rule_module)
             : base(rule_module)
         {
-
-
         }
-
     }
 }

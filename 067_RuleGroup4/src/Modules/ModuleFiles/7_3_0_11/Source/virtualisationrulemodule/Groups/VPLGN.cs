@@ -6,13 +6,9 @@ namespace BriveTor.ASM.VirtualisationModule.VPLGN
 {
     public class VPLGN : RuleGroupPropertiesImplementation
     {
-
         public VPLGN(RuleModule rule_module)
             : base(rule_module)
         {
-
-
         }
-
     }
 }

@@ -6,13 +6,9 @@ namespace BriveTor.ASM.VirtualisationModule.VRUNTIM
 {
     public class VRUNTIM : RuleGroupPropertiesImplementation
     {
-
         public VRUNTIM(RuleModule rule_module)
             : base(rule_module)
         {
-
-
         }
-
     }
 }

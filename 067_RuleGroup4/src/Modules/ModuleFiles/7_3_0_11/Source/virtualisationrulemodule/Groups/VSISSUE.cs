@@ -6,13 +6,9 @@ namespace BriveTor.ASM.VirtualisationModule.VSISSUE
 {
     public class VSISSUE : RuleGroupPropertiesImplementation
     {
-
         public VSISSUE(RuleModule rule_module)
             : base(rule_module)
         {
-
-
         }
-
     }
 }
