@@ -26,6 +26,10 @@ namespace LanroNia.Tests.RuleEngine
 
         [Theory]
         // one line a module: [InlineData("<assembly>", "<module class>", "<xml file>")]
+        [InlineData("ASM_InteroperabilityModule", "InteroperabilityRuleModule", "asm_interoperabilitymodule.xml")]
+        [InlineData("ASM_XenAppRuleModule", "XenAppRuleModule", "asm_xenapprulemodule.xml")]
+        [InlineData("ASM_ObrotroAppStreamModule", "ObrotroAppStreamModule", "asm_citrixappstreamingmodule.xml")]
+        [InlineData("ASM_VirtualisationModule", "VirtualisationRuleModule", "asm_virtualisationmodule.xml")]
         [InlineData("ASM_XPModule", "XPRuleModule", "asm_xpmodule.xml")]
         [InlineData("ASM_VistaModule", "VistaRuleModule", "asm_vistamodule.xml")]
         [InlineData("ASM_Win7", "Win7Module", "asm_win7.xml")]

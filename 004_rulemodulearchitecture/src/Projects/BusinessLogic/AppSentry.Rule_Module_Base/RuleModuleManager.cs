@@ -368,6 +368,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
             // the module summary, as the modules name it
             Summary               = vistarulemodule_summary,
             SUMMARY               = vistarulemodule_summary,
+            RULE_SUMMARY          = vistarulemodule_summary,
             // the overview summary and its pdf, as the report extractor names them
             Overview              = overview,
             OverviewSummary       = overview_csv,
@@ -380,33 +381,18 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
             HTMLDOMElementAttribute = 21,
             WE_GetMixedContentFiles_Rule = 22,
             GetMixedContentFilesForSpecificDataType_Rule = 23,
-            // the desktop modules' reports: XP
-            FIX                   = 24,
-            NODEP                 = 25,
-            X64                   = 26,
-            X64BIT                = 27,
-            X86                   = 28,
-            // Vista (its summary is the module summary)
+            // the report views of the Interoperability, XenApp, AppStream and Virtualisation modules
+            FILES_REREGISTER, FILES_REDIRECT, FILES_REPACKAGE, FILES_MERGE, REGISTRY_REGISTRY, COM_CAPTURE_INTEROP,
+            LOCAL_COMPAT, TS_COMPAT, VM_COMPAT, VO_COMPAT, APP_VOLUME,
+            All, Custom, Fresh, Scripts, Virtualise,
+            Industry, Generic, OSPackaging, ProColor, StandardUser, Environment,
+            // the desktop modules' reports: XP, Vista, Windows 7
+            FIX, NODEP, X64, X64BIT, X86,
+            ByComponent, ByFile, AppsByFileOrComponent, ByRule, ApplicationCentric, ModuleCentric,
+            CODE_CHANGES, INSTALLER, RUNTIME_ENV, CODE_SCANNER, PRE_INSTALL, WRAPPING, BPA, ANOMALIES, CORRELATION, OBSOLETE, NONE,
+            // Vista's results summary and Windows 7's fixes are the module summary
             ResultsSummary        = vistarulemodule_summary,
-            ByComponent           = 29,
-            ByFile                = 30,
-            AppsByFileOrComponent = 31,
-            ByRule                = 32,
-            ApplicationCentric    = 33,
-            ModuleCentric         = 34,
-            // Windows 7 (all its fixes are the module summary)
             ALL_FIXES             = vistarulemodule_summary,
-            CODE_CHANGES          = 35,
-            INSTALLER             = 36,
-            RUNTIME_ENV           = 37,
-            CODE_SCANNER          = 38,
-            PRE_INSTALL           = 39,
-            WRAPPING              = 40,
-            BPA                   = 41,
-            ANOMALIES             = 42,
-            CORRELATION           = 43,
-            OBSOLETE              = 44,
-            NONE                  = 45,
         };
 
         public Resolution GetResolution(string rule_module_identifier, string resolution)

@@ -1,15 +1,11 @@
--- dcomsvr: the DCOM servers the applications register: AppIds with a remote server, service, surrogate or identity, and the
--- AppID registry values that configure them.
-SELECT cl.[application_id], cl.[component_], 'AppId',
-    ap.[appid] + ISNULL(' RemoteServerName=' + ap.[remoteservername], '') + ISNULL(' LocalService=' + ap.[localservice], '')
-    + ISNULL(' DllSurrogate=' + ap.[dllsurrogate], '') + CASE WHEN ap.[runasinteractiveuser] = 1 THEN ' RunAs=Interactive User' ELSE '' END
-FROM [dbo].[msi_appid] ap
-INNER JOIN [dbo].[msi_class] cl ON cl.[application_id] = ap.[application_id] AND cl.[appid_] = ap.[appid]
-WHERE ap.[application_id] IN ({APP_IDS})
-UNION
-SELECT r.[application_id], r.[component_], 'Registry', r.[key] + '\' + r.[name] + '=' + ISNULL(r.[value], '')
-FROM [dbo].[msi_registry] r
-WHERE r.[application_id] IN ({APP_IDS})
-  AND r.[key] LIKE 'AppID\%'
-  AND r.[name] IN ('LocalService', 'DllSurrogate', 'RemoteServerName', 'RunAs', 'LaunchPermission', 'AccessPermission', 'AuthenticationLevel')
-ORDER BY 1
+-- dcomsvr: the DCOM server settings of the applications' classes (AppId RemoteServerName, LocalService, RunAsInteractiveUser,
+-- ActivateAtStorage): the component, the setting and its value.
+SELECT DISTINCT cl.[application_id], cl.[component_], s.[type], s.[detail]
+FROM [dbo].[msi_class] cl
+INNER JOIN [dbo].[msi_appid] ap ON ap.[application_id] = cl.[application_id] AND ap.[appid] = cl.[appid_]
+CROSS APPLY (SELECT 'RemoteServerName' AS [type], ap.[remoteservername] AS [detail] WHERE ap.[remoteservername] IS NOT NULL
+             UNION ALL SELECT 'LocalService', ap.[localservice] WHERE ap.[localservice] IS NOT NULL
+             UNION ALL SELECT 'RunAsInteractiveUser', 'yes' WHERE ap.[runasinteractiveuser] = 1
+             UNION ALL SELECT 'ActivateAtStorage', 'yes' WHERE ap.[activateatstorage] = 1) s
+WHERE cl.[application_id] IN ({APP_IDS})
+ORDER BY cl.[application_id], cl.[component_]
