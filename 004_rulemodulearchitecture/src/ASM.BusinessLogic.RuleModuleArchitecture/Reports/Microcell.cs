@@ -9,6 +9,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports
         DateTime = 4, 
         Version = 5,
         XML = 6,
-        LongType = Int64
+        LongType = Int64,
+        NUMERIC = Int64
     };
 }

@@ -126,7 +126,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
                                               module.Description,
                                               module.Name,
                                               module.Product,
-                                              module.Openquery,
+                                              module.IsOpenQuery,
                                               module.IsTechPreview,
                                               module.IsStack);
           }

@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.Model;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.OpenQueryModule;

@@ -368,6 +368,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
             // the module summary, as the modules name it
             Summary               = vistarulemodule_summary,
             SUMMARY               = vistarulemodule_summary,
+            PROJECT_SUMMARY       = vistarulemodule_summary,
             // the overview summary and its pdf, as the report extractor names them
             Overview              = overview,
             OverviewSummary       = overview_csv,
@@ -380,6 +381,12 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
             HTMLDOMElementAttribute = 21,
             WE_GetMixedContentFiles_Rule = 22,
             GetMixedContentFilesForSpecificDataType_Rule = 23,
+            // the report levels of the OpenQuery module (Custom Reports)
+            OVERVIEW_CATEGORY     = 24,
+            OVERVIEW_CATEGORY_ITEM = 25,
+            PROPERTIES            = 26,
+            APPLICATION_CATEGORY  = 27,
+            APPLICATION_ITEM      = 28,
         };
 
         public Resolution GetResolution(string rule_module_identifier, string resolution)

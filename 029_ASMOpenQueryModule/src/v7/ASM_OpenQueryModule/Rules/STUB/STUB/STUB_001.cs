@@ -3,13 +3,10 @@ using System.Data.SqlClient;
 using System.Resources;
 
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.Model;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common;
-using BriveTor.ASM.Common.MDAC;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.DataLayer.BaseLayer;
-using BriveTor.ASM.DataLayer.Reports;
 
 namespace BriveTor.ASM.ASM_OpenQueryModule.STUB
 {
