@@ -11,7 +11,6 @@ using System.Threading;
 
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.BusinessLogic.Objects;
-using BriveTor.ASM.BusinessLogic.Reports;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common;
@@ -25,6 +24,7 @@ using BriveTor.ASM.FFModule.PAGE;
 using BriveTor.ASM.FFModule.PLUGINS;
 using BriveTor.ASM.FFModule.RENDER;
 using BriveTor.ASM.FFModule.SCRIPT;
+using Report = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.Report;
 
 namespace BriveTor.ASM.FFModule
 {
@@ -211,7 +211,7 @@ namespace BriveTor.ASM.FFModule
 
         public override void PostProcessApplications(Transaction tran, ReportDataGenerator caller)
         {
-            CommentTester.CleanUp();
+            CommentTester.CommentTester.CleanUp();
             base.PostProcessApplications(tran, caller);            
         }
 

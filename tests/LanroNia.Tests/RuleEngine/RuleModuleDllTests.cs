@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
@@ -27,8 +28,11 @@ namespace LanroNia.Tests.RuleEngine
         [Theory]
         // one line a module: [InlineData("<assembly>", "<module class>", "<xml file>")]
         [InlineData("ASM_OpenQueryModule", "OpenQueryModule", "asm_OpenQuerymodule.xml")]
+        [InlineData("ASM_FFModule", "FFModule", "asm_ffmodule.xml")]
         public void ModuleBuildsTheGroupsAndRulesOfItsXml(string assembly, string module_class, string xml_file)
         {
+            // the server's web.config names the module folder (RuleModuleDir), which the web modules check as they load
+            Singleton<ServerConfiguration>.SetInstance(new ServerConfiguration(new ServerConfig(new NameValueCollection { { "RuleModuleDir", RuleModuleDir } })));
             string dll = Path.Combine(RuleModuleDir, assembly + ".dll");
             Assert.Equal(module_class, RuleModuleManager.GetRuleModuleType(dll)?.Name);
 

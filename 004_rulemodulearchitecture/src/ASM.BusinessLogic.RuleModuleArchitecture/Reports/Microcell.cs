@@ -10,6 +10,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports
         Version = 5,
         XML = 6,
         LongType = Int64,
-        NUMERIC = Int64
+        NUMERIC = Int64,
+        CompatibleAPI = Int64
     };
 }

@@ -369,6 +369,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
             Summary               = vistarulemodule_summary,
             SUMMARY               = vistarulemodule_summary,
             PROJECT_SUMMARY       = vistarulemodule_summary,
+            FinalReportSummary    = vistarulemodule_summary,
             // the overview summary and its pdf, as the report extractor names them
             Overview              = overview,
             OverviewSummary       = overview_csv,

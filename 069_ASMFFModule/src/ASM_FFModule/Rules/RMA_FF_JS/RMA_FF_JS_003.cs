@@ -6,7 +6,6 @@ using BriveTor.ASM.Common.RuleModules.WebApplicationModules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using System.Text.RegularExpressions;
 using BriveTor.ASM.Common.RuleModules;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Issues;
 
 namespace BriveTor.ASM.FFModule.SCRIPT
 {

@@ -1,4 +1,3 @@
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Issues;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.Common.RuleModules.Rules;
