@@ -1,8 +1,6 @@
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.EntityObjects;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common.RuleModules.Rules;
-using BriveTor.ASM.Common.Core.DataLayer.View;
 using BriveTor.ASM.Common.RuleModules.webapps;
 
 namespace BriveTor.ASM.IEModule.ACTIVEX

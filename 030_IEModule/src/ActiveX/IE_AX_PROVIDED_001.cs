@@ -1,7 +1,7 @@
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.EntityObjects;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common.RuleModules.Rules;
+using static BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.SQLOnlyRule;
 
 namespace BriveTor.ASM.IEModule.ACTIVEX
 {

@@ -3,6 +3,7 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common.RuleModules.Rules;
 using BriveTor.ASM.Common.RuleModules.webapps;
+using static BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.SQLOnlyRule;
 // ReSharper disable InconsistentNaming
 namespace BriveTor.ASM.IEModule.ACTIVEX
 {

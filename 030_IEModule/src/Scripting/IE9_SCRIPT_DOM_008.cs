@@ -4,7 +4,6 @@ using System.Linq;
 using HtmlAgilityPack;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common.RuleModules;
-using BriveTor.ASM.Common.RuleModules.LogWriters;
 using BriveTor.ASM.Common.RuleModules.Rules;
 using BriveTor.ASM.Common.RuleModules.WebApplicationModules;
 using System.Text.RegularExpressions;

@@ -5,7 +5,6 @@ using HtmlAgilityPack;
 using System.Text.RegularExpressions;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common.RuleModules;
-using BriveTor.ASM.Common.RuleModules.LogWriters;
 using BriveTor.ASM.Common.RuleModules.Rules;
 using BriveTor.ASM.Common.RuleModules.WebApplicationModules;
 

@@ -14,8 +14,6 @@ using System.Data;
 using System.Threading;
 using System.Globalization;
 using BriveTor.ASM.Common.RuleModules.Rules;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.Filters;
-using BriveTor.ASM.Common.RuleModules.Reports.MultilingualSupport;
 using BriveTor.ASM.Common.RuleModules.WebApplicationModules;
 using System.Collections.Concurrent;
 
@@ -335,7 +333,7 @@ namespace BriveTor.ASM.IEModule
  
         public override void PostProcessApplications(Transaction tran, BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.ReportDataGenerator caller)
         {
-            CommentTester.CleanUp();
+            CommentTester.CommentTester.CleanUp();
             
             base.PostProcessApplications(tran, caller);
         }

@@ -22,7 +22,12 @@ namespace BriveTor.ASM.Common.RuleModules
     public enum FileType
     {
         Webpage = 0,
-        Script = 1
+        Script = 1,
+        // the names the IE module's rules use
+        HTML = Webpage,
+        Markup = Webpage,
+        ExternalJavascript = Script,
+        JPEG = 2
         
     }
 }

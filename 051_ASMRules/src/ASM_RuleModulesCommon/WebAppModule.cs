@@ -42,14 +42,26 @@ namespace BriveTor.ASM.Common.RuleModules.webapps
             ALLOW_SCRIPTLETS = 1209,
             ACTIVE_SCRIPTING = 1400,
             JAVA_APPLET_SCRIPTING = 1402,        
-            SCRIPT_SAFE_AXCTLS = 1405
+            SCRIPT_SAFE_AXCTLS = 1405,
+            // the settings the IE module's rules report the zones of
+            IE8_ZONESEC = 9001,
+            RESTRICTEDSITES = 9002,
+            COMPAT_MODE = 9003,
+            WE_RENDER_AFFECTS_LAYOUT = 9004,
+            WEB_ZONES_INFO_FOUND = 9005
         }
 
         public enum ACTIONS
         {
             PERMITTED = 0,
             PROMPTED = 1,
-            PROHIBITED = 3
+            PROHIBITED = 3,
+            // the actions the IE module's rules report the zones of
+            BLOCK = PROHIBITED,
+            REQUIRESSL = 4,
+            IE_NAV_RENDERING = 5,
+            SUGGEST_REMEDIATION = 6,
+            ADDITIONAL_INFO = 7
         }
 
         public static string ConcatenateApi(IEnumerable<string> functions)

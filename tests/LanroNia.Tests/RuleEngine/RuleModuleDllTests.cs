@@ -29,6 +29,7 @@ namespace LanroNia.Tests.RuleEngine
         // one line a module: [InlineData("<assembly>", "<module class>", "<xml file>")]
         [InlineData("ASM_OpenQueryModule", "OpenQueryModule", "asm_OpenQuerymodule.xml")]
         [InlineData("ASM_FFModule", "FFModule", "asm_ffmodule.xml")]
+        [InlineData("ASM_IEModule", "IEModule", "asm_iemodule.xml")]
         public void ModuleBuildsTheGroupsAndRulesOfItsXml(string assembly, string module_class, string xml_file)
         {
             // the server's web.config names the module folder (RuleModuleDir), which the web modules check as they load

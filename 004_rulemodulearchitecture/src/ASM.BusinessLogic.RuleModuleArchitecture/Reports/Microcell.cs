@@ -11,6 +11,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports
         XML = 6,
         LongType = Int64,
         NUMERIC = Int64,
-        CompatibleAPI = Int64
+        CompatibleAPI = Int64,
+        SoftwarevPatch = Int64
     };
 }

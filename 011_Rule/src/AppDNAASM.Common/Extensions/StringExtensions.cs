@@ -40,5 +40,21 @@ namespace BriveTor.ASM.Common.Extensions
             string name = new string(text.Select(c => char.IsLetterOrDigit(c) || c == '_' ? c : '_').ToArray());
             return name.Length == 0 || char.IsDigit(name[0]) ? "_" + name : name;
         }
+
+        /// <summary>
+        /// The text from the index on, as far as its given number of line breaks (or its end).
+        /// </summary>
+        public static string GetNLines(this string text, int lineBreaks, int index)
+        {
+            int end = index;
+            for (int i = 0; i < lineBreaks; i++)
+            {
+                int next = text.IndexOf('\n', end);
+                if (next < 0)
+                    return text.Substring(index);
+                end = next + 1;
+            }
+            return text.Substring(index, end - index);
+        }
     }
 }

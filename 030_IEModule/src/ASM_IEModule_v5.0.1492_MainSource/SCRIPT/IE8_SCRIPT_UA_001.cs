@@ -9,6 +9,7 @@ using BriveTor.ASM.Common.RuleModules.spt;
 using System.IO;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.Common.RuleModules.webapps;
+using static BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.SQLOnlyRule;
 
 namespace BriveTor.ASM.IEModule.SCRIPT
 {

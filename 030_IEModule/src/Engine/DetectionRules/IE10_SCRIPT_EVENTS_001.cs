@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
-using BriveTor.ASM.Common.RuleModules.LogWriters;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.Common.RuleModules.Rules;
 using BriveTor.ASM.Common.RuleModules.WebApplicationModules;
 using BriveTor.ASM.Common.RuleModules.spt;
-using BriveTor.ASM.Common.AppLogger;
 
 namespace BriveTor.ASM.IEModule.SCRIPT {
     public class IE10_SCRIPT_EVENTS_001 : JavaScriptRegexRule<IECaptureFile> {

@@ -1,5 +1,4 @@
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
-using BriveTor.ASM.Common.RuleModules.LogWriters;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.Common.RuleModules.Rules;
 using BriveTor.ASM.Common.RuleModules.WebApplicationModules;

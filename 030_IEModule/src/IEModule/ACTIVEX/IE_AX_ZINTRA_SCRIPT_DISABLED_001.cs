@@ -4,6 +4,7 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.Common.RuleModules.webapps;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
+using static BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.SQLOnlyRule;
 
 namespace BriveTor.ASM.IEModule.ACTIVEX
 {

@@ -1,6 +1,7 @@
 using BriveTor.ASM.Common.RuleModules.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
+using static BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.SQLOnlyRule;
 
 namespace BriveTor.ASM.IEModule.OBS
 {

@@ -4,6 +4,7 @@ using BriveTor.ASM.Common.RuleModules.WebApplicationModules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.Common.RuleModules.webapps;
+using static BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.SQLOnlyRule;
 
 namespace BriveTor.ASM.IEModule.OBS
 {

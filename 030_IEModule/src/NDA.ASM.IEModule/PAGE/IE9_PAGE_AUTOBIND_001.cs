@@ -6,7 +6,6 @@ namespace BriveTor.ASM.IEModule.PAGE
 
     using ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 
-    using Common.RuleModules.RuleUtilities;
 
     using HtmlAgilityPack;
     using System.Collections.Generic;

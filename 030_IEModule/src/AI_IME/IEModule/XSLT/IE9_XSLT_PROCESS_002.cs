@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.Common.RuleModules.Rules;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Interfaces;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common.RuleModules.WebApplicationModules;
 

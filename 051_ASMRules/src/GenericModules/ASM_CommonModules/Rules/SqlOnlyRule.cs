@@ -85,5 +85,22 @@ namespace BriveTor.ASM.Common.RuleModules.Rules
             }
             generator.SetCell(tran, previous_app_id, Parent.Identifier, Identifier, cell);
         }
+
+        // for rules that build their cells themselves: the previous application's cell is reported and a new one started
+        protected void SaveCell(Transaction tran, IReportDataGenerator caller, int lastAppID, ref Cell cell)
+        {
+            if (cell != null)
+                PropagateCell(tran, caller, cell, lastAppID);
+            else
+                cell = new Cell(new CellFields());
+
+            cell.Recycle();
+            cell.RAG = rag;
+        }
+
+        protected void PropagateCell(Transaction tran, IReportDataGenerator caller, Cell cell, int lastAppId)
+        {
+            caller.SetCell(tran, lastAppId, Parent.Identifier, Identifier, cell);
+        }
     }
 }

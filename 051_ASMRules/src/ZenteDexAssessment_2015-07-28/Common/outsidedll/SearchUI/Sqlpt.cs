@@ -4,6 +4,8 @@ namespace BriveTor.ASM.Common.RuleModules.spt {
     /// whether the result is of all filters together or any one of the filters.
     /// </summary>
     public enum SqlFilterCondition {
-        And, Or
+        And, Or,
+        // every filter word must be found
+        SQLFilterAll = And
     }
 }

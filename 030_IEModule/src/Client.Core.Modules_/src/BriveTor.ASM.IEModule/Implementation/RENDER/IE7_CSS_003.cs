@@ -6,7 +6,6 @@ using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.Common.RuleModules.WebApplicationModules;
 using BriveTor.ASM.Common.RuleModules.webapps;
 using BriveTor.ASM.DataLayer.BaseLayer;
-using DataType=BriveTor.ASM.Common.RuleModules.WebApplicationModules.DataType;
 
 namespace BriveTor.ASM.IEModule.RENDER
 {

@@ -3,7 +3,6 @@ using BriveTor.ASM.Common.RuleModules.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.Common.RuleModules.WebApplicationModules;
-using DataType=BriveTor.ASM.Common.RuleModules.WebApplicationModules.DataType;
 
 namespace BriveTor.ASM.IEModule.SCRIPT
 {

@@ -11,6 +11,8 @@ namespace BriveTor.ASM.Common.RuleModules.Rules
 
 	public class LibRegexRule<T>: WebAppRegexRule<T> where T : CaptureFile
 	{
+		protected const String	VersionRegexCaptureGroupName = "ver";
+
 		private String			versionGroup;
 		private Version			supportedVersion;
 	

@@ -1,0 +1,43 @@
+-- IE_AX_COMPAT: the ActiveX controls the captured pages create (rc: the page, its path and the class id) with the file
+-- of the application that provides each; the rules that share it put their conditions in: {COMPAT_FILTER} (a
+-- condition on rc.clsid), {ALTERNATE_CLSID_FILTER} and {ADDITIONAL_CLSID_FILTER} (AND ...), {ADDITIONAL_JOIN} (joins on
+-- rc.clsid) and {ADDITIONAL_FIELDS} (, columns after the provider's file).
+WITH pages AS (
+    SELECT f.application_id, f.file_id, f.long_filename, f.target_path,
+           CAST(COALESCE(fd.large_text, CAST(COALESCE(fd.large_binary, fd.[binary]) AS varchar(max))) AS nvarchar(max)) AS body
+    FROM [dbo].[msi_file] f
+    INNER JOIN [dbo].[asm_fileinfo] fi ON fi.hash = f.file_hash
+    INNER JOIN [dbo].[asm_filedata] fd ON fd.fileinfo_id = fi.fileinfo_id
+    WHERE f.application_id IN ({APP_IDS})
+),
+classids AS (
+    SELECT application_id, file_id, long_filename, target_path, body, CHARINDEX('clsid:', body) AS pos
+    FROM pages
+    WHERE CHARINDEX('clsid:', body) > 0
+    UNION ALL
+    SELECT application_id, file_id, long_filename, target_path, body, CHARINDEX('clsid:', body, pos + 6)
+    FROM classids
+    WHERE CHARINDEX('clsid:', body, pos + 6) > 0
+),
+rc AS (
+    SELECT DISTINCT application_id AS app_id, file_id, long_filename AS web_filename, target_path AS path,
+           '{' + UPPER(SUBSTRING(body, pos + 6, 36)) + '}' AS clsid
+    FROM classids
+),
+providers AS (
+    SELECT c.application_id, UPPER(c.clsid) AS clsid, MIN(f.long_filename) AS filename, MIN(c.component_) AS component,
+           MIN(CAST(fi.authenticode_signed AS int)) AS authenticode_signed
+    FROM [dbo].[msi_class] c
+    INNER JOIN [dbo].[msi_component] co ON co.application_id = c.application_id AND co.component = c.component_
+    INNER JOIN [dbo].[msi_file] f ON f.application_id = co.application_id AND f.[file] = co.keypath
+    LEFT JOIN [dbo].[asm_fileinfo] fi ON fi.hash = f.file_hash
+    WHERE c.application_id IN ({APP_IDS})
+    GROUP BY c.application_id, UPPER(c.clsid)
+)
+SELECT rc.app_id, rc.file_id, rc.web_filename, rc.path, rc.clsid AS requires_classid, p.filename {ADDITIONAL_FIELDS}
+FROM rc
+LEFT JOIN providers p ON p.application_id = rc.app_id AND p.clsid = rc.clsid
+{ADDITIONAL_JOIN}
+WHERE {COMPAT_FILTER} {ALTERNATE_CLSID_FILTER} {ADDITIONAL_CLSID_FILTER}
+ORDER BY rc.app_id
+OPTION (MAXRECURSION 0);
