@@ -1,7 +1,7 @@
 <?xml version="1.0" encoding="utf-8"?>
-<!-- The Internet Explorer module summary: the application group summary XML (004 Report.GetAppGroupSummary: report,
-     row and its module_rag cell, module-definition) as HTML, an application a row with its RAG, then the report's
-     groups and rules. -->
+<!-- The web application modules' summary (Internet Explorer's, and Firefox's too): the application group summary XML
+     (004 Report.GetAppGroupSummary: report, row and its module_rag cell, module-definition) as HTML, an application a
+     row with its RAG, then the report's groups and rules. -->
 <xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform">
   <xsl:output method="html" encoding="utf-8" indent="yes"/>
 

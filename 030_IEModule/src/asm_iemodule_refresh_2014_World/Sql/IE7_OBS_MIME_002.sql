@@ -1,5 +1,5 @@
--- IE7_OBS_MIME_002: X bitmap images (.xbm, image/x-xbitmap), which Internet Explorer 7 no longer shows: the captured .xbm files
--- and the captured pages that name one.
+-- IE7_OBS_MIME_002 (and FF_OBS_MIME_002): X bitmap images (.xbm, image/x-xbitmap), which Internet Explorer 7 no
+-- longer shows: the captured .xbm files and the captured pages that name one.
 WITH pages AS (
     SELECT f.application_id, f.long_filename, f.target_path,
            CAST(COALESCE(fd.large_text, CAST(COALESCE(fd.large_binary, fd.[binary]) AS varchar(max))) AS nvarchar(max)) AS body

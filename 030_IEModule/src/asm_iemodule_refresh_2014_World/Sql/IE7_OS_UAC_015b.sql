@@ -1,5 +1,5 @@
--- IE7_OS_UAC_015b: as IE7_OS_UAC_015a, a row per file with the administrator functions it imports ({API_CALLS}) listed
--- together; files importing the service and driver functions ({API_CALLS2}) are left out.
+-- IE7_OS_UAC_015b: as IE7_OS_UAC_015a, a row per file with the administrator functions it imports ({API_CALLS})
+-- listed together; files importing the service and driver functions ({API_CALLS2}) are left out.
 SELECT f.application_id, f.long_filename AS filename, f.target_path, f.version, CAST(f.version_number AS nvarchar(20)) AS version_number,
        STUFF((SELECT ', ' + lfn.name
               FROM [dbo].[asm_fileinfo_import_function] limp

@@ -1,6 +1,6 @@
 -- IE7_OS_UAC_017b: the registry keys the application's processes opened under the machine's hives (HKEY_CLASSES_ROOT
--- 2147483648, HKEY_LOCAL_MACHINE 2147483650, HKEY_CURRENT_CONFIG 2147483655) where a read-only query
--- (RegQueryKeyEx) would do for a standard user: the calling module, the function, the hive and the key.
+-- 2147483648, HKEY_LOCAL_MACHINE 2147483650, HKEY_CURRENT_CONFIG 2147483655) where a read-only query (RegQueryKeyEx)
+-- would do for a standard user: the calling module, the function, the hive and the key.
 SELECT DISTINCT s.application_id, m.filepath AS target_path, fn.name AS function_name,
        CAST(hv.long_value AS nvarchar(20)) AS hive_key, kv.value AS registry_key
 FROM [dbo].[asm_sticky_application] s

@@ -1,7 +1,8 @@
--- IE8_SCRIPT_UA_001: the length of Internet Explorer 8's user agent string on the image's operating system ({OS_ID}):
--- its own part and the Pre/Post Platform tokens the system and the applications register; when it grows past the
--- 256 characters that servers read, the applications that add tokens (and have captured web files, {FILENAME}) are
--- listed. One row: <data><totalLength/><apps><app application_id product_name original_src_file/></apps></data>.
+-- IE8_SCRIPT_UA_001: the length of Internet Explorer 8's user agent string on the image's operating system
+-- ({OS_ID}): its own part and the Pre/Post Platform tokens the system and the applications register; when it grows
+-- past the 256 characters that servers read, the applications that add tokens (and have captured web files,
+-- {FILENAME}) are listed. One row: <data><totalLength/><apps><app application_id product_name
+-- original_src_file/></apps></data>.
 WITH tokens AS (
     SELECT v.value AS token
     FROM [dbo].[snap_os_regroot_regkey_regvalue] rv

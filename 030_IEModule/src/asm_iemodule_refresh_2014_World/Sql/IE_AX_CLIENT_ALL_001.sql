@@ -1,5 +1,5 @@
--- IE_AX_CLIENT_ALL_001: every ActiveX control the captured pages create (an object's classid): the page, its path and
--- the control's class id.
+-- IE_AX_CLIENT_ALL_001 (and FF_AX_1, ActiveX controls Firefox does not run): every ActiveX control the captured
+-- pages create (an object's classid): the page, its path and the control's class id.
 WITH pages AS (
     SELECT f.application_id, f.file_id, f.long_filename, f.target_path,
            CAST(COALESCE(fd.large_text, CAST(COALESCE(fd.large_binary, fd.[binary]) AS varchar(max))) AS nvarchar(max)) AS body

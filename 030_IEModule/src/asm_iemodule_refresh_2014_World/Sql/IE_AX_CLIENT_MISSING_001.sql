@@ -1,6 +1,6 @@
 -- IE_AX_CLIENT_MISSING_001: the ActiveX controls the captured files create that the application does not register
--- (msi_class): the file, its path, the class id and the pages that use the file, as
--- <urls><url address="page path"><script name="file"/></url></urls> (iemodule_page_refcache, and the file itself).
+-- (msi_class): the file, its path, the class id and the pages that use the file, as <urls><url address="page
+-- path"><script name="file"/></url></urls> (iemodule_page_refcache, and the file itself).
 WITH pages AS (
     SELECT f.application_id, f.file_id, f.long_filename, f.target_path,
            CAST(COALESCE(fd.large_text, CAST(COALESCE(fd.large_binary, fd.[binary]) AS varchar(max))) AS nvarchar(max)) AS body

@@ -1,7 +1,7 @@
--- IE_AX_COMPAT: the ActiveX controls the captured pages create (rc: the page, its path and the class id) with the file
--- of the application that provides each; the rules that share it put their conditions in: {COMPAT_FILTER} (a
--- condition on rc.clsid), {ALTERNATE_CLSID_FILTER} and {ADDITIONAL_CLSID_FILTER} (AND ...), {ADDITIONAL_JOIN} (joins on
--- rc.clsid) and {ADDITIONAL_FIELDS} (, columns after the provider's file).
+-- IE_AX_COMPAT: the ActiveX controls the captured pages create (rc: the page, its path and the class id) with the
+-- file of the application that provides each; the rules that share it put their conditions in: {COMPAT_FILTER} (a
+-- condition on rc.clsid), {ALTERNATE_CLSID_FILTER} and {ADDITIONAL_CLSID_FILTER} (AND ...), {ADDITIONAL_JOIN} (joins
+-- on rc.clsid) and {ADDITIONAL_FIELDS} (, columns after the provider's file).
 WITH pages AS (
     SELECT f.application_id, f.file_id, f.long_filename, f.target_path,
            CAST(COALESCE(fd.large_text, CAST(COALESCE(fd.large_binary, fd.[binary]) AS varchar(max))) AS nvarchar(max)) AS body

@@ -1,6 +1,6 @@
 -- IE_AX_SERVER_001: the COM objects the captured server pages create (Server.CreateObject("ProgId")), which must be
--- registered on the web server: the page, its path, the class (the application's class for the ProgId, else the ProgId)
--- and where it is expected.
+-- registered on the web server: the page, its path, the class (the application's class for the ProgId, else the
+-- ProgId) and where it is expected.
 WITH pages AS (
     SELECT f.application_id, f.file_id, f.long_filename, f.target_path,
            CAST(COALESCE(fd.large_text, CAST(COALESCE(fd.large_binary, fd.[binary]) AS varchar(max))) AS nvarchar(max)) AS body

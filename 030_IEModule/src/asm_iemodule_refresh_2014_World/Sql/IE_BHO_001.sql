@@ -1,5 +1,5 @@
--- IE_BHO_001: the Browser Helper Objects the application registers, which Internet Explorer loads: the class id
--- and the registry key that registers it.
+-- IE_BHO_001 (and FF_BHO_001): the Browser Helper Objects the application registers, which Internet Explorer loads:
+-- the class id and the registry key that registers it.
 SELECT DISTINCT r.application_id,
        UPPER(SUBSTRING(r.[key], CHARINDEX('\Browser Helper Objects\{', r.[key]) + 24, 38)) AS ClassId,
        r.[key] AS Registration

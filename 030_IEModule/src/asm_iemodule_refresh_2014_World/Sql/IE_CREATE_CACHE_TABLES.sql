@@ -1,8 +1,9 @@
--- The web application modules' caches for the applications about to be analysed on the image's operating system
--- ({OS_ID}): the applications are marked as cached (iemodule_app_map, which WebAppModule.GetAppIds reads), and the
--- system's Internet Explorer security zone settings (iemodule_Zones), ActiveX compatibility flags
--- (iemodule_ActiveXCompatData), alternate class ids (iemodule_AlternateCLSID) and the classes marked safe for scripting
--- or initialisation (iemodule_ActiveXSafeCategories) are read from its registry and the applications' registry.
+-- IE_CREATE_CACHE_TABLES (and FF_CREATE_CACHE_TABLES): the web application modules' caches for the applications
+-- about to be analysed on the image's operating system ({OS_ID}): the applications are marked as cached
+-- (iemodule_app_map, which WebAppModule.GetAppIds reads), and the system's Internet Explorer security zone settings
+-- (iemodule_Zones), ActiveX compatibility flags (iemodule_ActiveXCompatData), alternate class ids
+-- (iemodule_AlternateCLSID) and the classes marked safe for scripting or initialisation
+-- (iemodule_ActiveXSafeCategories) are read from its registry and the applications' registry.
 INSERT INTO [dbo].[iemodule_app_map] (app_id)
 SELECT a.application_id
 FROM [dbo].[asm_application] a

@@ -1,6 +1,6 @@
--- IE_EXTERNAL_PLUGINS_001: the embed elements of the captured pages, whose content needs a plug-in: the page, its
--- path, the plug-in that handles the content (the application's class for its type, else the type), the content type
--- and the embedded file (the element's double-quoted type and src attributes).
+-- IE_EXTERNAL_PLUGINS_001 (and FF_EXTERNAL_PLUGINS_001): the embed elements of the captured pages, whose content
+-- needs a plug-in: the page, its path, the plug-in that handles the content (the application's class for its type,
+-- else the type), the content type and the embedded file (the element's double-quoted type and src attributes).
 WITH pages AS (
     SELECT f.application_id, f.long_filename, f.target_path,
            CAST(COALESCE(fd.large_text, CAST(COALESCE(fd.large_binary, fd.[binary]) AS varchar(max))) AS nvarchar(max)) AS body

@@ -1,5 +1,6 @@
--- IE_PLUGINS_001: the content types the application hands to ActiveX classes (its MIME registrations), the plug-ins
--- Internet Explorer loads for them: the class, its file, the extension, the file's version and the content type.
+-- IE_PLUGINS_001 (and FF_PLUGINS_001): the content types the application hands to ActiveX classes (its MIME
+-- registrations), the plug-ins Internet Explorer loads for them: the class, its file, the extension, the file's
+-- version and the content type.
 SELECT m.application_id,
        c.description AS Name,
        f.long_filename AS Filename,

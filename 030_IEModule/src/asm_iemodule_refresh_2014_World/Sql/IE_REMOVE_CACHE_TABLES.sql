@@ -1,5 +1,5 @@
--- Empties the web application modules' caches (see IE_CREATE_CACHE_TABLES.sql, WebAppModule.CreateFileCache,
--- IE_SAVE_SITEMAP.sql and PageMeta).
+-- IE_REMOVE_CACHE_TABLES (and FF_REMOVE_CACHE_TABLES): empties the web application modules' caches (see
+-- IE_CREATE_CACHE_TABLES.sql, WebAppModule.CreateFileCache, IE_SAVE_SITEMAP.sql and PageMeta).
 DELETE FROM [dbo].[iemodule_page_refcache];
 DELETE FROM [dbo].[iemodule_page_cache];
 DELETE FROM [dbo].[iemodule_sitemap];

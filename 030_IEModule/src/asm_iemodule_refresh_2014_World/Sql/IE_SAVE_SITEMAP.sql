@@ -1,5 +1,6 @@
--- The site map of application {APP_ID} from its cached files (iemodule_page_cache, filetype_id 0 a page): the unique
--- pages captured, those captured with content, and the share of them, which the reports show as the site completion.
+-- IE_SAVE_SITEMAP (and FF_SAVE_SITEMAP): the site map of application {APP_ID} from its cached files
+-- (iemodule_page_cache, filetype_id 0 a page): the unique pages captured, those captured with content, and the share
+-- of them, which the reports show as the site completion.
 DELETE FROM [dbo].[iemodule_sitemap] WHERE app_id = {APP_ID};
 
 INSERT INTO [dbo].[iemodule_sitemap] (app_id, uniquepages, successfulpages, site_completion)

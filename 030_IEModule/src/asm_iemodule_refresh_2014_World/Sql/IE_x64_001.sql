@@ -1,5 +1,5 @@
--- IE_x64_001: classes the captured pages create (an object's classid) that the application provides in a 64-bit
--- file (its class's component key file, asm_pe_header.is64), which a 32-bit browser cannot load.
+-- IE_x64_001 (and FF_x64_001): classes the captured pages create (an object's classid) that the application provides
+-- in a 64-bit file (its class's component key file, asm_pe_header.is64), which a 32-bit browser cannot load.
 WITH pages AS (
     SELECT f.application_id, f.long_filename, f.target_path,
            CAST(COALESCE(fd.large_text, CAST(COALESCE(fd.large_binary, fd.[binary]) AS varchar(max))) AS nvarchar(max)) AS body

@@ -1,6 +1,6 @@
--- IE_x64_002: classes the captured pages create (an object's classid) that the image's operating system ({OS_ID})
--- registers for 64-bit processes only (an InprocServer32 outside Wow6432Node and no Wow6432Node registration), which
--- a 32-bit browser cannot load.
+-- IE_x64_002 (and FF_x64_002): classes the captured pages create (an object's classid) that the image's operating
+-- system ({OS_ID}) registers for 64-bit processes only (an InprocServer32 outside Wow6432Node and no Wow6432Node
+-- registration), which a 32-bit browser cannot load.
 WITH pages AS (
     SELECT f.application_id, f.long_filename, f.target_path,
            CAST(COALESCE(fd.large_text, CAST(COALESCE(fd.large_binary, fd.[binary]) AS varchar(max))) AS nvarchar(max)) AS body
