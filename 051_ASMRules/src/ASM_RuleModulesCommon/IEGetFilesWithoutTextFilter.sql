@@ -1,6 +1,6 @@
 -- IEScriptFileView: the cached files (iemodule_page_cache) of the applications {APP_IDS} whose extension is one the
--- capture keeps ({FILENAME})with their content, type and IE document modes, a page of rows
--- (@startRow to @endRow) at a time, by application.
+-- capture keeps ({FILENAME}) with their content, type and IE document modes, a page of rows (@startRow to @endRow)
+-- at a time, by application.
 SELECT app_id, file_id, fileinfo_id, filename, path, large_text, [binary], large_binary, ie7Mode, ie8Mode, filetype_id
 FROM (
     SELECT p.app_id, p.file_id, p.fileinfo_id, p.filename, p.path, fd.large_text, fd.[binary], fd.large_binary,
