@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
@@ -30,8 +31,13 @@ namespace LanroNia.Tests.RuleEngine
         [InlineData("ASM_XenAppRuleModule", "XenAppRuleModule", "asm_xenapprulemodule.xml")]
         [InlineData("ASM_ObrotroAppStreamModule", "ObrotroAppStreamModule", "asm_citrixappstreamingmodule.xml")]
         [InlineData("ASM_VirtualisationModule", "VirtualisationRuleModule", "asm_virtualisationmodule.xml")]
+        [InlineData("ASM_OpenQueryModule", "OpenQueryModule", "asm_OpenQuerymodule.xml")]
+        [InlineData("ASM_FFModule", "FFModule", "asm_ffmodule.xml")]
+        [InlineData("ASM_IEModule", "IEModule", "asm_iemodule.xml")]
         public void ModuleBuildsTheGroupsAndRulesOfItsXml(string assembly, string module_class, string xml_file)
         {
+            // the server's web.config names the module folder (RuleModuleDir), which the web modules check as they load
+            Singleton<ServerConfiguration>.SetInstance(new ServerConfiguration(new ServerConfig(new NameValueCollection { { "RuleModuleDir", RuleModuleDir } })));
             string dll = Path.Combine(RuleModuleDir, assembly + ".dll");
             Assert.Equal(module_class, RuleModuleManager.GetRuleModuleType(dll)?.Name);
 

@@ -17,7 +17,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports
         IntegerType = Int64, IsVersionValue = Int64, LONG = Int64, Long = Int64, LongInt = Int64, Long_Type = Int64,
         NUMBER = Int64, NUMERIC = Int64, NUMERIC_FLOAT = Int64, NUMERIC_INTEGER = Int64, Number = Int64, Numeric = Int64,
         NumericType = Int64, NumericValue = Int64, SIZE = Int64, VALUETYPE_NUMBER = Int64, VERSION_NUMBER = Int64,
-        long_type = Int64,
+        long_type = Int64, CompatibleAPI = Int64, SoftwarevPatch = Int64,
         STRING = String
     };
 }
