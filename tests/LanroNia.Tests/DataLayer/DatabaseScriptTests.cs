@@ -96,9 +96,9 @@ namespace LanroNia.Tests.DataLayer
                 {
                     string name = (m.Groups[1].Value + m.Groups[2].Value).ToUpperInvariant();
                     char before = i > 0 ? sql[i - 1] : ' ', after = i + m.Length < sql.Length ? sql[i + m.Length] : ' ';
-                    if (char.IsLetterOrDigit(before) || before == '_' || before == '[' || before == '.' || char.IsLetterOrDigit(after) || after == '_' || after == ']' || after == '(' || name.EndsWith("_FUNC") || name.EndsWith("_TABLE"))
+                    if (char.IsLetterOrDigit(before) || before == '_' || before == '[' || before == '.' || char.IsLetterOrDigit(after) || after == '_' || after == ']' || after == '(' || name.EndsWith("_FUNC") || name.EndsWith("TABLE"))
                         result.Append(NamePart);
-                    else if (name.EndsWith("CLAUSE") || name.EndsWith("FILTER") || name.Contains("SNIPPET"))
+                    else if (name.EndsWith("CLAUSE") || name.EndsWith("FILTER") || name.EndsWith("QUERY") || name.Contains("SNIPPET"))
                         result.Append(' ');
                     else
                         result.Append('1');
@@ -272,9 +272,12 @@ namespace LanroNia.Tests.DataLayer
             var names = new Names();
             statement.Accept(names);
             var known = new List<string>();
+            // an alias named as the target of UPDATE or DELETE
+            var aliases = new HashSet<string>(names.Aliases.Where(a => a.Value.Any(s => !string.Equals(s, a.Key, StringComparison.OrdinalIgnoreCase))).Select(a => a.Key), StringComparer.OrdinalIgnoreCase);
             foreach (var table in names.Tables.Concat(names.Functions))
             {
                 string name = table.BaseIdentifier.Value;
+                if (table.SchemaIdentifier == null && aliases.Contains(name)) continue;
                 if (Outside(table) || names.Local.Contains(name)) { names.OpenSources = true; continue; }
                 HashSet<string> columns;
                 if (!schema.Objects.TryGetValue(name, out columns)) faults.Add(source + ": no table, view or function " + name);
@@ -294,6 +297,7 @@ namespace LanroNia.Tests.DataLayer
                 string qualifier = column.Identifiers[column.Count - 2].Value;
                 List<string> sources;
                 if (!names.Aliases.TryGetValue(qualifier, out sources)) continue;
+                sources = sources.Where(t => !aliases.Contains(t)).ToList();
                 var tables = sources.Where(t => known.Contains(t, StringComparer.OrdinalIgnoreCase)).ToList();
                 if (tables.Count == sources.Count && !tables.Any(t => schema.Objects[t].Contains(name)))
                     faults.Add(source + ": no column " + qualifier + "." + name);
