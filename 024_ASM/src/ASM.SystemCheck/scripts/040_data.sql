@@ -63,3 +63,11 @@ CROSS JOIN [dbo].[prod_product] AS p
 WHERE p.[name] = N'lanroNia'
 AND NOT EXISTS (SELECT * FROM [dbo].[prod_component] AS t WHERE t.[component] = v.[component] AND t.[product_id] = p.[product_id])
 GO
+
+-- The system attributes the code names (StandardAttributes, 020): the date a module analysed the application, and the
+-- customer's key for it.
+INSERT INTO [dbo].[atr_attribute] ([unique_identifier], [name], [data_type], [module_dependant], [locked], [show_in_applist], [show_in_overview], [show_in_issues_action], [show_in_remediation], [order], [is_system])
+SELECT v.[unique_identifier], v.[name], v.[data_type], v.[module_dependant], 1, 0, 0, 0, 0, v.[order], 1
+FROM (VALUES (N'analyzed_date', N'Analyzed Date', N'DATE', 1, 0), (N'customer_key', N'Customer Key', N'STRING', 0, 1)) AS v ([unique_identifier], [name], [data_type], [module_dependant], [order])
+WHERE NOT EXISTS (SELECT * FROM [dbo].[atr_attribute] AS t WHERE t.[unique_identifier] = v.[unique_identifier])
+GO
