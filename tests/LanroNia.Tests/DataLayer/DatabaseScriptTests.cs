@@ -98,7 +98,7 @@ namespace LanroNia.Tests.DataLayer
                     char before = i > 0 ? sql[i - 1] : ' ', after = i + m.Length < sql.Length ? sql[i + m.Length] : ' ';
                     if (char.IsLetterOrDigit(before) || before == '_' || before == '[' || before == '.' || char.IsLetterOrDigit(after) || after == '_' || after == ']' || after == '(' || name.EndsWith("_FUNC") || name.EndsWith("TABLE"))
                         result.Append(NamePart);
-                    else if (name.EndsWith("CLAUSE") || name.EndsWith("FILTER") || name.EndsWith("QUERY") || name.Contains("SNIPPET"))
+                    else if (name.EndsWith("CLAUSE") || name.EndsWith("FILTER") || name.EndsWith("QUERY") || name.Contains("SNIPPET") || name == "INVERT")
                         result.Append(' ');
                     else
                         result.Append('1');

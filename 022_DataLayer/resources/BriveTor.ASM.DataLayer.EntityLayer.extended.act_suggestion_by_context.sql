@@ -1,0 +1,9 @@
+-- The module's suggested actions: rule, group and module identifiers, action and sub action identifiers, whether system.
+SELECT      r.[identifier], g.[identifier], m.[identifier], a.[identifier], sa.[identifier], s.[is_system]
+FROM        [dbo].[act_suggestion] AS s
+INNER JOIN  [dbo].[act_sub_action] AS sa ON sa.[sub_action_id] = s.[sub_action_id]
+INNER JOIN  [dbo].[act_action] AS a ON a.[action_id] = sa.[action_id]
+INNER JOIN  [dbo].[asm_rule_module] AS m ON m.[rule_module_id] = s.[rule_module_id]
+LEFT JOIN   [dbo].[asm_rule_group] AS g ON g.[rule_group_id] = s.[rule_group_id]
+LEFT JOIN   [dbo].[asm_rule] AS r ON r.[rule_id] = s.[rule_id]
+WHERE       m.[identifier] = N'{%RULE_MODULE_IDENTIFIER%}'
