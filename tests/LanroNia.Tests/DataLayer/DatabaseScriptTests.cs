@@ -73,9 +73,10 @@ namespace LanroNia.Tests.DataLayer
         }
 
         // The callers' placeholders ({APP_IDS}, {MODULE}, {OS_FUNC}, %APP_SID%, ...) as they are filled: a name part where they
-        // stand in a name, nothing for a clause, a number elsewhere; those inside string literals stay.
+        // stand in a name, nothing for a clause (and for those named in empty), a number elsewhere; those inside string
+        // literals stay.
         const string NamePart = "__ph__";
-        static string FillPlaceholders(string sql)
+        static string FillPlaceholders(string sql, ICollection<string> empty, ICollection<string> names)
         {
             var result = new StringBuilder();
             bool in_string = false;
@@ -95,10 +96,11 @@ namespace LanroNia.Tests.DataLayer
                 else if ((c == '{' || c == '%') && !in_string && (m = Regex.Match(sql.Substring(i), @"^(?:\{%?(\w+)%?\}|%([A-Z][A-Z_]*)%)")).Success)
                 {
                     string name = (m.Groups[1].Value + m.Groups[2].Value).ToUpperInvariant();
+                    names.Add(name);
                     char before = i > 0 ? sql[i - 1] : ' ', after = i + m.Length < sql.Length ? sql[i + m.Length] : ' ';
                     if (char.IsLetterOrDigit(before) || before == '_' || before == '[' || before == '.' || char.IsLetterOrDigit(after) || after == '_' || after == ']' || after == '(' || name.EndsWith("_FUNC") || name.EndsWith("TABLE"))
                         result.Append(NamePart);
-                    else if (name.EndsWith("CLAUSE") || name.EndsWith("FILTER") || name.EndsWith("QUERY") || name.Contains("SNIPPET") || name == "INVERT")
+                    else if (name.EndsWith("CLAUSE") || name.EndsWith("FILTER") || name.Contains("SNIPPET") || empty.Contains(name))
                         result.Append(' ');
                     else
                         result.Append('1');
@@ -112,7 +114,17 @@ namespace LanroNia.Tests.DataLayer
 
         static TSqlFragment Parse(string sql, out IList<ParseError> errors)
         {
-            return new TSql160Parser(true).Parse(new StringReader(FillPlaceholders(sql)), out errors);
+            // a placeholder that the caller fills with a clause where its name doesn't say so: the first that parses empty
+            var names = new List<string>();
+            TSqlFragment fragment = new TSql160Parser(true).Parse(new StringReader(FillPlaceholders(sql, new string[0], names)), out errors);
+            foreach (string name in names.Distinct())
+            {
+                if (errors.Count == 0) break;
+                IList<ParseError> retry;
+                TSqlFragment other = new TSql160Parser(true).Parse(new StringReader(FillPlaceholders(sql, new[] { name }, new List<string>())), out retry);
+                if (retry.Count == 0) { fragment = other; errors = retry; }
+            }
+            return fragment;
         }
 
         // What the SQL creates: tables, views and table functions with their columns (null: not known), procedures.
