@@ -73,10 +73,10 @@ namespace LanroNia.Tests.DataLayer
         }
 
         // The callers' placeholders ({APP_IDS}, {MODULE}, {OS_FUNC}, %APP_SID%, ...) as they are filled: a name part where they
-        // stand in a name, nothing for a clause (and for those named in empty), a number elsewhere; those inside string
+        // stand in a name, nothing for a clause, a number elsewhere (or what fill gives for them); those inside string
         // literals stay.
         const string NamePart = "__ph__";
-        static string FillPlaceholders(string sql, ICollection<string> empty, ICollection<string> names)
+        static string FillPlaceholders(string sql, IDictionary<string, string> fill, ICollection<string> names)
         {
             var result = new StringBuilder();
             bool in_string = false;
@@ -93,14 +93,17 @@ namespace LanroNia.Tests.DataLayer
                     continue;
                 }
                 if (c == '\'') in_string = !in_string;
-                else if ((c == '{' || c == '%') && !in_string && (m = Regex.Match(sql.Substring(i), @"^(?:\{%?(\w+)%?\}|%([A-Z][A-Z_]*)%)")).Success)
+                else if ((c == '{' || c == '%' || c == '<') && !in_string && (m = Regex.Match(sql.Substring(i), @"^(?:\{%?(\w+)%?\}|%([A-Z][A-Z_]*)%|<([a-z_]+)>)")).Success)
                 {
-                    string name = (m.Groups[1].Value + m.Groups[2].Value).ToUpperInvariant();
+                    string name = (m.Groups[1].Value + m.Groups[2].Value + m.Groups[3].Value).ToUpperInvariant();
                     names.Add(name);
                     char before = i > 0 ? sql[i - 1] : ' ', after = i + m.Length < sql.Length ? sql[i + m.Length] : ' ';
-                    if (char.IsLetterOrDigit(before) || before == '_' || before == '[' || before == '.' || char.IsLetterOrDigit(after) || after == '_' || after == ']' || after == '(' || name.EndsWith("_FUNC") || name.EndsWith("TABLE"))
+                    string value;
+                    if (fill.TryGetValue(name, out value))
+                        result.Append(value);
+                    else if (char.IsLetterOrDigit(before) || before == '_' || before == '[' || before == '.' || char.IsLetterOrDigit(after) || after == '_' || after == ']' || after == '(' || name.EndsWith("_FUNC") || name.EndsWith("TABLE"))
                         result.Append(NamePart);
-                    else if (name.EndsWith("CLAUSE") || name.EndsWith("FILTER") || name.Contains("SNIPPET") || empty.Contains(name))
+                    else if (name.EndsWith("CLAUSE") || name.EndsWith("FILTER") || name.Contains("SNIPPET"))
                         result.Append(' ');
                     else
                         result.Append('1');
@@ -114,16 +117,18 @@ namespace LanroNia.Tests.DataLayer
 
         static TSqlFragment Parse(string sql, out IList<ParseError> errors)
         {
-            // a placeholder that the caller fills with a clause where its name doesn't say so: the first that parses empty
+            // a placeholder that the caller fills with a clause, or a condition, where its name doesn't say so: the first that
+            // parses so
             var names = new List<string>();
-            TSqlFragment fragment = new TSql160Parser(true).Parse(new StringReader(FillPlaceholders(sql, new string[0], names)), out errors);
+            TSqlFragment fragment = new TSql160Parser(true).Parse(new StringReader(FillPlaceholders(sql, new Dictionary<string, string>(), names)), out errors);
             foreach (string name in names.Distinct())
-            {
-                if (errors.Count == 0) break;
-                IList<ParseError> retry;
-                TSqlFragment other = new TSql160Parser(true).Parse(new StringReader(FillPlaceholders(sql, new[] { name }, new List<string>())), out retry);
-                if (retry.Count == 0) { fragment = other; errors = retry; }
-            }
+                foreach (string value in new[] { " ", " 1 = 1 " })
+                {
+                    if (errors.Count == 0) return fragment;
+                    IList<ParseError> retry;
+                    TSqlFragment other = new TSql160Parser(true).Parse(new StringReader(FillPlaceholders(sql, new Dictionary<string, string> { { name, value } }, new List<string>())), out retry);
+                    if (retry.Count == 0) { fragment = other; errors = retry; }
+                }
             return fragment;
         }
 
@@ -246,6 +251,7 @@ namespace LanroNia.Tests.DataLayer
             public override void Visit(InlineDerivedTable node) { OpenSources = true; if (node.Alias != null) Local.Add(node.Alias.Value); foreach (var c in node.Columns) Local.Add(c.Value); }
             public override void Visit(VariableTableReference node) { OpenSources = true; if (node.Alias != null) Local.Add(node.Alias.Value); }
             public override void Visit(OpenXmlTableReference node) { OpenSources = true; }
+            public override void Visit(VariableMethodCallTableReference node) { OpenSources = true; if (node.Alias != null) Local.Add(node.Alias.Value); foreach (var c in node.Columns) Local.Add(c.Value); }
             public override void Visit(BuiltInFunctionTableReference node) { OpenSources = true; }
             public override void Visit(GlobalFunctionTableReference node) { OpenSources = true; }
             public override void Visit(CommonTableExpression node) { Local.Add(node.ExpressionName.Value); foreach (var c in node.Columns) Local.Add(c.Value); }
@@ -262,13 +268,16 @@ namespace LanroNia.Tests.DataLayer
             }
             public override void Visit(FunctionCall node)
             {
-                if (node.CallTarget is MultiPartIdentifierCallTarget) Routines.Add(node.FunctionName.Value);
+                // a function of a schema; not a method of an xml column or variable
+                if (node.CallTarget is MultiPartIdentifierCallTarget && !XmlMethods.Contains(node.FunctionName.Value)) Routines.Add(node.FunctionName.Value);
             }
             public override void Visit(ColumnReferenceExpression node)
             {
                 if (node.ColumnType == ColumnType.Regular && node.MultiPartIdentifier != null) Columns.Add(node.MultiPartIdentifier);
             }
         }
+
+        static readonly HashSet<string> XmlMethods = new HashSet<string>(new[] { "value", "query", "exist", "nodes", "modify" }, StringComparer.OrdinalIgnoreCase);
 
         static bool Outside(SchemaObjectName name)
         {

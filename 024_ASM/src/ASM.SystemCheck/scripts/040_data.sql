@@ -71,3 +71,11 @@ SELECT v.[unique_identifier], v.[name], v.[data_type], v.[module_dependant], 1, 
 FROM (VALUES (N'analyzed_date', N'Analyzed Date', N'DATE', 1, 0), (N'customer_key', N'Customer Key', N'STRING', 0, 1)) AS v ([unique_identifier], [name], [data_type], [module_dependant], [order])
 WHERE NOT EXISTS (SELECT * FROM [dbo].[atr_attribute] AS t WHERE t.[unique_identifier] = v.[unique_identifier])
 GO
+
+-- The group types by the numbers moe_group.Type (022) gives them: AdGroup 1, AdSom 2, SccmCollection 3.
+SET IDENTITY_INSERT [dbo].[moe_group_type] ON
+INSERT INTO [dbo].[moe_group_type] ([type_id], [name])
+SELECT v.[type_id], v.[name] FROM (VALUES (1, N'AdGroup'), (2, N'AdSom'), (3, N'SccmCollection')) AS v ([type_id], [name])
+WHERE NOT EXISTS (SELECT * FROM [dbo].[moe_group_type] AS t WHERE t.[type_id] = v.[type_id])
+SET IDENTITY_INSERT [dbo].[moe_group_type] OFF
+GO
