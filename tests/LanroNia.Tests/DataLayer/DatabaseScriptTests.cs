@@ -74,7 +74,7 @@ namespace LanroNia.Tests.DataLayer
 
         // The callers' placeholders ({APP_IDS}, {MODULE}, {OS_FUNC}, %APP_SID%, ...) as they are filled: a name part where they
         // stand in a name, nothing for a clause, a number elsewhere (or what fill gives for them); those inside string
-        // literals stay.
+        // literals stay, other braces go.
         const string NamePart = "__ph__";
         static string FillPlaceholders(string sql, IDictionary<string, string> fill, ICollection<string> names)
         {
@@ -110,6 +110,8 @@ namespace LanroNia.Tests.DataLayer
                     i += m.Length - 1;
                     continue;
                 }
+                else if ((c == '{' || c == '}') && !in_string)
+                    continue; // the braces a caller takes off or puts a condition for
                 result.Append(c);
             }
             return result.ToString();
