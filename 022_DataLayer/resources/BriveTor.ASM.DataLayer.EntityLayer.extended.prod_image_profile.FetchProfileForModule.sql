@@ -1,6 +1,6 @@
 -- The images (post, and pre for a migration) the profile configures for the module, with their OS.
 SELECT      pm.[prod_image_profile_user_module_id] AS [module_config_id], m.[rule_module_id], m.[identifier], m.[product],
-            m.[name] AS [modulename], pm.[image_id], pm.[pre_image_id],
+            m.[name] AS [modulename],
             post_image.[image_id] AS [post_image_id], post_image.[name] AS [post_name], post_image.[description] AS [post_description], post_image.[identifier] AS [post_identifier], post_image.[layerset_id] AS [post_layerset_id],
             post_os.[os_id] AS [post_os_id], post_os.[product_name] AS [post_product_name], post_os.[major_version] AS [post_major_version], post_os.[minor_version] AS [post_minor_version],
             post_os.[build_number] AS [post_build_number], post_os.[csd_version] AS [post_csd_version], post_os.[is_system] AS [post_is_system],

@@ -1,0 +1,2 @@
+-- Removes what the applications {APP_IDS} (transient ids) put into the environment's install feature records.
+DELETE FROM [dbo].[env_environment_install_feature] WHERE [environment_id] = {ENV_ID} AND [app_tid] IN ({APP_IDS})
