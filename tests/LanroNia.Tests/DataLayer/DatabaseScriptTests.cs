@@ -93,9 +93,9 @@ namespace LanroNia.Tests.DataLayer
                     continue;
                 }
                 if (c == '\'') in_string = !in_string;
-                else if ((c == '{' || c == '%' || c == '<') && !in_string && (m = Regex.Match(sql.Substring(i), @"^(?:\{%?(\w+)%?\}|%([A-Z][A-Z_]*)%|<([a-z_]+)>)")).Success)
+                else if ((c == '{' || c == '%' || c == '<' || c == '[') && !in_string && (m = Regex.Match(sql.Substring(i), @"^(?:\{%?(\w+)%?\}|%([A-Z][A-Z_]*)%|<([a-z_]+)>|\[%(\w+)%\])")).Success)
                 {
-                    string name = (m.Groups[1].Value + m.Groups[2].Value + m.Groups[3].Value).ToUpperInvariant();
+                    string name = (m.Groups[1].Value + m.Groups[2].Value + m.Groups[3].Value + m.Groups[4].Value).ToUpperInvariant();
                     names.Add(name);
                     char before = i > 0 ? sql[i - 1] : ' ', after = i + m.Length < sql.Length ? sql[i + m.Length] : ' ';
                     string value;
@@ -285,7 +285,8 @@ namespace LanroNia.Tests.DataLayer
         {
             string table = name.BaseIdentifier.Value;
             string schema = name.SchemaIdentifier == null ? "" : name.SchemaIdentifier.Value;
-            return table.StartsWith("#") || table.Contains(NamePart) || name.DatabaseIdentifier != null
+            // bulk_*: the tables the code creates for SqlBulkCopy before it runs the SQL that reads them
+            return table.StartsWith("#") || table.StartsWith("bulk_", StringComparison.OrdinalIgnoreCase) || table.Contains(NamePart) || name.DatabaseIdentifier != null
                 || string.Equals(schema, "sys", StringComparison.OrdinalIgnoreCase) || string.Equals(schema, "INFORMATION_SCHEMA", StringComparison.OrdinalIgnoreCase)
                 || Regex.IsMatch(table, "^sys(objects|indexes|columns|databases|files)$", RegexOptions.IgnoreCase);
         }
