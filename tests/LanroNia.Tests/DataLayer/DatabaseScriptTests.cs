@@ -388,5 +388,30 @@ namespace LanroNia.Tests.DataLayer
             Assert.Equal("DELETE FROM [dbo].[msi_bindimage] WHERE [bindimage_id] = @bindimage_id",
                 SqlScripts.Singleton.GetSqlScript(SqlScripts.BriveTorNamespace, 0xB00501));
         }
+
+        // The resources that read the per-module reporting repository tables (repository_assessment_application_<module>),
+        // whose columns 044's CreateReportingRepository.sql lays down, and the test for a licensing architecture the tree
+        // doesn't describe: not written yet.
+        static readonly string[] PendingResources =
+        {
+            "moe_computer.get_app_rags.sql", "moe_computer.get_apps_by_rag.sql", "moe_group.get_app_rags.sql", "moe_group.get_apps_by_rag.sql",
+            "moe_user.get_app_rags.sql", "moe_user.get_apps_by_rag.sql", "prod_forwardpath_getmoduleappdetails.sql",
+            "prod_forwardpath_getmodulemultipleappdetails.sql", "prod_forwardpath_getmodulemultipleappdetails_permodule.sql",
+            "prod_forwardpath_getimagesforapp.sql", "prod_forwardpath_getpreimagesforapp.sql", "repository_overview_table_union_stub.sql",
+            "rep_axis_one.is_new_license_architecture.sql",
+        };
+
+        [Fact]
+        public void EveryResourceTheDataLayerNamesIsEmbedded()
+        {
+            var embedded = new HashSet<string>(typeof(Library).Assembly.GetManifestResourceNames());
+            var missing = new SortedSet<string>();
+            foreach (string part in new[] { "022_DataLayer", "061_OCDv70" })
+                foreach (string file in Directory.EnumerateFiles(Path.Combine(RepositoryRoot(), part), "*.cs", SearchOption.AllDirectories))
+                    foreach (Match m in Regex.Matches(File.ReadAllText(file), @"""(BriveTor\.ASM\.DataLayer\.(?:EntityLayer\.extended|Common)\.([\w.]+\.sql))"""))
+                        if (!embedded.Contains(m.Groups[1].Value) && !PendingResources.Contains(m.Groups[2].Value))
+                            missing.Add(m.Groups[1].Value);
+            Assert.True(missing.Count == 0, "not embedded:\n" + string.Join("\n", missing));
+        }
     }
 }
