@@ -73,9 +73,10 @@ namespace LanroNia.Tests.DataLayer
         }
 
         // The callers' placeholders ({APP_IDS}, {MODULE}, {OS_FUNC}, %APP_SID%, ...) as they are filled: a name part where they
-        // stand in a name, nothing for a clause, a number elsewhere; those inside string literals stay.
+        // stand in a name, nothing for a clause, a number elsewhere (or what fill gives for them); those inside string
+        // literals stay, other braces go.
         const string NamePart = "__ph__";
-        static string FillPlaceholders(string sql)
+        static string FillPlaceholders(string sql, IDictionary<string, string> fill, ICollection<string> names)
         {
             var result = new StringBuilder();
             bool in_string = false;
@@ -92,11 +93,15 @@ namespace LanroNia.Tests.DataLayer
                     continue;
                 }
                 if (c == '\'') in_string = !in_string;
-                else if ((c == '{' || c == '%') && !in_string && (m = Regex.Match(sql.Substring(i), @"^(?:\{%?(\w+)%?\}|%([A-Z][A-Z_]*)%)")).Success)
+                else if ((c == '{' || c == '%' || c == '<' || c == '[') && !in_string && (m = Regex.Match(sql.Substring(i), @"^(?:\{%?(\w+)%?\}|%([A-Z][A-Z_]*)%|<([a-z_]+)>|\[%(\w+)%\])")).Success)
                 {
-                    string name = (m.Groups[1].Value + m.Groups[2].Value).ToUpperInvariant();
+                    string name = (m.Groups[1].Value + m.Groups[2].Value + m.Groups[3].Value + m.Groups[4].Value).ToUpperInvariant();
+                    names.Add(name);
                     char before = i > 0 ? sql[i - 1] : ' ', after = i + m.Length < sql.Length ? sql[i + m.Length] : ' ';
-                    if (char.IsLetterOrDigit(before) || before == '_' || before == '[' || before == '.' || char.IsLetterOrDigit(after) || after == '_' || after == ']' || after == '(' || name.EndsWith("_FUNC") || name.EndsWith("_TABLE"))
+                    string value;
+                    if (fill.TryGetValue(name, out value))
+                        result.Append(value);
+                    else if (char.IsLetterOrDigit(before) || before == '_' || before == '[' || before == '.' || char.IsLetterOrDigit(after) || after == '_' || after == ']' || after == '(' || name.EndsWith("_FUNC") || name.EndsWith("TABLE"))
                         result.Append(NamePart);
                     else if (name.EndsWith("CLAUSE") || name.EndsWith("FILTER") || name.Contains("SNIPPET"))
                         result.Append(' ');
@@ -105,6 +110,8 @@ namespace LanroNia.Tests.DataLayer
                     i += m.Length - 1;
                     continue;
                 }
+                else if ((c == '{' || c == '}') && !in_string)
+                    continue; // the braces a caller takes off or puts a condition for
                 result.Append(c);
             }
             return result.ToString();
@@ -112,7 +119,19 @@ namespace LanroNia.Tests.DataLayer
 
         static TSqlFragment Parse(string sql, out IList<ParseError> errors)
         {
-            return new TSql160Parser(true).Parse(new StringReader(FillPlaceholders(sql)), out errors);
+            // a placeholder that the caller fills with a clause, or a condition, where its name doesn't say so: the first that
+            // parses so
+            var names = new List<string>();
+            TSqlFragment fragment = new TSql160Parser(true).Parse(new StringReader(FillPlaceholders(sql, new Dictionary<string, string>(), names)), out errors);
+            foreach (string name in names.Distinct())
+                foreach (string value in new[] { " ", " 1 = 1 " })
+                {
+                    if (errors.Count == 0) return fragment;
+                    IList<ParseError> retry;
+                    TSqlFragment other = new TSql160Parser(true).Parse(new StringReader(FillPlaceholders(sql, new Dictionary<string, string> { { name, value } }, new List<string>())), out retry);
+                    if (retry.Count == 0) { fragment = other; errors = retry; }
+                }
+            return fragment;
         }
 
         // What the SQL creates: tables, views and table functions with their columns (null: not known), procedures.
@@ -234,6 +253,7 @@ namespace LanroNia.Tests.DataLayer
             public override void Visit(InlineDerivedTable node) { OpenSources = true; if (node.Alias != null) Local.Add(node.Alias.Value); foreach (var c in node.Columns) Local.Add(c.Value); }
             public override void Visit(VariableTableReference node) { OpenSources = true; if (node.Alias != null) Local.Add(node.Alias.Value); }
             public override void Visit(OpenXmlTableReference node) { OpenSources = true; }
+            public override void Visit(VariableMethodCallTableReference node) { OpenSources = true; if (node.Alias != null) Local.Add(node.Alias.Value); foreach (var c in node.Columns) Local.Add(c.Value); }
             public override void Visit(BuiltInFunctionTableReference node) { OpenSources = true; }
             public override void Visit(GlobalFunctionTableReference node) { OpenSources = true; }
             public override void Visit(CommonTableExpression node) { Local.Add(node.ExpressionName.Value); foreach (var c in node.Columns) Local.Add(c.Value); }
@@ -250,7 +270,8 @@ namespace LanroNia.Tests.DataLayer
             }
             public override void Visit(FunctionCall node)
             {
-                if (node.CallTarget is MultiPartIdentifierCallTarget) Routines.Add(node.FunctionName.Value);
+                // a function of a schema; not a method of an xml column or variable
+                if (node.CallTarget is MultiPartIdentifierCallTarget && !XmlMethods.Contains(node.FunctionName.Value)) Routines.Add(node.FunctionName.Value);
             }
             public override void Visit(ColumnReferenceExpression node)
             {
@@ -258,11 +279,14 @@ namespace LanroNia.Tests.DataLayer
             }
         }
 
+        static readonly HashSet<string> XmlMethods = new HashSet<string>(new[] { "value", "query", "exist", "nodes", "modify" }, StringComparer.OrdinalIgnoreCase);
+
         static bool Outside(SchemaObjectName name)
         {
             string table = name.BaseIdentifier.Value;
             string schema = name.SchemaIdentifier == null ? "" : name.SchemaIdentifier.Value;
-            return table.StartsWith("#") || table.Contains(NamePart) || name.DatabaseIdentifier != null
+            // bulk_*: the tables the code creates for SqlBulkCopy before it runs the SQL that reads them
+            return table.StartsWith("#") || table.StartsWith("bulk_", StringComparison.OrdinalIgnoreCase) || table.Contains(NamePart) || name.DatabaseIdentifier != null
                 || string.Equals(schema, "sys", StringComparison.OrdinalIgnoreCase) || string.Equals(schema, "INFORMATION_SCHEMA", StringComparison.OrdinalIgnoreCase)
                 || Regex.IsMatch(table, "^sys(objects|indexes|columns|databases|files)$", RegexOptions.IgnoreCase);
         }
@@ -272,9 +296,12 @@ namespace LanroNia.Tests.DataLayer
             var names = new Names();
             statement.Accept(names);
             var known = new List<string>();
+            // an alias named as the target of UPDATE or DELETE
+            var aliases = new HashSet<string>(names.Aliases.Where(a => a.Value.Any(s => !string.Equals(s, a.Key, StringComparison.OrdinalIgnoreCase))).Select(a => a.Key), StringComparer.OrdinalIgnoreCase);
             foreach (var table in names.Tables.Concat(names.Functions))
             {
                 string name = table.BaseIdentifier.Value;
+                if (table.SchemaIdentifier == null && aliases.Contains(name)) continue;
                 if (Outside(table) || names.Local.Contains(name)) { names.OpenSources = true; continue; }
                 HashSet<string> columns;
                 if (!schema.Objects.TryGetValue(name, out columns)) faults.Add(source + ": no table, view or function " + name);
@@ -294,6 +321,7 @@ namespace LanroNia.Tests.DataLayer
                 string qualifier = column.Identifiers[column.Count - 2].Value;
                 List<string> sources;
                 if (!names.Aliases.TryGetValue(qualifier, out sources)) continue;
+                sources = sources.Where(t => !aliases.Contains(t)).ToList();
                 var tables = sources.Where(t => known.Contains(t, StringComparer.OrdinalIgnoreCase)).ToList();
                 if (tables.Count == sources.Count && !tables.Any(t => schema.Objects[t].Contains(name)))
                     faults.Add(source + ": no column " + qualifier + "." + name);
@@ -359,6 +387,31 @@ namespace LanroNia.Tests.DataLayer
                 SqlScripts.Singleton.GetSqlScript(SqlScripts.BriveTorNamespace, 0x1580101));
             Assert.Equal("DELETE FROM [dbo].[msi_bindimage] WHERE [bindimage_id] = @bindimage_id",
                 SqlScripts.Singleton.GetSqlScript(SqlScripts.BriveTorNamespace, 0xB00501));
+        }
+
+        // The resources that read the per-module reporting repository tables (repository_assessment_application_<module>),
+        // whose columns 044's CreateReportingRepository.sql lays down, and the test for a licensing architecture the tree
+        // doesn't describe: not written yet.
+        static readonly string[] PendingResources =
+        {
+            "moe_computer.get_app_rags.sql", "moe_computer.get_apps_by_rag.sql", "moe_group.get_app_rags.sql", "moe_group.get_apps_by_rag.sql",
+            "moe_user.get_app_rags.sql", "moe_user.get_apps_by_rag.sql", "prod_forwardpath_getmoduleappdetails.sql",
+            "prod_forwardpath_getmodulemultipleappdetails.sql", "prod_forwardpath_getmodulemultipleappdetails_permodule.sql",
+            "prod_forwardpath_getimagesforapp.sql", "prod_forwardpath_getpreimagesforapp.sql", "repository_overview_table_union_stub.sql",
+            "rep_axis_one.is_new_license_architecture.sql",
+        };
+
+        [Fact]
+        public void EveryResourceTheDataLayerNamesIsEmbedded()
+        {
+            var embedded = new HashSet<string>(typeof(Library).Assembly.GetManifestResourceNames());
+            var missing = new SortedSet<string>();
+            foreach (string part in new[] { "022_DataLayer", "061_OCDv70" })
+                foreach (string file in Directory.EnumerateFiles(Path.Combine(RepositoryRoot(), part), "*.cs", SearchOption.AllDirectories))
+                    foreach (Match m in Regex.Matches(File.ReadAllText(file), @"""(BriveTor\.ASM\.DataLayer\.(?:EntityLayer\.extended|Common)\.([\w.]+\.sql))"""))
+                        if (!embedded.Contains(m.Groups[1].Value) && !PendingResources.Contains(m.Groups[2].Value))
+                            missing.Add(m.Groups[1].Value);
+            Assert.True(missing.Count == 0, "not embedded:\n" + string.Join("\n", missing));
         }
     }
 }
