@@ -3359,7 +3359,7 @@ namespace BriveTor.ASM.SystemCheck
                     dal_tran.BeginTran(true);
 
                     List<DEL.EntityLayer.asm_fileinfo> dummy = null;
-                    BusinessLogic.FileAnalysis._load_file_analysis(bol_tran, apifs, -1, ref dummy, ref dummy);
+                    BusinessLogic.FileAnalysis._load_file_analysis(bol_tran, apifs, -1, out dummy, out dummy);
 
                     dal_tran.CommitTran();
                 }

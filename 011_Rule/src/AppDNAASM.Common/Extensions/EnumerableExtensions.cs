@@ -23,5 +23,10 @@ namespace BriveTor.ASM.Common.Extensions
         public static string IEnumerableToString<T>(this IEnumerable<T> collection, string separator) {
             return string.Join(separator, collection);
         }
+
+        // Whether the item is one of the collection's.
+        public static bool IsIn<T>(this T item, IEnumerable<T> collection) {
+            return System.Linq.Enumerable.Contains(collection, item);
+        }
     }
 }
