@@ -533,7 +533,9 @@ namespace BriveTor.ASM.Common
 
 
 		
-		public enum ImpersonationType { WINDOWS, SQL, NONE }
+		public enum ImpersonationType { WINDOWS, SQL, NONE,
+			// the configuration wizard's names: the site runs as its application pool's identity, or as the Windows account or SQL login given
+			ApplicationPoolIdentity = NONE, Windows = WINDOWS, IntegratedAuth = WINDOWS, Custom = WINDOWS, SQLAuth = SQL }
 		public SqlConnectionStringBuilder GetSQLConnectionStringBuilder()
 		{
 			var connectionStringBuilder = new SqlConnectionStringBuilder();

@@ -43,7 +43,16 @@ namespace BriveTor.ASM.Common
 			Nothing,
 			AddEvaluationFile,
 			AddLicenseFile,
-			ActivateAgainstPlatinum
+			ActivateAgainstPlatinum,
+			// the configuration wizard's names
+			None = Nothing,
+			AlreadyLicensed = Nothing,
+			Evaluation = AddEvaluationFile,
+			CreateEvaluation = AddEvaluationFile,
+			LicenseFile = AddLicenseFile,
+			CreateLicenseFile = AddLicenseFile,
+			GetAutomatically = ActivateAgainstPlatinum,
+			UseExistingPlatinum = ActivateAgainstPlatinum
 		}
 
 		public LicensingAction Action { get; set; }

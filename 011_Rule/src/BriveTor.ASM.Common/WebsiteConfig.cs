@@ -13,7 +13,11 @@ namespace BriveTor.ASM.Common
 
 			AWS,
 			IIS,
-			LanroNiaWebServer = AWS
+			Server_32Bit,
+			LanroNiaWebServer = AWS,
+			// the configuration wizard's names
+			ASM = AWS,
+			IISEXPRESS = IIS
 		}
 
 		private WebServerType _serverType;

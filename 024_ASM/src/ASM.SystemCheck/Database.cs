@@ -38,6 +38,9 @@ namespace BriveTor.ASM.SystemCheck
         {
             Quiet,
             Loud,
+            // the configuration wizard's names: an error is logged
+            Show = Loud,
+            Prompt = Loud,
         }
 
         public enum UserType

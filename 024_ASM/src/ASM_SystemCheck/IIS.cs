@@ -1393,7 +1393,7 @@ namespace BriveTor.ASM.SystemCheck
         /// Disable recycling for specified application pool
         /// </summary>
         /// <param name="strAppPoolName"></param>
-        private static bool IIS6DisableAppPoolRecycling(string strAppPoolName)
+        internal static bool IIS6DisableAppPoolRecycling(string strAppPoolName)
         {
             Logger.AppendToLogFile("About to disable application pool recycling (IIS6) for AppPoolName: " + strAppPoolName, TraceLevel.Info);
 
@@ -1411,7 +1411,7 @@ namespace BriveTor.ASM.SystemCheck
         /// Disable pinging for specified application pool
         /// </summary>
         /// <param name="strAppPoolName"></param>
-        private static bool IIS6DisableAppPoolPing(string strAppPoolName)
+        internal static bool IIS6DisableAppPoolPing(string strAppPoolName)
         {
             Logger.AppendToLogFile("About to disable application pool pinging (IIS6) for AppPoolName: " + strAppPoolName, TraceLevel.Info);
 
@@ -1429,7 +1429,7 @@ namespace BriveTor.ASM.SystemCheck
         /// Set specified application pool to NEVER timeout when idle for 20 minutes/default. To make it a different value set intervalInMinutes.
         /// </summary>
         /// <param name="strAppPoolName"></param>
-        private static bool IIS6SetIdleTimeout(string strAppPoolName)
+        internal static bool IIS6SetIdleTimeout(string strAppPoolName)
         {
             int intervalInMinutes = 0;
 

@@ -31,13 +31,17 @@ namespace BriveTor.ASM.SystemCheck
         TrustedSites = 2,
         Internet = 3,
         RestrictedSites = 4,
-        Invalid = -1
+        Invalid = -1,
+        Undefined = Invalid // the configuration wizard's name
     }
 
     public enum IEFeature : int
     {
 		JavaScript = 0x00001400,
-		UnencryptedForms = 0x1601
+		UnencryptedForms = 0x1601,
+		// the configuration wizard's names
+		JavaScriptPermissions = JavaScript,
+		SubmitUnencrypted = UnencryptedForms
     }
 
     [ComImport, Guid("79EAC9EE-BAF9-11CE-8C82-00AA004BA90B"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]

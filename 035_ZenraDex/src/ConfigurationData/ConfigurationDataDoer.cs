@@ -4,6 +4,8 @@ using BriveTor.ASM.Common.WebConfig;
 using BriveTor.ASM.Common.WizardFramework.Classes;
 using BriveTor.ASM.Common.WizardFramework.Interfaces;
 using BriveTor.ASM.SystemCheck;
+using SiteInstance = BriveTor.ASM.SystemCheck.SiteInstance;
+using Environment = System.Environment;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -8,6 +8,8 @@ using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.Common.WizardFramework.Interfaces;
 using BriveTor.ASM.BusinessLogic;
 using BriveTor.ASM.DataLayer.BaseLayer;
+using Transaction = BriveTor.ASM.DataLayer.BaseLayer.Transaction;
+using ApplicationId = BriveTor.ASM.Common.BusinessLogic.ApplicationId;
 using ASM = BriveTor.ASM;
 
 namespace ZenraDex.DataClasses
@@ -515,7 +517,7 @@ insert into [dbo].[prod_product_setting] ([product_id], [setting_id], [value]) V
             string iis_path = BriveTor.ASM.Common.Registry.LoadSetting(ASM.Common.Registry.RegistrySetting.HTTP_IIS_APPLICATION_PATH);
             var configuration = BriveTor.ASM.Common.WebConfig.WebConfig.LoadWebConfiguration(iis_path);
             var webconfig = BriveTor.ASM.Common.WebConfig.LanroNiaDatabasesConfiguration.LoadFromWebConfig(configuration);
-            var dbConfigs = new BriveTor.ASM.Common.DBConfigurations(initCreate: false);
+            var dbConfigs = new BriveTor.ASM.Common.DBConfigurations(false);
             dbConfigs.Init(webconfig);
             Singleton<BriveTor.ASM.Common.DBConfigurations>.SetInstance(dbConfigs);
 

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using BriveTor.ASM.Common.WizardFramework;
 using BriveTor.ASM.Common;
 using System.ComponentModel;
-using ZenraDex.Forms;
 using ZenraDex.Classes;
 using System.Runtime.InteropServices;
 using BriveTor.ASM.Common.WizardFramework.Classes;

@@ -7,6 +7,7 @@ using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.WizardFramework.Classes;
 using BriveTor.ASM.DataLayer.Common;
 using BriveTor.ASM.SystemCheck;
+using Database = BriveTor.ASM.SystemCheck.Database;
 
 namespace ZenraDex.Classes
 {

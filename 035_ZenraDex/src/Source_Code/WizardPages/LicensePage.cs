@@ -10,7 +10,7 @@ using System.Threading;
 using System.Diagnostics;
 
 using BriveTor.ASM.Common.WizardFramework.Classes;
-using BriveTor.ASM.Common.UIHelper;
+using static BriveTor.ASM.Common.UIHelper;
 using BriveTor.ASM.Licensing.Server;
 using BriveTor.ASM.Licensing.Client;
 using ZenraDex.Classes;

@@ -7,6 +7,7 @@ namespace ZenraDex.Controls
     using System.Collections.Generic;
     using System.Threading;
     using BriveTor.ASM.Common;
+    using Images = ZenraDex.Images;
 
 
     public partial class SystemCheckItem : UserControl

@@ -10,6 +10,8 @@ using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.Exceptions;
 using BriveTor.ASM.Common.WizardFramework.Classes;
 using BriveTor.ASM.DataLayer.Common;
+using Database = BriveTor.ASM.SystemCheck.Database;
+using SiteInstance = BriveTor.ASM.SystemCheck.SiteInstance;
 using ZenraDex.Classes;
 using ZenraDex.Pages;
 
@@ -52,7 +54,7 @@ namespace ZenraDex.DataClasses
 
         public string MessageDetails { get; set; }
 
-        public Interfaces.STATE State { get; set; }
+        public STATE State { get; set; }
 
         public bool IsQuickDbAvailable { get; set; }
 
@@ -158,7 +160,7 @@ namespace ZenraDex.DataClasses
             _isValidServer = false;
             IsQuickDbAvailable = Database.IsQuickDbAvailable();
             ImpersonationType = DatabaseConfig.ImpersonationType.ApplicationPoolIdentity;
-            State = Interfaces.STATE.Running;
+            State = STATE.Running;
         }
 
         #endregion
@@ -180,20 +182,20 @@ namespace ZenraDex.DataClasses
 
                 if (!IsEdit)
                 {
-                    if (!Database.ValidateDatabaseServerName(_data.Database, ref message))
+                    if (!Database.ValidateDatabaseServerName(_data.Database, out message))
                     {
                         Message = message;
                         return false;
                     }
 
-                    if (!Database.ValidateDatabaseName(_data.Database, ref message))
+                    if (!Database.ValidateDatabaseName(_data.Database, out message))
                     {
                         Message = message;
                         return false;
                     }
                 }
 
-                if (!Database.TestDatabaseServerConnection(_data.Database, ref message, Database.TestConnectionNoise.Show))
+                if (!Database.TestDatabaseServerConnection(_data.Database, out message, Database.TestConnectionNoise.Show))
                 {
                     string friendlyMessage = GetFriendlyMessage(message);
                     if (!string.IsNullOrEmpty(friendlyMessage))
@@ -328,7 +330,7 @@ namespace ZenraDex.DataClasses
 
                         if (IsImpersonation && ImpersonationType == DatabaseConfig.ImpersonationType.Custom)
                         {
-                            if (!Database.AreValidCredentials(_data.Database, ref err))
+                            if (!Database.AreValidCredentials(_data.Database, out err))
                             {
                                 throw new ASMException(err);
                             }
@@ -360,7 +362,7 @@ namespace ZenraDex.DataClasses
                             if (IsImpersonation && ImpersonationType == DatabaseConfig.ImpersonationType.Custom)
                             {
                                 // now check the credentials supplied, this needs to be done after running the SP
-                                if (!Database.AreValidCredentials(_data.Database, ref err))
+                                if (!Database.AreValidCredentials(_data.Database, out err))
                                 {
                                     throw new ASMException(err);
                                 }
@@ -443,7 +445,7 @@ namespace ZenraDex.DataClasses
                             // If the database already exists, we don't need to create it. Use the existing database.
                             if (!_isShellDb)
                             {
-                                if (Database.CreateDatabase(_data.Database, ref err) &&
+                                if (Database.CreateDatabase(_data.Database, out err) &&
                                     Database.TestDatabaseConnection(_data.Database.ASMDatabase, _data.Database, out err,
                                                                     Database.TestConnectionNoise.Show))
                                 {
@@ -467,11 +469,11 @@ namespace ZenraDex.DataClasses
                     Message = err;
                 }
 
-                State = Interfaces.STATE.Completed;
+                State = STATE.Completed;
             }
             catch (ASMException e)
             {
-                State = Interfaces.STATE.Terminated;
+                State = STATE.Terminated;
                 Message = e.Message.ToString();
                 Logger.Error("{0} - {1}", e.Message, e.InnerException);
                 throw new ASMException(e.Message.ToString(), e);
@@ -518,7 +520,7 @@ namespace ZenraDex.DataClasses
             }
             catch (ASMException e)
             {
-                State = Interfaces.STATE.Terminated;
+                State = STATE.Terminated;
                 Message = e.Message.ToString();
                 Logger.Error("{0} - {1}", e.Message, e.InnerException);
                 throw new ASMException(e.Message.ToString(), e);
@@ -614,7 +616,7 @@ namespace ZenraDex.DataClasses
             }
             catch (ASMException e)
             {
-                State = Interfaces.STATE.Terminated;
+                State = STATE.Terminated;
                 Message = e.Message.ToString();
                 Logger.Error("{0} - {1}", e.Message, e.InnerException);
                 throw new ASMException(e.Message.ToString(), e);

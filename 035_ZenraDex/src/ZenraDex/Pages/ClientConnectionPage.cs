@@ -5,6 +5,7 @@ using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.WizardFramework.Classes;
 using ZenraDex.DataClasses;
 using BriveTor.ASM.SystemCheck;
+using SiteInstance = BriveTor.ASM.SystemCheck.SiteInstance;
 
 namespace ZenraDex.Pages
 {

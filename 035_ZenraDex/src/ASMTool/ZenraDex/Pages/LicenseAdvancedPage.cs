@@ -15,7 +15,7 @@ using ZenraDex.DataClasses;
 using ZenraDex.Properties;
 using ASM_TestLicenseGui;
 using BriveTor.ASM.Licensing.Server;
-using BriveTor.ASM.Common.BusinessLogic.Transaction;
+using static BriveTor.ASM.Common.BusinessLogic.Transaction;
 
 namespace ZenraDex.Pages
 {

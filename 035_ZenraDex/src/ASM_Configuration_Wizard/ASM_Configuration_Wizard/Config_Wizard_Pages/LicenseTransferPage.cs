@@ -61,7 +61,7 @@ namespace ZenraDex.Pages
                 return false;
             }
 
-            if (!Database.AreValidCredentials(config, ref msg)) {
+            if (!Database.AreValidCredentials(config, out msg)) {
                 base.Host.ShowMessage("You have not provided valid credentials to connect to the database.\nPlease try again. Error: " + msg);
                 return false;
             }

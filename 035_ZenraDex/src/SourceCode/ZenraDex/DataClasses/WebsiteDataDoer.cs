@@ -3,6 +3,7 @@ using BriveTor.ASM.Common.Exceptions;
 using BriveTor.ASM.Common.WizardFramework.Classes;
 using BriveTor.ASM.Common.WizardFramework.Interfaces;
 using BriveTor.ASM.SystemCheck;
+using SiteInstance = BriveTor.ASM.SystemCheck.SiteInstance;
 using System;
 
 namespace ZenraDex.DataClasses
@@ -124,7 +125,7 @@ namespace ZenraDex.DataClasses
                     if (!Machine.CreateLocalServiceAccount(_cfg.Database.LocalAccountUsername, _cfg.Database.LocalAccountPassword, "BriveTor Service Account", "User account for the BriveTor server to connect to its database.", true, true, ref errorMessage))
                         throw new ASMException(errorMessage);
 
-                    if (!Database.CreateSqlUserFromLocalWinAccount(_cfg.Database, ref errorMessage))
+                    if (!Database.CreateSqlUserFromLocalWinAccount(_cfg.Database, out errorMessage))
                         throw new ASMException(errorMessage);
                 }
 

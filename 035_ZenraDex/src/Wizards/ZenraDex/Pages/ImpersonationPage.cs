@@ -4,13 +4,13 @@ using System.Windows.Forms;
 using System.DirectoryServices.AccountManagement;
 using BriveTor.ASM.Common.WizardFramework;
 using BriveTor.ASM.Common.WizardFramework.Classes;
-using BriveTor.ASM.Common.UIHelper;
+using static BriveTor.ASM.Common.UIHelper;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.SystemCheck;
 using ZenraDex.DataClasses;
 using System.Security.Principal;
 using System.Diagnostics;
-using BriveTor.ASM.Common.DatabaseConfig;
+using static BriveTor.ASM.Common.DatabaseConfig;
 
 namespace ZenraDex.Pages
 {

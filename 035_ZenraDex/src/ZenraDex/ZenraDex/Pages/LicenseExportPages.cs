@@ -7,6 +7,7 @@ using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.WizardFramework.Classes;
 using BriveTor.ASM.Licensing.Server;
 using BriveTor.ASM.Common.BusinessLogic;
+using Environment = System.Environment;
 using ZenraDex.DataClasses;
 using System.IO;
 using BriveTor.ASM.Licensing.Client;
@@ -102,7 +103,7 @@ namespace ZenraDex.Pages
                 string resultInfo = string.Empty;
                 try
                 {
-                    LicenseManager.ImportLicenseFile2(license_manager, File.ReadAllBytes(licenseFile), ref this._client_id);
+                    LicenseManager.ImportLicenseFile2(license_manager, File.ReadAllBytes(licenseFile), out this._client_id);
                 }
                 catch (Exception ex)
                 {

@@ -42,7 +42,24 @@ namespace BriveTor.ASM.Common.WizardFramework.Classes
         Finish = FinishOnly,
         OnlyOK = FinishOnly,
         OnlyCancel = Cancel,
-        CancelOnly = Cancel
+        CancelOnly = Cancel,
+        // the names the configuration wizard's (ZenraDex) pages use; its Cancel and help link are always there
+        Exit = 0,
+        Help = 0,
+        Back = BackNONextCancel,
+        NEXT = BackNextCancel,
+        CANCEL = Cancel,
+        NONE = NOBackNoNextNoCancel,
+        All = BackNextCancel,
+        Previous = BackNextCancel,
+        NextAndPrevious = BackNextCancel,
+        DeActivateAll = NOBackNoNextNoCancel,
+        DeActivateAllButCancel = Cancel,
+        Upgrade = BackVerbUpgradeCancel,
+        Remove = BackNextCancel,
+        DataRemove = BackNextCancel,
+        Restore = BackNextCancel,
+        Repair = BackNextCancel
     }
 
     [FlagsAttribute]

@@ -7,6 +7,17 @@ namespace BriveTor.ASM.Common.WizardFramework.Interfaces
         CANCELLED,
         WARNING,
         ERROR,
-        FINISHED
+        FINISHED,
+        // the names the configuration wizard's data doers (035) give these states
+        READY = NOT_STARTED,
+        NotRun = NOT_STARTED,
+        RUNNING = IN_PROGRESS,
+        Running = IN_PROGRESS,
+        STARTED = IN_PROGRESS,
+        FAILED = ERROR,
+        Terminated = ERROR,
+        OK = FINISHED,
+        Success = FINISHED,
+        Completed = FINISHED
     }
 }

@@ -28,6 +28,7 @@ namespace ZenraDex.Classes
         Ok,
         Warning,
         Error,
-        FailedToExecute
+        FailedToExecute,
+        NotApplicable = Ok // a check that a client installation does not need
     }
 }

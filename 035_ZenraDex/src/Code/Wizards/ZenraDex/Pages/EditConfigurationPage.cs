@@ -3,8 +3,7 @@ using BriveTor.ASM.Common.WizardFramework.Classes;
 using ZenraDex.Interfaces;
 using ZenraDex.DataClasses;
 using BriveTor.ASM.Common;
-using BriveTor.ASM.Common.Database;
-using BriveTor.ASM.Common.UIHelper;
+using static BriveTor.ASM.Common.UIHelper;
 using BriveTor.ASM.SystemCheck;
 
 namespace ZenraDex.Pages

@@ -4,7 +4,7 @@ using BriveTor.ASM.Common.WizardFramework.Classes;
 using ZenraDex.Interfaces;
 using ZenraDex.DataClasses;
 using BriveTor.ASM.Common;
-using BriveTor.ASM.Common.UIHelper;
+using static BriveTor.ASM.Common.UIHelper;
 
 namespace ZenraDex.Pages
 {

@@ -4,7 +4,8 @@ using System.Windows.Forms;
 using BriveTor.ASM.Common.WizardFramework.Classes;
 using ZenraDex.DataClasses;
 using BriveTor.ASM.Common.BusinessLogic;
-using BriveTor.ASM.Common.UIHelper;
+using BriveTor.ASM.Common;
+using static BriveTor.ASM.Common.UIHelper;
 
 namespace ZenraDex.Pages
 {

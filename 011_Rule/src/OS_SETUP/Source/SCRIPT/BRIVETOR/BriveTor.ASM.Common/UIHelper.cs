@@ -525,6 +525,22 @@ namespace BriveTor.ASM.Common
             IDD_BATCH_EXPORT_EXPORT_PROGRESS = ReportExports,
             // the VM system check that VMExecutionTask shows before a capture
             TASKS_STARTING_TEST_FORM = VMConfigSystemCheck,
+            // the configuration wizard's (ZenraDex) pages, as they name their help
+            No_Help = None,
+            SystemCheckPage = SystemCheck,
+            WizardPage_Website = ClientConnectionPage,
+            ConfigurationDbFind = DbFindPage,
+            ConfigurationWizard_ImpersonationPage = ImpersonationPage,
+            ConfigWizardLicense = LicensePage,
+            AdvancedLicensing = LicenseAdvancedPage,
+            wh_ch_Indexpage = LicenseInspect,
+            wh_ch_LicenseManagementPage = LicenseManagementPage,
+            wh_ch_ExistingConfigurationPage = ExistingConfigurationPage,
+            wh_ch_EditConfigurationPage = EditConfigurationPage,
+            LicenseTransferWizardPage = LicenseTransferPage,
+            LicenceTransferExportWizard = LicenseTransferDetailsPage,
+            DeactivateImportRequestLocation = LicenseTransferImportDetailsPage,
+            ASM_CONFIG_WIZARD_LICENSE_SHARE_EXPORT = LicenseExportPage,
         }
     }
 }

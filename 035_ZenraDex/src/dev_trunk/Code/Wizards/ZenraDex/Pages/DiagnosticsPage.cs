@@ -2,7 +2,7 @@ using System.Windows.Forms;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.WizardFramework.Classes;
 using ZenraDex.Interfaces;
-using BriveTor.ASM.Common.UIHelper;
+using static BriveTor.ASM.Common.UIHelper;
 
 namespace ZenraDex.Pages
 {

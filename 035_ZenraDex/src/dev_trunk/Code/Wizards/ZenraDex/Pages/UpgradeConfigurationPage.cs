@@ -3,8 +3,7 @@ using System.Windows.Forms;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.WizardFramework.Classes;
 using ZenraDex.Interfaces;
-using BriveTor.ASM.Common.UIHelper;
-using ASM_WebServices.ASM_RemotingBriveTorWeb;
+using static BriveTor.ASM.Common.UIHelper;
 using ZenraDex.DataClasses;
 using BriveTor.ASM.DataLayer.BaseLayer;
 

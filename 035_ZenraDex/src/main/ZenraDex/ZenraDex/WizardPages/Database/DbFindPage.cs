@@ -7,9 +7,7 @@ using BriveTor.ASM.Common.WizardFramework;
 using BriveTor.ASM.Common.WizardFramework.Classes;
 using System.Collections.Generic;
 using BriveTor.ASM.Common;
-using BriveTor.ASM.Common.Classes;
 using System.Data.SqlClient;
-using BriveTor.ASM.WebServices;
 using System.Resources;
 using ZenraDex.Classes;
 

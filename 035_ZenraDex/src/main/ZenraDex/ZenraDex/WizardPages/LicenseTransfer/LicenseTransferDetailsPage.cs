@@ -6,15 +6,12 @@ using System.Windows.Forms;
 using BriveTor.ASM.BusinessLogic;
 using BriveTor.ASM.DataLayer;
 using BriveTor.ASM.DataLayer.Common;
+using Environment = System.Environment;
 using ZenraDex.DataClasses;
 using BriveTor.ASM.Common.WizardFramework;
 using BriveTor.ASM.Common.WizardFramework.Classes;
 using BriveTor.ASM.Common;
-using BriveTor.ASM.WebServices;
-using ASM_LicenseClient;
-using LicenseManagement;
-using Modules;
-using BriveTor.ASM.Common.UIHelper;
+using static BriveTor.ASM.Common.UIHelper;
 using ZenraDex.Classes;
 
 namespace ZenraDex.Pages

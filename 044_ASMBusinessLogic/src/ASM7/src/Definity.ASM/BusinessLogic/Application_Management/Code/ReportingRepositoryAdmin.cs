@@ -43,7 +43,8 @@ namespace BriveTor.ASM.BusinessLogic
             EstateViewReport = EstatePieChart | EstateSummaryTable | EstateView,
             AllPivotReports = ApplicationSummary | PivotAction | PivotIssues,
             AllAssessmentReports = AssessmentByAction | AssessmentByActionGroup | AssessmentByApplication | AssessmentByApplicationGroup | PieCharts,
-            AllReports = OverviewReport | EstateViewReport | AllPivotReports
+            AllReports = OverviewReport | EstateViewReport | AllPivotReports,
+            ALL_QUERIES = AllReports // the configuration wizard's name
         }
 
         #region fields
