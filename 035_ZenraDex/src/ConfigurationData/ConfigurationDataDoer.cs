@@ -655,7 +655,6 @@ namespace ZenraDex.DataClasses
                 if (asyncContext.IsCancelling)
                 {
                     cancelled = true;
-                    WizardControllerBase.exitEvent.Set();
                     return;
                 }
 
@@ -687,8 +686,6 @@ namespace ZenraDex.DataClasses
                 State = STATE.FINISHED;
             }
 
-            WizardControllerBase.exitEvent.Set();
-
             _async = null;
         }
 
@@ -708,6 +705,7 @@ namespace ZenraDex.DataClasses
         {
             if (UpdateEvent == null)
             {
+                WizardControllerBase.exitEvent.Set();
                 return;
             }
 
@@ -724,6 +722,7 @@ namespace ZenraDex.DataClasses
             }
 
             UpdateEvent(this, new UpdateEventArgs(Summary));
+            WizardControllerBase.exitEvent.Set();
         }
 
         /// <summary>

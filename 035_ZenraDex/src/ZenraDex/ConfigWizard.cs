@@ -34,7 +34,7 @@ namespace ZenraDex
         {           
             this.InitializeComponent();
             this.Automated= args.ContainsKey("Unattended");
-            if(this.Automated){
+            if(this.Automated && Environment.OSVersion.Platform == PlatformID.Win32NT){
                 AttachConsole(-1);
             }
             ConfigWizardController controller = new ConfigWizardController(this, args);

@@ -466,7 +466,7 @@ namespace ZenraDex.DataClasses
                 else
                 {
                     // shouldn't really get to here, but just in case report the error
-                    Message = err;
+                    throw new ASMException(Message);
                 }
 
                 State = STATE.Completed;

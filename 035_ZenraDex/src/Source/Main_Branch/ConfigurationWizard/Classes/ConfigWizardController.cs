@@ -151,7 +151,7 @@ namespace ZenraDex.Classes
                     _wizardHost.RaiseOnFinished();
                     break;
                 default:
-                    Logger.WriteLine(string.Format("Data doer message: {0}", _dataDoer.Message));
+                    Logger.WriteLine(string.Format("Data doer message: {0}", e.Update));
                     break;
             }
         }
