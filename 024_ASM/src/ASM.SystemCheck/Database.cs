@@ -3141,17 +3141,17 @@ namespace BriveTor.ASM.SystemCheck
 
             CreateScripts();
             
-            AddSnapshot(db, DEL.Common.OsSnapshotLoader.OSSnapshotVersion.windows_7, "client_win7_snap.gz", "Windows 7");
-            AddSnapshot(db, DEL.Common.OsSnapshotLoader.OSSnapshotVersion.windows_vista, "client_vista_snap.gz", "Windows Vista");
-            AddSnapshot(db, DEL.Common.OsSnapshotLoader.OSSnapshotVersion.windows_xp, "client_xp_snap.gz", "Windows XP");
-            AddSnapshot(db, DEL.Common.OsSnapshotLoader.OSSnapshotVersion.windows_2000, "client_2000_snap.gz", "Microsoft Windows 2000");
+            AddSnapshot(db, DEL.Common.OsSnapshotLoader.OSSnapshotVersion.CLNT_Win7, "client_win7_snap.gz", "Windows 7");
+            AddSnapshot(db, DEL.Common.OsSnapshotLoader.OSSnapshotVersion.CLNT_Vista, "client_vista_snap.gz", "Windows Vista");
+            AddSnapshot(db, DEL.Common.OsSnapshotLoader.OSSnapshotVersion.CLNT_XP, "client_xp_snap.gz", "Windows XP");
+            AddSnapshot(db, DEL.Common.OsSnapshotLoader.OSSnapshotVersion.CLNT_2000, "client_2000_snap.gz", "Microsoft Windows 2000");
 
-            AddSnapshot(db, DEL.Common.OsSnapshotLoader.OSSnapshotVersion.windows_2008r2, "server_2008r2_snap.gz", "Windows Server 2008 R2");
-            AddSnapshot(db, DEL.Common.OsSnapshotLoader.OSSnapshotVersion.windows_2008r1, "server_2008_snap.gz", "Windows Server 2008");
-            AddSnapshot(db, DEL.Common.OsSnapshotLoader.OSSnapshotVersion.windows_2003, "server_2003_snap.gz", "Windows Server 2003");
-            AddSnapshot(db, DEL.Common.OsSnapshotLoader.OSSnapshotVersion.windows_2000advanced, "server_2000_snap.gz", "Windows 2000 Advanced Server");
-            AddSnapshot(db, DEL.Common.OsSnapshotLoader.OSSnapshotVersion.windows_2012, "server_2012_snap.gz", "Windows Server 2012 R2");
-            AddSnapshot(db, DEL.Common.OsSnapshotLoader.OSSnapshotVersion.windows_8, "client_win8_snap.gz", "Windows 8.1");
+            AddSnapshot(db, DEL.Common.OsSnapshotLoader.OSSnapshotVersion.SVR_2008R2, "server_2008r2_snap.gz", "Windows Server 2008 R2");
+            AddSnapshot(db, DEL.Common.OsSnapshotLoader.OSSnapshotVersion.SVR_2008, "server_2008_snap.gz", "Windows Server 2008");
+            AddSnapshot(db, DEL.Common.OsSnapshotLoader.OSSnapshotVersion.SVR_2003, "server_2003_snap.gz", "Windows Server 2003");
+            AddSnapshot(db, DEL.Common.OsSnapshotLoader.OSSnapshotVersion.SVR_2000, "server_2000_snap.gz", "Windows 2000 Advanced Server");
+            AddSnapshot(db, DEL.Common.OsSnapshotLoader.OSSnapshotVersion.SVR_2012, "server_2012_snap.gz", "Windows Server 2012 R2");
+            AddSnapshot(db, DEL.Common.OsSnapshotLoader.OSSnapshotVersion.CLNT_Win8, "client_win8_snap.gz", "Windows 8.1");
         }
 
         private static void AddSnapshot(DatabaseConfig db, DEL.Common.OsSnapshotLoader.OSSnapshotVersion version, string resourceName, string productName)

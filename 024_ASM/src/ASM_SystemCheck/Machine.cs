@@ -229,15 +229,13 @@ namespace BriveTor.ASM.SystemCheck
             return name.IndexOfAny("\\/:*?\"<>|,~!@#$%^&'(){}_ .".ToCharArray()) < 0;
         }
 
+        /// <summary>
+        /// Whether the drive BriveTor is installed on has the free space the installation (or an upgrade) needs
+        /// </summary>
         public static bool TestDiskSpace(bool isExistingInstallation)
         {
-            string root = Path.GetPathRoot(Environment.SystemDirectory);
-            if (string.IsNullOrEmpty(root))
-            {
-                root = Path.GetPathRoot(Path.GetTempPath());
-            }
             long required = isExistingInstallation ? REQUIRED_DISK_SPACE_UPGRADE : REQUIRED_DISK_SPACE;
-            return new DriveInfo(root).AvailableFreeSpace >= required;
+            return new DriveInfo(Path.GetPathRoot(AppDomain.CurrentDomain.BaseDirectory)).AvailableFreeSpace >= required;
         }
 
         public static bool IsServiceInstalled(string serviceName)

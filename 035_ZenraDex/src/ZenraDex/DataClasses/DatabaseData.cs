@@ -548,34 +548,34 @@ namespace ZenraDex.DataClasses
                 Database.PrepareForSnapshotLoading(db);
 
                 RaiseUpdateDatabaseEvent("Loading Windows 8.1 image");
-                Database.LoadSnapshot(db, OsSnapshotLoader.OSSnapshotVersion.Win81);
+                Database.LoadSnapshot(db, OsSnapshotLoader.OSSnapshotVersion.CLNT_Win8);
 
                 RaiseUpdateDatabaseEvent("Loading Windows 7 image");
-                Database.LoadSnapshot(db, OsSnapshotLoader.OSSnapshotVersion.Win7);
+                Database.LoadSnapshot(db, OsSnapshotLoader.OSSnapshotVersion.CLNT_Win7);
 
                 RaiseUpdateDatabaseEvent("Loading Windows Vista image");
-                Database.LoadSnapshot(db, OsSnapshotLoader.OSSnapshotVersion.WinVista);
+                Database.LoadSnapshot(db, OsSnapshotLoader.OSSnapshotVersion.CLNT_Vista);
 
                 RaiseUpdateDatabaseEvent("Loading Windows XP image");
-                Database.LoadSnapshot(db, OsSnapshotLoader.OSSnapshotVersion.WinXP);
+                Database.LoadSnapshot(db, OsSnapshotLoader.OSSnapshotVersion.CLNT_XP);
 
                 RaiseUpdateDatabaseEvent("Loading Windows 2000 image");
-                Database.LoadSnapshot(db, OsSnapshotLoader.OSSnapshotVersion.Win2000);
+                Database.LoadSnapshot(db, OsSnapshotLoader.OSSnapshotVersion.CLNT_2000);
 
                 RaiseUpdateDatabaseEvent("Loading Windows Server 2012 R2 image");
-                Database.LoadSnapshot(db, OsSnapshotLoader.OSSnapshotVersion.Win2012R2);
+                Database.LoadSnapshot(db, OsSnapshotLoader.OSSnapshotVersion.SVR_2012);
 
                 RaiseUpdateDatabaseEvent("Loading Windows Server 2008 R2 image");
-                Database.LoadSnapshot(db, OsSnapshotLoader.OSSnapshotVersion.Win2008R2);
+                Database.LoadSnapshot(db, OsSnapshotLoader.OSSnapshotVersion.SVR_2008R2);
 
                 RaiseUpdateDatabaseEvent("Loading Windows Server 2008 image");
-                Database.LoadSnapshot(db, OsSnapshotLoader.OSSnapshotVersion.Win2008);
+                Database.LoadSnapshot(db, OsSnapshotLoader.OSSnapshotVersion.SVR_2008);
 
                 RaiseUpdateDatabaseEvent("Loading Windows Server 2003 image");
-                Database.LoadSnapshot(db, OsSnapshotLoader.OSSnapshotVersion.Win2003);
+                Database.LoadSnapshot(db, OsSnapshotLoader.OSSnapshotVersion.SVR_2003);
 
                 RaiseUpdateDatabaseEvent("Loading Windows Server 2000 image");
-                Database.LoadSnapshot(db, OsSnapshotLoader.OSSnapshotVersion.Win2000Server);
+                Database.LoadSnapshot(db, OsSnapshotLoader.OSSnapshotVersion.SVR_2000);
 
                 RaiseUpdateDatabaseEvent("Completing OS image loading");
                 Database.FinishSnapshotLoading(db);

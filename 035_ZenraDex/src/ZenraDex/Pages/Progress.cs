@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.WizardFramework.Classes;
 using ZenraDex.DataClasses;
+using ZenraDex.Properties;
 
 namespace ZenraDex.Pages
 {
@@ -15,7 +16,7 @@ namespace ZenraDex.Pages
         private const string PAGE_NAME = "Progress";
 
         public Progress()
-            : base(PAGE_NAME, "BriveTor is being configured", "Need help?", UIHelper.HelpMapping.Progress)
+            : base(PAGE_NAME, Resources.strProgressPageTitle, "Need help?", UIHelper.HelpMapping.Progress)
         {
             InitializeComponent();
         }

@@ -4,29 +4,33 @@ using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.WizardFramework.Classes;
 using ZenraDex.DataClasses;
 using ZenraDex.Interfaces;
+using ZenraDex.Properties;
 
 namespace ZenraDex.Pages
 {
     /// <summary>
     /// The first page: one option per scenario (configure the server, upgrade its license, manage its licenses).
-    /// Choosing an option shows its pages in the side panel; on an installation that is configured already,
-    /// the user says whether to change that configuration.
+    /// Choosing an option shows its pages in the side panel; where an installation is configured already, the
+    /// user may switch between changing it and configuring anew.
     /// </summary>
     public class WelcomePage : WizardPageBase<ConfigurationData>, IOption
     {
         private const string PAGE_NAME = "Welcome";
 
         private bool _isExistingInstallation;
+        private readonly bool _hasExistingInstallation;
         private readonly bool _isUpgrade;
 
         public event UpdateSidePanelEventHandler UpdateSidePanelEvent;
         public event UpdateInstallationModeEventHandler UpdateInstallationModeEvent;
 
         public WelcomePage(bool isExistingInstallation, bool isUpgrade)
-            : base(PAGE_NAME, "Welcome to the BriveTor Configuration Wizard", "Need help?", UIHelper.HelpMapping.WelcomePage)
+            : base(PAGE_NAME, "Welcome to the BriveTor Configuration Wizard", Resources.strWelcomePageNeedHelp, UIHelper.HelpMapping.WelcomePage)
         {
             InitializeComponent();
             _isUpgrade = isUpgrade;
+            _hasExistingInstallation = isExistingInstallation;
+            lnkSwitch.Visible = isExistingInstallation;
             IsExistingInstallation = isExistingInstallation;
         }
 
@@ -36,8 +40,9 @@ namespace ZenraDex.Pages
             set
             {
                 _isExistingInstallation = value;
-                chkExisting.Visible = value;
-                rdoConfigure.Text = value ? "Change the configuration of this BriveTor server" : "Configure this BriveTor server: its database, web site and license";
+                rdoConfigure.Text = value ? Resources.strWelcomePageReconfigInstallation : Resources.strWelcomePageConfigNewInstall;
+                lblConfigure.Text = value ? Resources.strWelcomePageReconfigInstallLabel : Resources.strWelcomePageConfigNewInstallLabel;
+                lnkSwitch.Text = value ? Resources.strWelcomePageSwitchToNew : Resources.strWelcomePageSwitchToUpgrade;
             }
         }
 
@@ -91,27 +96,29 @@ namespace ZenraDex.Pages
             }
         }
 
-        private void chkExisting_CheckedChanged(object sender, EventArgs e)
+        private void lnkSwitch_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            if (UpdateInstallationModeEvent != null)
+            if (_hasExistingInstallation && UpdateInstallationModeEvent != null)
             {
-                UpdateInstallationModeEvent(this, new UpdateInstallationModeEventArgs(chkExisting.Checked));
+                UpdateInstallationModeEvent(this, new UpdateInstallationModeEventArgs(!_isExistingInstallation));
             }
         }
 
         private System.Windows.Forms.Label lblIntro;
         private System.Windows.Forms.RadioButton rdoConfigure;
+        private System.Windows.Forms.Label lblConfigure;
         private System.Windows.Forms.RadioButton rdoUpgrade;
         private System.Windows.Forms.RadioButton rdoLicenses;
-        private System.Windows.Forms.CheckBox chkExisting;
+        private System.Windows.Forms.LinkLabel lnkSwitch;
 
         private void InitializeComponent()
         {
             this.lblIntro = new System.Windows.Forms.Label();
             this.rdoConfigure = new System.Windows.Forms.RadioButton();
+            this.lblConfigure = new System.Windows.Forms.Label();
             this.rdoUpgrade = new System.Windows.Forms.RadioButton();
             this.rdoLicenses = new System.Windows.Forms.RadioButton();
-            this.chkExisting = new System.Windows.Forms.CheckBox();
+            this.lnkSwitch = new System.Windows.Forms.LinkLabel();
             this.SuspendLayout();
             // 
             // lblIntro
@@ -119,7 +126,7 @@ namespace ZenraDex.Pages
             this.lblIntro.Location = new System.Drawing.Point(10, 10);
             this.lblIntro.Name = "lblIntro";
             this.lblIntro.Size = new System.Drawing.Size(460, 40);
-            this.lblIntro.Text = "This wizard configures the BriveTor server on this machine. What do you want to do?";
+            this.lblIntro.Text = Resources.strWelcomePageWhatDo;
             // 
             // rdoConfigure
             // 
@@ -131,9 +138,15 @@ namespace ZenraDex.Pages
             this.rdoConfigure.TabStop = true;
             this.rdoConfigure.CheckedChanged += new System.EventHandler(this.rdoOption_CheckedChanged);
             // 
+            // lblConfigure
+            // 
+            this.lblConfigure.Location = new System.Drawing.Point(38, 84);
+            this.lblConfigure.Name = "lblConfigure";
+            this.lblConfigure.Size = new System.Drawing.Size(432, 30);
+            // 
             // rdoUpgrade
             // 
-            this.rdoUpgrade.Location = new System.Drawing.Point(20, 90);
+            this.rdoUpgrade.Location = new System.Drawing.Point(20, 120);
             this.rdoUpgrade.Name = "rdoUpgrade";
             this.rdoUpgrade.Size = new System.Drawing.Size(450, 24);
             this.rdoUpgrade.TabIndex = 1;
@@ -142,30 +155,30 @@ namespace ZenraDex.Pages
             // 
             // rdoLicenses
             // 
-            this.rdoLicenses.Location = new System.Drawing.Point(20, 120);
+            this.rdoLicenses.Location = new System.Drawing.Point(20, 150);
             this.rdoLicenses.Name = "rdoLicenses";
             this.rdoLicenses.Size = new System.Drawing.Size(450, 24);
             this.rdoLicenses.TabIndex = 2;
             this.rdoLicenses.Text = "Manage the licenses of a BriveTor database";
             this.rdoLicenses.CheckedChanged += new System.EventHandler(this.rdoOption_CheckedChanged);
             // 
-            // chkExisting
+            // lnkSwitch
             // 
-            this.chkExisting.Checked = true;
-            this.chkExisting.Location = new System.Drawing.Point(20, 170);
-            this.chkExisting.Name = "chkExisting";
-            this.chkExisting.Size = new System.Drawing.Size(450, 24);
-            this.chkExisting.TabIndex = 3;
-            this.chkExisting.Text = "Keep the existing installation's configuration";
-            this.chkExisting.CheckedChanged += new System.EventHandler(this.chkExisting_CheckedChanged);
+            this.lnkSwitch.Location = new System.Drawing.Point(20, 200);
+            this.lnkSwitch.Name = "lnkSwitch";
+            this.lnkSwitch.Size = new System.Drawing.Size(450, 20);
+            this.lnkSwitch.TabIndex = 3;
+            this.lnkSwitch.TabStop = true;
+            this.lnkSwitch.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnkSwitch_LinkClicked);
             // 
             // WelcomePage
             // 
             this.Controls.Add(this.lblIntro);
             this.Controls.Add(this.rdoConfigure);
+            this.Controls.Add(this.lblConfigure);
             this.Controls.Add(this.rdoUpgrade);
             this.Controls.Add(this.rdoLicenses);
-            this.Controls.Add(this.chkExisting);
+            this.Controls.Add(this.lnkSwitch);
             this.Name = "WelcomePage";
             this.ResumeLayout(false);
         }

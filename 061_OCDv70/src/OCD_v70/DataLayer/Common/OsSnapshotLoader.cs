@@ -27,18 +27,7 @@ namespace BriveTor.ASM.DataLayer.Common
             CLNT_Vista,
             CLNT_XP,
             CLNT_2000,
-            CLNT_NT,
-            // the names the configuration wizard's database installation (024, 035) uses
-            windows_8 = CLNT_Win8, Win81 = CLNT_Win8,
-            windows_2012 = SVR_2012, Win2012R2 = SVR_2012,
-            windows_2008r2 = SVR_2008R2, Win2008R2 = SVR_2008R2,
-            windows_2008r1 = SVR_2008, Win2008 = SVR_2008,
-            windows_2003 = SVR_2003, Win2003 = SVR_2003,
-            windows_2000advanced = SVR_2000, Win2000Server = SVR_2000,
-            windows_7 = CLNT_Win7, Win7 = CLNT_Win7,
-            windows_vista = CLNT_Vista, WinVista = CLNT_Vista,
-            windows_xp = CLNT_XP, WinXP = CLNT_XP,
-            windows_2000 = CLNT_2000, Win2000 = CLNT_2000
+            CLNT_NT
         }
 
         public static Dictionary<OSSnapshotVersion, string> os_ids = new Dictionary<OSSnapshotVersion, string>();

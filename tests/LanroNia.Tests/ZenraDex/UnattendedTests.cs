@@ -1,0 +1,137 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using BriveTor.ASM.Common;
+using BriveTor.ASM.Common.WizardFramework.Classes;
+using Xunit;
+using ZenraDex.Classes;
+using ZenraDex.DataClasses;
+using ZenraDex.Pages;
+
+namespace LanroNia.Tests.ZenraDex
+{
+    // ZenraDex /u runs the choices that /s saved at the system check, without the wizard's pages: the doers of the
+    // chosen option run one after the other, each step and the failure going to the console. The installation's
+    // settings (the web site's folder) are the registry's, as the installer leaves them; SQL Server doesn't run here,
+    // so a doer that reaches the database reports that failure.
+    public class UnattendedTests : IDisposable
+    {
+        const string CommonKey = @"SOFTWARE\BriveTor\lanroNia\common";
+        static readonly Registry.RegistrySetting[] Saved =
+            { Registry.RegistrySetting.HTTP_IIS_APPLICATION_PATH, Registry.RegistrySetting.WebsiteDirectory, Registry.RegistrySetting.IISExpressConfigured };
+
+        readonly string _dir = Path.Combine(Path.GetTempPath(), "ZenraDex.Tests." + Guid.NewGuid().ToString("N"));
+        readonly string[] _old = Saved.Select(Registry.LoadSetting).ToArray();
+
+        public UnattendedTests()
+        {
+            Directory.CreateDirectory(_dir);
+            File.Copy(Path.Combine(FindRoot(), "056_BriveTorASMBusinessLogicService", "web", "web.config"), Path.Combine(_dir, "web.config"));
+            Registry.SaveSetting(Registry.RegistrySetting.HTTP_IIS_APPLICATION_PATH, _dir);
+            Registry.SaveSetting(Registry.RegistrySetting.WebsiteDirectory, _dir);
+            Registry.SaveSetting(Registry.RegistrySetting.IISExpressConfigured, "false");
+        }
+
+        public void Dispose()
+        {
+            using (var key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(CommonKey, true))
+            {
+                for (int i = 0; i < Saved.Length; i++)
+                {
+                    if (_old[i] == null) key.DeleteValue(Saved[i].ToString(), false);
+                    else key.SetValue(Saved[i].ToString(), _old[i]);
+                }
+            }
+            Directory.Delete(_dir, true);
+        }
+
+        [Fact]
+        public void ALicenseActivationRunsItsDoerAndReportsWhereItFails()
+        {
+            var choices = new ConfigurationData();
+            choices.Options.Option = CONFIG_WIZARD_OPTION.ACTIVATE;
+            choices.Database.ServerInstance = "localhost";
+            choices.Database.ASMDatabase = "BriveTor";
+            choices.Database.SQLTimeout = 15;
+            choices.License.Action = LicenseConfig.LicensingAction.Evaluation;
+            string file = Path.Combine(_dir, "choices.xml");
+            ConfigurationDataDoer.SerializeObject(choices, file);
+
+            string output = RunZenraDex("/u", file, "#CONFIGURATION FAILED:#");
+
+            Assert.Contains("#UNATTANDED CONFIGURATION STARTED#", output);
+            Assert.Contains("Data doer message: Activating the evaluation license", output);
+            string failure = output.Substring(output.IndexOf("#CONFIGURATION FAILED:#"));
+            Assert.Matches(@"Data doer message: \S", failure);
+            Assert.NotEqual("true", Registry.LoadSetting(Registry.RegistrySetting.IISExpressConfigured));
+        }
+
+        // Each scenario the first pages offer goes, through the pages of its path, to doers that configure it:
+        // the option a page of choice gives names both its pages (Paths) and its doers (AddPath).
+        [Theory]
+        [InlineData(CONFIG_WIZARD_OPTION.E_SERVICES, CONFIG_WIZARD_OPTION.LICENSE)]
+        [InlineData(CONFIG_WIZARD_OPTION.P_INTEGRATION, CONFIG_WIZARD_OPTION.LICENSE)]
+        [InlineData(CONFIG_WIZARD_OPTION.ADD_DATABASE, CONFIG_WIZARD_OPTION.OLDWEB_OLDMONITOR)]
+        [InlineData(CONFIG_WIZARD_OPTION.ADD_EXISTING_DATABASE, null)]
+        [InlineData(CONFIG_WIZARD_OPTION.UPGRADE_LICENSE, null)]
+        [InlineData(CONFIG_WIZARD_OPTION.ACTIVATE_LICENSE, null)]
+        [InlineData(CONFIG_WIZARD_OPTION.CLIENT_NEW_WEBSITE, null)]
+        public void AScenarioReachesProgressWithDoersToRun(CONFIG_WIZARD_OPTION option, CONFIG_WIZARD_OPTION? afterNewDatabase)
+        {
+            var data = new ConfigurationData();
+            data.PageOptions.Add(new PageOption { PageName = "Web server", Option = option });
+            var doer = new ConfigurationDataDoer(data);
+            doer.AddPath(option);
+            var pages = Paths.GetConfigPagePath(option);
+            if (pages.FirstOrDefault() is DbNewPage)
+            {
+                Assert.NotNull(doer.DatabaseDoer);
+                var dbNewPage = (DbNewPage)pages[0];
+                dbNewPage.Data = data;
+                Assert.Equal(afterNewDatabase, dbNewPage.Option);
+                doer.AddPath(dbNewPage.Option);
+                pages = Paths.GetConfigPagePath(dbNewPage.Option);
+            }
+            Assert.IsType<Progress>(pages.Last());
+            Assert.IsType<SystemCheck>(pages[pages.Count - 2]);
+            Assert.True(doer.NumberOfTasks > 0);
+        }
+
+        static string RunZenraDex(string mode, string file, string last)
+        {
+            TextWriter console = Console.Out;
+            var output = new StringWriter();
+            Console.SetOut(TextWriter.Synchronized(output));
+            try
+            {
+                // Main returns when the run's end is signalled: not by a run before this one
+                WizardControllerBase.exitEvent.Reset();
+                Type program = Assembly.Load("ZenraDex").GetType("ZenraDex.Program");
+                program.GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { new[] { mode, file } });
+                // the steps are handed on from the doers' thread: wait for the run's last line
+                for (int i = 0; i < 600 && !output.ToString().Contains(last); i++)
+                {
+                    Thread.Sleep(100);
+                }
+                Thread.Sleep(200);
+                return output.ToString();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+        }
+
+        static string FindRoot()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "LanroNia.sln")))
+            {
+                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+            }
+            return dir;
+        }
+    }
+}
