@@ -211,7 +211,7 @@ namespace BriveTor.ASM.VistaModule.S0I
                  string query = Resource.GetStringResource("BriveTor.ASM.VistaModule.S0I.S0I_001.2.sql");
                  query = query.Replace("{APP_IDS}", caller.ApplicationIDs);
                  query = query.Replace("{API_CALLS}", buffer.ToString());
-    	query = query.Replace("{HASH_FILTER}", hash_filter);
+    	query = query.Replace("{HASH_LIST}", hash_filter);
                  tran.Cmd.CommandText = query;
                  tran.Cmd.CommandType = CommandType.Text;
 

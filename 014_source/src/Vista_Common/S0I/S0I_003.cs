@@ -174,7 +174,7 @@ namespace BriveTor.ASM.VistaModule.S0I
     			cmd_string = Resource.GetStringResource(
     				"BriveTor.ASM.VistaModule.S0I.S0I_003.sql");
     			cmd_string = cmd_string.Replace("{APP_IDS}", caller.ApplicationIDs);
-                   cmd_string = cmd_string.Replace("{APP_FILTER}", app_filter);
+                   cmd_string = cmd_string.Replace("{FILE_LIST}", app_filter);
                    cmd_string = cmd_string.Replace("{API_CALLS}", temp.ToString());
     			tran.Cmd.CommandText = cmd_string;
     			tran.Cmd.CommandType = System.Data.CommandType.Text;

@@ -369,6 +369,8 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
             Summary               = vistarulemodule_summary,
             SUMMARY               = vistarulemodule_summary,
             RULE_SUMMARY          = vistarulemodule_summary,
+            PROJECT_SUMMARY       = vistarulemodule_summary,
+            FinalReportSummary    = vistarulemodule_summary,
             // the overview summary and its pdf, as the report extractor names them
             Overview              = overview,
             OverviewSummary       = overview_csv,
@@ -381,6 +383,12 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
             HTMLDOMElementAttribute = 21,
             WE_GetMixedContentFiles_Rule = 22,
             GetMixedContentFilesForSpecificDataType_Rule = 23,
+            // the report levels of the OpenQuery module (Custom Reports)
+            OVERVIEW_CATEGORY     = 24,
+            OVERVIEW_CATEGORY_ITEM = 25,
+            PROPERTIES            = 26,
+            APPLICATION_CATEGORY  = 27,
+            APPLICATION_ITEM      = 28,
             // the report views of the Interoperability, XenApp, AppStream and Virtualisation modules
             FILES_REREGISTER, FILES_REDIRECT, FILES_REPACKAGE, FILES_MERGE, REGISTRY_REGISTRY, COM_CAPTURE_INTEROP,
             LOCAL_COMPAT, TS_COMPAT, VM_COMPAT, VO_COMPAT, APP_VOLUME,

@@ -211,7 +211,7 @@ namespace BriveTor.ASM.Win7Logo.S0I7
                  string query = Resource.GetStringResource("BriveTor.ASM.Win7.S0I.W7_S0I_001.2.sql");
                  query = query.Replace("{APP_IDS}", caller.ApplicationIDs);
                  query = query.Replace("{API_CALLS}", buffer.ToString());
-    	query = query.Replace("{HASH_FILTER}", hash_filter);
+    	query = query.Replace("{HASH_LIST}", hash_filter);
                  tran.Cmd.CommandText = query;
                  tran.Cmd.CommandType = CommandType.Text;
 

@@ -174,7 +174,7 @@ namespace BriveTor.ASM.Win7Logo.S0I7
     			cmd_string = Resource.GetStringResource(
     				"BriveTor.ASM.Win7.S0I.W7_S0I_003.sql");
     			cmd_string = cmd_string.Replace("{APP_IDS}", caller.ApplicationIDs);
-                   cmd_string = cmd_string.Replace("{APP_FILTER}", app_filter);
+                   cmd_string = cmd_string.Replace("{FILE_LIST}", app_filter);
                    cmd_string = cmd_string.Replace("{API_CALLS}", temp.ToString());
     			tran.Cmd.CommandText = cmd_string;
     			tran.Cmd.CommandType = System.Data.CommandType.Text;
