@@ -103,7 +103,10 @@ namespace LanroNia.Tests.ZenraDex
         {
             TextWriter console = Console.Out;
             var output = new StringWriter();
-            Console.SetOut(TextWriter.Synchronized(output));
+            TextWriter synchronized = TextWriter.Synchronized(output);
+            Console.SetOut(synchronized);
+            // the doers' thread writes while this one reads: read under the writer's lock
+            Func<string> text = () => { lock (synchronized) return output.ToString(); };
             try
             {
                 // Main returns when the run's end is signalled: not by a run before this one
@@ -111,12 +114,12 @@ namespace LanroNia.Tests.ZenraDex
                 Type program = Assembly.Load("ZenraDex").GetType("ZenraDex.Program");
                 program.GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { new[] { mode, file } });
                 // the steps are handed on from the doers' thread: wait for the run's last line
-                for (int i = 0; i < 600 && !output.ToString().Contains(last); i++)
+                for (int i = 0; i < 600 && !text().Contains(last); i++)
                 {
                     Thread.Sleep(100);
                 }
                 Thread.Sleep(200);
-                return output.ToString();
+                return text();
             }
             finally
             {
