@@ -36,7 +36,7 @@ namespace BriveTor.ASM.Win2003Module.OBS3
                 cf.Add("file_name");
                 cf.Add("target_path");
                 cf.Add("version");
-                cf.Add("version_number", ValueTypeEnum.LONG);
+                cf.Add("version_number", ValueTypeEnum.Int64);
                 cf.Add("imported_filename");
                 cf.Add("imported_function_name");
                 cf.Add("description");

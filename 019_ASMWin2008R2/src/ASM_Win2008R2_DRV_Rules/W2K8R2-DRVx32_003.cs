@@ -34,7 +34,7 @@ namespace BriveTor.ASM.Win2008R2.DRV8R2
                 microcell_fields.Add("filename");
                 microcell_fields.Add("target_path");
                 microcell_fields.Add("version");
-                microcell_fields.Add("version_number", ValueTypeEnum.LONG);
+                microcell_fields.Add("version_number", ValueTypeEnum.Int64);
                 Microcell mc = new Microcell(microcell_fields);
 
                 int current_id = Int32.MaxValue;

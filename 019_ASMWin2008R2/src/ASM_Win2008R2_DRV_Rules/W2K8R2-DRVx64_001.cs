@@ -35,7 +35,7 @@ namespace BriveTor.ASM.Win2008R2.DRV8R2
             microcell_fields.Add("inf_filename");
             microcell_fields.Add("target_path");
             microcell_fields.Add("version");
-            microcell_fields.Add("version_number", ValueTypeEnum.LONG);
+            microcell_fields.Add("version_number", ValueTypeEnum.Int64);
 
             StringBuilder filenames = new StringBuilder((bin_views.Length + 1) * 13);
             InfManager inf;

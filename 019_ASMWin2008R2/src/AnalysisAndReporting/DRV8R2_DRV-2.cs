@@ -39,7 +39,7 @@ namespace BriveTor.ASM.Win2008R2.DRV8R2
 			microcell_fields.Add("filename");
 			microcell_fields.Add("target_path");
 			microcell_fields.Add("version");
-			microcell_fields.Add("version_number", ValueTypeEnum.NUMERIC);
+			microcell_fields.Add("version_number", ValueTypeEnum.Int64);
 
             InfManager InfMgr = null;
             bool isPkgSrcFileSigned;

@@ -5,13 +5,9 @@ using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.DataLayer.EntityLayer;
-using BriveTor.ASM.DataLayer.QueryLibrary;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Intermediate;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.RichFormatting;
-using BriveTor.ASM.BusinessLogic.InstallationModules;
 
 namespace BriveTor.ASM.Win2008R2.DEPREC8R2
 {
@@ -58,7 +54,7 @@ namespace BriveTor.ASM.Win2008R2.DEPREC8R2
                 micro_fields.Add("filename");
                 micro_fields.Add("target_path");
                 micro_fields.Add("version");
-                micro_fields.Add("version_number", ValueTypeEnum.ValueInteger);
+                micro_fields.Add("version_number", ValueTypeEnum.Int64);
                 micro_fields.Add("function_name");
                 Microcell mc = new Microcell(micro_fields);
 

@@ -6,13 +6,9 @@ using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.DataLayer.EntityLayer;
-using BriveTor.ASM.DataLayer.QueryLibrary;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Intermediate;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.RichFormatting;
-using BriveTor.ASM.BusinessLogic.InstallationModules;
 
 namespace BriveTor.ASM.Win2008R2.DEPREC8R2
 {

@@ -4,6 +4,7 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.RuleModules;
 using Data = BriveTor.ASM.DataLayer.BaseLayer;
+using Reports = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 
 namespace BriveTor.ASM.Win2008R2.DEPREC8R2
 {
@@ -31,7 +32,7 @@ namespace BriveTor.ASM.Win2008R2.DEPREC8R2
                 custom_values.Add("filename");
                 custom_values.Add("target_path");
                 custom_values.Add("version");
-                custom_values.Add("version_number", ValueTypeEnum.NUMBER);
+                custom_values.Add("version_number", ValueTypeEnum.Int64);
                 custom_values.Add("function_name");
 
                 Microcell mc = new Microcell(custom_values);

@@ -15,7 +15,7 @@ namespace BriveTor.ASM.Win2008R2.DEPREC8R2
                 new SQLOnlyRule.MicrocellFormat(1, typeof (String), "filename"),
                 new SQLOnlyRule.MicrocellFormat(2, typeof (String), "directory"),
                 new SQLOnlyRule.MicrocellFormat(3, typeof (String), "version"),
-                new SQLOnlyRule.MicrocellFormat(4, typeof (System.Int64), "version_number", ValueTypeEnum.NUMBER),
+                new SQLOnlyRule.MicrocellFormat(4, typeof (System.Int64), "version_number", ValueTypeEnum.Int64),
                 new SQLOnlyRule.MicrocellFormat(5, typeof (String), "function"),
             };
 		

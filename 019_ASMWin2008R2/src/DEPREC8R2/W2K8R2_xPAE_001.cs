@@ -15,7 +15,7 @@ namespace BriveTor.ASM.Win2008R2.DEPREC8R2
                 new SQLOnlyRule.MicrocellFormat(1, typeof (String), "long_filename"),
                 new SQLOnlyRule.MicrocellFormat(2, typeof (String), "target_path"),
                 new SQLOnlyRule.MicrocellFormat(3, typeof (String), "version"),
-                new SQLOnlyRule.MicrocellFormat(4, typeof (System.Int64), "version_number", ValueTypeEnum.NUMBER),
+                new SQLOnlyRule.MicrocellFormat(4, typeof (System.Int64), "version_number", ValueTypeEnum.Int64),
              };
 		
 		public W2K8R2_xPAE_001(BusinessLogic.RuleModuleArchitecture.Rules.RuleGroup rule_group)

@@ -31,7 +31,7 @@ namespace BriveTor.ASM.Win2008R2.x16bit8R2
 				cell_fields.Add("filename");
 				cell_fields.Add("target_path");
 				cell_fields.Add("version");
-				cell_fields.Add("version_number", ValueTypeEnum.NUMBER);
+				cell_fields.Add("version_number", ValueTypeEnum.Int64);
 				cell_fields.Add("atl_filename");				
 				Microcell mc = new Microcell(cell_fields);
 				int cell_num = int.MaxValue;

@@ -6,10 +6,8 @@ using System.Collections;
 
 using BriveTor.ASM.DataLayer.BaseLayer;
 
-using SqlParameter = BriveTor.ASM.DataLayer.BaseLayer.Parameter;
 
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.ReportObjects;
 using Microsoft.Win32;
 
 using System.Globalization;

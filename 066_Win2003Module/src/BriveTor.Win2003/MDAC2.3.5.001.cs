@@ -35,7 +35,7 @@ namespace BriveTor.ASM.Win2003Module.LEGTECH
                 CellFields cf = new CellFields();
                 cf.Add("filename");
                 cf.Add("version");
-                cf.Add("version_number", ValueTypeEnum.LONG);
+                cf.Add("version_number", ValueTypeEnum.Int64);
 
                 Microcell m = new Microcell(cf);
 

@@ -36,7 +36,7 @@ namespace BriveTor.ASM.Win2003Module.LEGTECH
                 cf.Add("filename");
                 cf.Add("target_path");
                 cf.Add("version");
-                cf.Add("version_number", ValueTypeEnum.LONG);
+                cf.Add("version_number", ValueTypeEnum.Int64);
 
                 Microcell m = new Microcell(cf);
 

@@ -1,16 +1,12 @@
 using System;
 using System.Data;
 using BriveTor.ASM.DataLayer.BaseLayer;
-using BriveTor.ASM.DataLayer.EntityLayer.BriveTor;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using System.Text.RegularExpressions; // Regex Match
 using System.Data.SqlClient;
-using BriveTor.ASM.Common.Utility;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.Common;
-using BriveTor.ASM.Rules.Utility;
-using BriveTor.ASM.Rules.Common;
 
 
 namespace BriveTor.ASM.Win2008R2.UAC8R2

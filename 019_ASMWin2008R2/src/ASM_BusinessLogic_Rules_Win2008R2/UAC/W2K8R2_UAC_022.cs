@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using BriveTor.ASM.DataLayer.BaseLayer;
-using BriveTor.ASM.DataLayer.EntityLayer.BriveTor;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using System.Text.RegularExpressions; // Regex Match
@@ -10,7 +9,6 @@ using System.Data.SqlClient;
 using System.IO;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.Common;
-using BriveTor.ASM.Common.Utility;
 
 namespace BriveTor.ASM.Win2008R2.UAC8R2
 {

@@ -3,8 +3,6 @@ using System.Data;
 
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.RuleModules;
-using BriveTor.ASM.Common.WorkItems;
-using BriveTor.ASM.Identity;
 
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
@@ -59,7 +57,7 @@ namespace BriveTor.ASM.Win2008R2.BEST8R2
 				microcell_fields.Add("product_name");
 				microcell_fields.Add("version");
 				microcell_fields.Add("manufacturer");
-				microcell_fields.Add("version_number", ValueTypeEnum.Long);
+				microcell_fields.Add("version_number", ValueTypeEnum.Int64);
 				microcell_fields.Add("source");
 				// ..as well as the cell.
 				fields = new CellFields();

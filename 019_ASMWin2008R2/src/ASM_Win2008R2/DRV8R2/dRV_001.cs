@@ -40,7 +40,7 @@ namespace BriveTor.ASM.Win2008R2.DRV8R2
             myfields.Add("filename");
             myfields.Add("target_path");
             myfields.Add("version");
-            myfields.Add("version_number", ValueTypeEnum.LONG);
+            myfields.Add("version_number", ValueTypeEnum.Int64);
 
             foreach (UnsignedDriverPackage pkg in pkgs)
             {

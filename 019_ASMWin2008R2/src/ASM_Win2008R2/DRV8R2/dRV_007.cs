@@ -36,7 +36,7 @@ namespace BriveTor.ASM.Win2008R2.DRV8R2
             myfields.Add("filename");
             myfields.Add("target_path");
             myfields.Add("version");
-            myfields.Add("version_number", ValueTypeEnum.LONG);
+            myfields.Add("version_number", ValueTypeEnum.Int64);
 
             foreach (W2K8R2_DRV_001.BinaryView pkg in info)
             {

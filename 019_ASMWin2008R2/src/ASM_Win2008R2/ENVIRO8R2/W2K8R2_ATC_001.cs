@@ -6,6 +6,7 @@ namespace BriveTor.ASM.Win2008R2.ENVIRO8R2
     using BriveTor.ASM.Common.RuleModules;
     using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
     using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
+    using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 
 
     /// <summary>

@@ -6,6 +6,7 @@ namespace BriveTor.ASM.Win2008R2.ENVIRO8R2
     using BriveTor.ASM.Common.RuleModules;
     using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
     using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
+    using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 
     /// <summary>
     /// <para>Name: COM registration for Visual Studio 6.0 versions of ProgressBar control</para>
@@ -39,7 +40,7 @@ namespace BriveTor.ASM.Win2008R2.ENVIRO8R2
                 microcell_cols.Add("filename");
                 microcell_cols.Add("target_path");
                 microcell_cols.Add("version");
-                microcell_cols.Add("version_number", ValueTypeEnum.NumberType);
+                microcell_cols.Add("version_number", ValueTypeEnum.Int64);
                 microcell_cols.Add("atl_filename");
 
                 Microcell microcell = new Microcell(microcell_cols);

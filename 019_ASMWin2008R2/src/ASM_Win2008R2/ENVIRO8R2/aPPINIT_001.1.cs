@@ -32,7 +32,7 @@ namespace BriveTor.ASM.Win2008R2.ENVIRO8R2
                 myfields.Add("filename");
                 myfields.Add("target_path");
                 myfields.Add("version");
-                myfields.Add("version_number", ValueTypeEnum.LONG);
+                myfields.Add("version_number", ValueTypeEnum.Int64);
                 Microcell mc = new Microcell(myfields);
                 int current=Int32.MaxValue;
                 foreach (MyView view in views)

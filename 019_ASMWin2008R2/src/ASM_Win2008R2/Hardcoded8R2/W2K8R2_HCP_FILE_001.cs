@@ -47,7 +47,7 @@ namespace BriveTor.ASM.Win2008R2.HARDCODED8R2
                 cf.Add("filename");
                 cf.Add("target_path");
                 cf.Add("version");
-                cf.Add("version_number", ValueTypeEnum.Number);
+                cf.Add("version_number", ValueTypeEnum.Int64);
 
                 // micro cells are our anomaly entries that go into a cell with a set of common page attribute fields
                 // a set of fields which we are reporting on for this mc

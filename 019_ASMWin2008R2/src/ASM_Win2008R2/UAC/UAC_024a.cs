@@ -3,8 +3,6 @@ using System.Data;
 
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.RuleModules;
-using BriveTor.ASM.Common.WorkItems;
-using BriveTor.ASM.Identity;
 
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
@@ -59,7 +57,7 @@ namespace BriveTor.ASM.Win2008R2.UAC8R2
 				microcell_fields.Add("filename");
 				microcell_fields.Add("target_path");
 				microcell_fields.Add("version");
-				microcell_fields.Add("version_number", ValueTypeEnum.Long);
+				microcell_fields.Add("version_number", ValueTypeEnum.Int64);
 				microcell_fields.Add("function_name");
 				// ..as well as the cell.
 				fields = new CellFields();

@@ -12,8 +12,6 @@ using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.EnvironmentRules;
-using ASM_RuleModulesCommon;
 using BriveTor.ASM.BusinessLogic;
 using BriveTor.MSI;
 using System.Runtime.InteropServices;

@@ -1,7 +1,6 @@
 using System;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Images;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.Common.RuleModules;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Text;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Images;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.Common.RuleModules;
 

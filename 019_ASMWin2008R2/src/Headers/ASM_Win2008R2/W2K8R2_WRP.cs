@@ -28,7 +28,7 @@ namespace BriveTor.ASM.Win2008R2.WRP8R2
                 micro_def.Add("filename");
                 micro_def.Add("path");
                 micro_def.Add("version");
-                micro_def.Add("version_number", ValueTypeEnum.Integer);
+                micro_def.Add("version_number", ValueTypeEnum.Int64);
 
                 this.PrepareMicroCellFieldsForFixes(micro_def);
 
@@ -171,7 +171,7 @@ namespace BriveTor.ASM.Win2008R2.WRP8R2
                             cell = new Cell(microcell_def);
 
                         cell.Recycle(); // Reset cell properties.
-                        cell.RAG = RAG.White;
+                        cell.RAG = this.rag;
 
                         target_app_id = current_app_id;
                     }
@@ -265,7 +265,7 @@ namespace BriveTor.ASM.Win2008R2.WRP8R2
             pk.SetField(0, file_component);
             data = new Record(1);
             data.SetField(0, "LanroNia_Disable AND VersionNT<600");
-            mod_type = Modification.TypeEnum.AddOrChangeCondition;
+            mod_type = Modification.TypeEnum.Update;
             fixes.Add(new Modification(query, pk, mod_type, data));
 
             return fixes;
@@ -286,7 +286,7 @@ namespace BriveTor.ASM.Win2008R2.WRP8R2
                 pk.SetField(0, reg_component);
                 data = new Record(1);
                 data.SetField(0, "LanroNia_Disable AND VersionNT<600");
-                mod_type = Modification.TypeEnum.AddOrChangeCondition;
+                mod_type = Modification.TypeEnum.Update;
                 fixes.Add(new Modification(query, pk, mod_type, data));
             }
             else 
@@ -295,7 +295,7 @@ namespace BriveTor.ASM.Win2008R2.WRP8R2
                 pk = new Record(1);
                 pk.SetField(0, reg_key);
                 data = null;
-                mod_type = Modification.TypeEnum.RemoveRow;
+                mod_type = Modification.TypeEnum.Delete;
                 fixes.Add(new Modification(query, pk, mod_type, data));
             }
 

@@ -18,7 +18,7 @@ namespace BriveTor.ASM.Win2008R2.x16bit8R2
                 new SQLOnlyRule.MicrocellFormat(1, typeof(string), "long_filename"),
                 new SQLOnlyRule.MicrocellFormat(2, typeof(string), "target_path"),
                 new SQLOnlyRule.MicrocellFormat(3, typeof(string), "version"),
-                new SQLOnlyRule.MicrocellFormat(4, typeof(long), "version_number", ValueTypeEnum.Integer)
+                new SQLOnlyRule.MicrocellFormat(4, typeof(long), "version_number", ValueTypeEnum.Int64)
             };
 
         public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
@@ -40,7 +40,7 @@ namespace BriveTor.ASM.Win2008R2.x16bit8R2
                 new SQLOnlyRule.MicrocellFormat(1, typeof(string), "long_filename"),
                 new SQLOnlyRule.MicrocellFormat(2, typeof(string), "target_path"),
                 new SQLOnlyRule.MicrocellFormat(3, typeof(string), "version"),
-                new SQLOnlyRule.MicrocellFormat(4, typeof(long), "version_number", ValueTypeEnum.Integer)
+                new SQLOnlyRule.MicrocellFormat(4, typeof(long), "version_number", ValueTypeEnum.Int64)
             };
 
         public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)

@@ -36,7 +36,7 @@ namespace BriveTor.ASM.Win2008R2.OBS8R2
                 cf.Add("file_name");
                 cf.Add("target_path");
                 cf.Add("version");
-                cf.Add("version_number", ValueTypeEnum.Integer);
+                cf.Add("version_number", ValueTypeEnum.Int64);
                 cf.Add("imported_filename");
                 cf.Add("imported_function_name");
                 cf.Add("description");

@@ -34,7 +34,7 @@ namespace BriveTor.ASM.Win2008R2.OBS8R2
                 cf.Add("file_name");
                 cf.Add("target_path");
                 cf.Add("required_filename");
-                cf.Add("version_number", ValueTypeEnum.Integer);
+                cf.Add("version_number", ValueTypeEnum.Int64);
                 cf.Add("substitute_application");
                 cf.Add("app_count");
                 Microcell mc = new Microcell(cf);

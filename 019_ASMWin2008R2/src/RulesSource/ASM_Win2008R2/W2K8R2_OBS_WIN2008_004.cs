@@ -33,11 +33,11 @@ namespace BriveTor.ASM.Win2008R2.OBS8R2
                 CellFields cf = new CellFields();
                 cf.Add("file_name");
                 cf.Add("target_path");
-                cf.Add("version_number", ValueTypeEnum.Integer);
+                cf.Add("version_number", ValueTypeEnum.Int64);
                 cf.Add("imported_function");
                 cf.Add("substitute_file_name");
                 cf.Add("substitute_target_path");
-                cf.Add("substitute_version_number", ValueTypeEnum.Integer);
+                cf.Add("substitute_version_number", ValueTypeEnum.Int64);
                 cf.Add("substitute_application");
                 cf.Add("substitute_manufacturer");
                 cf.Add("substitute_version");

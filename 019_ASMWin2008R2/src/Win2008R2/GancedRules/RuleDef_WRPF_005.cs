@@ -4,7 +4,6 @@ using System.Data;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.Common.RuleDefinition;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.Common;
 using BriveTor.MSI;
@@ -38,8 +37,8 @@ namespace BriveTor.ASM.Win2008R2.WRP8R2
                 fields.Add("filename");
                 fields.Add("path");
                 fields.Add("version");
-                fields.Add("version_number", ValueTypeEnum.AsDotNetFileVersionNumber);
-                fields.Add("filesize", ValueTypeEnum.AsInt);
+                fields.Add("version_number", ValueTypeEnum.Int64);
+                fields.Add("filesize", ValueTypeEnum.Int32);
                 base.PrepareMicroCellFieldsForFixes(fields);
                 Microcell micro_cell = new Microcell(fields);
 

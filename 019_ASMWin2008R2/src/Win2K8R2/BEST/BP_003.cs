@@ -3,11 +3,11 @@ using System;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common;
-using BriveTor.ASM.Common.DataTypes;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.DataLayer.BaseLayer;
 
 using MSI = BriveTor.MSI;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 
 namespace BriveTor.ASM.Win2008R2.BEST8R2
 {

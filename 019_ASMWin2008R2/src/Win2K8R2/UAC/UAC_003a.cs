@@ -5,6 +5,7 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.DataLayer.BaseLayer;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 
 namespace BriveTor.ASM.Win2008R2.UAC8R2
 {

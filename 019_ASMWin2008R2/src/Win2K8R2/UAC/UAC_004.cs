@@ -5,6 +5,7 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.DataLayer.BaseLayer;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 
 namespace BriveTor.ASM.Win2008R2.UAC8R2
 {
@@ -33,7 +34,7 @@ namespace BriveTor.ASM.Win2008R2.UAC8R2
                 micro_cell_fields.Add("filename");
                 micro_cell_fields.Add("target_path");
                 micro_cell_fields.Add("version");
-                micro_cell_fields.Add("version_number", ValueTypeEnum.DECIMAL);
+                micro_cell_fields.Add("version_number", ValueTypeEnum.Int64);
                 Microcell microcell = new Microcell(micro_cell_fields);
                 int cellApplication = int.MaxValue;
                 foreach (MyView view in a_views)

@@ -7,6 +7,7 @@ using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.DataLayer.BaseLayer;
 
 using MSI = BriveTor.MSI;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 
 namespace BriveTor.ASM.Win2008R2.UAC8R2
 {

@@ -4,7 +4,6 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.Common.RuleModules.drv;
-using BriveTor.ASM.DataLayer.ASM_MySqlTableAdapters;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.MSI;
 using System;
@@ -39,7 +38,7 @@ namespace BriveTor.ASM.Win2008R2.x16bit8R2
             drv_fields.Add("filename");
             drv_fields.Add("target_path");
             drv_fields.Add("version");
-            drv_fields.Add("version_number", ValueTypeEnum.LONG);
+            drv_fields.Add("version_number", ValueTypeEnum.Int64);
             foreach (UnsignedDriverPackage package in packages)
             {
                 bool has_driver = false;

@@ -3,7 +3,6 @@ using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.RuleModules;
-using BriveTor.ASM.DataLayer.ASM_MySqlTableAdapters;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.MSI;
 using System;

@@ -6,7 +6,6 @@ using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.ReportObjects;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.Win2008Module;
@@ -172,7 +171,7 @@ namespace BriveTor.ASM.Win2008Module.WRP8
 			ms_cf.Add("filename");
 			ms_cf.Add("path");
 			ms_cf.Add("version");
-			ms_cf.Add("version_number", BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.ValueTypeEnum.NUMERIC);
+			ms_cf.Add("version_number", BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.ValueTypeEnum.Int64);
 
 			base.PrepareMicroCellFieldsForFixes(ms_cf);
 

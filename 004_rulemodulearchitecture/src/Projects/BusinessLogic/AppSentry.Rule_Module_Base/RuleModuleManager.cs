@@ -380,6 +380,29 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
             HTMLDOMElementAttribute = 21,
             WE_GetMixedContentFiles_Rule = 22,
             GetMixedContentFilesForSpecificDataType_Rule = 23,
+            // the reports the server and 64 bit modules take filters for
+            INVENTORY             = 24,
+            COMPATIBLE            = 25,
+            ISSUE                 = 26,
+            FIX                   = 27,
+            COMPONENT_ALL         = 28,
+            NonICE                = 29,
+            ICE                   = 30,
+            ICEPP                 = 31,
+            ICECustom             = 32,
+            FullReport            = 33,
+            KeywordSelectedFullReport = 34,
+            ApplicationsWithIssues = 35,
+            ApplicationsWithoutIssues = 36,
+            PrerequisiteApplications = 37,
+            PrivateAssembly       = 38,
+            AllApplicationsWithStatus = 39,
+            TIER                  = 40,
+            // the Win2003 module's issue kinds, which it combines
+            BLOCKING              = 0x100,
+            REMEDIABLE            = 0x200,
+            REMEDIABLEWITHWARNING = 0x400,
+            HASWARNING            = 0x800,
         };
 
         public Resolution GetResolution(string rule_module_identifier, string resolution)

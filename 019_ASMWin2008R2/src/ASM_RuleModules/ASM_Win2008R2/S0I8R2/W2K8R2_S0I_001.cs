@@ -5,10 +5,7 @@ using System.Text;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.DataLayer.BaseLayer;  
-using BriveTor.ASM.BusinessLogic.Rules;
-using BriveTor.ASM.BusinessLogic.Reports;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Interfaces;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 
@@ -60,7 +57,7 @@ namespace BriveTor.ASM.Win2008R2.S0I8R2
                 mc_fields.Add("filename");
                 mc_fields.Add("target_path");
                 mc_fields.Add("version");
-                mc_fields.Add("version_number", ValueTypeEnum.NUMERIC_16PT3);
+                mc_fields.Add("version_number", ValueTypeEnum.Int64);
                 mc_fields.Add("import");
                 mc_fields.Add("file_name");
                 Microcell mc_standard = new Microcell(mc_fields);

@@ -1,10 +1,10 @@
 using System;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
-using BriveTor.ASM.Common.RuleModules.file;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.Common;
+using dep = BriveTor.ASM.Common.RuleModules.dep;
 
 namespace BriveTor.ASM.Win2008R2.OBS8R2
 {
@@ -42,7 +42,7 @@ namespace BriveTor.ASM.Win2008R2.OBS8R2
 				mcscf.Add("file_name");
 				mcscf.Add("target_path");
                 mcscf.Add("version");
-                mcscf.Add("version_number", ValueTypeEnum.FLOAT);
+                mcscf.Add("version_number", ValueTypeEnum.Int64);
 				mcscf.Add("imported_filename");
 				
 				Microcell mc = new Microcell(mcscf);

@@ -10,7 +10,6 @@ using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Actions;
 using BriveTor.ASM.DataLayer.BaseLayer;
 
 using RuleModule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleModule;
@@ -133,8 +132,8 @@ namespace BriveTor.ASM.Win2008R2.UAC8R2
                 "SetupUninstallNewlyCopiedInfs",
                 "SetupVerifyInfFile",
                     }; 
-            UACFilesCallingApisView[] results =
-                UACFilesCallingApisView.RetrieveUACFiles(tran, caller, admin_functions);
+            UACFilesCallingApisView2[] results =
+                UACFilesCallingApisView2.RetrieveUACFiles(tran, caller, admin_functions);
             if (results == null)
                 return;
 
@@ -147,18 +146,18 @@ namespace BriveTor.ASM.Win2008R2.UAC8R2
                 microcookery.Add("filename");
                 microcookery.Add("target_path");
                 microcookery.Add("version");
-                microcookery.Add("version_number", ValueTypeEnum.Long);
+                microcookery.Add("version_number", ValueTypeEnum.Int64);
                 microcookery.Add("admin_functions");
                 Microcell microcell = new Microcell(microcookery);
 
                 SortedList<
                     int, SortedList<
                     string, List<
-                    UACFilesCallingApisView>>> resultset = new SortedList<
+                    UACFilesCallingApisView2>>> resultset = new SortedList<
                         int, SortedList<
                         string, List<
-                        UACFilesCallingApisView>>>();
-                foreach (UACFilesCallingApisView r in results)
+                        UACFilesCallingApisView2>>>();
+                foreach (UACFilesCallingApisView2 r in results)
                 {
                     string current_manifest = "";
                     if (r._internal_manifest != null)
@@ -193,26 +192,26 @@ namespace BriveTor.ASM.Win2008R2.UAC8R2
                         if (! resultset.ContainsKey(r._application_id.Value))
                             resultset.Add(
                                 r._application_id.Value,
-                                new SortedList<string, List<UACFilesCallingApisView>>(StringComparer.InvariantCulture));
-                        SortedList<string, List<UACFilesCallingApisView>> file_results = resultset[r._application_id.Value];
+                                new SortedList<string, List<UACFilesCallingApisView2>>(StringComparer.InvariantCulture));
+                        SortedList<string, List<UACFilesCallingApisView2>> file_results = resultset[r._application_id.Value];
                         if (! file_results.ContainsKey(r._file_key))
                             file_results.Add(
                                 r._file_key,
-                                new List<UACFilesCallingApisView>());
+                                new List<UACFilesCallingApisView2>());
                         file_results[r._file_key].Add(r);
                         r._internal_manifest = current_manifest;
                     }
                 }
                 prior_cell = new Cell(cookery);
                 prior_cell.RAG = base.rag;
-                foreach (KeyValuePair<int, SortedList<string, List<UACFilesCallingApisView>>> results2 in resultset)
+                foreach (KeyValuePair<int, SortedList<string, List<UACFilesCallingApisView2>>> results2 in resultset)
                 {
                     int application_id = results2.Key;
-                    SortedList<string, List<UACFilesCallingApisView>> results3 = results2.Value;
-                    foreach (KeyValuePair<string, List<UACFilesCallingApisView>> results4 in results3)
+                    SortedList<string, List<UACFilesCallingApisView2>> results3 = results2.Value;
+                    foreach (KeyValuePair<string, List<UACFilesCallingApisView2>> results4 in results3)
                     {
                         string files = null;
-                        foreach (UACFilesCallingApisView r in results4.Value)
+                        foreach (UACFilesCallingApisView2 r in results4.Value)
                         {
                             if (files != null)
                                 files += System.Environment.NewLine;

@@ -10,7 +10,6 @@ using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Actions;
 using BriveTor.ASM.DataLayer.BaseLayer;
 
 using RuleModule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleModule;
@@ -91,7 +90,7 @@ namespace BriveTor.ASM.Win2008R2.UAC8R2
                 query = query.Replace("{APP_IDS}", caller.ApplicationIDs);
                 tran.Cmd.CommandText = query;
                 tran.Cmd.CommandType = CommandType.Text;
-                return AsynchExecuteAndConstructArray(tran, caller.SqlExecutingCallback, caller.SqlExecutingCallbackPollInterval, (BriveTor.ASM.DataLayer.BaseLayer.Instantiator<FilesAndManifestsView>)ObjectFactory);
+                return AsynchExecuteAndConstructArray(tran, caller.SqlExecutingCallback, caller.SqlExecutingCallbackPollInterval);
             }
         }
 // $End
@@ -127,7 +126,7 @@ namespace BriveTor.ASM.Win2008R2.UAC8R2
                 microcookery.Add("filename");
                 microcookery.Add("target_path");
                 microcookery.Add("version");
-                microcookery.Add("version_number", ValueTypeEnum.Long);
+                microcookery.Add("version_number", ValueTypeEnum.Int64);
                 microcookery.Add("manifest");
                 Microcell microcell = new Microcell(microcookery);
 

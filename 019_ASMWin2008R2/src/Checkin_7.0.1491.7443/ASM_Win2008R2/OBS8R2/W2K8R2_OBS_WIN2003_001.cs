@@ -43,7 +43,7 @@ namespace BriveTor.ASM.Win2008R2.OBS8R2
                 fields.Add("file_name");
                 fields.Add("target_path");
                 fields.Add("version");
-                fields.Add("version_number", ValueTypeEnum.Numeric);
+                fields.Add("version_number", ValueTypeEnum.Int64);
                 fields.Add("imported_filename");
                 Microcell microcell = new Microcell(fields);
 

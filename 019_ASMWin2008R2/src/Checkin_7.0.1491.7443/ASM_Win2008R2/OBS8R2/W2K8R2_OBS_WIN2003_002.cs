@@ -42,7 +42,7 @@ namespace BriveTor.ASM.Win2008R2.OBS8R2
                 fields.Add("file_name");
                 fields.Add("target_path");
                 fields.Add("required_filename");
-                fields.Add("version_number", ValueTypeEnum.Numeric);
+                fields.Add("version_number", ValueTypeEnum.Int64);
                 fields.Add("substitute_application");
                 fields.Add("app_count");
                 Microcell microcell = new Microcell(fields);

@@ -42,11 +42,11 @@ namespace BriveTor.ASM.Win2008R2.OBS8R2
                 CellFields fields = new CellFields();
                 fields.Add("file_name");
                 fields.Add("target_path");
-                fields.Add("version_number", ValueTypeEnum.Numeric);
+                fields.Add("version_number", ValueTypeEnum.Int64);
                 fields.Add("imported_function");
                 fields.Add("substitute_file_name");
                 fields.Add("substitute_target_path");
-                fields.Add("substitute_version_number", ValueTypeEnum.Numeric);
+                fields.Add("substitute_version_number", ValueTypeEnum.Int64);
                 fields.Add("substitute_application");
                 fields.Add("substitute_manufacturer");
                 fields.Add("substitute_version");

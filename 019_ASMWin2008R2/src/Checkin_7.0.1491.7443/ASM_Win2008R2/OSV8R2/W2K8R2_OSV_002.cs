@@ -30,7 +30,7 @@ namespace BriveTor.ASM.Win2008R2.OSV8R2
             Modification m =
                 new Modification(update_exp,
                                 update_rec,
-                                Modification.TypeEnum.Remove,
+                                Modification.TypeEnum.Delete,
                                 del_rec);
 
             fixes.Add(m);

@@ -36,7 +36,7 @@ namespace BriveTor.ASM.Win2008R2.SERVER8R2
                 v.Add("filename");
                 v.Add("target_path");
                 v.Add("version");
-                v.Add("version_number", ValueTypeEnum.Long);
+                v.Add("version_number", ValueTypeEnum.Int64);
                 v.Add("function_name");
                 Microcell detail_mf = new Microcell(v);
 

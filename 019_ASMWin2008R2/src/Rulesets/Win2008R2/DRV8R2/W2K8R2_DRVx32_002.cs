@@ -5,7 +5,6 @@ using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using Reports = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using ApplicationType = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.ReportDataGenerator.ApplicationType;
 
 namespace BriveTor.ASM.Win2008R2.DRV8R2
 {
@@ -34,7 +33,7 @@ namespace BriveTor.ASM.Win2008R2.DRV8R2
         microCellFields.Add("filename");
         microCellFields.Add("target_path");
         microCellFields.Add("version");
-        microCellFields.Add("version_number", Reports.ValueTypeEnum.INT64);
+        microCellFields.Add("version_number", Reports.ValueTypeEnum.Int64);
         Reports.Microcell mc = new Reports.Microcell(microCellFields);
 
         int currId = int.MaxValue;

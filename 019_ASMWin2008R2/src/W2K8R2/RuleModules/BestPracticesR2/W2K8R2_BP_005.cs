@@ -67,7 +67,7 @@ namespace BriveTor.ASM.Win2008R2.BEST8R2
 				fields_def.Add("filename");
 				fields_def.Add("target_path");
                 fields_def.Add("version");
-                fields_def.Add("version_number",ValueTypeEnum.FILE_VERSION_NUMBER_ID);
+                fields_def.Add("version_number",ValueTypeEnum.Int64);
 				Microcell microcell = new Microcell(fields_def);
 
 				int last_id = int.MaxValue;

@@ -14,7 +14,7 @@ namespace BriveTor.ASM.Win2008R2.ANOM8R2
                                                                                                                  new SQLOnlyRule.MicrocellFormat(1,typeof(string),"filename"),
                                                                                                                  new SQLOnlyRule.MicrocellFormat(2,typeof(string),"target_path"),
                                                                                                                  new SQLOnlyRule.MicrocellFormat(3,typeof(string),"version"),
-                                                                                                                 new SQLOnlyRule.MicrocellFormat(4,typeof(long),"version_number",ValueTypeEnum.FILE_VERSION_NUMBER_ID),
+                                                                                                                 new SQLOnlyRule.MicrocellFormat(4,typeof(long),"version_number",ValueTypeEnum.Int64),
                                                                                                                  new SQLOnlyRule.MicrocellFormat(5,typeof(string),"component")
                                                                                                              };
 		public W2K8R2_MAN8R2_001(RuleGroup rule_group)

@@ -33,8 +33,8 @@ namespace BriveTor.ASM.Win2008R2.WRP8R2
                 p_type.Add("filename");
                 p_type.Add("path");
                 p_type.Add("version");
-                p_type.Add("version_number", ValueTypeEnum.SVTE_LONG);
-                p_type.Add("filesize", ValueTypeEnum.SVTE_INT);
+                p_type.Add("version_number", ValueTypeEnum.Int64);
+                p_type.Add("filesize", ValueTypeEnum.Int32);
                 p_type.Add("os_file");
                 PrepareMicroCellFieldsForFixes(p_type);
                 Microcell parameters = new Microcell(p_type);

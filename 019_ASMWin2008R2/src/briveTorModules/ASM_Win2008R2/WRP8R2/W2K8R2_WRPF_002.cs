@@ -33,7 +33,7 @@ namespace BriveTor.ASM.Win2008R2.WRP8R2
                 p_type.Add("filename");
                 p_type.Add("path");
                 p_type.Add("version");
-                p_type.Add("version_number", ValueTypeEnum.SVTE_LONG);
+                p_type.Add("version_number", ValueTypeEnum.Int64);
                 p_type.Add("os_version");
                 PrepareMicroCellFieldsForFixes(p_type);
                 Microcell parameters = new Microcell(p_type);

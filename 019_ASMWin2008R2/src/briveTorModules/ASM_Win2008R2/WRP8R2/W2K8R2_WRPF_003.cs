@@ -33,9 +33,9 @@ namespace BriveTor.ASM.Win2008R2.WRP8R2
                 p_type.Add("filename");
                 p_type.Add("target_path");
                 p_type.Add("version");
-                p_type.Add("version_number", ValueTypeEnum.SVTE_LONG);
+                p_type.Add("version_number", ValueTypeEnum.Int64);
                 p_type.Add("os_version");
-                p_type.Add("os_version_number", ValueTypeEnum.SVTE_LONG);
+                p_type.Add("os_version_number", ValueTypeEnum.Int64);
                 PrepareMicroCellFieldsForFixes(p_type);
                 Microcell parameters = new Microcell(p_type);
                 int rule_or_fix_ident = int.MaxValue;

@@ -35,7 +35,7 @@ namespace BriveTor.ASM.ASM_64Bit.x64bit
           
             microcellFields.Add("version");
 
-            microcellFields.Add("version_number", ValueTypeEnum.int32);
+            microcellFields.Add("version_number", ValueTypeEnum.Int64);
 
             StringBuilder sb = new StringBuilder((inf_dump.Length + 1) * 13);
             InfManager inf;

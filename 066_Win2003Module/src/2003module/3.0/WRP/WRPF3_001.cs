@@ -34,8 +34,8 @@ namespace BriveTor.ASM.Win2003Module.WRP3 {
 				abyrow.Add(name: "filename");
 				abyrow.Add(name: "path");
 				abyrow.Add(name: "version");
-				abyrow.Add(name: "version_number", displayFormat: BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.ValueTypeEnum.NUMERIC);
-				abyrow.Add(name: "filesize", displayFormat: BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.ValueTypeEnum.INTEGER);
+				abyrow.Add(name: "version_number", displayFormat: BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.ValueTypeEnum.Int64);
+				abyrow.Add(name: "filesize", displayFormat: BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.ValueTypeEnum.Int32);
 				abyrow.Add(name: "os_file");
 				PrepareMicroCellFieldsForFixes(abyrow);
 

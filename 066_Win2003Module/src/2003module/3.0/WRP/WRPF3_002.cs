@@ -33,7 +33,7 @@ namespace BriveTor.ASM.Win2003Module.WRP3 {
 				abyrow.Add(name: "filename");
 				abyrow.Add(name: "path");
 				abyrow.Add(name: "version");
-				abyrow.Add(name: "version_number", displayFormat: BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.ValueTypeEnum.NUMERIC);
+				abyrow.Add(name: "version_number", displayFormat: BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.ValueTypeEnum.Int64);
 				abyrow.Add(name: "os_version");
 				PrepareMicroCellFieldsForFixes(abyrow);
 

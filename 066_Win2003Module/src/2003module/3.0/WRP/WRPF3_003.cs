@@ -35,9 +35,9 @@ namespace BriveTor.ASM.Win2003Module.WRP3 {
 				abyrow.Add(name: "filename");
 				abyrow.Add(name: "target_path");
 				abyrow.Add(name: "version");
-				abyrow.Add(name: "version_number", displayFormat: BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.ValueTypeEnum.NUMERIC);
+				abyrow.Add(name: "version_number", displayFormat: BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.ValueTypeEnum.Int64);
 				abyrow.Add(name: "os_version");
-				abyrow.Add(name: "os_version_number", displayFormat: BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.ValueTypeEnum.NUMERIC);
+				abyrow.Add(name: "os_version_number", displayFormat: BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.ValueTypeEnum.Int64);
 				PrepareMicroCellFieldsForFixes(abyrow);
 
                 BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.Microcell au = new BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.Microcell(abyrow);

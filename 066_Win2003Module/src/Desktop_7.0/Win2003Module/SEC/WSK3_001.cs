@@ -43,7 +43,7 @@ namespace BriveTor.ASM.Win2003Module.SEC
 				dll_field_datatypes.Add("filename");
 				dll_field_datatypes.Add("target_path");
 				dll_field_datatypes.Add("version");
-				dll_field_datatypes.Add("version_number", BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.ValueTypeEnum.NumericType);
+				dll_field_datatypes.Add("version_number", BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.ValueTypeEnum.Int64);
 				dll_field_datatypes.Add("name");
 				dll_field_datatypes.Add("import_filename");
 

@@ -42,7 +42,7 @@ namespace BriveTor.ASM.Win2003Module.SRVRUNTIME
 				dll_field_datatypes.Add("filename");
 				dll_field_datatypes.Add("target_path");
 				dll_field_datatypes.Add("version");
-				dll_field_datatypes.Add("version_number", BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.ValueTypeEnum.NumericType);
+				dll_field_datatypes.Add("version_number", BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.ValueTypeEnum.Int64);
 
 				Microcell microcell_type = new Microcell(dll_field_datatypes);
 		

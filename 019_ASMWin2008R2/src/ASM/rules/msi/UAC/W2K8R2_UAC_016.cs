@@ -148,7 +148,7 @@ namespace BriveTor.ASM.Win2008R2.UAC8R2
                 cfTempData.Add("filename");
                 cfTempData.Add("target_path");
                 cfTempData.Add("version");
-                cfTempData.Add("version_number", ValueTypeEnum.NumericCell);
+                cfTempData.Add("version_number", ValueTypeEnum.Int64);
                 cfTempData.Add("admin_functions");
                 Microcell data = new Microcell(cfTempData);
                 // List of applications containing list of filekeys, containing list of file database IDs

@@ -38,7 +38,7 @@ namespace BriveTor.ASM.Win2008R2.DEPREC8R2
 				cmc_fields.Add("filename");
 				cmc_fields.Add("target_path");
 				cmc_fields.Add("version");
-				cmc_fields.Add("version_number", ValueTypeEnum.NUMERIC);
+				cmc_fields.Add("version_number", ValueTypeEnum.Int64);
 				cmc_fields.Add("function_name");
 				Microcell cmc = new Microcell(cmc_fields);
 				int current_app_id = int.MaxValue;

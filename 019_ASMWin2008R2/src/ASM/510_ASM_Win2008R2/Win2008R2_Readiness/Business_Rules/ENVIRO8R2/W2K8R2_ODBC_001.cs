@@ -47,7 +47,7 @@ namespace BriveTor.ASM.Win2008R2.ENVIRO8R2
             CellFields cf = new CellFields();
             cf.Add("filename");
             cf.Add("target_path");
-            cf.Add("filesize", ValueTypeEnum.UINT32_);
+            cf.Add("filesize", ValueTypeEnum.Int32);
             cf.Add("ODBC_type");
             cf.Add("connection_string");
             Microcell mc = new Microcell(cf);

@@ -30,7 +30,7 @@ namespace BriveTor.ASM.Win2008R2.ENVIRO8R2
                 cf.Add("filename");
                 cf.Add("target_path");
                 cf.Add("version");
-                cf.Add("version_number", ValueTypeEnum.VERSION);
+                cf.Add("version_number", ValueTypeEnum.Version);
                 cf.Add("name");
                 cf.Add("import_filename");
 

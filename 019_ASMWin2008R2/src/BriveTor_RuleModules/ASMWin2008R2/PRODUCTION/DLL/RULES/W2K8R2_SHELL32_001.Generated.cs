@@ -14,14 +14,9 @@ namespace BriveTor.ASM.Win2008R2.SHELL8R2
     using System.Data;
     using System.Xml.Serialization;
     using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
-    using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.RulesBusinessLogic;
-    using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.RulesContributions;
-    using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.RulesDataLoader;
-    using BriveTor.ASM.Common.Enums;
     using BriveTor.ASM.Common.RuleModules;
     using BriveTor.ASM.DataLayer.BaseLayer;
     using BriveTor.ASM.DataLayer.EntityLayer;
-    using BriveTor.ASM.DataLayer.Enums;
     
     
     /// <summary>
@@ -52,7 +47,7 @@ namespace BriveTor.ASM.Win2008R2.SHELL8R2
                     // Output data
                     BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.CellFields block_fields = new BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.CellFields(); BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.Cell block = null;
 BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.CellFields element_fields = new BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.CellFields();
-element_fields.Add("filename"); element_fields.Add("target_path"); element_fields.Add("version"); element_fields.Add("version_number", BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.ValueTypeEnum.@string);
+element_fields.Add("filename"); element_fields.Add("target_path"); element_fields.Add("version"); element_fields.Add("version_number", BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.ValueTypeEnum.String);
 BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.Microcell element = new BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.Microcell(element_fields);
 int previous = int.MaxValue;
 int current;

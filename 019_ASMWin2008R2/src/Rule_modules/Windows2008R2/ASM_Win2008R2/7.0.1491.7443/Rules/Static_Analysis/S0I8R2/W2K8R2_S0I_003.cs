@@ -71,7 +71,7 @@ namespace BriveTor.ASM.Win2008R2.S0I8R2
 				cf2.Add("filename");
 				cf2.Add("target_path");
 				cf2.Add("version");
-				cf2.Add("version_number", ValueTypeEnum.AS_LONG);
+				cf2.Add("version_number", ValueTypeEnum.Int64);
 
                 cf2.Add("function_name");
 				Microcell mc = new Microcell(cf2);

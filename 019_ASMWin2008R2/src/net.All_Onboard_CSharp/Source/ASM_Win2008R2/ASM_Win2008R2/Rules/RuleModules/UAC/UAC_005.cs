@@ -67,7 +67,7 @@ namespace BriveTor.ASM.Win2008R2.UAC8R2
                                     cell = new Cell(cell_fields);
                                 }
                                 cell.Recycle();
-                                cell.RAG = RAG;
+                                cell.RAG = rag;
                                 previous_application_id = id;
                             }
 

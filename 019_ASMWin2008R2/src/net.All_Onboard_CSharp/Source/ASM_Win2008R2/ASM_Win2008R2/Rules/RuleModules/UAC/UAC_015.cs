@@ -142,7 +142,7 @@ namespace BriveTor.ASM.Win2008R2.UAC8R2
                 fix_cell_fields.Add("filename");
                 fix_cell_fields.Add("target_path");
                 fix_cell_fields.Add("version");
-                fix_cell_fields.Add("version_number", ValueTypeEnum.IntegerType);
+                fix_cell_fields.Add("version_number", ValueTypeEnum.Int64);
                 fix_cell_fields.Add("admin_functions");
 
                 PrepareMicroCellFieldsForFixes(fix_cell_fields);
@@ -196,7 +196,7 @@ namespace BriveTor.ASM.Win2008R2.UAC8R2
                 }
 
                 cell = new Cell(cell_fields);
-                cell.RAG = RAG;
+                cell.RAG = rag;
                 foreach (KeyValuePair<int, SortedList<string, List<UACFilesCallingApisView2>>> app_to_rows_pair in app_to_rows)
                 {
                     int transient_app_id = app_to_rows_pair.Key;
@@ -228,7 +228,7 @@ namespace BriveTor.ASM.Win2008R2.UAC8R2
 
                     caller.Report.SetCell(tran, transient_app_id, ((Identity)this.Parent).Identifier, this.Identifier, cell, caller);
                     cell.Recycle();
-                    cell.RAG = RAG;
+                    cell.RAG = rag;
                 }
             }
         }
@@ -323,7 +323,7 @@ namespace BriveTor.ASM.Win2008R2.UAC8R2
             new_record.SetField(column_index++, cab_file_name);
             new_record.SetField(column_index++, cab_data);
 
-            BriveTor.MSI.Modification mod = new BriveTor.MSI.Modification("", null, BriveTor.MSI.Modification.TypeEnum.Add, new_record);
+            BriveTor.MSI.Modification mod = new BriveTor.MSI.Modification("", null, BriveTor.MSI.Modification.TypeEnum.Insert, new_record);
             modifications.Add(mod);
 
 

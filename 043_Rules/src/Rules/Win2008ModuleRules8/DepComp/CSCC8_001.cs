@@ -1,0 +1,149 @@
+using System;
+using System.Text;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.DataLayer.BaseLayer;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
+using BriveTor.ASM.Common;
+using BriveTor.ASM.Common.RuleModules;
+
+namespace BriveTor.ASM.Win2008Module.DEPREC8
+{
+	internal class CSCC8_001 : RulePropertiesImplementation 
+	{
+		class MyView : View<MyView>
+		{
+			protected static MyView ObjectFactory(object[] aValues)
+			{
+				MyView v = new MyView();
+
+				int ordinal = 0;
+
+				v._application_id = aValues[ordinal] == DBNull.Value ? (int ? )null : (int)(aValues[ordinal]);
+				v._long_filename = aValues[++ordinal] == DBNull.Value ? (string)null : (string)(aValues[ordinal]);
+				v._target_path = aValues[++ordinal] == DBNull.Value ? (string)null : (string)(aValues[ordinal]);
+				v._version = aValues[++ordinal] == DBNull.Value ? (string)null : (string)(aValues[ordinal]);
+				v._version_number = aValues[++ordinal] == DBNull.Value ? (long ? )null : (long)(aValues[ordinal]);
+				v._fname = aValues[++ordinal] == DBNull.Value ? (string)null : (string)(aValues[ordinal]);
+
+				return v;
+			}
+			protected static void BindParams(Transaction aTran)
+			{
+			}
+			protected override void Marshal(Transaction aTran)
+			{
+			}
+			protected override void Unmarshal(Transaction aTran)
+			{
+			}
+
+			public int? _application_id = null;
+			public string _long_filename;
+			public string _target_path;
+			public string _version;
+			public long ? _version_number = null;
+			public string _fname;
+
+			public static MyView[] RetrieveCSCCFiles(Transaction tran,ReportDataGenerator caller)
+            {
+            	string[] SUFFIXES = {"","A","W"};
+				string[] USE_APIS = {"TryEnterCriticalSection",
+									 "EnterCriticalSection",
+									 "RtlEnterCriticalSection",
+									 "RtlTryEnterCriticalSection"};             
+				
+            	StringBuilder use_list = new StringBuilder(0x100);
+				foreach(string api in USE_APIS){
+					foreach(string suffix in SUFFIXES){
+						use_list.Append("'");
+						use_list.Append(api);
+						use_list.Append(suffix);
+						use_list.Append("', ");
+					}
+				}
+				string use_list_str = use_list.ToString(0,use_list.Length -2);
+				string[] CREATE_APIS = {"InitializeCriticalSection",
+									    "InitializeCriticalSectionAndSpinCount",
+									    "RtlInitializeCriticalSectionAndSpinCount"};             
+
+				StringBuilder create_list = new StringBuilder(100);
+				foreach(string api in CREATE_APIS){
+					foreach(string suffix in SUFFIXES){
+						create_list.Append("'");
+						create_list.Append(api);
+						create_list.Append(suffix);
+						create_list.Append("', ");
+					}
+				}
+				string create_list_str = create_list.ToString(0,create_list.Length -2);
+
+				tran.CreateCommand();
+				tran.Cmd.CommandText = Resource.GetStringResource("BriveTor.ASM.Win2008Module.DEPREC.CSCC_001.sql");
+				tran.Cmd.CommandText = tran.Cmd.CommandText.Replace("{USE_APIS}",use_list_str);
+				tran.Cmd.CommandText = tran.Cmd.CommandText.Replace("{CREATE_APIS}",create_list_str);
+				tran.Cmd.CommandText = tran.Cmd.CommandText.Replace("{APP_IDS}",caller.ApplicationIDs);
+				tran.Cmd.CommandType = System.Data.CommandType.Text;
+				
+			    return View<MyView>.AsynchExecuteAndConstructArray(tran,caller.SqlExecutingCallback,caller.SqlExecutingCallbackPollInterval,null);
+			}
+		}
+        public CSCC8_001(RuleGroup rule_group)
+            : base(rule_group)
+        {
+        }
+
+		public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
+		{
+			//Get list of applications with impacted functions in them.
+			MyView[] views = MyView.RetrieveCSCCFiles(tran,caller); if(views == null) return;
+            //Construct report from evidence on those applications
+            if(views!= null && views.Length >0)
+            {
+                //cell fileds description
+                CellFields fdesc = new CellFields();
+                Cell cell = null;
+
+				//microcell fields descriptino
+				CellFields fields_def = new CellFields();
+				fields_def.Add("filename");
+				fields_def.Add("target_path");
+				fields_def.Add("version");
+				fields_def.Add("version_number",ValueTypeEnum.Int64);
+				fields_def.Add("function_name");
+				Microcell microcell = new Microcell(fields_def);
+
+				int last_id = int.MaxValue;
+
+				foreach(MyView view in views)
+				{
+					int id = view._application_id.Value;
+
+                    if(last_id != id)
+                    {
+                        if(cell != null)
+                        {
+                            caller.Report.SetCell(tran,last_id,Parent.Identifier,Identifier,cell,caller);
+                        }
+                        else
+                        {
+                            cell = new Cell(fdesc);
+                        }
+                        cell.Recycle();
+                        cell.RAG = rag;
+
+                        last_id = id;
+                    }
+
+					microcell["filename"] = view._long_filename;
+					microcell["target_path"] = view._target_path;
+					microcell["version"] = view._version;
+					microcell["version_number"] = view._version_number;
+					microcell["function_name"] = view._fname;
+
+					cell.Add(microcell);
+				}
+                caller.Report.SetCell(tran,last_id,Parent.Identifier,Identifier,cell,caller);
+            }
+        }
+    }
+}

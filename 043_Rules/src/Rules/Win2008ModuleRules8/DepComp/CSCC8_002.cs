@@ -1,0 +1,161 @@
+using System;
+using System.Data;
+
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
+using BriveTor.ASM.Common;
+using BriveTor.ASM.Common.RuleModules;
+using BriveTor.ASM.DataLayer.BaseLayer;
+using BriveTor.ASM.DataLayer.EntityLayer;
+
+
+namespace BriveTor.ASM.Win2008Module.DEPREC8
+{
+	/// <summary>
+	/// The CRITICAL_SECTION functions are used to control access to a critical section from a single process (are also deprecated by MS with Windows Vista and Windows Server 2008)
+	/// </summary>
+	internal class CSCC8_002 : RulePropertiesImplementation
+	{
+		public CSCC8_002(RuleGroup rule_group) : base(rule_group)
+		{
+		}
+
+		#region Overridden members of RuleProperties
+		public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
+		{
+			MyView[] array_results = MyView.RetrieveCSCCFiles(tran, caller);
+			if (array_results == null) return;
+
+			if (array_results != null && array_results.Length > 0)
+			{
+				CellFields cell_fields = new CellFields();
+
+				Cell cell = null;
+				CellFields cmc_fields = new CellFields();
+				cmc_fields.Add("filename");
+				cmc_fields.Add("target_path");
+				cmc_fields.Add("version");
+				cmc_fields.Add("version_number", ValueTypeEnum.Int64);
+				cmc_fields.Add("function_name");
+				Microcell cmc = new Microcell(cmc_fields);
+				int current_app_id = int.MaxValue;
+				int actual_app_id;
+				foreach (MyView view in array_results)
+				{
+					actual_app_id = view._application_id.Value;
+					if (current_app_id != actual_app_id)
+					{
+						if (cell != null)
+							caller.Report.SetCell(tran, current_app_id, Parent.Identifier, Identifier, cell, caller);
+						else
+							cell = new Cell(cell_fields);
+						cell.Recycle();
+						cell.RAG = this.rag;
+						current_app_id = actual_app_id;
+					}
+					cmc["filename"] = view._long_filename;
+					cmc["target_path"] = view._target_path;
+					cmc["version"] = view._version;
+					cmc["version_number"] = view._version_number;
+					cmc["function_name"] = view._fname;
+					cell.Add(cmc);
+				}
+				caller.Report.SetCell(tran, current_app_id, Parent.Identifier, Identifier, cell, caller);
+			}
+		}
+
+		#endregion
+
+		#region Nested type: MyView
+
+		private class MyView : View<MyView>
+		{
+			public int? _application_id = null;
+			public string _long_filename;
+			public string _target_path;
+			public string _version;
+			public long? _version_number = null;
+			public string _fname;
+
+			public MyView()
+			{
+			}
+
+			protected static MyView ObjectFactory(object[] aValues)
+			{
+				MyView aMyView = new MyView();
+				int var_index = 0;
+
+				aMyView._application_id = (aValues[var_index]==DBNull.Value)?null:(int?)aValues[var_index];
+				aMyView._long_filename = (aValues[++var_index]==DBNull.Value)?null:(string)aValues[var_index];
+				aMyView._target_path = (aValues[++var_index]==DBNull.Value)?null:(string)aValues[var_index];
+				aMyView._version = (aValues[++var_index]==DBNull.Value)?null:(string)aValues[var_index];
+				aMyView._version_number = (aValues[++var_index]==DBNull.Value)?null:(long?)aValues[var_index];
+				aMyView._fname = (aValues[++var_index]==DBNull.Value)?null:(string)aValues[var_index];
+
+				return aMyView;
+			}
+
+			protected static void BindParams(Transaction aTran)
+			{
+
+			}
+
+			protected override void Marshal(Transaction aTran)
+			{
+			}
+
+			protected override void Unmarshal(Transaction aTran)
+			{
+			}
+
+			public static MyView[] RetrieveCSCCFiles(Transaction tran, ReportDataGenerator caller)
+			{
+				string[] sufix = new string[] { "", "A", "W" };
+				string[] synonyms = new string[] { "TryEnterCriticalSection", "EnterCriticalSection", "RtlEnterCriticalSection", "RtlTryEnterCriticalSection" };
+
+				System.Text.StringBuilder use_builder = new System.Text.StringBuilder(256);
+				foreach (string f in synonyms)
+				{
+					foreach (string s in sufix)
+					{
+						use_builder.Append("'");
+						use_builder.Append(f);
+						use_builder.Append(s);
+						use_builder.Append("', ");
+					}
+				}
+				string use_apis = use_builder.ToString(0, use_builder.Length - 2);
+
+				string[] synonyms2 = new string[] { "InitializeCriticalSection", "InitializeCriticalSectionAndSpinCount", "RtlInitializeCriticalSectionAndSpinCount" };
+
+				System.Text.StringBuilder create_builder = new System.Text.StringBuilder(100);
+				foreach (string f in synonyms2)
+				{
+					foreach (string s in sufix)
+					{
+						create_builder.Append("'");
+						create_builder.Append(f);
+						create_builder.Append(s);
+						create_builder.Append("', ");
+					}
+				}
+				string create_apis = create_builder.ToString(0, create_builder.Length - 2);
+
+
+				tran.CreateCommand();
+				tran.Cmd.CommandText = (string)Resource.GetStringResource("BriveTor.ASM.Win2008Module.DEPREC.CSCC_002.sql");
+				tran.Cmd.CommandText = tran.Cmd.CommandText.Replace("{USE_APIS}", use_apis);
+				tran.Cmd.CommandText = tran.Cmd.CommandText.Replace("{CREATE_APIS}", create_apis);
+
+				tran.Cmd.CommandText = tran.Cmd.CommandText.Replace("{APP_IDS}", caller.ApplicationIDs);
+
+				tran.Cmd.CommandType = CommandType.Text;
+				return AsynchExecuteAndConstructArray(tran, caller.SqlExecutingCallback, caller.SqlExecutingCallbackPollInterval, null);
+			}
+		}
+
+		#endregion
+	}
+}
