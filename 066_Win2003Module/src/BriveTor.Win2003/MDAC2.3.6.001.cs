@@ -2,14 +2,11 @@ using System;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.DataLayer.BaseLayer;
-using BriveTor.ASM.Data.EntityLayer;
 using System.Data.SqlClient;
 using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.DataLayer.BaseLayer.RepositoryMaintenance;
 using BriveTor.ASM.Common;
-using BriveTor.MSI.Tables;
 
 
 

@@ -242,9 +242,9 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports
 
     public class CellFields : Dictionary<string, ValueTypeEnum>
     {
-        public void Add(string field)
+        public void Add(string name)
         {
-            Add(field, ValueTypeEnum.String);
+            Add(name, ValueTypeEnum.String);
         }
 
         public void AddRange(IEnumerable<string> fields)
@@ -263,14 +263,14 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports
             }
         }
 
-        public void Add(string field, ValueTypeEnum type)
+        public void Add(string name, ValueTypeEnum displayFormat)
         {
-            if (String.Compare(field, "version_number", true) == 0)
+            if (String.Compare(name, "version_number", true) == 0)
             {
-                type = ValueTypeEnum.Version;
+                displayFormat = ValueTypeEnum.Version;
             }
 
-            base.Add(field, type);
+            base.Add(name, displayFormat);
         }
 
         /// <summary>

@@ -37,8 +37,8 @@ namespace BriveTor.ASM.ASM_64Bit
         public x64BitModule(RuleModuleManager RuleModuleManager, byte[] key)
             : base(
             RuleModuleManager: RuleModuleManager,
-            variableRuleModuleName: "64bit Manager",
-            fixedRuleModuleName: "64bit Manager")
+            product_identifier: "64bit Manager",
+            product_name: "64bit Manager")
         {
 
             _xmlFileName = "asm_64bit.xml";

@@ -253,7 +253,7 @@ namespace BriveTor.ASM.Win2003Module.SEC
 
 
 				string sql_str = Resource.GetStringResource("BriveTor.ASM.Win2003Module.SEC.RPC_00X.sql");
-				sql_str = sql_str.Replace("{APP_IDS}", caller.ApplicationIDs);
+				sql_str = sql_str.Replace("{APP_IDS}", apps_filter);
 				sql_str = sql_str.Replace("{API_CALLS}", sbuilder.ToString());
 
 				tran.Cmd.CommandText = sql_str;

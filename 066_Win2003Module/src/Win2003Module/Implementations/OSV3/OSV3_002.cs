@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using System.Data;
-using System.Windows.Forms;
 using System.ComponentModel;
 
 using BriveTor.ASM.Common;

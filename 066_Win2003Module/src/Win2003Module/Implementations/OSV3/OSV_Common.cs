@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Windows.Forms;
 
 using BriveTor.MSI;
 
@@ -16,7 +15,7 @@ namespace BriveTor.ASM.Win2003Module.OSV3
             launch_condition_deletion_record.SetField(0, condition_key);
             Record launch_condition_deletion_undo = new Record(1);
             launch_condition_deletion_undo.SetField(0, condition_key);
-            Modification launch_condition_deletion = new Modification(launchcondition_deletion_sql, launch_condition_deletion_record, Modification.TypeEnum.DELETE, launch_condition_deletion_undo);
+            Modification launch_condition_deletion = new Modification(launchcondition_deletion_sql, launch_condition_deletion_record, Modification.TypeEnum.Delete, launch_condition_deletion_undo);
             mod_list.Add(launch_condition_deletion);
 
             return mod_list;

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Windows.Forms;
 
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.DataLayer.EntityLayer;

@@ -1,4 +1,3 @@
-using System.Windows.Forms;
 
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.DataLayer.EntityLayer;
