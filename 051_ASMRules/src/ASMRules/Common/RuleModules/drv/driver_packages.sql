@@ -1,6 +1,6 @@
 -- The driver packages (.inf files, with their text) of the applications that install a kernel, 16 bit or
 -- virtual device driver whose Authenticode signature is {SIGNED} (1 signed, 0 unsigned).
-SELECT mf.[application_id], mf.[long_filename], ISNULL(fd.[binary], fd.[large_binary])
+SELECT mf.[application_id], mf.[long_filename], COALESCE(fd.[binary], fd.[large_binary])
 FROM [dbo].[msi_file] mf
 INNER JOIN [dbo].[asm_fileinfo] af ON mf.[file_hash] = af.[hash]
 INNER JOIN [dbo].[asm_filedata] fd ON fd.[fileinfo_id] = af.[fileinfo_id]

@@ -1,0 +1,7 @@
+-- The Outlook Express components the applications install (msoe.dll, msimn.exe, inetcomm.dll).
+SELECT DISTINCT mf.[application_id], mf.[long_filename], mf.[target_path], mf.[version], mf.[version_number]
+FROM [dbo].[msi_file] mf
+INNER JOIN [dbo].[asm_fileinfo] af ON mf.[file_hash] = af.[hash]
+WHERE mf.[application_id] IN ({APP_IDS})
+AND (LOWER(mf.[long_filename]) IN ('msoe.dll', 'msimn.exe', 'inetcomm.dll', 'inetres.dll', 'msoeacct.dll'))
+ORDER BY mf.[application_id], mf.[long_filename]

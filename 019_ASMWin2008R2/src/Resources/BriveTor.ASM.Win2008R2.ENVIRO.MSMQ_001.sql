@@ -1,0 +1,8 @@
+-- The files that use the Message Queuing (MSMQ) libraries, which the server does not install by default, with the library.
+SELECT DISTINCT mf.[application_id], mf.[long_filename], mf.[target_path], mf.[version], mf.[version_number], LOWER(iff.[filename])
+FROM [dbo].[msi_file] mf
+INNER JOIN [dbo].[asm_fileinfo] af ON mf.[file_hash] = af.[hash]
+INNER JOIN [dbo].[asm_fileinfo_import_function] iff ON iff.[fileinfo_id] = af.[fileinfo_id]
+WHERE mf.[application_id] IN ({APP_IDS})
+AND LOWER(iff.[filename]) IN ('mqrt.dll', 'mqperf.dll', 'mqoa.dll', 'mqutil.dll')
+ORDER BY mf.[application_id], mf.[long_filename]

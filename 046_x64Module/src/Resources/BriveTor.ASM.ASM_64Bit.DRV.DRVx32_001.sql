@@ -1,0 +1,10 @@
+-- The 32 bit storage drivers ({API_CALLS}), which do not load on the 64 bit server.
+SELECT DISTINCT mf.[application_id], mf.[long_filename], mf.[target_path], mf.[version], mf.[version_number], fn.[name]
+FROM [dbo].[msi_file] mf
+INNER JOIN [dbo].[asm_fileinfo] af ON mf.[file_hash] = af.[hash]
+INNER JOIN [dbo].[asm_fileinfo_import_function] iff ON iff.[fileinfo_id] = af.[fileinfo_id]
+INNER JOIN [dbo].[asm_function] fn ON fn.[function_id] = iff.[function_id]
+WHERE mf.[application_id] IN ({APP_IDS})
+AND fn.[name] IN ({API_CALLS})
+AND EXISTS (SELECT 1 FROM [dbo].[asm_pe_header] ph WHERE ph.[fileinfo_id] = af.[fileinfo_id] AND ph.[is64] = 0)
+ORDER BY mf.[application_id], mf.[long_filename]

@@ -1,0 +1,13 @@
+-- The files ({ENVIRONMENT}) that import from a DLL that the later image ({TO_IMAGE_FUNC}) no longer has against the
+-- earlier ({FROM_IMAGE_FUNC}), and that the application does not bring itself, with the DLL.
+SELECT DISTINCT mf.[application_id], mf.[long_filename], mf.[target_path], mf.[version], mf.[version_number], LOWER(iff.[filename])
+FROM [dbo].[msi_file] mf
+INNER JOIN [dbo].[asm_fileinfo] af ON mf.[file_hash] = af.[hash]
+INNER JOIN [dbo].[asm_fileinfo_import_function] iff ON iff.[fileinfo_id] = af.[fileinfo_id]
+INNER JOIN [dbo].[dep_delta] dd ON dd.[pre_image_id] = {FROM_IMAGE_FUNC} AND dd.[post_image_id] = {TO_IMAGE_FUNC}
+INNER JOIN [dbo].[dep_delta_directory_filename] ddf ON ddf.[delta_id] = dd.[delta_id]
+INNER JOIN [dbo].[dep_filename] df ON df.[filename_id] = ddf.[filename_id] AND LOWER(df.[filename]) = LOWER(iff.[filename])
+WHERE mf.[application_id] IN ({APP_IDS})
+AND NOT EXISTS (SELECT 1 FROM [dbo].[dep_delta_directory_filename_function] x WHERE x.[delta_directory_filename_id] = ddf.[delta_directory_filename_id])
+AND NOT EXISTS (SELECT 1 FROM [dbo].[msi_file] own WHERE own.[application_id] = mf.[application_id] AND LOWER(own.[long_filename]) = LOWER(iff.[filename]))
+ORDER BY mf.[application_id], mf.[long_filename]

@@ -1,0 +1,7 @@
+-- The Java launchers (java.exe, javaw.exe, jview.exe) the applications carry: Server 2003 has no Java runtime.
+SELECT DISTINCT mf.[application_id], mf.[long_filename], mf.[target_path], mf.[version], mf.[version_number]
+FROM [dbo].[msi_file] mf
+INNER JOIN [dbo].[asm_fileinfo] af ON mf.[file_hash] = af.[hash]
+WHERE mf.[application_id] IN ({APP_IDS})
+AND (LOWER(mf.[long_filename]) IN ('java.exe', 'javaw.exe', 'jview.exe', 'wjview.exe', 'javaws.exe'))
+ORDER BY mf.[application_id], mf.[long_filename]

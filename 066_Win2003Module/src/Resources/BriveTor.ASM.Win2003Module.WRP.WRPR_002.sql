@@ -1,0 +1,13 @@
+-- The registry keys the applications create (or remove) under a root that Windows Resource Protection guards
+-- on the image ({OS_ID}), with the protected root.
+SELECT DISTINCT r.[application_id], r.[registry], r.[component_], rr.[root] + '\' + rk.[path],
+       CASE WHEN r.[name] IN ('+', '-', '*') THEN r.[name] ELSE 'key' END, r.[key], r.[name]
+FROM [dbo].[msi_registry] r
+INNER JOIN [dbo].[snap_os_protected_root] pr ON pr.[os_id] = {OS_ID}
+INNER JOIN [dbo].[snap_regroot] rr ON rr.[regroot_id] = pr.[regroot_id]
+INNER JOIN [dbo].[snap_regkey] rk ON rk.[regkey_id] = pr.[regkey_id]
+WHERE r.[application_id] IN ({APP_IDS})
+AND rr.[root] = CASE r.[root] WHEN 0 THEN 'HKEY_CLASSES_ROOT' WHEN 1 THEN 'HKEY_CURRENT_USER' WHEN 2 THEN 'HKEY_LOCAL_MACHINE' WHEN 3 THEN 'HKEY_USERS' ELSE 'HKEY_LOCAL_MACHINE' END
+AND LOWER(r.[key]) LIKE LOWER(rk.[path]) + '\%'
+AND (r.[name] IS NULL OR r.[name] IN ('+', '-', '*'))
+ORDER BY r.[application_id], r.[key], r.[name]

@@ -1,0 +1,56 @@
+using System;
+using System.IO;
+using System.Linq;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.Common;
+using Xunit;
+using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
+
+namespace LanroNia.Tests.RuleEngine
+{
+    // The server takes each rule module from its DLL in web/RuleModules (RuleModuleManager.GetRuleModuleType,
+    // InstantiateRuleModule) and Initialise builds its groups and rules; each group and rule that the module's XML
+    // (read by RuleModuleXML, as XmlDatasynchroniser reads it into the database) lists must be built under it.
+    public class RuleModuleDllTests
+    {
+        static string RuleModuleDir
+        {
+            get
+            {
+                var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+                while (!File.Exists(Path.Combine(dir.FullName, "LanroNia.sln")))
+                    dir = dir.Parent;
+                return Path.Combine(dir.FullName, "056_BriveTorASMBusinessLogicService", "web", "RuleModules");
+            }
+        }
+
+        [Theory]
+        // one line a module: [InlineData("<assembly>", "<module class>", "<xml file>")]
+        [InlineData("ASM_Win2008R2", "Win2008R2Module", "ASM_Win2008R2.xml")]
+        [InlineData("ASM_Win2008Module", "Win2008RuleModule", "asm_2008module.xml")]
+        [InlineData("ASM_Win2003Module", "Win2003RuleModule", "asm_2003module.xml")]
+        [InlineData("ASM_64Bit", "x64BitModule", "asm_64bit.xml")]
+        public void ModuleBuildsTheGroupsAndRulesOfItsXml(string assembly, string module_class, string xml_file)
+        {
+            string dll = Path.Combine(RuleModuleDir, assembly + ".dll");
+            Assert.Equal(module_class, RuleModuleManager.GetRuleModuleType(dll)?.Name);
+
+            var tran = new Transaction(new DBConfiguration(new DBConfig { ServerInstance = "localhost", ASMDatabase = "LanroNia" }));
+            var managers = new RuleModuleManagers();
+            managers.CreateRuleModuleManager(true, tran, false, false, null);
+            RuleModuleManager manager = managers.GetRuleModuleManager(tran.DBL_Transaction.DBConfiguration.Identifier);
+            RuleModule module = manager.InstantiateRuleModule(dll, new byte[0]);
+            module.Initialise();
+
+            ModuleAttribute xml = RuleModuleXML.FromXML(Path.Combine(RuleModuleDir, xml_file))._modules.Values.Single();
+            Assert.Equal(module.GUID, xml.guid);
+            Assert.NotEmpty(xml._groups);
+            foreach (GroupAttribute group in xml._groups.Values)
+            {
+                Assert.NotNull(module.GetRuleGroup(group.Id));
+                foreach (RuleAttribute rule in group._rules.Values)
+                    Assert.Equal(group.Id, module.GetRule(rule.Id)?.Parent.Identifier, StringComparer.OrdinalIgnoreCase);
+            }
+        }
+    }
+}
