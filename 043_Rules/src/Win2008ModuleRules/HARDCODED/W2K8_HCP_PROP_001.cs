@@ -1,41 +1,13 @@
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
-using BriveTor.ASM.DataLayer.BaseLayer;
-using BriveTor.ASM.Common.RuleModules;
-using BriveTor.ASM.Common;
+using BriveTor.ASM.Win2008R2.HARDCODED8R2;
 
 namespace BriveTor.ASM.Win2008Module.HARDCODED8
 {
-    // W2K8_HCP_PROP_001 Property HC paths
-
-    using SQLOnlyRule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.SQLOnlyRule;
-
-    internal class W2K8_HCP_PROP_001 : RulePropertiesImplementation
-    {
-        public W2K8_HCP_PROP_001(RuleGroup rule_group)
-            : base(rule_group)
-        {
-        }
-
-        static private string sql_resource_name = "BriveTor.ASM.Win2008Module.HARDCODED.W2K8_HCP_PROP_001.sql";
-
-
-        // As rules are run in paraellel, these fields are read-only
-
-        static private SQLOnlyRule.MicrocellFormat[] cell_fields_def = new SQLOnlyRule.MicrocellFormat[]
-        {
-                new SQLOnlyRule.MicrocellFormat(1, typeof(string), "property"),
-                new SQLOnlyRule.MicrocellFormat(2, typeof(string), "value")
-        };
-
-        public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
-        {
-            SQLOnlyRule.ProcessApplications(
-                tran,
-                caller,
-                Resource.GetStringResource(W2K8_HCP_PROP_001.sql_resource_name).Replace("{APP_IDS}", caller.ApplicationIDs),
-                cell_fields_def,
-                this);
-
-        }
-    }
+	/// <summary>
+	/// The Server 2008 R2 module's W2K8R2_HCP_PROP_001, whose check is the same for Windows Server 2008.
+	/// </summary>
+	internal class W2K8_HCP_PROP_001 : W2K8R2_HCP_PROP_001
+	{
+		public W2K8_HCP_PROP_001(RuleGroup rule_group) : base(rule_group) { }
+	}
 }

@@ -1,33 +1,13 @@
-using System;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
-using BriveTor.ASM.Common;
-using BriveTor.ASM.Common.RuleModules;
+using BriveTor.ASM.Win2008R2.DEPREC8R2;
 
 namespace BriveTor.ASM.ASM_64Bit.DEPREC
 {
-	class xPAE_001 : RulePropertiesImplementation
+	/// <summary>
+	/// The Server 2008 R2 module's W2K8R2_xPAE_001, whose check is the same for 64 bit Windows.
+	/// </summary>
+	internal class xPAE_001 : W2K8R2_xPAE_001
 	{
-        private static string sql_resource_name = "BriveTor.ASM.ASM_64Bit.DEPREC.xPAE_001.sql";
-
-        private static SQLOnlyRule.MicrocellFormat[] cell_fields_def = new SQLOnlyRule.MicrocellFormat[]
-            {
-                new SQLOnlyRule.MicrocellFormat(1, typeof (String), "long_filename"),
-                new SQLOnlyRule.MicrocellFormat(2, typeof (String), "target_path"),
-                new SQLOnlyRule.MicrocellFormat(3, typeof (String), "version"),
-                new SQLOnlyRule.MicrocellFormat(4, typeof (System.Int64), "version_number", ValueTypeEnum.Int64),
-             };
-		
-		public xPAE_001(BusinessLogic.RuleModuleArchitecture.Rules.RuleGroup rule_group)
-            : base(rule_group)
-		{
-		}
-
-        public override void ProcessApplications(DataLayer.BaseLayer.Transaction tran, ReportDataGenerator caller)
-        {
-            // Process SQL only rule.
-            SQLOnlyRule.ProcessApplications(tran, caller, Resource.GetStringResource(sql_resource_name).Replace("{APP_IDS}", caller.ApplicationIDs), cell_fields_def, this);
-        }
-	
+		public xPAE_001(RuleGroup rule_group) : base(rule_group) { }
 	}
 }

@@ -1,128 +1,13 @@
-using System;
-using BriveTor.ASM.Common;
-using BriveTor.ASM.Common.RuleModules;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
-using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
+using BriveTor.ASM.Win2008R2.x16bit8R2;
 
-namespace BriveTor.ASM.ASM_64Bit.x16Bit 
+namespace BriveTor.ASM.ASM_64Bit.x16Bit
 {
-    class x64DEPNX_001 : RulePropertiesImplementation 
+	/// <summary>
+	/// The Server 2008 R2 module's W2K8R2_x16bit_x64DEPNX_001, whose check is the same for 64 bit Windows.
+	/// </summary>
+	internal class x64DEPNX_001 : W2K8R2_x16bit_x64DEPNX_001
 	{
 		public x64DEPNX_001(RuleGroup rule_group) : base(rule_group) { }
-
-		public override void ProcessApplications(Transaction tran, ReportDataGenerator caller) 
-		{
-			///////////////////////////////////////////////////////////////////////
-			// Get the data.
-			///////////////////////////////////////////////////////////////////////
-			MyView[] views = MyView.RetrieveCplFiles(tran, caller);
-
-			if (views == null) return;
-			///////////////////////////////////////////////////////////////////////
-			// Populate the Report data.
-			///////////////////////////////////////////////////////////////////////
-			if (views.Length > 0)
-			{
-				CellFields cell_fields_temp  = new CellFields();
-				Cell cell = null;
-				CellFields cell_fields = new CellFields();
-				cell_fields.Add("filename");
-				cell_fields.Add("target_path");
-				cell_fields.Add("version");
-				cell_fields.Add("version_number", ValueTypeEnum.Int64);
-				cell_fields.Add("atl_filename");				
-				Microcell mc = new Microcell(cell_fields);
-				int cell_num = int.MaxValue;
-				foreach (MyView view in views) 
-				{
-				    int application_id = (int)view._application_id;
-				    if (cell_num != application_id) 
-				    {
-				        if (cell != null) caller.Report.SetCell(tran, cell_num, Parent.Identifier, Identifier, cell, caller);
-				        else cell = new Cell(cell_fields_temp);
-				        cell.Recycle();
-				        cell.RAG = rag;
-				        cell_num = application_id;
-				    }
-				    mc["filename"] = view._long_filename;
-				    mc["target_path"] = view._target_path;
-				    mc["version"] = view._version;
-				    mc["version_number"] = view._version_number;
-				    mc["atl_filename"] = view._fname;
-				    cell.Add(mc);
-				}
-				caller.Report.SetCell(tran, cell_num, Parent.Identifier, Identifier, cell, caller);
-			}
-		}
-
-		///////////////////////////////////////////////////////////////////////////
-		//  Data Access Layer
-		///////////////////////////////////////////////////////////////////////////
-        class MyView : View<MyView>
-        {
-			public string _long_filename;
-			public string _target_path;
-			public string _version;
-			public int? _application_id = null;
-			public long? _version_number = null;
-			public string _fname;
-			
-			///////////////////////////////////////////////////////////////////////
-			// Constructor
-			///////////////////////////////////////////////////////////////////////
-			public MyView() { }
-			
-			///////////////////////////////////////////////////////////////////////
-			// ObjectFactory
-			///////////////////////////////////////////////////////////////////////
-			protected static MyView ObjectFactory(object[] aValues)
-			{
-				MyView e = new MyView();
-
-				int i = 0;
-				e._application_id = aValues[i]  == DBNull.Value ? null : (int?)(aValues[i]);
-				e._long_filename = aValues[++i]  == DBNull.Value ? null : (string)(aValues[i]);
-				e._target_path = aValues[++i]  == DBNull.Value ? null : (string)(aValues[i]);
-				e._version = aValues[++i]  == DBNull.Value ? null : (string)(aValues[i]);
-				e._version_number = aValues[++i]  == DBNull.Value ? null : (long?)(aValues[i]);
-				e._fname = aValues[++i]  == DBNull.Value ? null : (string)(aValues[i]);
-				return e;
-			}
-
-			///////////////////////////////////////////////////////////////////////
-			// BindParams
-			///////////////////////////////////////////////////////////////////////
-			protected static void BindParams(Transaction aTran)
-			{
-			}
-
-			///////////////////////////////////////////////////////////////////////
-			// SQL Marshal
-			///////////////////////////////////////////////////////////////////////
-			protected override void Marshal(Transaction aTran)
-			{
-			}
-
-			///////////////////////////////////////////////////////////////////////
-			// SQL Unmarshal
-			///////////////////////////////////////////////////////////////////////
-			protected override void Unmarshal(Transaction aTran)
-			{
-			}
-			///////////////////////////////////////////////////////////////////////////
-			//  Returns the results
-			///////////////////////////////////////////////////////////////////////////
-			public static MyView[] RetrieveCplFiles(Transaction tran, ReportDataGenerator caller)
-			{
-			    tran.CreateCommand();
-			    string sql = Resource.GetStringResource("BriveTor.ASM.ASM_64Bit.x16bit.x64DEPNX_001.sql");
-			    sql = sql.Replace("{APP_IDS}", caller.ApplicationIDs);
-			    tran.Cmd.CommandText = sql;
-			    tran.Cmd.CommandType = System.Data.CommandType.Text;
-				return AsynchExecuteAndConstructArray(tran, caller.SqlExecutingCallback, caller.SqlExecutingCallbackPollInterval, null);
-			}
-        }
 	}
 }

@@ -1,32 +1,13 @@
-using System;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
-using BriveTor.ASM.Common;
-using BriveTor.ASM.Common.RuleModules;
-using BriveTor.ASM.DataLayer.BaseLayer;
+using BriveTor.ASM.Win2008R2.x16bit8R2;
 
 namespace BriveTor.ASM.ASM_64Bit.x16Bit
 {
-    internal class xDOS_001 : RulePropertiesImplementation
-    {
-        public xDOS_001(RuleGroup rule_group) : base(rule_group) { }
-
-        private static string sql_resource_name = "BriveTor.ASM.ASM_64Bit.x16bit.DOS_001.sql";
-        private static SQLOnlyRule.MicrocellFormat[] cell_fields_def = new SQLOnlyRule.MicrocellFormat[]
-            {
-                new SQLOnlyRule.MicrocellFormat(1, typeof(string), "long_filename"),
-                new SQLOnlyRule.MicrocellFormat(2, typeof(string), "target_path"),
-                new SQLOnlyRule.MicrocellFormat(3, typeof(string), "version"),
-                new SQLOnlyRule.MicrocellFormat(4, typeof(long), "version_number", ValueTypeEnum.Int64)
-            };
-
-        public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
-        {
-            string sql_template = Resource.GetStringResource(sql_resource_name);
-            string sql_text = sql_template.Replace("{APP_IDS}", caller.ApplicationIDs);
-
-            SQLOnlyRule.ProcessApplications(tran, caller, sql_text, cell_fields_def, this);
-        }
-    }
+	/// <summary>
+	/// The Server 2008 R2 module's W2K8R2_x16bit_DOS_001, whose check is the same for 64 bit Windows.
+	/// </summary>
+	internal class xDOS_001 : W2K8R2_x16bit_DOS_001
+	{
+		public xDOS_001(RuleGroup rule_group) : base(rule_group) { }
+	}
 }

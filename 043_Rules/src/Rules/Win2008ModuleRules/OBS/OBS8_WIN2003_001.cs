@@ -1,96 +1,13 @@
-using BriveTor.ASM.Common;
-using BriveTor.ASM.Common.RuleModules;
-using BriveTor.ASM.Common.RuleModules.dep;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.DataLayer.BaseLayer;
-using BriveTor.ASM.DataLayer.EntityLayer;
-using BriveTor.MSI;
+using BriveTor.ASM.Win2008R2.OBS8R2;
 
 namespace BriveTor.ASM.Win2008Module.OBS8
 {
-    class OBS8_WIN2003_001 : RulePropertiesImplementation, IImageDeltaRule
-    {
-        public OBS8_WIN2003_001(RuleGroup rule_group)
-            : base(rule_group)
-        {
-        }
-
-
-
-        #region IImageDeltaRule Members
-
-
-        public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
-        {
-            dep_delta_file_view obj = new dep_delta_file_view("Server2008OS", caller.Images[0].Imageid, caller.Images[1].Imageid);
-            dep_delta_file_view[] views = obj.Retrieve(tran, caller);
-
-            if (views == null)
-            {
-                return;
-            }
-
-            if (views != null && views.Length > 0)
-            {
-                CellFields cell_fields = new CellFields();
-                Cell cell = null;
-
-                // fill in extra columns
-                CellFields fields = new CellFields();
-                fields.Add("file_name");
-                fields.Add("target_path");
-                fields.Add("version");
-                fields.Add("version_number", ValueTypeEnum.Int64);
-                fields.Add("imported_filename");
-                Microcell microcell = new Microcell(fields);
-
-                int last_app_id = int.MaxValue;
-
-                foreach (dep_delta_file_view view in views)
-                {
-                    int this_app_id = (int)view._application_id;
-                    if (last_app_id != this_app_id)
-                    {
-                        // write last app
-                        if (cell != null)
-                        {
-                            caller.Report.SetCell(tran, last_app_id, ((Identity)base.Parent).Identifier, base.Identifier, cell, caller);
-                        }
-                        else
-                        {
-                            cell = new Cell(cell_fields);
-                        }
-                        cell.Recycle();
-                        cell.RAG = base.rag;
-                        last_app_id = this_app_id;
-                    }
-                    microcell["file_name"] = view._filename;
-                    microcell["target_path"] = view._target_path;
-                    microcell["version"] = view._version;
-                    microcell["version_number"] = view._version_number;
-                    microcell["imported_filename"] = view._imported_filename;
-                    cell.Add(microcell);
-
-                }
-                caller.Report.SetCell(tran, last_app_id, ((Identity)base.Parent).Identifier, base.Identifier, cell, caller);
-
-
-            }
-        }
-
-
-        public string PreOSFamily
-        {
-            get { return "Windows Server 2003"; }
-        }
-
-        public string OSFamily
-        {
-            get { return "Windows Server 2008"; }
-        }
-
-        #endregion
-    }
+	/// <summary>
+	/// The Server 2008 R2 module's W2K8R2_OBS_WIN2003_001, whose check is the same for Windows Server 2008.
+	/// </summary>
+	internal class OBS8_WIN2003_001 : W2K8R2_OBS_WIN2003_001
+	{
+		public OBS8_WIN2003_001(RuleGroup rule_group) : base(rule_group) { }
+	}
 }

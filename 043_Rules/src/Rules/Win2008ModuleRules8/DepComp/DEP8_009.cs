@@ -1,107 +1,13 @@
-using System;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.DataLayer.BaseLayer;
-using BriveTor.ASM.Common.RuleModules;
+using BriveTor.ASM.Win2008R2.DEPREC8R2;
 
 namespace BriveTor.ASM.Win2008Module.DEPREC8
 {
-    internal class DEP8_009 : RulePropertiesImplementation, IImageRule
-    {
-        public DEP8_009(RuleGroup rule_group)
-            : base(rule_group)
-            {
-
-            }
-
-        public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
-        {
-            MyView[] cell = MyView.RetrieveDrvFiles(tran, caller);
-            if (null == cell) return;
-            if (cell.Length > 0)
-            {
-                CellFields mf = new CellFields();
-
-                Cell c = null;
-
-                CellFields msf = new CellFields();
-                msf.Add("target_path");
-                msf.Add("filename");
-                Microcell mc = new Microcell(msf);
-                int key = int.MaxValue;
-                int app_id;
-                foreach (MyView m in cell)
-                {
-                    app_id = m._application_id.Value;
-                    if (key != app_id)
-                    {
-                        if (null != c)
-                        {
-                            caller.Report.SetCell(tran, key, this.Parent.Identifier, this.Identifier, c, caller);
-                        }
-                        else
-                        {
-                            c = new Cell(mf);
-                        }
-                        c.Recycle();
-                        c.RAG = this.rag;
-                        key = app_id;
-                    }
-
-                    mc["target_path"] = m._target_path;
-                    mc["filename"] = m._long_filename;
-
-                    c.Add(mc);
-                }
-
-                caller.Report.SetCell(tran, key, this.Parent.Identifier, this.Identifier, c, caller);
-            }            
-        }
-
-        public string OSFamily
-        {
-            get { return "Windows Server 2008"; }
-        }
-
-        private class MyView : View<MyView>
-        {
-            public int? _application_id;
-            public string _target_path;
-            public string _long_filename;
-
-            public MyView() : base() { }
-
-            protected new static MyView ObjectFactory(object[] aValues)
-            {
-                MyView ret = new MyView();
-                int i = 0;
-                ret._application_id = (aValues[i] == DBNull.Value) ? null : (int?)aValues[i];
-                ret._target_path = (aValues[++i] == DBNull.Value) ? null : (string)aValues[i];
-                ret._long_filename = (aValues[++i] == DBNull.Value) ? null : (string)aValues[i];
-                return ret;
-            }
-
-            protected new static void BindParams(Transaction aTran)
-            { 
-            }
-
-            protected override void Marshal(Transaction aTran) { }
-
-            protected override void Unmarshal(Transaction aTran) { }
-
-            public static MyView[] RetrieveDrvFiles(Transaction tran, ReportDataGenerator caller)
-            {
-                tran.CreateCommand();                
-
-                string sql = Common.Resource.GetStringResource("BriveTor.ASM.Win2008Module.DEPREC.DEP_009.sql");
-                sql = sql.Replace("{APP_IDS}", caller.ApplicationIDs);
-                sql = sql.Replace("{OS_ID}", caller.CurrentImage.OSid.ToString());
-                tran.Cmd.CommandText = sql;
-                tran.Cmd.CommandType = System.Data.CommandType.Text;
-
-                return AsynchExecuteAndConstructArray(tran, caller.SqlExecutingCallback, caller.SqlExecutingCallbackPollInterval, null);
-            }
-        }
-
-    }
+	/// <summary>
+	/// The Server 2008 R2 module's W2K8R2_DEP_009, whose check is the same for Windows Server 2008.
+	/// </summary>
+	internal class DEP8_009 : W2K8R2_DEP_009
+	{
+		public DEP8_009(RuleGroup rule_group) : base(rule_group) { }
+	}
 }
