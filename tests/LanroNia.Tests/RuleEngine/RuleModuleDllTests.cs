@@ -26,6 +26,10 @@ namespace LanroNia.Tests.RuleEngine
 
         [Theory]
         // one line a module: [InlineData("<assembly>", "<module class>", "<xml file>")]
+        [InlineData("ASM_InteroperabilityModule", "InteroperabilityRuleModule", "asm_interoperabilitymodule.xml")]
+        [InlineData("ASM_XenAppRuleModule", "XenAppRuleModule", "asm_xenapprulemodule.xml")]
+        [InlineData("ASM_ObrotroAppStreamModule", "ObrotroAppStreamModule", "asm_citrixappstreamingmodule.xml")]
+        [InlineData("ASM_VirtualisationModule", "VirtualisationRuleModule", "asm_virtualisationmodule.xml")]
         [InlineData("ASM_Win2008R2", "Win2008R2Module", "ASM_Win2008R2.xml")]
         [InlineData("ASM_Win2008Module", "Win2008RuleModule", "asm_2008module.xml")]
         [InlineData("ASM_Win2003Module", "Win2003RuleModule", "asm_2003module.xml")]

@@ -1,11 +1,11 @@
--- The DCOM servers the applications register (AppId table): the component of the class that names the AppId, what
--- kind of server it is (remote server, local service, DLL surrogate, run as the interactive user) and its value.
-SELECT DISTINCT a.[application_id], c.[component_], x.[type], x.[detail]
-FROM [dbo].[msi_appid] a
-LEFT OUTER JOIN [dbo].[msi_class] c ON c.[application_id] = a.[application_id] AND c.[appid_] = a.[appid]
-CROSS APPLY (SELECT 'RemoteServerName' AS [type], a.[remoteservername] AS [detail] WHERE a.[remoteservername] IS NOT NULL
-             UNION ALL SELECT 'LocalService', a.[localservice] WHERE a.[localservice] IS NOT NULL
-             UNION ALL SELECT 'DllSurrogate', ISNULL(NULLIF(a.[dllsurrogate], ''), 'dllhost.exe') WHERE a.[dllsurrogate] IS NOT NULL
-             UNION ALL SELECT 'RunAsInteractiveUser', a.[appid] WHERE a.[runasinteractiveuser] = 1) x
-WHERE a.[application_id] IN ({APP_IDS})
-ORDER BY a.[application_id], c.[component_], x.[type]
+-- dcomsvr: the DCOM server settings of the applications' classes (AppId RemoteServerName, LocalService, RunAsInteractiveUser,
+-- ActivateAtStorage): the component, the setting and its value.
+SELECT DISTINCT cl.[application_id], cl.[component_], s.[type], s.[detail]
+FROM [dbo].[msi_class] cl
+INNER JOIN [dbo].[msi_appid] ap ON ap.[application_id] = cl.[application_id] AND ap.[appid] = cl.[appid_]
+CROSS APPLY (SELECT 'RemoteServerName' AS [type], ap.[remoteservername] AS [detail] WHERE ap.[remoteservername] IS NOT NULL
+             UNION ALL SELECT 'LocalService', ap.[localservice] WHERE ap.[localservice] IS NOT NULL
+             UNION ALL SELECT 'RunAsInteractiveUser', 'yes' WHERE ap.[runasinteractiveuser] = 1
+             UNION ALL SELECT 'ActivateAtStorage', 'yes' WHERE ap.[activateatstorage] = 1) s
+WHERE cl.[application_id] IN ({APP_IDS})
+ORDER BY cl.[application_id], cl.[component_]

@@ -63,8 +63,8 @@ namespace BriveTor.ASM.Common.RuleModules.drv
 
             string strSQL = Resource.GetStringResource("BriveTor.ASM.Common.RuleModules.drv.driver_files.sql");
             strSQL = strSQL.Replace("{APP_IDS}", app_ids);
-            strSQL = strSQL.Replace("{DRIVER_FILTER}", UnsignedDriverFile.DriverFilter(UnsignedDriverFile.DRIVER_TYPE.DRIVERS));
-            strSQL = strSQL.Replace("{FILE_FILTER}", file_filter);
+            strSQL = strSQL.Replace("{DRIVER_CLAUSE}", "AND (" + UnsignedDriverFile.DriverFilter(UnsignedDriverFile.DRIVER_TYPE.DRIVERS) + ")");
+            strSQL = strSQL.Replace("{FILE_CLAUSE}", "AND (" + file_filter + ")");
 
             tran.Cmd.CommandText = strSQL;
             tran.Cmd.CommandType = CommandType.Text;
