@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
@@ -30,12 +31,17 @@ namespace LanroNia.Tests.RuleEngine
         [InlineData("ASM_XenAppRuleModule", "XenAppRuleModule", "asm_xenapprulemodule.xml")]
         [InlineData("ASM_ObrotroAppStreamModule", "ObrotroAppStreamModule", "asm_citrixappstreamingmodule.xml")]
         [InlineData("ASM_VirtualisationModule", "VirtualisationRuleModule", "asm_virtualisationmodule.xml")]
+        [InlineData("ASM_OpenQueryModule", "OpenQueryModule", "asm_OpenQuerymodule.xml")]
+        [InlineData("ASM_FFModule", "FFModule", "asm_ffmodule.xml")]
+        [InlineData("ASM_IEModule", "IEModule", "asm_iemodule.xml")]
         [InlineData("ASM_Win2008R2", "Win2008R2Module", "ASM_Win2008R2.xml")]
         [InlineData("ASM_Win2008Module", "Win2008RuleModule", "asm_2008module.xml")]
         [InlineData("ASM_Win2003Module", "Win2003RuleModule", "asm_2003module.xml")]
         [InlineData("ASM_64Bit", "x64BitModule", "asm_64bit.xml")]
         public void ModuleBuildsTheGroupsAndRulesOfItsXml(string assembly, string module_class, string xml_file)
         {
+            // the server's web.config names the module folder (RuleModuleDir), which the web modules check as they load
+            Singleton<ServerConfiguration>.SetInstance(new ServerConfiguration(new ServerConfig(new NameValueCollection { { "RuleModuleDir", RuleModuleDir } })));
             string dll = Path.Combine(RuleModuleDir, assembly + ".dll");
             Assert.Equal(module_class, RuleModuleManager.GetRuleModuleType(dll)?.Name);
 

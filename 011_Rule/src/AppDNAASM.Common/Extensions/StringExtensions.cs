@@ -52,5 +52,21 @@ namespace BriveTor.ASM.Common.Extensions
             }
             return text;
         }
+
+        /// <summary>
+        /// The text from the index on, as far as its given number of line breaks (or its end).
+        /// </summary>
+        public static string GetNLines(this string text, int lineBreaks, int index)
+        {
+            int end = index;
+            for (int i = 0; i < lineBreaks; i++)
+            {
+                int next = text.IndexOf('\n', end);
+                if (next < 0)
+                    return text.Substring(index);
+                end = next + 1;
+            }
+            return text.Substring(index, end - index);
+        }
     }
 }
