@@ -4,12 +4,13 @@ namespace BriveTor.ASM.Common.RuleModules.drv
 {
     using System;
     using System.Data;
-    
+
     using BriveTor.ASM.DataLayer.BaseLayer;
     using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
-    
+
     /// <summary>
-    /// A driver package (.inf file, with its text) of an application that installs signed driver files.
+    /// The driver packages (.inf files, with their content) of the applications that a signed catalog of the
+    /// same application covers; the driver rules read each package's files from the inf.
     /// </summary>
     public class SignedDriverPackage : View<SignedDriverPackage>
     {
@@ -18,30 +19,27 @@ namespace BriveTor.ASM.Common.RuleModules.drv
         public int? _application_id = null;
         public string _filename;
         public byte[] _binary;
-        #endregion	
+
+        #endregion
 
         #region marshalling
 
         protected static SignedDriverPackage ObjectFactory(object[] aValues)
         {
             SignedDriverPackage obj = new SignedDriverPackage();
-        
+
             int idx = 0;
-        
+
             obj._application_id = aValues[idx] == DBNull.Value ? null : (int?)((int)aValues[idx]);
             obj._filename = aValues[++idx] == DBNull.Value ? null : (string)aValues[idx];
             obj._binary = aValues[++idx] == DBNull.Value ? null : (byte[])aValues[idx];
-        
+
             return obj;
         }
 
         protected static void BindParams(Transaction aTran)
         {
         }
-
-        #endregion				
-
-        #region validation
 
         protected override void Marshal(Transaction aTran)
         {
@@ -54,19 +52,29 @@ namespace BriveTor.ASM.Common.RuleModules.drv
         #endregion
 
         #region public methods
+
         public static SignedDriverPackage[] RetrieveSignedDriverPackages(Transaction tran, ReportDataGenerator caller)
         {
-            tran.CreateCommand();
+            SignedDriverPackage[] packages;
+            lock (typeof(SignedDriverPackage))
+            {
+                // the driver rules of a run share the packages
+                string key = typeof(SignedDriverPackage[]).FullName;
+                if (caller.TryGetCachedData(key, out packages))
+                    return packages;
 
-            string strSQL = Resource.GetStringResource("BriveTor.ASM.Common.RuleModules.drv.driver_packages.sql");
-            strSQL = strSQL.Replace("{APP_IDS}", caller.ApplicationIDs);
-            strSQL = strSQL.Replace("{SIGNED}", "1");
+                tran.CreateCommand();
 
-            tran.Cmd.CommandText = strSQL;
-            tran.Cmd.CommandType = CommandType.Text;
+                string strSQL = Resource.GetStringResource("BriveTor.ASM.Common.RuleModules.drv.SignedDriverPackage.sql");
+                tran.Cmd.CommandText = strSQL.Replace("{APP_IDS}", caller.ApplicationIDs);
+                tran.Cmd.CommandType = CommandType.Text;
 
-            return SignedDriverPackage.AsynchExecuteAndConstructArray(tran, caller.SqlExecutingCallback, caller.SqlExecutingCallbackPollInterval);
+                packages = AsynchExecuteAndConstructArray(tran, caller.SqlExecutingCallback, caller.SqlExecutingCallbackPollInterval);
+                caller.CacheData(key, packages);
+                return packages;
+            }
         }
+
         #endregion
     }
 }
