@@ -2,14 +2,11 @@ using System;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.DataLayer.BaseLayer;
-using BriveTor.ASM.Data.EntityLayer;
 using System.Data.SqlClient;
 using BriveTor.ASM.DataLayer.EntityLayer;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.DataLayer.BaseLayer.RepositoryMaintenance;
 using BriveTor.ASM.Common;
-using BriveTor.MSI.Tables;
 
 
 
@@ -36,7 +33,7 @@ namespace BriveTor.ASM.Win2003Module.LEGTECH
                 cf.Add("filename");
                 cf.Add("target_path");
                 cf.Add("version");
-                cf.Add("version_number", ValueTypeEnum.LONG);
+                cf.Add("version_number", ValueTypeEnum.Int64);
 
                 Microcell m = new Microcell(cf);
 

@@ -401,6 +401,14 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
             // Vista's results summary and Windows 7's fixes are the module summary
             ResultsSummary        = vistarulemodule_summary,
             ALL_FIXES             = vistarulemodule_summary,
+            // the reports the server and 64 bit modules take filters for
+            INVENTORY, COMPATIBLE, ISSUE, COMPONENT_ALL, NonICE, ICE, ICEPP, ICECustom, FullReport, KeywordSelectedFullReport,
+            ApplicationsWithIssues, ApplicationsWithoutIssues, PrerequisiteApplications, PrivateAssembly, AllApplicationsWithStatus, TIER,
+            // the Win2003 module's issue kinds, which it combines
+            BLOCKING              = 0x100,
+            REMEDIABLE            = 0x200,
+            REMEDIABLEWITHWARNING = 0x400,
+            HASWARNING            = 0x800,
         };
 
         public Resolution GetResolution(string rule_module_identifier, string resolution)

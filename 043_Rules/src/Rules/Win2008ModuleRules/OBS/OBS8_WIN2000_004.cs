@@ -1,0 +1,13 @@
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.Win2008R2.OBS8R2;
+
+namespace BriveTor.ASM.Win2008Module.OBS8
+{
+	/// <summary>
+	/// The Server 2008 R2 module's W2K8R2_OBS_WIN2000_004, whose check is the same for Windows Server 2008.
+	/// </summary>
+	internal class OBS8_WIN2000_004 : W2K8R2_OBS_WIN2000_004
+	{
+		public OBS8_WIN2000_004(RuleGroup rule_group) : base(rule_group) { }
+	}
+}
