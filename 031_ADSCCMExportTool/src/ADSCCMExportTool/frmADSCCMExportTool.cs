@@ -6,7 +6,7 @@ using System.IO;
 using BriveTor.ASM.Common.WizardFramework;
 using BriveTor.ASM.Integration.SCCMExportWizard;
 using BriveTor.ASM.Common;
-using BriveTor.ASM.Common.UIHelper;
+using static BriveTor.ASM.Common.UIHelper;
 using System.Diagnostics;
 using System.Xml.Serialization;
 

@@ -63,7 +63,7 @@ namespace BriveTor.ASM.Integration.SCCMExportWizard
             if (Data.Wizardmode == WizardMode.External)
             {
                 BackColor = SystemColors.Control;
-                Host.SetButtonStates(ButtonConfiguration.Cancel);
+                Host.SetButtonStates(ButtonConfiguration.Next);
             }
             base.Activate();
         }

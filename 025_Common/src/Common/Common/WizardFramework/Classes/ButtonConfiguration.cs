@@ -40,7 +40,7 @@ namespace BriveTor.ASM.Common.WizardFramework.Classes
         AllExceptNext = BackFinishCancel,
         FinishOnandBack = BackFinishCancel,
         Finish = FinishOnly,
-        OnlyOK = FinishOnly,
+        OnlyOK = NOBackNext,
         OnlyCancel = Cancel,
         CancelOnly = Cancel
     }
