@@ -16,8 +16,20 @@ namespace SHDocVw
         void Quit();
     }
 
+    public delegate void OnQuitEventHandler();
+    public delegate void StatusTextChangeEventHandler(string text);
+    public delegate void NavigateErrorEventHandler(object browser, ref object url, ref object frame, ref object statusCode, ref bool cancel);
+    public delegate void NewWindow3EventHandler(ref object browser, ref bool cancel, uint flags, string urlContext, string url);
+    public delegate void NavigateComplete2EventHandler(object browser, ref object url);
+
     public class InternetExplorerClass : InternetExplorer
     {
+        public event OnQuitEventHandler OnQuit;
+        public event StatusTextChangeEventHandler DWebBrowserEvents_Event_StatusTextChange;
+        public event NavigateErrorEventHandler NavigateError;
+        public event NewWindow3EventHandler NewWindow3;
+        public event NavigateComplete2EventHandler NavigateComplete2;
+
         public InternetExplorerClass()
         {
             throw new COMException("Internet Explorer is not installed on this machine: class not registered", unchecked((int)0x80040154));

@@ -24,6 +24,7 @@ namespace WatiN.Core
 
     public class Element
     {
+        public string Id { get; protected set; }
         public string TagName { get; protected set; }
         public string OuterHtml { get; protected set; }
         public Style Style { get; protected set; }
@@ -31,6 +32,10 @@ namespace WatiN.Core
         public string GetAttributeValue(string attributeName)
         {
             return null;
+        }
+
+        public void Highlight(bool doHighlight)
+        {
         }
     }
 

@@ -7,7 +7,20 @@ namespace BriveTor.ASM.Common
     /// </summary>
     public class MultiDictionary<K, V>
     {
-        private readonly Dictionary<K, List<V>> _values = new Dictionary<K, List<V>>();
+        private readonly Dictionary<K, List<V>> _values;
+
+        public MultiDictionary()
+        {
+            _values = new Dictionary<K, List<V>>();
+        }
+
+        /// <summary>
+        /// A dictionary whose keys are compared by the comparer (the web spider's urls, by UrlComparer).
+        /// </summary>
+        public MultiDictionary(IEqualityComparer<K> comparer)
+        {
+            _values = new Dictionary<K, List<V>>(comparer);
+        }
 
         /// <summary>
         /// Adds a value to the key's list.

@@ -10,6 +10,7 @@ using WebCapture.Storage;
 using DirectedSpider;
 using DirectedSpider.Utility;
 using mshtml;
+using CaptureResult = DirectedSpider.Common.UrlResult.CaptureResult;
 
 // PAGE ANALYZER IS RESPOSIBLE FOR ANALYZING THE CURRENT PAGE FOR ADDITIONAL
 // CONTENT, SUCH AS SCRIPTS, STYLE SHEETS, OBJECTS (FLASH) , ETC.

@@ -1,3 +1,5 @@
+using CaptureResult = DirectedSpider.Common.UrlResult.CaptureResult;
+
 namespace DirectedSpider
 {
     public class PageResult

@@ -12,8 +12,8 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
 using TaskManager;
-using TaskManager.Config;
-using TaskManager.Tasks.ASMFileSystemToMSITask.Config;
+using static TaskManager.Config;
+using static TaskManager.Tasks.ASMFileSystemToMSITask.Config;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.Web;
 using BriveTor.ASM.Spider.Common;
@@ -888,11 +888,11 @@ namespace DirectedSpider
 
         private static string ReplaceLastFolder(string outputDirectory, string folder)
         {
-            var structure = outputDirectory.Split('\\');
+            var structure = outputDirectory.Split(Path.DirectorySeparatorChar);
             var path = new List<string>(structure);
             path.RemoveAt(path.Count - 1);
             path.Add(folder);
-            outputDirectory = string.Join(@"\", path.ToArray());
+            outputDirectory = string.Join(Path.DirectorySeparatorChar.ToString(), path.ToArray());
             return outputDirectory;
         }
 
@@ -907,7 +907,7 @@ namespace DirectedSpider
                                                               "http://localhost", rootConfigurationXML.OuterXml, "test",
                                                               3);
 
-            _tm.Configuration.OutputLocation = OutputLocationEnum.CommonFolder;
+            _tm.Configuration.OutputLocation = OutputLocationEnum.COMMON_FOLDER;
             _tm.Configuration.CommonFolder = ReplaceLastFolder(outputDirectory, "");
             _tm.ResultsDir = ReplaceLastFolder(outputDirectory, "");
             _tm.TaskStatusChanged += OnTaskStatusChanged;
@@ -940,11 +940,10 @@ namespace DirectedSpider
             {
                 switch (status.Status)
                 {
-                    case TaskManager.TaskStatus.Paused:
-                    case TaskManager.TaskStatus.Completed:
-                    case TaskManager.TaskStatus.Complete:
-                    case TaskManager.TaskStatus.Cancelled:
-                    case TaskManager.TaskStatus.Error:
+                    case TaskManager.TaskStatus.NEED_INPUT:
+                    case TaskManager.TaskStatus.COMPLETE:
+                    case TaskManager.TaskStatus.CANCELLED:
+                    case TaskManager.TaskStatus.FAILED:
 
                         LogWriter.Instance.WriteToLog("We can dispose task manager now", Severity.Debug);
                         _isTasksRunningResetEvent.Set();

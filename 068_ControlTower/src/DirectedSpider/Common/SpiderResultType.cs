@@ -1,0 +1,10 @@
+namespace DirectedSpider.Common
+{
+    public enum SpiderResultType
+    {
+        Succeeded,
+        Failed,
+        Skipped,
+        Cancelled
+    }
+}

@@ -1,0 +1,10 @@
+namespace DirectedSpider.Utility
+{
+    public enum Severity
+    {
+        Debug,
+        Info,
+        Warn,
+        Error
+    }
+}
