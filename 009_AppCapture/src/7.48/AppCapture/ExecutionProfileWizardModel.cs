@@ -312,7 +312,7 @@ namespace AppCapture
 
 			BuildCommandProcess(cmd, null, input_file, output_folder, output_filename, replaceables, logger, output_finished, error_finished, out cmd_line, out process, out cwd);
 
-			if (cmd.WaitType != VMExecutionProfile.Command.WaitTypeEnum.JobObject)
+			if (cmd.WaitType != VMExecutionProfile.Command.WaitTypeEnum.WaitForJob)
 			{
 				process.Start();
 				if (cmd.CaptureOutput)
@@ -331,7 +331,7 @@ namespace AppCapture
 
 			switch (cmd.WaitType)
 			{
-				case VMExecutionProfile.Command.WaitTypeEnum.JobObject:
+				case VMExecutionProfile.Command.WaitTypeEnum.WaitForJob:
 					Win32Functions.STARTUPINFO si = new Win32Functions.STARTUPINFO();
 					si.cb = (UInt32)Marshal.SizeOf(si);
 
@@ -397,7 +397,7 @@ namespace AppCapture
 						ThreadPool.QueueUserWorkItem(wc, output_file);
 					}
 					return new CommandExecutingPage(job_handle, cmd.HeaderText, this, output_finished, error_finished);
-				case VMExecutionProfile.Command.WaitTypeEnum.Process:
+				case VMExecutionProfile.Command.WaitTypeEnum.WaitForProcess:
 					if (cmd.FailOnUnexpectedExitCode)
 						created_process = new ManagedProcess(process);
 					return new CommandExecutingPage(process, cmd.HeaderText, this, output_finished, error_finished);

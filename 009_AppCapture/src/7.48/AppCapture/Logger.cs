@@ -16,7 +16,7 @@ namespace AppCapture
 			if (append_log)
 				fs.Seek(0, SeekOrigin.End);
 
-			_stream = new StreamWriter(fs);
+			_stream = new StreamWriter(fs, System.Text.Encoding.UTF8);
 		}
 
 		public void LogTimestamp()

@@ -32,7 +32,7 @@ namespace AppCapture.Controls
 			foreach(VMExecutionProfile.Command cmd in profile.Commands)
             {
 				//no inline waiting commands unless necessary
-				if (cmd.ShowPage || cmd.WaitType == VMExecutionProfile.Command.WaitTypeEnum.UntilProcessCompleted || cmd.WaitType == VMExecutionProfile.Command.WaitTypeEnum.UntilUserTaken)
+				if (cmd.ShowPage || cmd.WaitType == VMExecutionProfile.Command.WaitTypeEnum.WaitForProcess || cmd.WaitType == VMExecutionProfile.Command.WaitTypeEnum.WaitForJob)
 				{
 					TaskControl task_ctrl = new TaskControl(imgl48Task, imgl47x35Task, imgl100Task, cmd.Name, cmd.Description, cmd.Optional || cmd.AllowWizardEdit);
 					task_ctrl.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;

@@ -367,7 +367,7 @@ namespace AppCapture
             foreach (VMExecutionProfile.Command.CommandElement element in cmd.Elements)
             {
                 string expanded_path = "";
-                if (element.ReplaceableType == VMExecutionProfile.Command.CommandElement.CommandElementReplaceableEnum.ScriptFile)
+                if (element.ReplaceableType == VMExecutionProfile.Command.CommandElement.CommandElementReplaceableEnum.WriteScriptFile)
                 {
                     try
                     {
@@ -413,7 +413,7 @@ namespace AppCapture
             CommandExecutingMonitor monitor = null;
             switch (cmd.WaitType)
             {
-                case VMExecutionProfile.Command.WaitTypeEnum.WaitForCompletion:
+                case VMExecutionProfile.Command.WaitTypeEnum.WaitForJob:
                     Win32Functions.STARTUPINFO si = new Win32Functions.STARTUPINFO();
                     si.cb = (uint)Marshal.SizeOf(si);
                     FileStream output_file = new FileStream(Path.GetTempFileName(), FileMode.Create, FileAccess.ReadWrite, FileShare.Read, 1024, FileOptions.DeleteOnClose);
@@ -501,7 +501,7 @@ namespace AppCapture
                     p.Start();
                     managed_process = new ManagedProcess(p);
                     break;
-                case VMExecutionProfile.Command.WaitTypeEnum.WaitOnProcess:
+                case VMExecutionProfile.Command.WaitTypeEnum.WaitForProcess:
                     p.Start();
                     if (cmd.CaptureOutput)
                     {
@@ -514,7 +514,7 @@ namespace AppCapture
                         error_finished.Set();
                     }
                     managed_process = new ManagedProcess(p);
-                    if (cmd.WaitType == VMExecutionProfile.Command.WaitTypeEnum.WaitOnProcess && cmd.FailOnUnexpectedExitCode)
+                    if (cmd.WaitType == VMExecutionProfile.Command.WaitTypeEnum.WaitForProcess && cmd.FailOnUnexpectedExitCode)
                     {
                         _last_process = managed_process;
                     }
@@ -695,6 +695,10 @@ namespace AppCapture
                         case Controls.TaskControl.CommandStatusEnum.Pending:
                             _idx = i - 1;
                             break;
+                    }
+                    if (state == Controls.TaskControl.CommandStatusEnum.Pending)
+                    {
+                        break; // resume from the first command not run yet
                     }
                     i++;
                 }
