@@ -17,6 +17,18 @@ namespace BriveTor.MSI
             _h = new SafeMsiHandle(h, true);
         }
 
+        // the names or the types (s72, i2, ...) of the view's columns, one string field each
+        public Record GetColumnInfo(ColumnInfoEnum info)
+        {
+            UInt32 h;
+            UInt32 er = Module1.MsiViewGetColumnInfo((UInt32)_h, (Int32)info, out h);
+            if (er != 0)
+            {
+                throw new Win32Exception((Int32)er, "Failed to get the column information of the view: " + _sql);
+            }
+            return new Record(new SafeMsiHandle(h, true), new Record.ColumnTypesEnum[Module1.MsiRecordGetFieldCount(h)]);
+        }
+
         // the next record of the executed view, null when there are no more
         public Record Fetch()
         {

@@ -4,7 +4,7 @@ using System.IO;
 using System.Xml;
 using ASMServices;
 using System.Data.SqlClient;
-using VMWrapperInterfaces;
+using System.Security;
 using System.Security.Permissions;
 
 using System.Windows.Forms;

@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using System.Xml;
 using System.IO;
+using System.Security;
 using System.Security.Permissions;
 
 using System.Xml.Serialization;

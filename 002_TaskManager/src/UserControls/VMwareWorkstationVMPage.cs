@@ -8,14 +8,12 @@ using System.IO;
 using BriveTor.LanroNia.VMManagement;
 
 using BriveTor.ASM.Common;
-using BriveTor.ASM.Common.GuestsAndSnapshots.GuestsAndSnapshotsTree;
 using BriveTor.ASM.Common.VMWrapper;
 using BriveTor.ASM.Common.VMWrapper.VMWareVM;
 using BriveTor.ASM.Common.Controls;
 
 using VMProviders = BriveTor.ASM.Common.VMProviders;
 
-using VirtualisationUtilities;
 
 namespace TaskManager.Tasks.VMConfigWizard
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Web.Services;
+using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.Exceptions;
 using System.Xml;
 
@@ -19,6 +20,25 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
             try
             {
                 return FileAnalysisAdmin.GetSPAConfiguration(token).DocumentElement;
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
+        }
+
+        [WebMethod]
+        public int LoadZipped2(string token, BriveTor.ASM.Common.XmlBinaryChunkerIn gzipped_file_data, bool is_os_snap)
+        {
+            try
+            {
+                using (System.IO.MemoryStream file_data = new System.IO.MemoryStream())
+                {
+                    Compression.Decompress(gzipped_file_data.Stream, file_data);
+                    file_data.Position = 0;
+                    return FileAnalysisAdmin.Load(token, file_data, is_os_snap);
+                }
             }
             catch (Exception err)
             {

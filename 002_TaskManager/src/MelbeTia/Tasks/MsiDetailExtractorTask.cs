@@ -10,6 +10,7 @@ using System.Xml.Serialization;
 using System.Security.Permissions;
 
 using ASMServices;
+using ASMFileAnalysis = BriveTor.ASM.Common.WebServices.ASMFileAnalysis;
 using ServerCommunication;
 using BriveTor.ASM.Common;
 using BriveTor.MSI;
@@ -20,7 +21,7 @@ using System.IO.Compression;
 
 namespace TaskManager.Tasks
 {
-    class MsiDetailExtractorTask : Tasks.TaskBase
+    class MsiDetailExtractorTask : TaskBase
     {
        
         Config _cfg;
@@ -174,7 +175,7 @@ namespace TaskManager.Tasks
                             Database db;
                             try
                             {
-                                db = new Database(sWorkingFile, Database.PersistModeEnum.TransactDirect);
+                                db = new Database(sWorkingFile, Database.PersistModeEnum.Transact);
                             }
                             catch (Exception ex)
                             {
@@ -191,10 +192,10 @@ namespace TaskManager.Tasks
                                         details.logger.LogStream.WriteLine(transform_mess);
                                         db.ApplyTransform(transform_file,
                                             Database.TransformErrorsEnum.AddExistingRow |
-                                            Database.TransformErrorsEnum.DeleteNonExistingRow |
+                                            Database.TransformErrorsEnum.DelMissingRow |
                                             Database.TransformErrorsEnum.AddExistingTable |
-                                            Database.TransformErrorsEnum.DeleteNonExistingTable |
-                                            Database.TransformErrorsEnum.UpdateNonExistingRow |
+                                            Database.TransformErrorsEnum.DelMissingTable |
+                                            Database.TransformErrorsEnum.UpdateMissingRow |
                                             Database.TransformErrorsEnum.ChangeCodePage);
                                     }
                                     catch (Exception ex)

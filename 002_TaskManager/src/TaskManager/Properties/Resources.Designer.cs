@@ -57,6 +57,24 @@ namespace TaskManager.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to  Could not find the extra file {0} to load with the application..
+        /// </summary>
+        internal static string ASMMsiLoaderTask_perform___Could_not_find_the_extra_file__0__to_load_with_the_application_ {
+            get {
+                return ResourceManager.GetString("ASMMsiLoaderTask_perform___Could_not_find_the_extra_file__0__to_load_with_the_application_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Loads MSI files to the ASM database.
+        /// </summary>
+        internal static string ASMMsiLoaderTask_purpose_Loads_MSI_files_to_the_ASM_database {
+            get {
+                return ResourceManager.GetString("ASMMsiLoaderTask_purpose_Loads_MSI_files_to_the_ASM_database", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Name.
         /// </summary>
         internal static string Name {

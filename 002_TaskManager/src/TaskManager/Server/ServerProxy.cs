@@ -4,6 +4,7 @@ using System.Text.RegularExpressions;
 using System.Net;
 using System.Security.Cryptography;
 using System.Web;
+using System.Security;
 using System.Security.Permissions;
 using System.Windows.Forms;
 using System.IO;

@@ -14,6 +14,7 @@ namespace TaskManager
 		void init_perform();
 		void perform_post();
 		void cancel();
+		bool cancelled { get; }
 		void signal_successful_cancel();
 		TaskParams details { get; set; }
 		ITaskController task_controller { get; set; }

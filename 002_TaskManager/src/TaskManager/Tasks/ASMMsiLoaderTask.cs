@@ -13,6 +13,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
 using ASMServices;
+using ASMFileAnalysis = BriveTor.ASM.Common.WebServices.ASMFileAnalysis;
 using TaskManager.Properties;
 using TaskManager.Tasks;
 using BriveTor.ASM.Common;
@@ -1140,9 +1141,9 @@ namespace TaskManager.Tasks
 
                         db.ApplyTransform(transform_path,
                             Database.TransformErrorsEnum.AddExistingRow |
-                            Database.TransformErrorsEnum.DeleteMissingRow |
+                            Database.TransformErrorsEnum.DelMissingRow |
                             Database.TransformErrorsEnum.AddExistingTable |
-                            Database.TransformErrorsEnum.DeleteMissingTable |
+                            Database.TransformErrorsEnum.DelMissingTable |
                             Database.TransformErrorsEnum.UpdateMissingRow |
                             Database.TransformErrorsEnum.ChangeCodePage);
                         file_plus_transforms = file_plus_transforms + " <- " + System.IO.Path.GetFileName(transform_path);

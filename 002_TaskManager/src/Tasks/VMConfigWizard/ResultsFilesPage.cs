@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.IO;
 using System.Drawing;
 using BriveTor.LanroNia.VMManagement;
-using BriveTor.ASM.Common.Controls.TaskForm;
+using static BriveTor.ASM.Common.Controls.TaskForm;
 
 namespace TaskManager.Tasks.VMConfigWizard
 {

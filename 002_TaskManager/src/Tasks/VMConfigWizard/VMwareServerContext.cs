@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using BriveTor.ASM.Common.VMWrapper;
+using VMWareVM = BriveTor.ASM.Common.VMWrapper.VMWareVM;
 using VMRCClientControlLib;
 using System.Diagnostics;
 

@@ -1,4 +1,5 @@
 using BriveTor.ASM.Common.VMWrapper;
+using VMWareVM = BriveTor.ASM.Common.VMWrapper.VMWareVM;
 using VMRCClientControlLib;
 using System.Diagnostics;
 

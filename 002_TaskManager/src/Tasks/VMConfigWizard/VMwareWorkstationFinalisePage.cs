@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using BriveTor.LanroNia.VMManagement;
 using BriveTor.ASM.Common.VMWrapper;
-using VMWrapperInterfaces;
 using BriveTor.ASM.Common;
 
 namespace TaskManager.Tasks.VMConfigWizard {

@@ -5,7 +5,7 @@ using System.IO.Compression;
 namespace BriveTor.ASM.Common
 {
     /// <summary>
-    /// Unzips the gzipped data that clients upload and license servers export.
+    /// Gzips the data that clients upload; unzips what they upload and license servers export.
     /// </summary>
     public static class Compression
     {
@@ -27,6 +27,14 @@ namespace BriveTor.ASM.Common
             }
             unzipped.Position = 0;
             return unzipped;
+        }
+
+        public static void Compress(Stream input, Stream gzipped)
+        {
+            using (GZipStream zip = new GZipStream(gzipped, CompressionMode.Compress, true))
+            {
+                input.CopyTo(zip);
+            }
         }
 
         public static void Decompress(Stream gzipped, Stream output)

@@ -76,6 +76,16 @@ namespace BriveTor.ASM.Common.WebServices {
         }
         
         /// <remarks/>
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/LoadZipped2", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public int LoadZipped2(string token, BriveTor.ASM.Common.XmlBinaryChunkerOut gzipped_file_data, bool is_os_snap) {
+            object[] results = this.Invoke("LoadZipped2", new object[] {
+                        token,
+                        gzipped_file_data,
+                        is_os_snap});
+            return ((int)(results[0]));
+        }
+        
+        /// <remarks/>
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://brivetor.com/ASM/LoadRunTimeAnalysis", RequestNamespace="http://brivetor.com/ASM/", ResponseNamespace="http://brivetor.com/ASM/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public int LoadRunTimeAnalysis(string token, string guididentifier, [System.Xml.Serialization.XmlElementAttribute(DataType="base64Binary")] byte[] gzipped_file_data) {
             object[] results = this.Invoke("LoadRunTimeAnalysis", new object[] {

@@ -3,9 +3,10 @@ using System.Collections.Generic;
 using System.Text;
 using System.IO;
 using System.Xml;
+using System.Security;
 using System.Security.Permissions;
 using System.Text.RegularExpressions;
-using VMExecutionTask = TaskManager.Tasks.VMExecution_OLD.VMExecutionTask;
+using VMExecutionTask = TaskManager.Tasks.VMExecutionTask;
 
 namespace TaskManager.Tasks
 {

@@ -4,7 +4,7 @@ using System.IO;
 using System.Xml;
 using System.Web;
 using BriveTor.MSI;
-using ASMMsiLoaderTask = TaskManager.Tasks.ASMMsiLoaderTask2;
+using ASMMsiLoaderTask = TaskManager.Tasks.ASMMsiLoaderTask;
 
 namespace TaskManager.Tasks
 {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using BriveTor.ASM.Common.VMWrapper;
-using VMExecutionTaskGui = TaskManager.Tasks.VMExecution_OLD.VMExecutionTaskGui;
+using VMExecutionTaskGui = TaskManager.Tasks.VMExecutionTaskGui;
 
 namespace TaskManager.Tasks.VMConfigWizard
 {

@@ -6,9 +6,6 @@ using System.Windows.Forms;
 using System.Reflection.Emit;
 using BriveTor.LanroNia.VMManagement;
 using BriveTor.ASM.Common;
-using VMWrapperInterfaces;
-using CBD_GUI;
-using BriveTor.ASM.Common.VMProviderWrapper;
 
 using BriveTor.ASM.Common.WMIWrapper;
 using System.Security.AccessControl;

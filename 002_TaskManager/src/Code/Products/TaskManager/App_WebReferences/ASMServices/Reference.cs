@@ -4,6 +4,7 @@ namespace ASMServices {
     using System.Diagnostics;
     using System.Web.Services.Protocols;
     using System.Xml.Serialization;
+    using Settings = BriveTor.ASM.Common.WebServices.Settings;
     
     
     /// <remarks/>
