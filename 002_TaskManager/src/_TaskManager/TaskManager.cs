@@ -125,7 +125,7 @@ namespace TaskManager
                     input_file_names.Add(fle.FileName);
                 }
                 // Write out the header for the name mapping file
-                _results_log = new BatchResultsLogOut(gui.ResultsDir + "\\results_" + timestamp + ".log", input_file_names);
+                _results_log = new BatchResultsLogOut(Path.Combine(gui.ResultsDir, "results_" + timestamp + ".log"), input_file_names);
 
                 // Initialize the log files for the tasks
                 int cnt2 = 0;

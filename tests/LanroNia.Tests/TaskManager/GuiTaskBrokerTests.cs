@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Xml;
+using BriveTor.MSI;
 using TaskManager;
 using Xunit;
+using Record = BriveTor.MSI.Record;
 
 namespace LanroNia.Tests.TaskManager
 {
@@ -23,8 +26,6 @@ namespace LanroNia.Tests.TaskManager
 
         public void Dispose()
         {
-            // the engine joins its paths with '\', so on Linux its logs land beside the folder
-            foreach (string file in Directory.GetFiles(Path.GetTempPath(), _name + "*")) File.Delete(file);
             Directory.Delete(_dir, true);
         }
 
@@ -33,7 +34,7 @@ namespace LanroNia.Tests.TaskManager
         private GuiTaskBroker.FileTasks Run(string taskConfigXml, out GuiTaskBroker broker)
         {
             string input = Path.Combine(_dir, "site");
-            File.WriteAllText(input, "content");
+            if (!Directory.Exists(input)) File.WriteAllText(input, "content");
             broker = new GuiTaskBroker((SynchronizationContext)null, "Tests", "Tests", "http://localhost/", taskConfigXml, 1) { ResultsDir = _dir };
             var finished = new ManualResetEvent(false);
             var file = new GuiTaskBroker.FileTasks(input);
@@ -61,6 +62,37 @@ namespace LanroNia.Tests.TaskManager
                     log.Load(results);
                 }
                 Assert.NotNull(log.SelectSingleNode("/TaskResults/File[@target='" + file.FileName + "']"));
+            }
+        }
+
+        [Fact]
+        public void AFolderIsMadeIntoAnMsiThroughWiX()
+        {
+            const string config = "<TaskConfig><ASMFileSystemToMSITask WIXPath='{2}' SFTToMSIOutputFolder='{1}'><FileCommands><FileCommand file='{0}'>" +
+                                  "<ProductInfo><ProductInfo><ProductName>Site</ProductName><CompanyName>Tests</CompanyName><ProductVersion>2.0.0.0</ProductVersion></ProductInfo></ProductInfo>" +
+                                  "</FileCommand></FileCommands></ASMFileSystemToMSITask></TaskConfig>";
+            string site = Path.Combine(_dir, "site");
+            Directory.CreateDirectory(Path.Combine(site, "scripts"));
+            File.WriteAllText(Path.Combine(site, "index.html"), "<html/>");
+            File.WriteAllText(Path.Combine(site, "scripts", "app.js"), "run();");
+            GuiTaskBroker broker;
+            GuiTaskBroker.FileTasks file = Run(string.Format(config, site, _dir, AppDomain.CurrentDomain.BaseDirectory), out broker);
+            using (broker)
+            {
+                Assert.True(1 == file.CompletedTaskCount, _lastStatus.LogFile == null ? "" : File.ReadAllText(_lastStatus.LogFile));
+                string msi = Directory.GetFiles(_dir, "*.msi", SearchOption.AllDirectories).Single();
+                using (var db = new Database(msi, Database.PersistModeEnum.ReadOnly))
+                using (View view = db.OpenView("SELECT `FileName` FROM `File`"))
+                using (View product = db.OpenView("SELECT `Value` FROM `Property` WHERE `Property` = 'ProductName'"))
+                {
+                    view.Execute();
+                    var files = new List<string>();
+                    for (Record row = view.Fetch(); row != null; row = view.Fetch())
+                        using (row) files.Add(row.GetString(0));
+                    Assert.Equal(new[] { "app.js", "index.html" }, files.OrderBy(f => f));
+                    product.Execute();
+                    using (Record row = product.Fetch()) Assert.Equal("Site", row.GetString(0));
+                }
             }
         }
 

@@ -98,7 +98,7 @@ namespace TaskManager
 
         internal string build_output_file_name(string root, string extension)
         {
-            string path = root + "\\";
+            string path = root + Path.DirectorySeparatorChar;
             string base_name = "";
             if (!overwrite_output)
             {
@@ -118,7 +118,7 @@ namespace TaskManager
 
         internal string build_output_file_name2(string extension)
         {
-            string path = output_folder + "\\";
+            string path = output_folder + Path.DirectorySeparatorChar;
             string base_name = output_base_name + "__";
             if (!overwrite_output)
             {
