@@ -9,7 +9,7 @@ using System.Web.Services.Protocols;
 namespace ASMServices
 {
     [DesignerCategory("code")]
-    [WebServiceBinding(Name = "ASMProcessingQueueSoap", Namespace = "http://services.example/ASM/")]
+    [WebServiceBinding(Name = "ASMProcessingQueueSoap", Namespace = "http://brivetor.com/ASM/")]
     [System.CodeDom.Compiler.GeneratedCode("wsdl", "4.0.30319.17929")]
     [DebuggerStepThrough]
     public class ASMProcessingQueue : SoapHttpClientProtocol
@@ -43,7 +43,7 @@ namespace ASMServices
         public event CleanProcessingQueueCompletedEventHandler CleanProcessingQueueCompleted;
         public event OrphanAbandonedItemsCompletedEventHandler OrphanAbandonedItemsCompleted;
 
-        [SoapDocumentMethod("http://services.example/ASM/GetQueueEnabled", RequestNamespace = "http://services.example/ASM/", ResponseNamespace = "http://services.example/ASM/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        [SoapDocumentMethod("http://brivetor.com/ASM/GetQueueEnabled", RequestNamespace = "http://brivetor.com/ASM/", ResponseNamespace = "http://brivetor.com/ASM/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         public bool GetQueueEnabled(string token)
         {
             object[] results = this.Invoke("GetQueueEnabled", new object[] { token });
@@ -84,7 +84,7 @@ namespace ASMServices
             }
         }
 
-        [SoapDocumentMethod("http://services.example/ASM/InitialiseProcessingQueue", RequestNamespace = "http://services.example/ASM/", ResponseNamespace = "http://services.example/ASM/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        [SoapDocumentMethod("http://brivetor.com/ASM/InitialiseProcessingQueue", RequestNamespace = "http://brivetor.com/ASM/", ResponseNamespace = "http://brivetor.com/ASM/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         public bool InitialiseProcessingQueue(string token, out string queue_information)
         {
             object[] results = this.Invoke("InitialiseProcessingQueue", new object[] { token });
@@ -127,7 +127,7 @@ namespace ASMServices
             }
         }
 
-        [SoapDocumentMethod("http://services.example/ASM/GetQueueProcessorEvents", RequestNamespace = "http://services.example/ASM/", ResponseNamespace = "http://services.example/ASM/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        [SoapDocumentMethod("http://brivetor.com/ASM/GetQueueProcessorEvents", RequestNamespace = "http://brivetor.com/ASM/", ResponseNamespace = "http://brivetor.com/ASM/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         public EventLogItem[] GetQueueProcessorEvents(string token, int historydays, int historyhours, int historymins)
         {
             object[] results = this.Invoke("GetQueueProcessorEvents", new object[] { token, historydays, historyhours, historymins });
@@ -168,7 +168,7 @@ namespace ASMServices
             }
         }
 
-        [SoapDocumentMethod("http://services.example/ASM/CancelQueueItem", RequestNamespace = "http://services.example/ASM/", ResponseNamespace = "http://services.example/ASM/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        [SoapDocumentMethod("http://brivetor.com/ASM/CancelQueueItem", RequestNamespace = "http://brivetor.com/ASM/", ResponseNamespace = "http://brivetor.com/ASM/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         public void CancelQueueItem(string token, int queue_item_id)
         {
             this.Invoke("CancelQueueItem", new object[] { token, queue_item_id });
@@ -207,7 +207,7 @@ namespace ASMServices
             }
         }
 
-        [SoapDocumentMethod("http://services.example/ASM/CancelAllQueuedItems", RequestNamespace = "http://services.example/ASM/", ResponseNamespace = "http://services.example/ASM/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        [SoapDocumentMethod("http://brivetor.com/ASM/CancelAllQueuedItems", RequestNamespace = "http://brivetor.com/ASM/", ResponseNamespace = "http://brivetor.com/ASM/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         public void CancelAllQueuedItems(string token)
         {
             this.Invoke("CancelAllQueuedItems", new object[] { token });
@@ -246,7 +246,7 @@ namespace ASMServices
             }
         }
 
-        [SoapDocumentMethod("http://services.example/ASM/SetQueueEnabled", RequestNamespace = "http://services.example/ASM/", ResponseNamespace = "http://services.example/ASM/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        [SoapDocumentMethod("http://brivetor.com/ASM/SetQueueEnabled", RequestNamespace = "http://brivetor.com/ASM/", ResponseNamespace = "http://brivetor.com/ASM/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         public void SetQueueEnabled(string token, bool bEnabled)
         {
             this.Invoke("SetQueueEnabled", new object[] { token, bEnabled });
@@ -285,7 +285,7 @@ namespace ASMServices
             }
         }
 
-        [SoapDocumentMethod("http://services.example/ASM/RetrieveAllQueuedTasks", RequestNamespace = "http://services.example/ASM/", ResponseNamespace = "http://services.example/ASM/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        [SoapDocumentMethod("http://brivetor.com/ASM/RetrieveAllQueuedTasks", RequestNamespace = "http://brivetor.com/ASM/", ResponseNamespace = "http://brivetor.com/ASM/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         public ProcessingQueueTask[] RetrieveAllQueuedTasks(string token)
         {
             object[] results = this.Invoke("RetrieveAllQueuedTasks", new object[] { token });
@@ -326,7 +326,7 @@ namespace ASMServices
             }
         }
 
-        [SoapDocumentMethod("http://services.example/ASM/RetrieveProcessingQueue", RequestNamespace = "http://services.example/ASM/", ResponseNamespace = "http://services.example/ASM/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        [SoapDocumentMethod("http://brivetor.com/ASM/RetrieveProcessingQueue", RequestNamespace = "http://brivetor.com/ASM/", ResponseNamespace = "http://brivetor.com/ASM/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         public ProcessingQueueItem[] RetrieveProcessingQueue(string token, Queues queue, QueueStatus status)
         {
             object[] results = this.Invoke("RetrieveProcessingQueue", new object[] { token, queue, status });
@@ -367,7 +367,7 @@ namespace ASMServices
             }
         }
 
-        [SoapDocumentMethod("http://services.example/ASM/UpdateQueueItemStatus", RequestNamespace = "http://services.example/ASM/", ResponseNamespace = "http://services.example/ASM/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        [SoapDocumentMethod("http://brivetor.com/ASM/UpdateQueueItemStatus", RequestNamespace = "http://brivetor.com/ASM/", ResponseNamespace = "http://brivetor.com/ASM/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         public void UpdateQueueItemStatus(string token, int queue_item_id, Queues queue, QueueStatus status)
         {
             this.Invoke("UpdateQueueItemStatus", new object[] { token, queue_item_id, queue, status });
@@ -406,7 +406,7 @@ namespace ASMServices
             }
         }
 
-        [SoapDocumentMethod("http://services.example/ASM/CleanProcessingQueue", RequestNamespace = "http://services.example/ASM/", ResponseNamespace = "http://services.example/ASM/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        [SoapDocumentMethod("http://brivetor.com/ASM/CleanProcessingQueue", RequestNamespace = "http://brivetor.com/ASM/", ResponseNamespace = "http://brivetor.com/ASM/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         public void CleanProcessingQueue(string token)
         {
             this.Invoke("CleanProcessingQueue", new object[] { token });
@@ -445,7 +445,7 @@ namespace ASMServices
             }
         }
 
-        [SoapDocumentMethod("http://services.example/ASM/OrphanAbandonedItems", RequestNamespace = "http://services.example/ASM/", ResponseNamespace = "http://services.example/ASM/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        [SoapDocumentMethod("http://brivetor.com/ASM/OrphanAbandonedItems", RequestNamespace = "http://brivetor.com/ASM/", ResponseNamespace = "http://brivetor.com/ASM/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         public void OrphanAbandonedItems(string token)
         {
             this.Invoke("OrphanAbandonedItems", new object[] { token });

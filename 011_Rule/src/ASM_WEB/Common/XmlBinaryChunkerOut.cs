@@ -17,6 +17,11 @@ namespace BriveTor.ASM.Common
 
         private readonly Stream _stream;
 
+        // for the serializer of the proxies that send one
+        private XmlBinaryChunkerOut()
+        {
+        }
+
         public XmlBinaryChunkerOut(Stream stream)
         {
             _stream = stream;

@@ -264,7 +264,7 @@ namespace AppVPackage
                     {
                         var path = HttpUtility.UrlDecode(entry.Name.TrimStart('/'));
                         var outputFile = Path.GetFullPath(Path.Combine(extractTo, path));
-                        var outputDir = outputFile.Remove(outputFile.LastIndexOf('\\'));
+                        var outputDir = Path.GetDirectoryName(outputFile);
 
                         if (!Directory.Exists(outputDir))
                         {

@@ -53,7 +53,7 @@ namespace AppVPackage
 
         private string SubstituteRootName(string name, string newRoot)
         {
-            var segments = name.Split('\\').Skip(1).ToList();
+            var segments = name.Split('\\', Path.DirectorySeparatorChar).Skip(1).ToList();
             segments.Insert(0, newRoot);
             return string.Join(@"\", segments.ToArray());
         }
