@@ -7,7 +7,7 @@ using System.Xml.Serialization;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using TaskManager;
-using TaskManager.Tasks.ASMFileSystemToMSITask.Config;
+using static TaskManager.Tasks.ASMFileSystemToMSITask.Config;
 
 namespace MSIGenerator
 {
@@ -194,7 +194,7 @@ namespace MSIGenerator
         {
             XmlDocument document = GenerateTaskConfigXML();
             _tm = new GuiTaskBroker(this, AppName, AppName, "","", document.DocumentElement.OuterXml, 3);
-            _tm.Configuration.OutputLocation = TaskManager.Config.OutputLocationEnum.LanroNiaE;
+            _tm.Configuration.OutputLocation = TaskManager.Config.OutputLocationEnum.COMMON_FOLDER;
             _tm.Configuration.CommonFolder = Environment.ExpandEnvironmentVariables(SFTToMSIOutputFolder);
             _tm.ResultsDir = Environment.ExpandEnvironmentVariables(string.IsNullOrEmpty(Properties.Settings.Default.Config_LogFileLocation) ? "" : Properties.Settings.Default.Config_LogFileLocation);
             _tm.TaskStatusChanged += new GuiTaskBroker.TaskStatusChangedDelegate (OnTaskStatusChanged);
@@ -234,10 +234,7 @@ namespace MSIGenerator
             XmlElement msiTaskElement = ((XmlElement)taskConfigNode.AppendChild(document.CreateElement("WebToMSITask")));
             msiTaskElement.Attributes.Append(document.CreateAttribute("SFTToMSIOutputFolder")).InnerText = Environment.ExpandEnvironmentVariables(SFTToMSIOutputFolder);
 
-            string path = System.Reflection.Assembly.GetExecutingAssembly().CodeBase;            // Get the codebase of the assembly
-            path = path.Replace(@"file:///", "");
-            path = path.Replace("file:", "");
-            path = path.Replace(@"/", @"\");
+            string path = new Uri(System.Reflection.Assembly.GetExecutingAssembly().CodeBase).LocalPath;            // Get the codebase of the assembly
             msiTaskElement.Attributes.Append(document.CreateAttribute("WIXPath")).InnerText = Path.GetDirectoryName(path);
 
             if ( !string.IsNullOrEmpty (Properties.Settings.Default.Config_HeatOptions))

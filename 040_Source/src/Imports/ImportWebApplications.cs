@@ -797,12 +797,7 @@ namespace BriveTor.ASM.Import
             parent.AppendChild(msiToMsiTask);
             
             msiToMsiTask.Attributes.Append(docParent.CreateAttribute("SFTToMSIOutputFolder")).InnerText = UserProfile.Instance.FilesTempLocation;
-            var path = Assembly.GetExecutingAssembly().CodeBase;
-
-            path = path.Replace("file:///", ""); // For Windows
-            path = path.Replace("file:", ""); // For linux
-
-            path = path.Replace("/", "\\");
+            var path = new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath;
             msiToMsiTask.Attributes.Append(docParent.CreateAttribute("WIXPath")).InnerText = Path.GetDirectoryName(path);
             msiToMsiTask.Attributes.Append(docParent.CreateAttribute("HeatOptions")).InnerText = Properties.Settings.Default.HeatCommandSettings;
 
