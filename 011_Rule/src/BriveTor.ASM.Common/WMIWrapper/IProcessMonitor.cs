@@ -1,9 +1,10 @@
 namespace BriveTor.ASM.Common.WMIWrapper
 {
 	/// <summary>
-	/// A process (or job of processes) started in a virtual machine by the RemoteAdmin agent.
+	/// A process (or job of processes) started in a virtual machine by the RemoteAdmin agent: the agent's own process
+	/// monitor (008's RemoteAdminLib interop), with what the capture task reads of it.
 	/// </summary>
-	public interface IProcessMonitor
+	public interface IProcessMonitor : RemoteAdminLib.IProcessMonitor
 	{
 		/// <summary>True when every process of the job has ended.</summary>
 		bool IsJobComplete { get; }
