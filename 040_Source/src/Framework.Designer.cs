@@ -94,5 +94,14 @@ namespace BriveTor.ASM {
                 return ResourceManager.GetString("ImportFormRevamp_BeginTask_Failed_to_start_the_import_due_to_error__", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Failed to show the wizard due to error: .
+        /// </summary>
+        internal static string VMConfigurationRevamp_RunWizard_Failed_to_show_the_wizard_due_to_error__ {
+            get {
+                return ResourceManager.GetString("VMConfigurationRevamp_RunWizard_Failed_to_show_the_wizard_due_to_error__", resourceCulture);
+            }
+        }
     }
 }

@@ -179,7 +179,7 @@ namespace TaskManager.Tasks.VMConfigWizard
                 task = TestTask.EnumSnapshots;
                 e.SetTaskStatus((int)task, TaskForm.Status.Started);
 
-                Context.snapshots = Context.vm.EnumerateSnapshots(ref Context.snapshot_path);
+                Context.snapshots = Context.vm.EnumerateSnapshots(out Context.snapshot_path);
 
                 msgfail = "The selected VM has no snapshot available. Please select a VM that already has at least one snapshot";
                 if (Context.snapshots.Children.Count == 0)

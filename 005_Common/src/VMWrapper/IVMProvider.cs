@@ -38,7 +38,18 @@ namespace BriveTor.ASM.Common.VMWrapper
         TurningOff,
         MergingDrives,
         DeleteMachine,
-        On = Running
+        // VMware Server's passing states, which the providers built here don't report
+        Locked,
+        Reconfiguring,
+        Restarting,
+        On = Running,
+        // the VMware wizard pages' names of the states the providers report
+        Powerd_On = Running,
+        Powering_On = TurningOn,
+        Starting = TurningOn,
+        Stopping = TurningOff,
+        Resuming = Restoring,
+        Sleeping = Saving
     }
 
     public interface IVirtualMachine

@@ -1893,6 +1893,7 @@ namespace BriveTor.ASM.Properties {
                 return ((byte[])(obj));
             }
         }
+        
         /// <summary>
         ///   Looks up a localized string similar to Error.
         /// </summary>
@@ -2180,6 +2181,7 @@ namespace BriveTor.ASM.Properties {
                 return ResourceManager.GetString("ReportViewer_perform_transform_fix_Please_locate_the_src_msi_for_application__", resourceCulture);
             }
         }
+        
         /// <summary>
         ///   Looks up a localized resource of type System.Byte[].
         /// </summary>
@@ -2745,6 +2747,42 @@ namespace BriveTor.ASM.Properties {
         internal static string pws_Overview {
             get {
                 return ResourceManager.GetString("pws_Overview", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Named Pipe.
+        /// </summary>
+        internal static string Named_Pipe {
+            get {
+                return ResourceManager.GetString("Named_Pipe", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to TCP.
+        /// </summary>
+        internal static string TCP {
+            get {
+                return ResourceManager.GetString("TCP", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to There was an error in the saved configuration.
+        /// </summary>
+        internal static string VMConfigurationRevamp_LoadVMConfigToScreen_There_was_an_error_in_the_saved_configuration {
+            get {
+                return ResourceManager.GetString("VMConfigurationRevamp_LoadVMConfigToScreen_There_was_an_error_in_the_saved_configuration", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Wizard Failed.
+        /// </summary>
+        internal static string VMConfigurationRevamp_RunWizard_Wizard_Failed {
+            get {
+                return ResourceManager.GetString("VMConfigurationRevamp_RunWizard_Wizard_Failed", resourceCulture);
             }
         }
     }

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.IO;
 using System.Drawing;
 using BriveTor.LanroNia.VMManagement;
+using BriveTor.ASM.Common.Controls;
 using static BriveTor.ASM.Common.Controls.TaskForm;
 
 namespace TaskManager.Tasks.VMConfigWizard
@@ -493,7 +494,7 @@ namespace TaskManager.Tasks.VMConfigWizard
 			// btnVMLocalBrowse
 			// 
 			this.btnVMLocalBrowse.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-			this.btnVMLocalBrowse.Image = global::TaskManager.Tasks.VMConfigWizard.Images.browse;
+			this.btnVMLocalBrowse.Image = global::TaskManager.Tasks.Images.browse;
 			this.btnVMLocalBrowse.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.btnVMLocalBrowse.Location = new System.Drawing.Point(375, 41);
 			this.btnVMLocalBrowse.Name = "btnVMLocalBrowse";
@@ -508,7 +509,7 @@ namespace TaskManager.Tasks.VMConfigWizard
 			// btnSharedBrowse
 			// 
 			this.btnSharedBrowse.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-			this.btnSharedBrowse.Image = global::TaskManager.Tasks.VMConfigWizard.Images.browse;
+			this.btnSharedBrowse.Image = global::TaskManager.Tasks.Images.browse;
 			this.btnSharedBrowse.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			this.btnSharedBrowse.Location = new System.Drawing.Point(375, 141);
 			this.btnSharedBrowse.Name = "btnSharedBrowse";

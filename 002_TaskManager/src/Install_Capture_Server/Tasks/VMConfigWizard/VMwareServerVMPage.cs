@@ -178,7 +178,7 @@ namespace TaskManager.Tasks.VMConfigWizard
 
 			args.stop_action = this.Context.stop_action;
 
-			if(args.stop_action == VMwareServerContext.StopAction.Unspecified && this.Context.vm != null)
+			if(args.stop_action == VMwareServerContext.StopAction.Undefined && this.Context.vm != null)
 			{
                 int action_id = OptionForm.Show
                     ( "The VM must be stopped in order to be used by BriveTor."

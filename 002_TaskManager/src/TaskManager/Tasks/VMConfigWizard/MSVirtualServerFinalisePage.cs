@@ -40,7 +40,7 @@ namespace TaskManager.Tasks.VMConfigWizard
             {
                 VSWVirtualMachine vm = Context.vm;
 
-                radSaveState.Enabled = vm != null && vm.Undoable;
+                radSaveState.Enabled = vm != null && vm.COMVirtualMachine.Undoable;
             }
             catch { }
             return true;

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Properties;
-using ASMDIALOGS;
 using BriveTor.ASM.Import;
 
 namespace BriveTor.ASM.Settings.Controls

@@ -9,8 +9,7 @@ using BriveTor.ASM.Properties;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
-using ASMDIALOGS;
-using TaskManager.Tasks.VMExecutionTask.Config;
+using static TaskManager.Tasks.VMExecutionTask.Config;
 using TaskManager.Tasks.VMConfigWizard;
 using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Import;
@@ -583,7 +582,7 @@ namespace BriveTor.ASM.Settings.Controls
                 }
                 if (!_replaceables.Any(el => el.Key.Equals("InstallPackageScript")))
                 {
-                    _replaceables.Add(new NamedValuePair<string, string>("InstallPackageScript", Resources.InstallPackageScript));
+                    _replaceables.Add(new NamedValuePair<string, string>("InstallPackageScript", BriveTor.ASM.Common.Properties.Resources.InstallPackageScript));
                 }
                 #endregion
 
@@ -618,10 +617,10 @@ namespace BriveTor.ASM.Settings.Controls
                 switch (cbOptionsRemoteAdminWithNamedPipes.Text)
                 {
                     case "Named Pipe":
-                        vmwizardconfig.remote_admin_comms = RemoteAdminCommsEnum.NamedPipe;
+                        vmwizardconfig.remote_admin_comms = RemoteAdminCommsEnum.Pipe;
                         break;
                     case "TCP":
-                        vmwizardconfig.remote_admin_comms = RemoteAdminCommsEnum.Tcp;
+                        vmwizardconfig.remote_admin_comms = RemoteAdminCommsEnum.TCP;
                         break;
                 }
                 vmwizardconfig.remoteadmin_named_pipe_password = txtOptionsPipePassword.Text;
@@ -682,10 +681,10 @@ namespace BriveTor.ASM.Settings.Controls
                         }
                         switch (vmwizardconfig.remote_admin_comms)
                         {
-                            case RemoteAdminCommsEnum.NamedPipe:
+                            case RemoteAdminCommsEnum.Pipe:
                                 cbOptionsRemoteAdminWithNamedPipes.Text = Resources.Named_Pipe;
                                 break;
-                            case RemoteAdminCommsEnum.Tcp:
+                            case RemoteAdminCommsEnum.TCP:
                                 cbOptionsRemoteAdminWithNamedPipes.Text = Resources.TCP;
                                 break;
                         }

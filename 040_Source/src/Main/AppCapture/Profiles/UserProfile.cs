@@ -198,6 +198,14 @@ namespace BriveTor.ASM.Profiles
         public const string CFGKEY_IMPORT_ICE_PARAMS = PreferencePrefix + "ImportIceParameters";
 
         /// <summary>
+        /// The folder the VM provider plug-ins are loaded from (VMPlugins beside the client)
+        /// </summary>
+        public string ImportVMPluginPath
+        {
+            get { return System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "VMPlugins"); }
+        }
+
+        /// <summary>
         /// The file the import's list was last saved to (the restore offers it again)
         /// </summary>
         public string ImportBackupLocation

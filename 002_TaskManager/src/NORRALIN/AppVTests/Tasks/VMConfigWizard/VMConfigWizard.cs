@@ -166,7 +166,7 @@ namespace TaskManager.Tasks.VMConfigWizard {
     /// The Wizard form controlling the various pages and taking the user through
     /// configuring a VM.
     /// </summary>
-    public class VMConfigWizard: Form, IWizard {
+    public partial class VMConfigWizard: Form, IWizard {
         #region Fields
         private Config _config;
         private Dictionary<string, VMProviderInfo> _providers = new Dictionary<string, VMProviderInfo>();

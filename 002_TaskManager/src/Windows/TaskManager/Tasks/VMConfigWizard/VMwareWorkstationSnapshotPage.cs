@@ -165,7 +165,7 @@ namespace TaskManager.Tasks.VMConfigWizard
       {
       }
 
-      if (args.stop_action == VMwareWorkstationContext.StopAction.AskUser)
+      if (args.stop_action == VMwareWorkstationContext.StopAction.Undefined)
       {
         if (is_running)
         {

@@ -366,7 +366,7 @@ namespace TaskManager.Tasks.VMConfigWizard {
 			string[] labels = new string[CleanupTaskLabels.Length];
 			CleanupTaskLabels.CopyTo(labels, 0);
 
-			if (p.stop_action == MSVirtualServerContext.StopAction.Prompt && Context.vm != null) {
+			if (p.stop_action == MSVirtualServerContext.StopAction.Undefined && Context.vm != null) {
 				int option = OptionForm.Show("The VM must be stopped in order to be used by BriveTor.\r\nIn what state would you like the VM to be left?", "Stopping the VM", new string[] { "Power off the VM (recommended)", "Save the VM state", "Leave the VM running, I will stop it myself" }, MessageBoxIcon.Question);
 				switch (option) {
 					case 0:

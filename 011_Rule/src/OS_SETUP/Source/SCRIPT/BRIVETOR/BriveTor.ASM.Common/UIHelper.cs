@@ -344,6 +344,10 @@ namespace BriveTor.ASM.Common
             /// </summary>
             Settings_Virtual_Machines = 16064,
             /// <summary>
+            /// Help form for configuring a virtual machine (the virtual machine settings' help)
+            /// </summary>
+            VirtualMachine = Settings_Virtual_Machines,
+            /// <summary>
             /// Help form for configuring web import
             /// </summary>
             Settings_Web_Import = 16065,
