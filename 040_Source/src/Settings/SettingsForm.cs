@@ -24,6 +24,7 @@ namespace BriveTor.ASM.Settings
             AddPage(new WebImport());
             AddPage(new DefaultImageConfiguration());
             AddPage(new ApplicationAttributes());
+            AddPage(new VirtualMachines());
 
             lstPages.SelectedItem = _pages.FirstOrDefault(page => page.Context == context) ?? _pages.First();
         }
