@@ -301,9 +301,9 @@ namespace TaskManager.Tasks
         void AnalyseMsi(string working_msi, string file_source_root, out string file_list, out FileStream analysis_output_file)
         {
             string exeLocation = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-            string msiFileExtractor = exeLocation + @"\MsiFileExtractor.exe";
-            string peDumper = exeLocation + @"\PeDumper.exe";
-            string peDotNumper = exeLocation + @"\PeDotNumper.exe";
+            string msiFileExtractor = Path.Combine(exeLocation, "MsiFileExtractor.exe");
+            string peDumper = Path.Combine(exeLocation, "PeDumper.exe");
+            string peDotNumper = Path.Combine(exeLocation, "PeDotNumper.exe");
             
 
             file_list = details.build_output_file_name(".extracted_file_list.xml");
