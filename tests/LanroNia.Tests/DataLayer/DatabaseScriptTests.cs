@@ -73,8 +73,8 @@ namespace LanroNia.Tests.DataLayer
         }
 
         // The callers' placeholders ({APP_IDS}, {MODULE}, {OS_FUNC}, %APP_SID%, ...) as they are filled: a name part where they
-        // stand in a name, nothing for a clause, a number elsewhere (or what fill gives for them); those inside string
-        // literals stay, other braces go.
+        // stand in a name, a number for a list in parentheses, nothing for a clause (joins, more fields, filters), a number
+        // elsewhere (or what fill gives for them); those inside string literals stay, other braces go.
         const string NamePart = "__ph__";
         static string FillPlaceholders(string sql, IDictionary<string, string> fill, ICollection<string> names)
         {
@@ -103,7 +103,9 @@ namespace LanroNia.Tests.DataLayer
                         result.Append(value);
                     else if (char.IsLetterOrDigit(before) || before == '_' || before == '[' || before == '.' || char.IsLetterOrDigit(after) || after == '_' || after == ']' || after == '(' || name.EndsWith("_FUNC") || name.EndsWith("TABLE"))
                         result.Append(NamePart);
-                    else if (name.EndsWith("CLAUSE") || name.EndsWith("FILTER") || name.Contains("SNIPPET"))
+                    else if (before == '(' && after == ')')
+                        result.Append('1'); // a list of values: IN ({FILE_FILTER})
+                    else if (name.EndsWith("CLAUSE") || name.EndsWith("FILTER") || name.EndsWith("JOIN") || name.EndsWith("FIELDS") || name.Contains("SNIPPET"))
                         result.Append(' ');
                     else
                         result.Append('1');

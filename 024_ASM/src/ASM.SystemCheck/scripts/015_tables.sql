@@ -11,3 +11,81 @@ GO
 IF NOT EXISTS (SELECT * FROM [dbo].[db_sync])
     INSERT INTO [dbo].[db_sync] ([sync]) VALUES (NULL)
 GO
+
+-- The web application modules' caches (030 IE, 069 Firefox; 051 WebAppModule): the applications whose files are cached
+-- (IE_CREATE_CACHE_TABLES.sql, WebAppModule.GetAppIds), the analysed system's security zone settings (GetZones), its
+-- ActiveX compatibility flags, alternate class ids and the classes marked safe for scripting or initialising, the
+-- cached pages and scripts with the document modes IE7 and IE8 show them in (IE_CACHE_PAGE.sql), the files a page
+-- names (PageMeta) and each application's site map (IE_SAVE_SITEMAP.sql; 004's reports show its site completion).
+IF OBJECT_ID(N'[dbo].[iemodule_app_map]', N'U') IS NULL
+CREATE TABLE [dbo].[iemodule_app_map]
+(
+    [app_id] INT NOT NULL,
+    CONSTRAINT [PK_iemodule_app_map] PRIMARY KEY ([app_id])
+)
+GO
+
+IF OBJECT_ID(N'[dbo].[iemodule_Zones]', N'U') IS NULL
+CREATE TABLE [dbo].[iemodule_Zones]
+(
+    [zone] NVARCHAR(16) NULL,
+    [setting] NVARCHAR(512) NULL,
+    [data] NVARCHAR(MAX) NULL
+)
+GO
+
+IF OBJECT_ID(N'[dbo].[iemodule_ActiveXCompatData]', N'U') IS NULL
+CREATE TABLE [dbo].[iemodule_ActiveXCompatData]
+(
+    [clsid] NVARCHAR(64) NULL,
+    [data] NVARCHAR(MAX) NULL
+)
+GO
+
+IF OBJECT_ID(N'[dbo].[iemodule_AlternateCLSID]', N'U') IS NULL
+CREATE TABLE [dbo].[iemodule_AlternateCLSID]
+(
+    [clsid] NVARCHAR(64) NULL
+)
+GO
+
+IF OBJECT_ID(N'[dbo].[iemodule_ActiveXSafeCategories]', N'U') IS NULL
+CREATE TABLE [dbo].[iemodule_ActiveXSafeCategories]
+(
+    [clsid] NVARCHAR(64) NULL
+)
+GO
+
+IF OBJECT_ID(N'[dbo].[iemodule_page_cache]', N'U') IS NULL
+CREATE TABLE [dbo].[iemodule_page_cache]
+(
+    [app_id] INT NOT NULL,
+    [file_id] INT NOT NULL,
+    [fileinfo_id] INT NULL,
+    [filename] NVARCHAR(1024) NULL,
+    [path] NVARCHAR(1024) NULL,
+    [filetype_id] INT NULL,
+    [ie7mode] INT NULL,
+    [ie8mode] INT NULL,
+    CONSTRAINT [PK_iemodule_page_cache] PRIMARY KEY ([app_id], [file_id])
+)
+GO
+
+IF OBJECT_ID(N'[dbo].[iemodule_page_refcache]', N'U') IS NULL
+CREATE TABLE [dbo].[iemodule_page_refcache]
+(
+    [file_id] INT NOT NULL,
+    [reference_file_id] INT NOT NULL
+)
+GO
+
+IF OBJECT_ID(N'[dbo].[iemodule_sitemap]', N'U') IS NULL
+CREATE TABLE [dbo].[iemodule_sitemap]
+(
+    [app_id] INT NOT NULL,
+    [uniquepages] INT NULL,
+    [successfulpages] INT NULL,
+    [site_completion] INT NULL,
+    CONSTRAINT [PK_iemodule_sitemap] PRIMARY KEY ([app_id])
+)
+GO

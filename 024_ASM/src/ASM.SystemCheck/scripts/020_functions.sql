@@ -102,3 +102,120 @@ BEGIN
     RETURN @result
 END
 GO
+
+-- The os_id of the snapshot of a Windows version (major.minor; @server 1 a server edition, 0 a client one, NULL either),
+-- the system's own snapshot before the users', the latest first; NULL when there is none.
+IF OBJECT_ID(N'[dbo].[snap_os_by_version]') IS NOT NULL
+    DROP FUNCTION [dbo].[snap_os_by_version]
+GO
+CREATE FUNCTION [dbo].[snap_os_by_version] (@major INT, @minor INT, @server BIT)
+RETURNS INT
+AS
+BEGIN
+    RETURN (SELECT TOP 1 o.[os_id]
+            FROM [dbo].[snap_os] AS o
+            WHERE o.[major_version] = @major AND o.[minor_version] = @minor
+            AND (@server IS NULL OR @server = CASE WHEN o.[product_name] LIKE N'%Server%' THEN 1 ELSE 0 END)
+            ORDER BY ISNULL(o.[is_system], 0) DESC, o.[os_id] DESC)
+END
+GO
+
+-- The os_id of the snapshot of each Windows version that the rules check against (the rule modules' {OS_FUNC}).
+IF OBJECT_ID(N'[dbo].[snap_os_windows_xp]') IS NOT NULL
+    DROP FUNCTION [dbo].[snap_os_windows_xp]
+GO
+CREATE FUNCTION [dbo].[snap_os_windows_xp] ()
+RETURNS INT
+AS
+BEGIN
+    RETURN [dbo].[snap_os_by_version](5, 1, 0) -- Windows XP
+END
+GO
+
+IF OBJECT_ID(N'[dbo].[snap_os_windows_vista]') IS NOT NULL
+    DROP FUNCTION [dbo].[snap_os_windows_vista]
+GO
+CREATE FUNCTION [dbo].[snap_os_windows_vista] ()
+RETURNS INT
+AS
+BEGIN
+    RETURN [dbo].[snap_os_by_version](6, 0, 0) -- Windows Vista
+END
+GO
+
+IF OBJECT_ID(N'[dbo].[snap_os_windows_7]') IS NOT NULL
+    DROP FUNCTION [dbo].[snap_os_windows_7]
+GO
+CREATE FUNCTION [dbo].[snap_os_windows_7] ()
+RETURNS INT
+AS
+BEGIN
+    RETURN [dbo].[snap_os_by_version](6, 1, 0) -- Windows 7
+END
+GO
+
+IF OBJECT_ID(N'[dbo].[snap_os_windows_8]') IS NOT NULL
+    DROP FUNCTION [dbo].[snap_os_windows_8]
+GO
+CREATE FUNCTION [dbo].[snap_os_windows_8] ()
+RETURNS INT
+AS
+BEGIN
+    RETURN [dbo].[snap_os_by_version](6, 2, 0) -- Windows 8
+END
+GO
+
+IF OBJECT_ID(N'[dbo].[snap_os_windows_server_2000]') IS NOT NULL
+    DROP FUNCTION [dbo].[snap_os_windows_server_2000]
+GO
+CREATE FUNCTION [dbo].[snap_os_windows_server_2000] ()
+RETURNS INT
+AS
+BEGIN
+    RETURN [dbo].[snap_os_by_version](5, 0, NULL) -- Windows 2000
+END
+GO
+
+IF OBJECT_ID(N'[dbo].[snap_os_windows_server_2003]') IS NOT NULL
+    DROP FUNCTION [dbo].[snap_os_windows_server_2003]
+GO
+CREATE FUNCTION [dbo].[snap_os_windows_server_2003] ()
+RETURNS INT
+AS
+BEGIN
+    RETURN [dbo].[snap_os_by_version](5, 2, 1) -- Windows Server 2003
+END
+GO
+
+IF OBJECT_ID(N'[dbo].[snap_os_windows_server_2008]') IS NOT NULL
+    DROP FUNCTION [dbo].[snap_os_windows_server_2008]
+GO
+CREATE FUNCTION [dbo].[snap_os_windows_server_2008] ()
+RETURNS INT
+AS
+BEGIN
+    RETURN [dbo].[snap_os_by_version](6, 0, 1) -- Windows Server 2008
+END
+GO
+
+IF OBJECT_ID(N'[dbo].[snap_os_windows_server_2008R2]') IS NOT NULL
+    DROP FUNCTION [dbo].[snap_os_windows_server_2008R2]
+GO
+CREATE FUNCTION [dbo].[snap_os_windows_server_2008R2] ()
+RETURNS INT
+AS
+BEGIN
+    RETURN [dbo].[snap_os_by_version](6, 1, 1) -- Windows Server 2008 R2
+END
+GO
+
+IF OBJECT_ID(N'[dbo].[snap_os_windows_server_2012]') IS NOT NULL
+    DROP FUNCTION [dbo].[snap_os_windows_server_2012]
+GO
+CREATE FUNCTION [dbo].[snap_os_windows_server_2012] ()
+RETURNS INT
+AS
+BEGIN
+    RETURN [dbo].[snap_os_by_version](6, 2, 1) -- Windows Server 2012
+END
+GO
