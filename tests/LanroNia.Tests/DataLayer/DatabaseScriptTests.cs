@@ -121,17 +121,20 @@ namespace LanroNia.Tests.DataLayer
 
         static TSqlFragment Parse(string sql, out IList<ParseError> errors)
         {
-            // a placeholder that the caller fills with a clause, or a condition, where its name doesn't say so: the first that
-            // parses so
+            // a placeholder that the caller fills with a clause, or a condition, where its name doesn't say so: each in turn
+            // takes the first such value that parses, or that moves the first fault further on
             var names = new List<string>();
-            TSqlFragment fragment = new TSql160Parser(true).Parse(new StringReader(FillPlaceholders(sql, new Dictionary<string, string>(), names)), out errors);
+            var fill = new Dictionary<string, string>();
+            TSqlFragment fragment = new TSql160Parser(true).Parse(new StringReader(FillPlaceholders(sql, fill, names)), out errors);
             foreach (string name in names.Distinct())
                 foreach (string value in new[] { " ", " 1 = 1 " })
                 {
                     if (errors.Count == 0) return fragment;
+                    var tried = new Dictionary<string, string>(fill);
+                    tried[name] = value;
                     IList<ParseError> retry;
-                    TSqlFragment other = new TSql160Parser(true).Parse(new StringReader(FillPlaceholders(sql, new Dictionary<string, string> { { name, value } }, new List<string>())), out retry);
-                    if (retry.Count == 0) { fragment = other; errors = retry; }
+                    TSqlFragment other = new TSql160Parser(true).Parse(new StringReader(FillPlaceholders(sql, tried, new List<string>())), out retry);
+                    if (retry.Count == 0 || retry[0].Offset > errors[0].Offset) { fragment = other; errors = retry; fill = tried; }
                 }
             return fragment;
         }

@@ -89,3 +89,18 @@ CREATE TABLE [dbo].[iemodule_sitemap]
     CONSTRAINT [PK_iemodule_sitemap] PRIMARY KEY ([app_id])
 )
 GO
+
+-- The axis mappings the reports upload (020 AxisMappings, a row per obfuscated axis id b and the axis id a it stands
+-- for, by upload id): application (xxx), rule group (yyy) and rule (zzz) axes. AxisMappings creates them where they are
+-- missing; the report functions (fn_report_cells) read them.
+IF OBJECT_ID(N'[dbo].[bulk_temp_xxx]', N'U') IS NULL
+CREATE TABLE [dbo].[bulk_temp_xxx] ([id] NVARCHAR(40), [a] INT NOT NULL, [b] INT NOT NULL, PRIMARY KEY ([id], [b]))
+GO
+
+IF OBJECT_ID(N'[dbo].[bulk_temp_yyy]', N'U') IS NULL
+CREATE TABLE [dbo].[bulk_temp_yyy] ([id] NVARCHAR(40), [a] INT NOT NULL, [b] INT NOT NULL, PRIMARY KEY ([id], [b]))
+GO
+
+IF OBJECT_ID(N'[dbo].[bulk_temp_zzz]', N'U') IS NULL
+CREATE TABLE [dbo].[bulk_temp_zzz] ([id] NVARCHAR(40), [a] INT NOT NULL, [b] INT NOT NULL, PRIMARY KEY ([id], [b]))
+GO
