@@ -1,5 +1,8 @@
 using System.Collections.Specialized;
+using System.IO;
 using System.Xml;
+using System.Xml.Xsl;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common;
 using Xunit;
@@ -7,9 +10,51 @@ using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
 
 namespace LanroNia.Tests.RuleEngine
 {
-    // The report viewer asks for a report with no module chosen yet: the manager answers with its default page.
+    // The report viewer asks for a report with no module chosen yet: the manager answers with its default page. A report's
+    // XML becomes HTML through the stylesheet of its resolution, with the shared snippets put in as 044
+    // RuleModule.RetrieveReportXML puts them.
     public class ReportPagesTests
     {
+        static string Stylesheet(RuleModuleManager.Resolution resolution)
+        {
+            string xsl = Report.GetXSLT(resolution)
+                .Replace("<!--INSERT_RAG_SNIPPET_REPLACEABLE-->", RuleModuleManager.GetJournalRagsXsltSnippet())
+                .Replace("<!--INSERT_REPORT_ICON_SNIPPET-->", RuleModuleManager.GetInsertReportIconSnippet())
+                .Replace("<!--REPORT_TITLE_SNIPPET-->", RuleModuleManager.GetReportTitleSnippet())
+                .Replace("<!--COUNT_RAGS_SNIPPET_REPLACEABLE-->", RuleModuleManager.GetCountRagsXsltSnippet())
+                .Replace("<!--COUNT_QS_RAGS_SNIPPET_REPLACEABLE-->", RuleModuleManager.GetCountQSRagsXsltSnippet())
+                .Replace("{TECH_PREVIEW_BANNER}", "");
+            Assert.Contains("<!--FORM_DATA_INSERT-->", xsl);
+            return xsl.Replace("[%BASE_URL%]", "http://127.0.0.1:8199/");
+        }
+
+        static string Render(string xsl, string xml)
+        {
+            var transform = new XslCompiledTransform();
+            transform.Load(XmlReader.Create(new StringReader(xsl)));
+            var html = new StringWriter();
+            transform.Transform(XmlReader.Create(new StringReader(xml)), null, html);
+            return html.ToString();
+        }
+
+        [Fact]
+        public void EachResolutionsStylesheetTurnsItsReportIntoHtml()
+        {
+            foreach (var resolution in new[] { RuleModuleManager.Resolution.quick_start, RuleModuleManager.Resolution.app_group_summary,
+                RuleModuleManager.Resolution.app_detail, RuleModuleManager.Resolution.action_summary, RuleModuleManager.Resolution.action_detail })
+                Assert.Contains("<html>", Render(Stylesheet(resolution), "<report name='XenApp Hosted'/>"));
+
+            string issues = Render(Stylesheet(RuleModuleManager.Resolution.err_summary),
+                "<report name='XenApp Hosted' rule_module='xenapprulemodule' token='t1' selected-analysed-apps-count='2' analysed-apps-count='5'>" +
+                "<group id='COMPAT' name='Compatibility'><rule id='IS_001' name='Interactive services' rag='10' cst_rule_rag='5' count='1'" +
+                " percent='50.0' action_name='Repackage' sub_action_name=''><app sid='7' name='Acme Viewer' version='2.1'/><hidden count='1'/></rule></group></report>");
+            Assert.Contains("Interactive services", issues);
+            Assert.Contains("Amber", issues);
+            Assert.Contains("FRMKEY_RESOLUTION=app_detail&amp;FRMKEY_APP_SID=7", issues);
+            Assert.Contains("1 licensed to assessment level only", issues);
+            Assert.Contains("no report data", Render(Stylesheet(RuleModuleManager.Resolution.err_summary), "<error reason='x'/>"));
+        }
+
         [Fact]
         public void WithNoModuleTheReportIsTheDefaultPage()
         {
