@@ -1,4 +1,5 @@
--- AppModuleRAG and AppAllModuleRAG: the module RAGs of the applications {APP_IDS} (sticky ids) in the reports {REPORT_ID}.
+-- AppModuleRAG and AppAllModuleRAG: the module RAGs of the applications {APP_IDS} (sticky ids) in the reports {REPORT_ID}:
+-- a row when a customisation changes an application's RAG, then a row an application and report.
 -- #cells holds the reports' cells; #app_rag an application's RAGs in each report (99 where the module did not analyse
 -- it), which the caller's update may mark further.
 SELECT      c.[cell_id], c.[report_id], c.[axis_one_id], c.[axis_two_id], c.[axis_three_id], c.[sticky_application_id]
@@ -28,7 +29,7 @@ SELECT TOP 1 ar.[custom_rag] {ADD_MODULE_ID}
 FROM        #app_rag AS ar
 WHERE       ar.[custom_rag] IS NOT NULL
 
-SELECT      ar.[app_tid], ar.[standard_rag], ar.[custom_rag], ar.[sticky_application_id], ar.[journal_rag], ar.[ext_trust],
+SELECT      ar.[app_tid], ar.[standard_rag], ar.[custom_rag], ar.[sticky_application_id] AS [app_sid], ar.[journal_rag], ar.[ext_trust],
             ar.[ext_rag], ar.[report_id], ar.[max_post_action_rag], ar.[module_id], ar.[product_name], ar.[product_rag] {ADD_PRODUCT_RAGS}
 FROM        #app_rag AS ar {ADD_PRODUCT_RAGS_JOIN}
 {ADD_MODULE_JOIN}

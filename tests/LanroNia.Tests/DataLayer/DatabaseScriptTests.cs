@@ -99,10 +99,10 @@ namespace LanroNia.Tests.DataLayer
                     names.Add(name);
                     char before = i > 0 ? sql[i - 1] : ' ', after = i + m.Length < sql.Length ? sql[i + m.Length] : ' ';
                     string value;
-                    if (fill.TryGetValue(name, out value))
-                        result.Append(value);
-                    else if (char.IsLetterOrDigit(before) || before == '_' || before == '[' || before == '.' || char.IsLetterOrDigit(after) || after == '_' || after == ']' || after == '(' || name.EndsWith("_FUNC") || name.EndsWith("TABLE"))
+                    if (char.IsLetterOrDigit(before) || before == '_' || before == '[' || before == '.' || char.IsLetterOrDigit(after) || after == '_' || after == ']' || after == '(' || name.EndsWith("_FUNC") || name.EndsWith("TABLE"))
                         result.Append(NamePart);
+                    else if (fill.TryGetValue(name, out value))
+                        result.Append(value);
                     else if (before == '(' && after == ')')
                         result.Append('1'); // a list of values: IN ({FILE_FILTER})
                     else if (name.EndsWith("CLAUSE") || name.EndsWith("FILTER") || name.EndsWith("JOIN") || name.EndsWith("FIELDS") || name.Contains("SNIPPET"))
@@ -122,19 +122,25 @@ namespace LanroNia.Tests.DataLayer
         static TSqlFragment Parse(string sql, out IList<ParseError> errors)
         {
             // a placeholder that the caller fills with a clause, or a condition, where its name doesn't say so: each in turn
-            // takes the first such value that parses, or that moves the first fault further on
+            // takes the first such value that parses, or that moves the first fault further on (as counted from the end, which
+            // the fills before the fault don't shift)
             var names = new List<string>();
             var fill = new Dictionary<string, string>();
-            TSqlFragment fragment = new TSql160Parser(true).Parse(new StringReader(FillPlaceholders(sql, fill, names)), out errors);
+            string text = FillPlaceholders(sql, fill, names);
+            TSqlFragment fragment = new TSql160Parser(true).Parse(new StringReader(text), out errors);
             foreach (string name in names.Distinct())
                 foreach (string value in new[] { " ", " 1 = 1 " })
                 {
                     if (errors.Count == 0) return fragment;
                     var tried = new Dictionary<string, string>(fill);
                     tried[name] = value;
+                    string other_text = FillPlaceholders(sql, tried, new List<string>());
                     IList<ParseError> retry;
-                    TSqlFragment other = new TSql160Parser(true).Parse(new StringReader(FillPlaceholders(sql, tried, new List<string>())), out retry);
-                    if (retry.Count == 0 || retry[0].Offset > errors[0].Offset) { fragment = other; errors = retry; fill = tried; }
+                    TSqlFragment other = new TSql160Parser(true).Parse(new StringReader(other_text), out retry);
+                    if (retry.Count == 0 || other_text.Length - retry[0].Offset < text.Length - errors[0].Offset)
+                    {
+                        fragment = other; errors = retry; fill = tried; text = other_text;
+                    }
                 }
             return fragment;
         }

@@ -52,3 +52,575 @@ BEGIN
         SET @result = 1
 END
 GO
+
+-- The reporting repository (044 ReportingRepositoryAdmin; tables by module laid down by CreateReportingRepository.sql): an
+-- application's assessment in module @module_identifier for an image (@pre_image_id, @image_id), as rows of
+-- repository_assessment_application_<module>: its RAGs (99 where it is locked, @licensed_app_sids not naming it; 150 where
+-- the module did not analyse it) and, in each rule group column, the worst RAG of its rules in the group. The applications
+-- are the one given or those of a selection; @user_id marks rows kept by user (the Interoperability module), NULL for all.
+-- With no licence list the applications keep the lock state their rows had (locked where they had none).
+IF OBJECT_ID(N'[dbo].[repository_save_assessment_application]', N'P') IS NOT NULL
+    DROP PROCEDURE [dbo].[repository_save_assessment_application]
+GO
+CREATE PROCEDURE [dbo].[repository_save_assessment_application]
+    @module_identifier NVARCHAR(128),
+    @pre_image_id INT,
+    @image_id INT,
+    @user_id INT,
+    @selection_id INT,
+    @selection_user_id INT,
+    @licensed_app_sids NVARCHAR(MAX),
+    @sticky_application_id INT = NULL
+AS
+BEGIN
+    SET NOCOUNT ON
+    DECLARE @table NVARCHAR(300) = N'[dbo].' + QUOTENAME(N'repository_assessment_application_' + @module_identifier)
+    IF OBJECT_ID(@table, N'U') IS NULL RETURN
+    DECLARE @report_id INT = (SELECT [report_id] FROM [dbo].[rep_report] WHERE [identifier] = @module_identifier)
+    DECLARE @sql NVARCHAR(MAX), @group NVARCHAR(128)
+
+    CREATE TABLE #apps ([sticky_application_id] INT NOT NULL PRIMARY KEY)
+    INSERT INTO #apps ([sticky_application_id])
+    SELECT DISTINCT sel.[application_id] FROM [dbo].[prod_product_user_selected_application] AS sel
+    WHERE @sticky_application_id IS NULL AND sel.[selection_id] = @selection_id AND sel.[user_id] = @selection_user_id
+    UNION
+    SELECT @sticky_application_id WHERE @sticky_application_id IS NOT NULL
+
+    SELECT      rc.[sticky_application_id], rc.[group_identifier], rc.[std_rule_rag], rc.[cst_rule_rag]
+    INTO        #cells
+    FROM        [dbo].[fn_report_rule_cells](@report_id, @pre_image_id, @image_id) AS rc
+    WHERE       rc.[sticky_application_id] IN (SELECT [sticky_application_id] FROM #apps)
+
+    SELECT      s.[sticky_application_id], a.[application_id], a.[product_name], a.[manufacturer], a.[version], a.[version_number],
+                sc.[source_category], a.[original_src_file], st.[sticky_application_state], ar.[standard_rag], ar.[custom_rag],
+                ar.[journal_rag], ar.[ext_rag], ar.[ext_trust], ar.[max_post_action_rag], tc.[complexity_rag],
+                CAST(CASE WHEN @licensed_app_sids IS NULL THEN 1
+                          WHEN s.[sticky_application_id] IN (SELECT [id] FROM [dbo].[fn_id_list_to_table](@licensed_app_sids)) THEN 0
+                          ELSE 1 END AS BIT) AS [locked]
+    INTO        #rows
+    FROM        #apps AS ap
+    INNER JOIN  [dbo].[asm_sticky_application] AS s ON s.[sticky_application_id] = ap.[sticky_application_id]
+    INNER JOIN  [dbo].[asm_application] AS a ON a.[application_id] = s.[application_id]
+    LEFT JOIN   [dbo].[asm_source_category] AS sc ON sc.[source_category_id] = a.[source_category_id]
+    LEFT JOIN   [dbo].[asm_sticky_application_state] AS st ON st.[sticky_application_state_id] = s.[sticky_application_state_id]
+    LEFT JOIN   [dbo].[asm_application_threshold_complexity] AS tc ON tc.[application_id] = a.[application_id]
+    OUTER APPLY (SELECT * FROM [dbo].[fn_report_app_rags](@report_id, @pre_image_id, @image_id) AS x
+                 WHERE x.[sticky_application_id] = s.[sticky_application_id]) AS ar
+
+    SET @sql = N'IF @licensed_app_sids IS NULL
+            UPDATE r SET [locked] = t.[locked_static] FROM #rows AS r INNER JOIN ' + @table + N' AS t
+            ON t.[sticky_application_id_static] = r.[sticky_application_id]
+        DELETE t FROM ' + @table + N' AS t
+        WHERE t.[sticky_application_id_static] IN (SELECT [sticky_application_id] FROM #apps)
+        AND ISNULL(t.[pre_image_id_static], -1) = ISNULL(@pre_image_id, -1) AND ISNULL(t.[image_id_static], -1) = ISNULL(@image_id, -1)
+        AND (@user_id IS NULL OR t.[user_id_static] = @user_id)
+        INSERT INTO ' + @table + N' ([sticky_application_id_static], [application_id_static], [user_id_static], [pre_image_id_static],
+            [image_id_static], [product_name_static], [manufacturer_static], [version_static], [version_number_static], [source_static],
+            [source_path_static], [status_static], [standard_risk_static], [customised_risk_static], [journal_risk_static],
+            [external_risk_static], [external_trust_static], [overall_risk_static], [after_action_static], [complexity_static], [locked_static])
+        SELECT r.[sticky_application_id], r.[application_id], @user_id, @pre_image_id, @image_id, r.[product_name], r.[manufacturer],
+            r.[version], r.[version_number], r.[source_category], r.[original_src_file], r.[sticky_application_state],
+            CASE WHEN r.[locked] = 1 THEN 99 ELSE ISNULL(r.[standard_rag], 150) END,
+            CASE WHEN r.[locked] = 1 THEN 99 ELSE ISNULL(r.[custom_rag], ISNULL(r.[standard_rag], 150)) END,
+            CASE WHEN r.[locked] = 1 THEN NULL ELSE r.[journal_rag] END,
+            CASE WHEN r.[locked] = 1 THEN NULL ELSE r.[ext_rag] END,
+            CASE WHEN r.[locked] = 1 THEN NULL ELSE r.[ext_trust] END,
+            CASE WHEN r.[locked] = 1 THEN 99 ELSE ISNULL(r.[custom_rag], ISNULL(r.[standard_rag], 150)) END,
+            CASE WHEN r.[locked] = 1 THEN 99 ELSE ISNULL(r.[max_post_action_rag], ISNULL(r.[custom_rag], ISNULL(r.[standard_rag], 150))) END,
+            r.[complexity_rag], r.[locked]
+        FROM #rows AS r'
+    EXEC sp_executesql @sql, N'@pre_image_id INT, @image_id INT, @user_id INT, @licensed_app_sids NVARCHAR(MAX)',
+        @pre_image_id = @pre_image_id, @image_id = @image_id, @user_id = @user_id, @licensed_app_sids = @licensed_app_sids
+
+    DECLARE groups_cursor CURSOR LOCAL FAST_FORWARD FOR
+        SELECT g.[identifier] FROM [dbo].[asm_rule_group] AS g
+        INNER JOIN [dbo].[asm_rule_module] AS m ON m.[rule_module_id] = g.[rule_module_id]
+        WHERE m.[identifier] = @module_identifier AND COL_LENGTH(@table, g.[identifier]) IS NOT NULL
+    OPEN groups_cursor
+    FETCH NEXT FROM groups_cursor INTO @group
+    WHILE @@FETCH_STATUS = 0
+    BEGIN
+        SET @sql = N'UPDATE t SET ' + QUOTENAME(@group) + N' = (SELECT MAX(ISNULL(c.[cst_rule_rag], c.[std_rule_rag])) FROM #cells AS c
+                WHERE c.[sticky_application_id] = t.[sticky_application_id_static] AND c.[group_identifier] = @group)
+            FROM ' + @table + N' AS t
+            WHERE t.[sticky_application_id_static] IN (SELECT [sticky_application_id] FROM #apps) AND t.[locked_static] = 0
+            AND ISNULL(t.[pre_image_id_static], -1) = ISNULL(@pre_image_id, -1) AND ISNULL(t.[image_id_static], -1) = ISNULL(@image_id, -1)'
+        EXEC sp_executesql @sql, N'@group NVARCHAR(128), @pre_image_id INT, @image_id INT', @group = @group, @pre_image_id = @pre_image_id, @image_id = @image_id
+        FETCH NEXT FROM groups_cursor INTO @group
+    END
+    CLOSE groups_cursor
+    DEALLOCATE groups_cursor
+END
+GO
+
+-- The reporting repository: an application's actions in module @module_identifier for an image, as rows of
+-- repository_assessment_action_<module>: its RAG before and after the actions chosen for its rules, the most complex of
+-- those actions and, in each action column, the number of its rules the action answers. Applications, licences and users
+-- as repository_save_assessment_application takes them.
+IF OBJECT_ID(N'[dbo].[repository_save_assessment_action]', N'P') IS NOT NULL
+    DROP PROCEDURE [dbo].[repository_save_assessment_action]
+GO
+CREATE PROCEDURE [dbo].[repository_save_assessment_action]
+    @module_identifier NVARCHAR(128),
+    @pre_image_id INT,
+    @image_id INT,
+    @user_id INT,
+    @selection_id INT,
+    @selection_user_id INT,
+    @licensed_app_sids NVARCHAR(MAX),
+    @sticky_application_id INT = NULL
+AS
+BEGIN
+    SET NOCOUNT ON
+    DECLARE @table NVARCHAR(300) = N'[dbo].' + QUOTENAME(N'repository_assessment_action_' + @module_identifier)
+    IF OBJECT_ID(@table, N'U') IS NULL RETURN
+    DECLARE @report_id INT = (SELECT [report_id] FROM [dbo].[rep_report] WHERE [identifier] = @module_identifier)
+    DECLARE @sql NVARCHAR(MAX), @action NVARCHAR(64)
+
+    CREATE TABLE #apps ([sticky_application_id] INT NOT NULL PRIMARY KEY)
+    INSERT INTO #apps ([sticky_application_id])
+    SELECT DISTINCT sel.[application_id] FROM [dbo].[prod_product_user_selected_application] AS sel
+    WHERE @sticky_application_id IS NULL AND sel.[selection_id] = @selection_id AND sel.[user_id] = @selection_user_id
+    UNION
+    SELECT @sticky_application_id WHERE @sticky_application_id IS NOT NULL
+
+    SELECT      rc.[sticky_application_id], ac.[identifier] AS [action_identifier], ac.[action_complexity_id]
+    INTO        #actions
+    FROM        [dbo].[fn_report_rule_cells](@report_id, @pre_image_id, @image_id) AS rc
+    INNER JOIN  [dbo].[act_choice] AS ch ON ch.[rule_id] = rc.[rule_id]
+    INNER JOIN  [dbo].[act_sub_action] AS sa ON sa.[sub_action_id] = ch.[sub_action_id]
+    INNER JOIN  [dbo].[act_action] AS ac ON ac.[action_id] = sa.[action_id]
+    WHERE       rc.[sticky_application_id] IN (SELECT [sticky_application_id] FROM #apps)
+
+    SELECT      s.[sticky_application_id], a.[application_id], a.[product_name], a.[manufacturer], a.[version], a.[version_number],
+                sc.[source_category], st.[sticky_application_state], ar.[standard_rag], ar.[custom_rag], ar.[max_post_action_rag],
+                tc.[complexity_rag],
+                (SELECT TOP 1 cx.[name] FROM #actions AS x INNER JOIN [dbo].[act_action_complexity] AS cx ON cx.[action_complexity_id] = x.[action_complexity_id]
+                 WHERE x.[sticky_application_id] = s.[sticky_application_id] ORDER BY cx.[action_complexity_id] DESC) AS [action_complexity],
+                CAST(CASE WHEN @licensed_app_sids IS NULL THEN 1
+                          WHEN s.[sticky_application_id] IN (SELECT [id] FROM [dbo].[fn_id_list_to_table](@licensed_app_sids)) THEN 0
+                          ELSE 1 END AS BIT) AS [locked]
+    INTO        #rows
+    FROM        #apps AS ap
+    INNER JOIN  [dbo].[asm_sticky_application] AS s ON s.[sticky_application_id] = ap.[sticky_application_id]
+    INNER JOIN  [dbo].[asm_application] AS a ON a.[application_id] = s.[application_id]
+    LEFT JOIN   [dbo].[asm_source_category] AS sc ON sc.[source_category_id] = a.[source_category_id]
+    LEFT JOIN   [dbo].[asm_sticky_application_state] AS st ON st.[sticky_application_state_id] = s.[sticky_application_state_id]
+    LEFT JOIN   [dbo].[asm_application_threshold_complexity] AS tc ON tc.[application_id] = a.[application_id]
+    OUTER APPLY (SELECT * FROM [dbo].[fn_report_app_rags](@report_id, @pre_image_id, @image_id) AS x
+                 WHERE x.[sticky_application_id] = s.[sticky_application_id]) AS ar
+
+    SET @sql = N'IF @licensed_app_sids IS NULL
+            UPDATE r SET [locked] = t.[locked_static] FROM #rows AS r INNER JOIN ' + @table + N' AS t
+            ON t.[sticky_application_id_static] = r.[sticky_application_id]
+        DELETE t FROM ' + @table + N' AS t
+        WHERE t.[sticky_application_id_static] IN (SELECT [sticky_application_id] FROM #apps)
+        AND ISNULL(t.[pre_image_id_static], -1) = ISNULL(@pre_image_id, -1) AND ISNULL(t.[image_id_static], -1) = ISNULL(@image_id, -1)
+        AND (@user_id IS NULL OR t.[user_id_static] = @user_id)
+        INSERT INTO ' + @table + N' ([sticky_application_id_static], [application_id_static], [user_id_static], [pre_image_id_static],
+            [image_id_static], [product_name_static], [manufacturer_static], [version_static], [version_number_static], [source_static],
+            [status_static], [complexity_static], [before_action_static], [after_action_static], [action_complexity_static], [locked_static])
+        SELECT r.[sticky_application_id], r.[application_id], @user_id, @pre_image_id, @image_id, r.[product_name], r.[manufacturer],
+            r.[version], r.[version_number], r.[source_category], r.[sticky_application_state],
+            CASE WHEN r.[locked] = 1 THEN 99 ELSE r.[complexity_rag] END,
+            CASE WHEN r.[locked] = 1 THEN 99 ELSE ISNULL(r.[custom_rag], ISNULL(r.[standard_rag], 150)) END,
+            CASE WHEN r.[locked] = 1 THEN 99 ELSE ISNULL(r.[max_post_action_rag], ISNULL(r.[custom_rag], ISNULL(r.[standard_rag], 150))) END,
+            CASE WHEN r.[locked] = 1 THEN N''Unlicensed'' ELSE r.[action_complexity] END, r.[locked]
+        FROM #rows AS r'
+    EXEC sp_executesql @sql, N'@pre_image_id INT, @image_id INT, @user_id INT, @licensed_app_sids NVARCHAR(MAX)',
+        @pre_image_id = @pre_image_id, @image_id = @image_id, @user_id = @user_id, @licensed_app_sids = @licensed_app_sids
+
+    DECLARE actions_cursor CURSOR LOCAL FAST_FORWARD FOR
+        SELECT DISTINCT ac.[identifier] FROM [dbo].[act_action] AS ac WHERE COL_LENGTH(@table, ac.[identifier]) IS NOT NULL
+    OPEN actions_cursor
+    FETCH NEXT FROM actions_cursor INTO @action
+    WHILE @@FETCH_STATUS = 0
+    BEGIN
+        SET @sql = N'UPDATE t SET ' + QUOTENAME(@action) + N' = (SELECT COUNT(*) FROM #actions AS x
+                WHERE x.[sticky_application_id] = t.[sticky_application_id_static] AND x.[action_identifier] = @action)
+            FROM ' + @table + N' AS t
+            WHERE t.[sticky_application_id_static] IN (SELECT [sticky_application_id] FROM #apps) AND t.[locked_static] = 0
+            AND ISNULL(t.[pre_image_id_static], -1) = ISNULL(@pre_image_id, -1) AND ISNULL(t.[image_id_static], -1) = ISNULL(@image_id, -1)'
+        EXEC sp_executesql @sql, N'@action NVARCHAR(64), @pre_image_id INT, @image_id INT', @action = @action, @pre_image_id = @pre_image_id, @image_id = @image_id
+        FETCH NEXT FROM actions_cursor INTO @action
+    END
+    CLOSE actions_cursor
+    DEALLOCATE actions_cursor
+END
+GO
+
+-- ReportingRepositoryAdmin.SaveApplicationToRepository: a newly analysed application (@application_id, transient) goes
+-- into module @module_identifier's assessment and action tables for an image, keeping the lock state it had there.
+IF OBJECT_ID(N'[dbo].[add_application_to_repository]', N'P') IS NOT NULL
+    DROP PROCEDURE [dbo].[add_application_to_repository]
+GO
+CREATE PROCEDURE [dbo].[add_application_to_repository]
+    @application_id INT,
+    @pre_image_id INT,
+    @image_id INT,
+    @module_identifier NVARCHAR(128)
+AS
+BEGIN
+    SET NOCOUNT ON
+    DECLARE @sticky_application_id INT = (SELECT [sticky_application_id] FROM [dbo].[asm_sticky_application] WHERE [application_id] = @application_id)
+    IF @sticky_application_id IS NULL RETURN
+    EXEC [dbo].[repository_save_assessment_application] @module_identifier, @pre_image_id, @image_id, NULL, NULL, NULL, NULL, @sticky_application_id
+    EXEC [dbo].[repository_save_assessment_action] @module_identifier, @pre_image_id, @image_id, NULL, NULL, NULL, NULL, @sticky_application_id
+END
+GO
+
+-- The overview (044 ReportingRepositoryAdmin.FillOverviewReportData, 022 prod_forwardpath_logic): the user's rows of
+-- repository_overview (of a selection, where given) with each module's column under the module's name ("<name>
+-- remediation": the application is locked for it), then the application groups' rows, then the modules, then the
+-- applications' attributes shown in the overview.
+IF OBJECT_ID(N'[dbo].[get_overview_summary]', N'P') IS NOT NULL
+    DROP PROCEDURE [dbo].[get_overview_summary]
+GO
+CREATE PROCEDURE [dbo].[get_overview_summary]
+    @user_id INT,
+    @custom_report_id INT,
+    @selection_id INT = NULL
+AS
+BEGIN
+    SET NOCOUNT ON
+    DECLARE @modules NVARCHAR(MAX) = N'', @group_modules NVARCHAR(MAX) = N'', @sql NVARCHAR(MAX)
+    SELECT      @modules = @modules + N', o.' + QUOTENAME(m.[identifier]) + N' AS ' + QUOTENAME(ISNULL(m.[name], m.[identifier]))
+                + CASE WHEN COL_LENGTH(N'[dbo].[repository_overview]', m.[identifier] + N'_remediation') IS NULL THEN N''
+                       ELSE N', o.' + QUOTENAME(m.[identifier] + N'_remediation') + N' AS ' + QUOTENAME(ISNULL(m.[name], m.[identifier]) + N' remediation') END
+    FROM        [dbo].[asm_rule_module] AS m
+    WHERE       COL_LENGTH(N'[dbo].[repository_overview]', m.[identifier]) IS NOT NULL
+    ORDER BY    m.[product], m.[name]
+    SELECT      @group_modules = @group_modules + N', g.' + QUOTENAME(m.[identifier]) + N' AS ' + QUOTENAME(ISNULL(m.[name], m.[identifier]))
+    FROM        [dbo].[asm_rule_module] AS m
+    WHERE       COL_LENGTH(N'[dbo].[repository_overview_group]', m.[identifier]) IS NOT NULL
+    ORDER BY    m.[product], m.[name]
+
+    SET @sql = N'SELECT o.[sticky_application_id_static], o.[application_id_static], o.[product_name_static] AS [Application],
+            o.[manufacturer_static] AS [Manufacturer], o.[version_static] AS [Version], o.[source_static] AS [Source],
+            o.[source_path_static] AS [Source Path], o.[status_static] AS [State]' + @modules + N',
+            o.[complexity_static] AS [Complexity RAG], o.[overall_rag_static] AS [Overall RAG]
+        FROM [dbo].[repository_overview] AS o
+        WHERE o.[user_id_static] = @user_id AND o.[pre_image_id_static] IS NULL AND o.[image_id_static] IS NULL
+        AND (@selection_id IS NULL OR o.[sticky_application_id_static] IN (SELECT sel.[application_id]
+             FROM [dbo].[prod_product_user_selected_application] AS sel WHERE sel.[user_id] = @user_id AND sel.[selection_id] = @selection_id))
+        ORDER BY o.[product_name_static], o.[version_static]
+        SELECT g.[application_group_id_static], g.[application_group_name_static] AS [Application Group],
+            g.[application_group_type_static] AS [Group Type], g.[application_count_static] AS [Applications]' + @group_modules + N',
+            g.[overall_rag_static] AS [Overall RAG]
+        FROM [dbo].[repository_overview_group] AS g
+        WHERE g.[user_id_static] = @user_id AND g.[pre_image_id_static] IS NULL AND g.[image_id_static] IS NULL
+        ORDER BY g.[application_group_name_static]'
+    EXEC sp_executesql @sql, N'@user_id INT, @selection_id INT', @user_id = @user_id, @selection_id = @selection_id
+
+    SELECT      m.[identifier], m.[name], m.[product]
+    FROM        [dbo].[asm_rule_module] AS m
+    WHERE       COL_LENGTH(N'[dbo].[repository_overview]', m.[identifier]) IS NOT NULL
+    ORDER BY    m.[product], m.[name]
+
+    SELECT      aa.*
+    FROM        [dbo].[vw_application_attributes] AS aa
+    WHERE       aa.[show_in_overview] = 1
+    AND         aa.[sticky_application_id] IN (SELECT o.[sticky_application_id_static] FROM [dbo].[repository_overview] AS o
+                                               WHERE o.[user_id_static] = @user_id)
+END
+GO
+
+-- The module's applications as the application summary's export reads them (004 Report.GetAppGroupSummary): application
+-- (transient) and sticky id, name, manufacturer, version, source file and its name, source, package type, whether the
+-- actions mend it, state, standard RAG, a column a rule group, then the RAG after the actions, the journal's and the
+-- external data's (with its trust) and the customised RAG; the applications of the user's selection, for an image.
+IF OBJECT_ID(N'[dbo].[get_assessment_application_for_export]', N'P') IS NOT NULL
+    DROP PROCEDURE [dbo].[get_assessment_application_for_export]
+GO
+CREATE PROCEDURE [dbo].[get_assessment_application_for_export]
+    @identifier NVARCHAR(128),
+    @customization_id INT,
+    @user_id INT,
+    @pre_image_id INT,
+    @post_image_id INT,
+    @selection_id INT = NULL
+AS
+BEGIN
+    SET NOCOUNT ON
+    DECLARE @table NVARCHAR(300) = N'[dbo].' + QUOTENAME(N'repository_assessment_application_' + @identifier)
+    IF OBJECT_ID(@table, N'U') IS NULL RETURN
+    DECLARE @groups NVARCHAR(MAX) = N'', @sql NVARCHAR(MAX)
+    SELECT      @groups = @groups + N', t.' + QUOTENAME(c.[name])
+    FROM        [sys].[columns] AS c
+    WHERE       c.[object_id] = OBJECT_ID(@table) AND c.[name] NOT LIKE N'%[_]static'
+    ORDER BY    c.[column_id]
+
+    SET @sql = N'SELECT t.[application_id_static] AS [application_id], t.[sticky_application_id_static] AS [app_sid],
+            ISNULL(t.[product_name_static], N'''') AS [name], ISNULL(t.[manufacturer_static], N'''') AS [manufacturer],
+            ISNULL(t.[version_static], N'''') AS [version], ISNULL(t.[source_path_static], N'''') AS [original_src_file],
+            RIGHT(ISNULL(t.[source_path_static], N''''), CHARINDEX(N''\'', REVERSE(N''\'' + ISNULL(t.[source_path_static], N''''))) - 1) AS [file_name],
+            ISNULL(t.[source_static], N'''') AS [source], ISNULL(t.[source_static], N'''') AS [package_type],
+            CASE WHEN t.[after_action_static] < t.[customised_risk_static] THEN 1 ELSE 0 END AS [fixable],
+            ISNULL(t.[status_static], N'''') AS [app_state], t.[standard_risk_static] AS [module_rag]' + @groups + N',
+            t.[after_action_static] AS [after_action_rag], t.[journal_risk_static] AS [user_journal_rag],
+            t.[external_trust_static] AS [ext_trust], t.[external_risk_static] AS [ext_rag], t.[customised_risk_static] AS [cst_mod_rag]
+        FROM ' + @table + N' AS t
+        WHERE ISNULL(t.[pre_image_id_static], -1) = ISNULL(@pre_image_id, -1) AND ISNULL(t.[image_id_static], -1) = ISNULL(@post_image_id, -1)
+        AND (t.[user_id_static] IS NULL OR t.[user_id_static] = @user_id)
+        AND (@selection_id IS NULL OR t.[sticky_application_id_static] IN (SELECT sel.[application_id]
+             FROM [dbo].[prod_product_user_selected_application] AS sel WHERE sel.[user_id] = @user_id AND sel.[selection_id] = @selection_id))
+        ORDER BY t.[customised_risk_static] DESC, t.[product_name_static]'
+    EXEC sp_executesql @sql, N'@user_id INT, @pre_image_id INT, @post_image_id INT, @selection_id INT',
+        @user_id = @user_id, @pre_image_id = @pre_image_id, @post_image_id = @post_image_id, @selection_id = @selection_id
+END
+GO
+
+-- A page of the module's application assessment (ReportingRepositoryAdmin.FillAssessmentReportData): the rows of
+-- get_assessment_application_for_export for the user's selection, filtered (an expression over product_name and
+-- manufacturer) and sorted as asked, page @page_number of @page_size rows; then how many rows there are.
+IF OBJECT_ID(N'[dbo].[get_assessment_application]', N'P') IS NOT NULL
+    DROP PROCEDURE [dbo].[get_assessment_application]
+GO
+CREATE PROCEDURE [dbo].[get_assessment_application]
+    @identifier NVARCHAR(128),
+    @customReportID INT,
+    @userID INT,
+    @preImageID INT,
+    @imageID INT,
+    @sort NVARCHAR(1000),
+    @filter NVARCHAR(1000),
+    @page_number INT,
+    @page_size INT,
+    @selectionId INT
+AS
+BEGIN
+    SET NOCOUNT ON
+    DECLARE @table NVARCHAR(300) = N'[dbo].' + QUOTENAME(N'repository_assessment_application_' + @identifier)
+    IF OBJECT_ID(@table, N'U') IS NULL RETURN
+    DECLARE @sql NVARCHAR(MAX) = N'SELECT t.*, t.[product_name_static] AS [product_name], t.[manufacturer_static] AS [manufacturer],
+            t.[version_static] AS [version], t.[application_id_static] AS [application_id], t.[sticky_application_id_static] AS [sticky_app_id],
+            t.[status_static] AS [app_state], t.[standard_risk_static] AS [module_rag], t.[customised_risk_static] AS [cst_mod_rag]
+        INTO #page_rows FROM ' + @table + N' AS t
+        WHERE ISNULL(t.[pre_image_id_static], -1) = ISNULL(@pre_image_id, -1) AND ISNULL(t.[image_id_static], -1) = ISNULL(@image_id, -1)
+        AND (t.[user_id_static] IS NULL OR t.[user_id_static] = @user_id)
+        AND t.[sticky_application_id_static] IN (SELECT sel.[application_id] FROM [dbo].[prod_product_user_selected_application] AS sel
+             WHERE sel.[user_id] = @user_id AND sel.[selection_id] = @selection_id)
+        SELECT * FROM (SELECT p.*, ROW_NUMBER() OVER (ORDER BY ' + ISNULL(NULLIF(@sort, N''), N'[cst_mod_rag] DESC, [product_name]') + N') AS [row_number]
+                       FROM #page_rows AS p WHERE ' + ISNULL(NULLIF(@filter, N''), N'1 = 1') + N') AS x
+        WHERE x.[row_number] > (@page_number - 1) * @page_size AND x.[row_number] <= @page_number * @page_size
+        ORDER BY x.[row_number]
+        SELECT COUNT(*) AS [total] FROM #page_rows AS p WHERE ' + ISNULL(NULLIF(@filter, N''), N'1 = 1')
+    EXEC sp_executesql @sql, N'@user_id INT, @pre_image_id INT, @image_id INT, @selection_id INT, @page_number INT, @page_size INT',
+        @user_id = @userID, @pre_image_id = @preImageID, @image_id = @imageID, @selection_id = @selectionId,
+        @page_number = @page_number, @page_size = @page_size
+END
+GO
+
+-- The module's applications by action as the assessment by action reads them (004 AssessmentByAction.GetReport):
+-- transient id, identifier, sticky id, name, manufacturer, version, source, complexity RAG, state, RAG after the actions,
+-- most complex action, a column an action (under its name: the rules of the application it answers), TOTAL, then the RAG
+-- before the actions; for an image.
+IF OBJECT_ID(N'[dbo].[get_assessment_action_for_export]', N'P') IS NOT NULL
+    DROP PROCEDURE [dbo].[get_assessment_action_for_export]
+GO
+CREATE PROCEDURE [dbo].[get_assessment_action_for_export]
+    @identifier NVARCHAR(128),
+    @customization_id INT,
+    @user_id INT,
+    @pre_image_id INT,
+    @post_image_id INT
+AS
+BEGIN
+    SET NOCOUNT ON
+    DECLARE @table NVARCHAR(300) = N'[dbo].' + QUOTENAME(N'repository_assessment_action_' + @identifier)
+    IF OBJECT_ID(@table, N'U') IS NULL RETURN
+    DECLARE @actions NVARCHAR(MAX) = N'', @total NVARCHAR(MAX) = N'0', @sql NVARCHAR(MAX)
+    SELECT      @actions = @actions + N', ISNULL(t.' + QUOTENAME(c.[name]) + N', 0) AS '
+                + QUOTENAME(ISNULL((SELECT TOP 1 ac.[name] FROM [dbo].[act_action] AS ac WHERE ac.[identifier] = c.[name]), c.[name])),
+                @total = @total + N' + ISNULL(t.' + QUOTENAME(c.[name]) + N', 0)'
+    FROM        [sys].[columns] AS c
+    WHERE       c.[object_id] = OBJECT_ID(@table) AND c.[name] NOT LIKE N'%[_]static'
+    ORDER BY    c.[column_id]
+
+    SET @sql = N'SELECT t.[application_id_static] AS [app_tid], a.[identifier], t.[sticky_application_id_static] AS [app_sid],
+            ISNULL(t.[product_name_static], N'''') AS [prod], ISNULL(t.[manufacturer_static], N'''') AS [manu],
+            ISNULL(t.[version_static], N'''') AS [ver], ISNULL(t.[source_static], N'''') AS [src], t.[complexity_static] AS [app_comp_rag],
+            t.[status_static] AS [sticky_app_state], t.[after_action_static] AS [max_post_action_rag],
+            t.[action_complexity_static] AS [max_act_comp_rag]' + @actions + N', ' + @total + N' AS [TOTAL],
+            t.[before_action_static] AS [Before Action]
+        FROM ' + @table + N' AS t
+        LEFT JOIN [dbo].[asm_application] AS a ON a.[application_id] = t.[application_id_static]
+        WHERE ISNULL(t.[pre_image_id_static], -1) = ISNULL(@pre_image_id, -1) AND ISNULL(t.[image_id_static], -1) = ISNULL(@post_image_id, -1)
+        AND (t.[user_id_static] IS NULL OR t.[user_id_static] = @user_id)
+        ORDER BY t.[after_action_static] DESC, t.[product_name_static]'
+    EXEC sp_executesql @sql, N'@user_id INT, @pre_image_id INT, @post_image_id INT',
+        @user_id = @user_id, @pre_image_id = @pre_image_id, @post_image_id = @post_image_id
+END
+GO
+
+-- A page of the module's assessment by action (ReportingRepositoryAdmin.FillActionReportData): the rows of
+-- repository_assessment_action_<module> for the user's selection, filtered and sorted as asked, page @page_number of
+-- @page_size rows; then how many rows there are.
+IF OBJECT_ID(N'[dbo].[get_assessment_action]', N'P') IS NOT NULL
+    DROP PROCEDURE [dbo].[get_assessment_action]
+GO
+CREATE PROCEDURE [dbo].[get_assessment_action]
+    @identifier NVARCHAR(128),
+    @customReportID INT,
+    @userID INT,
+    @preImageID INT,
+    @imageID INT,
+    @sort NVARCHAR(1000),
+    @filter NVARCHAR(1000),
+    @page_number INT,
+    @page_size INT,
+    @selectionId INT
+AS
+BEGIN
+    SET NOCOUNT ON
+    DECLARE @table NVARCHAR(300) = N'[dbo].' + QUOTENAME(N'repository_assessment_action_' + @identifier)
+    IF OBJECT_ID(@table, N'U') IS NULL RETURN
+    DECLARE @sql NVARCHAR(MAX) = N'SELECT t.*, t.[product_name_static] AS [product_name], t.[manufacturer_static] AS [manufacturer],
+            t.[version_static] AS [version], t.[application_id_static] AS [application_id], t.[sticky_application_id_static] AS [sticky_app_id],
+            t.[status_static] AS [app_state], t.[before_action_static] AS [module_rag], t.[after_action_static] AS [max_post_action_rag]
+        INTO #page_rows FROM ' + @table + N' AS t
+        WHERE ISNULL(t.[pre_image_id_static], -1) = ISNULL(@pre_image_id, -1) AND ISNULL(t.[image_id_static], -1) = ISNULL(@image_id, -1)
+        AND (t.[user_id_static] IS NULL OR t.[user_id_static] = @user_id)
+        AND t.[sticky_application_id_static] IN (SELECT sel.[application_id] FROM [dbo].[prod_product_user_selected_application] AS sel
+             WHERE sel.[user_id] = @user_id AND sel.[selection_id] = @selection_id)
+        SELECT * FROM (SELECT p.*, ROW_NUMBER() OVER (ORDER BY ' + ISNULL(NULLIF(@sort, N''), N'[max_post_action_rag] DESC, [product_name]') + N') AS [row_number]
+                       FROM #page_rows AS p WHERE ' + ISNULL(NULLIF(@filter, N''), N'1 = 1') + N') AS x
+        WHERE x.[row_number] > (@page_number - 1) * @page_size AND x.[row_number] <= @page_number * @page_size
+        ORDER BY x.[row_number]
+        SELECT COUNT(*) AS [total] FROM #page_rows AS p WHERE ' + ISNULL(NULLIF(@filter, N''), N'1 = 1')
+    EXEC sp_executesql @sql, N'@user_id INT, @pre_image_id INT, @image_id INT, @selection_id INT, @page_number INT, @page_size INT',
+        @user_id = @userID, @pre_image_id = @preImageID, @image_id = @imageID, @selection_id = @selectionId,
+        @page_number = @page_number, @page_size = @page_size
+END
+GO
+
+-- The estate view (ReportingRepositoryAdmin.FillEstateViewReportData): the module's rows of repository_estate_view for an
+-- image (each application's triggered rules with their RAGs and actions), sorted by the column @sortBy names.
+IF OBJECT_ID(N'[dbo].[get_estate_view]', N'P') IS NOT NULL
+    DROP PROCEDURE [dbo].[get_estate_view]
+GO
+CREATE PROCEDURE [dbo].[get_estate_view]
+    @locale_id INT,
+    @identifier NVARCHAR(128),
+    @custom_report_id INT,
+    @pre_image_id INT,
+    @image_id INT,
+    @sort_by NVARCHAR(128)
+AS
+BEGIN
+    SET NOCOUNT ON
+    DECLARE @order NVARCHAR(200) = CASE WHEN COL_LENGTH(N'[dbo].[repository_estate_view]', @sort_by) IS NOT NULL THEN QUOTENAME(@sort_by)
+                                        ELSE N'[application_name_static]' END
+    DECLARE @sql NVARCHAR(MAX) = N'SELECT ev.* FROM [dbo].[repository_estate_view] AS ev
+        WHERE ev.[rule_module_identifier_static] = @identifier
+        AND ISNULL(ev.[pre_image_id_static], -1) = ISNULL(@pre_image_id, -1) AND ISNULL(ev.[image_id_static], -1) = ISNULL(@image_id, -1)
+        ORDER BY ev.' + @order + N', ev.[rule_identifier_static]'
+    EXEC sp_executesql @sql, N'@identifier NVARCHAR(128), @pre_image_id INT, @image_id INT',
+        @identifier = @identifier, @pre_image_id = @pre_image_id, @image_id = @image_id
+END
+GO
+
+-- The pivot by action (ReportingRepositoryAdmin.FillPivotActionViewReportData): the module's actions for an image
+-- (repository_pivot_action, the user's rows or everyone's), sorted by the column @sort_by names, then the applications of
+-- the user's selection each action touches.
+IF OBJECT_ID(N'[dbo].[get_pivot_action]', N'P') IS NOT NULL
+    DROP PROCEDURE [dbo].[get_pivot_action]
+GO
+CREATE PROCEDURE [dbo].[get_pivot_action]
+    @pre_image_id INT,
+    @image_id INT,
+    @identifier NVARCHAR(128),
+    @user_id INT,
+    @sort_by NVARCHAR(128),
+    @selection_id INT
+AS
+BEGIN
+    SET NOCOUNT ON
+    DECLARE @order NVARCHAR(200) = CASE WHEN COL_LENGTH(N'[dbo].[repository_pivot_action]', @sort_by) IS NOT NULL THEN QUOTENAME(@sort_by)
+                                        ELSE N'[action_rag_static] DESC' END
+    DECLARE @sql NVARCHAR(MAX) = N'SELECT pa.* FROM [dbo].[repository_pivot_action] AS pa
+        WHERE pa.[module_identifier_static] = @identifier AND (pa.[user_id_static] IS NULL OR pa.[user_id_static] = @user_id)
+        AND ISNULL(pa.[pre_image_id_static], -1) = ISNULL(@pre_image_id, -1) AND ISNULL(pa.[image_id_static], -1) = ISNULL(@image_id, -1)
+        ORDER BY pa.' + @order + N', pa.[action_name_static], pa.[sub_action_name_static]'
+    EXEC sp_executesql @sql, N'@identifier NVARCHAR(128), @user_id INT, @pre_image_id INT, @image_id INT',
+        @identifier = @identifier, @user_id = @user_id, @pre_image_id = @pre_image_id, @image_id = @image_id
+
+    SELECT      paa.[pivot_action_id_static], s.[sticky_application_id_static], s.[application_name_static], s.[manufacturer_static],
+                s.[version_static]
+    FROM        [dbo].[repository_pivot_action] AS pa
+    INNER JOIN  [dbo].[repository_pivot_action_application] AS paa ON paa.[pivot_action_id_static] = pa.[pivot_action_id_static]
+    INNER JOIN  [dbo].[repository_application_summary] AS s ON s.[application_summary_id_static] = paa.[application_summary_id_static]
+    WHERE       pa.[module_identifier_static] = @identifier AND (pa.[user_id_static] IS NULL OR pa.[user_id_static] = @user_id)
+    AND         ISNULL(pa.[pre_image_id_static], -1) = ISNULL(@pre_image_id, -1) AND ISNULL(pa.[image_id_static], -1) = ISNULL(@image_id, -1)
+    AND         s.[sticky_application_id_static] IN (SELECT sel.[application_id] FROM [dbo].[prod_product_user_selected_application] AS sel
+                                                     WHERE sel.[user_id] = @user_id AND sel.[selection_id] = @selection_id)
+    ORDER BY    paa.[pivot_action_id_static], s.[application_name_static]
+END
+GO
+
+-- The pivot by issue (ReportingRepositoryAdmin.FillPivotViewReportData): the module's triggered rules for an image
+-- (repository_pivot_issue, the user's rows or everyone's) with the rule's name in the language @lcid, sorted by the
+-- column @sort_by names, then the applications of the user's selection each rule was triggered by.
+IF OBJECT_ID(N'[dbo].[get_pivot_issue]', N'P') IS NOT NULL
+    DROP PROCEDURE [dbo].[get_pivot_issue]
+GO
+CREATE PROCEDURE [dbo].[get_pivot_issue]
+    @pre_image_id INT,
+    @image_id INT,
+    @identifier NVARCHAR(128),
+    @user_id INT,
+    @sort_by NVARCHAR(128),
+    @selection_id INT,
+    @lcid INT
+AS
+BEGIN
+    SET NOCOUNT ON
+    DECLARE @order NVARCHAR(200) = CASE WHEN COL_LENGTH(N'[dbo].[repository_pivot_issue]', @sort_by) IS NOT NULL THEN QUOTENAME(@sort_by)
+                                        ELSE N'[rag_static] DESC' END
+    DECLARE @sql NVARCHAR(MAX) = N'SELECT pi.*, ISNULL(rl.[name], pi.[rule_name_static]) AS [rule_name]
+        FROM [dbo].[repository_pivot_issue] AS pi
+        LEFT JOIN [dbo].[asm_rule_module] AS m ON m.[identifier] = pi.[module_identifier_static]
+        LEFT JOIN [dbo].[asm_rule_group] AS g ON g.[rule_module_id] = m.[rule_module_id] AND g.[identifier] = pi.[rule_group_identifier_static]
+        LEFT JOIN [dbo].[fn_asm_rule_localized](@lcid) AS rl ON rl.[rule_group_id] = g.[rule_group_id] AND rl.[identifier] = pi.[rule_identifier_static]
+        WHERE pi.[module_identifier_static] = @identifier AND (pi.[user_id_static] IS NULL OR pi.[user_id_static] = @user_id)
+        AND ISNULL(pi.[pre_image_id_static], -1) = ISNULL(@pre_image_id, -1) AND ISNULL(pi.[image_id_static], -1) = ISNULL(@image_id, -1)
+        ORDER BY pi.' + @order + N', pi.[rule_identifier_static]'
+    EXEC sp_executesql @sql, N'@identifier NVARCHAR(128), @user_id INT, @pre_image_id INT, @image_id INT, @lcid INT',
+        @identifier = @identifier, @user_id = @user_id, @pre_image_id = @pre_image_id, @image_id = @image_id, @lcid = @lcid
+
+    SELECT      pia.[pivot_issue_id_static], s.[sticky_application_id_static], s.[application_name_static], s.[manufacturer_static],
+                s.[version_static]
+    FROM        [dbo].[repository_pivot_issue] AS pi
+    INNER JOIN  [dbo].[repository_pivot_issue_application] AS pia ON pia.[pivot_issue_id_static] = pi.[pivot_issue_id_static]
+    INNER JOIN  [dbo].[repository_application_summary] AS s ON s.[application_summary_id_static] = pia.[application_summary_id_static]
+    WHERE       pi.[module_identifier_static] = @identifier AND (pi.[user_id_static] IS NULL OR pi.[user_id_static] = @user_id)
+    AND         ISNULL(pi.[pre_image_id_static], -1) = ISNULL(@pre_image_id, -1) AND ISNULL(pi.[image_id_static], -1) = ISNULL(@image_id, -1)
+    AND         s.[sticky_application_id_static] IN (SELECT sel.[application_id] FROM [dbo].[prod_product_user_selected_application] AS sel
+                                                     WHERE sel.[user_id] = @user_id AND sel.[selection_id] = @selection_id)
+    ORDER BY    pia.[pivot_issue_id_static], s.[application_name_static]
+END
+GO
+
+-- The estate pie chart (044 Chart.GetRagChartPieData): how many of the module's applications stand at each customised RAG
+-- for an image (rag -1: not analysed, 99: locked; countofcst).
+IF OBJECT_ID(N'[dbo].[get_estate_pie_chart_cst]', N'P') IS NOT NULL
+    DROP PROCEDURE [dbo].[get_estate_pie_chart_cst]
+GO
+CREATE PROCEDURE [dbo].[get_estate_pie_chart_cst]
+    @pre_image_id INT,
+    @image_id INT,
+    @custom_report_id INT,
+    @module_identifier NVARCHAR(128)
+AS
+BEGIN
+    SET NOCOUNT ON
+    DECLARE @table NVARCHAR(300) = N'[dbo].' + QUOTENAME(N'repository_assessment_application_' + @module_identifier)
+    IF OBJECT_ID(@table, N'U') IS NULL RETURN
+    DECLARE @sql NVARCHAR(MAX) = N'SELECT CASE WHEN t.[customised_risk_static] = 150 THEN -1 ELSE t.[customised_risk_static] END AS [rag],
+            COUNT(DISTINCT t.[sticky_application_id_static]) AS [countofcst]
+        FROM ' + @table + N' AS t
+        WHERE ISNULL(t.[pre_image_id_static], -1) = ISNULL(@pre_image_id, -1) AND ISNULL(t.[image_id_static], -1) = ISNULL(@image_id, -1)
+        GROUP BY CASE WHEN t.[customised_risk_static] = 150 THEN -1 ELSE t.[customised_risk_static] END'
+    EXEC sp_executesql @sql, N'@pre_image_id INT, @image_id INT', @pre_image_id = @pre_image_id, @image_id = @image_id
+END
+GO

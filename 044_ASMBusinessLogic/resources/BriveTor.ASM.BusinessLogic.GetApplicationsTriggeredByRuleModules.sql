@@ -1,0 +1,6 @@
+-- GetAffectedApplicationsAndImagesForRuleModules: the applications (sticky ids) that triggered rules of the modules
+-- {MODULE_IDS}, with the images they were analysed against (none: NULL).
+SELECT DISTINCT s.[sticky_application_id], x.[PostImage], x.[PreImage]
+FROM        [dbo].[fn_get_affected_by_customisation](NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL) AS x
+INNER JOIN  [dbo].[asm_sticky_application] AS s ON s.[application_id] = x.[application_id]
+WHERE       x.[rule_module_id] IN ({MODULE_IDS})
