@@ -2,7 +2,7 @@
 <!-- An application's detail (RuleModuleManager.GetReportData, resolution app_detail: 004 AppDetail.GetReport's report XML): the application's attributes and RAG, then each rule it triggered, by rule group, with the rule's RAG, manifestation and remediation and the findings (microcells) behind it, a row each. -->
 <xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform">
   <xsl:output method="html" encoding="utf-8" indent="yes"/>
-  <xsl:variable name="link" select="concat('[%BASE_URL%]?FRMKEY_TOKEN=', /report/@token, '&amp;FRMKEY_MODULE_ID=', /report/@rule_module)"/>
+  <xsl:variable name="link" select="concat('[%BASE_URL%]ObtainReport.aspx?FRMKEY_TOKEN=', /report/@token, '&amp;FRMKEY_MODULE_ID=', /report/@rule_module)"/>
 <!--INSERT_RAG_SNIPPET_REPLACEABLE-->
 <!--INSERT_REPORT_ICON_SNIPPET-->
 <!--REPORT_TITLE_SNIPPET-->

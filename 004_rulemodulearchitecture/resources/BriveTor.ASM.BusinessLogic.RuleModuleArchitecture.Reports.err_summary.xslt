@@ -2,7 +2,7 @@
 <!-- The issues by rule (RuleModuleManager.GetReportData, resolution err_summary: 004 AppByError.GetErrSummary's report XML): each active rule group and its rules, with how many of the selected applications each rule affects, the action chosen for it, and the applications (those only licensed to assessment level counted, not shown). -->
 <xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform">
   <xsl:output method="html" encoding="utf-8" indent="yes"/>
-  <xsl:variable name="link" select="concat('[%BASE_URL%]?FRMKEY_TOKEN=', /report/@token, '&amp;FRMKEY_MODULE_ID=', /report/@rule_module)"/>
+  <xsl:variable name="link" select="concat('[%BASE_URL%]ObtainReport.aspx?FRMKEY_TOKEN=', /report/@token, '&amp;FRMKEY_MODULE_ID=', /report/@rule_module)"/>
 <!--INSERT_RAG_SNIPPET_REPLACEABLE-->
 <!--INSERT_REPORT_ICON_SNIPPET-->
 <!--REPORT_TITLE_SNIPPET-->

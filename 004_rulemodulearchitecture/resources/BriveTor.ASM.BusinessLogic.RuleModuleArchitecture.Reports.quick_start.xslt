@@ -2,7 +2,7 @@
 <!-- The quick start (RuleModuleManager.GetReportData, resolution quick_start: 004 Report.GetQuickStart's report XML): the selected applications by RAG, then each active rule group's rules with how many applications they affect and which. -->
 <xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform">
   <xsl:output method="html" encoding="utf-8" indent="yes"/>
-  <xsl:variable name="link" select="concat('[%BASE_URL%]?FRMKEY_TOKEN=', /report/@token, '&amp;FRMKEY_MODULE_ID=', /report/@rule_module)"/>
+  <xsl:variable name="link" select="concat('[%BASE_URL%]ObtainReport.aspx?FRMKEY_TOKEN=', /report/@token, '&amp;FRMKEY_MODULE_ID=', /report/@rule_module)"/>
 <!--INSERT_RAG_SNIPPET_REPLACEABLE-->
 <!--INSERT_REPORT_ICON_SNIPPET-->
 <!--REPORT_TITLE_SNIPPET-->

@@ -2,6 +2,7 @@ using System.Collections.Specialized;
 using System.IO;
 using System.Xml;
 using System.Xml.Xsl;
+using BriveTor.ASM.BusinessLogic.ReportArchitecture;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common;
@@ -53,6 +54,42 @@ namespace LanroNia.Tests.RuleEngine
             Assert.Contains("FRMKEY_RESOLUTION=app_detail&amp;FRMKEY_APP_SID=7", issues);
             Assert.Contains("1 licensed to assessment level only", issues);
             Assert.Contains("no report data", Render(Stylesheet(RuleModuleManager.Resolution.err_summary), "<error reason='x'/>"));
+        }
+
+        // Search and browse: the pages 044 ReportExtractor.RetrieveSearchandBrowse makes from Explorer's XML.
+        static string SearchBrowse(string xsl, string xml)
+        {
+            return Render(xsl.Replace("[%BASE_URL%]", "http://127.0.0.1:8199/"), xml);
+        }
+
+        [Fact]
+        public void SearchAndBrowsePagesLinkTheApplicationsTablesAndFiles()
+        {
+            string main = SearchBrowse(Explorer.GetSearchandBrowseXslt(),
+                "<browse><user><token>t1</token></user><application><id>3</id><name>Acme Viewer</name><manufacturer>Acme</manufacturer>" +
+                "<version>2.1</version><source>MSI</source></application></browse>");
+            Assert.Contains("FRMKEY_ACTION=BrowseTables&amp;FRMKEY_APP_ID=3", main);
+            Assert.Contains("name=\"FRMKEY_SEARCH_FOR\"", main);
+
+            string tables = SearchBrowse(Explorer.GetMSITablesXsl(),
+                "<browse><user><token>t1</token></user><application><id>3</id><name>Acme Viewer</name></application>" +
+                "<tables><table name='file' real_name='msi_file' count='12'/><table name='font' real_name='msi_font' count='0'/></tables></browse>");
+            Assert.Contains("FRMKEY_ACTION=BrowseData&amp;FRMKEY_APP_ID=3&amp;FRMKEY_TABLE=msi_file", tables);
+            Assert.DoesNotContain("FRMKEY_TABLE=msi_font", tables);
+
+            string data = SearchBrowse(Explorer.GetTableDataXsl(),
+                "<browse><user><token>t1</token></user><application><id>3</id><name>Acme Viewer</name></application>" +
+                "<table><name>file</name><column>filename</column><column>version</column><row><coldata>viewer.exe</coldata><coldata>2.1.0.0</coldata></row></table></browse>");
+            Assert.Contains("<th>filename</th>", data);
+            Assert.Contains("<td>viewer.exe</td>", data);
+
+            string files = SearchBrowse(Explorer.GetSearchForXslt(),
+                "<browse><search><user><token>t1</token></user><table><match><count>1</count><file>acme.dll</file>" +
+                "<aprov><count>0</count><product>Acme Viewer</product><man>Acme</man><version>2.1</version></aprov><osprov/><require/></match></table></search></browse>");
+            Assert.Contains("acme.dll", files);
+            Assert.Contains("Acme Viewer", files);
+            Assert.Contains("No match for x found", SearchBrowse(Explorer.GetSearchForXslt(),
+                "<browse><search><user><token>t1</token></user><table><nomatch><search> No match for x found </search></nomatch></table></search></browse>"));
         }
 
         [Fact]
