@@ -5,6 +5,8 @@ using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.DataLayer.EntityLayer;
@@ -313,7 +315,9 @@ namespace LanroNia.Tests.DataLayer
             {
                 string name = table.BaseIdentifier.Value;
                 if (table.SchemaIdentifier == null && aliases.Contains(name)) continue;
-                if (Outside(table) || names.Local.Contains(name)) { names.OpenSources = true; continue; }
+                // a table named with a placeholder is checked when the SQL creates it under the same pattern (044's
+                // CreateReportingRepository.sql: repository_assessment_application_{0}, which others name _{MODULE_NAME})
+                if ((Outside(table) && !(name.Contains(NamePart) && schema.Objects.ContainsKey(name))) || names.Local.Contains(name)) { names.OpenSources = true; continue; }
                 HashSet<string> columns;
                 if (!schema.Objects.TryGetValue(name, out columns)) faults.Add(source + ": no table, view or function " + name);
                 else if (columns == null) names.OpenSources = true;
@@ -400,29 +404,54 @@ namespace LanroNia.Tests.DataLayer
                 SqlScripts.Singleton.GetSqlScript(SqlScripts.BriveTorNamespace, 0xB00501));
         }
 
-        // The resources that read the per-module reporting repository tables (repository_assessment_application_<module>),
-        // whose columns 044's CreateReportingRepository.sql lays down, and the test for a licensing architecture the tree
-        // doesn't describe: not written yet.
+        // Named resources not written: a licensing architecture test the tree doesn't describe (no caller), and the action
+        // presets' stylesheets of 024 Database.CreateActionPresets, whose input files (action_presets.xml, the rule modules'
+        // preset links) are not in the tree.
         static readonly string[] PendingResources =
         {
-            "moe_computer.get_app_rags.sql", "moe_computer.get_apps_by_rag.sql", "moe_group.get_app_rags.sql", "moe_group.get_apps_by_rag.sql",
-            "moe_user.get_app_rags.sql", "moe_user.get_apps_by_rag.sql", "prod_forwardpath_getmoduleappdetails.sql",
-            "prod_forwardpath_getmodulemultipleappdetails.sql", "prod_forwardpath_getmodulemultipleappdetails_permodule.sql",
-            "prod_forwardpath_getimagesforapp.sql", "prod_forwardpath_getpreimagesforapp.sql", "repository_overview_table_union_stub.sql",
-            "rep_axis_one.is_new_license_architecture.sql",
+            "BriveTor.ASM.DataLayer.EntityLayer.extended.rep_axis_one.is_new_license_architecture.sql",
+            "BriveTor.ASM.SystemCheck.Files.action_presets_to_sql.xslt",
+            "BriveTor.ASM.SystemCheck.Files.action_presets_globalization_to_sql.xslt",
+            "BriveTor.ASM.SystemCheck.Files.rule_action_presets_to_sql.xslt",
         };
+
+        // Every manifest resource a part's code names by its full name (a string literal; those a format fills in, like 004's
+        // per-resolution "{0}.xslt", are checked where they are used).
+        static SortedSet<string> NotEmbedded(string part, string pattern)
+        {
+            var embedded = new HashSet<string>(typeof(Library).Assembly.GetManifestResourceNames());
+            var missing = new SortedSet<string>();
+            foreach (string file in Directory.EnumerateFiles(Path.Combine(RepositoryRoot(), part), "*.cs", SearchOption.AllDirectories))
+                foreach (Match m in Regex.Matches(File.ReadAllText(file), "\"(" + pattern + ")\""))
+                    if (!embedded.Contains(m.Groups[1].Value) && !PendingResources.Contains(m.Groups[1].Value))
+                        missing.Add(part + ": " + m.Groups[1].Value);
+            return missing;
+        }
 
         [Fact]
         public void EveryResourceTheDataLayerNamesIsEmbedded()
         {
-            var embedded = new HashSet<string>(typeof(Library).Assembly.GetManifestResourceNames());
             var missing = new SortedSet<string>();
             foreach (string part in new[] { "022_DataLayer", "061_OCDv70" })
-                foreach (string file in Directory.EnumerateFiles(Path.Combine(RepositoryRoot(), part), "*.cs", SearchOption.AllDirectories))
-                    foreach (Match m in Regex.Matches(File.ReadAllText(file), @"""(BriveTor\.ASM\.DataLayer\.(?:EntityLayer\.extended|Common)\.([\w.]+\.sql))"""))
-                        if (!embedded.Contains(m.Groups[1].Value) && !PendingResources.Contains(m.Groups[2].Value))
-                            missing.Add(m.Groups[1].Value);
+                missing.UnionWith(NotEmbedded(part, @"BriveTor\.ASM\.DataLayer\.(?:EntityLayer\.extended|Common)\.[\w.]+\.sql"));
             Assert.True(missing.Count == 0, "not embedded:\n" + string.Join("\n", missing));
+        }
+
+        [Fact]
+        public void EveryResourceTheReportsRulesAndWizardNameIsEmbedded()
+        {
+            var missing = new SortedSet<string>();
+            missing.UnionWith(NotEmbedded("004_rulemodulearchitecture", @"BriveTor\.ASM\.BusinessLogic\.[\w.]+\.(?:sql|xslt|html)"));
+            missing.UnionWith(NotEmbedded("044_ASMBusinessLogic", @"BriveTor\.ASM\.BusinessLogic\.[\w.]+\.(?:sql|xslt|html)"));
+            missing.UnionWith(NotEmbedded("051_ASMRules", @"BriveTor\.ASM\.Common\.RuleModules\.[\w.]+\.sql"));
+            missing.UnionWith(NotEmbedded("024_ASM", @"BriveTor\.ASM\.SystemCheck\.[\w.]+\.(?:sql|xslt|xml)"));
+            Assert.True(missing.Count == 0, "not embedded:\n" + string.Join("\n", missing));
+
+            // the per-resolution stylesheets 004 Report.GetXSLT names with a format
+            foreach (RuleModuleManager.Resolution resolution in new[] { RuleModuleManager.Resolution.quick_start,
+                RuleModuleManager.Resolution.app_group_summary, RuleModuleManager.Resolution.err_summary, RuleModuleManager.Resolution.app_detail,
+                RuleModuleManager.Resolution.action_summary, RuleModuleManager.Resolution.action_detail })
+                Assert.False(string.IsNullOrEmpty(Report.GetXSLT(resolution)), resolution.ToString());
         }
     }
 }

@@ -454,3 +454,17 @@ BEGIN
     RETURN @columns
 END
 GO
+
+-- A RAG of the reporting repository (0 green, 5 amber, 10 red, 99 locked, 150 not analysed) as Forward Path reads its
+-- modules' RAGs (Forward_Path.ResolveRAGValue: 10 and 30 green, 5 and 20 amber, 0, -1 and 40 unknown, any other red):
+-- green 10, amber 20, red 50, anything else 40 (unknown).
+IF OBJECT_ID(N'[dbo].[fn_forwardpath_rag]') IS NOT NULL
+    DROP FUNCTION [dbo].[fn_forwardpath_rag]
+GO
+CREATE FUNCTION [dbo].[fn_forwardpath_rag] (@rag INT)
+RETURNS INT
+AS
+BEGIN
+    RETURN CASE @rag WHEN 0 THEN 10 WHEN 5 THEN 20 WHEN 10 THEN 50 ELSE 40 END
+END
+GO

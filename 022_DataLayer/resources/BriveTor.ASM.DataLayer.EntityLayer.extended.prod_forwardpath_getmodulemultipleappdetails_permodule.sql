@@ -1,0 +1,18 @@
+-- prod_forwardpath_logic.GetModuleMultipleApplicationDetails, once a module ({MODULE_IDENTIFIER}), UNIONed into
+-- {MAIN_QUERY} of prod_forwardpath_getmodulemultipleappdetails.sql: the module's reporting repository row of each selected
+-- application (#selectedapps, transient application ids), its RAGs the worst over the module's images and users, as Forward
+-- Path reads them (dbo.fn_forwardpath_rag).
+SELECT      N'{MODULE_IDENTIFIER}' AS [module_identifier], t.[sticky_application_id_static],
+            MAX(t.[application_id_static]) AS [application_id_static], MAX(t.[product_name_static]) AS [product_name_static],
+            MAX(t.[manufacturer_static]) AS [manufacturer_static], MAX(t.[version_static]) AS [version_static],
+            MAX(t.[source_path_static]) AS [source_path], MAX(a.[original_src_file]) AS [original_src_file],
+            [dbo].[fn_forwardpath_rag](MAX(CASE WHEN t.[complexity_static] IN (0, 5, 10) THEN t.[complexity_static] END)) AS [app_complexity_rag],
+            [dbo].[fn_forwardpath_rag](MAX(CASE WHEN t.[after_action_static] IN (0, 5, 10) THEN t.[after_action_static] END)) AS [action_rag],
+            MAX(t.[action_name_static]) AS [action_name],
+            [dbo].[fn_forwardpath_rag](MAX(CASE WHEN t.[external_risk_static] IN (0, 5, 10) THEN t.[external_risk_static] END)) AS [external_rag],
+            [dbo].[fn_forwardpath_rag](MAX(CASE WHEN t.[customised_risk_static] IN (0, 5, 10) THEN t.[customised_risk_static] END)) AS [customised_rag]
+FROM        [dbo].[repository_assessment_application_{MODULE_IDENTIFIER}] AS t
+INNER JOIN  [dbo].[asm_sticky_application] AS s ON s.[sticky_application_id] = t.[sticky_application_id_static]
+LEFT JOIN   [dbo].[asm_application] AS a ON a.[application_id] = s.[application_id]
+WHERE       s.[application_id] IN (SELECT [application_id] FROM #selectedapps)
+GROUP BY    t.[sticky_application_id_static]
