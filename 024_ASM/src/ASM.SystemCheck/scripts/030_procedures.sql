@@ -370,8 +370,48 @@ BEGIN
 END
 GO
 
+-- A page of a module's reporting repository table @table (get_assessment_application, get_assessment_action): its rows for
+-- the user's selection and an image, with the columns @columns adds, filtered (an expression over the columns) and sorted
+-- as asked (else by @default_sort), page @page_number of @page_size rows; then how many rows there are.
+IF OBJECT_ID(N'[dbo].[repository_assessment_page]', N'P') IS NOT NULL
+    DROP PROCEDURE [dbo].[repository_assessment_page]
+GO
+CREATE PROCEDURE [dbo].[repository_assessment_page]
+    @table NVARCHAR(300),
+    @columns NVARCHAR(MAX),
+    @default_sort NVARCHAR(1000),
+    @user_id INT,
+    @pre_image_id INT,
+    @image_id INT,
+    @sort NVARCHAR(1000),
+    @filter NVARCHAR(1000),
+    @page_number INT,
+    @page_size INT,
+    @selection_id INT
+AS
+BEGIN
+    SET NOCOUNT ON
+    DECLARE @sql NVARCHAR(MAX) = N'SELECT t.*, t.[product_name_static] AS [product_name], t.[manufacturer_static] AS [manufacturer],
+            t.[version_static] AS [version], t.[application_id_static] AS [application_id], t.[sticky_application_id_static] AS [sticky_app_id],
+            t.[status_static] AS [app_state], ' + @columns + N'
+        INTO #page_rows FROM ' + @table + N' AS t
+        WHERE ISNULL(t.[pre_image_id_static], -1) = ISNULL(@pre_image_id, -1) AND ISNULL(t.[image_id_static], -1) = ISNULL(@image_id, -1)
+        AND (t.[user_id_static] IS NULL OR t.[user_id_static] = @user_id)
+        AND t.[sticky_application_id_static] IN (SELECT sel.[application_id] FROM [dbo].[prod_product_user_selected_application] AS sel
+             WHERE sel.[user_id] = @user_id AND sel.[selection_id] = @selection_id)
+        SELECT * FROM (SELECT p.*, ROW_NUMBER() OVER (ORDER BY ' + ISNULL(NULLIF(@sort, N''), @default_sort) + N') AS [row_number]
+                       FROM #page_rows AS p WHERE ' + ISNULL(NULLIF(@filter, N''), N'1 = 1') + N') AS x
+        WHERE x.[row_number] > (@page_number - 1) * @page_size AND x.[row_number] <= @page_number * @page_size
+        ORDER BY x.[row_number]
+        SELECT COUNT(*) AS [total] FROM #page_rows AS p WHERE ' + ISNULL(NULLIF(@filter, N''), N'1 = 1')
+    EXEC sp_executesql @sql, N'@user_id INT, @pre_image_id INT, @image_id INT, @selection_id INT, @page_number INT, @page_size INT',
+        @user_id = @user_id, @pre_image_id = @pre_image_id, @image_id = @image_id, @selection_id = @selection_id,
+        @page_number = @page_number, @page_size = @page_size
+END
+GO
+
 -- A page of the module's application assessment (ReportingRepositoryAdmin.FillAssessmentReportData): the rows of
--- get_assessment_application_for_export for the user's selection, filtered (an expression over product_name and
+-- repository_assessment_application_<module> for the user's selection, filtered (an expression over product_name and
 -- manufacturer) and sorted as asked, page @page_number of @page_size rows; then how many rows there are.
 IF OBJECT_ID(N'[dbo].[get_assessment_application]', N'P') IS NOT NULL
     DROP PROCEDURE [dbo].[get_assessment_application]
@@ -392,22 +432,8 @@ BEGIN
     SET NOCOUNT ON
     DECLARE @table NVARCHAR(300) = N'[dbo].' + QUOTENAME(N'repository_assessment_application_' + @identifier)
     IF OBJECT_ID(@table, N'U') IS NULL RETURN
-    DECLARE @sql NVARCHAR(MAX) = N'SELECT t.*, t.[product_name_static] AS [product_name], t.[manufacturer_static] AS [manufacturer],
-            t.[version_static] AS [version], t.[application_id_static] AS [application_id], t.[sticky_application_id_static] AS [sticky_app_id],
-            t.[status_static] AS [app_state], t.[standard_risk_static] AS [module_rag], t.[customised_risk_static] AS [cst_mod_rag]
-        INTO #page_rows FROM ' + @table + N' AS t
-        WHERE ISNULL(t.[pre_image_id_static], -1) = ISNULL(@pre_image_id, -1) AND ISNULL(t.[image_id_static], -1) = ISNULL(@image_id, -1)
-        AND (t.[user_id_static] IS NULL OR t.[user_id_static] = @user_id)
-        AND t.[sticky_application_id_static] IN (SELECT sel.[application_id] FROM [dbo].[prod_product_user_selected_application] AS sel
-             WHERE sel.[user_id] = @user_id AND sel.[selection_id] = @selection_id)
-        SELECT * FROM (SELECT p.*, ROW_NUMBER() OVER (ORDER BY ' + ISNULL(NULLIF(@sort, N''), N'[cst_mod_rag] DESC, [product_name]') + N') AS [row_number]
-                       FROM #page_rows AS p WHERE ' + ISNULL(NULLIF(@filter, N''), N'1 = 1') + N') AS x
-        WHERE x.[row_number] > (@page_number - 1) * @page_size AND x.[row_number] <= @page_number * @page_size
-        ORDER BY x.[row_number]
-        SELECT COUNT(*) AS [total] FROM #page_rows AS p WHERE ' + ISNULL(NULLIF(@filter, N''), N'1 = 1')
-    EXEC sp_executesql @sql, N'@user_id INT, @pre_image_id INT, @image_id INT, @selection_id INT, @page_number INT, @page_size INT',
-        @user_id = @userID, @pre_image_id = @preImageID, @image_id = @imageID, @selection_id = @selectionId,
-        @page_number = @page_number, @page_size = @page_size
+    EXEC [dbo].[repository_assessment_page] @table, N't.[standard_risk_static] AS [module_rag], t.[customised_risk_static] AS [cst_mod_rag]', N'[cst_mod_rag] DESC, [product_name]',
+        @userID, @preImageID, @imageID, @sort, @filter, @page_number, @page_size, @selectionId
 END
 GO
 
@@ -475,22 +501,8 @@ BEGIN
     SET NOCOUNT ON
     DECLARE @table NVARCHAR(300) = N'[dbo].' + QUOTENAME(N'repository_assessment_action_' + @identifier)
     IF OBJECT_ID(@table, N'U') IS NULL RETURN
-    DECLARE @sql NVARCHAR(MAX) = N'SELECT t.*, t.[product_name_static] AS [product_name], t.[manufacturer_static] AS [manufacturer],
-            t.[version_static] AS [version], t.[application_id_static] AS [application_id], t.[sticky_application_id_static] AS [sticky_app_id],
-            t.[status_static] AS [app_state], t.[before_action_static] AS [module_rag], t.[after_action_static] AS [max_post_action_rag]
-        INTO #page_rows FROM ' + @table + N' AS t
-        WHERE ISNULL(t.[pre_image_id_static], -1) = ISNULL(@pre_image_id, -1) AND ISNULL(t.[image_id_static], -1) = ISNULL(@image_id, -1)
-        AND (t.[user_id_static] IS NULL OR t.[user_id_static] = @user_id)
-        AND t.[sticky_application_id_static] IN (SELECT sel.[application_id] FROM [dbo].[prod_product_user_selected_application] AS sel
-             WHERE sel.[user_id] = @user_id AND sel.[selection_id] = @selection_id)
-        SELECT * FROM (SELECT p.*, ROW_NUMBER() OVER (ORDER BY ' + ISNULL(NULLIF(@sort, N''), N'[max_post_action_rag] DESC, [product_name]') + N') AS [row_number]
-                       FROM #page_rows AS p WHERE ' + ISNULL(NULLIF(@filter, N''), N'1 = 1') + N') AS x
-        WHERE x.[row_number] > (@page_number - 1) * @page_size AND x.[row_number] <= @page_number * @page_size
-        ORDER BY x.[row_number]
-        SELECT COUNT(*) AS [total] FROM #page_rows AS p WHERE ' + ISNULL(NULLIF(@filter, N''), N'1 = 1')
-    EXEC sp_executesql @sql, N'@user_id INT, @pre_image_id INT, @image_id INT, @selection_id INT, @page_number INT, @page_size INT',
-        @user_id = @userID, @pre_image_id = @preImageID, @image_id = @imageID, @selection_id = @selectionId,
-        @page_number = @page_number, @page_size = @page_size
+    EXEC [dbo].[repository_assessment_page] @table, N't.[before_action_static] AS [module_rag], t.[after_action_static] AS [max_post_action_rag]', N'[max_post_action_rag] DESC, [product_name]',
+        @userID, @preImageID, @imageID, @sort, @filter, @page_number, @page_size, @selectionId
 END
 GO
 
