@@ -5,6 +5,8 @@ using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using BriveTor.ASM.DataLayer.EntityLayer;
@@ -73,8 +75,8 @@ namespace LanroNia.Tests.DataLayer
         }
 
         // The callers' placeholders ({APP_IDS}, {MODULE}, {OS_FUNC}, %APP_SID%, ...) as they are filled: a name part where they
-        // stand in a name, nothing for a clause, a number elsewhere (or what fill gives for them); those inside string
-        // literals stay, other braces go.
+        // stand in a name, a number for a list in parentheses, nothing for a clause (joins, more fields, filters), a number
+        // elsewhere (or what fill gives for them); those inside string literals stay, other braces go.
         const string NamePart = "__ph__";
         static string FillPlaceholders(string sql, IDictionary<string, string> fill, ICollection<string> names)
         {
@@ -99,11 +101,13 @@ namespace LanroNia.Tests.DataLayer
                     names.Add(name);
                     char before = i > 0 ? sql[i - 1] : ' ', after = i + m.Length < sql.Length ? sql[i + m.Length] : ' ';
                     string value;
-                    if (fill.TryGetValue(name, out value))
-                        result.Append(value);
-                    else if (char.IsLetterOrDigit(before) || before == '_' || before == '[' || before == '.' || char.IsLetterOrDigit(after) || after == '_' || after == ']' || after == '(' || name.EndsWith("_FUNC") || name.EndsWith("TABLE"))
+                    if (char.IsLetterOrDigit(before) || before == '_' || before == '[' || before == '.' || char.IsLetterOrDigit(after) || after == '_' || after == ']' || after == '(' || name.EndsWith("_FUNC") || name.EndsWith("TABLE"))
                         result.Append(NamePart);
-                    else if (name.EndsWith("CLAUSE") || name.EndsWith("FILTER") || name.Contains("SNIPPET"))
+                    else if (fill.TryGetValue(name, out value))
+                        result.Append(value);
+                    else if (before == '(' && after == ')')
+                        result.Append('1'); // a list of values: IN ({FILE_FILTER})
+                    else if (name.EndsWith("CLAUSE") || name.EndsWith("FILTER") || name.EndsWith("JOIN") || name.EndsWith("FIELDS") || name.Contains("SNIPPET"))
                         result.Append(' ');
                     else
                         result.Append('1');
@@ -120,16 +124,25 @@ namespace LanroNia.Tests.DataLayer
         static TSqlFragment Parse(string sql, out IList<ParseError> errors)
         {
             // a placeholder that the caller fills with a clause, a condition, or values (IN ({FILE_FILTER})), where its name
-            // doesn't say so: the first that parses so
+            // doesn't say so: each in turn takes the first such value that parses, or that moves the first fault further on
+            // (as counted from the end, which the fills before the fault don't shift)
             var names = new List<string>();
-            TSqlFragment fragment = new TSql160Parser(true).Parse(new StringReader(FillPlaceholders(sql, new Dictionary<string, string>(), names)), out errors);
+            var fill = new Dictionary<string, string>();
+            string text = FillPlaceholders(sql, fill, names);
+            TSqlFragment fragment = new TSql160Parser(true).Parse(new StringReader(text), out errors);
             foreach (string name in names.Distinct())
                 foreach (string value in new[] { " ", " 1 = 1 ", "1" })
                 {
                     if (errors.Count == 0) return fragment;
+                    var tried = new Dictionary<string, string>(fill);
+                    tried[name] = value;
+                    string other_text = FillPlaceholders(sql, tried, new List<string>());
                     IList<ParseError> retry;
-                    TSqlFragment other = new TSql160Parser(true).Parse(new StringReader(FillPlaceholders(sql, new Dictionary<string, string> { { name, value } }, new List<string>())), out retry);
-                    if (retry.Count == 0) { fragment = other; errors = retry; }
+                    TSqlFragment other = new TSql160Parser(true).Parse(new StringReader(other_text), out retry);
+                    if (retry.Count == 0 || other_text.Length - retry[0].Offset < text.Length - errors[0].Offset)
+                    {
+                        fragment = other; errors = retry; fill = tried; text = other_text;
+                    }
                 }
             return fragment;
         }
@@ -302,7 +315,9 @@ namespace LanroNia.Tests.DataLayer
             {
                 string name = table.BaseIdentifier.Value;
                 if (table.SchemaIdentifier == null && aliases.Contains(name)) continue;
-                if (Outside(table) || names.Local.Contains(name)) { names.OpenSources = true; continue; }
+                // a table named with a placeholder is checked when the SQL creates it under the same pattern (044's
+                // CreateReportingRepository.sql: repository_assessment_application_{0}, which others name _{MODULE_NAME})
+                if ((Outside(table) && !(name.Contains(NamePart) && schema.Objects.ContainsKey(name))) || names.Local.Contains(name)) { names.OpenSources = true; continue; }
                 HashSet<string> columns;
                 if (!schema.Objects.TryGetValue(name, out columns)) faults.Add(source + ": no table, view or function " + name);
                 else if (columns == null) names.OpenSources = true;
@@ -389,29 +404,54 @@ namespace LanroNia.Tests.DataLayer
                 SqlScripts.Singleton.GetSqlScript(SqlScripts.BriveTorNamespace, 0xB00501));
         }
 
-        // The resources that read the per-module reporting repository tables (repository_assessment_application_<module>),
-        // whose columns 044's CreateReportingRepository.sql lays down, and the test for a licensing architecture the tree
-        // doesn't describe: not written yet.
+        // Named resources not written: a licensing architecture test the tree doesn't describe (no caller), and the action
+        // presets' stylesheets of 024 Database.CreateActionPresets, whose input files (action_presets.xml, the rule modules'
+        // preset links) are not in the tree.
         static readonly string[] PendingResources =
         {
-            "moe_computer.get_app_rags.sql", "moe_computer.get_apps_by_rag.sql", "moe_group.get_app_rags.sql", "moe_group.get_apps_by_rag.sql",
-            "moe_user.get_app_rags.sql", "moe_user.get_apps_by_rag.sql", "prod_forwardpath_getmoduleappdetails.sql",
-            "prod_forwardpath_getmodulemultipleappdetails.sql", "prod_forwardpath_getmodulemultipleappdetails_permodule.sql",
-            "prod_forwardpath_getimagesforapp.sql", "prod_forwardpath_getpreimagesforapp.sql", "repository_overview_table_union_stub.sql",
-            "rep_axis_one.is_new_license_architecture.sql",
+            "BriveTor.ASM.DataLayer.EntityLayer.extended.rep_axis_one.is_new_license_architecture.sql",
+            "BriveTor.ASM.SystemCheck.Files.action_presets_to_sql.xslt",
+            "BriveTor.ASM.SystemCheck.Files.action_presets_globalization_to_sql.xslt",
+            "BriveTor.ASM.SystemCheck.Files.rule_action_presets_to_sql.xslt",
         };
+
+        // Every manifest resource a part's code names by its full name (a string literal; those a format fills in, like 004's
+        // per-resolution "{0}.xslt", are checked where they are used).
+        static SortedSet<string> NotEmbedded(string part, string pattern)
+        {
+            var embedded = new HashSet<string>(typeof(Library).Assembly.GetManifestResourceNames());
+            var missing = new SortedSet<string>();
+            foreach (string file in Directory.EnumerateFiles(Path.Combine(RepositoryRoot(), part), "*.cs", SearchOption.AllDirectories))
+                foreach (Match m in Regex.Matches(File.ReadAllText(file), "\"(" + pattern + ")\""))
+                    if (!embedded.Contains(m.Groups[1].Value) && !PendingResources.Contains(m.Groups[1].Value))
+                        missing.Add(part + ": " + m.Groups[1].Value);
+            return missing;
+        }
 
         [Fact]
         public void EveryResourceTheDataLayerNamesIsEmbedded()
         {
-            var embedded = new HashSet<string>(typeof(Library).Assembly.GetManifestResourceNames());
             var missing = new SortedSet<string>();
             foreach (string part in new[] { "022_DataLayer", "061_OCDv70" })
-                foreach (string file in Directory.EnumerateFiles(Path.Combine(RepositoryRoot(), part), "*.cs", SearchOption.AllDirectories))
-                    foreach (Match m in Regex.Matches(File.ReadAllText(file), @"""(BriveTor\.ASM\.DataLayer\.(?:EntityLayer\.extended|Common)\.([\w.]+\.sql))"""))
-                        if (!embedded.Contains(m.Groups[1].Value) && !PendingResources.Contains(m.Groups[2].Value))
-                            missing.Add(m.Groups[1].Value);
+                missing.UnionWith(NotEmbedded(part, @"BriveTor\.ASM\.DataLayer\.(?:EntityLayer\.extended|Common)\.[\w.]+\.sql"));
             Assert.True(missing.Count == 0, "not embedded:\n" + string.Join("\n", missing));
+        }
+
+        [Fact]
+        public void EveryResourceTheReportsRulesAndWizardNameIsEmbedded()
+        {
+            var missing = new SortedSet<string>();
+            missing.UnionWith(NotEmbedded("004_rulemodulearchitecture", @"BriveTor\.ASM\.BusinessLogic\.[\w.]+\.(?:sql|xslt|html)"));
+            missing.UnionWith(NotEmbedded("044_ASMBusinessLogic", @"BriveTor\.ASM\.BusinessLogic\.[\w.]+\.(?:sql|xslt|html)"));
+            missing.UnionWith(NotEmbedded("051_ASMRules", @"BriveTor\.ASM\.Common\.RuleModules\.[\w.]+\.sql"));
+            missing.UnionWith(NotEmbedded("024_ASM", @"BriveTor\.ASM\.SystemCheck\.[\w.]+\.(?:sql|xslt|xml)"));
+            Assert.True(missing.Count == 0, "not embedded:\n" + string.Join("\n", missing));
+
+            // the per-resolution stylesheets 004 Report.GetXSLT names with a format
+            foreach (RuleModuleManager.Resolution resolution in new[] { RuleModuleManager.Resolution.quick_start,
+                RuleModuleManager.Resolution.app_group_summary, RuleModuleManager.Resolution.err_summary, RuleModuleManager.Resolution.app_detail,
+                RuleModuleManager.Resolution.action_summary, RuleModuleManager.Resolution.action_detail })
+                Assert.False(string.IsNullOrEmpty(Report.GetXSLT(resolution)), resolution.ToString());
         }
     }
 }
