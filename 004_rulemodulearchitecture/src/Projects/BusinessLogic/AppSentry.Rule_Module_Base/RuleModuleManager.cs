@@ -371,6 +371,8 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
             RULE_SUMMARY          = vistarulemodule_summary,
             PROJECT_SUMMARY       = vistarulemodule_summary,
             FinalReportSummary    = vistarulemodule_summary,
+            ResultsSummary        = vistarulemodule_summary, // Vista's results summary
+            ALL_FIXES             = vistarulemodule_summary, // Windows 7's fixes
             // the overview summary and its pdf, as the report extractor names them
             Overview              = overview,
             OverviewSummary       = overview_csv,
@@ -398,9 +400,6 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
             FIX, NODEP, X64, X64BIT, X86,
             ByComponent, ByFile, AppsByFileOrComponent, ByRule, ApplicationCentric, ModuleCentric,
             CODE_CHANGES, INSTALLER, RUNTIME_ENV, CODE_SCANNER, PRE_INSTALL, WRAPPING, BPA, ANOMALIES, CORRELATION, OBSOLETE, NONE,
-            // Vista's results summary and Windows 7's fixes are the module summary
-            ResultsSummary        = vistarulemodule_summary,
-            ALL_FIXES             = vistarulemodule_summary,
             // the reports the server and 64 bit modules take filters for
             INVENTORY, COMPATIBLE, ISSUE, COMPONENT_ALL, NonICE, ICE, ICEPP, ICECustom, FullReport, KeywordSelectedFullReport,
             ApplicationsWithIssues, ApplicationsWithoutIssues, PrerequisiteApplications, PrivateAssembly, AllApplicationsWithStatus, TIER,
