@@ -1,12 +1,18 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Web.Services;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Charts.Appearance;
+using BriveTor.ASM.Common;
+using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.Common.Exceptions;
+using BriveTor.ASM.Common.Tuples.Generic;
+using SeriesChartType = System.Windows.Forms.DataVisualization.Charting.SeriesChartType;
 
 namespace BriveTor.ASM.BusinessLogic.Service.WebServices
 {
     /// <summary>
-    /// The web service over Chart.
+    /// The web service over Chart, and the charts that RuleModuleArchitecture.ASMChart draws.
     /// </summary>
     [WebService(Namespace = "http://webservices.example/ASM/")]
     [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
@@ -26,6 +32,39 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
                 chart.Unanalysed = unanalysed;
                 chart.Locked = locked;
                 return chart;
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
+        }
+
+        [WebMethod]
+        public byte[] GetRagChartImageBytesFromRags(RuleModuleArchitecture.Charts.Rags rags, ChartAppearance chart_params)
+        {
+            try
+            {
+                return RuleModuleArchitecture.ASMChart.GetRagChartImageBytes(rags, chart_params ?? new ChartAppearance());
+            }
+            catch (Exception err)
+            {
+                XMLExceptionWrapper.wrap_and_throw(err);
+                throw;
+            }
+        }
+
+        [WebMethod]
+        public byte[] GetIssueDistributionBarChart(string token, List<int> app_sids, int? customisation_id, List<Pair<string, string>> parameters, List<int> selected_app_sids)
+        {
+            try
+            {
+                int tMax = 0, tPortfolio = 0;
+                DataTable data = ReportExtractor.GetIssueDistributionData(new CommonReportData(token, app_sids, customisation_id, Singleton<ServerConfiguration>.Instance.ReportsBaseUrl, ASMReportExtractor.ToNameValueCollection(parameters), selected_app_sids, null, null), ref tMax, ref tPortfolio);
+                ChartAppearance appearance = new ChartAppearance();
+                appearance.ChartType = SeriesChartType.Column;
+                appearance.Size = new System.Drawing.Size(600, 300);
+                return RuleModuleArchitecture.ASMChart.GetIssueDistributionBarChartBytes(data, appearance);
             }
             catch (Exception err)
             {

@@ -616,7 +616,7 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
         /// <summary>
         /// The request's query values, which the callers send as name/value pairs.
         /// </summary>
-        private static NameValueCollection ToNameValueCollection(List<Pair<string, string>> url)
+        internal static NameValueCollection ToNameValueCollection(List<Pair<string, string>> url)
         {
             NameValueCollection values = new NameValueCollection();
             foreach (Pair<string, string> value in url)

@@ -45,10 +45,11 @@ namespace LanroNia.Tests.Server
             Assert.Contains("SQL Error", message);
         }
 
-        static XmlDocument CallService(string asmx, string action, string body)
+        // Starts xsp4.sh on a free port and waits until it listens; the caller kills it (StopServer).
+        internal static Process StartServer(out int port)
         {
             string server = Path.Combine(FindRoot(), "056_BriveTorASMBusinessLogicService");
-            int port = FreePort();
+            port = FreePort();
             var start = new ProcessStartInfo("bash", "xsp4.sh --port " + port)
             {
                 WorkingDirectory = server,
@@ -56,47 +57,58 @@ namespace LanroNia.Tests.Server
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,
             };
-            using (Process xsp = Process.Start(start))
+            Process xsp = Process.Start(start);
+            WaitForPort(xsp, port, TimeSpan.FromSeconds(60));
+            return xsp;
+        }
+
+        internal static void StopServer(Process xsp)
+        {
+            if (!xsp.HasExited)
             {
+                xsp.Kill();
+            }
+            xsp.WaitForExit(10000);
+            xsp.Dispose();
+        }
+
+        static XmlDocument CallService(string asmx, string action, string body)
+        {
+            int port;
+            Process xsp = StartServer(out port);
+            try
+            {
+                var request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + port + "/" + asmx);
+                request.Method = "POST";
+                request.ContentType = "text/xml; charset=utf-8";
+                request.Headers.Add("SOAPAction", "\"" + action + "\"");
+                request.Timeout = 120000;
+                byte[] envelope = Encoding.UTF8.GetBytes(
+                    "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\">" +
+                    "<soap:Body>" + body + "</soap:Body></soap:Envelope>");
+                using (Stream stream = request.GetRequestStream())
+                {
+                    stream.Write(envelope, 0, envelope.Length);
+                }
+                HttpWebResponse response;
                 try
                 {
-                    WaitForPort(xsp, port, TimeSpan.FromSeconds(60));
-                    var request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + port + "/" + asmx);
-                    request.Method = "POST";
-                    request.ContentType = "text/xml; charset=utf-8";
-                    request.Headers.Add("SOAPAction", "\"" + action + "\"");
-                    request.Timeout = 120000;
-                    byte[] envelope = Encoding.UTF8.GetBytes(
-                        "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\">" +
-                        "<soap:Body>" + body + "</soap:Body></soap:Envelope>");
-                    using (Stream stream = request.GetRequestStream())
-                    {
-                        stream.Write(envelope, 0, envelope.Length);
-                    }
-                    HttpWebResponse response;
-                    try
-                    {
-                        response = (HttpWebResponse)request.GetResponse();
-                    }
-                    catch (WebException e) when (e.Response != null)
-                    {
-                        response = (HttpWebResponse)e.Response;
-                    }
-                    using (response)
-                    {
-                        var document = new XmlDocument { XmlResolver = null };
-                        document.Load(response.GetResponseStream());
-                        return document;
-                    }
+                    response = (HttpWebResponse)request.GetResponse();
                 }
-                finally
+                catch (WebException e) when (e.Response != null)
                 {
-                    if (!xsp.HasExited)
-                    {
-                        xsp.Kill();
-                    }
-                    xsp.WaitForExit(10000);
+                    response = (HttpWebResponse)e.Response;
                 }
+                using (response)
+                {
+                    var document = new XmlDocument { XmlResolver = null };
+                    document.Load(response.GetResponseStream());
+                    return document;
+                }
+            }
+            finally
+            {
+                StopServer(xsp);
             }
         }
 
@@ -134,7 +146,7 @@ namespace LanroNia.Tests.Server
             return port;
         }
 
-        static string FindRoot()
+        internal static string FindRoot()
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(dir, "LanroNia.sln")))

@@ -57,6 +57,8 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Charts
 		#endregion
 	}
 		
+		// The clients' proxies send and read a portfolio's RAG counts in the report extractor's namespace.
+		[System.Xml.Serialization.XmlType(Namespace = "http://assessment.example/ASM/")]
 		public class Rags
 		{
 			private List<int> _ragList;
