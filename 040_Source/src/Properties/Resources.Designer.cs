@@ -2747,5 +2747,95 @@ namespace BriveTor.ASM.Properties {
                 return ResourceManager.GetString("pws_Overview", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0} Available.
+        /// </summary>
+        internal static string x_Available {
+            get {
+                return ResourceManager.GetString("x_Available", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to You have {0} licences available..
+        /// </summary>
+        internal static string Licensing_You_have_x_licenses_available {
+            get {
+                return ResourceManager.GetString("Licensing_You_have_x_licenses_available", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to None Available.
+        /// </summary>
+        internal static string NoneAvailable {
+            get {
+                return ResourceManager.GetString("NoneAvailable", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to There are no licences for {0}..
+        /// </summary>
+        internal static string Licensing_There_are_no_licences_for_x {
+            get {
+                return ResourceManager.GetString("Licensing_There_are_no_licences_for_x", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to All Unlocked.
+        /// </summary>
+        internal static string AllUnlocked {
+            get {
+                return ResourceManager.GetString("AllUnlocked", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0} available in your overdraft..
+        /// </summary>
+        internal static string Licensing_x_available_in_your_overdraft {
+            get {
+                return ResourceManager.GetString("Licensing_x_available_in_your_overdraft", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to You have no remaining licences available..
+        /// </summary>
+        internal static string Licensing_You_have_no_remaining_licences_available {
+            get {
+                return ResourceManager.GetString("Licensing_You_have_no_remaining_licences_available", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Licensed.
+        /// </summary>
+        internal static string Licensing_Licensed {
+            get {
+                return ResourceManager.GetString("Licensing_Licensed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to There are no more licences for {0}..
+        /// </summary>
+        internal static string Licensing_NoMore {
+            get {
+                return ResourceManager.GetString("Licensing_NoMore", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to License this application.
+        /// </summary>
+        internal static string Licensing_LicenseApplication {
+            get {
+                return ResourceManager.GetString("Licensing_LicenseApplication", resourceCulture);
+            }
+        }
     }
 }

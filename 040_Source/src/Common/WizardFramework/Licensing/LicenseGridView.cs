@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win;
 using Appearance = Infragistics.Win.Appearance;
+using Size = System.Drawing.Size;
 
 using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Common.WebServices;

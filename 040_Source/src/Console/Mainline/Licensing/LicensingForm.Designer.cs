@@ -26,107 +26,54 @@ namespace BriveTor.ASM.Gui.Licensing
         /// </summary>
         private void InitializeComponent()
         {
-            this.splitLicensing = new System.Windows.Forms.SplitContainer();
-            this.gridEntitlements = new System.Windows.Forms.DataGridView();
-            this.lblEntitlements = new System.Windows.Forms.Label();
-            this.gridDetails = new System.Windows.Forms.DataGridView();
-            this.lblDetails = new System.Windows.Forms.Label();
-            ((System.ComponentModel.ISupportInitialize)(this.splitLicensing)).BeginInit();
-            this.splitLicensing.Panel1.SuspendLayout();
-            this.splitLicensing.Panel2.SuspendLayout();
-            this.splitLicensing.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.gridEntitlements)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.gridDetails)).BeginInit();
+            this.pnlGrid = new System.Windows.Forms.Panel();
+            this.pnlButtons = new System.Windows.Forms.Panel();
+            this.btnApply = new System.Windows.Forms.Button();
+            this.pnlButtons.SuspendLayout();
             this.SuspendLayout();
             // 
-            // splitLicensing
+            // pnlGrid
             // 
-            this.splitLicensing.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.splitLicensing.Location = new System.Drawing.Point(0, 0);
-            this.splitLicensing.Name = "splitLicensing";
-            this.splitLicensing.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.pnlGrid.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.pnlGrid.Location = new System.Drawing.Point(0, 0);
+            this.pnlGrid.Name = "pnlGrid";
+            this.pnlGrid.Size = new System.Drawing.Size(800, 464);
+            this.pnlGrid.TabIndex = 0;
             // 
-            // splitLicensing.Panel1
+            // pnlButtons
             // 
-            this.splitLicensing.Panel1.Controls.Add(this.gridEntitlements);
-            this.splitLicensing.Panel1.Controls.Add(this.lblEntitlements);
+            this.pnlButtons.Controls.Add(this.btnApply);
+            this.pnlButtons.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.pnlButtons.Location = new System.Drawing.Point(0, 464);
+            this.pnlButtons.Name = "pnlButtons";
+            this.pnlButtons.Size = new System.Drawing.Size(800, 36);
+            this.pnlButtons.TabIndex = 1;
             // 
-            // splitLicensing.Panel2
+            // btnApply
             // 
-            this.splitLicensing.Panel2.Controls.Add(this.gridDetails);
-            this.splitLicensing.Panel2.Controls.Add(this.lblDetails);
-            this.splitLicensing.Size = new System.Drawing.Size(800, 500);
-            this.splitLicensing.SplitterDistance = 200;
-            this.splitLicensing.TabIndex = 0;
-            // 
-            // lblEntitlements
-            // 
-            this.lblEntitlements.Dock = System.Windows.Forms.DockStyle.Top;
-            this.lblEntitlements.Location = new System.Drawing.Point(0, 0);
-            this.lblEntitlements.Name = "lblEntitlements";
-            this.lblEntitlements.Size = new System.Drawing.Size(800, 20);
-            this.lblEntitlements.TabIndex = 0;
-            this.lblEntitlements.Text = "Entitled modules:";
-            // 
-            // gridEntitlements
-            // 
-            this.gridEntitlements.AllowUserToAddRows = false;
-            this.gridEntitlements.AllowUserToDeleteRows = false;
-            this.gridEntitlements.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.Fill;
-            this.gridEntitlements.BackgroundColor = System.Drawing.SystemColors.Window;
-            this.gridEntitlements.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            this.gridEntitlements.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.gridEntitlements.Location = new System.Drawing.Point(0, 20);
-            this.gridEntitlements.Name = "gridEntitlements";
-            this.gridEntitlements.ReadOnly = true;
-            this.gridEntitlements.RowHeadersVisible = false;
-            this.gridEntitlements.Size = new System.Drawing.Size(800, 180);
-            this.gridEntitlements.TabIndex = 1;
-            // 
-            // lblDetails
-            // 
-            this.lblDetails.Dock = System.Windows.Forms.DockStyle.Top;
-            this.lblDetails.Location = new System.Drawing.Point(0, 0);
-            this.lblDetails.Name = "lblDetails";
-            this.lblDetails.Size = new System.Drawing.Size(800, 20);
-            this.lblDetails.TabIndex = 0;
-            this.lblDetails.Text = "Licences used:";
-            // 
-            // gridDetails
-            // 
-            this.gridDetails.AllowUserToAddRows = false;
-            this.gridDetails.AllowUserToDeleteRows = false;
-            this.gridDetails.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.Fill;
-            this.gridDetails.BackgroundColor = System.Drawing.SystemColors.Window;
-            this.gridDetails.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            this.gridDetails.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.gridDetails.Location = new System.Drawing.Point(0, 20);
-            this.gridDetails.Name = "gridDetails";
-            this.gridDetails.ReadOnly = true;
-            this.gridDetails.RowHeadersVisible = false;
-            this.gridDetails.Size = new System.Drawing.Size(800, 276);
-            this.gridDetails.TabIndex = 1;
+            this.btnApply.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnApply.Enabled = false;
+            this.btnApply.Location = new System.Drawing.Point(712, 6);
+            this.btnApply.Name = "btnApply";
+            this.btnApply.Size = new System.Drawing.Size(80, 24);
+            this.btnApply.TabIndex = 0;
+            this.btnApply.Text = "Apply";
+            this.btnApply.Click += new System.EventHandler(this.btnApply_Click);
             // 
             // LicensingForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.Controls.Add(this.splitLicensing);
+            this.Controls.Add(this.pnlGrid);
+            this.Controls.Add(this.pnlButtons);
             this.Name = "LicensingForm";
             this.Size = new System.Drawing.Size(800, 500);
-            this.splitLicensing.Panel1.ResumeLayout(false);
-            this.splitLicensing.Panel2.ResumeLayout(false);
-            ((System.ComponentModel.ISupportInitialize)(this.splitLicensing)).EndInit();
-            this.splitLicensing.ResumeLayout(false);
-            ((System.ComponentModel.ISupportInitialize)(this.gridEntitlements)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.gridDetails)).EndInit();
+            this.pnlButtons.ResumeLayout(false);
             this.ResumeLayout(false);
         }
 
-        private System.Windows.Forms.SplitContainer splitLicensing;
-        private System.Windows.Forms.DataGridView gridEntitlements;
-        private System.Windows.Forms.Label lblEntitlements;
-        private System.Windows.Forms.DataGridView gridDetails;
-        private System.Windows.Forms.Label lblDetails;
+        private System.Windows.Forms.Panel pnlGrid;
+        private System.Windows.Forms.Panel pnlButtons;
+        private System.Windows.Forms.Button btnApply;
     }
 }

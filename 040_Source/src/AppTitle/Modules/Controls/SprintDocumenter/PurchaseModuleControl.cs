@@ -8,6 +8,8 @@ using BriveTor.ASM.Properties;
 
 namespace BriveTor.ASM.Modules.Controls
 {
+    using Settings = BriveTor.ASM.Properties.Settings;
+
     internal class PurchaseModuleControl : BaseModuleControl
     {
         #region Constructor
