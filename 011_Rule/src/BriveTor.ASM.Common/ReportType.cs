@@ -55,6 +55,12 @@ namespace BriveTor.ASM.Common
         RemediationIssues = ApplicationDetail,
         ModuleReport = ApplicationDetail,
         RemediationAction = ActionDetail,
-        AppReport = ActionDetail
+        AppReport = ActionDetail,
+
+        // the same reports as the SDK names them
+        IssueView = PivotIssues,
+        ActionView = PivotActions,
+        ApplicationRemediationReport = ApplicationDetail,
+        ApplicationActionsTechnicalReport = ActionDetail
     }
 }

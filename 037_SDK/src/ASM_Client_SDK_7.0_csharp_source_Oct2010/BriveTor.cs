@@ -5,13 +5,11 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Linq;
-using Obrotro.SDK.BriveTor.AsmWebService;
-using Obrotro.SDK.BriveTor.Module;
 using Obrotro.SDK.BriveTor.Properties;
 using System.Runtime.Serialization;
-using Obrotro.SDK.BriveTor.SetWebService;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.WebServices;
+using Version = System.Version;
 
 namespace Obrotro.SDK.BriveTor
 {

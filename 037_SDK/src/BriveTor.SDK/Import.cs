@@ -123,7 +123,7 @@ namespace Obrotro.SDK.BriveTor
 				server.LogonToken,
 				3
 			);
-			_tm.Configuration.OutputLocation = TaskManager.Config.OutputLocationEnum.CommonFolder;
+			_tm.Configuration.OutputLocation = TaskManager.Config.OutputLocationEnum.COMMON_FOLDER;
             _tm.Configuration.CommonFolder = outputFolder;
 			_tm.ResultsDir=outputFolder;
 			_tm.UserAgent="BriveTor SDK";
@@ -243,18 +243,18 @@ namespace Obrotro.SDK.BriveTor
 			while (DateTime.Now - start_time < timeout) {
 				var taskStatus = processingTaskFacade.Read (load_task_id_nr);
 				switch(taskStatus.Status) {
-				case global::BriveTor.ASM.Common.WebServices.StatusEnum.Canceled:
+				case global::BriveTor.ASM.Common.WebServices.StatusEnum.CANCELLED:
 					throw new TaskCanceledException (Obrotro.SDK.BriveTor.Properties.Resources.Error_Import_ServerTaskCanceled);
-				case global::BriveTor.ASM.Common.WebServices.StatusEnum.Completed:
+				case global::BriveTor.ASM.Common.WebServices.StatusEnum.COMPLETED:
 					var lastIndexOfColon = taskStatus.Result.LastIndexOf (':');
 					var app_id = Int32.Parse (taskStatus.Result.Substring (lastIndexOfColon + 2), CultureInfo.InvariantCulture);
 					var trackedApplication = TrackedApplication.GetTracked(server, new Facades.ApplicationFacade (server).Read (new[] { app_id })[0]);
 					return Application.FromTracked (trackedApplication);
-				case global::BriveTor.ASM.Common.WebServices.StatusEnum.Failed:
+				case global::BriveTor.ASM.Common.WebServices.StatusEnum.FAILED:
 					throw new ServerTaskException (String.Format (CultureInfo.CurrentCulture, "The load task on the server failed with error: {0}", taskStatus.Result));
-				case global::BriveTor.ASM.Common.WebServices.StatusEnum.Pending:
-				case global::BriveTor.ASM.Common.WebServices.StatusEnum.Running:
-				case global::BriveTor.ASM.Common.WebServices.StatusEnum.Waiting:
+				case global::BriveTor.ASM.Common.WebServices.StatusEnum.QUEUED:
+				case global::BriveTor.ASM.Common.WebServices.StatusEnum.RUNNING:
+				case global::BriveTor.ASM.Common.WebServices.StatusEnum.PAUSED:
 					Thread.Sleep (1000);
 					break;
 				}
@@ -289,7 +289,7 @@ namespace Obrotro.SDK.BriveTor
 			processing_state.DateStarted = status.StartTime;
 			processing_state.Description = status.Description;
 			processing_state.Name = status.Name;
-			if (status.Status == TaskManager.TaskStatus.Completed && status.File.Running) {
+			if (status.Status == TaskManager.TaskStatus.COMPLETE && status.File.Running) {
 				processing_state.State = RunningState.Running;
 			} else {
 				processing_state.State = Convert (status.Status);
@@ -363,17 +363,17 @@ namespace Obrotro.SDK.BriveTor
 		static RunningState Convert(TaskManager.TaskStatus taskStatus)
 		{
 			switch (taskStatus) {
-			case TaskManager.TaskStatus.Canceled:
+			case TaskManager.TaskStatus.CANCELLED:
 				return RunningState.Canceled;
-			case TaskManager.TaskStatus.Completed:
+			case TaskManager.TaskStatus.COMPLETE:
 				return RunningState.Completed;
-			case TaskManager.TaskStatus.Error:
+			case TaskManager.TaskStatus.FAILED:
 				return RunningState.Failed;
-			case TaskManager.TaskStatus.Running:
+			case TaskManager.TaskStatus.RUNNING:
 				return RunningState.Running;
-			case TaskManager.TaskStatus.Waiting:
+			case TaskManager.TaskStatus.NONE:
 				return RunningState.Queued;
-			case TaskManager.TaskStatus.Warning:
+			case TaskManager.TaskStatus.NEED_INPUT:
 				return RunningState.Running;
 			default:
 				throw new InvalidEnumArgumentException (String.Format(CultureInfo.CurrentCulture, Properties.Resources.Error_InvalidEnumerationValue, "TaskManager.TaskStatus", taskStatus));
@@ -489,7 +489,7 @@ namespace Obrotro.SDK.BriveTor
 				server.LogonToken,
 				3
 			);
-			_tm.Configuration.OutputLocation = TaskManager.Config.OutputLocationEnum.CommonFolder;
+			_tm.Configuration.OutputLocation = TaskManager.Config.OutputLocationEnum.COMMON_FOLDER;
 			_tm.Configuration.CommonFolder = outputFolder;
 			_tm.ResultsDir=outputFolder;
 			_tm.UserAgent="BriveTor SDK";

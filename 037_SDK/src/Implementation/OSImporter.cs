@@ -63,8 +63,8 @@ namespace Obrotro.SDK.BriveTor
                                 SecurityElement.Escape(description));
 
             _tm = new GuiTaskBroker(synchronizationContext, "BriveTor SDK", "BriveTor SDK", server.ServerUrl, taskConfigXml, server.LogonToken, 3/* just tasks, no updating*/);
-            TaskManager.Config.Configuration config = _tm.Configuration;
-            config.OutputLocation = TaskManager.Config.OutputLocationEnum.UserDefinedFolder;
+            TaskManager.Config config = _tm.Configuration;
+            config.OutputLocation = TaskManager.Config.OutputLocationEnum.COMMON_FOLDER;
             config.CommonFolder = outputFolder;
             _tm.ResultsDir = outputFolder;
             _tm.UserAgent = "BriveTor SDK";
@@ -178,7 +178,7 @@ namespace Obrotro.SDK.BriveTor
             s.DateStarted = status.StartTime;
             s.Description = status.Description;
             s.Name = status.Name;
-            if (status.Status == TaskManager.TaskStatus.Completed && status.File.Running)
+            if (status.Status == TaskManager.TaskStatus.COMPLETE && status.File.Running)
             {
                 s.State = RunningState.Running;
             }
@@ -214,17 +214,17 @@ namespace Obrotro.SDK.BriveTor
         {
             switch (taskStatus)
             {
-                case TaskManager.TaskStatus.Canceled:
+                case TaskManager.TaskStatus.CANCELLED:
                     return RunningState.Canceled;
-                case TaskManager.TaskStatus.Completed:
+                case TaskManager.TaskStatus.COMPLETE:
                     return RunningState.Completed;
-                case TaskManager.TaskStatus.Failed:
+                case TaskManager.TaskStatus.FAILED:
                     return RunningState.Failed;
-                case TaskManager.TaskStatus.InProgress:
+                case TaskManager.TaskStatus.RUNNING:
                     return RunningState.Running;
-                case TaskManager.TaskStatus.Queued:
+                case TaskManager.TaskStatus.NONE:
                     return RunningState.Queued;
-                case TaskManager.TaskStatus.Ready:
+                case TaskManager.TaskStatus.NEED_INPUT:
                     return RunningState.Running;
                 default:
                     throw new InvalidEnumArgumentException(string.Format(CultureInfo.CurrentCulture, Resources.Error_InvalidEnumerationValue,

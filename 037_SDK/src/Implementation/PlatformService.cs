@@ -1,12 +1,9 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using BriveTor.ASM.Common.Advisor;
 using BriveTor.ASM.Common.Exceptions;
-using BriveTor.ASM.Common.Helpers.Internal;
 using Obrotro.SDK.BriveTor.Properties;
 using TaskManager;
-using TaskManager.Config;
 using BriveTor.ASM.Common.WebServices;
 
 namespace Obrotro.SDK.BriveTor.Facades

@@ -26,6 +26,11 @@ namespace Obrotro.SDK.BriveTor
 			return Tracker<HasDatabaseId, TrackedApplication>.Instance.Get(mem);
 		}
 
+		public override void CommitModifiedProperties()
+		{
+			throw new NotSupportedException();
+		}
+
 		public string Name
 		{
 			get { return serverObject.Name; }
@@ -104,29 +109,29 @@ namespace Obrotro.SDK.BriveTor
 			}
 		}
 
-		static BriveTor.ASM.Common.WebServices.SourceCategoryEnum Convert(SourceCategory value)
+		static global::BriveTor.ASM.Common.WebServices.SourceCategoryEnum Convert(SourceCategory value)
 		{
 			switch (value)
 			{
-				case SourceCategory.Cached: return BriveTor.ASM.Common.WebServices.SourceCategoryEnum.Cached;
-				case SourceCategory.Packaged: return BriveTor.ASM.Common.WebServices.SourceCategoryEnum.Packaged;
-				case SourceCategory.Snapshot: return BriveTor.ASM.Common.WebServices.SourceCategoryEnum.Snapshot;
-				case SourceCategory.Unknown: return BriveTor.ASM.Common.WebServices.SourceCategoryEnum.Unknown;
-				case SourceCategory.WebApplication: return BriveTor.ASM.Common.WebServices.SourceCategoryEnum.WebApplication;
+				case SourceCategory.Cached: return global::BriveTor.ASM.Common.WebServices.SourceCategoryEnum.Cached;
+				case SourceCategory.Packaged: return global::BriveTor.ASM.Common.WebServices.SourceCategoryEnum.Packaged;
+				case SourceCategory.Snapshot: return global::BriveTor.ASM.Common.WebServices.SourceCategoryEnum.Snapshot;
+				case SourceCategory.Unknown: return global::BriveTor.ASM.Common.WebServices.SourceCategoryEnum.Unknown;
+				case SourceCategory.WebApplication: return global::BriveTor.ASM.Common.WebServices.SourceCategoryEnum.WebApplication;
 				default: throw new InvalidEnumArgumentException("value", (int)value, typeof(SourceCategory));
 			}
 		}
 
-		static SourceCategory Convert(BriveTor.ASM.Common.WebServices.SourceCategoryEnum value)
+		static SourceCategory Convert(global::BriveTor.ASM.Common.WebServices.SourceCategoryEnum value)
 		{
 			switch (value)
 			{
-				case BriveTor.ASM.Common.WebServices.SourceCategoryEnum.Cached: return SourceCategory.Cached;
-				case BriveTor.ASM.Common.WebServices.SourceCategoryEnum.Packaged: return SourceCategory.Packaged;
-				case BriveTor.ASM.Common.WebServices.SourceCategoryEnum.Snapshot: return SourceCategory.Snapshot;
-				case BriveTor.ASM.Common.WebServices.SourceCategoryEnum.Unknown: return SourceCategory.Unknown;
-				case BriveTor.ASM.Common.WebServices.SourceCategoryEnum.WebApplication: return SourceCategory.WebApplication;
-				default: throw new InvalidEnumArgumentException("value", (int)value, typeof(BriveTor.ASM.Common.WebServices.SourceCategoryEnum));
+				case global::BriveTor.ASM.Common.WebServices.SourceCategoryEnum.Cached: return SourceCategory.Cached;
+				case global::BriveTor.ASM.Common.WebServices.SourceCategoryEnum.Packaged: return SourceCategory.Packaged;
+				case global::BriveTor.ASM.Common.WebServices.SourceCategoryEnum.Snapshot: return SourceCategory.Snapshot;
+				case global::BriveTor.ASM.Common.WebServices.SourceCategoryEnum.Unknown: return SourceCategory.Unknown;
+				case global::BriveTor.ASM.Common.WebServices.SourceCategoryEnum.WebApplication: return SourceCategory.WebApplication;
+				default: throw new InvalidEnumArgumentException("value", (int)value, typeof(global::BriveTor.ASM.Common.WebServices.SourceCategoryEnum));
 			}
 		}
 
@@ -215,7 +220,7 @@ namespace Obrotro.SDK.BriveTor
 		internal List<TrackedApplicationGroup> GetApplicationGroups(ApplicationGroupType type)
 		{
 			ApplicationGroupFacade facade = new ApplicationGroupFacade(server);
-			BriveTor.ASM.Common.WebServices.ApplicationGroup[] appGroups = facade.ReadApplicationGroups(Id.Value, type);
+			global::BriveTor.ASM.Common.WebServices.ApplicationGroup[] appGroups = facade.ReadApplicationGroups(Id.Value, type);
 			return appGroups.Select(g => TrackedApplicationGroup.GetTracked(server, g)).ToList();
 		}
 
@@ -230,14 +235,14 @@ namespace Obrotro.SDK.BriveTor
 		internal TrackedApplicationAttribute[] GetApplicationAttributes()
 		{
 			ApplicationAttributeFacade applicationAttributesFacade = new ApplicationAttributeFacade(server);
-			BriveTor.ASM.Common.WebServices.AttributeValue[] attributes = applicationAttributesFacade.GetApplicationAttributes(Id.Value);
+			global::BriveTor.ASM.Common.WebServices.AttributeValue[] attributes = applicationAttributesFacade.GetApplicationAttributes(Id.Value);
 			return attributes.Select(v => TrackedApplicationAttribute.GetTracked(server, v)).ToArray();
 		}
 
 		internal TrackedApplicationAttributeDefinition[] GetApplicationAttributeDefinitions()
 		{
 			ApplicationAttributeFacade applicationAttributesFacade = new ApplicationAttributeFacade(server);
-			BriveTor.ASM.Common.WebServices.SingleAttribute[] attributeValues = applicationAttributesFacade.GetApplicationAttributeDefinitions(Id.Value);
+			global::BriveTor.ASM.Common.WebServices.SingleAttribute[] attributeValues = applicationAttributesFacade.GetApplicationAttributeDefinitions(Id.Value);
 			return attributeValues.Select(v => TrackedApplicationAttributeDefinition.GetTracked(server, v)).ToArray();
 		}
 

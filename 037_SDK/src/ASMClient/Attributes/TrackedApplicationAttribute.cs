@@ -102,15 +102,15 @@ namespace Obrotro.SDK.BriveTor
         {
             switch (DataType)
             {
-                case AttributeDataType.Bool:
+                case AttributeDataType.BOOLEAN:
                     return BoolValue;
-                case AttributeDataType.Date:
+                case AttributeDataType.DATE:
                     return DateValue;
-                case AttributeDataType.Float:
+                case AttributeDataType.FLOAT:
                     return NumericValue;
-                case AttributeDataType.PickList:
+                case AttributeDataType.LIST:
                     return ListItem;
-                case AttributeDataType.Text:
+                case AttributeDataType.STRING:
                     return TextValue;
                 case AttributeDataType.RAG:
                     return RagValue;

@@ -5,6 +5,7 @@ using System.Linq;
 using Obrotro.SDK.BriveTor.Properties;
 using Global = Obrotro.SDK.BriveTor.Properties;
 using BriveTor.ASM.Common.WebServices;
+using Rule = BriveTor.ASM.Common.WebServices.Rule;
 
 namespace Obrotro.SDK.BriveTor.Facades
 {
@@ -28,7 +29,7 @@ namespace Obrotro.SDK.BriveTor.Facades
             try
             {
                 string schema_version = null;
-                modules = server.ServiceFactory.RuleModuleService.ReadModulesGroupsRulesCustomisations(server.LogonToken, ref schema_version, ref groups, ref rules, ref customisations, ref attributes);
+                modules = server.ServiceFactory.RuleModuleService.ReadModulesGroupsRulesCustomisations(server.LogonToken, ref schema_version, out groups, out rules, out customisations, out attributes);
             }
             catch (System.Web.Services.Protocols.SoapException ex)
             {

@@ -54,7 +54,7 @@ namespace Obrotro.SDK.BriveTor
             _task.Name             = string.Empty;
             _task.Progress         = 0;
             _task.Result           = string.Empty;
-            _task.Status           = global::BriveTor.ASM.Common.WebServices.StatusEnum.Queued;
+            _task.Status           = global::BriveTor.ASM.Common.WebServices.StatusEnum.QUEUED;
         }
 
         internal ProcessingState(SynchronizationContext context, Server server, int task_id, PropertyChangedEventHandler propertyChangedHandler = null) : this()
@@ -351,22 +351,22 @@ namespace Obrotro.SDK.BriveTor
         {
             switch (statusEnum)
             {
-                case global::BriveTor.ASM.Common.WebServices.StatusEnum.Canceled:
+                case global::BriveTor.ASM.Common.WebServices.StatusEnum.CANCELLED:
                     return RunningState.Canceled;
 
-                case global::BriveTor.ASM.Common.WebServices.StatusEnum.Completed:
+                case global::BriveTor.ASM.Common.WebServices.StatusEnum.COMPLETED:
                     return RunningState.Completed;
 
-                case global::BriveTor.ASM.Common.WebServices.StatusEnum.Failed:
+                case global::BriveTor.ASM.Common.WebServices.StatusEnum.FAILED:
                     return RunningState.Failed;
 
-                case global::BriveTor.ASM.Common.WebServices.StatusEnum.Paused:
+                case global::BriveTor.ASM.Common.WebServices.StatusEnum.PAUSED:
                     return RunningState.Paused;
 
-                case global::BriveTor.ASM.Common.WebServices.StatusEnum.Queued:
+                case global::BriveTor.ASM.Common.WebServices.StatusEnum.QUEUED:
                     return RunningState.Queued;
 
-                case global::BriveTor.ASM.Common.WebServices.StatusEnum.Running:
+                case global::BriveTor.ASM.Common.WebServices.StatusEnum.RUNNING:
                     return RunningState.Running;
 
                 default:

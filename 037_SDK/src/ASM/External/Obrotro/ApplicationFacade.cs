@@ -52,7 +52,7 @@ namespace Obrotro.SDK.BriveTor.Facades {
 			switch (filterBy) {
 				case ApplicationFilter.Manufacturer: return AppServices.ApplicationFilterBy.Manufacturer;
 				case ApplicationFilter.Name: return AppServices.ApplicationFilterBy.Name;
-				case ApplicationFilter.None: return AppServices.ApplicationFilterBy.NoFilter;
+				case ApplicationFilter.None: return AppServices.ApplicationFilterBy.None;
 			}
 
 			throw new InvalidEnumArgumentException("filterBy", (int)filterBy, typeof(ApplicationFilter));

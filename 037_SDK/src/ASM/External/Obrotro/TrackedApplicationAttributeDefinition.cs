@@ -50,12 +50,12 @@ namespace Obrotro.SDK.BriveTor {
 
 		static AttributeDefinitionDataType Convert(AttributeServices.AttributeDataType attributeDataType) {
 			switch (attributeDataType) {
-				case AttributeServices.AttributeDataType.Boolean: return AttributeDefinitionDataType.Boolean;
-				case AttributeServices.AttributeDataType.DateTime: return AttributeDefinitionDataType.DateTime;
-				case AttributeServices.AttributeDataType.Numeric: return AttributeDefinitionDataType.Numeric;
-				case AttributeServices.AttributeDataType.StringList: return AttributeDefinitionDataType.StringList;
-				case AttributeServices.AttributeDataType.String: return AttributeDefinitionDataType.String;
-				case AttributeServices.AttributeDataType.Rag: return AttributeDefinitionDataType.Rag;
+				case AttributeServices.AttributeDataType.BOOLEAN: return AttributeDefinitionDataType.Boolean;
+				case AttributeServices.AttributeDataType.DATE: return AttributeDefinitionDataType.DateTime;
+				case AttributeServices.AttributeDataType.FLOAT: return AttributeDefinitionDataType.Numeric;
+				case AttributeServices.AttributeDataType.LIST: return AttributeDefinitionDataType.StringList;
+				case AttributeServices.AttributeDataType.STRING: return AttributeDefinitionDataType.String;
+				case AttributeServices.AttributeDataType.RAG: return AttributeDefinitionDataType.Rag;
 			}
 
 			throw new InvalidEnumArgumentException(
@@ -158,12 +158,12 @@ namespace Obrotro.SDK.BriveTor {
 
 		static AttributeServices.AttributeDataType Convert(AttributeDefinitionDataType datatype) {
 			switch (datatype) {
-				case AttributeDefinitionDataType.Boolean: return AttributeServices.AttributeDataType.Boolean;
-				case AttributeDefinitionDataType.DateTime: return AttributeServices.AttributeDataType.DateTime;
-				case AttributeDefinitionDataType.Numeric: return AttributeServices.AttributeDataType.Numeric;
-				case AttributeDefinitionDataType.Rag: return AttributeServices.AttributeDataType.Rag;
-				case AttributeDefinitionDataType.String: return AttributeServices.AttributeDataType.String;
-				case AttributeDefinitionDataType.StringList: return AttributeServices.AttributeDataType.StringList;
+				case AttributeDefinitionDataType.Boolean: return AttributeServices.AttributeDataType.BOOLEAN;
+				case AttributeDefinitionDataType.DateTime: return AttributeServices.AttributeDataType.DATE;
+				case AttributeDefinitionDataType.Numeric: return AttributeServices.AttributeDataType.FLOAT;
+				case AttributeDefinitionDataType.Rag: return AttributeServices.AttributeDataType.RAG;
+				case AttributeDefinitionDataType.String: return AttributeServices.AttributeDataType.STRING;
+				case AttributeDefinitionDataType.StringList: return AttributeServices.AttributeDataType.LIST;
 			}
 
 			throw new InvalidEnumArgumentException(

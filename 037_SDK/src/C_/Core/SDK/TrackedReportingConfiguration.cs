@@ -28,6 +28,11 @@ namespace Obrotro.SDK.BriveTor
 
         }
 
+        public override void CommitModifiedProperties()
+        {
+            throw new NotSupportedException();
+        }
+
         /// <summary>
         /// Is the report enabled
         /// </summary>
@@ -447,11 +452,11 @@ namespace Obrotro.SDK.BriveTor
             {
                 case ASMServiceWC.Compatibility.Compatible:
                     return Compatibility.Compatible;
-                case ASMServiceWC.Compatibility.Failed:
+                case ASMServiceWC.Compatibility.Incompatible:
                     return Compatibility.Incompatible;
                 case ASMServiceWC.Compatibility.MinorIssues:
                     return Compatibility.MinorIssues;
-                case ASMServiceWC.Compatibility.Unchecked:
+                case ASMServiceWC.Compatibility.Unknown:
                     return Compatibility.Unknown;
                 default:
                     throw new InvalidEnumArgumentException("compatibility", (int)compatibility, typeof(ASMServiceWC.Compatibility));
@@ -459,11 +464,11 @@ namespace Obrotro.SDK.BriveTor
         }
         internal static TrustLevel ToTrustLevel(ASMServiceWC.TrustLevel trustLevel) {
             switch(trustLevel){
-                case ASMServiceWC.TrustLevel.FullyTrusted:
+                case ASMServiceWC.TrustLevel.High:
                     return TrustLevel.High;
-                case ASMServiceWC.TrustLevel.NoExecutableContent:
+                case ASMServiceWC.TrustLevel.Low:
                     return TrustLevel.Low;
-                case ASMServiceWC.TrustLevel.UserMode:
+                case ASMServiceWC.TrustLevel.Medium:
                     return TrustLevel.Medium;
                 case ASMServiceWC.TrustLevel.Unknown:
                     return TrustLevel.Unknown;

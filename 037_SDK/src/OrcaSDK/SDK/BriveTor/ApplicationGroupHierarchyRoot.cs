@@ -4,9 +4,7 @@ using System.Collections.Generic;
 using ASM = BriveTor.ASM.Common.WebServices;
 using aenum = System.Linq.Enumerable;
 using Obrotro.SDK.BriveTor.Facades;
-using Obrotro.SDK.Db;
 
-using ObrotroDb = Obrotro.SDK.Db.ObrotroDb;
 using Obrotro.SDK.BriveTor.Properties;
 using System.ComponentModel;
 using System.Collections.ObjectModel;

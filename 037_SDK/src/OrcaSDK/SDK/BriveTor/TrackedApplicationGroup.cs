@@ -5,9 +5,7 @@ using ASM = global::BriveTor.ASM.Common.WebServices;
 using System.ComponentModel;
 using Obrotro.SDK.BriveTor.Facades;
 using BriveTor.ASM.Common.Exceptions;
-using Obrotro.SDK.Db;
 
-using ObrotroDb = Obrotro.SDK.Db.ObrotroDb;
 using System.Threading;
 
 namespace Obrotro.SDK.BriveTor

@@ -40,7 +40,7 @@ namespace Obrotro.SDK.BriveTor.Facades
                 case ApplicationGroupType.Group:
                     return global::BriveTor.ASM.Common.WebServices.ApplicationGroupType.Group;
                 case ApplicationGroupType.Middleware:
-                    return global::BriveTor.ASM.Common.WebServices.ApplicationGroupType.MiddlewareApplication;
+                    return global::BriveTor.ASM.Common.WebServices.ApplicationGroupType.Middleware;
                 case ApplicationGroupType.Suite:
                     return global::BriveTor.ASM.Common.WebServices.ApplicationGroupType.Suite;
                  default:
