@@ -5,11 +5,16 @@ using System.Windows.Forms;
 namespace BriveTor.ASM.Common.Client.Controls.ClientSiteEditor
 {
     /// <summary>
-    /// Adds a site to the client's site list, or edits one: its name, the url of its web site and the
-    /// database (asked of the web site) the client logs in to.
+    /// Adds a site to the client's site list, or edits one: first the url of its web site and its web server
+    /// (WebsiteUrlPage, which asks the web site for its databases), then the site's name and the database the client
+    /// logs in to.
     /// </summary>
-    public class SiteEditorWizard : Form, ISiteEditorWizard
+    public class SiteEditorWizard : Form, ISiteEditorWizard, IWizardParent, IHasMoreWizardSteps
     {
+        private readonly WebsiteUrlPage _urlPage;
+        private readonly ConfigSettings _configSettings = new ConfigSettings();
+        private bool _onUrlPage = true;
+
         /// <param name="siteList">the sites of the client</param>
         /// <param name="index">the site to edit, -1 for a new one</param>
         /// <param name="title">title of the window</param>
@@ -37,8 +42,12 @@ namespace BriveTor.ASM.Common.Client.Controls.ClientSiteEditor
                 EditedSite.WebServerType = EditedSiteOriginal.WebServerType;
             }
             txtName.Text = EditedSite.Name;
-            txtUrl.Text = EditedSite.Url;
             cbDatabase.Text = EditedSite.DatabaseIdentifier;
+
+            // the url page reads the edited site when it is placed on the wizard
+            _urlPage = new WebsiteUrlPage(this) { WizardParentControl = this, Location = new Point(0, 0) };
+            Controls.Add(_urlPage);
+            _urlPage.FeatureEntryPoint();
         }
 
         #region ISiteEditorWizard Members
@@ -55,141 +64,154 @@ namespace BriveTor.ASM.Common.Client.Controls.ClientSiteEditor
 
         #endregion
 
-        private void btnDatabases_Click(object sender, EventArgs e)
+        #region IWizardParent Members
+
+        public ConfigSettings ConfigSettings
         {
-            lblError.Text = "";
-            Cursor = Cursors.WaitCursor;
-            try
-            {
-                string url = txtUrl.Text.Trim();
-                if (!url.EndsWith("/"))
-                    url += "/";
-                WebServices.ASMConfig asm = new WebServices.ASMConfig();
-                asm.Url = url + "ASMConfig.asmx";
-                LastEnumeratedDatabases = asm.GetDBIdentifiers();
-                cbDatabase.Items.Clear();
-                cbDatabase.Items.AddRange(LastEnumeratedDatabases);
-                if (LastEnumeratedDatabases.Length == 0)
-                    lblError.Text = "No databases have been configured for that server.";
-                else
-                    cbDatabase.SelectedIndex = 0;
-            }
-            catch (Exception ex)
-            {
-                lblError.Text = "Failed to retrieve the list of available databases from the server due to error: " + ex.Message;
-            }
-            finally
-            {
-                Cursor = Cursors.Default;
-            }
+            get { return _configSettings; }
         }
 
-        private void btnOK_Click(object sender, EventArgs e)
+        public bool IsEvalInstall
         {
-            if (txtName.Text.Trim() == "" || txtUrl.Text.Trim() == "" || cbDatabase.Text.Trim() == "")
+            get { return false; }
+        }
+
+        #endregion
+
+        public void TriggerNext()
+        {
+            btnNext_Click(this, EventArgs.Empty);
+        }
+
+        private void btnNext_Click(object sender, EventArgs e)
+        {
+            if (_onUrlPage)
             {
-                lblError.Text = "Please give the site a name, the url of its web site and its database.";
+                if (!_urlPage.Next())
+                    return;
+                cbDatabase.Items.Clear();
+                cbDatabase.Items.AddRange(LastEnumeratedDatabases);
+                if (cbDatabase.Text == "" || Array.IndexOf(LastEnumeratedDatabases, cbDatabase.Text) < 0)
+                    cbDatabase.SelectedIndex = 0;
+                ShowUrlPage(false);
+                return;
+            }
+
+            if (txtName.Text.Trim() == "" || cbDatabase.Text.Trim() == "")
+            {
+                lblError.Text = "Please give the site a name and choose its database.";
                 return;
             }
             EditedSite.Name = txtName.Text.Trim();
-            EditedSite.Url = txtUrl.Text.Trim();
             EditedSite.DatabaseIdentifier = cbDatabase.Text.Trim();
             DialogResult = DialogResult.OK;
         }
 
+        private void btnBack_Click(object sender, EventArgs e)
+        {
+            if (_urlPage.Previous())
+                ShowUrlPage(true);
+        }
+
+        private void ShowUrlPage(bool show)
+        {
+            _onUrlPage = show;
+            _urlPage.Visible = show;
+            pnlSite.Visible = !show;
+            btnBack.Enabled = !show;
+            btnNext.Text = show ? "Next" : "OK";
+            lblError.Text = "";
+        }
+
         #region Windows Form Designer generated code
 
+        private Panel pnlSite;
         private Label lblName;
         private TextBox txtName;
-        private Label lblUrl;
-        private TextBox txtUrl;
         private Label lblDatabase;
         private ComboBox cbDatabase;
-        private Button btnDatabases;
         private Label lblError;
-        private Button btnOK;
+        private Button btnBack;
+        private Button btnNext;
         private Button btnCancel;
 
         private void InitializeComponent()
         {
+            pnlSite = new Panel();
             lblName = new Label();
             txtName = new TextBox();
-            lblUrl = new Label();
-            txtUrl = new TextBox();
             lblDatabase = new Label();
             cbDatabase = new ComboBox();
-            btnDatabases = new Button();
             lblError = new Label();
-            btnOK = new Button();
+            btnBack = new Button();
+            btnNext = new Button();
             btnCancel = new Button();
             SuspendLayout();
             // 
+            // pnlSite
+            // 
+            pnlSite.BackColor = Color.White;
+            pnlSite.Location = new Point(0, 0);
+            pnlSite.Size = new Size(606, 410);
+            pnlSite.Visible = false;
+            pnlSite.Controls.AddRange(new Control[] { lblName, txtName, lblDatabase, cbDatabase, lblError });
+            // 
             // lblName
             // 
-            lblName.Location = new Point(12, 15);
+            lblName.Location = new Point(28, 17);
             lblName.Size = new Size(90, 16);
             lblName.Text = "Site name";
             // 
             // txtName
             // 
-            txtName.Location = new Point(110, 12);
-            txtName.Size = new Size(330, 20);
-            // 
-            // lblUrl
-            // 
-            lblUrl.Location = new Point(12, 45);
-            lblUrl.Size = new Size(90, 16);
-            lblUrl.Text = "Server Url";
-            // 
-            // txtUrl
-            // 
-            txtUrl.Location = new Point(110, 42);
-            txtUrl.Size = new Size(330, 20);
+            txtName.Location = new Point(126, 14);
+            txtName.Size = new Size(436, 20);
             // 
             // lblDatabase
             // 
-            lblDatabase.Location = new Point(12, 75);
+            lblDatabase.Location = new Point(28, 47);
             lblDatabase.Size = new Size(90, 16);
             lblDatabase.Text = "Database";
             // 
             // cbDatabase
             // 
-            cbDatabase.Location = new Point(110, 72);
-            cbDatabase.Size = new Size(230, 21);
-            // 
-            // btnDatabases
-            // 
-            btnDatabases.Location = new Point(345, 71);
-            btnDatabases.Size = new Size(95, 23);
-            btnDatabases.Text = "Find databases";
-            btnDatabases.Click += btnDatabases_Click;
+            cbDatabase.Location = new Point(126, 44);
+            cbDatabase.Size = new Size(436, 21);
             // 
             // lblError
             // 
             lblError.ForeColor = Color.DarkRed;
-            lblError.Location = new Point(12, 105);
-            lblError.Size = new Size(428, 45);
+            lblError.Location = new Point(28, 80);
+            lblError.Size = new Size(534, 45);
             // 
-            // btnOK
+            // btnBack
             // 
-            btnOK.Location = new Point(284, 158);
-            btnOK.Size = new Size(75, 23);
-            btnOK.Text = "OK";
-            btnOK.Click += btnOK_Click;
+            btnBack.Enabled = false;
+            btnBack.Location = new Point(357, 418);
+            btnBack.Size = new Size(75, 23);
+            btnBack.Text = "Back";
+            btnBack.Click += btnBack_Click;
+            // 
+            // btnNext
+            // 
+            btnNext.Location = new Point(438, 418);
+            btnNext.Size = new Size(75, 23);
+            btnNext.Text = "Next";
+            btnNext.Click += btnNext_Click;
             // 
             // btnCancel
             // 
             btnCancel.DialogResult = DialogResult.Cancel;
-            btnCancel.Location = new Point(365, 158);
+            btnCancel.Location = new Point(519, 418);
             btnCancel.Size = new Size(75, 23);
             btnCancel.Text = "Cancel";
             // 
             // SiteEditorWizard
             // 
-            AcceptButton = btnOK;
+            AcceptButton = btnNext;
             CancelButton = btnCancel;
-            ClientSize = new Size(452, 193);
-            Controls.AddRange(new Control[] { lblName, txtName, lblUrl, txtUrl, lblDatabase, cbDatabase, btnDatabases, lblError, btnOK, btnCancel });
+            ClientSize = new Size(606, 450);
+            Controls.AddRange(new Control[] { pnlSite, btnBack, btnNext, btnCancel });
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = false;
             MinimizeBox = false;
