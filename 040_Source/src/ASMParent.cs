@@ -52,6 +52,9 @@ namespace BriveTor.ASM
 			InitializeMenus();
 			// the splash shown while logging in closes once the window shows (views find the window as Application.OpenForms[0])
 			Shown += (sender, e) => { if (Program.SplashForm != null) Program.StopSplashScreen(); };
+			// started with an automation file: it imports, analyses and exports the reports it names
+			if (!string.IsNullOrEmpty(_automationXml))
+				Shown += (sender, e) => new LanroNiaAutomation.Automation().Automate(_automationXml, this, (ReportViewer)GetView(typeof(ReportViewer)));
 		}
 
 		/// <summary>

@@ -61,6 +61,14 @@ namespace BriveTor.ASM.Common
         IssueView = PivotIssues,
         ActionView = PivotActions,
         ApplicationRemediationReport = ApplicationDetail,
-        ApplicationActionsTechnicalReport = ActionDetail
+        ApplicationActionsTechnicalReport = ActionDetail,
+
+        // the same reports as the automation's MHT exports name them (by the files they are saved to)
+        MhtOverview = OverviewSummary,
+        MhtAssessment = AssessmentApplication,
+        MhtEV = EstateView,
+        MhtAction = AssessmentAction,
+        MhtRecommendations = ApplicationDetail,
+        MhtCompatibility = ActionDetail
     }
 }
