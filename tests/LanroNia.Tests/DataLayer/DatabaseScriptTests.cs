@@ -119,12 +119,12 @@ namespace LanroNia.Tests.DataLayer
 
         static TSqlFragment Parse(string sql, out IList<ParseError> errors)
         {
-            // a placeholder that the caller fills with a clause, or a condition, where its name doesn't say so: the first that
-            // parses so
+            // a placeholder that the caller fills with a clause, a condition, or values (IN ({FILE_FILTER})), where its name
+            // doesn't say so: the first that parses so
             var names = new List<string>();
             TSqlFragment fragment = new TSql160Parser(true).Parse(new StringReader(FillPlaceholders(sql, new Dictionary<string, string>(), names)), out errors);
             foreach (string name in names.Distinct())
-                foreach (string value in new[] { " ", " 1 = 1 " })
+                foreach (string value in new[] { " ", " 1 = 1 ", "1" })
                 {
                     if (errors.Count == 0) return fragment;
                     IList<ParseError> retry;

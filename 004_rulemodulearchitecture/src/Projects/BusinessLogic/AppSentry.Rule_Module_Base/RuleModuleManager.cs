@@ -394,6 +394,21 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
             LOCAL_COMPAT, TS_COMPAT, VM_COMPAT, VO_COMPAT, APP_VOLUME,
             All, Custom, Fresh, Scripts, Virtualise,
             Industry, Generic, OSPackaging, ProColor, StandardUser, Environment,
+            // the desktop modules' reports: XP, Vista, Windows 7
+            FIX, NODEP, X64, X64BIT, X86,
+            ByComponent, ByFile, AppsByFileOrComponent, ByRule, ApplicationCentric, ModuleCentric,
+            CODE_CHANGES, INSTALLER, RUNTIME_ENV, CODE_SCANNER, PRE_INSTALL, WRAPPING, BPA, ANOMALIES, CORRELATION, OBSOLETE, NONE,
+            // Vista's results summary and Windows 7's fixes are the module summary
+            ResultsSummary        = vistarulemodule_summary,
+            ALL_FIXES             = vistarulemodule_summary,
+            // the reports the server and 64 bit modules take filters for
+            INVENTORY, COMPATIBLE, ISSUE, COMPONENT_ALL, NonICE, ICE, ICEPP, ICECustom, FullReport, KeywordSelectedFullReport,
+            ApplicationsWithIssues, ApplicationsWithoutIssues, PrerequisiteApplications, PrivateAssembly, AllApplicationsWithStatus, TIER,
+            // the Win2003 module's issue kinds, which it combines
+            BLOCKING              = 0x100,
+            REMEDIABLE            = 0x200,
+            REMEDIABLEWITHWARNING = 0x400,
+            HASWARNING            = 0x800,
         };
 
         public Resolution GetResolution(string rule_module_identifier, string resolution)

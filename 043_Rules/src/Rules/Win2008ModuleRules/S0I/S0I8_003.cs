@@ -1,0 +1,13 @@
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.Win2008R2.S0I8R2;
+
+namespace BriveTor.ASM.Win2008Module.S0I8
+{
+	/// <summary>
+	/// The Server 2008 R2 module's W2K8R2_S0I_003, whose check is the same for Windows Server 2008.
+	/// </summary>
+	internal class S0I8_003 : W2K8R2_S0I_003
+	{
+		public S0I8_003(RuleGroup rule_group) : base(rule_group) { }
+	}
+}

@@ -1,0 +1,14 @@
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+
+namespace BriveTor.ASM.Win2003Module.INCOMPAT
+{
+	/// <summary>
+	/// Red light for win2003 ; drivers built for Windows 9x or NT 4.0 (virtual device drivers, kernel drivers for an older subsystem) do not load
+	/// </summary>
+	internal class DRV2003A_001 : FileListRule
+	{
+		public DRV2003A_001(RuleGroup rule_group) : base(rule_group) { }
+
+		protected override string SqlResource { get { return "BriveTor.ASM.Win2003Module.INCOMPAT.DRV2003A_001.sql"; } }
+	}
+}
