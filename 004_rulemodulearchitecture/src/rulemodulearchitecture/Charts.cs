@@ -3,11 +3,9 @@ using System.Data;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
-using System.Linq;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Charts.Appearance;
-using SeriesChartType = System.Windows.Forms.DataVisualization.Charting.SeriesChartType;
 
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture
 {
@@ -51,8 +49,8 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture
 		}
 
 		/// <summary>
-		/// Draws the RAG counts of a set of applications as a PNG image: a pie, or one bar a RAG for the bar and
-		/// column chart types; the labels show the counts, the legend the RAG names.
+		/// Draws the RAG counts of a set of applications as a PNG pie chart; the labels show the counts, the legend the
+		/// RAG names.
 		/// </summary>
 		public static byte[] GetRagChartImageBytes(Charts.Rags rags, ChartAppearance appearance)
 		{
@@ -63,14 +61,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture
 				g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
 				g.Clear(Color.White);
 				Rectangle area = DrawLegend(g, appearance, image.Size, RagNames, RagColours);
-				if (appearance.ChartType == SeriesChartType.Bar || appearance.ChartType == SeriesChartType.Column)
-				{
-					DrawBars(g, appearance, area, new string[] { string.Empty }, new int[][] { values }, Math.Max(1, values.Max()));
-				}
-				else
-				{
-					DrawPie(g, appearance, area, values);
-				}
+				DrawPie(g, appearance, area, values);
 				return ToPng(image);
 			}
 		}
@@ -135,8 +126,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture
 
 		private static void DrawBars(Graphics g, ChartAppearance appearance, Rectangle area, string[] groups, int[][] values, int maximum)
 		{
-			bool named = Array.Exists(groups, name => !string.IsNullOrEmpty(name));
-			int labelHeight = named ? 16 : 0;
+			int labelHeight = 16;
 			Rectangle plot = new Rectangle(area.X + 4, area.Y + 4, Math.Max(area.Width - 8, 1), Math.Max(area.Height - 8 - labelHeight, 1));
 			g.DrawLine(Pens.Gray, plot.Left, plot.Bottom, plot.Right, plot.Bottom);
 			if (groups.Length == 0)
@@ -161,13 +151,10 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture
 						DrawLabel(g, appearance.Labels, values[i][j].ToString(), new PointF(bar.X + bar.Width / 2, Math.Max(bar.Y - 7, plot.Y + 7)));
 					}
 				}
-				if (named)
+				using (Font font = appearance.Labels.FontInfo.GetFont())
 				{
-					using (Font font = appearance.Labels.FontInfo.GetFont())
-					{
-						RectangleF cell = new RectangleF(plot.X + i * groupWidth, plot.Bottom + 2, groupWidth, labelHeight);
-						g.DrawString(groups[i], font, Brushes.Black, cell, new StringFormat { Alignment = StringAlignment.Center, Trimming = StringTrimming.EllipsisCharacter, FormatFlags = StringFormatFlags.NoWrap });
-					}
+					RectangleF cell = new RectangleF(plot.X + i * groupWidth, plot.Bottom + 2, groupWidth, labelHeight);
+					g.DrawString(groups[i], font, Brushes.Black, cell, new StringFormat { Alignment = StringAlignment.Center, Trimming = StringTrimming.EllipsisCharacter, FormatFlags = StringFormatFlags.NoWrap });
 				}
 			}
 		}

@@ -7,7 +7,6 @@ using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.BusinessLogic;
 using BriveTor.ASM.Common.Exceptions;
 using BriveTor.ASM.Common.Tuples.Generic;
-using SeriesChartType = System.Windows.Forms.DataVisualization.Charting.SeriesChartType;
 
 namespace BriveTor.ASM.BusinessLogic.Service.WebServices
 {
@@ -62,7 +61,6 @@ namespace BriveTor.ASM.BusinessLogic.Service.WebServices
                 int tMax = 0, tPortfolio = 0;
                 DataTable data = ReportExtractor.GetIssueDistributionData(new CommonReportData(token, app_sids, customisation_id, Singleton<ServerConfiguration>.Instance.ReportsBaseUrl, ASMReportExtractor.ToNameValueCollection(parameters), selected_app_sids, null, null), ref tMax, ref tPortfolio);
                 ChartAppearance appearance = new ChartAppearance();
-                appearance.ChartType = SeriesChartType.Column;
                 appearance.Size = new System.Drawing.Size(600, 300);
                 return RuleModuleArchitecture.ASMChart.GetIssueDistributionBarChartBytes(data, appearance);
             }

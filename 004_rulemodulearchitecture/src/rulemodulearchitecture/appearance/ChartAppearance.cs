@@ -1,11 +1,9 @@
 namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Charts.Appearance
 {
     using System.Drawing;
-    using System.Xml.Serialization;
-    using SeriesChartType = System.Windows.Forms.DataVisualization.Charting.SeriesChartType;
 
     /// <summary>
-    /// How a chart is drawn: its type, size, labels and legend.
+    /// How a chart is drawn: its size, labels and legend.
     /// </summary>
     public class ChartAppearance
     {
@@ -14,8 +12,6 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Charts.Appearance
         private Legend _legend;
 
         private Size _size;
-
-        private SeriesChartType _chartType;
 
         public Labels Labels
         {
@@ -53,19 +49,6 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Charts.Appearance
             }
         }
 
-        [XmlAttribute]
-        public SeriesChartType ChartType
-        {
-            get
-            {
-                return _chartType;
-            }
-            set
-            {
-                _chartType = value;
-            }
-        }
-
         #region CTORs
 
         public ChartAppearance()
@@ -73,7 +56,6 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Charts.Appearance
             Labels = new Labels();
             Legend = new Legend();
             Size = new Size(300, 200);
-            ChartType = SeriesChartType.Pie;
         }
         #endregion
     }
