@@ -55,6 +55,20 @@ namespace BriveTor.ASM.Common
         RemediationIssues = ApplicationDetail,
         ModuleReport = ApplicationDetail,
         RemediationAction = ActionDetail,
-        AppReport = ActionDetail
+        AppReport = ActionDetail,
+
+        // the same reports as the SDK names them
+        IssueView = PivotIssues,
+        ActionView = PivotActions,
+        ApplicationRemediationReport = ApplicationDetail,
+        ApplicationActionsTechnicalReport = ActionDetail,
+
+        // the same reports as the automation's MHT exports name them (by the files they are saved to)
+        MhtOverview = OverviewSummary,
+        MhtAssessment = AssessmentApplication,
+        MhtEV = EstateView,
+        MhtAction = AssessmentAction,
+        MhtRecommendations = ApplicationDetail,
+        MhtCompatibility = ActionDetail
     }
 }
