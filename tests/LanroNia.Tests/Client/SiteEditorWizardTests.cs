@@ -9,6 +9,7 @@ namespace LanroNia.Tests.Client
 {
     // The client's site editor: its url page (WebsiteUrlPage) asks the web site at the url for its databases
     // (ASMConfig.asmx on xsp4.sh), and the site is saved with the url and the database chosen from them.
+    [Collection("WebServicesBaseUrl")]
     public class SiteEditorWizardTests
     {
         [Fact]

@@ -19,7 +19,8 @@ namespace LanroNia.Tests.DataLayer
     // The SQL that ships: the database's scripts as the configuration wizard unpacks them (024 Database), each line of
     // automatic-scripts.sql, LanroNia's .sql resources and every .sql file of the repository (the rule modules' too).
     // Each parses as T-SQL and names only tables, views, functions and columns that the schema, or the SQL itself,
-    // creates.
+    // creates. (The server's configuration and its SqlScripts are one a process: the tests that set them take turns.)
+    [Collection("ServerConfiguration")]
     public class DatabaseScriptTests
     {
         static string RepositoryRoot()

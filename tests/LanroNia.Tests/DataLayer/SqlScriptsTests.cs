@@ -8,6 +8,7 @@ namespace LanroNia.Tests.DataLayer
 {
     // SqlScripts holds the statements the entities run: each line of a script file is an
     // 8-digit hex id followed by its SQL, served by id within the namespace it was cached under.
+    [Collection("ServerConfiguration")]
     public class SqlScriptsTests
     {
         static Stream Script(string text)

@@ -12,6 +12,7 @@ namespace LanroNia.Tests.RuleEngine
     // The server takes each rule module from its DLL in web/RuleModules (RuleModuleManager.GetRuleModuleType,
     // InstantiateRuleModule) and Initialise builds its groups and rules; each group and rule that the module's XML
     // (read by RuleModuleXML, as XmlDatasynchroniser reads it into the database) lists must be built under it.
+    [Collection("ServerConfiguration")]
     public class RuleModuleDllTests
     {
         static string RuleModuleDir

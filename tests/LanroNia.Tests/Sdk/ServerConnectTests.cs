@@ -8,6 +8,7 @@ namespace LanroNia.Tests.Sdk
 {
     // The SDK connects as the example does: Server.Connect logs in through the server's ASMAuthoriser.asmx (xsp4.sh),
     // and the server's answer comes back as the client's own exception; here a database the site does not serve.
+    [Collection("WebServicesBaseUrl")]
     public class ServerConnectTests
     {
         [Fact]

@@ -16,6 +16,7 @@ namespace LanroNia.Tests.Server
     // free port) and a SOAP call goes through the .asmx to its Admin class. The databases of web.config
     // name SQL Server on this machine, where none runs: a login ends in the server's own database error,
     // wrapped as XMLExceptionWrapper wraps it.
+    [Collection("WebServicesBaseUrl")]
     public class WebServicesTests
     {
         [Fact]
