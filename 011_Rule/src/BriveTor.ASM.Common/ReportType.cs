@@ -55,6 +55,11 @@ namespace BriveTor.ASM.Common
         RemediationIssues = ApplicationDetail,
         ModuleReport = ApplicationDetail,
         RemediationAction = ActionDetail,
-        AppReport = ActionDetail
+        AppReport = ActionDetail,
+        // the Xen solutions' own reports (the report page their data names), as the solutions menu names them
+        XenUpgradeReport = SolutionTemplateReport,
+        XenMigrationADOPTIONReport = SolutionTemplateReport,
+        Users = SolutionTemplateReport,
+        Report = SolutionTemplateReport
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
+using BriveTor.ASM.Common.Extensions;
 using BriveTor.ASM.Common.ViewModel;
 
 namespace BriveTor.ASM.Solutions.XenUpgrade.Common
@@ -14,6 +15,18 @@ namespace BriveTor.ASM.Solutions.XenUpgrade.Common
     [Serializable]
     public class SolutionPlatform : ModelBase
     {
+        /// <summary>
+        /// The settings a platform's rule module holds for its solution (PlatformManager.SavePlatfromParameters).
+        /// </summary>
+        public static readonly List<string> ObligatorySettingsToSave = new List<string>
+        {
+            Constants.PlatformSerializedSetting,
+            Constants.SolutionIdSetting,
+            Constants.SolutionNameSetting,
+            Constants.SolutionDescription,
+            Constants.SolutionTemplateIdSetting
+        };
+
         public SolutionPlatform()
         {
             Applications = new List<int>();
@@ -45,7 +58,25 @@ namespace BriveTor.ASM.Solutions.XenUpgrade.Common
 
         public SolutionPlatformImage AlternateWin8Image { get; set; }
 
-        public string SelectionName { get; set; }
+        private string _selectionName;
+
+        /// <summary>
+        /// The selection that holds the platform's applications; unless one is named, the platform's solution selection.
+        /// </summary>
+        public string SelectionName
+        {
+            get { return _selectionName ?? Constants.SolutionSelectionSetting + "." + Identifier; }
+            set { _selectionName = value; }
+        }
+
+        /// <summary>
+        /// Whether the platform runs XenApp or XenDesktop (an adopted platform names only its OS).
+        /// </summary>
+        [XmlIgnore]
+        public bool Xen
+        {
+            get { return !string.IsNullOrEmpty(XenVersion); }
+        }
 
         [XmlIgnore]
         public List<int> Applications { get; set; }
@@ -55,6 +86,31 @@ namespace BriveTor.ASM.Solutions.XenUpgrade.Common
 
         [XmlIgnore]
         public bool DoesExistInDb { get; set; }
+
+        /// <summary>
+        /// The target platform a new solution starts with: XenDesktop 7 on Windows Server 2012 64-bit, its image the one
+        /// imageIdForProduct finds for that OS (none when it is null).
+        /// </summary>
+        public static SolutionPlatform GetDefaultTargetPlatform(Func<string, int> imageIdForProduct, ISolutionTemplate solutionTemplate, ISolutionDataRetriever solutionDataRetriever)
+        {
+            var platform = new SolutionPlatform
+            {
+                Identifier = XenUpgradeUtilities.GenerateSafeGuid(),
+                Name = Constants.XenDesktop7,
+                IsTarget = true,
+                XenVersion = Constants.XenDesktop7,
+                X64 = true,
+                Image = new SolutionPlatformImage { OsFamilyName = Constants.WindowsServer2012x64 }
+            };
+
+            if (imageIdForProduct != null)
+            {
+                platform.Image.ImageId = imageIdForProduct(Constants.Windows2012OSProductName);
+                platform.IsValid = solutionDataRetriever.GetLoadedImage(platform.Image.ImageId) != null;
+            }
+
+            return platform;
+        }
 
         public string Serialise()
         {

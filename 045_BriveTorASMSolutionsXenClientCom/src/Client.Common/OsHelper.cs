@@ -6,7 +6,6 @@ using BriveTor.ASM.Common.Extensions;
 using BriveTor.ASM.Common.WebServices;
 using BriveTor.ASM.Facades;
 using BriveTor.ASM.Solutions.XenUpgrade.Common;
-using BriveTor.ASM.Solutions.XenUpgrade.Common.Misc;
 
 namespace BriveTor.ASM.Solutions.Xen.Client.Common
 {

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.WizardFramework.Classes;
 using BriveTor.ASM.Common.WebServices;
-using BriveTor.ASM.Solutions.Common;
 using BriveTor.ASM.Solutions.XenUpgrade.Common;
 using BriveTor.ASM.Solutions.Xen.Client.Common.ViewModels;
 

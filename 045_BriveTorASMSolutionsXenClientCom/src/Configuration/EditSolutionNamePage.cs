@@ -70,7 +70,7 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common.Configuration
                 ConfigData.SolutionConfig.SolutionTemplate = ((ConfigurationData) Data).SolutionTemplate;
             }
 
-            if (((ConfigurationWizard) this.Host).Mode == WizardMode.SolutionAuthoring && ((ConfigurationData) Data).SolutionConfig == null)
+            if (((ConfigurationWizard) this.Host).Mode == ConfigurationWizardMode.CreateSolution && ((ConfigurationData) Data).SolutionConfig == null)
             {
                 ((ConfigurationData) Data).SolutionConfig = XenClientCommon.CreateDefaultSolution(null);
                 ((ConfigurationData) Data).SolutionConfig.SolutionTemplate = ((ConfigurationData) Data).SolutionTemplate;

@@ -5,7 +5,6 @@ using BriveTor.ASM.Common.Extensions;
 using BriveTor.ASM.Common.WebServices;
 using BriveTor.ASM.Facades;
 using BriveTor.ASM.Solutions.XenUpgrade.Common;
-using BriveTor.ASM.Solutions.XenUpgrade.Common.Misc;
 using System.Linq;
 
 namespace BriveTor.ASM.Solutions.Xen.Client.Common
@@ -283,7 +282,7 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common
 
         public static void UpdateSolution(String solutionIdentifier, String newName, String newDescription, ISolutionTemplate solutionTemplate)
         {
-            SolutionConfig[] sols = XenUpgradeUtilities.ReadAllSolutions(new SolutionDataRetriever(solutionTemplate.AnalysisDataPovider),solutionTemplate);
+            SolutionConfig[] sols = XenUpgradeUtilities.ReadAllSolutions(new SolutionDataRetriever(solutionTemplate.AnalysisDataPovider),solutionTemplate).ToArray();
             var toUpdate = sols.Where(s => s.Identifier == solutionIdentifier );
             if (toUpdate.Any())
             {
@@ -465,7 +464,7 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common
                     progressCallback(pp, String.Format(Strings.CreatingPlatform, pre.Name));
 
                 
-                var moduleID =  RuleFacade.CreateOQRuleModule(pre.Name, pre.Description, copy: true);
+                var moduleID =  RuleFacade.CreateOQRuleModule(pre.Name, pre.Description, isStack: true);
 
                 ModuleFacade.UpdateExternalRuleModuleProductName(moduleID, solution.Name, false);
 

@@ -42,6 +42,18 @@ namespace BriveTor.ASM.Common.Controls
 			set { _delete.Enabled = value; }
 		}
 
+		public bool ShowCreate
+		{
+			get { return _create.Available; }
+			set { _create.Available = value; }
+		}
+
+		public bool ShowDelete
+		{
+			get { return _delete.Available; }
+			set { _delete.Available = value; }
+		}
+
 		public void SetEditText(string text)
 		{
 			_edit.Text = text;

@@ -154,7 +154,7 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common.Configuration
 
 		public override ButtonConfiguration InitialButtonConfiguration
 		{
-			get{ return ButtonConfiguration.BackAndNext; }
+			get{ return ButtonConfiguration.BackNextCancel; }
 		}
 
 		private void ConfigureViewModelForEdit()

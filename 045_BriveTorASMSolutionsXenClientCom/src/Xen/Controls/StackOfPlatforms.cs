@@ -82,11 +82,11 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common.Controls
             lvPlatforms.Items.Clear();
         }
 
-        private void galnorioCrudToolStrip1_Crud(ASM.Common.CRUDAction type)
+        private void galnorioCrudToolStrip1_Crud(ASM.Common.Controls.CRUDAction type)
         {
             
 
-            if  ( type == ASM.Common.CRUDAction.CREATE){
+            if  ( type == ASM.Common.Controls.CRUDAction.Create){
                 if (OnPlatformNew != null)
                     OnPlatformNew();
                 return;
@@ -101,13 +101,13 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common.Controls
 
             switch (type)
             {
-                case ASM.Common.CRUDAction.DELETE:
+                case ASM.Common.Controls.CRUDAction.Delete:
                     if (OnPlatformDelete != null){
                         OnPlatformDelete(lvPlatforms.SelectedItems[0].Tag as SolutionPlatform);                       
                     }
                     DeletePlatform(lvPlatforms.SelectedItems[0].Tag as SolutionPlatform);
                     break;
-                case ASM.Common.CRUDAction.UPDATE:
+                case ASM.Common.Controls.CRUDAction.Edit:
                     if (OnPlatformEdit != null)
                     {
                         OnPlatformEdit(lvPlatforms.SelectedItems[0].Tag as SolutionPlatform);                       

@@ -1,9 +1,10 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
+using BriveTor.ASM.Common.Interfaces;
 
 namespace BriveTor.ASM.Common.Extensions
 {
-    public interface IApplicationSelection
+    public interface IApplicationSelection : ISelection, ICheckable
     {
         UserControl Control { get; }
         IEnumerable<int> SelectedApps { get; set; }

@@ -119,6 +119,15 @@ namespace BriveTor.ASM.Applications
 
         public bool ExternalSet { get; set; }
 
+        /// <summary>
+        /// Gets or sets whether the display type (applications, collections or both) can be changed
+        /// </summary>
+        public bool DisplayTypeEnabled
+        {
+            get { return cboDisplayType.Enabled; }
+            set { cboDisplayType.Enabled = value; }
+        }
+
         public ApplicationForm() : base(HelpMapping.ApplicationForm)
         {
             CurrentApplicationGroup = "not grouped";

@@ -1,9 +1,10 @@
 using System;
 using System.Windows.Forms;
 using System.Linq;
+using BriveTor.ASM.Applications.Selection;
 using BriveTor.ASM.Common.Extensions;
 using BriveTor.ASM.Common.Interfaces;
-using BriveTor.ASM.Common.UIHelper;
+using static BriveTor.ASM.Common.UIHelper;
 using BriveTor.ASM.Common.WebServices;
 using BriveTor.ASM.Common.WizardFramework.Classes;
 using BriveTor.ASM.Solutions.XenUpgrade.Common;

@@ -6,6 +6,7 @@ using BriveTor.ASM.Common.WebServices;
 using BriveTor.ASM.Common.WizardFramework.Classes;
 using BriveTor.ASM.Solutions.XenUpgrade.Common;
 using BriveTor.ASM.Common.Extensions;
+using Action = System.Action;
 
 namespace BriveTor.ASM.Solutions.Xen.Client.Common.Configuration
 {

@@ -24,6 +24,9 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common.Configuration
             {RuleModule.x64, "x64BitModule"},
             {RuleModule.WinServer2012, "Win2012Module"},
             {RuleModule.XenApp, "XenAppRuleModule"},
+            {RuleModule.XenMigration, "XenMigrationModule"},
+            {RuleModule.XenUpgrade, "XenUpgradeModule"},
+            {RuleModule.XenAppAdoption, "XenAppAdoptionModule"},
         };
 
         private ISolutionTemplate _solutionTemplate;

@@ -2,9 +2,7 @@ using BriveTor.ASM.Common.Extensions;
 using BriveTor.ASM.Common.ViewModel;
 using BriveTor.ASM.Common.WizardFramework.Controls;
 using BriveTor.ASM.Solutions.Xen.Client.Common.Configuration;
-using BriveTor.ASM.Solutions.Xen.Client.Common.UserControls;
 using BriveTor.ASM.Solutions.XenUpgrade.Common;
-using BriveTor.ASM.Solutions.XenUpgrade.Common.DataProviders;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -32,6 +30,7 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common
         {
             Name = "XenDesktop 7 Upgrade";
             TitleDescription = Strings.Title;
+            AnalysisDataPovider = new XenUpgradeAnalysisDataProvider();
 
             InitSolutionManager();
         }

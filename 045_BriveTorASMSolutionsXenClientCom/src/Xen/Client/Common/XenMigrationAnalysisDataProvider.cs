@@ -4,7 +4,6 @@ using BriveTor.ASM.Common.Extensions.Analysis;
 using BriveTor.ASM.Solutions.XenUpgrade.Common;
 using System.Collections.Generic;
 using System.Linq;
-using BriveTor.ASM.Solutions.XenUpgrade.Client;
 using BriveTor.ASM.Common;
 
 

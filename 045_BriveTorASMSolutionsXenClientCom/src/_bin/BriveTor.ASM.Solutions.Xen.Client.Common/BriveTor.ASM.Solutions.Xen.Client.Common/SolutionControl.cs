@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Drawing.Text;
 using System.Linq;
 using System.Windows.Forms;
+using BriveTor.ASM.Applications.Selection;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.Controls;
 using BriveTor.ASM.Common.Extensions;
@@ -282,7 +283,7 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common
 
         private void EditPlatform(SolutionPlatform platform, bool isNew)
         {
-            var mode = isNew ? ConfigurationWizardMode.NewPlatform : platform.IsTarget ? ConfigurationWizardMode.EditTarget : ConfigurationWizardMode.EditPlatform;
+            var mode = isNew ? ConfigurationWizardMode.AddCurrentPlatform : platform.IsTarget ? ConfigurationWizardMode.EditTargetPlatform : ConfigurationWizardMode.EditCurrentPlatform;
             var configurationWizard = _template.GetConfigurationWizard(mode, _config, platform);
             configurationWizard.ShowDialog(FindForm());
             if (!configurationWizard.Success)

@@ -1,3 +1,4 @@
+using BriveTor.ASM.Common.Extensions;
 using BriveTor.ASM.Common.Interfaces;
 using System;
 using System.Collections.Generic;
@@ -43,10 +44,18 @@ namespace BriveTor.ASM.Applications.Selection
         {
             return _applicationForm.GetAllSelectedGroupNames();
         }
-        private readonly ApplicationForm _applicationForm = new ApplicationForm();
+        private readonly ApplicationForm _applicationForm;
 
-        public SelectionDialog()
+        public SelectionDialog() : this(new ApplicationForm())
         {
+        }
+
+        /// <summary>
+        /// Selects in the given application view (a solution plug-in's, from its holder's IApplicationSelection).
+        /// </summary>
+        public SelectionDialog(IApplicationSelection applicationSelection)
+        {
+            _applicationForm = (ApplicationForm)applicationSelection;
             InitializeComponent();
             CanApplySelection();
             _applicationForm.SelectionChanged += _applicationForm_SelectionChanged;
@@ -68,6 +77,15 @@ namespace BriveTor.ASM.Applications.Selection
         }
 
         public Boolean SelectAllApps { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether the view can switch between applications and collections.
+        /// </summary>
+        public bool ModeSwitchEnabled
+        {
+            get { return _applicationForm.DisplayTypeEnabled; }
+            set { _applicationForm.DisplayTypeEnabled = value; }
+        }
 
         public void HideTools()
         {

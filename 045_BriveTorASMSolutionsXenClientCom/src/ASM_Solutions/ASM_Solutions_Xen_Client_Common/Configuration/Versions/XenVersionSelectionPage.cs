@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.WizardFramework.Classes;
 using BriveTor.ASM.Solutions.XenUpgrade.Common;
-using BriveTor.ASM.Solutions.XenUpgrade.Common.Model;
 using BriveTor.ASM.Solutions.Xen.Client.Common;
 using BriveTor.ASM.Solutions.Xen.Client.Common.ViewModels;
 
@@ -44,7 +43,7 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common.Configuration
 
         public override ButtonConfiguration InitialButtonConfiguration
         {
-            get { return ButtonConfiguration.Next | ButtonConfiguration.Back | ButtonConfiguration.Cancel; }
+            get { return ButtonConfiguration.BackNextCancel; }
         }
 
         #endregion Properties

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using BriveTor.ASM.Contracts;
 using BriveTor.ASM.Common.Facades;
 using BriveTor.ASM.Facades;
 using System;

@@ -525,6 +525,10 @@ namespace BriveTor.ASM.Common
             IDD_BATCH_EXPORT_EXPORT_PROGRESS = ReportExports,
             // the VM system check that VMExecutionTask shows before a capture
             TASKS_STARTING_TEST_FORM = VMConfigSystemCheck,
+            // the Xen solutions' configuration wizard pages (their sibling pages name the Solutions page)
+            ApplicationSelection = Solutions,
+            EditSolutionName = Solutions,
+            PostMigrationOptions = Solutions,
         }
     }
 }

@@ -17,6 +17,7 @@ namespace BriveTor.ASM.Solutions.XenMigration.Client
                 this.Name = "XenDesktop 7 Adoption";
                 this.Id = "82FFC917-916A-4F48-95FB-314FCBE3BC84";
                 this.Description = "Select this template if you are moving from an environment that is not XenApp or XenDesktop to a one that is.";
+                this.AnalysisDataPovider = new XenMigrationAnalysisDataProvider();
             }
             
             public override bool Enable

@@ -57,7 +57,7 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common
             var customisationHash = ModuleFacade.ModuleCustomisationHash();
             if (_hash != customisationHash)
             {
-                ModuleFacade.ReadModulesGroupsRulesCustomisations(ref _hash, ref _modules, ref _groups, ref _rules, ref _customisations, ref _attributes);
+                ModuleFacade.ReadModulesGroupsRulesCustomisations(ref _hash, out _modules, out _groups, out _rules, out _customisations, out _attributes);
             }
 
             var dependencies = new List<ModuleInfo>();
@@ -152,7 +152,7 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common
                 {
                     targets.Add(new AnalysisModuleTargetInfo {
                         ApplicationIds = platform.Applications,
-                        ModuleId = ModuleFacade.GetModuleByIdentifier(OsHelper.GetModuleNameByOsName(solution.TargetPlatform.Image.OsFamilyName)).Id
+                        ModuleId = ModuleFacade.GetModuleByIdentifier(XenUpgrade.Common.OsHelper.GetModuleNameByOsName(solution.TargetPlatform.Image.OsFamilyName)).Id
                     });
                 }
 
@@ -162,7 +162,7 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common
                     targets.Add(new AnalysisModuleTargetInfo
                     {
                         ApplicationIds = platform.Applications,
-                        ModuleId = ModuleFacade.GetModuleByIdentifier(OsHelper.GetModuleNameByOsName(desktopMigrationOs)).Id
+                        ModuleId = ModuleFacade.GetModuleByIdentifier(XenUpgrade.Common.OsHelper.GetModuleNameByOsName(desktopMigrationOs)).Id
                     });
                 }
             }
@@ -314,7 +314,7 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common
                 var platformClientOs = Constants.ClientOs.Contains(currentPlatform.Image.OsFamilyName);
                 var platformServerOs = Constants.ServerOs.Contains(currentPlatform.Image.OsFamilyName);
 
-                var moduleIdentifier = OsHelper.GetModuleNameByOsName(solution.TargetPlatform.Image.OsFamilyName);
+                var moduleIdentifier = XenUpgrade.Common.OsHelper.GetModuleNameByOsName(solution.TargetPlatform.Image.OsFamilyName);
                 var rules = new List<string>();
 
                 // From server to server or from client to client
@@ -330,7 +330,7 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common
                 var desktopMigrationOs = PlatformHelper.DesktopMigrationOS(currentPlatform, solution.TargetPlatform, ref xpToWin7);
                 if (solution.TargetPlatform.UseDesktopHostedModel && desktopMigrationOs != null)
                 {
-                    moduleIdentifier = OsHelper.GetModuleNameByOsName(desktopMigrationOs);
+                    moduleIdentifier = XenUpgrade.Common.OsHelper.GetModuleNameByOsName(desktopMigrationOs);
                     if (platformClientOs)
                     {
                         rules = _rules.Where(r => r.ModuleIdentifier == moduleIdentifier && IsRedOrAmber(r) && r.PreImage == GetFamilyIdentifier(currentPlatform.Image.OsFamilyName)).Select(r => r.Identifier).ToList();
