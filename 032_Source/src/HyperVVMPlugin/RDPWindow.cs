@@ -59,7 +59,7 @@ namespace HyperVVMPlugin
             //Configure (hidden) things on the RDP control
             axRDPWindow.Visible = false;
             axRDPWindow.Dock = DockStyle.Fill;
-            ConnectionMode = Mode.Direct;
+            ConnectionMode = Mode.HyperV;
         }
 
         //------------------------------
@@ -183,7 +183,7 @@ namespace HyperVVMPlugin
             refreshConnectionSpecificControls();
             axRDPWindow.Visible = true;
             hideLabelsRestoreDefaultText();
-            OnConnectionResult(new Connection.RDPConnectionEventArgs(Connection.RDPConnectionAttemptResult.Success, _vm.GetHostNameOrIPAddress(Config), null));
+            OnConnectionResult(new Connection.RDPConnectionEventArgs(Connection.RDPConnectionAttemptResult.Successful, _vm.GetHostNameOrIPAddress(Config), null));
             Connectionsuccessful = true;
 
             //Start the button delay timer

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using BriveTor.LanroNia.VMManagement;
 using BriveTor.ASM.Common;
 using XenAPI;
+using DotNetVnc;
 
 namespace XenServerVMPlugin
 {

@@ -4,7 +4,9 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using BriveTor.ASM.Common;
-using BriveTor.ASM.Common.Controls.TaskForm;
+using BriveTor.ASM.Common.VMWrapper;
+using DotNetVnc;
+using static BriveTor.ASM.Common.Controls.TaskForm;
 using BriveTor.LanroNia.VMManagement;
 
 namespace XenServerVMPlugin
@@ -273,10 +275,37 @@ namespace XenServerVMPlugin
             }
         }
 
+        /// <summary>
+        /// Leaves the VM as the state page asks: turned off or suspended, then a snapshot, or reverted.
+        /// </summary>
+        public void Cleanup()
+        {
+            string[] labels;
+            switch (Context.CleanupState)
+            {
+                case VMState.PowerOffSnapshot:
+                    labels = new[] { "Turning off the VM ...", "Taking a snapshot ..." };
+                    break;
+                case VMState.SuspendSnapshot:
+                    labels = new[] { "Suspending the VM ...", "Taking a snapshot ..." };
+                    break;
+                case VMState.Revert:
+                    labels = new[] { "Reverting the VM ..." };
+                    break;
+                default:
+                    return;
+            }
+
+            using (BriveTor.ASM.Common.Controls.TaskForm f = new BriveTor.ASM.Common.Controls.TaskForm("Performing finalization tasks", labels, Cleanup, null))
+            {
+                f.ShowDialog(this);
+            }
+        }
+
         private void Cleanup(IFunctionArgs e)
         {
             string error = "";
-            if (Context.CleanupState == VMState.PoweredOff)
+            if (Context.CleanupState == VMState.PowerOffSnapshot)
             {
                 e.SetTaskStatus(0, Status.Working);
 
@@ -612,6 +641,24 @@ namespace XenServerVMPlugin
                 
                 _host.VMConfig["snapshot"] = cmbSnapshots.Items[cmbSnapshots.SelectedIndex].ToString();
             }
+        }
+
+        /// <summary>
+        /// Reverts the VM to the selected snapshot, starts it and (unless not wanted) shows its console; the snapshot
+        /// counts as tested when all of that worked.
+        /// </summary>
+        private bool DoRevertTest()
+        {
+            TestParams args = new TestParams();
+            args.skip_console = chkNoConsole.Checked;
+            string[] labels = { "Reverting the VM ...", "Starting the VM ...", args.skip_console ? null : "Showing the VM console ..." };
+
+            using (BriveTor.ASM.Common.Controls.TaskForm f = new BriveTor.ASM.Common.Controls.TaskForm("Testing access to the virtual machine", labels, Test, args))
+            {
+                _snapshottested = f.ShowDialog(this) == DialogResult.OK;
+            }
+            lblResult.Visible = _snapshottested;
+            return _snapshottested;
         }
 
         private void Test(IFunctionArgs e)

@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
+using BriveTor.ASM.Common;
 using BriveTor.LanroNia.VMManagement;
 using Xunit;
 
@@ -12,14 +13,13 @@ namespace LanroNia.Tests.Common
 {
     // TaskManager's VMExecutionTask loads a VM provider plug-in from its path and type name and, for a remote VM host,
     // hands it a TCPMessagePassing to the agent there, which answers each message with VMWareWorkstationManagementRemote.
-    // There is no VMware here, so the agent's VIX connection fails and its error must come back to the caller.
+    // There is no VMware here, so the agent's VIX connection fails and its error must come back to the caller; nor is
+    // there a vSphere or Hyper-V host, whose providers (plug-ins of their own) must say so as they prepare the VM.
     public class VMProviderPluginTests
     {
-        static readonly string PluginPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BriveTor.LanroNia.VMProvider.dll");
-
-        static object Load(string typeName)
+        static object Load(string typeName, string dll = "BriveTor.LanroNia.VMProvider.dll")
         {
-            return Activator.CreateInstance(Assembly.LoadFrom(PluginPath).GetType(typeName, true));
+            return Activator.CreateInstance(Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, dll)).GetType(typeName, true));
         }
 
         // The agent's side of the wire: a message's length, the message, then the answer the same way.
@@ -74,6 +74,27 @@ namespace LanroNia.Tests.Common
             finally
             {
                 listener.Stop();
+            }
+        }
+
+        [Fact]
+        public void HostProvidersLoadFromTheirDllsAndPassOnTheHostsRefusal()
+        {
+            var config = new Dictionary<string, string>
+            {
+                { "hostname", "vmhost.example" }, { "url", "https://vmhost.example/sdk" }, { "username", TokenStore.Encrypt("capture") }, { "password", TokenStore.Encrypt("secret") },
+                { "virtualmachine", "Capture" }, { "snapshot", "Clean" }
+            };
+
+            foreach (var plugin in new[] { new[] { "VSphereVMPlugin.dll", "VSphereVMPlugin.VSphereManagement", "vSphere" }, new[] { "HyperVVMPlugin.dll", "HyperVVMPlugin.HyperVManagment", "Hyper-V" } })
+            {
+                var provider = (IVMManagement)Load(plugin[1], plugin[0]);
+                Assert.Equal(plugin[2], provider.Name);
+                Assert.True(provider.IsPluginImplementation);
+
+                var prepare = Assert.Throws<Exception>(() => provider.PrepareVM(config));
+                Assert.StartsWith("Unable to prepare the virtual machine for use", prepare.Message);
+                Assert.NotNull(prepare.InnerException);
             }
         }
     }

@@ -45,7 +45,7 @@ namespace VSphereVMPlugin
 			this.axRDPWindow.Visible = false;
 			this.axRDPWindow.Dock = System.Windows.Forms.DockStyle.Fill;
 			this._vm.UpdateSummary(this._util);
-			this.ConnectionMode = Mode.RDP;
+			this.ConnectionMode = Mode.VSphere;
 
 		}
 
@@ -181,7 +181,7 @@ namespace VSphereVMPlugin
 			this.refreshConnectionSpecificControls();
 			this.axRDPWindow.Visible = true;
 			this.hideLabelsRestoreDefaultText();
-			this.OnConnectionResult(new BriveTor.ASM.Common.VMWrapper.RDP.Connection.RDPConnectionEventArgs(BriveTor.ASM.Common.VMWrapper.RDP.Connection.RDPConnectionAttemptResult.Connecting, _vm.HostNameOrIPAddress, null));
+			this.OnConnectionResult(new BriveTor.ASM.Common.VMWrapper.RDP.Connection.RDPConnectionEventArgs(BriveTor.ASM.Common.VMWrapper.RDP.Connection.RDPConnectionAttemptResult.Successful, _vm.HostNameOrIPAddress, null));
 			this.Connectionsuccessful = true;
 
 			this.Reconnectbuttondelay = new System.Windows.Forms.Timer();
@@ -274,7 +274,7 @@ namespace VSphereVMPlugin
 			if ( !this.Connectionsuccessful )
 			{
 				this.OnConnectionResult(new BriveTor.ASM.Common.VMWrapper.RDP.Connection.
-				                        RDPConnectionEventArgs(BriveTor.ASM.Common.VMWrapper.RDP.Connection.RDPConnectionAttemptResult.Aborted,
+				                        RDPConnectionEventArgs(BriveTor.ASM.Common.VMWrapper.RDP.Connection.RDPConnectionAttemptResult.Cancelled,
 				                                               string.Empty, null));
 			}
 			

@@ -11,7 +11,7 @@ namespace HyperVVMPlugin
         private readonly ConnectionOptions _connectionOptions;
 
         public WmiConnection(IDictionary<string, string> config)
-            : this(TokenStore.Decrypt(config["username"]), config["username"], TokenStore.Decrypt(config["password"]))
+            : this(config["hostname"], TokenStore.Decrypt(config["username"]), TokenStore.Decrypt(config["password"]))
         {
         }
 

@@ -6,7 +6,8 @@ using System.Windows.Forms;
 using BriveTor.LanroNia.VMManagement;
 using VimApi;
 using AppUtil;
-using BriveTor.ASM.Common.Controls.TaskForm;
+using BriveTor.ASM.Common.VMWrapper;
+using static BriveTor.ASM.Common.Controls.TaskForm;
 
 namespace VSphereVMPlugin
 {
@@ -159,6 +160,36 @@ namespace VSphereVMPlugin
             get
             {
                 return (VSphereContext)_host.ProviderContext;
+            }
+        }
+
+        /// <summary>
+        /// Leaves the VM as the state page asks (a VM tested and nothing chosen yet is reverted).
+        /// </summary>
+        public void Cleanup()
+        {
+            string label;
+            switch (Context.CleanupState)
+            {
+                case VMState.PowerOffSnapshot:
+                    label = VSphereVMPlugin.Properties.Resources.VSphereManagement_Powering_off_and_snapshotting_the_VM___;
+                    break;
+                case VMState.SuspendSnapshot:
+                    label = VSphereVMPlugin.Properties.Resources.VSpheremanagement_Suspending_and_snapshotting_the_VM___;
+                    break;
+                case VMState.TakeSnapshot:
+                    label = VSphereVMPlugin.Properties.Resources.VSphereManagement_Snapshotting_the_VM___;
+                    break;
+                case VMState.LeaveAlone:
+                    return;
+                default:
+                    label = VSphereVMPlugin.Properties.Resources.VSphereManagement_Reverting_the_VM___;
+                    break;
+            }
+
+            using (BriveTor.ASM.Common.Controls.TaskForm f = new BriveTor.ASM.Common.Controls.TaskForm(VSphereVMPlugin.Properties.Resources.VSphereManagement_Performing_finalization_tasks, new[] { label }, Cleanup, null))
+            {
+                f.ShowDialog(this);
             }
         }
 
@@ -456,6 +487,24 @@ namespace VSphereVMPlugin
 
          
 
+        /// <summary>
+        /// Reverts the VM to the selected snapshot, starts it and (unless not wanted) shows its console; the snapshot
+        /// counts as tested when all of that worked.
+        /// </summary>
+        private bool DoRevertTest()
+        {
+            TestParams args = new TestParams();
+            args.skip_console = chkNoConsole.Checked;
+            string[] labels = { VSphereVMPlugin.Properties.Resources.VSphereManagement_Reverting_the_VM___, VSphereVMPlugin.Properties.Resources.VSphereManagement_Starting_the_VM___, args.skip_console ? null : VSphereVMPlugin.Properties.Resources.VSphereManagement_Showing_the_VM_console___ };
+
+            using (BriveTor.ASM.Common.Controls.TaskForm f = new BriveTor.ASM.Common.Controls.TaskForm(VSphereVMPlugin.Properties.Resources.VSphereManagement_Testing_access_to_the_virtual_machine, labels, Test, args))
+            {
+                _snapshottested = f.ShowDialog(this) == DialogResult.OK;
+            }
+            lblResult.Visible = _snapshottested;
+            return _snapshottested;
+        }
+
         private void Test(IFunctionArgs e)
         {
             //The aggregate job to do this is as follows
@@ -538,7 +587,7 @@ namespace VSphereVMPlugin
                                 }
                             }
 
-                            if (_connectionresult == BriveTor.ASM.Common.VMWrapper.RDP.Connection.RDPConnectionAttemptResult.Success)
+                            if (_connectionresult == BriveTor.ASM.Common.VMWrapper.RDP.Connection.RDPConnectionAttemptResult.Successful)
                             {
                                 e.SetTaskStatus(2, Status.Completed);
                             }
@@ -578,7 +627,7 @@ namespace VSphereVMPlugin
         /// </summary>
         private bool ShowVMConsole(AppUtil.AppUtil util)
         {
-            _rdpwindow = new BriveTor.ASM.Common.VMWrapper.RDP.RDPWindow(util, _vm, _host.VMConfig);
+            _rdpwindow = new RDPWindow(util, _vm, _host.VMConfig);
             _rdpwindow.ConnectionResult += new BriveTor.ASM.Common.VMWrapper.RDP.RDPWindow.RDPConnectionResult(_vmrcwindow_ConnectionResult);
             _rdpwindow.ConnectConsole();
             return true;

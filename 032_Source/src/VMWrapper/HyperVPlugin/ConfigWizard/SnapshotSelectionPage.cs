@@ -7,7 +7,7 @@ using System.Threading;
 using System.ComponentModel;
 
 using BriveTor.ASM.Common.VMWrapper.RDP;
-using BriveTor.ASM.Common.VMWrapper.RDP.Connection;
+using static BriveTor.ASM.Common.VMWrapper.RDP.Connection;
 
 namespace HyperVVMPlugin
 {
@@ -202,6 +202,36 @@ namespace HyperVVMPlugin
         /// Clean up the VM
         /// </summary>
         /// <param name="e"></param>
+        /// <summary>
+        /// Leave the VM as the state page asks (a VM tested and nothing chosen yet is reverted)
+        /// </summary>
+        public void Cleanup()
+        {
+            string label;
+            switch (Context.CleanupState)
+            {
+                case VMState.PowerOffSnapshot:
+                    label = Properties.Resources.Hyper_V_Management_Powering_off_the_VM___;
+                    break;
+                case VMState.SuspendSnapshot:
+                    label = Properties.Resources.Hyper_V_Management_Suspending_the_VM___;
+                    break;
+                case VMState.TakeSnapshot:
+                    label = Properties.Resources.Hyper_V_Management_Snapshotting_the_VM___;
+                    break;
+                case VMState.LeaveAlone:
+                    return;
+                default:
+                    label = Properties.Resources.Hyper_V_Management_Reverting_the_VM___;
+                    break;
+            }
+
+            using (BriveTor.ASM.Common.Controls.TaskForm f = new BriveTor.ASM.Common.Controls.TaskForm(Properties.Resources.Hyper_V_Management_Performing_finalization_tasks, new[] { label }, Cleanup, null))
+            {
+                f.ShowDialog(this);
+            }
+        }
+
         private void Cleanup(BriveTor.ASM.Common.Controls.TaskForm.IFunctionArgs e)
         {
             //Do the VM cleanup now
@@ -496,6 +526,24 @@ namespace HyperVVMPlugin
                 }
                 _host.VMConfig["snapshot"] = ((HyperVSnapshot)cmbSnapshots.Items[cmbSnapshots.SelectedIndex]).ID;
             }
+        }
+
+        /// <summary>
+        /// Reverts the VM to the selected snapshot, starts it and (unless not wanted) shows its console; the snapshot
+        /// counts as tested when all of that worked.
+        /// </summary>
+        private bool DoRevertTest()
+        {
+            TestParams args = new TestParams();
+            args.skip_console = chkNoConsole.Checked;
+            string[] labels = { Properties.Resources.Hyper_V_Management_Reverting_the_VM_to_snapshot___, Properties.Resources.Hyper_V_Management_Starting_the_VM___, args.skip_console ? null : Properties.Resources.Hyper_V_Management_Showing_the_VM_console___ };
+
+            using (BriveTor.ASM.Common.Controls.TaskForm f = new BriveTor.ASM.Common.Controls.TaskForm(Properties.Resources.Hyper_V_Management_Testing_access_to_the_virtual_machine, labels, Test, args))
+            {
+                _snapshottested = f.ShowDialog(this) == DialogResult.OK;
+            }
+            lblResult.Visible = _snapshottested;
+            return _snapshottested;
         }
 
         private void Test(BriveTor.ASM.Common.Controls.TaskForm.IFunctionArgs e)
