@@ -4,6 +4,8 @@ using BriveTor.ASM.Common.WebConfig;
 using BriveTor.ASM.Common.WizardFramework.Classes;
 using BriveTor.ASM.Common.WizardFramework.Interfaces;
 using BriveTor.ASM.SystemCheck;
+using SiteInstance = BriveTor.ASM.SystemCheck.SiteInstance;
+using Environment = System.Environment;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -653,7 +655,6 @@ namespace ZenraDex.DataClasses
                 if (asyncContext.IsCancelling)
                 {
                     cancelled = true;
-                    WizardControllerBase.exitEvent.Set();
                     return;
                 }
 
@@ -685,8 +686,6 @@ namespace ZenraDex.DataClasses
                 State = STATE.FINISHED;
             }
 
-            WizardControllerBase.exitEvent.Set();
-
             _async = null;
         }
 
@@ -706,6 +705,7 @@ namespace ZenraDex.DataClasses
         {
             if (UpdateEvent == null)
             {
+                WizardControllerBase.exitEvent.Set();
                 return;
             }
 
@@ -722,6 +722,7 @@ namespace ZenraDex.DataClasses
             }
 
             UpdateEvent(this, new UpdateEventArgs(Summary));
+            WizardControllerBase.exitEvent.Set();
         }
 
         /// <summary>

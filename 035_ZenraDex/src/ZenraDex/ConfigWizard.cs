@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using BriveTor.ASM.Common.WizardFramework;
 using BriveTor.ASM.Common;
 using System.ComponentModel;
-using ZenraDex.Forms;
 using ZenraDex.Classes;
 using System.Runtime.InteropServices;
 using BriveTor.ASM.Common.WizardFramework.Classes;
@@ -35,7 +34,7 @@ namespace ZenraDex
         {           
             this.InitializeComponent();
             this.Automated= args.ContainsKey("Unattended");
-            if(this.Automated){
+            if(this.Automated && Environment.OSVersion.Platform == PlatformID.Win32NT){
                 AttachConsole(-1);
             }
             ConfigWizardController controller = new ConfigWizardController(this, args);

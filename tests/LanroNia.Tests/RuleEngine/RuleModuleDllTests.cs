@@ -34,6 +34,13 @@ namespace LanroNia.Tests.RuleEngine
         [InlineData("ASM_OpenQueryModule", "OpenQueryModule", "asm_OpenQuerymodule.xml")]
         [InlineData("ASM_FFModule", "FFModule", "asm_ffmodule.xml")]
         [InlineData("ASM_IEModule", "IEModule", "asm_iemodule.xml")]
+        [InlineData("ASM_XPModule", "XPRuleModule", "asm_xpmodule.xml")]
+        [InlineData("ASM_VistaModule", "VistaRuleModule", "asm_vistamodule.xml")]
+        [InlineData("ASM_Win7", "Win7Module", "asm_win7.xml")]
+        [InlineData("ASM_Win2008R2", "Win2008R2Module", "ASM_Win2008R2.xml")]
+        [InlineData("ASM_Win2008Module", "Win2008RuleModule", "asm_2008module.xml")]
+        [InlineData("ASM_Win2003Module", "Win2003RuleModule", "asm_2003module.xml")]
+        [InlineData("ASM_64Bit", "x64BitModule", "asm_64bit.xml")]
         public void ModuleBuildsTheGroupsAndRulesOfItsXml(string assembly, string module_class, string xml_file)
         {
             // the server's web.config names the module folder (RuleModuleDir), which the web modules check as they load

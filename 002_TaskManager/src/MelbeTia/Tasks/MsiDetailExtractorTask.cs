@@ -10,6 +10,7 @@ using System.Xml.Serialization;
 using System.Security.Permissions;
 
 using ASMServices;
+using ASMFileAnalysis = BriveTor.ASM.Common.WebServices.ASMFileAnalysis;
 using ServerCommunication;
 using BriveTor.ASM.Common;
 using BriveTor.MSI;
@@ -20,7 +21,7 @@ using System.IO.Compression;
 
 namespace TaskManager.Tasks
 {
-    class MsiDetailExtractorTask : Tasks.TaskBase
+    class MsiDetailExtractorTask : TaskBase
     {
        
         Config _cfg;
@@ -174,7 +175,7 @@ namespace TaskManager.Tasks
                             Database db;
                             try
                             {
-                                db = new Database(sWorkingFile, Database.PersistModeEnum.TransactDirect);
+                                db = new Database(sWorkingFile, Database.PersistModeEnum.Transact);
                             }
                             catch (Exception ex)
                             {
@@ -191,10 +192,10 @@ namespace TaskManager.Tasks
                                         details.logger.LogStream.WriteLine(transform_mess);
                                         db.ApplyTransform(transform_file,
                                             Database.TransformErrorsEnum.AddExistingRow |
-                                            Database.TransformErrorsEnum.DeleteNonExistingRow |
+                                            Database.TransformErrorsEnum.DelMissingRow |
                                             Database.TransformErrorsEnum.AddExistingTable |
-                                            Database.TransformErrorsEnum.DeleteNonExistingTable |
-                                            Database.TransformErrorsEnum.UpdateNonExistingRow |
+                                            Database.TransformErrorsEnum.DelMissingTable |
+                                            Database.TransformErrorsEnum.UpdateMissingRow |
                                             Database.TransformErrorsEnum.ChangeCodePage);
                                     }
                                     catch (Exception ex)
@@ -300,9 +301,9 @@ namespace TaskManager.Tasks
         void AnalyseMsi(string working_msi, string file_source_root, out string file_list, out FileStream analysis_output_file)
         {
             string exeLocation = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-            string msiFileExtractor = exeLocation + @"\MsiFileExtractor.exe";
-            string peDumper = exeLocation + @"\PeDumper.exe";
-            string peDotNumper = exeLocation + @"\PeDotNumper.exe";
+            string msiFileExtractor = Path.Combine(exeLocation, "MsiFileExtractor.exe");
+            string peDumper = Path.Combine(exeLocation, "PeDumper.exe");
+            string peDotNumper = Path.Combine(exeLocation, "PeDotNumper.exe");
             
 
             file_list = details.build_output_file_name(".extracted_file_list.xml");

@@ -18,6 +18,9 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports
         NUMBER = Int64, NUMERIC = Int64, NUMERIC_FLOAT = Int64, NUMERIC_INTEGER = Int64, Number = Int64, Numeric = Int64,
         NumericType = Int64, NumericValue = Int64, SIZE = Int64, VALUETYPE_NUMBER = Int64, VERSION_NUMBER = Int64,
         long_type = Int64, CompatibleAPI = Int64, SoftwarevPatch = Int64,
-        STRING = String
+        STRING = String,
+        // as the desktop modules (Vista, XP, Windows 7) name them
+        Int64Type = Int64, LongLong = Int64, LongValueType = Int64, NUMERIC_TYPE = Int64, StringTreatedAsNumerical = Int64, VALUE_TYPE_LONG = Int64,
+        ValueInteger = Int64, VersionType = Version, Microsoft = Version
     };
 }

@@ -40,9 +40,26 @@ namespace BriveTor.ASM.Common.WizardFramework.Classes
         AllExceptNext = BackFinishCancel,
         FinishOnandBack = BackFinishCancel,
         Finish = FinishOnly,
-        OnlyOK = FinishOnly,
+        OnlyOK = NOBackNext,
         OnlyCancel = Cancel,
-        CancelOnly = Cancel
+        CancelOnly = Cancel,
+        // the names the configuration wizard's (ZenraDex) pages use; its Cancel and help link are always there
+        Exit = 0,
+        Help = 0,
+        Back = BackNONextCancel,
+        NEXT = BackNextCancel,
+        CANCEL = Cancel,
+        NONE = NOBackNoNextNoCancel,
+        All = BackNextCancel,
+        Previous = BackNextCancel,
+        NextAndPrevious = BackNextCancel,
+        DeActivateAll = NOBackNoNextNoCancel,
+        DeActivateAllButCancel = Cancel,
+        Upgrade = BackVerbUpgradeCancel,
+        Remove = BackNextCancel,
+        DataRemove = BackNextCancel,
+        Restore = BackNextCancel,
+        Repair = BackNextCancel
     }
 
     [FlagsAttribute]

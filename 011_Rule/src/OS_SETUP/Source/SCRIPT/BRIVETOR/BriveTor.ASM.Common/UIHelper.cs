@@ -279,6 +279,8 @@ namespace BriveTor.ASM.Common
             integrationimportwizard_exportsummary = SCCMConnectedImport,
             SourceSelection = SCCMConnectedImport,
             ADIntegrationWizard = IntegratingAD_SCCM,
+            // the AD/ConfigMgr export tool (031) gathers the data of a disconnected import
+            ADConfigMgrSCCMExportTool = SCCMDisconnectedImport,
             /// <summary>
             /// Help for package linking
             /// </summary>
@@ -343,6 +345,10 @@ namespace BriveTor.ASM.Common
             /// Help form for configuring virtual machines
             /// </summary>
             Settings_Virtual_Machines = 16064,
+            /// <summary>
+            /// Help form for configuring a virtual machine (the virtual machine settings' help)
+            /// </summary>
+            VirtualMachine = Settings_Virtual_Machines,
             /// <summary>
             /// Help form for configuring web import
             /// </summary>
@@ -529,6 +535,22 @@ namespace BriveTor.ASM.Common
             ApplicationSelection = Solutions,
             EditSolutionName = Solutions,
             PostMigrationOptions = Solutions,
+            // the configuration wizard's (ZenraDex) pages, as they name their help
+            No_Help = None,
+            SystemCheckPage = SystemCheck,
+            WizardPage_Website = ClientConnectionPage,
+            ConfigurationDbFind = DbFindPage,
+            ConfigurationWizard_ImpersonationPage = ImpersonationPage,
+            ConfigWizardLicense = LicensePage,
+            AdvancedLicensing = LicenseAdvancedPage,
+            wh_ch_Indexpage = LicenseInspect,
+            wh_ch_LicenseManagementPage = LicenseManagementPage,
+            wh_ch_ExistingConfigurationPage = ExistingConfigurationPage,
+            wh_ch_EditConfigurationPage = EditConfigurationPage,
+            LicenseTransferWizardPage = LicenseTransferPage,
+            LicenceTransferExportWizard = LicenseTransferDetailsPage,
+            DeactivateImportRequestLocation = LicenseTransferImportDetailsPage,
+            ASM_CONFIG_WIZARD_LICENSE_SHARE_EXPORT = LicenseExportPage,
         }
     }
 }

@@ -1,0 +1,13 @@
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+using BriveTor.ASM.Win2008R2.WRP8R2;
+
+namespace BriveTor.ASM.Win2008Module.WRP8
+{
+	/// <summary>
+	/// The Server 2008 R2 module's W2K8R2_WRPF_005, whose check is the same for Windows Server 2008.
+	/// </summary>
+	internal class WRPF8_005 : W2K8R2_WRPF_005
+	{
+		public WRPF8_005(RuleGroup rule_group) : base(rule_group) { }
+	}
+}

@@ -1,0 +1,14 @@
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
+
+namespace BriveTor.ASM.Win2003Module.SRVRUNTIME
+{
+	/// <summary>
+	/// Red light for win2003  (convert) ; found .NET assembly dependency on non-runtime target OS
+	/// </summary>
+	internal class SRVRTNET3_001 : FileListRule
+	{
+		public SRVRTNET3_001(RuleGroup rule_group) : base(rule_group) { }
+
+		protected override string SqlResource { get { return "BriveTor.ASM.Win2003Module.SRVRUNTIME.SRVRTNET3_001.sql"; } }
+	}
+}
