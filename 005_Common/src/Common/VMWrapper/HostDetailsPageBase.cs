@@ -26,11 +26,11 @@ namespace BriveTor.ASM.Common.VMWrapper
             _host = host;
             _successText = successLabel;
 
-            txtHostname = new TextBox { Location = new Point(200, 20), Size = new Size(250, 20) };
-            txtUsername = new TextBox { Location = new Point(200, 50), Size = new Size(250, 20) };
-            txtPassword = new TextBox { Location = new Point(200, 80), Size = new Size(250, 20), UseSystemPasswordChar = true };
-            Button btnTest = new Button { Text = testLabel, Location = new Point(200, 115), Size = new Size(75, 23) };
-            lblResult = new Label { Text = successLabel, ForeColor = Color.Green, Location = new Point(290, 120), Size = new Size(300, 40), Visible = false };
+            txtHostname = new TextBox { Location = new Point(260, 20), Size = new Size(250, 20) };
+            txtUsername = new TextBox { Location = new Point(260, 50), Size = new Size(250, 20) };
+            txtPassword = new TextBox { Location = new Point(260, 80), Size = new Size(250, 20), UseSystemPasswordChar = true };
+            Button btnTest = new Button { Text = testLabel, Location = new Point(260, 115), Size = new Size(75, 23) };
+            lblResult = new Label { Text = successLabel, ForeColor = Color.Green, Location = new Point(350, 120), Size = new Size(300, 60), Visible = false };
             btnTest.Click += delegate { RunTest(); };
             foreach (TextBox box in new[] { txtHostname, txtUsername, txtPassword })
             {
@@ -39,9 +39,9 @@ namespace BriveTor.ASM.Common.VMWrapper
 
             Controls.AddRange(new Control[]
             {
-                new Label { Text = hostnameLabel, Location = new Point(20, 23), Size = new Size(175, 20) }, txtHostname,
-                new Label { Text = usernameLabel, Location = new Point(20, 53), Size = new Size(175, 20) }, txtUsername,
-                new Label { Text = passwordLabel, Location = new Point(20, 83), Size = new Size(175, 20) }, txtPassword,
+                new Label { Text = hostnameLabel, Location = new Point(20, 23), Size = new Size(235, 20) }, txtHostname,
+                new Label { Text = usernameLabel, Location = new Point(20, 53), Size = new Size(235, 20) }, txtUsername,
+                new Label { Text = passwordLabel, Location = new Point(20, 83), Size = new Size(235, 20) }, txtPassword,
                 btnTest, lblResult
             });
             Size = new Size(600, 300);
