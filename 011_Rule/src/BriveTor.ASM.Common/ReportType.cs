@@ -69,6 +69,12 @@ namespace BriveTor.ASM.Common
         MhtEV = EstateView,
         MhtAction = AssessmentAction,
         MhtRecommendations = ApplicationDetail,
-        MhtCompatibility = ActionDetail
+        MhtCompatibility = ActionDetail,
+
+        // the Xen solutions' own reports (the report page their data names), as the solutions menu names them
+        XenUpgradeReport = SolutionTemplateReport,
+        XenMigrationADOPTIONReport = SolutionTemplateReport,
+        Users = SolutionTemplateReport,
+        Report = SolutionTemplateReport
     }
 }
