@@ -866,7 +866,7 @@ namespace DirectedSpider
 
             var xmlSettings = new XmlWriterSettings { Encoding = Encoding.Unicode };
 
-            var xw = XmlWriter.Create(_settings.ContentStorePageDirectory + string.Format(@"\{0}.sitemap", MD5Utility.GetHashString(_navigatedMap.Url)), xmlSettings);
+            var xw = XmlWriter.Create(Path.Combine(_settings.ContentStorePageDirectory, string.Format("{0}.sitemap", MD5Utility.GetHashString(_navigatedMap.Url))), xmlSettings);
             sitemap.WriteTo(xw);
             xw.Close();
         }
@@ -880,8 +880,8 @@ namespace DirectedSpider
             var rdr = XmlReader.Create(res);
             xslt.Load(rdr);
             var tw =
-                new XmlTextWriter(_settings.ContentStorePageDirectory +
-                                  @"\sitemap.html", null);
+                new XmlTextWriter(Path.Combine(_settings.ContentStorePageDirectory,
+                                  "sitemap.html"), null);
             xslt.Transform(doc, null, tw);
             tw.Close();
         }
@@ -968,10 +968,7 @@ namespace DirectedSpider
             var test = (XmlElement)root.AppendChild(tmXML.CreateElement("WebToMSITask"));
 
             test.Attributes.Append(tmXML.CreateAttribute("SFTToMSIOutputFolder")).InnerText = outputDir;
-            string test2 = System.Reflection.Assembly.GetExecutingAssembly().CodeBase;
-            test2 = test2.Replace("file:///", "");
-            test2 = test2.Replace("file:", "");
-            test2 = test2.Replace("/", "\\");
+            string test2 = new Uri(System.Reflection.Assembly.GetExecutingAssembly().CodeBase).LocalPath;
             test.Attributes.Append(tmXML.CreateAttribute("WIXPath")).InnerText = Path.GetDirectoryName(test2);
             test.Attributes.Append(tmXML.CreateAttribute("HeatOptions")).InnerText = "-template product -gg -nologo -svb6 -sfrag -ke -cg ProductComponents";
 
