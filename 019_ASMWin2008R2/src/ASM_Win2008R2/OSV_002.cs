@@ -23,6 +23,15 @@ namespace BriveTor.ASM.Win2008R2.OSV8R2
         {
         }      
 
+        /// <summary>
+        /// The VersionNT of the Windows the component conditions are evaluated for (the modules that take this rule for
+        /// their Windows give theirs).
+        /// </summary>
+        protected virtual string VersionNT
+        {
+            get { return "601"; }
+        }
+
         public override void ProcessApplications( Transaction tran, ReportDataGenerator caller)
         {
             // get application_id	table	condition	action_or_component	keypath
@@ -35,7 +44,7 @@ namespace BriveTor.ASM.Win2008R2.OSV8R2
 
                     Dictionary<string, string> property_values = new Dictionary<string, string>();
                     property_values.Add("Version9X", "0");
-                    property_values.Add("VersionNT", "601");
+                    property_values.Add("VersionNT", VersionNT);
                     property_values.Add("VersionNT64", "0");
                     property_values.Add("TerminalServer", "0");
 
@@ -65,7 +74,7 @@ namespace BriveTor.ASM.Win2008R2.OSV8R2
                     {
                         int this_app_id = (int)view.application_id;
 
-                        checked_store_cell(tran, (Win2008R2Module)base.rule_module, cell_fields, ref cell, ref app, ref last_app_id, ref value_added, this_app_id, caller);
+                        checked_store_cell(tran, base.rule_module, cell_fields, ref cell, ref app, ref last_app_id, ref value_added, this_app_id, caller);
 
                         if (view.table == "Component" || !MsiConditionEvaluator.assert_condition(view.condition, property_values))
                         {
@@ -152,7 +161,7 @@ namespace BriveTor.ASM.Win2008R2.OSV8R2
 
         }
 
-        private void checked_store_cell(Transaction tran,  Win2008R2Module rule_module, CellFields cell_fields, ref Cell cell, ref asm_application app, ref int last_app_id, ref bool add_cell, int this_app_id, ReportDataGenerator caller)
+        private void checked_store_cell(Transaction tran,  RuleModule rule_module, CellFields cell_fields, ref Cell cell, ref asm_application app, ref int last_app_id, ref bool add_cell, int this_app_id, ReportDataGenerator caller)
         {
             if (last_app_id != this_app_id)
             {

@@ -1,30 +1,13 @@
-using System;
-using Microsoft.Win32;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.Common;
-using BriveTor.ASM.Common.RuleModules;
-using BriveTor.ASM.DataLayer.BaseLayer;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
+using BriveTor.ASM.Win7Logo.ANOM7;
 
 namespace BriveTor.ASM.VistaModule.ANOM
 {
-    internal class MAN_001 : RulePropertiesImplementation {
-
-        public MAN_001( RuleGroup rule_group ) : base( rule_group ) { }
-
-        public override void ProcessApplications ( Transaction tran, ReportDataGenerator caller ) {
-
-            SQLOnlyRule.ProcessApplications (tran, caller, Resource.GetStringResource (sql_resource_name).Replace ("{APP_IDS}", caller.ApplicationIDs), cell_fields_def, this);       
-        }
-
-        private static string sql_resource_name = "BriveTor.ASM.VistaModule.ANOM.MAN_001.sql";
-        private static SQLOnlyRule.MicrocellFormat[] cell_fields_def = new SQLOnlyRule.MicrocellFormat[] {
-                new SQLOnlyRule.MicrocellFormat (1, typeof (string), "filename"),
-                new SQLOnlyRule.MicrocellFormat (2, typeof (string), "target_path"),
-                new SQLOnlyRule.MicrocellFormat (3, typeof (string), "version"),
-                new SQLOnlyRule.MicrocellFormat (4, typeof (long), "version_number", ValueTypeEnum.Microsoft),
-                new SQLOnlyRule.MicrocellFormat (5, typeof (string), "component")
-                };
+    /// <summary>
+    /// The Windows 7 module's MAN7_001, whose check is the same for Windows Vista.
+    /// </summary>
+    internal class MAN_001 : MAN7_001
+    {
+        public MAN_001(RuleGroup rule_group) : base(rule_group) { }
     }
 }

@@ -21,6 +21,20 @@ namespace BriveTor.ASM.Win2008R2.OSV8R2
             {
             }
 
+        /// <summary>
+        /// The VersionNT and VersionNT64 of the Windows the launch conditions are evaluated for (the modules that take
+        /// this rule for their Windows give theirs).
+        /// </summary>
+        protected virtual string VersionNT
+        {
+            get { return "601"; }
+        }
+
+        protected virtual string VersionNT64
+        {
+            get { return "0"; }
+        }
+
         public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
         {
             // Work out what needs to be highlighted.
@@ -42,8 +56,8 @@ namespace BriveTor.ASM.Win2008R2.OSV8R2
 
 				Dictionary<string, string> parameters = new Dictionary<string, string>();
 				parameters.Add("Version9X", "0");
-				parameters.Add("VersionNT", "601");
-				parameters.Add("VersionNT64", "0");
+				parameters.Add("VersionNT", VersionNT);
+				parameters.Add("VersionNT64", VersionNT64);
 				parameters.Add("TerminalServer", "0");
 
                 int last_app_id = Int32.MaxValue;

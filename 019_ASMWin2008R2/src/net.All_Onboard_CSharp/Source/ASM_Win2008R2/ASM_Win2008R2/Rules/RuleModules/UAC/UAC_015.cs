@@ -98,6 +98,14 @@ namespace BriveTor.ASM.Win2008R2.UAC8R2
         {
         }
 
+        /// <summary>
+        /// The Windows the elevation manifest names (the modules that take this rule for their Windows name theirs).
+        /// </summary>
+        protected virtual string ManifestWindows
+        {
+            get { return "Windows Server 2008 R2"; }
+        }
+
         public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
         {
             _file_sequence_maintainer = new FileSequenceMaintainer(tran);
@@ -257,7 +265,7 @@ namespace BriveTor.ASM.Win2008R2.UAC8R2
 	   name=""" + filename + @"""
 	   type=""win32""/>
 
-	<description>This manifest was produced by LanroNia to elevate the exe on Windows Server 2008 R2</description>
+	<description>This manifest was produced by LanroNia to elevate the exe on " + ManifestWindows + @"</description>
 	<!-- Identify the application security requirements. -->
 	<trustInfo xmlns=""urn:schemas-microsoft-com:asm.v3"">
 		<security>
