@@ -1,39 +1,13 @@
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
-using BriveTor.ASM.DataLayer.BaseLayer;
-using BriveTor.ASM.Common.RuleModules;
-using BriveTor.ASM.Common;
-using SQLOnlyRule = BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.SQLOnlyRule;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
+using BriveTor.ASM.Win2008R2.HARDCODED8R2;
 
 namespace BriveTor.ASM.Win7Logo.HARDCODED7
 {
-    internal class W7_HCP_PROP_001 : RulePropertiesImplementation
+    /// <summary>
+    /// The Server 2008 R2 module's W2K8R2_HCP_PROP_001, whose check is the same for Windows 7.
+    /// </summary>
+    internal class W7_HCP_PROP_001 : W2K8R2_HCP_PROP_001
     {
-        public W7_HCP_PROP_001(RuleGroup rule_group)
-            : base(rule_group)
-        {
-        }
-
-        static private string sql_resource_name = "BriveTor.ASM.Win7.HARDCODED.W7_HCP_PROP_001.sql";
-
-
-        // As rules are run in paraellel, these fields are read-only
-
-        static private SQLOnlyRule.MicrocellFormat[] cell_fields_def = new SQLOnlyRule.MicrocellFormat[]
-        {
-                new SQLOnlyRule.MicrocellFormat(1, typeof(string), "property"),
-                new SQLOnlyRule.MicrocellFormat(2, typeof(string), "value")
-        };
-
-        public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
-        {
-            SQLOnlyRule.ProcessApplications(
-                tran,
-                caller,
-                Resource.GetStringResource(W7_HCP_PROP_001.sql_resource_name).Replace("{APP_IDS}", caller.ApplicationIDs),
-                cell_fields_def,
-                this);
-
-        }
+        public W7_HCP_PROP_001(RuleGroup rule_group) : base(rule_group) { }
     }
 }

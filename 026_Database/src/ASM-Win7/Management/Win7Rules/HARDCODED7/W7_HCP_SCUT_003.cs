@@ -1,128 +1,13 @@
-using System;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.Common.RuleModules;
-using BriveTor.ASM.DataLayer.BaseLayer;
-using BriveTor.ASM.Common;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
+using BriveTor.ASM.Win2008R2.HARDCODED8R2;
 
 namespace BriveTor.ASM.Win7Logo.HARDCODED7
 {
     /// <summary>
-    /// A(n) Dependency rule
+    /// The Server 2008 R2 module's W2K8R2_HCP_SCUT_003, whose check is the same for Windows 7.
     /// </summary>
-    internal class W7_HCP_SCUT_003 : RulePropertiesImplementation
+    internal class W7_HCP_SCUT_003 : W2K8R2_HCP_SCUT_003
     {
-    	public W7_HCP_SCUT_003(RuleGroup rule_group) : base(rule_group)
-    	{ 
-    	}
-
-    	/// <summary>
-    	/// Called when the rule is executed.
-    	/// </summary>
-    	public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
-    	{
-    		MyView[] arr = MyView.RetrieveMyView(tran, caller);
-
-    		if (arr == null)
-    		{
-    			return;
-    		}
-
-    		if (arr != null && arr.Length > 0)
-    		{
-    			CellFields scf = new CellFields();
-
-    			Cell c = null;
-    			CellFields mcscf = new CellFields();
-    			mcscf.Add("shortcut");
-    			mcscf.Add("wkdir");
-
-    			Microcell mc = new Microcell(mcscf);
-    			int current_app_id = Int32.MaxValue;
-    			foreach (MyView v in arr)
-    			{
-    				int new_app_id = (int)v._application_id;
-    				if (current_app_id != new_app_id)
-    				{
-    					if (c != null)
-    					{
-    						caller.Report.SetCell(tran, current_app_id, this.Parent.Identifier, this.Identifier, c, caller); 
-    					}
-    					else
-    					{
-    						c = new Cell(scf);
-    					}
-
-    					c.Recycle();
-    					c.RAG = rag;
-    					current_app_id = new_app_id;
-    				}
-
-    				mc["shortcut"] = v._shortcut;
-    				mc["wkdir"] = v._wkdir;
-
-    				c.Add(mc);
-
-    			}
-    			caller.Report.SetCell(tran, current_app_id, this.Parent.Identifier, this.Identifier, c, caller); 
-    		}
-    	}
-
-           private class MyView : View<MyView>
-           {
-    		public string _shortcut;
-    		public string _wkdir;
-
-               public int? _application_id = null;
-
-    		public MyView()
-    		{
-    		}
-
-    		protected static MyView ObjectFactory(object[] aValues)
-    		{
-    			MyView rc = new MyView();
-
-    			int i = 0;
-
-    			rc._application_id = (aValues[i] != DBNull.Value) ? ((int?)((int)aValues[0])) : null;
-    			rc._shortcut = aValues[++i] == DBNull.Value ? null : (string)aValues[i];
-    			rc._wkdir = aValues[++i] == DBNull.Value ? null : (string)aValues[i];
-
-                   return rc;
-               }
-
-             protected static void BindParams(Transaction aTran)
-               {
-
-               }
-
-    		protected override void Marshal( Transaction aTran )
-               {
-
-               }
-
-               protected override void Unmarshal( Transaction aTran )
-               {
-
-               }			
-
-               public static MyView[] RetrieveMyView(Transaction tran, ReportDataGenerator caller)
-               {
-                   lock (typeof(MyView))
-                   {
-                   	string sql = Resource.GetStringResource("BriveTor.ASM.Win7.HARDCODED.W7_HCP_SCUT_003.sql");
-    				sql = sql.Replace("{APP_IDS}", caller.ApplicationIDs);
-                       tran.Cmd.CommandText = sql;
-                       tran.Cmd.CommandType = System.Data.CommandType.Text;
-
-                       MyView[] arr = MyView.AsynchExecuteAndConstructArray(tran, caller.SqlExecutingCallback, caller.SqlExecutingCallbackPollInterval );
-
-    				return arr;
-                   }
-               }
-
-    	}
+        public W7_HCP_SCUT_003(RuleGroup rule_group) : base(rule_group) { }
     }
 }

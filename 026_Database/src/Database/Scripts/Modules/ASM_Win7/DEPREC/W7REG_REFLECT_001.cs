@@ -1,35 +1,13 @@
-using System;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
-using BriveTor.ASM.Common;
-using BriveTor.ASM.Common.RuleModules;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
+using BriveTor.ASM.Win2008R2.DEPREC8R2;
 
 namespace BriveTor.ASM.Win7Logo.DEPREC7
 {
-    class W7REG_REFLECT_001 : RulePropertiesImplementation
+    /// <summary>
+    /// The Server 2008 R2 module's W2K8R2_REG_REFLECT_001, whose check is the same for Windows 7.
+    /// </summary>
+    internal class W7REG_REFLECT_001 : W2K8R2_REG_REFLECT_001
     {
-           private static string sql_resource_name = "BriveTor.ASM.Win7.DEPREC.W7REG_REFLECT_001.sql";
-
-           private static SQLOnlyRule.MicrocellFormat[] cell_fields_def = new SQLOnlyRule.MicrocellFormat[]
-               {
-                   new SQLOnlyRule.MicrocellFormat(1, typeof (String), "filename"),
-                   new SQLOnlyRule.MicrocellFormat(2, typeof (String), "directory"),
-                   new SQLOnlyRule.MicrocellFormat(3, typeof (String), "version"),
-                   new SQLOnlyRule.MicrocellFormat(4, typeof (System.Int64), "version_number", ValueTypeEnum.Int64),
-                   new SQLOnlyRule.MicrocellFormat(5, typeof (String), "function"),
-               };
-
-    	public W7REG_REFLECT_001(BusinessLogic.RuleModuleArchitecture.Rules.RuleGroup rule_group)
-               : base(rule_group)
-    	{
-    	}
-
-           public override void ProcessApplications(DataLayer.BaseLayer.Transaction tran, ReportDataGenerator caller)
-           {
-               // Process SQL only rule.
-               SQLOnlyRule.ProcessApplications(tran, caller, Resource.GetStringResource(sql_resource_name).Replace("{APP_IDS}", caller.ApplicationIDs), cell_fields_def, this);
-           }
-
-       }
+        public W7REG_REFLECT_001(RuleGroup rule_group) : base(rule_group) { }
+    }
 }

@@ -1,116 +1,18 @@
-using System;
-using System.Data;
-using BriveTor.ASM.Common;
-using BriveTor.ASM.DataLayer.BaseLayer;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
-using BriveTor.ASM.Common.RuleModules;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
+using BriveTor.ASM.VistaModule.DEPREC;
 
 namespace BriveTor.ASM.Win7Logo.DEPREC7
 {
     /// <summary>
-    /// This Class Handles...
-    /// <list type="bullet">
-    /// <item><description>AppSca006.cs - SCA_006 - rule_title: "Use of Structured Exception Handling"</description></item>
-    /// </list>
-    ///
-    /// This class implements only one method i.e. ProcessApplications() the base class implements the rest
-    ///
+    /// The Vista module's SEH_001, whose check is the same for Windows 7.
     /// </summary>
-    internal class W7_SEH_001 : RulePropertiesImplementation, IImageRule {
-
+    internal class W7_SEH_001 : SEH_001, IImageRule
+    {
         public W7_SEH_001(RuleGroup rule_group) : base(rule_group) { }
 
-        #region IRule implementation
-        private class MyView : View<MyView> {
-            public int? _application_id = null;
-            public string _long_filename;
-            public string _target_path;
-            public string _version;
-            public long? _version_number = null;
-            public string _fname;
-            protected static MyView ObjectFactory(object[] aValues) {
-                MyView instance = new MyView();
-                int cIndex = 0;
-                instance._application_id = (aValues[cIndex] == System.DBNull.Value) ? (int?)null : (int)aValues[cIndex];
-                instance._long_filename = (aValues[++cIndex] == System.DBNull.Value) ? null : (string)aValues[cIndex];
-                instance._target_path = (aValues[++cIndex] == System.DBNull.Value) ? null : (string)aValues[cIndex];
-                instance._version = (aValues[++cIndex] == System.DBNull.Value) ? null : (string)aValues[cIndex];
-                instance._version_number = (aValues[++cIndex] == System.DBNull.Value) ? (long?)null : (long)aValues[cIndex];
-                instance._fname = (aValues[++cIndex] == System.DBNull.Value) ? null : (string)aValues[cIndex];
-                return instance;
-            }
-            protected static void BindParams(Transaction aTran) { }
-            protected override void Marshal(Transaction aTran) { }
-            protected override void Unmarshal(Transaction aTran) { }
-            public static MyView[] RetrieveCplFiles(BriveTor.ASM.DataLayer.BaseLayer.Transaction tran, BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.ReportDataGenerator caller) {
-                tran.CreateCommand();
-                string cmd = Resource.GetStringResource(@"BriveTor.ASM.Win7.DEPREC.W7_SEH_001.sql");
-                // Parameters
-                cmd = cmd.Replace(@"{APP_IDS}", caller.ApplicationIDs);
-                cmd = cmd.Replace(@"{OS_ID}", caller.CurrentImage.OSid.ToString());
-                tran.Cmd.CommandText = cmd;
-                tran.Cmd.CommandType = CommandType.Text;
-                // execute the query and construct all the records as MyView instances and return an array of them
-                return (MyView[]) View<MyView>.AsynchExecuteAndConstructArray(tran, caller.SqlExecutingCallback, caller.SqlExecutingCallbackPollInterval, null);
-            }
+        public new string OSFamily
+        {
+            get { return "Windows 7"; }
         }
-
-        public override void ProcessApplications(Transaction tran, ReportDataGenerator caller) {
-            // Retrieve all CPL files for active apps on this image
-            MyView[] rows = MyView.RetrieveCplFiles(tran, caller);
-            if (rows == null)
-                return;
-            // Construct another empty cell fields array as necessary
-            // Since it is a one row per file matching module thus we create one record (and thus cell containing only one microcell column)
-            // per application i.e.n our Cell's column name inside will be always "None"
-            if (rows.Length > 0) {
-                CellFields cellFields = new CellFields();
-                Cell cell = null;
-
-                // construct the microcell with all the column names
-                CellFields microCellFields = new CellFields();
-                // initialize file field Value objects appropriately
-                microCellFields.Add("filename");
-                microCellFields.Add("target_path");
-                microCellFields.Add("version");
-                microCellFields.Add("version_number", ValueTypeEnum.Int64);
-                microCellFields.Add("function_name");
-                // create one Microcell that we will use for all row data
-                Microcell microCell = new Microcell(microCellFields);
-
-                int currentAppid = Int32.MaxValue;
-                foreach (MyView row in rows) {
-                    int appid = row._application_id.Value;
-                    if (currentAppid != appid) {
-                        if (cell != null) {
-                            // Tell report about new cell for new app
-                            caller.Report.SetCell(tran, currentAppid, Parent.Identifier, Identifier, cell, caller);
-                        } else {
-                            cell = new Cell(cellFields);
-                        }
-                        // Recycle old cell
-                        cell.Recycle();
-                        // Set the RAG status of this Rule for this application in the cell
-                        cell.RAG = rag;
-                        currentAppid = appid;
-                    }
-                    microCell["filename"] = row._long_filename;
-                    microCell["target_path"] = row._target_path;
-                    microCell["version"] = row._version;
-                    microCell["version_number"] = row._version_number;
-                    microCell["function_name"] = row._fname;
-                    cell.Add(microCell);
-                }
-                // Tell report about new cell for new app
-                caller.Report.SetCell(tran, currentAppid, Parent.Identifier, Identifier, cell, caller);
-            }
-        }
-        #endregion
-
-        #region IImageRule Implementation
-        public string OSFamily { get { return "Windows 7"; } }
-        #endregion
     }
 }

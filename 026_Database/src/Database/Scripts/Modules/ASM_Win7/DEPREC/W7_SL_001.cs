@@ -1,114 +1,13 @@
-using System;
-using System.Data.SqlClient;
-using System.Data;
-using BriveTor.ASM.DataLayer.BaseLayer;
-using BriveTor.ASM.BusinessLogic;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.Common;
-using BriveTor.ASM.Common.RuleModules;
+using BriveTor.ASM.Win2008R2.DEPREC8R2;
 
 namespace BriveTor.ASM.Win7Logo.DEPREC7
 {
-    internal class W7_SL_001 : RulePropertiesImplementation
+    /// <summary>
+    /// The Server 2008 R2 module's W2K8R2_SL_001, whose check is the same for Windows 7.
+    /// </summary>
+    internal class W7_SL_001 : W2K8R2_SL_001
     {
-        public W7_SL_001(ASM.BusinessLogic.RuleModuleArchitecture.Rules.RuleGroup rule_group)
-            : base(rule_group)
-        {
-        }
-
-        public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
-        {
-            MyView[] results = MyView.RetrieveLockObjects(tran, caller);
-            if (results == null)
-                return;
-
-            if (results.Length > 0)
-            {
-                CellFields cf = new CellFields();
-                Cell parent_item_cell = null;
-
-                CellFields cf_api = new CellFields();
-                cf_api.Add("target_path");
-                Microcell microcell_api = new Microcell(cf_api);
-
-                int current_application_id = Int32.MaxValue;
-
-                foreach (MyView result in results)
-                {
-                    int new_application_id = result._application_id.Value;
-
-                    if (current_application_id != new_application_id)
-                    {
-                        if (parent_item_cell != null)
-                            caller.Report.SetCell(tran, current_application_id, Parent.Identifier, Identifier, parent_item_cell, caller);
-                        else
-                            parent_item_cell = new Cell(cf);
-
-                        parent_item_cell.Recycle();
-                        parent_item_cell.RAG = this.rag;
-
-                        current_application_id = new_application_id;
-                    }
-
-                    microcell_api["target_path"] = result._target_path;
-
-                    parent_item_cell.Add(microcell_api);
-                }
-
-                caller.Report.SetCell(tran, current_application_id, Parent.Identifier, Identifier, parent_item_cell, caller);
-            }
-        }
-
-        class MyView : View<MyView>
-        {
-            public System.Nullable<int> _application_id;
-
-            public string _target_path;
-
-            public MyView()
-            {
-            }
-
-            protected static MyView ObjectFactory(object[] aValues)
-            {
-                MyView instance = new MyView();
-
-                int column = 0;
-                instance._application_id = aValues[column] == DBNull.Value ? new System.Nullable<Int32>() : (Int32)aValues[column];
-                instance._target_path = aValues[++column] == DBNull.Value ? null : (System.String)aValues[column];
-
-                return instance;
-            }
-
-            protected static void BindParams(Transaction aTran)
-            {
-                return;
-            }
-
-            protected override void Marshal(Transaction aTran)
-            {
-                return;
-            }
-
-            protected override void Unmarshal(Transaction aTran)
-            {
-                return;
-            }
-
-            public static MyView[] RetrieveLockObjects(Transaction tran, ReportDataGenerator caller)
-            {
-                tran.CreateCommand();
-
-                string sSQL = ASM.Common.Resource.GetStringResource("BriveTor.ASM.Win7.DEPREC.W7_SL_001.sql");
-                sSQL = sSQL.Replace("{APP_IDS}", caller.ApplicationIDs);
-
-                tran.Cmd.CommandText = sSQL;
-                tran.Cmd.CommandType = CommandType.Text;
-
-                return AsynchExecuteAndConstructArray(tran, caller.SqlExecutingCallback, caller.SqlExecutingCallbackPollInterval);
-            }
-        }
+        public W7_SL_001(RuleGroup rule_group) : base(rule_group) { }
     }
 }

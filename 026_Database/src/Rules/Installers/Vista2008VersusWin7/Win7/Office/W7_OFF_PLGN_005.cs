@@ -1,108 +1,13 @@
-using System;
-using System.Runtime.InteropServices;
-using BriveTor.ASM.Common;
-using BriveTor.ASM.Common.RuleModules;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
-using BriveTor.ASM.DataLayer.BaseLayer;
+using BriveTor.ASM.VirtualisationModule.VPLGN;
 
 namespace BriveTor.ASM.Win7Logo.OFFICE7
 {
-    class W7_OFF_PLGN_005 : RulePropertiesImplementation
+    /// <summary>
+    /// The Virtualisation module's VPLGNOFF_005, whose check is the same for Windows 7.
+    /// </summary>
+    internal class W7_OFF_PLGN_005 : VPLGNOFF_005
     {
-        public W7_OFF_PLGN_005(RuleGroup rule_group)
-            : base(rule_group)
-        {
-        }
-
-        public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
-        {
-            MyView[] recs = MyView.RetrieveFiles(tran, caller);
-            if (recs == null)
-            { return; }
-            if (recs.Length > 0)
-            {
-                CellFields cellFields = new CellFields();
-                Cell cell = null;
-                CellFields microcellFields = new CellFields();
-                microcellFields.Add("filename");
-                microcellFields.Add("target_path");
-                microcellFields.Add("version");
-                microcellFields.Add("version_number", ValueTypeEnum.Int32);
-                microcellFields.Add("path");
-                Microcell micro_cell = new Microcell(microcellFields);
-                int app_id = Int32.MaxValue;
-                foreach (MyView rec in recs)
-                {
-                    int this_app_id = rec._application_id.Value;
-                    if (app_id != this_app_id)
-                    {
-                        if (cell != null)
-                        { caller.Report.SetCell(tran, app_id, Parent.Identifier, Identifier, cell, caller); }
-                        else
-                        { cell = new Cell(cellFields); }
-                        cell.Recycle();
-                        cell.RAG = rag;
-                        app_id = this_app_id;
-                    }
-                    micro_cell["filename"] = rec._long_filename;
-                    micro_cell["target_path"] = rec._target_path.Replace("\\\\", "\\");
-                    micro_cell["version"] = rec._version;
-                    micro_cell["version_number"] = rec._version_number;
-                    micro_cell["path"] = rec._path;
-                    cell.Add(micro_cell);
-                }
-                if ((cell != null) && (cell.MicrocellCount > 0))
-                { caller.Report.SetCell(tran, app_id, Parent.Identifier, Identifier, cell, caller); }
-            }
-        }
-
-        private class MyView : View<MyView>
-        {
-            public MyView() { }
-            public Nullable<int> _application_id = null;
-            public string _long_filename;
-            public string _target_path;
-            public string _version;
-            public Nullable<long> _version_number = null;
-            public string _path;
-            public string _manifest;
-
-            protected static MyView ObjectFactory(object[] aValues)
-            {
-                MyView ret = new MyView();
-                int pos = 0;
-                ret._application_id = (aValues[pos] == DBNull.Value) ? (Nullable<int>)null : (int)aValues[pos];
-                ret._long_filename = (aValues[++pos] == DBNull.Value) ? (string)null : (string)aValues[pos];
-                ret._target_path = (aValues[++pos] == DBNull.Value) ? (string)null : (string)aValues[pos];
-                ret._version = (aValues[++pos] == DBNull.Value) ? (string)null : (string)aValues[pos];
-                ret._version_number = (aValues[++pos] == DBNull.Value) ? (Nullable<long>)null : (long)aValues[pos];
-                return ret;
-            }
-
-            protected static void BindParams(Transaction aTran)
-            {
-            }
-
-            protected override void Marshal(Transaction aTran)
-            {
-            }
-
-            protected override void Unmarshal(Transaction aTran)
-            {
-            }
-
-            public static new MyView[] RetrieveFiles(Transaction tran, ReportDataGenerator caller)
-            {
-                tran.CreateCommand();
-                string sql = Resource.GetStringResource("BriveTor.ASM.Win7.OFFICE.W7_OFF_PLGN_005.sql");
-                sql = sql.Replace("{APP_IDS}", caller.ApplicationIDs);
-                tran.Cmd.CommandText = sql;
-                tran.Cmd.CommandType = System.Data.CommandType.Text;
-                return AsynchExecuteAndConstructArray(tran, caller.SqlExecutingCallback, caller.SqlExecutingCallbackPollInterval);
-            }
-        }
-
+        public W7_OFF_PLGN_005(RuleGroup rule_group) : base(rule_group) { }
     }
 }

@@ -1,4 +1,4 @@
--- UAC_015: files that call functions which need administrator rights: under UAC they fail unless the file runs elevated.
+-- admin_functions (the UAC_015 rules): files that call functions which need administrator rights: under UAC they fail unless the file runs elevated.
 SELECT DISTINCT mf.[application_id], mf.[long_filename], mf.[target_path], mf.[version], mf.[version_number], fn.[name]
 FROM [dbo].[msi_file] mf
 INNER JOIN [dbo].[asm_fileinfo] fi ON fi.[hash] = mf.[file_hash]
