@@ -1,106 +1,23 @@
-using BriveTor.ASM.Common;
-using BriveTor.ASM.Common.RuleModules;
-using BriveTor.ASM.Common.RuleModules.dep;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.DataLayer.BaseLayer;
-using BriveTor.ASM.DataLayer.EntityLayer;
-using BriveTor.MSI;
+using BriveTor.ASM.Win2008R2.OBS8R2;
 
 namespace BriveTor.ASM.XPModule.OBS
 {
-    class OBS_WIN2000X_004 : RulePropertiesImplementation, IImageDeltaRule
+    /// <summary>
+    /// The Server 2008 R2 module's W2K8R2_OBS_WIN2000_004, whose check is the same for Windows XP.
+    /// </summary>
+    internal class OBS_WIN2000X_004 : W2K8R2_OBS_WIN2000_004, IImageDeltaRule
     {
-        public OBS_WIN2000X_004(RuleGroup rule_group) : base(rule_group)
-        {
+        public OBS_WIN2000X_004(RuleGroup rule_group) : base(rule_group) { }
 
-        }
-
-
-
-        #region IImageDeltaRule Members
-
-        public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
-        {
-            dep_delta_api_portfolio_view obj = new dep_delta_api_portfolio_view("XPOS", caller.Images[0].Imageid, caller.Images[1].Imageid);
-            dep_delta_api_portfolio_view[] views = obj.Retrieve(tran, caller);
-
-            if (views == null)
-            {
-                return;
-            }
-
-            if (views != null && views.Length > 0)
-            {
-                CellFields cell_fields = new CellFields();
-                Cell cell = null;
-
-                // fill in extra columns
-                CellFields fields = new CellFields();
-                fields.Add("file_name");
-                fields.Add("target_path");
-                fields.Add("version_number", ValueTypeEnum.Int64);
-                fields.Add("imported_function");
-                fields.Add("substitute_file_name");
-                fields.Add("substitute_target_path");
-                fields.Add("substitute_version_number", ValueTypeEnum.Int64);
-                fields.Add("substitute_application");
-                fields.Add("substitute_manufacturer");
-                fields.Add("substitute_version");
-                Microcell microcell = new Microcell(fields);
-
-                int last_app_id = int.MaxValue;
-
-                foreach (dep_delta_api_portfolio_view view in views)
-                {
-                    int this_app_id = (int)view._application_id;
-                    if (last_app_id != this_app_id)
-                    {
-                        // write last app
-                        if (cell != null)
-                        {
-                            caller.Report.SetCell(tran, last_app_id, ((Identity)base.Parent).Identifier, base.Identifier, cell, caller);
-                        }
-                        else
-                        {
-                            cell = new Cell(cell_fields);
-                        }
-                        cell.Recycle();
-                        cell.RAG = base.rag;
-                        last_app_id = this_app_id;
-                    }
-                    microcell["file_name"] = view._filename;
-                    microcell["target_path"] = view._target_path;
-                    microcell["version_number"] = view._version_number;
-                    microcell["imported_function"] = view._imported_function;
-                    microcell["substitute_file_name"] = view._substitute_file_name;
-                    microcell["substitute_target_path"] = view._substitute_target_path;
-                    microcell["substitute_version_number"] = view._substitute_version_number;
-                    microcell["substitute_application"] = view._substitute_application;
-                    microcell["substitute_manufacturer"] = view._substitute_manufacturer;
-                    microcell["substitute_version"] = view._substitute_version;
-                    cell.Add(microcell);
-
-                }
-                caller.Report.SetCell(tran, last_app_id, ((Identity)base.Parent).Identifier, base.Identifier, cell, caller);
-
-
-            }
-        }
-
-
-
-        public string PreOSFamily
+        public new string PreOSFamily
         {
             get { return "Windows 2000 Professional"; }
         }
 
-        public string OSFamily
+        public new string OSFamily
         {
             get { return "Windows XP"; }
         }
-
-        #endregion
     }
 }

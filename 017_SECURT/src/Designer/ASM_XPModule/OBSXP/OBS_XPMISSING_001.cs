@@ -1,106 +1,18 @@
-using System;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.Common.RuleModules;
-using BriveTor.ASM.Common.RuleModules.dep;
-using BriveTor.ASM.DataLayer.BaseLayer;
+using BriveTor.ASM.Win2008R2.OBS8R2;
 
 namespace BriveTor.ASM.XPModule.OBS
 {
-    class OBS_XPMISSING_001 : RulePropertiesImplementation, IImageRule
+    /// <summary>
+    /// The Server 2008 R2 module's W2K8R2_OBS_MISSING_001, whose check is the same for Windows XP.
+    /// </summary>
+    internal class OBS_XPMISSING_001 : W2K8R2_OBS_MISSING_001, IImageRule
     {
+        public OBS_XPMISSING_001(RuleGroup rule_group) : base(rule_group) { }
 
-        #region IRule Members
-
-        public OBS_XPMISSING_001(RuleGroup rule_group)
-            : base(rule_group)
+        public new string OSFamily
         {
+            get { return "Windows XP"; }
         }
-
-        public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
-        {
-
-            obs_missing_view omv = new obs_missing_view("XPOS", caller.CurrentImage.OSid);
-            obs_missing_view[] omvs = omv.Retrieve(tran, caller);
-
-            if (omvs == null)
-                return;
-
-            if (omvs != null && omvs.Length > 0)
-            {
-                CellFields rcf = new CellFields();
-                Cell rc = null;
-
-                CellFields cf = new CellFields();
-                cf.Add("file_name");
-                cf.Add("target_path");
-                cf.Add("version");
-                cf.Add("version_number", ValueTypeEnum.Int64);
-                cf.Add("imported_filename");
-                cf.Add("imported_function_name");
-                cf.Add("description");
-                Microcell mc = new Microcell(cf);
-
-                int lastAppId = Int32.MaxValue;
-                int appId;
-                foreach (obs_missing_view record in omvs)
-                {
-                    appId = (int)record._application_id;
-
-                    if (lastAppId != appId)
-                    {
-                        if (rc != null)
-                        {
-                            caller.Report.SetCell(tran, lastAppId, Parent.Identifier, Identifier, rc, caller);
-                        }
-                        else
-                        {
-                            rc = new Cell(rcf);
-                        }
-
-                        rc.Recycle();
-                        rc.RAG = rag;
-
-                        lastAppId = appId;
-                    }
-
-                    mc["file_name"] = record._filename;
-                    mc["target_path"] = record._target_path;
-                    mc["version"] = record._version;
-                    mc["version_number"] = record._version_number;
-                    mc["imported_filename"] = record._imported_filename;
-                    mc["imported_function_name"] = record._imported_function;
-                    mc["description"] = record._desc;
-
-                    rc.Add(mc);
-
-                }
-
-                caller.Report.SetCell(tran, lastAppId, Parent.Identifier, Identifier, rc, caller);
-
-            }
-        }
-
-        #endregion
-
-        #region IImageRule Members
-
-        public string OSFamily
-        {
-            get
-            {
-                return "Windows XP";
-            }
-        }
-
-        string IImageRule.OSFamily
-        {
-            get
-            {
-                return "Windows XP";
-            }
-        }
-
-        #endregion
     }
 }
