@@ -1,128 +1,13 @@
-using System;
-
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
-using BriveTor.ASM.Common;
-using BriveTor.ASM.Common.RuleModules;
-using BriveTor.ASM.DataLayer.BaseLayer;
+using BriveTor.ASM.ObrotroAppStreamModule.CASMHL;
 
 namespace BriveTor.ASM.VirtualisationModule.VMHL
 {
-    internal class VDRV_007 : RulePropertiesImplementation
+    /// <summary>
+    /// The XenApp Streamed module's CASDRV_007, whose check is the same for App-V.
+    /// </summary>
+    internal class VDRV_007 : CASDRV_007
     {
-        public VDRV_007(RuleGroup rule_group)
-            : base(rule_group)
-        { }
-
-        public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
-        {
-            MyView[] cplfiles;
-
-            cplfiles = MyView.RetrieveCplFiles(tran, caller);
-
-            if (cplfiles == null)
-                // Rule was cancelled
-                return;
-
-            if (cplfiles.Length > 0)
-            {
-                CellFields cell_fields = new CellFields();
-                Cell cell = null;
-
-                CellFields microcell_fields = new CellFields();
-                microcell_fields.Add("target_path");
-                microcell_fields.Add("filename");
-                microcell_fields.Add("file_version");
-                microcell_fields.Add("version");
-                microcell_fields.Add("version_number", ValueTypeEnum.Integer);
-                microcell_fields.Add("function");
-
-                Microcell microcell = new Microcell(microcell_fields);
-
-                int application_id_last = int.MaxValue;
-
-                foreach (MyView obj in cplfiles)
-                {
-                    int application_id = (int)obj._application_id;
-                    if (application_id_last != application_id)
-                    {
-                        if (cell != null)
-                            caller.Report.SetCell(tran, application_id_last, Parent.Identifier, Identifier, cell, caller);
-                        else
-                            cell = new Cell(cell_fields);
-
-                        cell.Recycle();
-                        cell.RAG = rag;
-                        application_id_last = application_id;
-                    }
-
-                    microcell["target_path"] = obj._target_path;
-                    microcell["filename"] = obj._long_filename;
-                    microcell["file_version"] = obj._version;
-                    microcell["version"] = obj._version;
-                    microcell["version_number"] = obj._version_number;
-                    microcell["function"] = obj._fname;
-
-                    cell.Add(microcell);
-                }
-
-                caller.Report.SetCell(tran, application_id_last, Parent.Identifier, Identifier, cell, caller);
-            }
-        }
-
-        #region Local Classes - Implementation Use Only
-
-        private class MyView : View<MyView>
-        {
-            protected static MyView ObjectFactory(object[] aValues)
-            {
-                MyView result = new MyView();
-
-                int i = 0;
-
-                result._application_id = (aValues[i] == DBNull.Value ? (int?)null : (int?)(aValues[i]));
-                result._long_filename = (aValues[++i] == DBNull.Value ? (string)null : (string)(aValues[i]));
-                result._target_path = (aValues[++i] == DBNull.Value ? (string)null : (string)(aValues[i]));
-                result._version = (aValues[++i] == DBNull.Value ? (string)null : (string)(aValues[i]));
-                result._version_number = (aValues[++i] == DBNull.Value ? (long?)null : (long?)(aValues[i]));
-                result._fname = (aValues[++i] == DBNull.Value ? (string)null : (string)(aValues[i]));
-                return result;
-            }
-
-            public static MyView[] RetrieveCplFiles(Transaction tran, ReportDataGenerator caller)
-            {
-                tran.CreateCommand();
-
-                string query = Resource.GetStringResource("BriveTor.ASM.VirtualisationModule.VMHL.VDRV_007.sql");
-                query = query.Replace("{APP_IDS}", caller.ApplicationIDs);
-                tran.Cmd.CommandText = query;
-
-                tran.Cmd.CommandType = System.Data.CommandType.Text;
-
-                return MyView.AsynchExecuteAndConstructArray(tran, caller.SqlExecutingCallback, caller.SqlExecutingCallbackPollInterval);
-            }
-
-            protected override void Marshal(Transaction aTran)
-            {
-            }
-
-            protected override void Unmarshal(Transaction aTran)
-            {
-            }
-            protected static void BindParams(Transaction aTran)
-            {
-            }
-
-            public int? _application_id = null;
-            public string _long_filename;
-            public string _target_path;
-            public string _version;
-            public long? _version_number = null;
-            public string _fname;
-
-            public MyView() { }
-        }
-        #endregion
+        public VDRV_007(RuleGroup rule_group) : base(rule_group) { }
     }
 }
