@@ -1,25 +1,11 @@
-using System.Collections.Generic;
-
-using BriveTor.MSI;
+using BriveTor.ASM.Win2008R2.OSV8R2;
 
 namespace BriveTor.ASM.Win2008Module.OSV8
 {
-    class OSV_Common
+    /// <summary>
+    /// The fix of a launch condition that stops the install: the Server 2008 R2 module's, which serves for Windows Server 2008.
+    /// </summary>
+    class OSV_Common : W2K8R2_OSV_Common
     {
-        // the fix of a launch condition that stops the install: the condition's row is deleted
-        public static List<Modification> generate_conditionremove_fixes(string condition_key)
-        {
-            List<Modification> mod_list = new List<Modification>();
-
-            string launchcondition_deletion_sql = "SELECT `Condition`  FROM `LaunchCondition` WHERE `Condition`=?";
-            Record launch_condition_deletion_record = new Record(1);
-            launch_condition_deletion_record.SetField(0, condition_key);
-            Record launch_condition_deletion_undo = new Record(1);
-            launch_condition_deletion_undo.SetField(0, condition_key);
-            Modification launch_condition_deletion = new Modification(launchcondition_deletion_sql, launch_condition_deletion_record, Modification.TypeEnum.Delete, launch_condition_deletion_undo);
-            mod_list.Add(launch_condition_deletion);
-
-            return mod_list;
-        }
     }
 }
