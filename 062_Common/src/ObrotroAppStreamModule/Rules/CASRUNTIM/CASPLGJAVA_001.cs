@@ -16,9 +16,15 @@ namespace BriveTor.ASM.ObrotroAppStreamModule.CASRUNTIM
         public CASPLGJAVA_001(RuleGroup rule_group) : base(rule_group)
         { }
 
+        // the query of the files (the rules that look for another runtime the same way name theirs)
+        protected virtual string QueryName
+        {
+            get { return "BriveTor.ASM.ObrotroAppStreamModule.CASRUNTIM.CASPLGJAVA_001.sql"; }
+        }
+
         public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
         {
-            MyView[] rows = MyView.RetrieveCplFiles(tran, caller);
+            MyView[] rows = MyView.RetrieveCplFiles(tran, caller, QueryName);
             if (rows == null)
                 return;
 
@@ -94,10 +100,10 @@ namespace BriveTor.ASM.ObrotroAppStreamModule.CASRUNTIM
             protected override void Unmarshal(Transaction aTran)
             { }
 
-            public static MyView[] RetrieveCplFiles(Transaction tran, ReportDataGenerator caller)
+            public static MyView[] RetrieveCplFiles(Transaction tran, ReportDataGenerator caller, string query_name)
             {
                 tran.CreateCommand();
-                string sql = Resource.GetStringResource("BriveTor.ASM.ObrotroAppStreamModule.CASRUNTIM.CASPLGJAVA_001.sql");
+                string sql = Resource.GetStringResource(query_name);
                 sql = sql.Replace("{APP_IDS}", caller.ApplicationIDs);
                 tran.Cmd.CommandText = sql;
                 tran.Cmd.CommandType = CommandType.Text;
