@@ -16,9 +16,15 @@ namespace BriveTor.ASM.Win2003Module.LEGTECH
     {
         public MDAC23_1_001(RuleGroup rule_group) : base(rule_group) { }
 
+        // the query of the files (MDAC23_0_001 reads its own)
+        protected virtual string SqlResource
+        {
+            get { return "BriveTor.ASM.Win2003Module.LEGTECH.MDAC2_1_001.sql"; }
+        }
+
         public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
         {
-            MyView[] files = MyView.RetrieveDrvFiles(tran, caller);
+            MyView[] files = MyView.RetrieveDrvFiles(tran, caller, SqlResource);
             if (files == null)
                 return;
 
@@ -102,12 +108,12 @@ namespace BriveTor.ASM.Win2003Module.LEGTECH
             {
             }
 
-            public static MDAC23_1_001.MyView[] RetrieveDrvFiles(Transaction tran, ReportDataGenerator caller)
+            public static MDAC23_1_001.MyView[] RetrieveDrvFiles(Transaction tran, ReportDataGenerator caller, string sql_resource)
             {
 
                 tran.CreateCommand();
 
-                string sql = Resource.GetStringResource("BriveTor.ASM.Win2003Module.LEGTECH.MDAC2_1_001.sql");
+                string sql = Resource.GetStringResource(sql_resource);
                 sql = sql.Replace("{APP_IDS}", caller.ApplicationIDs);
 
                 tran.Cmd.CommandText = sql;

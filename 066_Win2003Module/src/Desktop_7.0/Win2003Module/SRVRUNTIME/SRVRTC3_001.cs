@@ -23,11 +23,17 @@ namespace BriveTor.ASM.Win2003Module.SRVRUNTIME
 	{
 		public SRVRTC3_001(RuleGroup rule_group) : base(rule_group) { }
 
+		// the query of the files (SRVRTVB3_001 reads its own)
+		protected virtual string SqlResource
+		{
+			get { return "BriveTor.ASM.Win2003Module.SRVRUNTIME.SRVRTC3_001.sql"; }
+		}
+
 
 		public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
 		{
 			// get exe source
-			MyView[] view_array = MyView.RetrieveCplFiles(tran, caller);
+			MyView[] view_array = MyView.RetrieveCplFiles(tran, caller, SqlResource);
 			if (view_array == null)
 				return;
 
@@ -134,11 +140,11 @@ namespace BriveTor.ASM.Win2003Module.SRVRUNTIME
 			public MyView() : base() { }
 
 
-			public static MyView[] RetrieveCplFiles(Transaction tran, ReportDataGenerator caller)
+			public static MyView[] RetrieveCplFiles(Transaction tran, ReportDataGenerator caller, string sql_resource)
 			{
 				tran.CreateCommand();
 
-				string sql_str = Resource.GetStringResource("BriveTor.ASM.Win2003Module.SRVRUNTIME.SRVRTC3_001.sql");
+				string sql_str = Resource.GetStringResource(sql_resource);
 				sql_str = sql_str.Replace("{APP_IDS}", caller.ApplicationIDs);
 
 				tran.Cmd.CommandText = sql_str;

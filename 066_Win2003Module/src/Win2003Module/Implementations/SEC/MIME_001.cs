@@ -14,9 +14,15 @@ namespace BriveTor.ASM.Win2003Module.SEC
 		public MIME3_001(RuleGroup rule_group) : base(rule_group)
 		{}
 
+		// the query of the files (MIME3_002 reads its own)
+		protected virtual string SqlResource
+		{
+			get { return "BriveTor.ASM.Win2003Module.SEC.MIME_001.sql"; }
+		}
+
 		public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
 		{
-			MyView[] files = MyView.RetrieveDrvFiles(tran, caller);
+			MyView[] files = MyView.RetrieveDrvFiles(tran, caller, SqlResource);
 			if (files == null)
 				return;
 
@@ -100,11 +106,11 @@ namespace BriveTor.ASM.Win2003Module.SEC
 			protected override void Unmarshal(Transaction aTran)
 			{}
 
-			public static MyView[] RetrieveDrvFiles(Transaction tran, ReportDataGenerator caller)
+			public static MyView[] RetrieveDrvFiles(Transaction tran, ReportDataGenerator caller, string sql_resource)
 			{
 				tran.CreateCommand();
 
-				string sql = Common.Resource.GetStringResource("BriveTor.ASM.Win2003Module.SEC.MIME_001.sql");
+				string sql = Common.Resource.GetStringResource(sql_resource);
 				sql = sql.Replace("{APP_IDS}", caller.ApplicationIDs);
 				tran.Cmd.CommandText = sql;
 				tran.Cmd.CommandType = CommandType.Text;
