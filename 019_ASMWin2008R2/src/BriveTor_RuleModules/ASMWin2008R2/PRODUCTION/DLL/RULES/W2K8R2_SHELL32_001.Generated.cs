@@ -31,11 +31,18 @@ namespace BriveTor.ASM.Win2008R2.SHELL8R2
                 base(rule_group)
         {
         }
+        /// <summary>
+        /// The query of the files this rule reports (the 64 bit module's 32 bit shell extension rule reads its own)
+        /// </summary>
+        protected virtual string SqlResource
+        {
+            get { return "BriveTor.ASM.Win2008R2.SHELL.SHELL32_001.sql"; }
+        }
         public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
         {
             {
                 MyView[] view;
-                view = MyView.Retrieve(tran, caller);
+                view = MyView.Retrieve(tran, caller, SqlResource);
                 if (view == null)
                 {
                     // Assume an asyncronous stop has been triggered
@@ -134,12 +141,12 @@ instance._version_number = (aValues[++index] == DBNull.Value ? (long?)null : (lo
             protected override void Unmarshal(Transaction aTran)
             {
             }
-            public static MyView[] Retrieve (Transaction tran, ReportDataGenerator caller) {
+            public static MyView[] Retrieve (Transaction tran, ReportDataGenerator caller, string sql_resource) {
 				MyView[] result;
                 tran.CreateCommand();
 
                 // Load SQL SELECT Command from resource
-                string sql = BriveTor.ASM.Common.Resource.GetStringResource("BriveTor.ASM.Win2008R2.SHELL.SHELL32_001.sql");
+                string sql = BriveTor.ASM.Common.Resource.GetStringResource(sql_resource);
                 
                 // Replace {APP_IDS} with SQL IN application ID list
                 sql = sql.Replace("{APP_IDS}", caller.ApplicationIDs);
