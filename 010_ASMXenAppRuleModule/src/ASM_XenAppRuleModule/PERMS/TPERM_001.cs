@@ -16,9 +16,13 @@ namespace BriveTor.ASM.XenAppRuleModule.PERMS
             public TPERM_001 (RuleGroup rule_group):
                 base(rule_group){}
 
+            // the query of the permissions and the name of the column that holds their object (TPERM_002 gives its own)
+            protected virtual string QueryName { get { return "BriveTor.ASM.XenAppRuleModule.PERMS.TPERM_001.sql"; } }
+            protected virtual string ObjectColumn { get { return "path"; } }
+
             public override void ProcessApplications(Transaction tran, 
                                                      ReportDataGenerator caller) {
-                MyView[] permissions = MyView.RetrievePermissions(tran, caller);
+                MyView[] permissions = MyView.RetrievePermissions(tran, caller, QueryName);
                 if (permissions == null) return;
                 if (permissions.Length > 0) {
                     int last_appid=0; 
@@ -26,7 +30,7 @@ namespace BriveTor.ASM.XenAppRuleModule.PERMS
                     CellFields cell_fields = new CellFields();
                     Cell cell = null;
                     CellFields micro_cell_fields = new CellFields();
-                    micro_cell_fields.Add("path");
+                    micro_cell_fields.Add(ObjectColumn);
                     micro_cell_fields.Add("table");
                     micro_cell_fields.Add("domain");
                     micro_cell_fields.Add("user");
@@ -45,7 +49,7 @@ namespace BriveTor.ASM.XenAppRuleModule.PERMS
                             cell.RAG = rag;
                             last_appid = this_appid;
                         }
-                        micro_cell["path"] = permission._object;
+                        micro_cell[ObjectColumn] = permission._object;
                         micro_cell["table"] = permission._table;
                         micro_cell["domain"] = permission._domain;
                         micro_cell["user"] = permission._user;
@@ -97,10 +101,10 @@ namespace BriveTor.ASM.XenAppRuleModule.PERMS
             {
             }
 
-            public static MyView[] RetrievePermissions(Transaction tran, ReportDataGenerator caller)
+            public static MyView[] RetrievePermissions(Transaction tran, ReportDataGenerator caller, string query_name)
             {
                 tran.CreateCommand();
-                string sql_string = BriveTor.ASM.Common.Resource.GetStringResource("BriveTor.ASM.XenAppRuleModule.PERMS.TPERM_001.sql");
+                string sql_string = BriveTor.ASM.Common.Resource.GetStringResource(query_name);
                 sql_string = sql_string.Replace("{APP_IDS}", caller.ApplicationIDs);
                 tran.Cmd.CommandText = sql_string;
                 tran.Cmd.CommandType = System.Data.CommandType.Text;
