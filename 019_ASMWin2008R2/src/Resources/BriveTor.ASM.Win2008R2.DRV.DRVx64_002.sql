@@ -1,4 +1,5 @@
--- The 64 bit input driver files ({FILE_FILTER}) the applications install, with the package that names them.
+-- The 64 bit driver files ({FILE_FILTER}) the applications install, with the package that names them: the input drivers
+-- (DRVx64_002) and the kernel streaming ones (x64_002).
 SELECT DISTINCT mf.[application_id], mf.[long_filename], mf.[target_path], mf.[version], mf.[version_number]
 FROM [dbo].[msi_file] mf
 INNER JOIN [dbo].[asm_fileinfo] af ON mf.[file_hash] = af.[hash]

@@ -1,5 +1,5 @@
--- CSCC_001: files that initialise ({CREATE_APIS}) and enter ({USE_APIS}) critical sections: Windows Vista changed their
--- fairness and spin behaviour.
+-- CSCC_001, CSCC_002: files that initialise ({CREATE_APIS}) and enter ({USE_APIS}) critical sections: Windows Vista changed
+-- their fairness and spin behaviour.
 SELECT DISTINCT mf.[application_id], mf.[long_filename], mf.[target_path], mf.[version], mf.[version_number], fn.[name]
 FROM [dbo].[msi_file] mf
 INNER JOIN [dbo].[asm_fileinfo] fi ON fi.[hash] = mf.[file_hash]

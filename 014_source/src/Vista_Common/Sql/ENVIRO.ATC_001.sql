@@ -1,4 +1,4 @@
--- ATC_001: files that use the activation context control (actctrl.dll): imported, or named by a registry value.
+-- ATC_001 (and the XP module's): files that use the activation context control (actctrl.dll): imported, or named by a registry value.
 SELECT DISTINCT mf.[application_id], mf.[long_filename], mf.[target_path], fn.[name], 'import'
 FROM [dbo].[msi_file] mf
 INNER JOIN [dbo].[asm_fileinfo] fi ON fi.[hash] = mf.[file_hash]
