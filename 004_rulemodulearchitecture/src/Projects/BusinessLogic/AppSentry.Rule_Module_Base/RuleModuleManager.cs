@@ -371,10 +371,6 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
             RULE_SUMMARY          = vistarulemodule_summary,
             PROJECT_SUMMARY       = vistarulemodule_summary,
             FinalReportSummary    = vistarulemodule_summary,
-            // the overview summary and its pdf, as the report extractor names them
-            Overview              = overview,
-            OverviewSummary       = overview_csv,
-            PDF                   = pdf_summary,
             // the web application modules' reports on their findings
             IE8_HTML_XSS          = 17,
             XSS_Signature         = 18,
