@@ -373,10 +373,6 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
             FinalReportSummary    = vistarulemodule_summary,
             ResultsSummary        = vistarulemodule_summary, // Vista's results summary
             ALL_FIXES             = vistarulemodule_summary, // Windows 7's fixes
-            // the overview summary and its pdf, as the report extractor names them
-            Overview              = overview,
-            OverviewSummary       = overview_csv,
-            PDF                   = pdf_summary,
             // the web application modules' reports on their findings
             IE8_HTML_XSS          = 17,
             XSS_Signature         = 18,
