@@ -24,13 +24,26 @@ namespace BriveTor.ASM.Win2003Module.SEC
 	{
 		public RPC3_002(RuleGroup rule_group) : base(rule_group) { }
 
+		// the RPC functions the files are searched for (RPC3_001 searches for the clients')
+		protected virtual string[] RpcFunctions
+		{
+			get
+			{
+				return new string[] {"RpcServerListen",
+								   "RpcServerRegisterIfEx",
+								   "RpcServerRegisterIf",
+								   "RpcServerRegisterIf2",
+								   "RpcServerInqBindings" };
+			}
+		}
 
-		public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
+		// the applications whose files are searched, null for none (RPC3_001 searches all)
+		protected virtual string RetrieveApplications(Transaction tran, ReportDataGenerator caller)
 		{
 			// get process info from registry
 			PreView[] prev_array = PreView.RetrieveInitRPC(tran, caller);
 			if (prev_array == null)
-				return;
+				return null;
 
 			//  build app_id list (Report won't know about)
 			StringBuilder app_buffer = new StringBuilder( (prev_array.Length + 1) * 13 );
@@ -45,11 +58,18 @@ namespace BriveTor.ASM.Win2003Module.SEC
 				first = false;
 			}
 
-			if (app_buffer.Length == 0)
+			return app_buffer.ToString();
+		}
+
+
+		public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
+		{
+			string apps_filter = RetrieveApplications(tran, caller);
+			if (apps_filter == null || apps_filter.Length == 0)
 				return;
 			
 			// get exe source
-			MyView[] view_array = MyView.RetrieveRPCFiles(tran, app_buffer.ToString(), caller);
+			MyView[] view_array = MyView.RetrieveRPCFiles(tran, apps_filter, RpcFunctions, caller);
 			if (view_array == null)
 				return;
 
@@ -223,18 +243,12 @@ namespace BriveTor.ASM.Win2003Module.SEC
 			public MyView() : base() { }
 
 
-			public static MyView[] RetrieveRPCFiles(Transaction tran, string apps_filter, ReportDataGenerator caller)
+			public static MyView[] RetrieveRPCFiles(Transaction tran, string apps_filter, string[] fnames, ReportDataGenerator caller)
 			{
 				if (apps_filter.Length == 0)
 					return new MyView[0];
 
 				tran.CreateCommand();
-
-				string[] fnames = {"RpcServerListen",
-								   "RpcServerRegisterIfEx",
-								   "RpcServerRegisterIf",
-								   "RpcServerRegisterIf2",
-								   "RpcServerInqBindings" };
 
 				StringBuilder sbuilder = new StringBuilder(100);
 

@@ -23,11 +23,18 @@ namespace BriveTor.ASM.Win2003Module.SRVRUNTIME
 	{
 		public SRVRTJAVAEXE3_001(RuleGroup rule_group) : base(rule_group) { }
 
+		// the query of the files (the rules that list other files with this check read their own: SRVRTJAVA3_001,
+		// SRVRTNET3_001, DCOM3_001, DCOM3_002, DRV2003A_001)
+		protected virtual string SqlResource
+		{
+			get { return "BriveTor.ASM.Win2003Module.SRVRUNTIME.SRVRTJAVAEXE3_001.sql"; }
+		}
+
 
 		public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
 		{
 			// get exe source
-			MyView[] view_array = MyView.RetrieveCplFiles(tran, caller);
+			MyView[] view_array = MyView.RetrieveCplFiles(tran, caller, SqlResource);
 			if (view_array == null)
 				return;
 
@@ -129,11 +136,11 @@ namespace BriveTor.ASM.Win2003Module.SRVRUNTIME
 
 			public MyView() : base() { }
 
-			public static MyView[] RetrieveCplFiles(Transaction tran, ReportDataGenerator caller)
+			public static MyView[] RetrieveCplFiles(Transaction tran, ReportDataGenerator caller, string sql_resource)
 			{
 				tran.CreateCommand();
 
-				string sql_str = Resource.GetStringResource("BriveTor.ASM.Win2003Module.SRVRUNTIME.SRVRTJAVAEXE3_001.sql");
+				string sql_str = Resource.GetStringResource(sql_resource);
 				sql_str = sql_str.Replace("{APP_IDS}", caller.ApplicationIDs);
 
 				tran.Cmd.CommandText = sql_str;
