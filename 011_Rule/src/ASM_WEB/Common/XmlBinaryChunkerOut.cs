@@ -29,13 +29,8 @@ namespace BriveTor.ASM.Common
 
         public static XmlQualifiedName GetSchema(XmlSchemaSet schemas)
         {
-            if (!schemas.Contains(ns))
-            {
-                using (StringReader reader = new StringReader(xsd))
-                {
-                    schemas.Add(XmlSchema.Read(reader, null));
-                }
-            }
+            // the schema both types stand in, added once, as XmlBinaryChunkerIn adds it
+            XmlBinaryChunkerIn.GetSchema(schemas);
             return new XmlQualifiedName("xmlBinaryChunkerOut", ns);
         }
 
