@@ -13,10 +13,22 @@ namespace BriveTor.ASM.Win2008R2.WRP8R2
     internal class W2K8R2_WRPF_004 : RulePropertiesImplementation, IImageRule
     {
         public W2K8R2_WRPF_004(RuleGroup rule_group) : base(rule_group) { }
+
+        // the query of the files (the modules that take this rule for their Windows read their own)
+        protected virtual string SqlResource
+        {
+            get { return "BriveTor.ASM.Win2008R2.WRP.WRPF_004.sql"; }
+        }
+
+        // whether the microcells carry the fixes (a module that reports the files without them says so)
+        protected virtual bool WithFixes
+        {
+            get { return true; }
+        }
         
         public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
         {
-            MyView[] view = MyView.RetrieveCplFiles(tran, caller);
+            MyView[] view = MyView.RetrieveCplFiles(tran, caller, SqlResource);
             if (view == null) return;
 
             if (view.Length > 0)
@@ -30,7 +42,8 @@ namespace BriveTor.ASM.Win2008R2.WRP8R2
                 micro_def.Add("version");
                 micro_def.Add("version_number", ValueTypeEnum.Int64);
 
-                this.PrepareMicroCellFieldsForFixes(micro_def);
+                if (this.WithFixes)
+                    this.PrepareMicroCellFieldsForFixes(micro_def);
 
                 Microcell microcell = new Microcell(micro_def);  
 
@@ -59,7 +72,8 @@ namespace BriveTor.ASM.Win2008R2.WRP8R2
                     microcell["version"] = myview._version;
                     microcell["version_number"] = myview._version_number;
 
-                    this.StoreFixes(microcell, W2K8R2_WRP_Common.generate_fileremove_fixes(myview._file, myview._component));
+                    if (this.WithFixes)
+                        this.StoreFixes(microcell, W2K8R2_WRP_Common.generate_fileremove_fixes(myview._file, myview._component));
 
                     cell.Add(microcell);
                 }
@@ -115,11 +129,11 @@ namespace BriveTor.ASM.Win2008R2.WRP8R2
             {
             }
 
-            public static MyView[] RetrieveCplFiles(Transaction tran, ReportDataGenerator caller)
+            public static MyView[] RetrieveCplFiles(Transaction tran, ReportDataGenerator caller, string sql_resource)
             {
                 tran.CreateCommand();
 
-                string sql_template = Resource.GetStringResource("BriveTor.ASM.Win2008R2.WRP.WRPF_004.sql");
+                string sql_template = Resource.GetStringResource(sql_resource);
                 sql_template = sql_template.Replace("{APP_IDS}", caller.ApplicationIDs);
                 sql_template = sql_template.Replace("{OS_ID}", caller.CurrentImage.OSid.ToString());
 

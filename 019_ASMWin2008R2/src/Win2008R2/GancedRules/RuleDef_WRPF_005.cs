@@ -20,11 +20,23 @@ namespace BriveTor.ASM.Win2008R2.WRP8R2
         {
         }
 
+        // the query of the files (the modules that take this rule for their Windows read their own)
+        protected virtual string SqlResource
+        {
+            get { return "BriveTor.ASM.Win2008R2.WRP.WRPF_005.sql"; }
+        }
+
+        // whether the microcells carry the fixes (a module that reports the files without them says so)
+        protected virtual bool WithFixes
+        {
+            get { return true; }
+        }
+
         #region Dynamically invoked from (RuleModuleBase)
 
         public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
         {
-            MyView[] results = MyView.RetrieveCplFiles(tran, caller);
+            MyView[] results = MyView.RetrieveCplFiles(tran, caller, SqlResource);
             if (results == null) return;
             if (results.Length > 0)
             {
@@ -39,7 +51,8 @@ namespace BriveTor.ASM.Win2008R2.WRP8R2
                 fields.Add("version");
                 fields.Add("version_number", ValueTypeEnum.Int64);
                 fields.Add("filesize", ValueTypeEnum.Int32);
-                base.PrepareMicroCellFieldsForFixes(fields);
+                if (WithFixes)
+                    base.PrepareMicroCellFieldsForFixes(fields);
                 Microcell micro_cell = new Microcell(fields);
 
 
@@ -69,7 +82,8 @@ namespace BriveTor.ASM.Win2008R2.WRP8R2
                     micro_cell["version_number"] = r._version_number;
                     micro_cell["filesize"] = r._filesize;
 
-                    base.StoreFixes(micro_cell, W2K8R2_WRP_Common.generate_fileremove_fixes(r._file, r._component));
+                    if (WithFixes)
+                        base.StoreFixes(micro_cell, W2K8R2_WRP_Common.generate_fileremove_fixes(r._file, r._component));
 
                     current_cell.Add(micro_cell);
                 }
@@ -129,10 +143,10 @@ namespace BriveTor.ASM.Win2008R2.WRP8R2
             {
             }
 
-            public static MyView[] RetrieveCplFiles(Transaction tran, ReportDataGenerator caller)
+            public static MyView[] RetrieveCplFiles(Transaction tran, ReportDataGenerator caller, string sql_resource)
             {
                 tran.CreateCommand();
-                String sql_cmd = Resource.GetStringResource("BriveTor.ASM.Win2008R2.WRP.WRPF_005.sql");
+                String sql_cmd = Resource.GetStringResource(sql_resource);
                 sql_cmd = sql_cmd.Replace("{APP_IDS}", caller.ApplicationIDs);
                 sql_cmd = sql_cmd.Replace("{OS_ID}", caller.CurrentImage.OSid.ToString());
                 tran.Cmd.CommandText = sql_cmd;

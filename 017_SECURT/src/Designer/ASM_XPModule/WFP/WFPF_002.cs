@@ -1,128 +1,29 @@
-using System;
-using System.Data;
-using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
-using BriveTor.ASM.DataLayer.BaseLayer;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
-using BriveTor.ASM.Common;
+using BriveTor.ASM.Win2003Module.WRP3;
 
 namespace BriveTor.ASM.XPModule.WFP
 {
     /// <summary>
-    /// File exists - WFP interrogation microcell
+    /// The Server 2003 module's WRPF3_002 (protected files downgraded), whose check is the same
+    /// for Windows XP's File Protection: with this module's query, without the fixes.
     /// </summary>
-    class WFPF_002 : RulePropertiesImplementation, IImageRule {
-    	public WFPF_002(RuleGroup rule_group) : base(rule_group) {
-    	}
+    internal class WFPF_002 : WRPF3_002, IImageRule
+    {
+        public WFPF_002(RuleGroup rule_group) : base(rule_group) { }
 
-    	#region Public Interface
-    	/// <summary>
-    	/// Construct the cell using information from SQL database. 
-    	/// </summary>
-    	public override void ProcessApplications(Transaction tran, ReportDataGenerator caller) {
-               MyView[] views = MyView.RetrieveCplFiles(tran, caller);
-               if (views == null)
-                   return;
+        protected override string SqlResource
+        {
+            get { return "BriveTor.ASM.XPModule.WFP.WFPF_002.sql"; }
+        }
 
-    		if (views.Length > 0) {
-    			CellFields byrow = new CellFields();
-    			Cell cell = null;
+        protected override bool WithFixes
+        {
+            get { return false; }
+        }
 
-    			CellFields abyrow = new CellFields();
-    			abyrow.Add("filename");
-    			abyrow.Add("path");
-    			abyrow.Add("version");
-    			abyrow.Add("version_number", BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.ValueTypeEnum.Int64);
-    			abyrow.Add("os_version");
-
-                   BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.Microcell au = new BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.Microcell(abyrow);
-    			int prevappid = int.MaxValue;
-    			foreach (MyView myview in views) {
-    				int applicationid = myview._application_id.Value;
-
-    				if (prevappid != applicationid) {
-    					if (cell != null)
-                               caller.Report.SetCell(tran, prevappid, Parent.Identifier, Identifier, cell, caller);
-                           else
-    						cell = new Cell(byrow);
-
-    					cell.Recycle();
-    					cell.RAG = rag;
-    					prevappid = applicationid;
-    				}
-
-    				au["filename"] = myview._long_filename;
-    				au["path"] = myview._path;
-    				au["version"] = myview._version;
-    				au["version_number"] = myview._version_number;
-    				au["os_version"] = myview._os_version;
-
-    				cell.Add(au);
-    			}
-
-                   caller.Report.SetCell(tran, prevappid, Parent.Identifier, Identifier, cell, caller);
-               }
-    	}
-
-    	public string OSFamily {
-    		get { return "Windows XP"; }
-    	}
-    	#endregion
-
-    	#region Private Classes
-    	/// <summary>
-    	/// The DB View class
-    	/// </summary>
-    	private class MyView : View<MyView> {
-    		public string _file;
-    		public string _component;
-    		public string _long_filename;
-    		public string _version;
-    		public string _path;
-    		public string _os_version;
-    		public int? _application_id = null;
-    		public long? _version_number = null;
-    		protected static MyView ObjectFactory(object[] aValues) {
-    			MyView lView = new MyView();
-    			int n = 0;
-    			lView._application_id = (int?)(aValues[n] != DBNull.Value ? (int)aValues[n] : (int?)null);
-    			lView._file = (aValues[++n] != DBNull.Value ? (string)aValues[n] : null);
-    			lView._component = (aValues[++n] != DBNull.Value ? (string)aValues[n] : null);
-    			lView._long_filename = (aValues[++n] != DBNull.Value ? (string)aValues[n] : null);
-    			lView._version = (aValues[++n] != DBNull.Value ? (string)aValues[n] : null);
-    			lView._version_number = (long?)(aValues[++n] != DBNull.Value ? (long)aValues[n] : (long?)null);
-    			lView._path = (aValues[++n] != DBNull.Value ? (string)aValues[n] : null);
-    			lView._os_version = (aValues[++n] != DBNull.Value ? (string)aValues[n] : null);
-    			return lView;
-    		}
-    		protected static void BindParams(Transaction aTran) {
-    		}
-    		protected override void Marshal(Transaction aTran) {
-    		}
-    		protected override void Unmarshal(Transaction aTran) {
-    		}
-
-               /// <summary>
-               /// Retrieve the files in the CPL folder
-               /// </summary>
-               /// <param name="tran"></param>
-               /// <param name="caller"></param>
-               /// <returns></returns>
-               public static MyView[] RetrieveCplFiles(Transaction tran, ReportDataGenerator caller)
-               {
-                   tran.CreateCommand();
-                   string sql = BriveTor.ASM.Common.Resource.GetStringResource("BriveTor.ASM.XPModule.WFP.WFPF_002.sql");
-                   sql = sql.Replace("{APP_IDS}", caller.ApplicationIDs);
-                   sql = sql.Replace("{OS_ID}", caller.CurrentImage.OSid.ToString());
-
-                   tran.Cmd.CommandText = sql;
-                   tran.Cmd.CommandType = CommandType.Text;
-                   return AsynchExecuteAndConstructArray(tran, 
-    						caller.SqlExecutingCallback, 
-    						caller.SqlExecutingCallbackPollInterval);
-               }
-           }
-    	#endregion
-       }
+        public new string OSFamily
+        {
+            get { return "Windows XP"; }
+        }
+    }
 }

@@ -1,143 +1,29 @@
-using System;
-using BriveTor.ASM.DataLayer.BaseLayer;
-using System.Data;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
-using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
-using BriveTor.ASM.Common.RuleModules;
-using BriveTor.ASM.Common;
+using BriveTor.ASM.Win2008R2.WRP8R2;
 
 namespace BriveTor.ASM.XPModule.WFP
 {
-    class WFPF_005 : RulePropertiesImplementation, IImageRule
+    /// <summary>
+    /// The Server 2008 R2 module's W2K8R2_WRPF_005 (private copies of protected files), whose check is the same
+    /// for Windows XP's File Protection: with this module's query, without the fixes.
+    /// </summary>
+    internal class WFPF_005 : W2K8R2_WRPF_005, IImageRule
     {
-        /// <summary>
-        /// Constructor simple sets the parent while establishing the correct GUID - always the same way
-        /// </summary>
-        public WFPF_005(RuleGroup rule_group)
-            : base(rule_group)
+        public WFPF_005(RuleGroup rule_group) : base(rule_group) { }
+
+        protected override string SqlResource
         {
+            get { return "BriveTor.ASM.XPModule.WFP.WFPF_005.sql"; }
         }
 
-        #region Dynamically invoked from (RuleModuleBase)
-
-        public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
+        protected override bool WithFixes
         {
-            MyView[] results = MyView.RetrieveCplFiles(tran, caller);
-            if (results == null) return;
-            if (results.Length > 0)
-            {
-                //cell level fields
-                CellFields cell_level_fields = new CellFields();
-                Cell current_cell = null;
-
-                //microcell level fields
-                CellFields fields = new CellFields();
-                fields.Add("filename");
-                fields.Add("path");
-                fields.Add("version");
-                fields.Add("version_number", ValueTypeEnum.Int64);
-                fields.Add("filesize", ValueTypeEnum.Int32);
-                Microcell micro_cell = new Microcell(fields);
-
-
-                int current_id = Int32.MaxValue;
-                int _application_id;
-                foreach (MyView r in results)
-                {
-                    _application_id = r._application_id.Value;
-                    if (current_id != _application_id)
-                    {
-                        if (current_cell != null)
-                        {
-                            caller.Report.SetCell(tran, current_id, this.Parent.Identifier, base.Identifier, current_cell, caller);
-                        }
-                        else
-                        {
-                            current_cell = new Cell(cell_level_fields);
-                        }
-                        current_cell.Recycle();
-                        current_cell.RAG = base.rag;
-                        current_id = _application_id;
-                    }
-
-                    micro_cell["filename"] = r._long_filename;
-                    micro_cell["path"] = r._path;
-                    micro_cell["version"] = r._version;
-                    micro_cell["version_number"] = r._version_number;
-                    micro_cell["filesize"] = r._filesize;
-
-
-                    current_cell.Add(micro_cell);
-                }
-                //insert last rule implementation
-                caller.Report.SetCell(tran, current_id, this.Parent.Identifier, base.Identifier, current_cell, caller);
-            }
-        }
-        #endregion
-
-
-        public string OSFamily
-        {
-            get
-            {
-                return "Windows XP";
-            }
+            get { return false; }
         }
 
-        private class MyView : View<MyView>
+        public new string OSFamily
         {
-
-            public string _file;
-            public string _component;
-            public string _long_filename;
-            public string _version;
-            public string _path;
-            public Nullable<Int32> _application_id = null;
-            public Nullable<Int64> _version_number = null;
-            public Nullable<Int32> _filesize = null;
-
-            public MyView() { }
-
-            protected static MyView ObjectFactory(object[] aValues)
-            {
-                MyView s = new MyView();
-                int viewIndex = 0;
-                s._application_id = aValues[viewIndex] == DBNull.Value ? default(Nullable<int>) : (int)aValues[viewIndex];
-                s._file = aValues[++viewIndex] == DBNull.Value ? null : (string)aValues[viewIndex];
-                s._component = aValues[++viewIndex] == DBNull.Value ? null : (string)aValues[viewIndex];
-                s._long_filename = aValues[++viewIndex] == DBNull.Value ? null : (string)aValues[viewIndex];
-                s._version = aValues[++viewIndex] == DBNull.Value ? null : (string)aValues[viewIndex];
-                s._version_number = aValues[++viewIndex] == DBNull.Value ? default(Nullable<long>) : (long)aValues[viewIndex];
-                s._path = aValues[++viewIndex] == DBNull.Value ? null : (string)aValues[viewIndex];
-                s._filesize = aValues[++viewIndex] == DBNull.Value ? default(Nullable<int>) : (int)aValues[viewIndex];
-                return s;
-            }
-
-            protected static void BindParams(Transaction aTran)
-            {
-            }
-
-            protected override void Marshal(Transaction aTran)
-            {
-            }
-
-            protected override void Unmarshal(Transaction aTran)
-            {
-            }
-
-            public static MyView[] RetrieveCplFiles(Transaction tran, ReportDataGenerator caller)
-            {
-                tran.CreateCommand();
-                String sql_cmd = Resource.GetStringResource("BriveTor.ASM.XPModule.WFP.WFPF_005.sql");
-                sql_cmd = sql_cmd.Replace("{APP_IDS}", caller.ApplicationIDs);
-                sql_cmd = sql_cmd.Replace("{OS_ID}", caller.CurrentImage.OSid.ToString());
-                tran.Cmd.CommandText = sql_cmd;
-                tran.Cmd.CommandType = CommandType.Text;
-                return AsynchExecuteAndConstructArray(tran, caller.SqlExecutingCallback, caller.SqlExecutingCallbackPollInterval, null);
-            }
-
+            get { return "Windows XP"; }
         }
-
     }
 }

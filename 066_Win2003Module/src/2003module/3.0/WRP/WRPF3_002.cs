@@ -16,12 +16,22 @@ namespace BriveTor.ASM.Win2003Module.WRP3 {
 		public WRPF3_002(RuleGroup rule_group) : base(rule_group) {
 		}
 
+		// the query of the files (the modules that take this rule for their Windows read their own)
+		protected virtual string SqlResource {
+			get { return "BriveTor.ASM.Win2003Module.WRP.WRPF3_002.sql"; }
+		}
+
+		// whether the microcells carry the fixes (a module that reports the files without them says so)
+		protected virtual bool WithFixes {
+			get { return true; }
+		}
+
 		#region Public Interface
 		/// <summary>
 		/// Construct the cell using information from SQL database. 
 		/// </summary>
 		public override void ProcessApplications(Transaction tran, ReportDataGenerator caller) {
-            MyView[] views = MyView.RetrieveCplFiles(tran, caller);
+            MyView[] views = MyView.RetrieveCplFiles(tran, caller, SqlResource);
             if (views == null)
                 return;
 
@@ -35,7 +45,8 @@ namespace BriveTor.ASM.Win2003Module.WRP3 {
 				abyrow.Add(name: "version");
 				abyrow.Add(name: "version_number", displayFormat: BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.ValueTypeEnum.Int64);
 				abyrow.Add(name: "os_version");
-				PrepareMicroCellFieldsForFixes(abyrow);
+				if (WithFixes)
+					PrepareMicroCellFieldsForFixes(abyrow);
 
                 BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.Microcell au = new BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports.Microcell(abyrow);
 				int prevappid = int.MaxValue;
@@ -58,7 +69,8 @@ namespace BriveTor.ASM.Win2003Module.WRP3 {
 					au["version"] = myview._version;
 					au["version_number"] = myview._version_number;
 					au["os_version"] = myview._os_version;
-					StoreFixes(au, WRP_Common.generate_fileremove_fixes(myview._file, myview._component));
+					if (WithFixes)
+						StoreFixes(au, WRP_Common.generate_fileremove_fixes(myview._file, myview._component));
 
 					cell.Add(au);
 				}
@@ -111,10 +123,10 @@ namespace BriveTor.ASM.Win2003Module.WRP3 {
             /// <param name="tran"></param>
             /// <param name="caller"></param>
             /// <returns></returns>
-            public static MyView[] RetrieveCplFiles(Transaction tran, ReportDataGenerator caller)
+            public static MyView[] RetrieveCplFiles(Transaction tran, ReportDataGenerator caller, string sql_resource)
             {
                 tran.CreateCommand();
-                string sql = BriveTor.ASM.Common.Resource.GetStringResource("BriveTor.ASM.Win2003Module.WRP.WRPF3_002.sql");
+                string sql = BriveTor.ASM.Common.Resource.GetStringResource(sql_resource);
                 sql = sql.Replace("{APP_IDS}", caller.ApplicationIDs);
                 sql = sql.Replace("{OS_ID}", caller.CurrentImage.OSid.ToString());
 
