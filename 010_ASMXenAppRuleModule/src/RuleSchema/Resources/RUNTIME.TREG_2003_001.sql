@@ -1,4 +1,4 @@
--- TREG_2003_001: registry keys written under HKEY_LOCAL_MACHINE on Windows Server 2003, which every session shares.
+-- TREG_2003_001 and TREG_2008_001: registry keys written under HKEY_LOCAL_MACHINE on Windows Server 2003 and 2008, which every session shares.
 SELECT sa.[application_id], p.[pid], fm.[filepath] AS [from_filepath], fn.[name] AS [function], prms.[path],
        CAST(rv.[value] AS nvarchar(256)) AS [return], prms.[access]
 FROM [dbo].[api_session] s

@@ -1,4 +1,4 @@
--- TREG_2003_002: COM and file type registrations written at run time (HKEY_CLASSES_ROOT) on Windows Server 2003.
+-- TREG_2003_002 and TREG_2008_002: COM and file type registrations written at run time (HKEY_CLASSES_ROOT) on Windows Server 2003 and 2008.
 SELECT sa.[application_id], p.[pid], fm.[filepath] AS [from_filepath], fn.[name] AS [function], prms.[path],
        CAST(rv.[value] AS nvarchar(256)) AS [return], prms.[access]
 FROM [dbo].[api_session] s

@@ -1,4 +1,4 @@
--- TSR_2003_001: the programs that wrote to HKEY_LOCAL_MACHINE while the application ran on Windows Server 2003, with their manifests and
+-- TSR_2003_001 and TSR_2008_001: the programs that wrote to HKEY_LOCAL_MACHINE while the application ran on Windows Server 2003 or 2008, with their manifests and
 -- version strings (the rule leaves out installers and programs that require administrator rights).
 SELECT DISTINCT sa.[application_id], fm.[filepath] AS [target_path], ISNULL(fi.[filename], fm.[filepath]) AS [name],
        'HKEY_LOCAL_MACHINE' AS [hive_key], prms.[path] AS [reg_key],

@@ -13,13 +13,16 @@ namespace BriveTor.ASM.ObrotroAppStreamModule.CASAGG
     /// <summary>
     /// Summary description for CASFTA_2008.
     /// </summary>
-    public sealed class CASFTA_2008 : RulePropertiesImplementation
+    public class CASFTA_2008 : RulePropertiesImplementation
     {
         /// <summary>
         /// Constructor
         /// </summary>
         /// <param name="rule_group">RuleGroup parent</param>
         public CASFTA_2008(RuleGroup rule_group) : base(rule_group) { }
+
+        // the function that gives the os_id of the target OS's snapshot (CASFTA_2008R2, _VISTA, _WIN7 and _XP give theirs)
+        protected virtual string OSFunction { get { return "snap_os_windows_server_2008"; } }
 		#region RulePropertiesImplementation
 
 		/// <summary>
@@ -54,7 +57,7 @@ namespace BriveTor.ASM.ObrotroAppStreamModule.CASAGG
         public override void ProcessApplications(BriveTor.ASM.DataLayer.BaseLayer.Transaction tran, BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules.ReportDataGenerator caller)
         {
             // Get list of all applications with information how many ftf files from filetypes.
-            fta_2008_view[] ftf_files = fta_2008_view.RetrieveCplFiles(tran, caller);
+            fta_2008_view[] ftf_files = fta_2008_view.RetrieveCplFiles(tran, caller, OSFunction);
             if (ftf_files == null) return;
 
             if (ftf_files.Length > 0)

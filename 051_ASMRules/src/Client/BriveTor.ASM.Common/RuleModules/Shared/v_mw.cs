@@ -123,10 +123,19 @@ namespace BriveTor.ASM.Common.RuleModules.Shared
 
 		public static import_win7_view[] RetrieveCplFiles( Transaction tran, ReportDataGenerator caller )
 		{
+			return RetrieveCplFiles( tran, caller, "BriveTor.ASM.Common.RuleModules.v_mw.import_common.sql", "snap_os_windows_7" );
+		}
+
+		/// <summary>
+		/// The same rows from another v_mw import query (sql_resource) for another target OS (os_func, the function that gives
+		/// the os_id of its snapshot): the XenApp Streamed module's CASIMPORT rules of the other OSes read theirs so.
+		/// </summary>
+		public static import_win7_view[] RetrieveCplFiles( Transaction tran, ReportDataGenerator caller, string sql_resource, string os_func )
+		{
 			tran.CreateCommand();
-			string sqlCmdText = Resource.GetStringResource( "BriveTor.ASM.Common.RuleModules.v_mw.import_common.sql" );
+			string sqlCmdText = Resource.GetStringResource( sql_resource );
 			sqlCmdText = sqlCmdText.Replace( "{APP_IDS}", caller.ApplicationIDs );
-			sqlCmdText = sqlCmdText.Replace( "{OS_FUNC}", "snap_os_windows_7" );
+			sqlCmdText = sqlCmdText.Replace( "{OS_FUNC}", os_func );
 			tran.Cmd.CommandText = sqlCmdText;
 			tran.Cmd.CommandType = CommandType.Text;
 			import_win7_view[] myView = View<import_win7_view>.AsynchExecuteAndConstructArray( tran, caller.SqlExecutingCallback, caller.SqlExecutingCallbackPollInterval, null );
@@ -406,10 +415,19 @@ namespace BriveTor.ASM.Common.RuleModules.Shared
 
 		public static fta_2008_view[] RetrieveCplFiles( Transaction tran, ReportDataGenerator caller )
 		{
+			return RetrieveCplFiles( tran, caller, "snap_os_windows_server_2008" );
+		}
+
+		/// <summary>
+		/// The same query for another target OS (os_func, the function that gives the os_id of its snapshot): the XenApp
+		/// Streamed module's CASFTA rules of the other OSes read theirs so.
+		/// </summary>
+		public static fta_2008_view[] RetrieveCplFiles( Transaction tran, ReportDataGenerator caller, string os_func )
+		{
 			tran.CreateCommand();
 			string sqlCmdText = Resource.GetStringResource( "BriveTor.ASM.Common.RuleModules.v_mw.fta_common.sql" );
 			sqlCmdText = sqlCmdText.Replace( "{APP_IDS}", caller.ApplicationIDs );
-            sqlCmdText = sqlCmdText.Replace("{OS_FUNC}", "snap_os_windows_server_2008");
+            sqlCmdText = sqlCmdText.Replace("{OS_FUNC}", os_func);
 			tran.Cmd.CommandText = sqlCmdText;
 			tran.Cmd.CommandType = CommandType.Text;
 			fta_2008_view[] myView = View<fta_2008_view>.AsynchExecuteAndConstructArray( tran, caller.SqlExecutingCallback, caller.SqlExecutingCallbackPollInterval, null );

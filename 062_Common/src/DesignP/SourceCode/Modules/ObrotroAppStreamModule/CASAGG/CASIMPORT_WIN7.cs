@@ -6,7 +6,7 @@ using BriveTor.ASM.Common.RuleModules;
 
 namespace BriveTor.ASM.ObrotroAppStreamModule.CASAGG
 {
-    public sealed class CASIMPORT_WIN7 : RulePropertiesImplementation
+    public class CASIMPORT_WIN7 : RulePropertiesImplementation
     {
         #region Constructors
         public CASIMPORT_WIN7(RuleGroup rule_group) : base(rule_group)
@@ -14,9 +14,14 @@ namespace BriveTor.ASM.ObrotroAppStreamModule.CASAGG
         }
         #endregion
 
+        // the v_mw import query and the function that gives the os_id of the target OS's snapshot (CASIMPORT_001, _2000,
+        // _2003, _2008, _2008R2 and _VISTA give theirs)
+        protected virtual string SqlResource { get { return "BriveTor.ASM.Common.RuleModules.v_mw.import_common.sql"; } }
+        protected virtual string OSFunction { get { return "snap_os_windows_7"; } }
+
         public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
         {
-            import_win7_view[] files = import_win7_view.RetrieveCplFiles(tran, caller);
+            import_win7_view[] files = import_win7_view.RetrieveCplFiles(tran, caller, SqlResource, OSFunction);
 
             if (null == files)
                 return;
