@@ -12,6 +12,7 @@ namespace BriveTor.ASM.BusinessLogic
 
 		public static void Initialise(Transaction transaction)
 		{
+			DEL.Library.Initialise(transaction.DBL_Transaction);
 			ASM_PRODUCT_ID = DEL.prod_product.ASM(transaction.DBL_Transaction);
 		}
 	}
