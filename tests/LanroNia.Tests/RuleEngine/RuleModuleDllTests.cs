@@ -9,7 +9,7 @@ using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
 
 namespace LanroNia.Tests.RuleEngine
 {
-    // The server takes each rule module from its DLL in web/RuleModules (RuleModuleManager.GetRuleModuleType,
+    // The server takes each rule module from its DLL in web/rulemodule (RuleModuleManager.GetRuleModuleType,
     // InstantiateRuleModule) and Initialise builds its groups and rules; each group and rule that the module's XML
     // (read by RuleModuleXML, as XmlDatasynchroniser reads it into the database) lists must be built under it.
     [Collection("ServerConfiguration")]
@@ -22,7 +22,7 @@ namespace LanroNia.Tests.RuleEngine
                 var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
                 while (!File.Exists(Path.Combine(dir.FullName, "LanroNia.sln")))
                     dir = dir.Parent;
-                return Path.Combine(dir.FullName, "056_BriveTorASMBusinessLogicService", "web", "RuleModules");
+                return Path.Combine(dir.FullName, "056_BriveTorASMBusinessLogicService", "web", "rulemodule");
             }
         }
 
