@@ -79,3 +79,56 @@ SELECT v.[type_id], v.[name] FROM (VALUES (1, N'AdGroup'), (2, N'AdSom'), (3, N'
 WHERE NOT EXISTS (SELECT * FROM [dbo].[moe_group_type] AS t WHERE t.[type_id] = v.[type_id])
 SET IDENTITY_INSERT [dbo].[moe_group_type] OFF
 GO
+
+-- The first user (044 Authoriser.Login; 035 LicenseDataDoer and 024 Database ask for him): Administrator, password
+-- "admin" (stored as 044 User.ValidatePassword checks it: the SHA-1 of its UTF-16 text, in base64), in the system role
+-- Administrators (040 GALNORIOMenuStrip) with every facility the code names (016 UIPrivileges; 044 User's Can...).
+INSERT INTO [dbo].[prod_facility] ([name])
+SELECT v.[name] FROM (VALUES (N'Actions: Administer'), (N'Actions: Read'), (N'Application Compatibility: Administer'),
+    (N'Application Compatibility: Read'), (N'Application Groups: Administer'), (N'Application Groups: Manage'),
+    (N'Application Groups: Read'), (N'Application Relationships: Administer'), (N'Application Relationships: Read'),
+    (N'Applications: Import'), (N'Applications: Read'), (N'Attributes: Administer'), (N'Attributes: Manage'),
+    (N'Attributes: Read'), (N'Charts: Read'), (N'External Data Source: Administer'), (N'External Data Source: Delete'),
+    (N'External Data Source: Read'), (N'External Data Source: Update'), (N'Fingerprint: Administer'),
+    (N'Fingerprint: Read'), (N'Licensing: Administer'), (N'Licensing: Read'), (N'Locks: Administer'), (N'Locks: Manage'),
+    (N'Locks: Read'), (N'Login'), (N'Platform: Read'), (N'ProcessingTasks: Administer'), (N'ProcessingTasks: Read'),
+    (N'Report Customisations: Administer'), (N'Report Customisations: Read'), (N'Reports: Manage'), (N'Reports: Read'),
+    (N'Roles: Administer'), (N'Roles: Read'), (N'RuleModules: Administer'), (N'RuleModules: Read'),
+    (N'Users: Administer'), (N'Users: Manage Settings'), (N'Users: Read')) AS v ([name])
+WHERE NOT EXISTS (SELECT * FROM [dbo].[prod_facility] AS t WHERE t.[name] = v.[name])
+GO
+
+INSERT INTO [dbo].[prod_role] ([name], [description], [system])
+SELECT N'Administrators', N'Administers LanroNia: every facility', 1
+WHERE NOT EXISTS (SELECT * FROM [dbo].[prod_role] AS t WHERE t.[name] = N'Administrators')
+GO
+
+INSERT INTO [dbo].[prod_product_role] ([product_id], [role_id])
+SELECT p.[product_id], r.[role_id]
+FROM [dbo].[prod_product] AS p CROSS JOIN [dbo].[prod_role] AS r
+WHERE p.[name] = N'lanroNia' AND r.[name] = N'Administrators'
+AND NOT EXISTS (SELECT * FROM [dbo].[prod_product_role] AS t WHERE t.[product_id] = p.[product_id] AND t.[role_id] = r.[role_id])
+GO
+
+INSERT INTO [dbo].[prod_product_role_facility_permission] ([product_role_id], [facility_id], [permission_id])
+SELECT pr.[product_role_id], f.[facility_id], pm.[permission_id]
+FROM [dbo].[prod_product_role] AS pr
+INNER JOIN [dbo].[prod_product] AS p ON p.[product_id] = pr.[product_id] AND p.[name] = N'lanroNia'
+INNER JOIN [dbo].[prod_role] AS r ON r.[role_id] = pr.[role_id] AND r.[name] = N'Administrators'
+CROSS JOIN [dbo].[prod_facility] AS f
+CROSS JOIN [dbo].[prod_permission] AS pm
+WHERE pm.[name] = N'Enabled'
+AND NOT EXISTS (SELECT * FROM [dbo].[prod_product_role_facility_permission] AS t WHERE t.[product_role_id] = pr.[product_role_id] AND t.[facility_id] = f.[facility_id])
+GO
+
+INSERT INTO [dbo].[prod_user] ([login], [display_name], [password], [system], [active_directory_synchronised], [locale_id])
+SELECT N'Administrator', N'Administrator', N'fIdUH9Pz71AW4S1BGQDIemBGqOg=', 1, 0, 0
+WHERE NOT EXISTS (SELECT * FROM [dbo].[prod_user] AS t WHERE t.[login] = N'Administrator')
+GO
+
+INSERT INTO [dbo].[prod_product_role_user] ([product_id], [role_id], [user_id], [system])
+SELECT p.[product_id], r.[role_id], u.[user_id], 1
+FROM [dbo].[prod_product] AS p CROSS JOIN [dbo].[prod_role] AS r CROSS JOIN [dbo].[prod_user] AS u
+WHERE p.[name] = N'lanroNia' AND r.[name] = N'Administrators' AND u.[login] = N'Administrator'
+AND NOT EXISTS (SELECT * FROM [dbo].[prod_product_role_user] AS t WHERE t.[product_id] = p.[product_id] AND t.[user_id] = u.[user_id])
+GO
