@@ -104,3 +104,50 @@ GO
 IF OBJECT_ID(N'[dbo].[bulk_temp_zzz]', N'U') IS NULL
 CREATE TABLE [dbo].[bulk_temp_zzz] ([id] NVARCHAR(40), [a] INT NOT NULL, [b] INT NOT NULL, PRIMARY KEY ([id], [b]))
 GO
+
+-- The generic data's values and relations (044 GenericDataProcessor writes them through add_generic_data_entity and
+-- add_generic_data_relation): the names of the values and relations, each entity's values (value_type_id: the DbType
+-- the processor sent the value as) and the named relations between entities (entity_id: the entity that makes one).
+IF OBJECT_ID(N'[dbo].[gen_value_name]', N'U') IS NULL
+CREATE TABLE [dbo].[gen_value_name]
+(
+    [value_name_id] BIGINT IDENTITY(1, 1) NOT NULL,
+    [name] NVARCHAR(MAX) NULL,
+    CONSTRAINT [PK_gen_value_name] PRIMARY KEY ([value_name_id])
+)
+GO
+
+IF OBJECT_ID(N'[dbo].[gen_entity_value]', N'U') IS NULL
+CREATE TABLE [dbo].[gen_entity_value]
+(
+    [entity_value_id] BIGINT IDENTITY(1, 1) NOT NULL,
+    [entity_id] BIGINT NOT NULL,
+    [value_name_id] BIGINT NOT NULL,
+    [value_type_id] INT NULL,
+    [data_string] NVARCHAR(MAX) NULL,
+    [data_variant] SQL_VARIANT NULL,
+    [data_binary] VARBINARY(MAX) NULL,
+    CONSTRAINT [PK_gen_entity_value] PRIMARY KEY ([entity_value_id])
+)
+GO
+
+IF OBJECT_ID(N'[dbo].[gen_relation_name]', N'U') IS NULL
+CREATE TABLE [dbo].[gen_relation_name]
+(
+    [name_id] INT IDENTITY(1, 1) NOT NULL,
+    [name] NVARCHAR(MAX) NULL,
+    CONSTRAINT [PK_gen_relation_name] PRIMARY KEY ([name_id])
+)
+GO
+
+IF OBJECT_ID(N'[dbo].[gen_entity_relation]', N'U') IS NULL
+CREATE TABLE [dbo].[gen_entity_relation]
+(
+    [relation_id] BIGINT IDENTITY(1, 1) NOT NULL,
+    [name_id] INT NOT NULL,
+    [src_entity_id] BIGINT NOT NULL,
+    [dst_entity_id] BIGINT NOT NULL,
+    [entity_id] BIGINT NULL,
+    CONSTRAINT [PK_gen_entity_relation] PRIMARY KEY ([relation_id])
+)
+GO

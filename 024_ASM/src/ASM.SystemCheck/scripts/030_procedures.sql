@@ -636,3 +636,247 @@ BEGIN
     EXEC sp_executesql @sql, N'@pre_image_id INT, @image_id INT', @pre_image_id = @pre_image_id, @image_id = @image_id
 END
 GO
+
+-- The generic data (044 GenericDataProcessor, the AD/ConfigMgr import's MoeDataProcessor): the source of an import by
+-- its name and instance (made where there is none; its version kept), its id returned.
+IF OBJECT_ID(N'[dbo].[add_generic_data_source]', N'P') IS NOT NULL
+    DROP PROCEDURE [dbo].[add_generic_data_source]
+GO
+CREATE PROCEDURE [dbo].[add_generic_data_source]
+    @name NVARCHAR(MAX),
+    @instance NVARCHAR(MAX) = NULL,
+    @version NVARCHAR(50) = NULL
+AS
+BEGIN
+    SET NOCOUNT ON
+    DECLARE @source_id INT
+    SELECT  @source_id = [source_id]
+    FROM    [dbo].[gen_entity_source]
+    WHERE   [name] = @name AND ([instance] = @instance OR ([instance] IS NULL AND @instance IS NULL))
+    IF @source_id IS NULL
+    BEGIN
+        INSERT INTO [dbo].[gen_entity_source] ([name], [instance], [version]) VALUES (@name, @instance, @version)
+        SET @source_id = SCOPE_IDENTITY()
+    END
+    ELSE
+        UPDATE [dbo].[gen_entity_source] SET [version] = @version WHERE [source_id] = @source_id
+    RETURN @source_id
+END
+GO
+
+-- An entity of a source with up to 20 of its values (GenericDataProcessor.AddEntityValues): the entity is made where
+-- @entity_id is NULL, its type (@type_id, else found or made by the name @type) and its id going back; each value N names
+-- its value by @value_name_idN or by the name @value_nameN (found or made, its id going back) and holds its data as a
+-- string, a number, date or flag (variant) or bytes, with the DbType it was sent as.
+IF OBJECT_ID(N'[dbo].[add_generic_data_entity]', N'P') IS NOT NULL
+    DROP PROCEDURE [dbo].[add_generic_data_entity]
+GO
+CREATE PROCEDURE [dbo].[add_generic_data_entity]
+    @entity_id BIGINT = NULL OUTPUT,
+    @source_id INT,
+    @type_id INT = NULL OUTPUT,
+    @type NVARCHAR(MAX) = NULL,
+    @value_name_id0 BIGINT = NULL OUTPUT, @value_name0 NVARCHAR(MAX) = NULL, @value_data_string0 NVARCHAR(MAX) = NULL,
+        @value_data_variant0 SQL_VARIANT = NULL, @value_data_binary0 VARBINARY(MAX) = NULL, @value_type_id0 INT = NULL,
+    @value_name_id1 BIGINT = NULL OUTPUT, @value_name1 NVARCHAR(MAX) = NULL, @value_data_string1 NVARCHAR(MAX) = NULL,
+        @value_data_variant1 SQL_VARIANT = NULL, @value_data_binary1 VARBINARY(MAX) = NULL, @value_type_id1 INT = NULL,
+    @value_name_id2 BIGINT = NULL OUTPUT, @value_name2 NVARCHAR(MAX) = NULL, @value_data_string2 NVARCHAR(MAX) = NULL,
+        @value_data_variant2 SQL_VARIANT = NULL, @value_data_binary2 VARBINARY(MAX) = NULL, @value_type_id2 INT = NULL,
+    @value_name_id3 BIGINT = NULL OUTPUT, @value_name3 NVARCHAR(MAX) = NULL, @value_data_string3 NVARCHAR(MAX) = NULL,
+        @value_data_variant3 SQL_VARIANT = NULL, @value_data_binary3 VARBINARY(MAX) = NULL, @value_type_id3 INT = NULL,
+    @value_name_id4 BIGINT = NULL OUTPUT, @value_name4 NVARCHAR(MAX) = NULL, @value_data_string4 NVARCHAR(MAX) = NULL,
+        @value_data_variant4 SQL_VARIANT = NULL, @value_data_binary4 VARBINARY(MAX) = NULL, @value_type_id4 INT = NULL,
+    @value_name_id5 BIGINT = NULL OUTPUT, @value_name5 NVARCHAR(MAX) = NULL, @value_data_string5 NVARCHAR(MAX) = NULL,
+        @value_data_variant5 SQL_VARIANT = NULL, @value_data_binary5 VARBINARY(MAX) = NULL, @value_type_id5 INT = NULL,
+    @value_name_id6 BIGINT = NULL OUTPUT, @value_name6 NVARCHAR(MAX) = NULL, @value_data_string6 NVARCHAR(MAX) = NULL,
+        @value_data_variant6 SQL_VARIANT = NULL, @value_data_binary6 VARBINARY(MAX) = NULL, @value_type_id6 INT = NULL,
+    @value_name_id7 BIGINT = NULL OUTPUT, @value_name7 NVARCHAR(MAX) = NULL, @value_data_string7 NVARCHAR(MAX) = NULL,
+        @value_data_variant7 SQL_VARIANT = NULL, @value_data_binary7 VARBINARY(MAX) = NULL, @value_type_id7 INT = NULL,
+    @value_name_id8 BIGINT = NULL OUTPUT, @value_name8 NVARCHAR(MAX) = NULL, @value_data_string8 NVARCHAR(MAX) = NULL,
+        @value_data_variant8 SQL_VARIANT = NULL, @value_data_binary8 VARBINARY(MAX) = NULL, @value_type_id8 INT = NULL,
+    @value_name_id9 BIGINT = NULL OUTPUT, @value_name9 NVARCHAR(MAX) = NULL, @value_data_string9 NVARCHAR(MAX) = NULL,
+        @value_data_variant9 SQL_VARIANT = NULL, @value_data_binary9 VARBINARY(MAX) = NULL, @value_type_id9 INT = NULL,
+    @value_name_id10 BIGINT = NULL OUTPUT, @value_name10 NVARCHAR(MAX) = NULL, @value_data_string10 NVARCHAR(MAX) = NULL,
+        @value_data_variant10 SQL_VARIANT = NULL, @value_data_binary10 VARBINARY(MAX) = NULL, @value_type_id10 INT = NULL,
+    @value_name_id11 BIGINT = NULL OUTPUT, @value_name11 NVARCHAR(MAX) = NULL, @value_data_string11 NVARCHAR(MAX) = NULL,
+        @value_data_variant11 SQL_VARIANT = NULL, @value_data_binary11 VARBINARY(MAX) = NULL, @value_type_id11 INT = NULL,
+    @value_name_id12 BIGINT = NULL OUTPUT, @value_name12 NVARCHAR(MAX) = NULL, @value_data_string12 NVARCHAR(MAX) = NULL,
+        @value_data_variant12 SQL_VARIANT = NULL, @value_data_binary12 VARBINARY(MAX) = NULL, @value_type_id12 INT = NULL,
+    @value_name_id13 BIGINT = NULL OUTPUT, @value_name13 NVARCHAR(MAX) = NULL, @value_data_string13 NVARCHAR(MAX) = NULL,
+        @value_data_variant13 SQL_VARIANT = NULL, @value_data_binary13 VARBINARY(MAX) = NULL, @value_type_id13 INT = NULL,
+    @value_name_id14 BIGINT = NULL OUTPUT, @value_name14 NVARCHAR(MAX) = NULL, @value_data_string14 NVARCHAR(MAX) = NULL,
+        @value_data_variant14 SQL_VARIANT = NULL, @value_data_binary14 VARBINARY(MAX) = NULL, @value_type_id14 INT = NULL,
+    @value_name_id15 BIGINT = NULL OUTPUT, @value_name15 NVARCHAR(MAX) = NULL, @value_data_string15 NVARCHAR(MAX) = NULL,
+        @value_data_variant15 SQL_VARIANT = NULL, @value_data_binary15 VARBINARY(MAX) = NULL, @value_type_id15 INT = NULL,
+    @value_name_id16 BIGINT = NULL OUTPUT, @value_name16 NVARCHAR(MAX) = NULL, @value_data_string16 NVARCHAR(MAX) = NULL,
+        @value_data_variant16 SQL_VARIANT = NULL, @value_data_binary16 VARBINARY(MAX) = NULL, @value_type_id16 INT = NULL,
+    @value_name_id17 BIGINT = NULL OUTPUT, @value_name17 NVARCHAR(MAX) = NULL, @value_data_string17 NVARCHAR(MAX) = NULL,
+        @value_data_variant17 SQL_VARIANT = NULL, @value_data_binary17 VARBINARY(MAX) = NULL, @value_type_id17 INT = NULL,
+    @value_name_id18 BIGINT = NULL OUTPUT, @value_name18 NVARCHAR(MAX) = NULL, @value_data_string18 NVARCHAR(MAX) = NULL,
+        @value_data_variant18 SQL_VARIANT = NULL, @value_data_binary18 VARBINARY(MAX) = NULL, @value_type_id18 INT = NULL,
+    @value_name_id19 BIGINT = NULL OUTPUT, @value_name19 NVARCHAR(MAX) = NULL, @value_data_string19 NVARCHAR(MAX) = NULL,
+        @value_data_variant19 SQL_VARIANT = NULL, @value_data_binary19 VARBINARY(MAX) = NULL, @value_type_id19 INT = NULL
+AS
+BEGIN
+    SET NOCOUNT ON
+    IF @type_id IS NULL
+    BEGIN
+        SELECT @type_id = [type_id] FROM [dbo].[gen_entity_type] WHERE [name] = @type
+        IF @type_id IS NULL
+        BEGIN
+            INSERT INTO [dbo].[gen_entity_type] ([name]) VALUES (@type)
+            SET @type_id = SCOPE_IDENTITY()
+        END
+    END
+    IF @entity_id IS NULL
+    BEGIN
+        INSERT INTO [dbo].[gen_entity] ([type_id], [source_id]) VALUES (@type_id, @source_id)
+        SET @entity_id = SCOPE_IDENTITY()
+    END
+
+    DECLARE @values TABLE ([n] INT, [value_name_id] BIGINT, [name] NVARCHAR(MAX), [data_string] NVARCHAR(MAX), [data_variant] SQL_VARIANT, [data_binary] VARBINARY(MAX), [value_type_id] INT)
+    INSERT INTO @values VALUES
+        (0, @value_name_id0, @value_name0, @value_data_string0, @value_data_variant0, @value_data_binary0, @value_type_id0),
+        (1, @value_name_id1, @value_name1, @value_data_string1, @value_data_variant1, @value_data_binary1, @value_type_id1),
+        (2, @value_name_id2, @value_name2, @value_data_string2, @value_data_variant2, @value_data_binary2, @value_type_id2),
+        (3, @value_name_id3, @value_name3, @value_data_string3, @value_data_variant3, @value_data_binary3, @value_type_id3),
+        (4, @value_name_id4, @value_name4, @value_data_string4, @value_data_variant4, @value_data_binary4, @value_type_id4),
+        (5, @value_name_id5, @value_name5, @value_data_string5, @value_data_variant5, @value_data_binary5, @value_type_id5),
+        (6, @value_name_id6, @value_name6, @value_data_string6, @value_data_variant6, @value_data_binary6, @value_type_id6),
+        (7, @value_name_id7, @value_name7, @value_data_string7, @value_data_variant7, @value_data_binary7, @value_type_id7),
+        (8, @value_name_id8, @value_name8, @value_data_string8, @value_data_variant8, @value_data_binary8, @value_type_id8),
+        (9, @value_name_id9, @value_name9, @value_data_string9, @value_data_variant9, @value_data_binary9, @value_type_id9),
+        (10, @value_name_id10, @value_name10, @value_data_string10, @value_data_variant10, @value_data_binary10, @value_type_id10),
+        (11, @value_name_id11, @value_name11, @value_data_string11, @value_data_variant11, @value_data_binary11, @value_type_id11),
+        (12, @value_name_id12, @value_name12, @value_data_string12, @value_data_variant12, @value_data_binary12, @value_type_id12),
+        (13, @value_name_id13, @value_name13, @value_data_string13, @value_data_variant13, @value_data_binary13, @value_type_id13),
+        (14, @value_name_id14, @value_name14, @value_data_string14, @value_data_variant14, @value_data_binary14, @value_type_id14),
+        (15, @value_name_id15, @value_name15, @value_data_string15, @value_data_variant15, @value_data_binary15, @value_type_id15),
+        (16, @value_name_id16, @value_name16, @value_data_string16, @value_data_variant16, @value_data_binary16, @value_type_id16),
+        (17, @value_name_id17, @value_name17, @value_data_string17, @value_data_variant17, @value_data_binary17, @value_type_id17),
+        (18, @value_name_id18, @value_name18, @value_data_string18, @value_data_variant18, @value_data_binary18, @value_type_id18),
+        (19, @value_name_id19, @value_name19, @value_data_string19, @value_data_variant19, @value_data_binary19, @value_type_id19)
+    DELETE FROM @values WHERE [value_name_id] IS NULL AND [name] IS NULL
+
+    INSERT INTO [dbo].[gen_value_name] ([name])
+    SELECT DISTINCT v.[name] FROM @values AS v
+    WHERE v.[value_name_id] IS NULL AND NOT EXISTS (SELECT * FROM [dbo].[gen_value_name] AS t WHERE t.[name] = v.[name])
+    UPDATE v SET v.[value_name_id] = t.[value_name_id]
+    FROM @values AS v INNER JOIN [dbo].[gen_value_name] AS t ON t.[name] = v.[name]
+    WHERE v.[value_name_id] IS NULL
+
+    INSERT INTO [dbo].[gen_entity_value] ([entity_id], [value_name_id], [value_type_id], [data_string], [data_variant], [data_binary])
+    SELECT @entity_id, [value_name_id], [value_type_id], [data_string], [data_variant], [data_binary] FROM @values ORDER BY [n]
+
+    SELECT @value_name_id0 = [value_name_id] FROM @values WHERE [n] = 0
+    SELECT @value_name_id1 = [value_name_id] FROM @values WHERE [n] = 1
+    SELECT @value_name_id2 = [value_name_id] FROM @values WHERE [n] = 2
+    SELECT @value_name_id3 = [value_name_id] FROM @values WHERE [n] = 3
+    SELECT @value_name_id4 = [value_name_id] FROM @values WHERE [n] = 4
+    SELECT @value_name_id5 = [value_name_id] FROM @values WHERE [n] = 5
+    SELECT @value_name_id6 = [value_name_id] FROM @values WHERE [n] = 6
+    SELECT @value_name_id7 = [value_name_id] FROM @values WHERE [n] = 7
+    SELECT @value_name_id8 = [value_name_id] FROM @values WHERE [n] = 8
+    SELECT @value_name_id9 = [value_name_id] FROM @values WHERE [n] = 9
+    SELECT @value_name_id10 = [value_name_id] FROM @values WHERE [n] = 10
+    SELECT @value_name_id11 = [value_name_id] FROM @values WHERE [n] = 11
+    SELECT @value_name_id12 = [value_name_id] FROM @values WHERE [n] = 12
+    SELECT @value_name_id13 = [value_name_id] FROM @values WHERE [n] = 13
+    SELECT @value_name_id14 = [value_name_id] FROM @values WHERE [n] = 14
+    SELECT @value_name_id15 = [value_name_id] FROM @values WHERE [n] = 15
+    SELECT @value_name_id16 = [value_name_id] FROM @values WHERE [n] = 16
+    SELECT @value_name_id17 = [value_name_id] FROM @values WHERE [n] = 17
+    SELECT @value_name_id18 = [value_name_id] FROM @values WHERE [n] = 18
+    SELECT @value_name_id19 = [value_name_id] FROM @values WHERE [n] = 19
+END
+GO
+
+-- Up to 20 relations between entities (GenericDataProcessor.FlushRelations): relation N is named by @name_idN or by the
+-- name @nameN (found or made, its id going back) and goes from @src_entity_idN to @dst_entity_idN, made by the entity
+-- @entity_idN where one is given; a relation already held is not added again.
+IF OBJECT_ID(N'[dbo].[add_generic_data_relation]', N'P') IS NOT NULL
+    DROP PROCEDURE [dbo].[add_generic_data_relation]
+GO
+CREATE PROCEDURE [dbo].[add_generic_data_relation]
+    @name_id0 INT = NULL OUTPUT, @name0 NVARCHAR(MAX) = NULL, @src_entity_id0 BIGINT = NULL, @dst_entity_id0 BIGINT = NULL, @entity_id0 BIGINT = NULL,
+    @name_id1 INT = NULL OUTPUT, @name1 NVARCHAR(MAX) = NULL, @src_entity_id1 BIGINT = NULL, @dst_entity_id1 BIGINT = NULL, @entity_id1 BIGINT = NULL,
+    @name_id2 INT = NULL OUTPUT, @name2 NVARCHAR(MAX) = NULL, @src_entity_id2 BIGINT = NULL, @dst_entity_id2 BIGINT = NULL, @entity_id2 BIGINT = NULL,
+    @name_id3 INT = NULL OUTPUT, @name3 NVARCHAR(MAX) = NULL, @src_entity_id3 BIGINT = NULL, @dst_entity_id3 BIGINT = NULL, @entity_id3 BIGINT = NULL,
+    @name_id4 INT = NULL OUTPUT, @name4 NVARCHAR(MAX) = NULL, @src_entity_id4 BIGINT = NULL, @dst_entity_id4 BIGINT = NULL, @entity_id4 BIGINT = NULL,
+    @name_id5 INT = NULL OUTPUT, @name5 NVARCHAR(MAX) = NULL, @src_entity_id5 BIGINT = NULL, @dst_entity_id5 BIGINT = NULL, @entity_id5 BIGINT = NULL,
+    @name_id6 INT = NULL OUTPUT, @name6 NVARCHAR(MAX) = NULL, @src_entity_id6 BIGINT = NULL, @dst_entity_id6 BIGINT = NULL, @entity_id6 BIGINT = NULL,
+    @name_id7 INT = NULL OUTPUT, @name7 NVARCHAR(MAX) = NULL, @src_entity_id7 BIGINT = NULL, @dst_entity_id7 BIGINT = NULL, @entity_id7 BIGINT = NULL,
+    @name_id8 INT = NULL OUTPUT, @name8 NVARCHAR(MAX) = NULL, @src_entity_id8 BIGINT = NULL, @dst_entity_id8 BIGINT = NULL, @entity_id8 BIGINT = NULL,
+    @name_id9 INT = NULL OUTPUT, @name9 NVARCHAR(MAX) = NULL, @src_entity_id9 BIGINT = NULL, @dst_entity_id9 BIGINT = NULL, @entity_id9 BIGINT = NULL,
+    @name_id10 INT = NULL OUTPUT, @name10 NVARCHAR(MAX) = NULL, @src_entity_id10 BIGINT = NULL, @dst_entity_id10 BIGINT = NULL, @entity_id10 BIGINT = NULL,
+    @name_id11 INT = NULL OUTPUT, @name11 NVARCHAR(MAX) = NULL, @src_entity_id11 BIGINT = NULL, @dst_entity_id11 BIGINT = NULL, @entity_id11 BIGINT = NULL,
+    @name_id12 INT = NULL OUTPUT, @name12 NVARCHAR(MAX) = NULL, @src_entity_id12 BIGINT = NULL, @dst_entity_id12 BIGINT = NULL, @entity_id12 BIGINT = NULL,
+    @name_id13 INT = NULL OUTPUT, @name13 NVARCHAR(MAX) = NULL, @src_entity_id13 BIGINT = NULL, @dst_entity_id13 BIGINT = NULL, @entity_id13 BIGINT = NULL,
+    @name_id14 INT = NULL OUTPUT, @name14 NVARCHAR(MAX) = NULL, @src_entity_id14 BIGINT = NULL, @dst_entity_id14 BIGINT = NULL, @entity_id14 BIGINT = NULL,
+    @name_id15 INT = NULL OUTPUT, @name15 NVARCHAR(MAX) = NULL, @src_entity_id15 BIGINT = NULL, @dst_entity_id15 BIGINT = NULL, @entity_id15 BIGINT = NULL,
+    @name_id16 INT = NULL OUTPUT, @name16 NVARCHAR(MAX) = NULL, @src_entity_id16 BIGINT = NULL, @dst_entity_id16 BIGINT = NULL, @entity_id16 BIGINT = NULL,
+    @name_id17 INT = NULL OUTPUT, @name17 NVARCHAR(MAX) = NULL, @src_entity_id17 BIGINT = NULL, @dst_entity_id17 BIGINT = NULL, @entity_id17 BIGINT = NULL,
+    @name_id18 INT = NULL OUTPUT, @name18 NVARCHAR(MAX) = NULL, @src_entity_id18 BIGINT = NULL, @dst_entity_id18 BIGINT = NULL, @entity_id18 BIGINT = NULL,
+    @name_id19 INT = NULL OUTPUT, @name19 NVARCHAR(MAX) = NULL, @src_entity_id19 BIGINT = NULL, @dst_entity_id19 BIGINT = NULL, @entity_id19 BIGINT = NULL
+AS
+BEGIN
+    SET NOCOUNT ON
+    DECLARE @relations TABLE ([n] INT, [name_id] INT, [name] NVARCHAR(MAX), [src_entity_id] BIGINT, [dst_entity_id] BIGINT, [entity_id] BIGINT)
+    INSERT INTO @relations VALUES
+        (0, @name_id0, @name0, @src_entity_id0, @dst_entity_id0, @entity_id0),
+        (1, @name_id1, @name1, @src_entity_id1, @dst_entity_id1, @entity_id1),
+        (2, @name_id2, @name2, @src_entity_id2, @dst_entity_id2, @entity_id2),
+        (3, @name_id3, @name3, @src_entity_id3, @dst_entity_id3, @entity_id3),
+        (4, @name_id4, @name4, @src_entity_id4, @dst_entity_id4, @entity_id4),
+        (5, @name_id5, @name5, @src_entity_id5, @dst_entity_id5, @entity_id5),
+        (6, @name_id6, @name6, @src_entity_id6, @dst_entity_id6, @entity_id6),
+        (7, @name_id7, @name7, @src_entity_id7, @dst_entity_id7, @entity_id7),
+        (8, @name_id8, @name8, @src_entity_id8, @dst_entity_id8, @entity_id8),
+        (9, @name_id9, @name9, @src_entity_id9, @dst_entity_id9, @entity_id9),
+        (10, @name_id10, @name10, @src_entity_id10, @dst_entity_id10, @entity_id10),
+        (11, @name_id11, @name11, @src_entity_id11, @dst_entity_id11, @entity_id11),
+        (12, @name_id12, @name12, @src_entity_id12, @dst_entity_id12, @entity_id12),
+        (13, @name_id13, @name13, @src_entity_id13, @dst_entity_id13, @entity_id13),
+        (14, @name_id14, @name14, @src_entity_id14, @dst_entity_id14, @entity_id14),
+        (15, @name_id15, @name15, @src_entity_id15, @dst_entity_id15, @entity_id15),
+        (16, @name_id16, @name16, @src_entity_id16, @dst_entity_id16, @entity_id16),
+        (17, @name_id17, @name17, @src_entity_id17, @dst_entity_id17, @entity_id17),
+        (18, @name_id18, @name18, @src_entity_id18, @dst_entity_id18, @entity_id18),
+        (19, @name_id19, @name19, @src_entity_id19, @dst_entity_id19, @entity_id19)
+    DELETE FROM @relations WHERE [src_entity_id] IS NULL OR [dst_entity_id] IS NULL
+
+    INSERT INTO [dbo].[gen_relation_name] ([name])
+    SELECT DISTINCT r.[name] FROM @relations AS r
+    WHERE r.[name_id] IS NULL AND NOT EXISTS (SELECT * FROM [dbo].[gen_relation_name] AS t WHERE t.[name] = r.[name])
+    UPDATE r SET r.[name_id] = t.[name_id]
+    FROM @relations AS r INNER JOIN [dbo].[gen_relation_name] AS t ON t.[name] = r.[name]
+    WHERE r.[name_id] IS NULL
+
+    INSERT INTO [dbo].[gen_entity_relation] ([name_id], [src_entity_id], [dst_entity_id], [entity_id])
+    SELECT r.[name_id], r.[src_entity_id], r.[dst_entity_id], r.[entity_id] FROM @relations AS r
+    WHERE NOT EXISTS (SELECT * FROM [dbo].[gen_entity_relation] AS t WHERE t.[name_id] = r.[name_id]
+                      AND t.[src_entity_id] = r.[src_entity_id] AND t.[dst_entity_id] = r.[dst_entity_id])
+    ORDER BY r.[n]
+
+    SELECT @name_id0 = [name_id] FROM @relations WHERE [n] = 0
+    SELECT @name_id1 = [name_id] FROM @relations WHERE [n] = 1
+    SELECT @name_id2 = [name_id] FROM @relations WHERE [n] = 2
+    SELECT @name_id3 = [name_id] FROM @relations WHERE [n] = 3
+    SELECT @name_id4 = [name_id] FROM @relations WHERE [n] = 4
+    SELECT @name_id5 = [name_id] FROM @relations WHERE [n] = 5
+    SELECT @name_id6 = [name_id] FROM @relations WHERE [n] = 6
+    SELECT @name_id7 = [name_id] FROM @relations WHERE [n] = 7
+    SELECT @name_id8 = [name_id] FROM @relations WHERE [n] = 8
+    SELECT @name_id9 = [name_id] FROM @relations WHERE [n] = 9
+    SELECT @name_id10 = [name_id] FROM @relations WHERE [n] = 10
+    SELECT @name_id11 = [name_id] FROM @relations WHERE [n] = 11
+    SELECT @name_id12 = [name_id] FROM @relations WHERE [n] = 12
+    SELECT @name_id13 = [name_id] FROM @relations WHERE [n] = 13
+    SELECT @name_id14 = [name_id] FROM @relations WHERE [n] = 14
+    SELECT @name_id15 = [name_id] FROM @relations WHERE [n] = 15
+    SELECT @name_id16 = [name_id] FROM @relations WHERE [n] = 16
+    SELECT @name_id17 = [name_id] FROM @relations WHERE [n] = 17
+    SELECT @name_id18 = [name_id] FROM @relations WHERE [n] = 18
+    SELECT @name_id19 = [name_id] FROM @relations WHERE [n] = 19
+END
+GO
