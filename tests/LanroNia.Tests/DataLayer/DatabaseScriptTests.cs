@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Xml;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common;
@@ -17,7 +20,8 @@ using Xunit;
 namespace LanroNia.Tests.DataLayer
 {
     // The SQL that ships: the database's scripts as the configuration wizard unpacks them (024 Database), each line of
-    // automatic-scripts.sql, LanroNia's .sql resources and every .sql file of the repository (the rule modules' too).
+    // automatic-scripts.sql, LanroNia's .sql resources, every .sql file of the repository (the rule modules' too) and the SQL
+    // of the action presets.
     // Each parses as T-SQL and names only tables, views, functions and columns that the schema, or the SQL itself,
     // creates. (The server's configuration and its SqlScripts are one a process: the tests that set them take turns.)
     [Collection("ServerConfiguration")]
@@ -32,7 +36,7 @@ namespace LanroNia.Tests.DataLayer
 
         static string ScriptsDir
         {
-            get { return Path.Combine(RepositoryRoot(), "056_BriveTorASMBusinessLogicService", "web", "SQLScripts"); }
+            get { return Path.Combine(RepositoryRoot(), "056_BriveTorASMBusinessLogicService", "web", "bin"); }
         }
 
         // The files of BriveTor.ASM.SystemCheck.scripts.gz, by name.
@@ -51,6 +55,35 @@ namespace LanroNia.Tests.DataLayer
                 }
             }
             return files;
+        }
+
+        static string SiteDir(string folder)
+        {
+            return Path.Combine(RepositoryRoot(), "056_BriveTorASMBusinessLogicService", "web", folder);
+        }
+
+        static string ResourceText(string name)
+        {
+            using (var reader = new StreamReader(typeof(Library).Assembly.GetManifestResourceStream(name)))
+                return reader.ReadToEnd();
+        }
+
+        // The SQL of the action presets as 024 Database.CreateActionPresets makes it (TransformXmlToSql) from the files in the
+        // site's rulemodule folder, split into statements where it splits it.
+        static List<KeyValuePair<string, string>> ActionPresetsSql()
+        {
+            MethodInfo transform = typeof(BriveTor.ASM.SystemCheck.Database).GetMethod("TransformXmlToSql", BindingFlags.NonPublic | BindingFlags.Static);
+            var sql = new List<KeyValuePair<string, string>>();
+            foreach (string file in Directory.GetFiles(SiteDir("rulemodule"), "*.xml"))
+            {
+                string name = Path.GetFileName(file);
+                string xslt = name == "action_presets.xml" ? "action_presets_to_sql.xslt"
+                    : name == "action_presets_zh-CN.xml" ? "action_presets_globalization_to_sql.xslt" : "rule_action_presets_to_sql.xslt";
+                string text = (string)transform.Invoke(null, new object[] { file, ResourceText("BriveTor.ASM.SystemCheck.Files." + xslt) });
+                foreach (string statement in text.Split(new[] { "\r\nGO\r\n" }, StringSplitOptions.RemoveEmptyEntries))
+                    sql.Add(new KeyValuePair<string, string>(name + "/" + xslt, statement));
+            }
+            return sql;
         }
 
         // Every piece of SQL that ships, with where it comes from.
@@ -72,6 +105,7 @@ namespace LanroNia.Tests.DataLayer
                 if (Regex.IsMatch(relative, @"(^|[\\/])(bin|obj|\.git|SQLScripts|scripts)[\\/]")) continue; // build output; the ones above
                 sql.Add(new KeyValuePair<string, string>(relative, File.ReadAllText(file)));
             }
+            sql.AddRange(ActionPresetsSql());
             return sql;
         }
 
@@ -390,14 +424,16 @@ namespace LanroNia.Tests.DataLayer
         }
 
         [Fact]
-        public void TheLibraryLoadsTheEntityScriptsFromTheScriptsFolder()
+        public void TheServersFirstReachOfADatabaseLoadsTheEntityScriptsFromTheScriptsFolder()
         {
             Singleton<ServerConfiguration>.SetInstance(new ServerConfiguration(new ServerConfig(
                 new System.Collections.Specialized.NameValueCollection { { "SQLScriptsDir", ScriptsDir } })));
             var tran = new Transaction(new DBConfiguration(new DBConfig { ServerInstance = "127.0.0.1,1", ASMDatabase = "LanroNia", SQLTimeout = 5 }));
 
-            // with no SQL Server it stops at the database's version, after the scripts are in
-            var e = Assert.ThrowsAny<Exception>(() => Library.Initialise(tran));
+            // the server's settings from its database (ServiceHelper) initialise the entity layer first: with no SQL Server
+            // it stops at the database's version, after the scripts are in
+            var e = Assert.ThrowsAny<Exception>(() => BriveTor.ASM.BusinessLogic.Configuration.Initialise(new BriveTor.ASM.Common.BusinessLogic.Transaction(tran)));
+            Assert.StartsWith("Failed to initialise Entity Layer", e.Message);
             Assert.DoesNotContain("scripts", e.Message);
             Assert.StartsWith("INSERT INTO [dbo].[spa_config] ([unused_column], [config]) VALUES (@unused_column, @config)",
                 SqlScripts.Singleton.GetSqlScript(SqlScripts.BriveTorNamespace, 0x1580101));
@@ -405,15 +441,116 @@ namespace LanroNia.Tests.DataLayer
                 SqlScripts.Singleton.GetSqlScript(SqlScripts.BriveTorNamespace, 0xB00501));
         }
 
-        // Named resources not written: a licensing architecture test the tree doesn't describe (no caller), and the action
-        // presets' stylesheets of 024 Database.CreateActionPresets, whose input files (action_presets.xml, the rule modules'
-        // preset links) are not in the tree.
+        // The first login of a new database: the constant rows hold the user Administrator with the password the README gives
+        // (stored as 044 User.ValidatePassword checks it), in the role the client names, with every facility the code names.
+        [Fact]
+        public void TheConstantRowsHoldTheAdministratorWithEveryFacilityTheCodeNames()
+        {
+            string data = DatabaseScripts()["040_data.sql"];
+            string hash = Convert.ToBase64String(System.Security.Cryptography.SHA1.Create().ComputeHash(Encoding.Unicode.GetBytes("admin")));
+            Assert.Contains("SELECT N'Administrator', N'Administrator', N'" + hash + "'", data);
+            Assert.Contains("N'Administrators'", data);
+            foreach (PropertyInfo facility in typeof(BriveTor.ASM.Common.WebServices.Security.UIPrivileges).GetProperties(BindingFlags.Public | BindingFlags.Static))
+                Assert.Contains("(N'" + facility.GetValue(null) + "')", data);
+        }
+
+        // The procedures 044 GenericDataProcessor calls (the AD/ConfigMgr import) take each parameter it sends, as it sends it:
+        // with no SQL Server each call stops where it executes its command.
+        class GenericDataCalls : BriveTor.ASM.BusinessLogic.GenericDataProcessor
+        {
+            public readonly List<System.Data.Common.DbCommand> Commands = new List<System.Data.Common.DbCommand>();
+
+            void Call(System.Action call)
+            {
+                Assert.Throws<InvalidOperationException>(call);
+                Commands.Add(Transaction.DBL_Transaction.Cmd);
+            }
+
+            public GenericDataCalls(Transaction tran)
+            {
+                Transaction = new BriveTor.ASM.Common.BusinessLogic.Transaction(tran);
+                Call(() => GetSource("ActiveDirectory", "DOMAIN/dc=domain", "1"));
+                var values = new Dictionary<string, List<object>> { { "Name", new List<object> { "x", "y" } }, { "Count", new List<object> { 70000L } },
+                    { "When", new List<object> { DateTime.UtcNow } }, { "Flag", new List<object> { true } }, { "Sid", new List<object> { new byte[] { 1 } } } };
+                Call(() => AddEntityValues(null, 1, "AdCategory", values));
+                Call(() => { for (int i = 0; i < 20; i++) AddRelation("child", 1, 2 + i, i % 2 == 0 ? (long?)null : 3); });
+            }
+        }
+
+        [Fact]
+        public void TheGenericDataProceduresTakeWhatTheProcessorSends()
+        {
+            var declared = new Dictionary<string, Dictionary<string, bool>>(StringComparer.OrdinalIgnoreCase);
+            IList<ParseError> errors;
+            foreach (var statement in Statements(Parse(DatabaseScripts()["030_procedures.sql"], out errors)).OfType<ProcedureStatementBody>())
+                declared[statement.ProcedureReference.Name.BaseIdentifier.Value] = statement.Parameters.ToDictionary(p => p.VariableName.Value, p => p.Modifier == Microsoft.SqlServer.TransactSql.ScriptDom.ParameterModifier.Output, StringComparer.OrdinalIgnoreCase);
+
+            var calls = new GenericDataCalls(new Transaction(new DBConfiguration(new DBConfig { ServerInstance = "127.0.0.1,1", ASMDatabase = "LanroNia" })));
+            Assert.Equal(new[] { "add_generic_data_source", "add_generic_data_entity", "add_generic_data_relation" }, calls.Commands.Select(c => c.CommandText));
+            foreach (var command in calls.Commands)
+                foreach (System.Data.Common.DbParameter parameter in command.Parameters)
+                {
+                    if (parameter.Direction == ParameterDirection.ReturnValue) continue;
+                    Assert.True(declared[command.CommandText].ContainsKey(parameter.ParameterName), command.CommandText + " " + parameter.ParameterName);
+                    if (parameter.Direction == ParameterDirection.Output)
+                        Assert.True(declared[command.CommandText][parameter.ParameterName], command.CommandText + " " + parameter.ParameterName + " OUTPUT");
+                }
+        }
+
+        // The new-database scenario (035 DatabaseDataDoer.LoadDatabase through 024 Database) finds what each step asks for: the
+        // deprecated and external data (gzipped XML whose tables are the schema's, with its columns), the action presets and
+        // their stylesheets (statements apart by GO lines) and the rule modules to install (each in the site's rulemodule folder).
+        [Fact]
+        public void TheNewDatabaseScenarioFindsTheDataStylesheetsAndModulesItAsksFor()
+        {
+            var schema = new Schema();
+            IList<ParseError> errors;
+            foreach (var script in DatabaseScripts()) schema.Add(Parse(script.Value, out errors));
+            Func<string, string> unzip = name =>
+            {
+                using (var reader = new StreamReader(new GZipStream(typeof(Library).Assembly.GetManifestResourceStream("BriveTor.ASM.SystemCheck." + name + ".gz"), CompressionMode.Decompress)))
+                    return reader.ReadToEnd();
+            };
+            var tables = new List<DataTable>();
+
+            string dep = unzip("deprecated.dep_data");
+            Assert.Matches("<dep_data modified='(.+)'>", dep);
+            var dep_data = new DataSet();
+            dep_data.ReadXml(new StringReader(dep));
+            tables.AddRange(dep_data.Tables.Cast<DataTable>());
+            foreach (string table in new[] { "data_source_type", "data_column", "data_data", "data_row", "data_match_col", "data_source_trust", "data_source",
+                "data_column_mapping", "data_source_row_column_data", "data_source_rule_modules_mapping", "prod_setting" })
+            {
+                var data = new DataSet();
+                data.ReadXml(new StringReader(unzip("external." + table)), XmlReadMode.ReadSchema);
+                data.Tables[0].TableName = table;
+                tables.Add(data.Tables[0]);
+            }
+            var flat = new XmlDocument();
+            flat.LoadXml(unzip("external.data_product_settings_flat"));
+            Assert.Equal("ext_data", flat.DocumentElement.Name);
+            foreach (DataTable table in tables)
+            {
+                Assert.True(schema.Objects.ContainsKey(table.TableName), table.TableName);
+                Assert.Subset(schema.Objects[table.TableName], new HashSet<string>(table.Columns.Cast<DataColumn>().Select(c => c.ColumnName), StringComparer.OrdinalIgnoreCase));
+            }
+
+            var presets = ActionPresetsSql();
+            Assert.Contains(presets, p => p.Key.StartsWith("action_presets.xml") && p.Value.Contains("INSERT INTO [dbo].[act_sub_action]"));
+            Assert.Contains(presets, p => p.Key.StartsWith("action_presets_zh-CN.xml") && p.Value.Contains("2052"));
+            Assert.DoesNotContain(presets, p => Regex.IsMatch(p.Value, "^GO", RegexOptions.Multiline));
+
+            var install = new XmlDocument();
+            install.Load(Path.Combine(RepositoryRoot(), "035_ZenraDex", "src", "ZenraDex_Unattended", "install_rule_modules.xml"));
+            var modules = install.SelectNodes("install_rule_modules/rule_module/@filename").Cast<XmlNode>().Select(n => n.Value).ToList();
+            Assert.Equal(14, modules.Count);
+            Assert.All(modules, module => Assert.True(File.Exists(Path.Combine(SiteDir("rulemodule"), module)), module));
+        }
+
+        // Named resources not written: a licensing architecture test the tree doesn't describe (no caller).
         static readonly string[] PendingResources =
         {
             "BriveTor.ASM.DataLayer.EntityLayer.extended.rep_axis_one.is_new_license_architecture.sql",
-            "BriveTor.ASM.SystemCheck.Files.action_presets_to_sql.xslt",
-            "BriveTor.ASM.SystemCheck.Files.action_presets_globalization_to_sql.xslt",
-            "BriveTor.ASM.SystemCheck.Files.rule_action_presets_to_sql.xslt",
         };
 
         // Every manifest resource a part's code names by its full name (a string literal; those a format fills in, like 004's
