@@ -399,6 +399,8 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
             // the reports the server and 64 bit modules take filters for
             INVENTORY, COMPATIBLE, ISSUE, COMPONENT_ALL, NonICE, ICE, ICEPP, ICECustom, FullReport, KeywordSelectedFullReport,
             ApplicationsWithIssues, ApplicationsWithoutIssues, PrerequisiteApplications, PrivateAssembly, AllApplicationsWithStatus, TIER,
+            // the assessment by action as CSV, as the report viewer and the exports name it
+            action_summary_csv,
             // the Win2003 module's issue kinds, which it combines
             BLOCKING              = 0x100,
             REMEDIABLE            = 0x200,
@@ -613,6 +615,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
 		            xml = report.GetErrSummary(tran, app_ids, by, filter, culture, selected_app_ids, rule_module, false);
 		            break;
 		        case Resolution.action_summary:
+		        case Resolution.action_summary_csv:
 		            xml = report.GetActionSummary(tran, selected_app_ids, app_states, by, filter, culture, rule_module, ent == null, user.Id, report_customisation_id, pre_image_id, post_image_id, ent==null);
 		            break;
 		        case Resolution.action_detail:
