@@ -991,7 +991,8 @@ namespace BriveTor.ASM.BusinessLogic
 
 			var culture = new CultureInfo("en-us");
 
-			string download_path = Path.GetDirectoryName(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().CodeBase)).Replace("file:\\", "") + "\\download\\";
+			// the CSV goes where the link below (the reports' base url + Download/) serves it: the site's Download folder, under the base url's path where that is relative to the site
+			string download_path = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(new Uri(System.Reflection.Assembly.GetExecutingAssembly().CodeBase).LocalPath)), Uri.IsWellFormedUriString(crd.BaseURL, UriKind.Relative) ? crd.BaseURL.TrimStart('/') : "", "Download");
 			try
 			{
 				CleanupExportDirectory(download_path,"*.csv");
@@ -1023,7 +1024,7 @@ namespace BriveTor.ASM.BusinessLogic
                 case RuleModuleManager.Resolution.overview_csv:
 					string download_location;	//Results will be placed into this folder afterwards
 					string excelfilename;
-					download_location = Path.GetDirectoryName(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().CodeBase)).Replace("file:\\", "") + "\\download\\";
+					download_location = download_path;
 					excelfilename = "ExcelReport" + DateTime.Now.ToString("ddMMyyyyHHmmss [" + Guid.NewGuid()) + "].csv";
           			System.IO.File.WriteAllText(Path.Combine(download_location, excelfilename), xml,  Encoding.UTF8);
 					url = Path.Combine(crd.BaseURL, "Download/" + excelfilename);
@@ -1037,7 +1038,7 @@ namespace BriveTor.ASM.BusinessLogic
 				try
 				{
 					DOMDocument60 xmlDoc = new DOMDocument60() { async = true, resolveExternals = false };
-					xmlDoc.loadXML(xml);
+					bool is_xml = xmlDoc.loadXML(xml);	// the issue and action details come as CSV already (AllAppIssueDetails, AllAppActionDetails)
 					XSLTemplate60 processors = new XSLTemplate60();
 					FreeThreadedDOMDocument60 xsldoc = new FreeThreadedDOMDocument60() { async = true, resolveExternals = false };
 					xsldoc.loadXML(xslt);
@@ -1046,10 +1047,10 @@ namespace BriveTor.ASM.BusinessLogic
 					xslproc.input = xmlDoc;
 					xslproc.transform();
 				
-					string download_path2 = Path.GetDirectoryName(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().CodeBase)).Replace("file:\\", "") + "\\download\\";
+					string download_path2 = download_path;
 					string excelfilename2 = "ExcelReport" + DateTime.Now.ToString("ddMMyyyyHHmmss") + ".csv";
 
-					System.IO.File.WriteAllText(Path.Combine(download_path2, excelfilename2), (string)xslproc.output, Encoding.UTF8); 
+					System.IO.File.WriteAllText(Path.Combine(download_path2, excelfilename2), is_xml ? (string)xslproc.output : xml, Encoding.UTF8); 
 					url = Path.Combine(crd.BaseURL, "Download/" + excelfilename2);
 				}
 				catch(Exception ex)
