@@ -1,5 +1,15 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Xml;
+using System.Xml.Xsl;
+using BriveTor.ASM;
+using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.Reporting;
+using BriveTor.ASM.Export;
+using LanroNia.Tests.RuleEngine;
+using LanroNia.Tests.Server;
 using Xunit;
 
 namespace LanroNia.Tests.Reporting
@@ -17,6 +27,34 @@ namespace LanroNia.Tests.Reporting
             Assert.StartsWith("Reporting/EstateViewReport.aspx?", estate);
             Assert.Contains("FRMKEY_RESOLUTION=quick_start", estate);
             Assert.StartsWith("Reporting/OverViewSummary.aspx?", overview);
+        }
+
+        // Every page ReportHelper and the client open stands in the server's web folder, and every resolution the report
+        // viewer and the exports ask the report extractor for (the viewer's reports, the CSV exports' and the PDF's) is a
+        // Resolution name whose stylesheet turns a report into its output.
+        [Fact]
+        public void ThePagesAndStylesheetsTheClientAsksForAreThere()
+        {
+            string web = Path.Combine(WebServicesTests.FindRoot(), "056_BriveTorASMBusinessLogicService", "web");
+            foreach (string page in ReportHelper.ReportRepresentatives.Values.Where(r => r.Url != "").Select(r => "Reporting/" + r.Url + ".aspx")
+                .Concat(new[] { "Error.aspx", "FYI.aspx", "LanroNiaHelp.aspx" }))
+                Assert.True(File.Exists(Path.Combine(web, page)), page + " is missing");
+
+            var resolutions = new[] { typeof(ReportViewer), typeof(BatchExportProgressPage) }
+                .SelectMany(t => t.GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+                .Where(f => f.IsLiteral && f.Name.EndsWith("_CSV")).Select(f => (string)f.GetRawConstantValue())
+                .Concat(new[] { ReportType.EstateView, ReportType.AssessmentApplication, ReportType.AssessmentAction, ReportType.PivotIssues,
+                    ReportType.ApplicationDetail, ReportType.ActionDetail }.Select(ReportHelper.ResolutionFor))
+                .Concat(new[] { "pdf_summary" }).Distinct().ToList();
+            Assert.Contains("action_summary_csv", resolutions);
+            foreach (string name in resolutions)
+            {
+                RuleModuleManager.Resolution resolution = RuleModuleManager.GetResolutionObj(name);
+                Assert.Equal(name, resolution.ToString());
+                var transform = new XslCompiledTransform();
+                transform.Load(XmlReader.Create(new StringReader(ReportPagesTests.WithSnippets(resolution))));
+                transform.Transform(XmlReader.Create(new StringReader("<report name='Windows 7'/>")), null, new StringWriter());
+            }
         }
     }
 }

@@ -18,15 +18,20 @@ namespace LanroNia.Tests.RuleEngine
     {
         static string Stylesheet(RuleModuleManager.Resolution resolution)
         {
-            string xsl = Report.GetXSLT(resolution)
+            string xsl = WithSnippets(resolution);
+            Assert.Contains("<!--FORM_DATA_INSERT-->", xsl);
+            return xsl.Replace("[%BASE_URL%]", "http://127.0.0.1:8199/");
+        }
+
+        internal static string WithSnippets(RuleModuleManager.Resolution resolution)
+        {
+            return Report.GetXSLT(resolution)
                 .Replace("<!--INSERT_RAG_SNIPPET_REPLACEABLE-->", RuleModuleManager.GetJournalRagsXsltSnippet())
                 .Replace("<!--INSERT_REPORT_ICON_SNIPPET-->", RuleModuleManager.GetInsertReportIconSnippet())
                 .Replace("<!--REPORT_TITLE_SNIPPET-->", RuleModuleManager.GetReportTitleSnippet())
                 .Replace("<!--COUNT_RAGS_SNIPPET_REPLACEABLE-->", RuleModuleManager.GetCountRagsXsltSnippet())
                 .Replace("<!--COUNT_QS_RAGS_SNIPPET_REPLACEABLE-->", RuleModuleManager.GetCountQSRagsXsltSnippet())
                 .Replace("{TECH_PREVIEW_BANNER}", "");
-            Assert.Contains("<!--FORM_DATA_INSERT-->", xsl);
-            return xsl.Replace("[%BASE_URL%]", "http://127.0.0.1:8199/");
         }
 
         static string Render(string xsl, string xml)
