@@ -991,8 +991,8 @@ namespace BriveTor.ASM.BusinessLogic
 
 			var culture = new CultureInfo("en-us");
 
-			// the CSV goes where the link below (the reports' base url + Download/) serves it: the site's Download folder, under the base url's path where that is relative to the site
-			string download_path = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(new Uri(System.Reflection.Assembly.GetExecutingAssembly().CodeBase).LocalPath)), Uri.IsWellFormedUriString(crd.BaseURL, UriKind.Relative) ? crd.BaseURL.TrimStart('/') : "", "Download");
+			// the CSV goes where the link below (the reports' base url, the site's address as the configuration wizard writes it, + Download/) serves it
+			string download_path = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(new Uri(System.Reflection.Assembly.GetExecutingAssembly().CodeBase).LocalPath)), "Download");
 			try
 			{
 				CleanupExportDirectory(download_path,"*.csv");
