@@ -5,9 +5,11 @@
  * into a table of libmsi objects. MsiViewModify runs the SQL INSERT, UPDATE or DELETE that the change means on the
  * view's table. Generating a transform (and its summary information) is what libmsi can't do: those calls answer
  * ERROR_CALL_NOT_IMPLEMENTED. MsiLocateComponent answers as for a component that isn't installed, as nothing here
- * is installed by Windows Installer.
+ * is installed by Windows Installer. libmsi and the libgsf under it are not safe on several threads at once (the client,
+ * the SDK and the TaskManager run tasks on several), so every call into libmsi holds one lock.
  */
 #include <stdint.h>
+#include <stdio.h>
 #include <string.h>
 #include <libmsi.h>
 
@@ -120,6 +122,18 @@ static uint32_t copy_out(const char *text, wchar *buffer, uint32_t *size)
     return er;
 }
 
+/* whether the file is an OLE compound file, as an MSI is: libmsi opens a missing or other file as an empty database */
+static gboolean is_storage(const char *file)
+{
+    static const unsigned char signature[8] = { 0xd0, 0xcf, 0x11, 0xe0, 0xa1, 0xb1, 0x1a, 0xe1 };
+    unsigned char head[8];
+    FILE *f = fopen(file, "rb");
+    gboolean storage = f != NULL && fread(head, 1, sizeof head, f) == sizeof head && memcmp(head, signature, sizeof head) == 0;
+    if (f != NULL)
+        fclose(f);
+    return storage;
+}
+
 uint32_t MsiOpenDatabaseW(const wchar *path, intptr_t persist, uint32_t *database)
 {
     /* MSIDBOPEN_READONLY 0, TRANSACT 1, DIRECT 2, CREATE 3, CREATEDIRECT 4, with PATCHFILE 16 */
@@ -128,15 +142,18 @@ uint32_t MsiOpenDatabaseW(const wchar *path, intptr_t persist, uint32_t *databas
     if (path == NULL || database == NULL || (persist & ~16) > 4)
         return ERROR_INVALID_PARAMETER;
     GError *error = NULL;
+    uint32_t er = ERROR_SUCCESS;
     char *file = utf8(path);
-    LibmsiDatabase *db = libmsi_database_new(file, flags[persist & ~16] | (persist & 16 ? LIBMSI_DB_FLAGS_PATCH : 0), NULL, &error);
-    g_free(file);
-    if (db == NULL)
-        return result(error, ERROR_OPEN_FAILED);
     g_rec_mutex_lock(&lock);
-    *database = new_handle(db, NULL, NULL);
+    LibmsiDatabase *db = (persist & ~16) < 3 && !is_storage(file) ? NULL
+        : libmsi_database_new(file, flags[persist & ~16] | (persist & 16 ? LIBMSI_DB_FLAGS_PATCH : 0), NULL, &error);
+    if (db == NULL)
+        er = error == NULL ? ERROR_OPEN_FAILED : result(error, ERROR_OPEN_FAILED);
+    else
+        *database = new_handle(db, NULL, NULL);
     g_rec_mutex_unlock(&lock);
-    return ERROR_SUCCESS;
+    g_free(file);
+    return er;
 }
 
 uint32_t MsiCloseHandle(uint32_t h)

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Threading.Tasks;
 using BriveTor.MSI;
 using Xunit;
 using Record = BriveTor.MSI.Record;
@@ -110,6 +111,37 @@ namespace LanroNia.Tests.MSI
                 Assert.Equal("1", Property(db, "ALLUSERS"));
                 Assert.Equal("Sample (fixed)", Property(db, "ProductName"));
             }
+        }
+        // the tasks read an MSI and make one on several worker threads at once
+        [Fact]
+        public void TwoMsisMadeSideBySideAreBothWhole()
+        {
+            string sample = MakeMsi();
+            Parallel.For(0, 100, i =>
+            {
+                string msi = Path.Combine(_dir, i + ".msi"), name;
+                using (var db = new Database(sample, Database.PersistModeEnum.ReadOnly))
+                    name = Property(db, "ProductName") + " " + i;
+                using (var db = new Database(msi, Database.PersistModeEnum.Create))
+                {
+                    using (View create = db.OpenView("CREATE TABLE `Property` (`Property` CHAR(72) NOT NULL, `Value` LONGCHAR NOT NULL PRIMARY KEY `Property`)"))
+                        create.Execute();
+                    using (View insert = db.OpenView("INSERT INTO `Property` (`Property`, `Value`) VALUES ('ProductName', '" + name + "')"))
+                        insert.Execute();
+                }
+                using (var db = new Database(msi, Database.PersistModeEnum.ReadOnly))
+                    Assert.Equal(name, Property(db, "ProductName"));
+            });
+        }
+
+        // msi.dll's MsiOpenDatabase answers ERROR_OPEN_FAILED for a file that is missing or not an MSI
+        [Fact]
+        public void AFileThatIsNotAnMsiIsRefusedAtOpen()
+        {
+            string text = Path.Combine(_dir, "readme.txt");
+            File.WriteAllText(text, "not an msi");
+            foreach (string path in new[] { text, Path.Combine(_dir, "missing.msi") })
+                Assert.Equal(110, Assert.Throws<System.ComponentModel.Win32Exception>(() => new Database(path, Database.PersistModeEnum.Transact)).NativeErrorCode);
         }
     }
 }
