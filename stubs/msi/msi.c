@@ -654,6 +654,35 @@ uint32_t MsiSummaryInfoGetPropertyW(uint32_t summary, uint32_t property, uint32_
     return er;
 }
 
+uint32_t MsiSummaryInfoSetPropertyW(uint32_t summary, uint32_t property, uint32_t type, int32_t value, int64_t *filetime,
+    const wchar *text)
+{
+    GError *error = NULL;
+    char *s = utf8(text);
+    g_rec_mutex_lock(&lock);
+    LibmsiSummaryInfo *si = SUMMARY(summary);
+    gboolean ok = si != NULL &&
+        (type == VT_LPSTR ? s != NULL && libmsi_summary_info_set_string(si, (LibmsiProperty)property, s, &error)
+         : type == VT_FILETIME ? filetime != NULL && libmsi_summary_info_set_filetime(si, (LibmsiProperty)property, (guint64)*filetime, &error)
+         : libmsi_summary_info_set_int(si, (LibmsiProperty)property, value, &error));
+    uint32_t er = si == NULL ? ERROR_INVALID_HANDLE : ok ? ERROR_SUCCESS : error == NULL ? ERROR_INVALID_PARAMETER : result(error, ERROR_FUNCTION_FAILED);
+    g_rec_mutex_unlock(&lock);
+    g_free(s);
+    return er;
+}
+
+/* writes the summary information into its database, which the database's commit then saves */
+uint32_t MsiSummaryInfoPersist(uint32_t summary)
+{
+    GError *error = NULL;
+    g_rec_mutex_lock(&lock);
+    LibmsiSummaryInfo *si = SUMMARY(summary);
+    uint32_t er = si == NULL ? ERROR_INVALID_HANDLE
+        : libmsi_summary_info_persist(si, &error) ? ERROR_SUCCESS : result(error, ERROR_FUNCTION_FAILED);
+    g_rec_mutex_unlock(&lock);
+    return er;
+}
+
 uint32_t MsiLocateComponent(const void *component, void *path, void *size)
 {
     return (uint32_t)INSTALLSTATE_UNKNOWN;

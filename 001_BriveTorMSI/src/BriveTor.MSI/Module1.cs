@@ -75,6 +75,12 @@ internal static partial class Module1
     [DllImport("msi.dll", CharSet = CharSet.Unicode)]
     internal static extern UInt32 MsiSummaryInfoGetPropertyW(UInt32 hSummaryInfo, UInt32 uiProperty, out UInt32 puiDataType, out Int32 piValue, out Int64 pftValue, StringBuilder szValueBuf, ref UInt32 pcchValueBuf);
 
+    [DllImport("msi.dll", CharSet = CharSet.Unicode)]
+    internal static extern UInt32 MsiSummaryInfoSetPropertyW(UInt32 hSummaryInfo, UInt32 uiProperty, UInt32 uiDataType, Int32 iValue, ref Int64 pftValue, String szValue);
+
+    [DllImport("msi.dll")]
+    internal static extern UInt32 MsiSummaryInfoPersist(UInt32 hSummaryInfo);
+
     [DllImport("kernel32.dll")]
     internal static extern unsafe Int32 FreeLibrary(HINSTANCE__* hLibModule);
 

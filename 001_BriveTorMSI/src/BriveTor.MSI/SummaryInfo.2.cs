@@ -60,5 +60,31 @@ namespace BriveTor.MSI
                     return null;
             }
         }
+
+        /// <summary>
+        /// Sets the property to a String, Int32 or DateTime; Persist writes the changes into the database
+        /// </summary>
+        public void SetProperty(PropertyID which, Object value)
+        {
+            Int64 time_value = value is DateTime ? ((DateTime)value).ToFileTime() : 0;
+            UInt32 type = value is String ? VT_LPSTR : value is DateTime ? VT_FILETIME : which == PropertyID.Codepage ? VT_I2 : VT_I4;
+            UInt32 er = Module1.MsiSummaryInfoSetPropertyW((UInt32)_h, (UInt32)which, type, value is Int32 ? (Int32)value : 0, ref time_value, value as String);
+            if (er != 0)
+            {
+                throw new Win32Exception((Int32)er, "Failed to set a property of the summary information");
+            }
+        }
+
+        /// <summary>
+        /// Writes the properties set into the database, which saves them when it is committed
+        /// </summary>
+        public void Persist()
+        {
+            UInt32 er = Module1.MsiSummaryInfoPersist((UInt32)_h);
+            if (er != 0)
+            {
+                throw new Win32Exception((Int32)er, "Failed to write the summary information of the msi database");
+            }
+        }
     }
 }

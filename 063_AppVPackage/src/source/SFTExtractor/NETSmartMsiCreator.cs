@@ -9,9 +9,10 @@ using Mischel.CabDotNet;
 namespace SFTExtractor
 {
     /// <summary>
-    /// Writes an MSI of a virtual package's files and registry values: the product's properties, a directory tree
-    /// from the files' target paths, a component a file (and one for the registry values) in one feature, the files in
-    /// a cabinet beside the MSI (the Media table names it), and the registry values as the Registry table holds them.
+    /// Writes an MSI of a virtual package's files and registry values: its summary information, the product's
+    /// properties, a directory tree from the files' target paths, a component a file (and one for the registry values)
+    /// in one feature, the files in a cabinet beside the MSI (the Media table names it), and the registry values as the
+    /// Registry table holds them.
     /// </summary>
     public class NETSmartMsiCreator : IDisposable
     {
@@ -69,6 +70,24 @@ namespace SFTExtractor
             set_property("ProductLanguage", product_language);
             set_property("Manufacturer", manufacturer);
             set_property("UpgradeCode", "{" + Guid.NewGuid().ToString().ToUpperInvariant() + "}");
+            Dictionary<SummaryInfo.PropertyID, object> summary_properties = new Dictionary<SummaryInfo.PropertyID, object>
+            {
+                { SummaryInfo.PropertyID.Title, "Installation Database" }, { SummaryInfo.PropertyID.Subject, product_name },
+                { SummaryInfo.PropertyID.Author, manufacturer }, { SummaryInfo.PropertyID.Keywords, keywords },
+                { SummaryInfo.PropertyID.Comments, comments }, { SummaryInfo.PropertyID.Template, "Intel;" + product_language },
+                { SummaryInfo.PropertyID.RevisionNumber, "{" + new Guid(package_code).ToString().ToUpperInvariant() + "}" },
+                { SummaryInfo.PropertyID.CreateTimeDate, DateTime.Now }, { SummaryInfo.PropertyID.LastSaveTimeDate, DateTime.Now },
+                { SummaryInfo.PropertyID.PageCount, 200 }, { SummaryInfo.PropertyID.WordCount, 2 }, // long file names, compressed
+                { SummaryInfo.PropertyID.CreatingApplication, creating_app }, { SummaryInfo.PropertyID.Security, 2 }
+            };
+            using (SummaryInfo summary = _db.GetSummaryInfo((uint)summary_properties.Count))
+            {
+                foreach (KeyValuePair<SummaryInfo.PropertyID, object> property in summary_properties)
+                {
+                    summary.SetProperty(property.Key, property.Value);
+                }
+                summary.Persist();
+            }
             Insert("Directory", "TARGETDIR", null, "SourceDir");
             Insert("Feature", Feature, null, product_name, null, 1, 1, "TARGETDIR", 0);
             _directories[""] = "TARGETDIR";
@@ -114,7 +133,7 @@ namespace SFTExtractor
             Insert("Registry", "Reg" + ++_registry_count, root, sub_key, String.IsNullOrEmpty(name) ? null : name, value, RegistryComponent);
             if (sub_key.StartsWith(UninstallKey, StringComparison.OrdinalIgnoreCase) && name != null && (type == 1 || type == 2))
             {
-                _uninstall_values[name] = value;
+                _uninstall_values[name] = unicode(data ?? new byte[0]);
             }
         }
 
@@ -196,13 +215,14 @@ namespace SFTExtractor
             return parent;
         }
 
-        // the Registry table's form of a value: #x binary, #% expandable, # number, [~] between strings of a list
+        // the Registry table's form of a value: #x binary, #% expandable, # number, [~] between strings of a list; a
+        // string's leading # doubled, as Windows Installer drops the first of them
         private static string registry_value(int type, byte[] data)
         {
             switch (type)
             {
                 case 1:
-                    return unicode(data).Replace("#", "##");
+                    return (unicode(data).StartsWith("#") ? "#" : "") + unicode(data);
                 case 2:
                     return "#%" + unicode(data);
                 case 4:
