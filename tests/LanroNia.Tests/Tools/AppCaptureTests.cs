@@ -43,7 +43,7 @@ namespace LanroNia.Tests.Tools
             string input = Path.Combine(_root, "setup.bin");
             File.WriteAllText(input, "payload");
             var profile = new VMExecutionProfile { Name = "Capture" };
-            VMExecutionProfile.Command install = VMExecutionProfile.CanonicalBuildCommand("Install", install_command_line, null,
+            VMExecutionProfile.Command install = VMExecutionProfile.CanonicalBuildCommand("Install", install_command_line, "$(App:InstallWrkDir)",
                 VMExecutionProfile.Command.WaitTypeEnum.WaitForProcess, ShowWindowFlags.SW_HIDE, true, 0);
             install.ShowPage = true;
             install.CaptureOutput = true;
@@ -55,18 +55,18 @@ namespace LanroNia.Tests.Tools
 
         // AppCapture.exe runs the manifest, as the end user starts it, until its result is final; its window stays
         // open on the completion or error text, so it is then ended
-        private static CaptureResult.StatusEnum Capture(string manifest_path, string result_file)
+        private static CaptureResult Capture(string manifest_path, string result_file)
         {
             string runtime = Process.GetCurrentProcess().MainModule.FileName;
             using (Process app_capture = Process.Start(new ProcessStartInfo(runtime, "\"" + typeof(AppCapture.Program).Assembly.Location + "\" \"" + manifest_path + "\"") { UseShellExecute = false }))
             {
-                CaptureResult.StatusEnum status = CaptureResult.StatusEnum.Pending;
-                for (DateTime end = DateTime.Now.AddSeconds(60); DateTime.Now < end && (status == CaptureResult.StatusEnum.Pending || status == CaptureResult.StatusEnum.Running); Thread.Sleep(200))
+                var result = new CaptureResult();
+                for (DateTime end = DateTime.Now.AddSeconds(60); DateTime.Now < end && (result.Status == CaptureResult.StatusEnum.Pending || result.Status == CaptureResult.StatusEnum.Running); Thread.Sleep(200))
                 {
                     try
                     {
                         using (var fs = new FileStream(result_file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-                            status = ((CaptureResult)new XmlSerializer(typeof(CaptureResult)).Deserialize(fs)).Status;
+                            result = (CaptureResult)new XmlSerializer(typeof(CaptureResult)).Deserialize(fs);
                     }
                     catch (Exception)
                     {
@@ -74,7 +74,7 @@ namespace LanroNia.Tests.Tools
                     }
                 }
                 app_capture.Kill();
-                return status;
+                return result;
             }
         }
 
@@ -85,27 +85,36 @@ namespace LanroNia.Tests.Tools
             return (string)_row["Status"];
         }
 
+        // the profile as the client's editor makes it: the application's install command, in its working folder
         [SkippableFact]
         public void ThePublishedProfileRunsToACompleteResult()
         {
             Skip.If(Environment.OSVersion.Platform != PlatformID.Unix, "the profile's command is a shell command");
-            string manifest_path = Publish("/bin/sh -c \"echo installing $(Capture:InputFile); cp '$(Capture:InputFile)' '$(Capture:OutputDirectory)/installed.bin'\"");
+            string manifest_path = Publish("/bin/sh -c 'echo installing $(App:InstallCommand); cp $(App:InstallCommand) \"$(Capture:OutputDirectory)/installed.bin\"'");
             string output_folder = Path.GetDirectoryName(manifest_path);
 
-            Assert.Equal(CaptureResult.StatusEnum.Complete, Capture(manifest_path, Path.Combine(output_folder, "appcapture.result")));
+            CaptureResult result = Capture(manifest_path, Path.Combine(output_folder, "appcapture.result"));
+            Assert.Equal(CaptureResult.StatusEnum.Complete, result.Status);
+            Assert.Equal(manifest_path, result.CaptureManifestPath);
             Assert.Equal("payload", File.ReadAllText(Path.Combine(output_folder, "installed.bin")));
             Assert.Contains("installing " + Path.Combine(_root, "setup.bin"), File.ReadAllText(Path.Combine(output_folder, "appcapture.log")));
             Assert.Equal("Complete", ClientStatus(manifest_path));
         }
 
+        // a command that fails, or a profile that can't be read, ends the capture in error with the reason in the log
         [SkippableFact]
-        public void AnUnexpectedExitCodeEndsTheCaptureInError()
+        public void AFailingCaptureEndsInError()
         {
             Skip.If(Environment.OSVersion.Platform != PlatformID.Unix, "the profile's command is a shell command");
             string manifest_path = Publish("/bin/sh -c \"exit 3\"");
+            string unreadable = Publish("/bin/true");
+            using (var fs = File.OpenRead(unreadable))
+                File.Delete(((CaptureManifest)new XmlSerializer(typeof(CaptureManifest)).Deserialize(fs)).ExecutionProfilePath);
 
-            Assert.Equal(CaptureResult.StatusEnum.Error, Capture(manifest_path, Path.Combine(Path.GetDirectoryName(manifest_path), "appcapture.result")));
+            foreach (string manifest in new[] { manifest_path, unreadable })
+                Assert.Equal(CaptureResult.StatusEnum.Error, Capture(manifest, Path.Combine(Path.GetDirectoryName(manifest), "appcapture.result")).Status);
             Assert.Contains("unexpected exit code: 3", File.ReadAllText(Path.Combine(Path.GetDirectoryName(manifest_path), "appcapture.log")));
+            Assert.Contains("Failed to open the execution profile file", File.ReadAllText(Path.Combine(Path.GetDirectoryName(unreadable), "appcapture.log")));
             Assert.Equal("Error", ClientStatus(manifest_path));
         }
     }

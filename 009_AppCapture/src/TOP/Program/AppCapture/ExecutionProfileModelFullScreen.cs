@@ -667,6 +667,7 @@ namespace AppCapture
         private void Init(ExecutionProfileRestart restart_data)
         {
             _restart_data = restart_data;
+            _result.CaptureManifestPath = restart_data.CaptureManifestPath;
             bool append_log = restart_data.CommandStates.Count > 0;
             Init(append_log);
             if (append_log)

@@ -22,6 +22,7 @@ namespace AppCapture
         private readonly Label _lblStatus = new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft, Padding = new Padding(12, 0, 0, 0) };
         private readonly Button _btnClose = new Button { Text = "Close", Dock = DockStyle.Right, Width = 90 };
         private readonly CaptureManifest _manifest;
+        private readonly string _load_error;
         private readonly ExecutionProfileRestart _restart_data;
         private readonly string _package_path;
         private ExecutionProfileModelFullScreen _model;
@@ -51,11 +52,15 @@ namespace AppCapture
             if (Path.GetExtension(path) == ".appcapture_pkg")
             {
                 _package_path = path;
-                _manifest = OpenPackage(path);
             }
-            else
+            try
             {
-                _manifest = LoadManifest(path);
+                _manifest = IsPackage ? OpenPackage(path) : LoadManifest(path);
+            }
+            catch (Exception ex)
+            {
+                _load_error = String.Format("Failed to open the manifest file {0} due to error: {1}", path, ex.Message);
+                return;
             }
             _lblWelcome.Text = _manifest.WelcomeText;
             _picLogo.Image = _manifest.Logo;
@@ -119,6 +124,11 @@ namespace AppCapture
         protected override void OnShown(EventArgs e)
         {
             base.OnShown(e);
+            if (_manifest == null)
+            {
+                ShowError(_load_error);
+                return;
+            }
             try
             {
                 Directory.CreateDirectory(_manifest.OutputFolder);
@@ -127,9 +137,32 @@ namespace AppCapture
             catch (Exception ex)
             {
                 ShowError(ex.Message);
+                SaveError(ex.Message);
                 return;
             }
             _model.MoveNext();
+        }
+
+        /// <summary>
+        /// Ends a capture that could not start in error, as the client reads it back: the result and, in the log, why
+        /// </summary>
+        private void SaveError(string message)
+        {
+            try
+            {
+                using (FileStream fs = new FileStream(_manifest.ResultFile, FileMode.Create, FileAccess.Write, FileShare.None))
+                {
+                    new XmlSerializer(typeof(CaptureResult)).Serialize(fs, new CaptureResult { Status = CaptureResult.StatusEnum.Error, CaptureManifestPath = _restart_data.CaptureManifestPath });
+                }
+                using (Logger logger = new Logger(_manifest.LogFile, true))
+                {
+                    logger.LogError(message);
+                }
+            }
+            catch (Exception)
+            {
+                // the output folder can't be written to: the error is only on screen
+            }
         }
 
         protected override void OnFormClosing(FormClosingEventArgs e)
