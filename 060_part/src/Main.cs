@@ -85,11 +85,11 @@ namespace MSIGenerator
 
             grdFiles.AutoResizeColumns( DataGridViewAutoSizeColumnsMode.ColumnHeader);
 
-            _mappings.Add(@"...\Product", @"(?<Product>[^\\]+)$");
+            _mappings.Add(@"...\Product", @"(?<Product>[^\\/]+)$");
             _mappings.Add(@"<no mapping>", "");
-            _mappings.Add(@"...\Manufacture\Product\Version", @"(?<Manufacturer>[^\\]+)\\(?<Product>[^\\]+)\\(?<Version>[^\\]+)$");
-            _mappings.Add(@"...\Manufacture\Product", @"(?<Manufacturer>[^\\]+)\\(?<Product>[^\\]+)$");
-            _mappings.Add(@"...\Product\Version", @"(?<Product>[^\\]+)\\(?<Version>[^\\]+)$");
+            _mappings.Add(@"...\Manufacture\Product\Version", @"(?<Manufacturer>[^\\/]+)[\\/](?<Product>[^\\/]+)[\\/](?<Version>[^\\/]+)$");
+            _mappings.Add(@"...\Manufacture\Product", @"(?<Manufacturer>[^\\/]+)[\\/](?<Product>[^\\/]+)$");
+            _mappings.Add(@"...\Product\Version", @"(?<Product>[^\\/]+)[\\/](?<Version>[^\\/]+)$");
         }
 
         void AddFile(string path, string mapping)
