@@ -118,7 +118,6 @@ namespace BriveTor.ASM.Common
         UPDATE_LOCAL_SERVICE_ACCOUNT,
         UPDATE_LOCAL_SERVICE_ACCOUNT_LOCAL_RERUN,
         UPDATE_LOCAL_SERVICE_ACCOUNT_RERUN,
-        UPDATE_MODE_RERUN,
         UPDATE_REPORTSSITE,
         UPDATE_WINDOWS_AUTHENTICATION,
         UPDATE_WINDOWS_AUTHENTICATION_LOCAL_RERUN,
@@ -157,6 +156,8 @@ namespace BriveTor.ASM.Common
         // an existing database for this server
         ADD_EXISTING_DATABASE = OLDDB_NEWCONNECTION,
         ADD_EXISTING_MASTER = OLDDB_NEWCONNECTION,
+        // the rerun of an existing installation's configuration: the controller's name for the existing configuration page's path
+        UPDATE_MODE_RERUN = EDIT_CONFIGURATION,
         // a client's connection to a web site
         CLIENT_NEW_WEBSITE = EDIT_CONNECTION,
         ADD_CLIENTSITE = EDIT_CONNECTION,

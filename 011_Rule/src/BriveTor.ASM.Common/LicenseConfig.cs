@@ -44,9 +44,10 @@ namespace BriveTor.ASM.Common
 			AddEvaluationFile,
 			AddLicenseFile,
 			ActivateAgainstPlatinum,
+			// the configuration wizard's: the database keeps the license it has (not the action that no page chose)
+			AlreadyLicensed,
 			// the configuration wizard's names
 			None = Nothing,
-			AlreadyLicensed = Nothing,
 			Evaluation = AddEvaluationFile,
 			CreateEvaluation = AddEvaluationFile,
 			LicenseFile = AddLicenseFile,

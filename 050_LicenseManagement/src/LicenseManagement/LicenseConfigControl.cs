@@ -39,7 +39,7 @@ namespace ASM_TestLicenseGui
         public void TriggerLicenseWizardFinished()
         {
             WizardComplete.SetWizardControl(this, _current, null);
-            SetCurrentWizardControl(new WizardComplete());
+            SetCurrentWizardControl(new WizardComplete(((ManageLicenseServer)_current).Summary));
         }
 
         private void btnPrevious_Click(object sender, EventArgs e)

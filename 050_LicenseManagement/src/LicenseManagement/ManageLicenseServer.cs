@@ -13,6 +13,27 @@ namespace ASM_TestLicenseGui
         {
             _hostcontrol.TriggerLicenseWizardFinished();
         }
+        /// <summary>
+        /// What the license steps left: the license server connected to, the database's client id and its license.
+        /// </summary>
+        public String Summary
+        {
+            get
+            {
+                String database = String.Format("The database '{0}' on '{1}'", _hostcontrol.DBConfiguration.ASMDatabase, _hostcontrol.DBConfiguration.ServerInstance);
+                if (_client == null)
+                    return database + " was not licensed: no license server was connected to.";
+                String server = String.Format("the license server {0}:{1}", _client.LicenseServerMachine, _client.LicenseServerPort);
+                if (String.IsNullOrEmpty(txtClientId.Text))
+                    return database + " was not licensed: its client id could not be read. Connected to " + server + ".";
+                foreach (ListViewItem lvi in lvLicenses.Items)
+                {
+                    if (lvi.SubItems[colStatus.Index].Text == "current")
+                        return String.Format("{0} (client {1}) holds the license {2} of {3}.", database, txtClientId.Text, lvi.Text, server);
+                }
+                return String.Format("{0} (client {1}) holds no license of {2}.", database, txtClientId.Text, server);
+            }
+        }
         private void btnCancel_Click(object sender, EventArgs e)
         {
             System.Windows.Forms.Application.Exit();

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace ASM_TestLicenseGui
 {
     /// <summary>
-    /// Last page of the license wizard. SetWizardControl records the host and the
+    /// Last page of the license wizard: what the license steps did. SetWizardControl records the host and the
     /// page that was left (and the page before it), which Previous returns to.
     /// </summary>
     public class WizardComplete : UserControl
@@ -14,9 +14,11 @@ namespace ASM_TestLicenseGui
         static UserControl _page;
         static UserControl _previous;
 
-        public WizardComplete()
+        /// <param name="summary">what the license steps did, as the page that ran them reports it</param>
+        public WizardComplete(string summary)
         {
             InitializeComponent();
+            lblComplete.Text = summary + Environment.NewLine + Environment.NewLine + "Click Finish to close the wizard.";
         }
 
         public static void SetWizardControl(LicenseConfigControl hostcontrol, UserControl page, UserControl previous)
@@ -45,7 +47,6 @@ namespace ASM_TestLicenseGui
             //
             this.lblComplete.Dock = System.Windows.Forms.DockStyle.Fill;
             this.lblComplete.Name = "lblComplete";
-            this.lblComplete.Text = "The license configuration is complete. Click Finish to close the wizard.";
             this.lblComplete.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             //
             // WizardComplete

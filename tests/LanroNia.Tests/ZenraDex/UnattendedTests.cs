@@ -1,11 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.WizardFramework.Classes;
 using Xunit;
+using ZenraDex;
 using ZenraDex.Classes;
 using ZenraDex.DataClasses;
 using ZenraDex.Pages;
@@ -97,6 +100,34 @@ namespace LanroNia.Tests.ZenraDex
             Assert.IsType<Progress>(pages.Last());
             Assert.IsType<SystemCheck>(pages[pages.Count - 2]);
             Assert.True(doer.NumberOfTasks > 0);
+        }
+
+        // Each choice of the Welcome page, on a new and on an existing installation, leads the controller through the
+        // pages that its side panel names (the Welcome page itself aside, which not every side panel lists).
+        [Theory]
+        [InlineData(false, "rdoConfigure", "Web server")]
+        [InlineData(false, "rdoUpgrade", "Existing database")]
+        [InlineData(false, "rdoLicenses", "Existing database")]
+        [InlineData(true, "rdoConfigure", "Existing configuration")]
+        [InlineData(true, "rdoUpgrade", "Existing database")]
+        [InlineData(true, "rdoLicenses", "License management")]
+        public void AWelcomeChoiceWalksThePagesItsSidePanelNames(bool existingInstallation, string choice, string nextPage)
+        {
+            Registry.SaveSetting(Registry.RegistrySetting.IISExpressConfigured, existingInstallation ? "true" : "false");
+            using (var wizard = new ConfigWizard(new Dictionary<string, string>()))
+            {
+                var controller = (ConfigWizardController)wizard.WizardController;
+                var welcome = (WelcomePage)controller.GetCurrentPage();
+                ((RadioButton)welcome.Controls[choice]).Checked = true;
+                var sidePanel = (Control)wizard.Controls.Find("pnlSidePanel", true).Single();
+                Func<string[]> named = () => sidePanel.Controls[0].Controls.Cast<Control>().Select(label => label.Text).Where(name => name != "Welcome").ToArray();
+                string[] offered = named();
+
+                controller.OnNext();
+
+                Assert.Equal(nextPage, controller.GetCurrentPage().PageName);
+                Assert.Equal(offered, named());
+            }
         }
 
         static string RunZenraDex(string mode, string file, string last)

@@ -278,6 +278,7 @@ namespace ZenraDex.Classes
                         new List<WizardPageBase>
                             {
                                 new DbExistingPage(),
+                                new LicensePage(),
                                 new SystemCheck(),
                                 new Progress()
                             };
@@ -308,6 +309,7 @@ namespace ZenraDex.Classes
                     break;
                 case CONFIG_WIZARD_OPTION.UPGRADE_LICENSE:
                     ret.Add(new DbExistingPage());
+                    ret.Add(new LicensePage());
                     ret.Add(new SystemCheck());
                     ret.Add(new Progress());
                     break;

@@ -46,20 +46,29 @@ namespace ZenraDex.Pages
             }
         }
 
+        /// <summary>
+        /// The path of the choice, whose pages the side panel names: a new installation's web server, or an existing
+        /// one's configuration (UPDATE, which the controller reruns); the upgrade of a database with its license;
+        /// a new installation's license activation, or an existing one's license management.
+        /// </summary>
         public CONFIG_WIZARD_OPTION Option
         {
             get
             {
                 if (rdoUpgrade.Checked)
                 {
-                    return CONFIG_WIZARD_OPTION.UPGRADE_LICENSE;
+                    return CONFIG_WIZARD_OPTION.UPGRADE_LICENSE_DB;
                 }
-                return rdoLicenses.Checked ? CONFIG_WIZARD_OPTION.MANAGE_LICENSES : CONFIG_WIZARD_OPTION.WEB_SERVER;
+                if (rdoLicenses.Checked)
+                {
+                    return _isExistingInstallation ? CONFIG_WIZARD_OPTION.MANAGE_LICENSES : CONFIG_WIZARD_OPTION.ACTIVATE;
+                }
+                return _isExistingInstallation ? CONFIG_WIZARD_OPTION.UPDATE : CONFIG_WIZARD_OPTION.WEB_SERVER;
             }
             set
             {
-                rdoUpgrade.Checked = value == CONFIG_WIZARD_OPTION.UPGRADE_LICENSE;
-                rdoLicenses.Checked = value == CONFIG_WIZARD_OPTION.MANAGE_LICENSES;
+                rdoUpgrade.Checked = value == CONFIG_WIZARD_OPTION.UPGRADE_LICENSE_DB;
+                rdoLicenses.Checked = value == CONFIG_WIZARD_OPTION.MANAGE_LICENSES || value == CONFIG_WIZARD_OPTION.ACTIVATE;
                 rdoConfigure.Checked = !rdoUpgrade.Checked && !rdoLicenses.Checked;
             }
         }
@@ -75,7 +84,7 @@ namespace ZenraDex.Pages
             }
             else if (_isUpgrade)
             {
-                this.Option = CONFIG_WIZARD_OPTION.UPGRADE_LICENSE;
+                this.Option = CONFIG_WIZARD_OPTION.UPGRADE_LICENSE_DB;
             }
             RaiseUpdateSidePanelEvent();
         }
@@ -84,7 +93,10 @@ namespace ZenraDex.Pages
         {
             if (UpdateSidePanelEvent != null)
             {
-                UpdateSidePanelEvent(this, new UpdateSidePanelEventArgs(this.Option));
+                // the side panel's paths are named after the choice
+                CONFIG_WIZARD_OPTION choice = rdoUpgrade.Checked ? CONFIG_WIZARD_OPTION.UPGRADE_LICENSE
+                    : rdoLicenses.Checked ? CONFIG_WIZARD_OPTION.MANAGE_LICENSES : CONFIG_WIZARD_OPTION.WEB_SERVER;
+                UpdateSidePanelEvent(this, new UpdateSidePanelEventArgs(choice));
             }
         }
 

@@ -32,14 +32,11 @@ namespace ASM_TestLicenseGui.Properties {
             }
         }
         
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("about:blank")]
         public string LicenseSite {
             get {
                 return ((string)(this["LicenseSite"]));
-            }
-            set {
-                this["LicenseSite"] = value;
             }
         }
     }
