@@ -13,7 +13,7 @@ namespace Infragistics.Win.UltraWinEditors
     public enum EnterEditModeMouseBehavior { Standard, EnterEditModeAndClick }
 
     /// <summary>An editor that shows and edits a grid cell with a control of the application's.</summary>
-    public class UltraControlContainerEditor : Component
+    public class UltraControlContainerEditor : Component, ISupportInitialize
     {
         public string Name { get; set; }
 
@@ -35,6 +35,10 @@ namespace Infragistics.Win.UltraWinEditors
         public string EditingControlPropertyName { get; set; }
 
         public EnterEditModeMouseBehavior EnterEditModeMouseBehavior { get; set; }
+
+        public void BeginInit() { }
+
+        public void EndInit() { }
     }
 
     /// <summary>A button beside an editor's text.</summary>
@@ -133,11 +137,15 @@ namespace Infragistics.Win.UltraWinEditors
         }
     }
 
-    public class UltraComboEditor : ComboBox
+    public class UltraComboEditor : ComboBox, ISupportInitialize
     {
         private readonly ValueListItemsCollection items = new ValueListItemsCollection();
         private Appearance appearance = new Appearance();
         private DropDownStyle dropDownStyle = Infragistics.Win.DropDownStyle.DropDown;
+
+        public void BeginInit() { }
+
+        public void EndInit() { }
 
         /// <summary>The items: value list items whose texts the combo shows.</summary>
         public new ComboItems Items
@@ -291,9 +299,13 @@ namespace Infragistics.Win.UltraWinEditors
         }
     }
 
-    public class UltraCheckEditor : CheckBox
+    public class UltraCheckEditor : CheckBox, ISupportInitialize
     {
         private Appearance appearance = new Appearance();
+
+        public void BeginInit() { }
+
+        public void EndInit() { }
 
         public new Appearance Appearance
         {

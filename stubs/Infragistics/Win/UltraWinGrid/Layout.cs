@@ -419,9 +419,14 @@ namespace Infragistics.Win.UltraWinGrid
             get { return bands.Count; }
         }
 
+        /// <summary>The band at the index; an unbound grid has its root band (0), with no columns.</summary>
         public UltraGridBand this[int index]
         {
-            get { return bands[index]; }
+            get
+            {
+                if (index == 0 && bands.Count == 0) Add(new UltraGridBand(string.Empty, null) { Layout = Layout });
+                return bands[index];
+            }
         }
 
         public UltraGridBand this[string key]
