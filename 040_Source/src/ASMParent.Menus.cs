@@ -1,11 +1,14 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using BriveTor.ASM.Common;
+using BriveTor.ASM.Common.Extensions.Controls;
 using BriveTor.ASM.Common.Interfaces;
 using BriveTor.ASM.Common.Reporting;
 using BriveTor.ASM.Controls;
 using BriveTor.ASM.Controls.SideMenu;
 using BriveTor.ASM.Integration;
+using BriveTor.ASM.Plugins;
 
 namespace BriveTor.ASM
 {
@@ -26,6 +29,7 @@ namespace BriveTor.ASM
 
 			sideMenu = new GALNORIOMenu { Dock = DockStyle.Fill, Name = "sideMenu" };
 			sideMenu.SideMenuClicked += sideMenu_SideMenuClicked;
+			sideMenu.SolutionsCreateClicked += sideMenu_SolutionsCreateClicked;
 			splitMain.Panel1.Controls.Add(sideMenu);
 
 			sideMenu.InitializeMenu();
@@ -61,6 +65,16 @@ namespace BriveTor.ASM
 		{
 			using (var wizard = new Dialogs.First_Run_Wizard.FirstRunWizardEx(this))
 				wizard.ShowDialog(this);
+		}
+
+		/// <summary>
+		/// Solutions > Configuration: the solutions of every solution template, to make, edit or delete
+		/// </summary>
+		private void sideMenu_SolutionsCreateClicked(object sender, EventArgs e)
+		{
+			var templates = PluginDispatcher.GetSolutions().ToList();
+			using (var solutions = new SolutionsForm(templates, templates.SelectMany(t => t.Solutions)) { StartPosition = FormStartPosition.CenterParent })
+				solutions.ShowDialog(this);
 		}
 
 		private void sideMenu_SideMenuClicked(Type formtoload, string customaction, object tag, OpenOperation op)
