@@ -53,11 +53,11 @@ namespace Obrotro.SDK.BriveTor
 			var assembly = Assembly.GetAssembly (typeof(GuiTaskBroker));
 			var directory = Path.GetDirectoryName (assembly.Location);
             var filesToCheck = new[] {
-                directory + "\\bzip2.dll",
-                directory + "\\MsiContentExtractor.dll",
-                directory + "\\MsiFileExtractor.exe",
-				directory + "\\PeDotNumper.exe",
-                directory + "\\PeDumper.exe"
+                Path.Combine (directory, "bzip2.dll"),
+                Path.Combine (directory, "MsiContentExtractor.dll"),
+                Path.Combine (directory, "MsiFileExtractor.exe"),
+				Path.Combine (directory, "PeDotNumper.exe"),
+                Path.Combine (directory, "PeDumper.exe")
             };
 		
 			var missingFiles = filesToCheck.Where (f => !File.Exists (f)).ToArray();
