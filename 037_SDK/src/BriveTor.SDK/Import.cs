@@ -158,10 +158,12 @@ namespace Obrotro.SDK.BriveTor
 				var start = DateTime.Now;
 				var t = new System.Timers.Timer (1000);
 				var frame = new System.Windows.Threading.DispatcherFrame (true);
+				var dispatcher = System.Windows.Threading.Dispatcher.CurrentDispatcher;
 				t.Elapsed += (o, e) => {
 					if (IsFinished || timeout != TimeSpan.MaxValue && DateTime.Now - start > timeout) {
 						t.Enabled = false;
 						frame.Continue = false;
+						dispatcher.BeginInvoke (System.Windows.Threading.DispatcherPriority.Normal, new Action (() => { }));	// wakes the frame's loop (Mono's does not wake when Continue is set)
 					}
 				};
 				t.Start ();

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Threading;
 using Obrotro.SDK.BriveTor;
 using Xunit;
 
@@ -49,12 +48,7 @@ namespace LanroNia.Tests.Sdk
 
             using (Import import = ServerAt("http://127.0.0.1:" + port + "/").Application.Import(new[] { details }, _dir))
             {
-                for (int i = 0; i < 600 && !import.IsFinished; i++)
-                {
-                    Thread.Sleep(100);
-                }
-
-                Assert.True(import.IsFinished);
+                Assert.True(import.WaitForCompletion(TimeSpan.FromSeconds(60)));
                 Assert.Equal(RunningState.Failed, import.GetProcessingState(details).State);
                 Assert.Contains("127.0.0.1:" + port, File.ReadAllText(import.GetLogFilePath(details)));
                 var error = Assert.Throws<ServerTaskException>(() => import.GetApplication(details));
