@@ -93,7 +93,7 @@ namespace BriveTor.ASM.Web.Reporting
             string link = ReportExtractor.RetrieveCsv(crd, crd.CustomisationID, crd.URL);
             if (string.IsNullOrEmpty(link))
                 throw new ASMException("The CSV report could not be made; the server's log says why");
-            Location = Uri.IsWellFormedUriString(link, UriKind.Absolute) ? link : "~/" + link;
+            Location = link;
             return null;
         }
 
