@@ -46,7 +46,9 @@ namespace LanroNia.Tests.Sdk
             File.WriteAllText(msi, "not read: the server is asked first");
             var details = new ImportSourceDetails(msi);
 
-            using (Import import = ServerAt("http://127.0.0.1:" + port + "/").Application.Import(new[] { details }, _dir))
+            // No synchronization context, as in a console program: xunit's own runs the posted status changes out of order.
+            var config = new ApplicationImportConfiguration(_dir) { SynchronizationContext = null };
+            using (Import import = ServerAt("http://127.0.0.1:" + port + "/").Application.Import(new[] { details }, config))
             {
                 Assert.True(import.WaitForCompletion(TimeSpan.FromSeconds(60)));
                 Assert.Equal(RunningState.Failed, import.GetProcessingState(details).State);
