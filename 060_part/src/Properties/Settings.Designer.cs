@@ -16,6 +16,16 @@ namespace MSIGenerator.Properties {
         }
         
         /// <summary>
+        /// Saves what every setting holds: Mono saves a setting not yet set (still its default) as empty, which the next start reads.
+        /// </summary>
+        public override void Save() {
+            foreach (global::System.Configuration.SettingsProperty property in this.Properties) {
+                this[property.Name] = this[property.Name];
+            }
+            base.Save();
+        }
+        
+        /// <summary>
         /// Where the generated msis go.
         /// </summary>
         [global::System.Configuration.UserScopedSettingAttribute()]
