@@ -545,6 +545,8 @@ namespace LanroNia.Tests.DataLayer
             var modules = install.SelectNodes("install_rule_modules/rule_module/@filename").Cast<XmlNode>().Select(n => n.Value).ToList();
             Assert.Equal(14, modules.Count);
             Assert.All(modules, module => Assert.True(File.Exists(Path.Combine(SiteDir("rulemodule"), module)), module));
+            // CreateActionPresets applies the presets of each module XML whose second line is its root element
+            Assert.Equal(modules.Count, Directory.GetFiles(SiteDir("rulemodule"), "*.xml").Count(f => File.ReadLines(f).ElementAt(1).Contains("<RuleModuleXML>")));
         }
 
         // Named resources not written: a licensing architecture test the tree doesn't describe (no caller).
