@@ -4,6 +4,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Xml;
 using System.Xml.Xsl;
 
@@ -77,13 +78,17 @@ namespace MSXML2
             get { return Document.DocumentElement == null ? null : new DOMElement(Document.DocumentElement); }
         }
 
-        // As MSXML: a document that doesn't parse leaves the document empty and returns false.
+        // As MSXML: a document that doesn't parse leaves the document empty and returns false. White space between
+        // elements is dropped (preserveWhiteSpace false), but for xml:space="preserve" and a stylesheet's xsl:text.
         public bool loadXML(string bstrXML)
         {
             Document.XmlResolver = resolveExternals ? new XmlUrlResolver() : null;
+            Document.PreserveWhitespace = true;
             try
             {
                 Document.LoadXml(bstrXML);
+                foreach (XmlWhitespace space in Document.SelectNodes("//text()[not(parent::*[local-name() = 'text' and namespace-uri() = 'http://www.w3.org/1999/XSL/Transform'])]").OfType<XmlWhitespace>().ToList())
+                    space.ParentNode.RemoveChild(space);
                 return true;
             }
             catch (XmlException)

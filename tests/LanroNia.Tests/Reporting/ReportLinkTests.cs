@@ -10,6 +10,7 @@ using BriveTor.ASM.Common.Reporting;
 using BriveTor.ASM.Export;
 using LanroNia.Tests.RuleEngine;
 using LanroNia.Tests.Server;
+using MSXML2;
 using Xunit;
 
 namespace LanroNia.Tests.Reporting
@@ -55,6 +56,16 @@ namespace LanroNia.Tests.Reporting
                 transform.Load(XmlReader.Create(new StringReader(ReportPagesTests.WithSnippets(resolution))));
                 transform.Transform(XmlReader.Create(new StringReader("<report name='Windows 7'/>")), null, new StringWriter());
             }
+
+            // the PDF's lines, as 044 ReportExtractor.RetrievePdf transforms its report (MSXML), keep the stylesheet's spaces
+            var xsl = new FreeThreadedDOMDocument60();
+            xsl.loadXML(ReportPagesTests.WithSnippets(RuleModuleManager.Resolution.pdf_summary));
+            var report = new DOMDocument60();
+            report.loadXML("<report name='Windows 7'><row name='Zeta Editor' version='1.2' manufacturer='Zeta'><cell col-ref='module_rag' std_mod_rag='10'/></row></report>");
+            IXSLProcessor processor = new XSLTemplate60 { stylesheet = xsl }.createProcessor();
+            processor.input = report;
+            processor.transform();
+            Assert.Contains(">Zeta Editor 1.2 (Zeta): Red<", (string)processor.output);
         }
     }
 }
