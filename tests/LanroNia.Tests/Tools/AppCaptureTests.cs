@@ -92,6 +92,7 @@ namespace LanroNia.Tests.Tools
             Skip.If(Environment.OSVersion.Platform != PlatformID.Unix, "the profile's command is a shell command");
             string manifest_path = Publish("/bin/sh -c 'echo installing $(App:InstallCommand); cp $(App:InstallCommand) \"$(Capture:OutputDirectory)/installed.bin\"'");
             string output_folder = Path.GetDirectoryName(manifest_path);
+            Assert.True(File.Exists(Path.Combine(output_folder, "appcapture.profile")));
 
             CaptureResult result = Capture(manifest_path, Path.Combine(output_folder, "appcapture.result"));
             Assert.Equal(CaptureResult.StatusEnum.Complete, result.Status);

@@ -216,7 +216,7 @@ namespace BriveTor.ASM.Import.Controls
             try
             {
 
-                _manifest.ExecutionProfilePath = di.FullName + "\\appcapture.profile";
+                _manifest.ExecutionProfilePath = Path.Combine(di.FullName, "appcapture.profile");
 
                 using (FileStream profile_file = new FileStream(_manifest.ExecutionProfilePath, FileMode.Create, FileAccess.ReadWrite))
                 {
