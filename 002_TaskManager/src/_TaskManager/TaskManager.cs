@@ -150,7 +150,7 @@ namespace TaskManager
                             break;
                         case Config.OutputLocationEnum.SIBLING_FOLDER:
                         default:
-                            details.output_folder = Path.GetDirectoryName(fle.FileName) + "\\" + gui.DisplayableAppName;
+                            details.output_folder = Path.Combine(Path.GetDirectoryName(fle.FileName), gui.DisplayableAppName);
                             break;
                     }
 

@@ -36,6 +36,7 @@ namespace LanroNia.Tests.TaskManager
             string input = Path.Combine(_dir, "site");
             if (!Directory.Exists(input)) File.WriteAllText(input, "content");
             broker = new GuiTaskBroker((SynchronizationContext)null, "Tests", "Tests", "http://localhost/", taskConfigXml, 1) { ResultsDir = _dir };
+            broker.Configuration.OutputLocation = Config.OutputLocationEnum.ExplicitInNamedVar; // as the client's import sets it
             var finished = new ManualResetEvent(false);
             var file = new GuiTaskBroker.FileTasks(input);
             broker.TaskStatusChanged += s => _lastStatus = s;
@@ -62,6 +63,7 @@ namespace LanroNia.Tests.TaskManager
                     log.Load(results);
                 }
                 Assert.NotNull(log.SelectSingleNode("/TaskResults/File[@target='" + file.FileName + "']"));
+                Assert.True(Directory.Exists(Path.Combine(_dir, "Tests"))); // the file's output folder, beside it
             }
         }
 
