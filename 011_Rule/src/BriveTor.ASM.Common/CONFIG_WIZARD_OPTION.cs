@@ -118,6 +118,7 @@ namespace BriveTor.ASM.Common
         UPDATE_LOCAL_SERVICE_ACCOUNT,
         UPDATE_LOCAL_SERVICE_ACCOUNT_LOCAL_RERUN,
         UPDATE_LOCAL_SERVICE_ACCOUNT_RERUN,
+        UPDATE_MODE_RERUN,
         UPDATE_REPORTSSITE,
         UPDATE_WINDOWS_AUTHENTICATION,
         UPDATE_WINDOWS_AUTHENTICATION_LOCAL_RERUN,
@@ -140,6 +141,8 @@ namespace BriveTor.ASM.Common
         P_SERVICES = ASM_NEWWEB,
         NEW_ASM_DB_NEW_WEBSITE = ASM_NEWWEB,
         NEW_INSTALL_NT = ASM_NEWWEB,
+        // a new web site (with its new database) beside the existing one: the choice of the existing configuration page
+        ADD_WEBSITE = ASM_NEWWEB,
         // a new installation on the built-in web server
         P_INTEGRATION = FULL,
         NEW_INSTALL_NT_AWS = FULL,
@@ -156,8 +159,6 @@ namespace BriveTor.ASM.Common
         // an existing database for this server
         ADD_EXISTING_DATABASE = OLDDB_NEWCONNECTION,
         ADD_EXISTING_MASTER = OLDDB_NEWCONNECTION,
-        // the rerun of an existing installation's configuration: the controller's name for the existing configuration page's path
-        UPDATE_MODE_RERUN = EDIT_CONFIGURATION,
         // a client's connection to a web site
         CLIENT_NEW_WEBSITE = EDIT_CONNECTION,
         ADD_CLIENTSITE = EDIT_CONNECTION,

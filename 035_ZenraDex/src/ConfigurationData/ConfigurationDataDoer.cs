@@ -314,6 +314,7 @@ namespace ZenraDex.DataClasses
                     break;
 
                 case CONFIG_WIZARD_OPTION.EDIT_CONFIGURATION:
+                case CONFIG_WIZARD_OPTION.EDIT_CREDENTIALS:
                     //
                     // Edit: modify everything
                     //

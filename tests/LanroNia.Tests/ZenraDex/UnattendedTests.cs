@@ -81,6 +81,7 @@ namespace LanroNia.Tests.ZenraDex
         [InlineData(CONFIG_WIZARD_OPTION.UPGRADE_LICENSE, null)]
         [InlineData(CONFIG_WIZARD_OPTION.ACTIVATE_LICENSE, null)]
         [InlineData(CONFIG_WIZARD_OPTION.CLIENT_NEW_WEBSITE, null)]
+        [InlineData(CONFIG_WIZARD_OPTION.EDIT_CREDENTIALS, null)]
         public void AScenarioReachesProgressWithDoersToRun(CONFIG_WIZARD_OPTION option, CONFIG_WIZARD_OPTION? afterNewDatabase)
         {
             var data = new ConfigurationData();
@@ -103,7 +104,9 @@ namespace LanroNia.Tests.ZenraDex
         }
 
         // Each choice of the Welcome page, on a new and on an existing installation, leads the controller through the
-        // pages that its side panel names (the Welcome page itself aside, which not every side panel lists).
+        // pages that its side panel names (the Welcome page itself aside, which not every side panel lists); so does each
+        // choice of the page it leads to (the existing configuration and license management pages), whose path the side
+        // panel names after the pages walked.
         [Theory]
         [InlineData(false, "rdoConfigure", "Web server")]
         [InlineData(false, "rdoUpgrade", "Existing database")]
@@ -111,7 +114,16 @@ namespace LanroNia.Tests.ZenraDex
         [InlineData(true, "rdoConfigure", "Existing configuration")]
         [InlineData(true, "rdoUpgrade", "Existing database")]
         [InlineData(true, "rdoLicenses", "License management")]
-        public void AWelcomeChoiceWalksThePagesItsSidePanelNames(bool existingInstallation, string choice, string nextPage)
+        [InlineData(true, "rdoConfigure", "Existing configuration", "rdoEditConfiguration", "Edit configuration")]
+        [InlineData(true, "rdoConfigure", "Existing configuration", "rdoAddWebsite", "New web site, Database, License database, System check, Progress")]
+        [InlineData(true, "rdoConfigure", "Existing configuration", "rdoAddDatabase", "Database, Web site, License database, System check, Progress")]
+        [InlineData(true, "rdoConfigure", "Existing configuration", "rdoAddExistingDatabase", "Existing database, Connect to database, System check, Progress")]
+        [InlineData(true, "rdoLicenses", "License management", "rdoActivate", "Existing database, License database, System check, Progress")]
+        [InlineData(true, "rdoLicenses", "License management", "rdoUpgrade", "Existing database, License database, System check, Progress")]
+        [InlineData(true, "rdoLicenses", "License management", "rdoInspect", "Existing database, Inspect license")]
+        [InlineData(true, "rdoLicenses", "License management", "rdoAdvanced", "Existing database, Advanced licensing")]
+        [InlineData(true, "rdoLicenses", "License management", "rdoTransfer", "Transfer license")]
+        public void AWelcomeChoiceWalksThePagesItsSidePanelNames(bool existingInstallation, string choice, string nextPage, string nextChoice = null, string path = null)
         {
             Registry.SaveSetting(Registry.RegistrySetting.IISExpressConfigured, existingInstallation ? "true" : "false");
             using (var wizard = new ConfigWizard(new Dictionary<string, string>()))
@@ -127,6 +139,44 @@ namespace LanroNia.Tests.ZenraDex
 
                 Assert.Equal(nextPage, controller.GetCurrentPage().PageName);
                 Assert.Equal(offered, named());
+                if (nextChoice == null)
+                {
+                    return;
+                }
+
+                ((RadioButton)controller.GetCurrentPage().Controls[nextChoice]).Checked = true;
+                controller.OnNext();
+
+                string[] pages = path.Split(new[] { ", " }, StringSplitOptions.None);
+                Assert.Equal(pages[0], controller.GetCurrentPage().PageName);
+                Assert.Equal(offered.Concat(pages), named());
+            }
+        }
+
+        // The license page that cannot read the database's license (SQL Server doesn't answer here) offers Connect
+        // alone, to choose the license server and read again.
+        [Fact]
+        public void ALicensePageThatCannotReadTheLicenseOffersConnect()
+        {
+            using (var wizard = new ConfigWizard(new Dictionary<string, string>()))
+            using (var messages = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                var controller = (ConfigWizardController)wizard.WizardController;
+                ((RadioButton)controller.GetCurrentPage().Controls["rdoUpgrade"]).Checked = true;
+                controller.OnNext();
+                // the page shows the database's error: closed as the user would
+                messages.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(form => form != wizard).ToList().ForEach(form => form.Close());
+                messages.Start();
+                wizard.Show();
+
+                controller.OnNext();
+
+                var page = controller.GetCurrentPage();
+                Assert.Equal("License database", page.PageName);
+                var connect = page.Controls.Find("btnAdvanced", true).Single();
+                Assert.True(connect.Visible);
+                Assert.Equal("C&onnect", connect.Text);
+                Assert.False(page.Controls.Find("rdoActivate", true).Single().Visible);
             }
         }
 

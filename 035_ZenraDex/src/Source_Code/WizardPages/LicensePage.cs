@@ -61,7 +61,7 @@ namespace ZenraDex.Pages
                 return;
 
             // hide all controls
-            foreach (Control c in Controls)
+            foreach (Control c in tableLayoutPanel1.Controls)
                 if (c != btnAdvanced)
                     c.Visible = false;
 
@@ -81,7 +81,7 @@ namespace ZenraDex.Pages
                     btnAdvanced.Text = "&Advanced";
 
                     // show all controls
-                    foreach (Control c in Controls)
+                    foreach (Control c in tableLayoutPanel1.Controls)
                         c.Visible = true;
 
                     break;

@@ -64,12 +64,13 @@ namespace ZenraDex.Classes
                                 new SystemCheck(),
                                 new Progress()
                             };
-                case CONFIG_WIZARD_OPTION.EDIT_CONFIGURATION:
+                case CONFIG_WIZARD_OPTION.UPDATE_MODE_RERUN:
                     return
                         new List<WizardPageBase>
                             {
                                 new ExistingConfigurationPage()
                             };
+                case CONFIG_WIZARD_OPTION.EDIT_CONFIGURATION:
                 case CONFIG_WIZARD_OPTION.EDIT_CONNECTION_DB:
                     return
                         new List<WizardPageBase>
@@ -148,6 +149,7 @@ namespace ZenraDex.Classes
                                 new Progress()
                             };
                 case CONFIG_WIZARD_OPTION.OLDDB_NEWCONNECTION:
+                case CONFIG_WIZARD_OPTION.EDIT_CREDENTIALS:
                     return
                         new List<WizardPageBase>
                             {
@@ -176,6 +178,7 @@ namespace ZenraDex.Classes
                         DbExistingPage page = new DbExistingPage();
                         page.IsUpgrade = true;
                         list.Add(page);
+                        list.Add(new LicensePage());
 
                         list.Add(new SystemCheck());
                         list.Add(new Progress());

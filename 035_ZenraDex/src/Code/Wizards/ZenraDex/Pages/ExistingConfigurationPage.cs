@@ -42,6 +42,10 @@ namespace ZenraDex.Pages
                 {
                     return CONFIG_WIZARD_OPTION.ADD_EXISTING_DATABASE;
                 }
+                else if (rdoAddWebsite.Checked)
+                {
+                    return CONFIG_WIZARD_OPTION.ADD_WEBSITE;
+                }
                 return CONFIG_WIZARD_OPTION.ADD_DATABASE;
             }
             set
@@ -53,6 +57,10 @@ namespace ZenraDex.Pages
                 else if (value == CONFIG_WIZARD_OPTION.ADD_EXISTING_DATABASE)
                 {
                     rdoAddExistingDatabase.Checked = true;
+                }
+                else if (value == CONFIG_WIZARD_OPTION.ADD_WEBSITE)
+                {
+                    rdoAddWebsite.Checked = true;
                 }
                 else
                 {
@@ -72,6 +80,10 @@ namespace ZenraDex.Pages
                 else if (rdoAddDatabase.Checked)
                 {
                     return CONFIG_WIZARD_OPTION.CREATE_DATABASE;
+                }
+                else if (rdoAddWebsite.Checked)
+                {
+                    return CONFIG_WIZARD_OPTION.ADD_WEBSITE;
                 }
                 return CONFIG_WIZARD_OPTION.ADD_EXISTING_DATABASE;
             }
