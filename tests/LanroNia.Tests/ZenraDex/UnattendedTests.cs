@@ -23,7 +23,7 @@ namespace LanroNia.Tests.ZenraDex
     {
         const string CommonKey = @"SOFTWARE\BriveTor\lanroNia\common";
         static readonly Registry.RegistrySetting[] Saved =
-            { Registry.RegistrySetting.HTTP_IIS_APPLICATION_PATH, Registry.RegistrySetting.WebsiteDirectory, Registry.RegistrySetting.IISExpressConfigured };
+            { Registry.RegistrySetting.HTTP_IIS_APPLICATION_PATH, Registry.RegistrySetting.WebsiteDirectory, Registry.RegistrySetting.WebSitePath, Registry.RegistrySetting.IISExpressConfigured };
 
         readonly string _dir = Path.Combine(Path.GetTempPath(), "ZenraDex.Tests." + Guid.NewGuid().ToString("N"));
         readonly string[] _old = Saved.Select(Registry.LoadSetting).ToArray();
@@ -34,6 +34,7 @@ namespace LanroNia.Tests.ZenraDex
             File.Copy(Path.Combine(FindRoot(), "056_BriveTorASMBusinessLogicService", "web", "web.config"), Path.Combine(_dir, "web.config"));
             Registry.SaveSetting(Registry.RegistrySetting.HTTP_IIS_APPLICATION_PATH, _dir);
             Registry.SaveSetting(Registry.RegistrySetting.WebsiteDirectory, _dir);
+            Registry.SaveSetting(Registry.RegistrySetting.WebSitePath, _dir);
             Registry.SaveSetting(Registry.RegistrySetting.IISExpressConfigured, "false");
         }
 
