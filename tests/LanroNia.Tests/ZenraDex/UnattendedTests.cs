@@ -83,6 +83,7 @@ namespace LanroNia.Tests.ZenraDex
         [InlineData(CONFIG_WIZARD_OPTION.ACTIVATE_LICENSE, null)]
         [InlineData(CONFIG_WIZARD_OPTION.CLIENT_NEW_WEBSITE, null)]
         [InlineData(CONFIG_WIZARD_OPTION.EDIT_CREDENTIALS, null)]
+        [InlineData(CONFIG_WIZARD_OPTION.EDIT_WEBSITE, null)]
         public void AScenarioReachesProgressWithDoersToRun(CONFIG_WIZARD_OPTION option, CONFIG_WIZARD_OPTION? afterNewDatabase)
         {
             var data = new ConfigurationData();
@@ -106,8 +107,9 @@ namespace LanroNia.Tests.ZenraDex
 
         // Each choice of the Welcome page, on a new and on an existing installation, leads the controller through the
         // pages that its side panel names (the Welcome page itself aside, which not every side panel lists); so does each
-        // choice of the page it leads to (the existing configuration and license management pages), whose path the side
-        // panel names after the pages walked.
+        // choice of the page it leads to (the existing configuration and license management pages, and the edit
+        // configuration page after them, its web site choice checked as IIS enables it), whose path the side panel names
+        // after the pages walked; a page that checks its values refuses a bad one (field, refused) and stays.
         [Theory]
         [InlineData(false, "rdoConfigure", "Web server")]
         [InlineData(false, "rdoUpgrade", "Existing database")]
@@ -119,12 +121,13 @@ namespace LanroNia.Tests.ZenraDex
         [InlineData(true, "rdoConfigure", "Existing configuration", "rdoAddWebsite", "New web site, Database, License database, System check, Progress")]
         [InlineData(true, "rdoConfigure", "Existing configuration", "rdoAddDatabase", "Database, Web site, License database, System check, Progress")]
         [InlineData(true, "rdoConfigure", "Existing configuration", "rdoAddExistingDatabase", "Existing database, Connect to database, System check, Progress")]
+        [InlineData(true, "rdoConfigure", "Existing configuration", "rdoEditConfiguration, rdoWebsite", "Edit configuration, New web site, System check, Progress", "txtPort", "80")]
         [InlineData(true, "rdoLicenses", "License management", "rdoActivate", "Existing database, License database, System check, Progress")]
         [InlineData(true, "rdoLicenses", "License management", "rdoUpgrade", "Existing database, License database, System check, Progress")]
         [InlineData(true, "rdoLicenses", "License management", "rdoInspect", "Existing database, Inspect license")]
         [InlineData(true, "rdoLicenses", "License management", "rdoAdvanced", "Existing database, Advanced licensing")]
         [InlineData(true, "rdoLicenses", "License management", "rdoTransfer", "Transfer license")]
-        public void AWelcomeChoiceWalksThePagesItsSidePanelNames(bool existingInstallation, string choice, string nextPage, string nextChoice = null, string path = null)
+        public void AWelcomeChoiceWalksThePagesItsSidePanelNames(bool existingInstallation, string choice, string nextPage, string nextChoice = null, string path = null, string field = null, string refused = null)
         {
             Registry.SaveSetting(Registry.RegistrySetting.IISExpressConfigured, existingInstallation ? "true" : "false");
             using (var wizard = new ConfigWizard(new Dictionary<string, string>()))
@@ -145,12 +148,33 @@ namespace LanroNia.Tests.ZenraDex
                     return;
                 }
 
-                ((RadioButton)controller.GetCurrentPage().Controls[nextChoice]).Checked = true;
-                controller.OnNext();
+                string[] choices = nextChoice.Split(new[] { ", " }, StringSplitOptions.None);
+                foreach (string next in choices)
+                {
+                    ((RadioButton)controller.GetCurrentPage().Controls[next]).Checked = true;
+                    controller.OnNext();
+                }
 
                 string[] pages = path.Split(new[] { ", " }, StringSplitOptions.None);
-                Assert.Equal(pages[0], controller.GetCurrentPage().PageName);
+                Assert.Equal(pages[choices.Length - 1], controller.GetCurrentPage().PageName);
                 Assert.Equal(offered.Concat(pages), named());
+                if (field == null)
+                {
+                    return;
+                }
+
+                controller.GetCurrentPage().Controls[field].Text = refused;
+                using (var messages = new System.Windows.Forms.Timer { Interval = 100 })
+                {
+                    // the page shows why it refuses the value: closed as the user would
+                    messages.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(form => form != wizard).ToList().ForEach(form => form.Close());
+                    messages.Start();
+                    wizard.Show();
+
+                    controller.OnNext();
+                }
+
+                Assert.Equal(pages[choices.Length - 1], controller.GetCurrentPage().PageName);
             }
         }
 

@@ -77,6 +77,14 @@ namespace ZenraDex.Classes
                             {
                                 new EditConfigurationPage()
                             };
+                case CONFIG_WIZARD_OPTION.EDIT_WEBSITE:
+                    return
+                        new List<WizardPageBase>
+                            {
+                                new WebsiteNewPage(),
+                                new SystemCheck(),
+                                new Progress()
+                            };
                 case CONFIG_WIZARD_OPTION.NEWDB_NEWINSTANCE:
                     return
                         new List<WizardPageBase>
