@@ -17,7 +17,7 @@ namespace LanroNia.Tests.Client
 {
     // Settings > Virtual Machines: OK on VirtualMachineForm saves the VM configuration's XML (the provider plug-in and
     // its settings from the Provider Plugin tab, RTAConfig.xml from beside the program), which the form opens again as
-    // it was saved and the VM execution task reads.
+    // it was saved and the VM execution task reads; its Replaceables tab lists the configuration's replaceables.
     public class VirtualMachineFormTests
     {
         static Control Find(Control form, string name)
@@ -113,6 +113,50 @@ namespace LanroNia.Tests.Client
             Assert.Equal(Plugin, task.VMProviderAssemblyPath);
             Assert.Equal("vmhost.example", task.VMProviderConfig["hostname"]);
             Assert.Equal(saved, again);
+        }
+
+        // a saved configuration whose replaceables begin with UseAutoClick, opened on its Replaceables tab: the names the
+        // grid lists, whether Delete is enabled on the row selected, and what the form's events threw
+        static void OpenTheReplaceablesTab()
+        {
+            var thrown = new List<string>();
+            Application.ThreadException += (sender, e) => thrown.Add(e.Exception.Message);
+            List<string> shown = WindowsShownBy(() =>
+            {
+                string saved;
+                using (var form = new VirtualMachineForm("Capture", new string[0], string.Empty))
+                {
+                    saved = form.GetConfigurationXml().Replace("<NamedValuePairOfStringString><Key>AppToolsFolder",
+                        "<NamedValuePairOfStringString><Key>UseAutoClick</Key><Value>True</Value></NamedValuePairOfStringString><NamedValuePairOfStringString><Key>AppToolsFolder");
+                }
+                using (var form = new VirtualMachineForm("Capture", new string[0], saved))
+                {
+                    form.Show();
+                    ((TabControl)Find(form, "tcOptional")).SelectedTab = (TabPage)Find(form, "tpReplaceables");
+                    Application.DoEvents();
+                    var grid = (DataGridView)Find(form, "gridReplaceables");
+                    AppDomain.CurrentDomain.SetData("listed", grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToArray());
+                    AppDomain.CurrentDomain.SetData("deletable", ((GALNORIOCrudToolStrip)Find(form, "galnorioGridCrud1")).EnableDelete);
+                }
+            });
+            AppDomain.CurrentDomain.SetData("shown", shown.ToArray());
+            AppDomain.CurrentDomain.SetData("thrown", thrown.ToArray());
+        }
+
+        [Fact]
+        public void TheReplaceablesTabListsEveryReplaceableAndUseAutoClickCannotBeDeleted()
+        {
+            AppDomain client = RunBesideTheProgram(OpenTheReplaceablesTab);
+            var listed = (string[])client.GetData("listed");
+            var deletable = (bool)client.GetData("deletable");
+            var shown = (string[])client.GetData("shown");
+            var thrown = (string[])client.GetData("thrown");
+            AppDomain.Unload(client);
+
+            Assert.Empty(shown);
+            Assert.Empty(thrown);
+            Assert.Equal(new[] { "UseAutoClick", "AppToolsFolder", "InstallPackageScript" }, listed);
+            Assert.False(deletable);
         }
     }
 }

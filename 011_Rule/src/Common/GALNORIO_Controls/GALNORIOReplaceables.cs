@@ -105,7 +105,7 @@ namespace BriveTor.ASM.Common.Controls
             this.gridReplaceables.Rows.Clear();
             foreach (var r in Replaceables)
             {
-                this.gridReplaceables.Rows.Add(r.Key, r.Value);
+                this.gridReplaceables.Rows.Insert(this.gridReplaceables.Rows.Count, r.Key, r.Value);
             }
         }
 
