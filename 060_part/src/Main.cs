@@ -45,6 +45,7 @@ namespace MSIGenerator
         public Main()
         {
             InitializeComponent();
+            Environment.SetEnvironmentVariable("LOCALAPPDATA", Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData));
             _SFTToMSIOutputFolder = Properties.Settings.Default.Config_GeneratedMSIFolder;
             if (Environment.OSVersion.Version.Major < 6)
             {
@@ -195,8 +196,8 @@ namespace MSIGenerator
             XmlDocument document = GenerateTaskConfigXML();
             _tm = new GuiTaskBroker(this, AppName, AppName, "","", document.DocumentElement.OuterXml, 3);
             _tm.Configuration.OutputLocation = TaskManager.Config.OutputLocationEnum.COMMON_FOLDER;
-            _tm.Configuration.CommonFolder = Environment.ExpandEnvironmentVariables(SFTToMSIOutputFolder);
-            _tm.ResultsDir = Environment.ExpandEnvironmentVariables(string.IsNullOrEmpty(Properties.Settings.Default.Config_LogFileLocation) ? "" : Properties.Settings.Default.Config_LogFileLocation);
+            _tm.Configuration.CommonFolder = Environment.ExpandEnvironmentVariables(SFTToMSIOutputFolder).Replace('\\', Path.DirectorySeparatorChar);
+            _tm.ResultsDir = Environment.ExpandEnvironmentVariables(string.IsNullOrEmpty(Properties.Settings.Default.Config_LogFileLocation) ? "" : Properties.Settings.Default.Config_LogFileLocation).Replace('\\', Path.DirectorySeparatorChar);
             _tm.TaskStatusChanged += new GuiTaskBroker.TaskStatusChangedDelegate (OnTaskStatusChanged);
 
             List<GuiTaskBroker.FileTasks> selected = new List<GuiTaskBroker.FileTasks>();
@@ -232,7 +233,7 @@ namespace MSIGenerator
             XmlNode taskConfigNode = document.AppendChild(document.CreateElement("TaskConfig"));
 
             XmlElement msiTaskElement = ((XmlElement)taskConfigNode.AppendChild(document.CreateElement("WebToMSITask")));
-            msiTaskElement.Attributes.Append(document.CreateAttribute("SFTToMSIOutputFolder")).InnerText = Environment.ExpandEnvironmentVariables(SFTToMSIOutputFolder);
+            msiTaskElement.Attributes.Append(document.CreateAttribute("SFTToMSIOutputFolder")).InnerText = Environment.ExpandEnvironmentVariables(SFTToMSIOutputFolder).Replace('\\', Path.DirectorySeparatorChar);
 
             string path = new Uri(System.Reflection.Assembly.GetExecutingAssembly().CodeBase).LocalPath;            // Get the codebase of the assembly
             msiTaskElement.Attributes.Append(document.CreateAttribute("WIXPath")).InnerText = Path.GetDirectoryName(path);
