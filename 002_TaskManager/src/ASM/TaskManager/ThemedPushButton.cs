@@ -170,7 +170,7 @@ namespace TaskManager
             {
                 string part_text = parts[i];
 
-                if (i > 0)
+                if (i > 0 && part_text.Length > 0)
                 {
                     g.DrawString(part_text.Substring(0, 1), underline_accel_font, (Enabled) ? Brushes.Black : Brushes.Gray, start.X, start.Y, StringFormat.GenericDefault);
                     start.X += g.MeasureString(part_text.Substring(0,1), underline_accel_font, 1000, format).Width;
