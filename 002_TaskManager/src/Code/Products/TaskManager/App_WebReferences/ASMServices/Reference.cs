@@ -1509,7 +1509,7 @@ namespace ASMServices {
         /// <remarks/>
         protected override System.Net.WebRequest GetWebRequest(Uri uri)
         {
-            System.Net.HttpWebRequest webRequest = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(uri);
+            System.Net.HttpWebRequest webRequest = (System.Net.HttpWebRequest)base.GetWebRequest(uri);
             webRequest.KeepAlive = Settings.KEEPALIVE;
             webRequest.ProtocolVersion = Settings.PROTOCOLVERSION;
             return webRequest;
