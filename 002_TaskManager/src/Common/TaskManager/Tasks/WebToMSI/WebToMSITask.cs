@@ -74,7 +74,7 @@ namespace TaskManager.Tasks
                             sr = new System.IO.StringReader(node.InnerXml);
                             prod_info = (ProductInfo)ser.Deserialize(sr);
 
-                            ProductInfos.Add(file_key, prod_info);
+                            ProductInfos[file_key] = prod_info;
 
                             WebSourcePath = xml_file_cmd2.GetAttribute("WebSourcePath");
                             WebCapturePath = xml_file_cmd2.GetAttribute("WebCapturePath");
