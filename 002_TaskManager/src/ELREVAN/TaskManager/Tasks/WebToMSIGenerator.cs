@@ -505,11 +505,11 @@ namespace TaskManager.Tasks
 
                 XmlElement root = null;
                 XmlNodeList wixProducts = xDoc.SelectNodes("/ns:Wix/ns:Product", manager);
-                if(wixProducts.Count != 1) {
+                if(wixProducts.Count != (template_arg == "product" ? 1 : 0)) {
                     throw new ApplicationException("Unexpected number of /Wix/Product elements");
                 }
                 root = (XmlElement)wixProducts[0];
-                if(string.IsNullOrEmpty(root.GetAttribute("Codepage"))) {
+                if(root != null && string.IsNullOrEmpty(root.GetAttribute("Codepage"))) {
                     root.SetAttribute("Codepage", "65001");
                 }
 
