@@ -128,7 +128,7 @@ namespace TaskManager.Tasks
                     XmlNode spa_config = _cfg.file_analysis_config_xml.ImportNode(_spa_config, true);
                     if (spa_config.Name != "Config")
                     {
-                        _cfg.file_analysis_config_xml.DocumentElement.AppendChild(spa_config);
+                        ((XmlNode)_cfg.file_analysis_config_xml.DocumentElement ?? _cfg.file_analysis_config_xml).AppendChild(spa_config);
                     }
                     else
                     {
@@ -703,7 +703,8 @@ namespace TaskManager.Tasks
                     !String.IsNullOrEmpty(xRel.Attributes["continue_after_error"].Value))
                 {
                     if (xRel.Attributes["continue_after_error"].Value == "1" ||
-                        bool.Parse(xRel.Attributes["continue_after_error"].Value))
+                        (xRel.Attributes["continue_after_error"].Value != "0" &&
+                        bool.Parse(xRel.Attributes["continue_after_error"].Value)))
                     {
                         continue_after_error = true;
                     }
@@ -712,7 +713,8 @@ namespace TaskManager.Tasks
                     !String.IsNullOrEmpty(xRel.Attributes["save_logs"].Value))
                 {
                     if (xRel.Attributes["save_logs"].Value == "0" ||
-                        !bool.Parse(xRel.Attributes["save_logs"].Value))
+                        (xRel.Attributes["save_logs"].Value != "1" &&
+                        !bool.Parse(xRel.Attributes["save_logs"].Value)))
                     {
                         save_logs = false;
                     }
