@@ -60,7 +60,10 @@ namespace TaskManager.Tasks
                         output_stream.Flush();
                     }
                     if (_cancel_event.WaitOne(0, false))
+                    {
+                        CompleteEvent.Set();
                         return;
+                    }
 
                     _read_result = _readDelegate.BeginInvoke(_buff, 0, _buff.Length, new AsyncCallback(ReadCallback), null);
                 }
