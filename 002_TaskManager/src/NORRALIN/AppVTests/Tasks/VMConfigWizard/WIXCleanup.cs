@@ -84,7 +84,8 @@ namespace TaskManager.Tasks {
         }
         public static void DropAllNodes(XmlDocument doc, string xpath, XmlNamespaceManager manager) {
             XmlNodeList nl = doc.SelectNodes(xpath, manager);
-            foreach (XmlNode n in nl) {
+            for (int i = nl.Count - 1; i >= 0; i--) {
+                XmlNode n = nl[i];
                 n.ParentNode.RemoveChild(n);
             }
         }
