@@ -34,5 +34,14 @@ namespace LanroNia.Tests.TaskManager
             Assert.Equal("msiexec /i setup.msi", cfg.FileOptions["setup.msi"].install_command);
             Assert.Equal("Launch", cfg.FileOptions["setup.msi"].execution_profile.Commands[0].Name);
         }
+
+        // the SDK's import writes HideUserInterface as "1" or "0"
+        [Fact]
+        public void AFlagWrittenAsZeroIsRead()
+        {
+            var cfg = new VMExecutionTask.Config(TaskConfig().Replace("<VMExecutionTask ", "<VMExecutionTask HideUserInterface=\"0\" "), "setup.msi");
+
+            Assert.False(cfg.HideUserInterface);
+        }
     }
 }

@@ -1650,13 +1650,13 @@ namespace TaskManager.Tasks
                 XmlNode n = doc.SelectSingleNode( "/VMExecutionTask" );
                 if( n.Attributes[ "SerializeVMAccess" ] != null  && !string.IsNullOrEmpty( n.Attributes[ "SerializeVMAccess" ].Value ) )
                 {
-                    if( n.Attributes[ "SerializeVMAccess" ].Value == "0" || !bool.Parse( n.Attributes[ "SerializeVMAccess" ].Value ) )
+                    if( n.Attributes[ "SerializeVMAccess" ].Value == "0" || string.Compare( n.Attributes[ "SerializeVMAccess" ].Value.Trim(), "false", true ) == 0 )
                         SerializeVMAccess = false;
                 }
 
                 if( n.Attributes[ "HideUserInterface" ] != null && !string.IsNullOrEmpty( n.Attributes[ "HideUserInterface" ].Value ) )
                 {
-                    if( n.Attributes[ "HideUserInterface" ].Value == "1" || bool.Parse( n.Attributes[ "HideUserInterface" ].Value ) )
+                    if( n.Attributes[ "HideUserInterface" ].Value == "1" || string.Compare( n.Attributes[ "HideUserInterface" ].Value.Trim(), "true", true ) == 0 )
                         HideUserInterface = true;
                 }
 
@@ -1743,12 +1743,12 @@ namespace TaskManager.Tasks
 
                 if( n.Attributes[ "RemoteAdminWithNamedPipe" ] != null && !string.IsNullOrEmpty( n.Attributes[ "RemoteAdminWithNamedPipe" ].Value ) )
                 {
-                    if( n.Attributes[ "RemoteAdminWithNamedPipe" ].Value == "1" || bool.Parse( n.Attributes[ "RemoteAdminWithNamedPipe" ].Value ) )
+                    if( n.Attributes[ "RemoteAdminWithNamedPipe" ].Value == "1" || string.Compare( n.Attributes[ "RemoteAdminWithNamedPipe" ].Value.Trim(), "true", true ) == 0 )
                         RemoteAdminComms = RemoteAdminCommsEnum.Pipe;
                 }
                 if( n.Attributes[ "RemoteAdminWithTcp" ] != null && !string.IsNullOrEmpty( n.Attributes[ "RemoteAdminWithTcp" ].Value ) )
                 {
-                    if( n.Attributes[ "RemoteAdminWithTcp" ].Value == "1" || bool.Parse( n.Attributes[ "RemoteAdminWithTcp" ].Value ) )
+                    if( n.Attributes[ "RemoteAdminWithTcp" ].Value == "1" || string.Compare( n.Attributes[ "RemoteAdminWithTcp" ].Value.Trim(), "true", true ) == 0 )
                         RemoteAdminComms = RemoteAdminCommsEnum.TCP;
                 }
                 if( n.Attributes[ "RemoteAdminComms" ] != null )
@@ -2389,7 +2389,7 @@ End If
 'Wscript.echo ""Exit code: "" & exitCode
 Wscript.quit exitCode
                         ";
-                            radmin.WriteFile(@"%TEMP%\check_version_script.vbs", Encoding.Unicode.GetBytes(script), true);
+                            radmin.WriteFile(@"%TEMP%\check_version_script.vbs", Encoding.Unicode.GetPreamble().Concat(Encoding.Unicode.GetBytes(script)).ToArray(), true);
                             IProcessMonitor monitoredProcess = radmin.CreateProcess("wscript \"%TEMP%\\check_version_script.vbs\"", 0, null, true);
 
                             try
