@@ -154,6 +154,7 @@ namespace TaskManager.Tasks {
                     btnRemoteAdmin.Visible = true;
                 }
                 btnConnect.Text = "Disconnect";
+                panel1.Visible = true;
                 btnConnect.Visible = true;
                 btnPerform.Visible = true;
                 cboAction.Visible = true;
