@@ -115,6 +115,8 @@ namespace Installation
 
 
             fileStream = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read);
+            try
+            {
             _installation = new Installation();
             _installation.properties.Set("MsiSourceFormat", "AOT");
 
@@ -128,6 +130,11 @@ namespace Installation
 
 
             hex = new StringBuilder((int)(fileStream.Length * 2), (int)(fileStream.Length * 2));
+            }
+            finally
+            {
+                fileStream.Close();
+            }
 
             if (task.cancelled)
                 throw new TaskManager.TaskCancelled();
