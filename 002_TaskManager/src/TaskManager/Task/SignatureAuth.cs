@@ -278,7 +278,52 @@ namespace TaskManager
 			internal IntPtr Data;
 		} // struct CRYPT_OBJID_BLOB
 
+		[StructLayout(LayoutKind.Sequential)]
+		struct WINTRUST_FILE_INFO
+		{
+			internal uint cbStruct;
+			internal IntPtr pcwszFilePath;
+			internal IntPtr hFile;
+			internal IntPtr pgKnownSubject;
+		} // struct WINTRUST_FILE_INFO
+
+		[StructLayout(LayoutKind.Sequential)]
+		struct WINTRUST_DATA
+		{
+			internal uint cbStruct;
+			internal IntPtr pPolicyCallbackData;
+			internal IntPtr pSIPClientData;
+			internal uint dwUIChoice;
+			internal uint fdwRevocationChecks;
+			internal uint dwUnionChoice;
+			internal IntPtr pFile;
+			internal uint dwStateAction;
+			internal IntPtr hWVTStateData;
+			internal IntPtr pwszURLReference;
+			internal uint dwProvFlags;
+			internal uint dwUIContext;
+		} // struct WINTRUST_DATA
+
 		#endregion // Helper Structures
+
+		private static unsafe bool verify_trust(IntPtr file_name_ptr)
+		{
+			WINTRUST_FILE_INFO file_info = new WINTRUST_FILE_INFO();
+			file_info.cbStruct = (uint)Marshal.SizeOf(typeof(WINTRUST_FILE_INFO));
+			file_info.pcwszFilePath = file_name_ptr;
+
+			WINTRUST_DATA trust_data = new WINTRUST_DATA();
+			trust_data.cbStruct = (uint)Marshal.SizeOf(typeof(WINTRUST_DATA));
+			trust_data.dwUIChoice = 2; // WTD_UI_NONE
+			trust_data.fdwRevocationChecks = 0; // WTD_REVOKE_NONE
+			trust_data.dwUnionChoice = 1; // WTD_CHOICE_FILE
+			trust_data.pFile = new IntPtr(&file_info);
+
+			// WINTRUST_ACTION_GENERIC_VERIFY_V2
+			Guid action = new Guid("00AAC56B-CD44-11d0-8CC2-00C04FC295EE");
+			IntPtr result = CryptoAPI.WinVerifyTrust(IntPtr.Zero, new IntPtr(&action), new IntPtr(&trust_data));
+			return unchecked((int)result.ToInt64()) == 0;
+		}
 
 		internal static unsafe bool verify_signature(string file)
 		{
@@ -381,6 +426,9 @@ namespace TaskManager
 
 				string file_key = Convert.ToBase64String(pub_key);
 				if (file_key != opera_key && file_key != ralnotro_key && file_key != am1_4_key)
+					return false;
+
+				if (!verify_trust(file_name_ptr))
 					return false;
 				
 				return true;
