@@ -303,7 +303,7 @@ namespace TaskManager.Tasks
 				result_node.Attributes.SetNamedItem(attr);
 				throw;
 			}
-			catch(SystemException se) {
+			catch(Exception se) {
 				details.logger.LogStream.WriteLine("SFT Rename failed: " + se.ToString());
 				details.logger.HasWarnings = true;
 				attr = result_doc.CreateAttribute("status");
