@@ -428,7 +428,7 @@ namespace TaskManager.Tasks
 						gzipStream.Close();
 					}
 					GC.Collect();
-					byte[] bytes = stream.GetBuffer();
+					byte[] bytes = stream.ToArray();
 					string pe_analysis_error = get_pe_analysis_error();
 					var task_id = svc_file_analysis.LoadRunTimeAnalysis(task_controller.gui.SessionId, guidstring, bytes);
 					if (!queue_enabled)
@@ -481,7 +481,7 @@ namespace TaskManager.Tasks
 							gzipStream.Close();
 						}
 						GC.Collect();
-						byte[] bytes = stream.GetBuffer();
+						byte[] bytes = stream.ToArray();
 						int task_id = svc_file_analysis.LoadSecurityData(task_controller.gui.SessionId, guidstring, Path.GetFileNameWithoutExtension(file_name), bytes);
 						if (!queue_enabled)
 						{
@@ -620,7 +620,12 @@ namespace TaskManager.Tasks
 			{
 				bool missingTable = !existingTables.ContainsKey(dt.TableName);
 				if (missingTable)
+				{
+					if (Convert.ToBoolean(dt.ExtendedProperties["Mandatory"]) && !missingMandatoryColumns.ContainsKey(dt.TableName))
+						missingMandatoryColumns.Add(dt.TableName, new StringCollection());
+					extraTables.Add(dt);
 					continue;
+				}
 
 				try
 				{
@@ -1180,7 +1185,7 @@ namespace TaskManager.Tasks
 			public Dictionary<string, List<string>> ApplicationGroups = new Dictionary<string, List<string>>(StringComparer.InvariantCultureIgnoreCase);
 			public Dictionary<string, string> ApplicationGUIDs = new Dictionary<string, string>(StringComparer.InvariantCultureIgnoreCase);
 			public Dictionary<string, long> InstallationIds = new Dictionary<string, long>(StringComparer.InvariantCultureIgnoreCase);
-			public Dictionary<string, List<AttributeValue>> MSIAttributes = new Dictionary<string, List<AttributeValue>>();
+			public Dictionary<string, List<AttributeValue>> MSIAttributes = new Dictionary<string, List<AttributeValue>>(StringComparer.InvariantCultureIgnoreCase);
 			private string _cub = "";
 			private string _validator = "";
 			private string _log = "";
