@@ -96,12 +96,17 @@ namespace TaskManager.Tasks
                     while (waited < 1800000)
                     {
                         if (p.WaitForExit(increment)) break;
-                        if (cancelled) throw new TaskCancelled();
+                        if (cancelled)
+                        {
+                            try { p.Kill(); } catch { }
+                            throw new TaskCancelled();
+                        }
                         waited += increment;
                     }
 
                     if (!p.HasExited)
                     {
+                        try { p.Kill(); } catch { }
                         throw new ApplicationException(String.Format("The Validator took more than 30 minutes to validate"));
                     }
 
