@@ -288,7 +288,7 @@ namespace TaskManager.Tasks
             catch (Exception ex)
             {
                 throw new System.ApplicationException(
-                    "Failed to start the command: " + process.StartInfo.FileName + " " + process.StartInfo.Arguments +
+                    "Failed to start the command: " + process.StartInfo.FileName +
                     System.Environment.NewLine + "due to error: " + ex.Message);
             }
         }
