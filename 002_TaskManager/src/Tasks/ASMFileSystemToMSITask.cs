@@ -144,7 +144,7 @@ namespace TaskManager.Tasks
             xslt.Load(System.Xml.XmlReader.Create(new StringReader(ProductXSLTString)));
             using (XmlWriter writer = XmlWriter.Create (destmsifile + ".fixed.wxs")) {
                 XsltArgumentList args2 = new XsltArgumentList();
-                var info = _cfg.ProductInfos[src_file];
+                var info = _cfg.ProductInfos[this.details.file_key];
                 args2.AddParam("productName", "", info.ProductName);
                 args2.AddParam("productVersion", "", info.ProductVersion);
                 args2.AddParam("companyName", "", info.CompanyName);
@@ -380,7 +380,7 @@ namespace TaskManager.Tasks
                             var productInfoNode = tNode.SelectSingleNode("ProductInfo");
                             var productInfoXmlReader = new StringReader(productInfoNode.InnerXml);
                             ProductInfo productInfo = (ProductInfo)productInfoSerializer.Deserialize(productInfoXmlReader);
-                            ProductInfos.Add (file_key, productInfo);
+                            ProductInfos[file_key] = productInfo;
                         }
                     }
                 }
