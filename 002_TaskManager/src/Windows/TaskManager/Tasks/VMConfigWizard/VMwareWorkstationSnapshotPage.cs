@@ -26,6 +26,7 @@ namespace TaskManager.Tasks.VMConfigWizard
     bool _validated;
     bool _activated;
     bool _seen_vm_start_warning;
+    string _tested_snap_path;
 
     private IContainer components;
     private Label label2;
@@ -153,7 +154,7 @@ namespace TaskManager.Tasks.VMConfigWizard
 
       /* Ask the user what they want to do with the VM */
       CleanupParams args = new CleanupParams();
-      args.snapshot_path = this.Config.vmware_wks_snap_path;
+      args.snapshot_path = (_tested_snap_path != null) ? _tested_snap_path : this.Config.vmware_wks_snap_path;
       args.stop_action = this.Context.stop_action;
 
       bool is_running = false;
@@ -232,6 +233,7 @@ namespace TaskManager.Tasks.VMConfigWizard
         if (f.ShowDialog(this) == DialogResult.OK)
         {
           this.Config.vmware_wks_snap_path = args.snapshot_path;
+          _tested_snap_path = null;
         }
       }
     }
@@ -448,6 +450,7 @@ namespace TaskManager.Tasks.VMConfigWizard
         labels[(int)TestTask.ShowVMConsole] = null;
       }
 
+      _tested_snap_path = args.snapshot_path;
       using (TaskForm f = new TaskForm("Testing access to the virtual machine", labels, Test, args))
       {
         f.OnShowHelp += delegate (object sender, EventArgs e) { _host.ShowHelp(sender, e); };
