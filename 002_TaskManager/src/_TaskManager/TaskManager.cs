@@ -24,7 +24,7 @@ namespace TaskManager
         #endregion
 
         readonly ManualResetEvent _terminate = new ManualResetEvent(false);
-        private bool _added_all_tasks;
+        private volatile bool _added_all_tasks;
         private readonly ArrayList _queued_tasks;
         private readonly AutoResetEvent _task_queued;
         private readonly Thread _task_manager;
@@ -161,7 +161,7 @@ namespace TaskManager
                         details.batch_signature = timestamp + log_section;
                         
                         String folder = details.output_folder.Replace(@"\\?\UNC\", @"\\");
-                        var rx = new Regex(@"^(\\\\[^\\]+\\[^\\]+\\?)|(\w:\\)$");
+                        var rx = new Regex(@"^((\\\\[^\\]+\\[^\\]+\\?)|(\w:\\))$");
                         if (rx.Matches(folder).Count == 0)
                         {
                             Directory.CreateDirectory(folder);
@@ -191,6 +191,7 @@ namespace TaskManager
                     }
                 }
                 _added_all_tasks = true;
+                _task_queued.Set();
             }
             finally
             {
@@ -232,7 +233,10 @@ namespace TaskManager
          */
         private void queue_file_processing(GuiTaskBroker.FileTasks file_tasks)
         {
-            _queued_tasks.Add(file_tasks);
+            lock (_queued_tasks)
+            {
+                _queued_tasks.Add(file_tasks);
+            }
             _task_queued.Set();
         }
 
@@ -263,10 +267,18 @@ namespace TaskManager
                 var handles = new WaitHandle[worker_thrds.Count];
                 try
                 {
+                    var handed_out = false;
                     while (!_terminate.WaitOne(0, true))
                     {
                         while (_queued_tasks.Count == 0)
                         {
+                            if (_added_all_tasks && handed_out)
+                            {
+                                // Wait until all the threads are complete
+                                WaitHandle.WaitAll(handles);
+                                handed_out = false;
+                                gui.NotifyFinished();
+                            }
                             int signal_index = WaitHandle.WaitAny(new WaitHandle[] { _terminate, _task_queued });
                             if (signal_index == 0)
                             {
@@ -284,16 +296,21 @@ namespace TaskManager
                         var thd = (WorkerThread) worker_threads[thd_idx];
                         lock (thd)
                         {
-                            thd.running_file_tasks = (GuiTaskBroker.FileTasks) queued_tasks[0];
-                            queued_tasks.RemoveAt(0);
+                            lock (_queued_tasks)
+                            {
+                                thd.running_file_tasks = (GuiTaskBroker.FileTasks) queued_tasks[0];
+                                queued_tasks.RemoveAt(0);
+                            }
                             thd.ready.Reset();
                             thd.start_task.Set();
                         }
+                        handed_out = true;
 
                         if (_added_all_tasks && queued_tasks.Count == 0)
                         {
                             // Wait until all the threads are complete
                             WaitHandle.WaitAll(handles);
+                            handed_out = false;
                             gui.NotifyFinished();
                         }
                     }
@@ -362,15 +379,18 @@ namespace TaskManager
 
         public void cancel_tasks()
         {
-            foreach (object obj in queued_tasks)
+            lock (_queued_tasks)
             {
-                GuiTaskBroker.FileTasks fle = (GuiTaskBroker.FileTasks)obj;
-                lock (fle)
+                foreach (object obj in queued_tasks)
                 {
-                    fle.CurrentTask.cancel();
-                    for (int i = fle.CurrentTaskIndex; i < fle.Tasks.Count; ++i)
+                    GuiTaskBroker.FileTasks fle = (GuiTaskBroker.FileTasks)obj;
+                    lock (fle)
                     {
-                        fle.Tasks[i].cancel();
+                        fle.CurrentTask.cancel();
+                        for (int i = fle.CurrentTaskIndex; i < fle.Tasks.Count; ++i)
+                        {
+                            fle.Tasks[i].cancel();
+                        }
                     }
                 }
             }
