@@ -391,6 +391,8 @@ namespace TaskManager
         {
             get
             {
+                if (TaskConfigParams == null)
+                    return new string[0];
                 string[] ids = new string[TaskConfigParams.Contains("CallResultHandler") ? TaskConfigParams.Keys.Count - 1 : TaskConfigParams.Keys.Count];
                 int i = 0;
                 foreach (string key in TaskConfigParams.Keys)
