@@ -205,6 +205,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
                     };
                     newTable.Columns.Add(c3);
                  }
+                 newTable.Columns.Add(dr["value"].ToString());
                  returnList.Add(newTable);
                 }
                 else
