@@ -88,6 +88,22 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
 
             List<string> attributeheaders = new List<string>();
 
+            foreach (DataRow attr_row in dtApplicationAttributes.Rows)
+            {
+                bool known = false;
+                foreach (string s in attributeheaders)
+                {
+                    if (s.ToUpper() == attr_row["name"].ToString().ToUpper())
+                    {
+                        known = true;
+                    }
+                }
+                if (!known)
+                {
+                    attributeheaders.Add(attr_row["name"].ToString());
+                }
+            }
+
             foreach (DataTable data_table in data_set.Tables)
             {
                 foreach (DataRow current_row in data_table.Rows)
@@ -137,8 +153,16 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
                     data_rows.Append(CSVItem(custom_rag));
 
                     // app attributes
+                    foreach (string header in attributeheaders)
+                    {
+                    int before = data_rows.Length;
                     foreach (DataRow r in dr)
                     {
+                        if (r["name"].ToString().ToUpper() != header.ToUpper())
+                        {
+                            continue;
+                        }
+
                         bool found = false;
 
                         foreach (string s in attributeheaders)
@@ -207,6 +231,12 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
                                 attributeheaders.Add(r["name"].ToString());
                             }
                         }
+                        break;
+                    }
+                    if (data_rows.Length == before)
+                    {
+                        data_rows.Append(",");
+                    }
                     }
 
                     // module attributes
