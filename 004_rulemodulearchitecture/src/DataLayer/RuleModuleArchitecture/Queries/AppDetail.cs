@@ -317,6 +317,7 @@ DROP TABLE #origtemp
 
 						fileidindex += row["file_id"];
 					}
+					if (fileidindex.Length == 0) fileidindex = "NULL";
 
 					string referenceFilenames = String.Format(
 						@" select cast(mf.file_id as varchar(20)) as file_id, mf.long_filename as filename, mf.target_path as path, cast(ref.reference_file_id as bigint) as micro_cell_id from [dbo].[iemodule_page_refcache] ref inner join [dbo].msi_file mf on ref.file_id = mf.file_id where ref.reference_file_id in ({0})", fileidindex);
