@@ -480,8 +480,8 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
             }
             else if (column == "version")
             {
-                clause = "[dbo].[asm_version_to_int](" + target.Trim() + "." + column.Trim() + ") = " +
-                    data.Trim() + " ";
+                clause = "[dbo].[asm_version_to_int](" + target.Trim() + "." + column.Trim() + ") = '" +
+                    EscapeSqlLiteral(data.Trim()) + "' ";
             }
             else if (data.Contains("*"))
             {
@@ -648,7 +648,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
                             }
 
                             build1.Append("=");
-                            build1.Append(dr["datum"].ToString() + "  {FILEINFO_CLAUSE} ");
+                            build1.Append("'" + EscapeSqlLiteral(dr["datum"].ToString()) + "'  {FILEINFO_CLAUSE} ");
 
                             clause = build1.ToString();
                         }
