@@ -522,6 +522,9 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
 
             // find the rule module, it might need special initialisation ...
             RuleModule rule_module = null;
+            object open_query_lock = null;
+            try
+            {
             if ((Children.ContainsKey(rule_module_identifier_from_url.ToLower())) == false)
             {
                 asm_rule_module[] rule_modules = asm_rule_module.RetrieveAll(tran);
@@ -531,6 +534,11 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
                     if (String.Equals(rm.identifier, rule_module_identifier_from_url, System.StringComparison.InvariantCultureIgnoreCase))
                     {
                         rule_module = GetOpenQueryModule();
+                        if (open_query_lock == null)
+                        {
+                            System.Threading.Monitor.Enter(rule_module);
+                            open_query_lock = rule_module;
+                        }
                         rule_module.Clear();
                         
                         // load module 
@@ -652,6 +660,12 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
             Logger.Timestamp("exit GetReportData");
 
 	        return rt;
+            }
+            finally
+            {
+                if (open_query_lock != null)
+                    System.Threading.Monitor.Exit(open_query_lock);
+            }
         }
 
         #endregion
