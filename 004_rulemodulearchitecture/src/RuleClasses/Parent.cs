@@ -79,9 +79,9 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
 		/// <param name="childId">ID of the child that we want to remove from a parent</param>
 		public void RemoveChild(string childId)
 		{
-			if (_children.ContainsKey(childId))
+			if (_children.ContainsKey(childId.ToLower()))
 			{
-				Remove(_children[childId]);
+				Remove(_children[childId.ToLower()]);
 			}
 		}
 
