@@ -357,6 +357,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
                     if (current_group_id != group_identifier)
                     {
                         xml_group = xml_document.CreateElement("group");
+                        current_group_id = group_identifier;
                         report_element.AppendChild(xml_group);
                         xml_group.Attributes.Append(xml_document.CreateAttribute("id")).Value = group_identifier;
                         xml_group.Attributes.Append(xml_document.CreateAttribute("name")).Value = (string)row[(int)AppByError.err_summary_rules_columns.group_name];
