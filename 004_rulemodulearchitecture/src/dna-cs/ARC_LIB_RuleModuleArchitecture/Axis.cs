@@ -329,7 +329,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports
 
             lock (this)
             {
-                    // these columns are not nullable
+                    // identifier and order are not nullable
                     //
                     string group_filter = (group_id != null)
                         ? string.Format("g = '{0}'", EscapeFilterValue(group_id))
@@ -340,10 +340,10 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports
                     foreach (DataRow r in rows)
                     {
                         string id       = (string)r[0];
-                        string name     = (string)r[1];
-                        string desc     = (string)r[2];
+                        string name     = r[1] as string;
+                        string desc     = r[2] as string;
                         int order       = (int)r[3];
-                        int axis_id     = (int)r[5];
+                        int axis_id     = (r[5] != DBNull.Value) ? (int)r[5] : default(int);
 
                         // this one might be null
                         // 
