@@ -180,7 +180,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
 
         protected void RemoveAttribute(EntityAttribute attribute)
         {
-            _attributes.Remove(attribute.EntityIdentifier.ToUpper());
+            _attributes.Remove(attribute.LongIdentifier.ToUpper());
         }
 
         /// <summary>
