@@ -151,7 +151,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture
 						DrawLabel(g, appearance.Labels, values[i][j].ToString(), new PointF(bar.X + bar.Width / 2, Math.Max(bar.Y - 7, plot.Y + 7)));
 					}
 				}
-				using (Font font = appearance.Labels.FontInfo.GetFont())
+				using (Font font = appearance.Labels != null ? appearance.Labels.FontInfo.GetFont() : SystemFonts.DefaultFont)
 				{
 					RectangleF cell = new RectangleF(plot.X + i * groupWidth, plot.Bottom + 2, groupWidth, labelHeight);
 					g.DrawString(groups[i], font, Brushes.Black, cell, new StringFormat { Alignment = StringAlignment.Center, Trimming = StringTrimming.EllipsisCharacter, FormatFlags = StringFormatFlags.NoWrap });
