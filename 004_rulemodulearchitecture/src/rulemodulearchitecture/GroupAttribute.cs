@@ -51,7 +51,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
             element.Attributes.Append(idAttr);
 
             Attribute descAttr = new Attribute("description", Description);
-            _Properties.Add("description", descAttr);
+            _Properties["description"] = descAttr;
 
             AppendProperties(element);
 

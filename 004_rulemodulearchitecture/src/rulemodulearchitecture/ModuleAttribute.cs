@@ -30,6 +30,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
             Description = module_description;
             Name = module_name;
             Product = product_name;
+            _openquery = openquery;
         }
 
         public ModuleAttribute()
@@ -66,10 +67,10 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
             element.Attributes.Append(idAttr);
 
             Attribute guidAttr = new Attribute("guid", guid.ToString());
-            _Properties.Add("guid", guidAttr);
+            _Properties["guid"] = guidAttr;
 
             Attribute descAttr = new Attribute("description", Description);
-            _Properties.Add("description", descAttr);
+            _Properties["description"] = descAttr;
 
             AppendProperties(element);
 
