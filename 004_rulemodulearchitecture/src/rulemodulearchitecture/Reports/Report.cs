@@ -1055,7 +1055,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports
 				{
 					adapter.SelectCommand.Transaction = tran.DBL_Transaction.SqlTransaction;
 					adapter.SelectCommand.Parameters.AddWithValue("@identifier", (object)rule_module.Identifier ?? DBNull.Value);
-					adapter.SelectCommand.Parameters.AddWithValue("@customization_id", 1);
+					adapter.SelectCommand.Parameters.AddWithValue("@customization_id", report_customization_id.Value);
 					adapter.SelectCommand.Parameters.AddWithValue("@user_id", user_id);
 					adapter.SelectCommand.Parameters.AddWithValue("@pre_image_id", pre_image_id.HasValue ? (object)pre_image_id.Value : DBNull.Value);
 					adapter.SelectCommand.Parameters.AddWithValue("@post_image_id", post_image_id.HasValue ? (object)post_image_id.Value : DBNull.Value);
@@ -1156,8 +1156,8 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports
 					if (i == 11)
 					{
 						// Module RAG
-						Localiser.GetString(Localiser.Context.Name, col.ColumnName, culture);
-						Localiser.GetString(Localiser.Context.Desc, col.ColumnName, culture);
+						name = Localiser.GetString(Localiser.Context.Name, col.ColumnName, culture);
+						desc = Localiser.GetString(Localiser.Context.Desc, col.ColumnName, culture);
 					}
 					else
 					{
@@ -1865,7 +1865,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports
                         assessment_app_count.Rows.Add(add_row);
                     }
 
-                    if (sqlRow == app_rule_table.Rows[app_rule_table.Rows.Count - 1])
+                    if (rule_id != current_id && sqlRow == app_rule_table.Rows[app_rule_table.Rows.Count - 1])
                     {
                         assessed_count = 1;
                         DataRow[] r = rule_table.Select(String.Format("{0}='{1}'", AppByError.err_summary_rules_columns.rule_identifier.ToString(), rule_id));
@@ -2250,7 +2250,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports
             {
                 adapter.SelectCommand.Transaction = tran.DBL_Transaction.SqlTransaction;
                 adapter.SelectCommand.Parameters.AddWithValue("@identifier", (object)rule_module.Identifier ?? DBNull.Value);
-                adapter.SelectCommand.Parameters.AddWithValue("@customization_id", 1);
+                adapter.SelectCommand.Parameters.AddWithValue("@customization_id", report_customization_id ?? 1);
                 adapter.SelectCommand.Parameters.AddWithValue("@user_id", user_id);
                 adapter.SelectCommand.Parameters.AddWithValue("@pre_image_id", pre_image_id.HasValue ? (object)pre_image_id.Value : DBNull.Value);
                 adapter.SelectCommand.Parameters.AddWithValue("@post_image_id", post_image_id.HasValue ? (object)post_image_id.Value : DBNull.Value);
