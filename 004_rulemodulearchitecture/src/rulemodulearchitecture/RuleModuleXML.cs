@@ -106,16 +106,16 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
                         module.Xslt = attr.Value.ToString();
                         break;
                     case "version_major":
-                        module.VersionMajor = (int)attr.Value;
+                        module.VersionMajor = Convert.ToInt32(attr.Value);
                         break;
                     case "version_minor":
-                        module.VersionMinor = (int)attr.Value;
+                        module.VersionMinor = Convert.ToInt32(attr.Value);
                         break;
                     case "version_build":
-                        module.VersionBuild = (int)attr.Value;
+                        module.VersionBuild = Convert.ToInt32(attr.Value);
                         break;
                     case "version_revision":
-                        module.VersionRevision = (int)attr.Value;
+                        module.VersionRevision = Convert.ToInt32(attr.Value);
                         break;
                     case "release_notes":
                         module.ReleaseNotes = attr.Value.ToString();

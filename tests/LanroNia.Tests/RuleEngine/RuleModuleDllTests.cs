@@ -66,5 +66,24 @@ namespace LanroNia.Tests.RuleEngine
                     Assert.Equal(group.Id, module.GetRule(rule.Id)?.Parent.Identifier, StringComparer.OrdinalIgnoreCase);
             }
         }
+
+        [Fact]
+        public void ModuleXmlGivesTheModulesVersion()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "RuleModuleXML" + Guid.NewGuid().ToString("N") + ".xml");
+            File.WriteAllText(file, "<RuleModuleXML><entity type='module' id='Win7Module' name='Windows 7'>" +
+                "<attribute id='version_major' name='version_major'>7</attribute><attribute id='version_minor' name='version_minor'>1</attribute>" +
+                "<attribute id='version_build' name='version_build'>0</attribute><attribute id='version_revision' name='version_revision'>12</attribute>" +
+                "</entity></RuleModuleXML>");
+            try
+            {
+                ModuleAttribute xml = RuleModuleXML.FromXML(file)._modules.Values.Single();
+                Assert.Equal(new int?[] { 7, 1, 0, 12 }, new[] { xml.VersionMajor, xml.VersionMinor, xml.VersionBuild, xml.VersionRevision });
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
     }
 }
