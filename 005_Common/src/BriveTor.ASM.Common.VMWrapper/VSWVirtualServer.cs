@@ -90,10 +90,13 @@ namespace BriveTor.ASM.Common.VMWrapper
                     if (!ivmCollection.ContainsKey(vm.Name))
                         ivmCollection.Add(vm.Name, new VSWVirtualMachine(vm));
                 }
-                foreach (String vm_identifier in new List<string>(vmCollection.Keys))
+                foreach (String vm_identifier in new List<string>(vmCollection.Keys.Union(ivmCollection.Keys)))
                 {
                     if (!uidSet.Contains(vm_identifier))
+                    {
                         vmCollection.Remove(vm_identifier);
+                        ivmCollection.Remove(vm_identifier);
+                    }
                 }
                 return ivmCollection;
             }
@@ -107,6 +110,7 @@ namespace BriveTor.ASM.Common.VMWrapper
                 throw new VirtualMachineException("Cannot Remove Vitual Machine while in a " + vsw_vm.State + " state.");
             COMVirtualServer.DeleteVirtualMachine(vsw_vm.COMVirtualMachine);
             vmCollection.Remove(vsw_vm.Name);
+            ivmCollection.Remove(vsw_vm.Name);
         }
 
         public static bool DetectLocal()
@@ -149,6 +153,9 @@ namespace BriveTor.ASM.Common.VMWrapper
 
             //record original undoaction state and set to keep while saving
             VMUndoAction originalUndoAction = sourceVM.UndoAction;
+
+            try
+            {
 
             if (sourceVMIsOn)
             {
@@ -197,8 +204,6 @@ namespace BriveTor.ASM.Common.VMWrapper
                     destinationHardDrivePath = sourceHardDrivePath;
                 }
 
-                newVM.RemoveHardDiskConnection(source_hd_conn as VMHardDiskConnection);//unreigster hard drive
-                newVM.AddHardDiskConnection(destinationHardDrivePath, source_hd_conn.busType, source_hd_conn.busNumber, source_hd_conn.deviceNumber);//add hard drives
                 if (origVM.COMVirtualMachine.Undoable)
                 {
                     #pragma warning disable 168
@@ -218,6 +223,8 @@ namespace BriveTor.ASM.Common.VMWrapper
                     }
                     #pragma warning restore 168
                 }
+                newVM.RemoveHardDiskConnection(source_hd_conn as VMHardDiskConnection);//unreigster hard drive
+                newVM.AddHardDiskConnection(destinationHardDrivePath, source_hd_conn.busType, source_hd_conn.busNumber, source_hd_conn.deviceNumber);//add hard drives
                 #pragma warning restore 168
 
             }
@@ -238,15 +245,19 @@ namespace BriveTor.ASM.Common.VMWrapper
                 newVM.SetConfigurationValue("settings/configuration/saved_state/path/absolute", backupSavePath);
             }
             #pragma warning restore 168
-            //restart suspended VM
-            if (sourceVMIsOn)
-            {
-                sourceVM.Startup();
-                sourceVM.UndoAction = originalUndoAction;
-            }
             VSWVirtualMachine cloned_vm = new VSWVirtualMachine(newVM);
             vmCollection.Add(cloned_vm.Name, cloned_vm);
             return cloned_vm;
+            }
+            finally
+            {
+                //restart suspended VM
+                if (sourceVMIsOn)
+                {
+                    sourceVM.Startup();
+                    sourceVM.UndoAction = originalUndoAction;
+                }
+            }
         }
 
         public override IVirtualMachine RevertVM(IVirtualMachine base_VM, IVirtualMachine cloned_VM, StringDictionary path_mappings)
@@ -274,6 +285,8 @@ namespace BriveTor.ASM.Common.VMWrapper
             cloned_vsw_vm.COMVirtualMachine.DiscardSavedState();
             cloned_vsw_vm.COMVirtualMachine.DiscardUndoDisks();
             this.COMVirtualServer.UnregisterVirtualMachine(cloned_vsw_vm.COMVirtualMachine);
+            vmCollection.Remove(cloned_vm_name);
+            ivmCollection.Remove(cloned_vm_name);
             cloned_VM = null;
             cloned_vsw_vm.COMVirtualMachine = null;
             cloned_vsw_vm = null;
@@ -364,7 +377,9 @@ namespace BriveTor.ASM.Common.VMWrapper
                     throw;
             }
 
-            return new VSWVirtualMachine(restored_vm);
+            VSWVirtualMachine restored_vsw_vm = new VSWVirtualMachine(restored_vm);
+            vmCollection[restored_vsw_vm.Name] = restored_vsw_vm;
+            return restored_vsw_vm;
         }
 
         public IVirtualMachine CreateVirtualMachine(string virtualMachineName, string hardDrivePath, int amountMemory)
