@@ -429,7 +429,7 @@ namespace BriveTor.ASM.ConfigWizard
         {
             Logging.AppendToLogFile("About to add website using VistaAddSite() - Sitename: " + strSitename + " Port: " + strPort + " SitePath: " + strSitepath);
             
-            string strArguments = " add site /name:"+ strSitename + " /physicalPath:" + GetIISRootFolder() + " /bindings:http://" + GetComputerName() + ":" + strPort;
+            string strArguments = " add site /name:"+ strSitename + " /physicalPath:" + strSitepath + " /bindings:http://" + GetComputerName() + ":" + strPort;
             return ExecuteAppCmd(strArguments);
         }
 
@@ -574,7 +574,7 @@ namespace BriveTor.ASM.ConfigWizard
                 {
                     // Create Site, VDir and AppPool
 
-                    VistaAddSite(strSitename,strPort, _lanroniawebsitedirectory);
+                    VistaAddSite(strSitename,strPort, GetIISRootFolder());
                     VistaAddVDir(strSitename, strSitename, _lanroniawebsitedirectory);
                     VistaAddAppPool(strNewAppPoolName);
 
