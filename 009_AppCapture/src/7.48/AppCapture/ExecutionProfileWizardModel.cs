@@ -396,6 +396,11 @@ namespace AppCapture
 							};
 						ThreadPool.QueueUserWorkItem(wc, output_file);
 					}
+					else
+					{
+						output_finished.Set();
+						error_finished.Set();
+					}
 					return new CommandExecutingPage(job_handle, cmd.HeaderText, this, output_finished, error_finished);
 				case VMExecutionProfile.Command.WaitTypeEnum.WaitForProcess:
 					if (cmd.FailOnUnexpectedExitCode)
