@@ -61,10 +61,8 @@ namespace AppCapture
 				{
 					try
 					{
-						using (MemoryStream m = new MemoryStream(value))
-						{
-							Logo = Image.FromStream(m);
-						}
+						MemoryStream m = new MemoryStream(value);
+						Logo = Image.FromStream(m);
 					}
 					catch { }
 				}
