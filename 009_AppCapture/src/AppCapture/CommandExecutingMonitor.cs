@@ -156,6 +156,7 @@ namespace AppCapture
                     catch
                     {
                         //this is sad, we may have processes active that we don't have permission to access.
+                        _control.lvProcesses.Items.Add(new ListViewItem(new string[] { "<unknown>", ptrPid.ToString() }));
                     }
                 }
             }
@@ -175,8 +176,12 @@ namespace AppCapture
 		{
             while (_process.WaitForExit(400) == false)
             {
-                if (e.Cancel)
+                if (_worker_thread.CancellationPending)
+                {
+                    e.Cancel = true;
                     e.Result = null;
+                    return;
+                }
             }
             WaitHandle.WaitAll(new WaitHandle[] { output_finished, error_finished }, 15000, false);
 		}
