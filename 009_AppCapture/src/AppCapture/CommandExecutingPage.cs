@@ -79,7 +79,9 @@ namespace AppCapture
 					&& Marshal.ReadInt32(info, ACTIVE_PROCESSES_OFFSET) == 0)
 				{
 					_control.tmrJobEnum.Stop();
-					WaitHandle.WaitAll(new WaitHandle[] { _output_finished, _error_finished }, 15000, false);
+					Stopwatch wait_time = Stopwatch.StartNew();
+					_output_finished.WaitOne(15000, false);
+					_error_finished.WaitOne((int)Math.Max(0, 15000 - wait_time.ElapsedMilliseconds), false);
 					Finished();
 				}
 			}
