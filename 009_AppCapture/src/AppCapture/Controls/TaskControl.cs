@@ -253,7 +253,10 @@ namespace AppCapture.Controls
 				{
 					this.Height = lblNumber.Bottom;
 				}
-				_expand_btn.Visible = (_sub_control != null);
+				if (_expand_btn != null)
+				{
+					_expand_btn.Visible = (_sub_control != null);
+				}
 				this.Refresh();
 			}
 		}
@@ -303,6 +306,11 @@ namespace AppCapture.Controls
 			{
 				picStartType.Active = _list48.Images["actions_48_start_off.png"];
 				CommandStartedEvent -= cmd_start_delegate;
+				if (_cmd_started_btn_handler != null)
+				{
+					picStartType.pictureBox1.Click -= _cmd_started_btn_handler;
+					_cmd_started_btn_handler = null;
+				}
 			}
 			catch {}
 			toolTip1.SetToolTip(picStartType.pictureBox1, "Manual Start");
