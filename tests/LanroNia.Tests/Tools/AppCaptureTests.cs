@@ -102,6 +102,18 @@ namespace LanroNia.Tests.Tools
             Assert.Equal("Complete", ClientStatus(manifest_path));
         }
 
+        // a command line that starts with blanks runs the program with its own arguments
+        [SkippableFact]
+        public void ACommandLineStartingWithBlanksRunsWithItsArguments()
+        {
+            Skip.If(Environment.OSVersion.Platform != PlatformID.Unix, "the profile's command is a shell command");
+            string manifest_path = Publish("  /bin/sh -c 'cp $(App:InstallCommand) \"$(Capture:OutputDirectory)/installed.bin\"'");
+            string output_folder = Path.GetDirectoryName(manifest_path);
+
+            Assert.Equal(CaptureResult.StatusEnum.Complete, Capture(manifest_path, Path.Combine(output_folder, "appcapture.result")).Status);
+            Assert.Equal("payload", File.ReadAllText(Path.Combine(output_folder, "installed.bin")));
+        }
+
         // a command that fails, or a profile that can't be read, ends the capture in error with the reason in the log
         [SkippableFact]
         public void AFailingCaptureEndsInError()

@@ -289,8 +289,8 @@ namespace AppCapture
 			if (m.Success)
 			{
 				file = m.Groups[1].Value;
-				if (file.Length < cmd_line.Length)
-					args = cmd_line.Substring(file.Length);
+				if (m.Index + m.Length < cmd_line.Length)
+					args = cmd_line.Substring(m.Index + m.Length);
 				else
 					args = string.Empty;
 

@@ -148,7 +148,7 @@ namespace AppCapture
                 {
                     this.CommandStatusChanged(next_cmd, Controls.TaskControl.CommandStatusEnum.Running);
                 }
-                if (next_cmd.Optional || next_cmd.AllowWizardEdit)
+                if ((next_cmd.Optional || next_cmd.AllowWizardEdit) && _tasks_ctrl.ActiveTaskControl != null)
                 {
                     CommandInlineControl cmd_ctl = new CommandInlineControl();
                     _tasks_ctrl.ActiveTaskControl.SubControl = cmd_ctl;
@@ -495,10 +495,20 @@ namespace AppCapture
                             error_finished.Set();
                         }, output_file);
                     }
+                    else
+                    {
+                        output_finished.Set();
+                        error_finished.Set();
+                    }
                     monitor = new CommandExecutingMonitor(job, cmd.HeaderText, this, output_finished, error_finished);
                     break;
                 case VMExecutionProfile.Command.WaitTypeEnum.NoWait:
                     p.Start();
+                    if (cmd.CaptureOutput)
+                    {
+                        p.BeginOutputReadLine();
+                        p.BeginErrorReadLine();
+                    }
                     managed_process = new ManagedProcess(p);
                     break;
                 case VMExecutionProfile.Command.WaitTypeEnum.WaitForProcess:
@@ -643,9 +653,9 @@ namespace AppCapture
             if (m.Success)
             {
                 file = m.Groups[1].Value;
-                if (file.Length < cmd_line.Length)
+                if (m.Index + m.Length < cmd_line.Length)
                 {
-                    args = cmd_line.Substring(file.Length);
+                    args = cmd_line.Substring(m.Index + m.Length);
                 }
                 else
                 {
@@ -691,7 +701,10 @@ namespace AppCapture
                         case Controls.TaskControl.CommandStatusEnum.Error:
                             break;
                         case Controls.TaskControl.CommandStatusEnum.Running:
-                            _tasks_ctrl.ActiveTaskControl.SetStatus(state);
+                            if (_tasks_ctrl.ActiveTaskControl != null)
+                            {
+                                _tasks_ctrl.ActiveTaskControl.SetStatus(state);
+                            }
                             break;
                         case Controls.TaskControl.CommandStatusEnum.Pending:
                             _idx = i - 1;
