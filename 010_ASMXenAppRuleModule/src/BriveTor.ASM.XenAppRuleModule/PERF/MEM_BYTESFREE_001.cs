@@ -70,7 +70,7 @@ namespace BriveTor.ASM.XenAppRuleModule.PERF
 			public int? _application_id = null;
 			public System.DateTime _from   = System.DateTime.MinValue;
 			public System.DateTime _to     = System.DateTime.MinValue;
-			public int    _value;
+			public long   _value;
 			public string _measure;
 			public string _rag    = "";
 			public int    _amber;
@@ -84,7 +84,7 @@ namespace BriveTor.ASM.XenAppRuleModule.PERF
 				vw._application_id               = aValues[inc] == System.DBNull.Value ? (int?)null : (int?)((int)aValues[inc]); inc++;
 				vw._from                         = aValues[inc] == System.DBNull.Value ? System.DateTime.MinValue : (System.DateTime)aValues[inc]; inc++;
 				vw._to                           = aValues[inc] == System.DBNull.Value ? System.DateTime.MinValue : (System.DateTime)aValues[inc]; inc++;
-				vw._value                        = aValues[inc] == System.DBNull.Value ? 0 : (int)(long)aValues[inc]; inc++;
+				vw._value                        = aValues[inc] == System.DBNull.Value ? 0 : (long)aValues[inc]; inc++;
 				vw._measure                      = aValues[inc] == System.DBNull.Value ? (string)null : (string)aValues[inc]; inc++;
 				vw._rag                          = aValues[inc] == System.DBNull.Value ? (string)null : (string)aValues[inc]; inc++;
 				vw._amber                         = ((int?)aValues[inc++]).Value;
