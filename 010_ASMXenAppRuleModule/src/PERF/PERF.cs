@@ -152,8 +152,8 @@ namespace BriveTor.ASM.XenAppRuleModule.
 				item._value = aValues[++idx] == DBNull.Value ? 0 : (int)(Int64)aValues[idx];
 				item._measure = aValues[++idx] == DBNull.Value ? null : (string)aValues[idx];
 				item._rag = aValues[++idx] == DBNull.Value ? null : (string)aValues[idx];
-				item._amber = (aValues[++idx] == DBNull.Value ? (int?)null : (int)aValues[idx]).Value;
-				item._red = (aValues[++idx] == DBNull.Value ? (int?)null : (int)aValues[idx]).Value;
+				item._amber = aValues[++idx] == DBNull.Value ? 0 : (int)aValues[idx];
+				item._red = aValues[++idx] == DBNull.Value ? 0 : (int)aValues[idx];
 
 				return
 					item;

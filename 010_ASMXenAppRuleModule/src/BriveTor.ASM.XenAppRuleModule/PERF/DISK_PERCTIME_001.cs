@@ -87,8 +87,8 @@ namespace BriveTor.ASM.XenAppRuleModule.PERF
 				vw._value                        = aValues[inc] == System.DBNull.Value ? 0 : (int)(long)aValues[inc]; inc++;
 				vw._measure                      = aValues[inc] == System.DBNull.Value ? (string)null : (string)aValues[inc]; inc++;
 				vw._rag                          = aValues[inc] == System.DBNull.Value ? (string)null : (string)aValues[inc]; inc++;
-				vw._amber                         = ((int?)aValues[inc++]).Value;
-				vw._red                           = ((int?)aValues[inc++]).Value;
+				vw._amber                         = aValues[inc] == System.DBNull.Value ? 0 : (int)aValues[inc]; inc++;
+				vw._red                           = aValues[inc] == System.DBNull.Value ? 0 : (int)aValues[inc]; inc++;
 			    return vw;
 			}
 			protected static void BindParams(Transaction aTran)
