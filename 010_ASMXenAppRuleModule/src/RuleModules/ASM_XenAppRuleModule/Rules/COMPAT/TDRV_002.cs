@@ -54,11 +54,7 @@ namespace BriveTor.ASM.XenAppRuleModule.COMPAT
                         {
                             has_drivers = true;
                             Microcell inf_microcell = new Microcell(inf_microcell_fields);
-                            if (cell != null)
-                            {
-                                caller.Report.SetCell(tran, app_id, Parent.Identifier, Identifier, cell, caller);
-                            }
-                            else
+                            if (cell == null)
                             {
                                 cell = new Cell(cell_fields);
                             }
@@ -126,17 +122,11 @@ namespace BriveTor.ASM.XenAppRuleModule.COMPAT
 
                                 foreach (TDRV_002.MyView item in items)
                                 {
-                                    if (cell != null)
-                                    {
-                                        caller.Report.SetCell(tran, application_id, Parent.Identifier, Identifier, cell, caller);
-                                    }
-                                    else
+                                    if (cell == null)
                                     {
                                         cell = new Cell(cell_fields);
                                     }
 
-
-                                    cell.Recycle();
 
                                     cell.RAG = rag;
 
@@ -151,9 +141,9 @@ namespace BriveTor.ASM.XenAppRuleModule.COMPAT
 
                                     cell.Add(microcell);
 
-                                    caller.Report.SetCell(tran, application_id, Parent.Identifier, Identifier, cell, caller);
-
                                 }
+
+                                caller.Report.SetCell(tran, application_id, Parent.Identifier, Identifier, cell, caller);
 
                             }
                         }
