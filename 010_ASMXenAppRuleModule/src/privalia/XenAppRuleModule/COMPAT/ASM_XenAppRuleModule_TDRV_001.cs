@@ -48,11 +48,7 @@ namespace BriveTor.ASM.XenAppRuleModule.COMPAT
                     {
                         Microcell mc = new Microcell(fields);
                         bOutput = true;
-                        if (cell != null)
-                        {
-                            caller.Report.SetCell(tran, application_id, Parent.Identifier, Identifier, cell, caller);
-                        }
-                        else
+                        if (cell == null)
                         {
                             cell = new Cell(report_fields);
                         }
@@ -107,15 +103,10 @@ namespace BriveTor.ASM.XenAppRuleModule.COMPAT
                 Int32 current_application_id = Int32.MaxValue;
                 foreach (MyView x in myviews)
                 {
-                    if (cell != null)
-                    {
-                        caller.Report.SetCell(tran, current_application_id, Parent.Identifier, Identifier, cell, caller);
-                    }
-                    else
+                    if (cell == null)
                     {
                         cell = new Cell(report_fields);
                     }
-                    cell.Recycle();
                     cell.RAG = this.rag;
 
                     current_application_id = application_id;
@@ -125,9 +116,9 @@ namespace BriveTor.ASM.XenAppRuleModule.COMPAT
                     mc1["version"] = x._version;
                     mc1["version_number"] = x._version_number;
                     cell.Add(mc1);
-
-                    caller.Report.SetCell(tran, current_application_id, Parent.Identifier, Identifier, cell, caller);
                 }                
+
+                caller.Report.SetCell(tran, current_application_id, Parent.Identifier, Identifier, cell, caller);
             }
         }
 
