@@ -106,7 +106,7 @@ namespace BriveTor.ASM.XenAppRuleModule.COMPAT
             {
                 tran.CreateCommand();
 
-                String[] requirements = new String[] { "waveInOpen", "waveInPrepareHeader", "waveInProc", "waveInReset", "waveInStart", "waveInStop" };
+                String[] requirements = new String[] { "DSM_Entry", "DS_Entry" };
                 StringBuilder fn_array = new StringBuilder(100);
                 for (Int32 i = 0; i < requirements.Length; i++)
                 {
