@@ -43,7 +43,11 @@ namespace BriveTor.ASM.Common.Web.CSSParser
                     {
                         continue;
                     }
-                    Uri sheetUrl = new Uri(pageUrl, link.GetAttributeValue("href", ""));
+                    Uri sheetUrl;
+                    if (!Uri.TryCreate(pageUrl, link.GetAttributeValue("href", ""), out sheetUrl))
+                    {
+                        continue;
+                    }
                     string css;
                     try
                     {
