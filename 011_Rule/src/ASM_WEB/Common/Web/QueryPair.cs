@@ -24,7 +24,7 @@ namespace BriveTor.ASM.Common
 
 	    public static QueryPair Parse(string input) {
             try {
-                var pair = input.Split('=');
+                var pair = input.Split(new[] { '=' }, 2);
                 bool isSingleQuotesNeeded = pair[1].StartsWith("'") && pair[1].EndsWith("'");
                 var result = new QueryPair(pair[0], pair[1].Trim('\''));
                 result.IsSingleQuotesNeeded = isSingleQuotesNeeded;
