@@ -14,7 +14,7 @@ namespace BriveTor.ASM.Common.Web {
             if (!nvx.CollectionEquals(nvy))
                 return false;
 
-            return Uri.Compare(new Uri(RemoveAnchors(x.ToString())), new Uri(RemoveAnchors(y.ToString())), UriComponents.Path, UriFormat.UriEscaped, StringComparison.InvariantCultureIgnoreCase) == 0;
+            return Uri.Compare(new Uri(RemoveAnchors(x.ToString())), new Uri(RemoveAnchors(y.ToString())), UriComponents.SchemeAndServer | UriComponents.Path, UriFormat.UriEscaped, StringComparison.InvariantCultureIgnoreCase) == 0;
         }
         public int GetHashCode(Uri obj){
             return base.GetHashCode();
