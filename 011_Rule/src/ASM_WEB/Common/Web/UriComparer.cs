@@ -22,7 +22,7 @@ namespace BriveTor.ASM.Common.Web {
 
         public int Compare(Uri x, Uri y){
             if (!Equals(x, y))
-                return -1;
+                return Compare(x.ToString(), y.ToString());
 
             return 0;
         }

@@ -31,7 +31,7 @@ namespace BriveTor.ASM.Common.Web
         public int Compare(string x, string y)
         {
             if (!Equals(x, y))
-                return -1;
+                return string.CompareOrdinal(Trim(RemoveAnchors(x)), Trim(RemoveAnchors(y)));
 
             return 0;
         }
