@@ -14,6 +14,7 @@ namespace BriveTor.ASM.Common
         public static string Combine(string path, params QueryPair[] queryParams) {
             string concatenatedParams = string.Join("&", queryParams.Select(qp => qp.ToString()).ToArray());
             if(!path.Contains("?")) path += "?";
+            else if(concatenatedParams.Length > 0 && !path.EndsWith("?") && !path.EndsWith("&")) path += "&";
             return path + concatenatedParams;
         }
 
