@@ -49,7 +49,8 @@ namespace BriveTor.ASM.Common
                 return;
 
             reader.MoveToContent();
-            _stream.Capacity = (int)reader.ReadElementContentAsLong("size", ns);
+            long size = reader.ReadElementContentAsLong("size", ns);
+            _stream.Capacity = (int)Math.Max(0, Math.Min(size, ChunkSize));
             byte[] buffer = new byte[ChunkSize];
             reader.MoveToContent();
             while (reader.IsStartElement("chunk", ns))
