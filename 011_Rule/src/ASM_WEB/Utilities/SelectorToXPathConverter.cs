@@ -53,7 +53,7 @@ namespace BriveTor.ASM.Utilities {
                     if (level[i].SelectorType == SelectorType.Class)
                         builder.AppendFormat(ClassXPath, level[i].Value.ToLower());
                     if (level[i].SelectorType == SelectorType.Id)
-                        builder.AppendFormat(IdXPath, level[i].Value.ToLower());
+                        builder.AppendFormat(IdXPath, level[i].Value);
 
                     if (i < level.Count - 1)
                         builder.Append(" and ");
@@ -68,7 +68,7 @@ namespace BriveTor.ASM.Utilities {
                     else if (xPathList.GetLevelRelation(levelNumber) == RelationType.IndirectChild)
                         builder.Append("//");
                     else if (xPathList.GetLevelRelation(levelNumber) == RelationType.Sibling)
-                        builder.Append("/following-sibling::");
+                        builder.Append("/following-sibling::*[1]/self::");
                 }
 
             }
@@ -77,17 +77,18 @@ namespace BriveTor.ASM.Utilities {
         }
 
         public static string Convert(string selector) {
-            xPathList.Clear();
-            ToCanonicalForm(ref selector);
-            Convert(selector, -1);
-            return ConvertListToXPath();
+            lock (xPathList) {
+                xPathList.Clear();
+                ToCanonicalForm(ref selector);
+                Convert(selector, -1);
+                return ConvertListToXPath();
+            }
         }
 
         private static void ToCanonicalForm(ref string selector) {
             selector = System.Text.RegularExpressions.Regex.Replace(selector, "\\s+", " ");
             selector = System.Text.RegularExpressions.Regex.Replace(selector, "\\s*>\\s*", ">");
             selector = System.Text.RegularExpressions.Regex.Replace(selector, "\\s*\\+\\s*", "+");
-            selector = selector.ToLower();
         }
 
         private static string GetNextLexem(string data) {
@@ -127,7 +128,7 @@ namespace BriveTor.ASM.Utilities {
             if (children.Length < 2)
                 return false;
             Convert(children[0], level);
-            xPathList.SetLevelRelation(relationType, level);
+            xPathList.SetLevelRelation(relationType, xPathList.PathList.Count - 1);
             if (children.Length == 2)
                 Convert(children[1], xPathList.AddLevel());
             else
