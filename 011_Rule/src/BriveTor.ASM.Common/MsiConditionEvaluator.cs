@@ -133,7 +133,7 @@ namespace BriveTor.ASM.Common
 
                 bool hasNot = false;
                 bool noOperands = false;
-                if (exprTrim.StartsWith("NOT", true, null))
+                if (Regex.IsMatch(exprTrim, @"^NOT(\s|\()", RegexOptions.IgnoreCase))
                 {
                     hasNot = true;
                     exprTrim = exprTrim.Substring("NOT".Length);
