@@ -128,7 +128,15 @@ namespace BriveTor.ASM.Common.Reporting
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 23 + Type.GetHashCode();
+                hash = hash * 23 + (RuleModuleIdentifier != null ? RuleModuleIdentifier.GetHashCode() : 0);
+                hash = hash * 23 + (ReportTitle != null ? ReportTitle.GetHashCode() : 0);
+                hash = hash * 23 + (ReportPage != null ? ReportPage.GetHashCode() : 0);
+                return hash;
+            }
         }
     }
 }
