@@ -172,8 +172,8 @@ namespace BriveTor.ASM.Common
         {
             using (RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Internet Settings", true))
             {
-                proxyEnabled = ((int)key.GetValue("ProxyEnable") == 0) ? false : true;
-                proxyAddress = key.GetValue("ProxyServer").ToString();
+                proxyEnabled = (Convert.ToInt32(key.GetValue("ProxyEnable", 0)) == 0) ? false : true;
+                proxyAddress = Convert.ToString(key.GetValue("ProxyServer", string.Empty));
 
                 object obj = key.GetValue("ProxyOverride");
                 if (obj != null)
