@@ -251,7 +251,7 @@ namespace BriveTor.ASM.Common
 			 Regex compliant_group_regex = new Regex(string.Format(@"^\s+{0}\.\w+\.(?<group_id>\w+)\s+(?<group_variable>\w+)\s*=\s*new\s+{0}\.\w+\.\k<group_id>\(this\)\s*;", module_namespace.Replace(".", "\\."), module_id), RegexOptions.Multiline);
 			
 			// -- for each group found resolve back into the code from the provided code body using the variable name on each row --
-			string group_format_string = @"^\s+new\s+(?:(?:\w+\.)+)?RuleGroupDetails\s*\( \s* (?:/\*(?:\w|\s)+\*/)? \s* ""{0}"" \s*, \s* (?:/\*(?:\w|\s)+\*\/)? \s* ""[^""]+"" \s*, \s* (/\*(\w|\s)+\*\/)? \s* ""(?<group_name>[^""]+)"" \s* \)";
+			string group_format_string = @"^\s+new\s+(?:(?:\w+\.)+)?RuleGroupDetails\s*\( \s* (?:/\*(?:\w|\s)+\*/)? \s* ""{0}"" \s*, \s* (?:/\*(?:\w|\s)+\*\/)? \s* ""[^""]*"" \s*, \s* (/\*(\w|\s)+\*\/)? \s* ""(?<group_name>[^""]+)"" \s* \)";
 
 			MatchCollection match_collection = compliant_group_regex.Matches(module_code);
             if (match_collection.Count > 0)
