@@ -87,6 +87,8 @@ namespace BriveTor.ASM.Common
         }
         public void Dispose()
         {
+            if (_mode == CompressionMode.Compress)
+                EndSegment();
             if (_gzip != null)
                 _gzip.Dispose();
             if (_stream != null && OwnStream)
