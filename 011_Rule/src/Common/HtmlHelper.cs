@@ -609,8 +609,8 @@ namespace BriveTor.ASM.Common
                         string css2 = DownloadString(new Uri(baseUrl, url));
                         if (!System.IO.File.Exists(localFile))
                         {
-                            css2 = DownloadFilesFromCSS(css2, baseUrl, dir, false, document);
-                            File.WriteAllText(localFile, css2.Split('?')[0]);
+                            css2 = DownloadFilesFromCSS(css2, new Uri(baseUrl, url), dir, false, document);
+                            File.WriteAllText(localFile, css2);
                         }
                     }
 
@@ -732,7 +732,7 @@ namespace BriveTor.ASM.Common
 
             if (val != null && val.Contains("url("))
             {
-                string weirdString = new Regex(@"url\((?<url>.*?)\)", RegexOptions.IgnoreCase).Match(val).Groups["url"].Value;
+                string weirdString = RemoveQuotes(new Regex(@"url\((?<url>.*?)\)", RegexOptions.IgnoreCase).Match(val).Groups["url"].Value);
                 int temp = 0;
                 foreach (HtmlNode n in doc.SelectElementsViaCss(rule.Selector) ?? Enumerable.Empty<HtmlNode>())
                 {

@@ -38,5 +38,15 @@ namespace LanroNia.Tests.Reporting
             Assert.Contains(Convert.ToBase64String(chart), written);
             Assert.False(File.Exists(temp));
         }
+
+        // The background image a report's style sheet gives a cell (its RAG, by the cell's id) is that cell's image in the export.
+        [Fact]
+        public void AStyledCellsBackgroundImageBecomesItsImage()
+        {
+            string html = ExportHelper.PrepareToMht("<html><head><style>#RagRed { background: url('images/red.png') }</style></head>"
+                + "<body><table><tr><td id=\"RagRed\"></td></tr></table></body></html>", new Uri("http://127.0.0.1:8199/Reporting/EstateViewReport.aspx"));
+
+            Assert.Contains("src=\"http://127.0.0.1:8199/Reporting/images/red.png\"", html);
+        }
     }
 }
