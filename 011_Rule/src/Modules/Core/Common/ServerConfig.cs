@@ -71,7 +71,7 @@ namespace BriveTor.ASM.Common
 			try
 			{
 				k = "InstanceIdentifier";
-				this.InstanceIdentifier = settings[k];
+				this.InstanceIdentifier = settings[k] ?? this.InstanceIdentifier;
 				mess = String.Format("Read config file setting {0}, value: {1}", k, this.InstanceIdentifier);
 			}
 			catch (Exception ex)
