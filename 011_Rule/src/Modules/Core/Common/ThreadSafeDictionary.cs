@@ -88,18 +88,34 @@ namespace BriveTor.ASM.Common
             get
             {
                 List<Pair<K, T>> items = new List<Pair<K, T>>();
-                foreach (KeyValuePair<K, T> v in _dict)
+                _lock.AcquireReaderLock(LockTimeout);
+                try
                 {
-                    items.Add(new Pair<K, T>(v.Key, v.Value));
+                    foreach (KeyValuePair<K, T> v in _dict)
+                    {
+                        items.Add(new Pair<K, T>(v.Key, v.Value));
+                    }
+                }
+                finally
+                {
+                    _lock.ReleaseReaderLock();
                 }
                 return items.ToArray();
             }
             set
             {
-                _dict.Clear();
-                foreach (Pair<K, T> p in value)
+                _lock.AcquireWriterLock(LockTimeout);
+                try
                 {
-                    _dict[p.first] = p.second;
+                    _dict.Clear();
+                    foreach (Pair<K, T> p in value)
+                    {
+                        _dict[p.first] = p.second;
+                    }
+                }
+                finally
+                {
+                    _lock.ReleaseWriterLock();
                 }
             }
         }
