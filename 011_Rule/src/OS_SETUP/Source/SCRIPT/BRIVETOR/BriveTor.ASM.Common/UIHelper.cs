@@ -369,7 +369,7 @@ namespace BriveTor.ASM.Common
             /// <summary>
             /// Help form for application suites
             /// </summary>
-            SuitesForm = 1066,
+            SuitesForm = 16066,
             /// <summary>
             /// Help form for server checks
             /// </summary>
