@@ -184,7 +184,7 @@ namespace BriveTor.ASM.Common
             List<string> rulesList = _appVRules;
             if (rulesList == null)
             {
-                rulesList = typeof(Common.RMA.ASM_VirtualisationModule.RuleNames).GetMembers().Select(m => m.Name).ToList();
+                rulesList = typeof(Common.RMA.ASM_VirtualisationModule.RuleNames).GetFields().Where(f => f.IsLiteral).Select(f => f.Name).ToList();
                 _appVRules = rulesList;
             }
             return rulesList;
@@ -205,7 +205,7 @@ namespace BriveTor.ASM.Common
             List<string> rulesList = _xenAppRules;
             if (rulesList == null)
             {
-                rulesList = typeof(Common.RMA.ASM_XenAppRuleModule.RuleNames).GetMembers().Select(m => m.Name).ToList();
+                rulesList = typeof(Common.RMA.ASM_XenAppRuleModule.RuleNames).GetFields().Where(f => f.IsLiteral).Select(f => f.Name).ToList();
                 _xenAppRules = rulesList;
             }
             return rulesList;
@@ -217,7 +217,7 @@ namespace BriveTor.ASM.Common
             List<string> rulesList = _x64Rules;
             if (rulesList == null)
             {
-                rulesList = typeof(Common.RMA.ASM_64Bit.RuleNames).GetMembers().Select(m => m.Name).ToList();
+                rulesList = typeof(Common.RMA.ASM_64Bit.RuleNames).GetFields().Where(f => f.IsLiteral).Select(f => f.Name).ToList();
                 _x64Rules = rulesList;
             }
             return rulesList;
