@@ -35,7 +35,7 @@ namespace BriveTor.ASM.VistaModule.DEPREC
                 CellFields main = new CellFields();
                 Cell cell = null;
                 CellFields details = new CellFields();
-                details.Add("function_name");
+                details.Add("file_name");
                 details.Add("version");
                 details.Add("version_number", ValueTypeEnum.Int64Type);
                 details.Add("target_path");

@@ -27,7 +27,7 @@ namespace BriveTor.ASM.Win2008Module.DEPREC8
                 Cell cell = null;
 
                 CellFields microcell_fields = new CellFields();
-                microcell_fields.Add("function_name");
+                microcell_fields.Add("file_name");
                 microcell_fields.Add("version");
                 microcell_fields.Add("version_number", ValueTypeEnum.LongType);
                 microcell_fields.Add("target_path");
