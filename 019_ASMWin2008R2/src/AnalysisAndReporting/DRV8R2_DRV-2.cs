@@ -141,16 +141,11 @@ namespace BriveTor.ASM.Win2008R2.DRV8R2
 
                             foreach (MyView data_entry in data)
                             {
-                                if (cell != null)
-                                {
-                                    caller.Report.SetCell(tran, db_last_app_id, this.Parent.Identifier, this.Identifier, cell, caller);
-                                }
-                                else
+                                if (cell == null)
                                 {
                                     cell = new Cell(cell_fields);
                                 }
 
-                                cell.Recycle();
                                 cell.RAG = this.rag;
                                 db_last_app_id = db_package_id;
                                 microcell["inf_file"] = data_entry._inf_file;
@@ -159,8 +154,8 @@ namespace BriveTor.ASM.Win2008R2.DRV8R2
                                 microcell["version"] = data_entry._version;
                                 microcell["version_number"] = data_entry._version_number;
                                 cell.Add(microcell);
-                                caller.Report.SetCell(tran, db_last_app_id, this.Parent.Identifier, this.Identifier, cell, caller);
                             }
+                            caller.Report.SetCell(tran, db_last_app_id, this.Parent.Identifier, this.Identifier, cell, caller);
                         }
                     }
                 }

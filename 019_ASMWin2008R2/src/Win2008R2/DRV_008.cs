@@ -142,22 +142,20 @@ namespace BriveTor.ASM.Win2008R2.DRV8R2
                     {
                         Microcell dmc = new Microcell(micro_fields);
 
+                        //get or create a suitable row handle
+                        if (cell == null)
+                        {
+                            cell = new Cell(fields);
+                        }
+                        else if (!package_found)
+                        {
+                            cell.Recycle();
+                        }
 
                         int prev_app_id = Int32.MaxValue;
                         //loop through each row and find the app id, then get or create a row.
                         foreach (MyView file in driver_files)
                         {
-                            //get or create a suitable row handle
-                            if (cell != null)
-                            {
-                                caller.Report.SetCell(tran, prev_app_id, ((Identity)Parent).Identifier, Identifier, cell, caller);
-                            }
-                            else
-                            {
-                                cell = new Cell(fields);
-                            }
-                            cell.Recycle();
-
                             cell.RAG = rag;
                             prev_app_id = application_id;
                             dmc["inf_file"] = file._inf_file;
@@ -166,8 +164,8 @@ namespace BriveTor.ASM.Win2008R2.DRV8R2
                             dmc["version"] = file._version;
                             dmc["version_number"] = file._version_number;
                             cell.Add(dmc);
-                            caller.Report.SetCell(tran, prev_app_id, ((Identity)Parent).Identifier, Identifier, cell, caller);
                         }
+                        caller.Report.SetCell(tran, prev_app_id, ((Identity)Parent).Identifier, Identifier, cell, caller);
                     }
                 }
             }

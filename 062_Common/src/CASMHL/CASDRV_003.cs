@@ -138,13 +138,9 @@ namespace BriveTor.ASM.ObrotroAppStreamModule.CASMHL
                             application_id = Int32.MaxValue;
                             foreach (MyView view in myview)
                             {
-                                if (cell != null)
-                                    caller.Report.SetCell(tran, application_id, Parent.Identifier, Identifier,
-                                                          cell, caller);
-                                else
+                                if (cell == null)
                                     cell = new Cell(cell_fields);
 
-                                cell.Recycle();
                                 cell.RAG = rag;
 
                                 application_id = (int)last_application_id;
@@ -156,9 +152,9 @@ namespace BriveTor.ASM.ObrotroAppStreamModule.CASMHL
                                 myviewbc["version_number"] = view._version_number;
 
                                 cell.Add(myviewbc);
-                                caller.Report.SetCell(tran, application_id, Parent.Identifier, Identifier,
-                                                      cell, caller);
                             }
+                            caller.Report.SetCell(tran, application_id, Parent.Identifier, Identifier,
+                                                  cell, caller);
                         }
                     }
                 }

@@ -121,7 +121,6 @@ namespace BriveTor.ASM.Win2008R2.DRV8R2
                                     caller.Report.SetCell(tran, current_app_to_check_unique_driver, Parent.Identifier, Identifier, cell_cache, caller);
                                 else
                                     cell_cache = new Cell(cell_fields);
-                                cell_cache.Recycle();
                                 cell_cache.RAG = rag;
                                 current_app_to_check_unique_driver = app_id;
                                 mc["inf_file"] = view._inf_file;
@@ -130,8 +129,8 @@ namespace BriveTor.ASM.Win2008R2.DRV8R2
                                 mc["version"] = view._version;
                                 mc["version_number"] = view._version_number;
                                 cell_cache.Add(mc);
-                                caller.Report.SetCell(tran, current_app_to_check_unique_driver, Parent.Identifier, Identifier, cell_cache, caller);
                             }
+                            caller.Report.SetCell(tran, current_app_to_check_unique_driver, Parent.Identifier, Identifier, cell_cache, caller);
                         }                            
                     }
                 }               

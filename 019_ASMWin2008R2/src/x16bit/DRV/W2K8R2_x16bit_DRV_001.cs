@@ -93,11 +93,7 @@ namespace BriveTor.ASM.Win2008R2.x16bit8R2
                             has_driver = true;
                             Microcell microcell = new Microcell(drv_fields);
    
-                            if (inf_cell != null)
-                            {
-                                caller.Report.SetCell(tran, app_id, ((Identity)this.Parent).Identifier, this.Identifier, inf_cell, caller);
-                            }
-                            else
+                            if (inf_cell == null)
                                 inf_cell = new Cell(inf_fields);
                             inf_cell.Recycle();
                             inf_cell.RAG = this.rag;
@@ -122,13 +118,8 @@ namespace BriveTor.ASM.Win2008R2.x16bit8R2
                                 int last_id = Int32.MaxValue;
                                 foreach (MyView f in dummy)
                                 {
-                                    if (inf_cell != null)
-                                    {
-                                        caller.Report.SetCell(tran, last_id, ((Identity)this.Parent).Identifier, this.Identifier, inf_cell, caller);
-                                    }
-                                    else
+                                    if (inf_cell == null)
                                         inf_cell = new Cell(inf_fields);
-                                    inf_cell.Recycle();
                                     inf_cell.RAG = this.rag;
                                     last_id = app_id;
                                     microcell["inf_file"] = f._inf_file;
@@ -137,8 +128,8 @@ namespace BriveTor.ASM.Win2008R2.x16bit8R2
                                     microcell["version"] = f._version;
                                     microcell["version_number"] = f._version_number;
                                     inf_cell.Add(microcell);
-                                    caller.Report.SetCell(tran, last_id, ((Identity)this.Parent).Identifier, this.Identifier, inf_cell, caller);
                                 }
+                                caller.Report.SetCell(tran, last_id, ((Identity)this.Parent).Identifier, this.Identifier, inf_cell, caller);
                             }
                         }
                     }

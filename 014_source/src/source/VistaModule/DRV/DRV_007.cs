@@ -57,9 +57,7 @@ namespace BriveTor.ASM.VistaModule.DRV
                         {
                             filesfound = true;
                             Microcell mc = new Microcell(microcols);
-                            if (cell != null)
-                                caller.Report.SetCell(tran, application_id, this.Parent.Identifier, this.Identifier, cell, caller);
-                            else
+                            if (cell == null)
                                 cell = new Cell(cols);
 
                             cell.Recycle();
@@ -103,12 +101,9 @@ namespace BriveTor.ASM.VistaModule.DRV
 
                             foreach (MyView exe in mv)
                             {
-                                if (cell != null)
-                                    caller.Report.SetCell(tran, previous_application_ID, this.Parent.Identifier, this.Identifier, cell, caller);
-                                else
+                                if (cell == null)
                                     cell = new Cell(cols);
 
-                                cell.Recycle();
                                 cell.RAG = this.rag;
                                 previous_application_ID = application_id;
                                 mc["inf_file"] = exe._inf_file;
@@ -117,8 +112,8 @@ namespace BriveTor.ASM.VistaModule.DRV
                                 mc["version"] = exe._version;
                                 mc["version_number"] = exe._version_number;
                                 cell.Add(mc);
-                                caller.Report.SetCell(tran, previous_application_ID, this.Parent.Identifier, this.Identifier, cell, caller);
                             }
+                            caller.Report.SetCell(tran, previous_application_ID, this.Parent.Identifier, this.Identifier, cell, caller);
                         }
                     }
                 }

@@ -66,12 +66,7 @@ namespace BriveTor.ASM.VirtualisationModule.VMHL
                             // This is a driver so render it!
                             Microcell microcell = new Microcell(microcell_headers);
 
-                            if (cell != null)
-                            {
-                                // normal, add this cell to the caller's report.
-                                caller.Report.SetCell(tran, app_id, Parent.Identifier, Identifier, cell, caller);
-                            }
-                            else
+                            if (cell == null)
                             {
                                 // first cell so create it
                                 cell = new Cell(headers);
@@ -127,18 +122,12 @@ namespace BriveTor.ASM.VirtualisationModule.VMHL
 
                             foreach (MyView view in driver_data)
                             {
-                                if (cell != null)
-                                {
-                                    // normal, add this cell to the caller's report.
-                                    caller.Report.SetCell(tran, current_app_id, Parent.Identifier, Identifier, cell, caller);
-                                }
-                                else
+                                if (cell == null)
                                 {
                                     // first cell in new app_id group so create it
                                     cell = new Cell(headers);
                                 }
 
-                                cell.Recycle();
                                 cell.RAG = this.rag;
 
                                 current_app_id = app_id;
@@ -150,9 +139,9 @@ namespace BriveTor.ASM.VirtualisationModule.VMHL
                                 microcell["version_number"] = view._version_number;
 
                                 cell.Add(microcell);
-
-                                caller.Report.SetCell(tran, current_app_id, Parent.Identifier, Identifier, cell, caller);
                             }
+
+                            caller.Report.SetCell(tran, current_app_id, Parent.Identifier, Identifier, cell, caller);
                         }
                     }
                 }

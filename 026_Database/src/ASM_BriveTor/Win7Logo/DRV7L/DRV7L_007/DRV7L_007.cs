@@ -114,16 +114,11 @@ namespace BriveTor.ASM.Win7Logo.DRV7L
 
                                 foreach (MyView p in entries)
                                 {
-                                    if (catalog_cell != null) // Don't want a cell if we never find anything
-                                    {
-                                        caller.Report.SetCell(tran, prev, Parent.Identifier, Identifier, catalog_cell, caller);    
-                                    }
-                                    else
+                                    if (catalog_cell == null)
                                     {
                                         catalog_cell = new Cell(catalog_cell_fields);    
                                     }
 
-                                    catalog_cell.Recycle();
                                     catalog_cell.RAG = rag;
                                     prev = application_id;
 
@@ -134,9 +129,9 @@ namespace BriveTor.ASM.Win7Logo.DRV7L
                                     microcell["version_number"] = p._version_number;
 
                                     catalog_cell.Add(microcell);
-
-                                    caller.Report.SetCell(tran, prev, Parent.Identifier, Identifier, catalog_cell, caller);
                                 }
+
+                                caller.Report.SetCell(tran, prev, Parent.Identifier, Identifier, catalog_cell, caller);
                             }
                         }
                     }
