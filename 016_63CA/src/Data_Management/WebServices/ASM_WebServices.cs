@@ -2298,7 +2298,7 @@ namespace BriveTor.ASM.Common.WebServices {
         
         protected override System.Net.WebRequest GetWebRequest(System.Uri uri)
         {
-            System.Net.HttpWebRequest webRequest = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(uri);
+            System.Net.HttpWebRequest webRequest = (System.Net.HttpWebRequest)base.GetWebRequest(uri);
             webRequest.KeepAlive = Settings.KEEPALIVE;
             webRequest.ProtocolVersion = Settings.PROTOCOLVERSION;
             System.Net.ServicePointManager.DefaultConnectionLimit = Settings.MAXCONNECTIONS;
