@@ -1557,7 +1557,7 @@ namespace BriveTor.ASM.Common.WebServices {
 
         protected override System.Net.WebRequest GetWebRequest(Uri uri)
         {
-            System.Net.HttpWebRequest hwr = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(uri);
+            System.Net.HttpWebRequest hwr = (System.Net.HttpWebRequest)base.GetWebRequest(uri);
             hwr.KeepAlive = Settings.KEEPALIVE;
             hwr.ProtocolVersion = Settings.PROTOCOLVERSION;
             System.Net.ServicePointManager.DefaultConnectionLimit = Settings.MAXCONNECTIONS;
