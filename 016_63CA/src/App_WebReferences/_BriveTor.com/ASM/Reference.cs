@@ -1335,7 +1335,7 @@ namespace BriveTor.ASM.Common.WebServices {
         }
 
         protected override System.Net.WebRequest GetWebRequest(Uri uri) {
-            System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(uri);
+            System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)base.GetWebRequest(uri);
             request.KeepAlive = Settings.KEEPALIVE;
             
             request.ProtocolVersion = Settings.PROTOCOLVERSION;
