@@ -647,7 +647,7 @@ namespace BriveTor.ASM.Common.WebServices {
         /// (keep-alive, protocol version and connection limit).
         /// </summary>
         protected override System.Net.WebRequest GetWebRequest(System.Uri uri) {
-            System.Net.HttpWebRequest request = ((System.Net.HttpWebRequest)(System.Net.WebRequest.Create(uri)));
+            System.Net.HttpWebRequest request = ((System.Net.HttpWebRequest)(base.GetWebRequest(uri)));
             request.KeepAlive = Settings.KEEPALIVE;
             request.ProtocolVersion = Settings.PROTOCOLVERSION;
             System.Net.ServicePointManager.DefaultConnectionLimit = Settings.MAXCONNECTIONS;
