@@ -795,7 +795,7 @@ namespace BriveTor.ASM.Common.WebServices {
     }
     
     protected override System.Net.WebRequest GetWebRequest(Uri uri) {
-      System.Net.HttpWebRequest httpRequest = ((System.Net.HttpWebRequest)(System.Net.WebRequest.Create(uri)));
+      System.Net.HttpWebRequest httpRequest = ((System.Net.HttpWebRequest)(base.GetWebRequest(uri)));
       httpRequest.KeepAlive = BriveTor.ASM.Common.WebServices.Settings.KEEPALIVE;
       httpRequest.ProtocolVersion = BriveTor.ASM.Common.WebServices.Settings.PROTOCOLVERSION;
       System.Net.ServicePointManager.DefaultConnectionLimit = BriveTor.ASM.Common.WebServices.Settings.MAXCONNECTIONS;
