@@ -387,8 +387,13 @@ namespace VSphereVMPlugin
             }
 
             // User has selected a VM, so save it                
-            _host.VMConfig["virtualmachine"] = (cmbVirtualMachines.SelectedItem as VSphereVMReference).Name;
-            _host.VMIdentifier = (cmbVirtualMachines.SelectedItem as VSphereVMReference).Name;
+            VSphereVMReference selectedvm = cmbVirtualMachines.SelectedItem as VSphereVMReference;
+            if (selectedvm == null)
+            {
+                return false;
+            }
+            _host.VMConfig["virtualmachine"] = selectedvm.Name;
+            _host.VMIdentifier = selectedvm.Name;
 
             return true;
 
@@ -460,6 +465,8 @@ namespace VSphereVMPlugin
             cmbVirtualMachines.Enabled = true;
 
             // Bind combo to the VM List repository.
+            cmbVirtualMachines.Sorted = false;
+            _vmlist = _vmlist.OrderBy(vm => vm.NameAndGuestOSCombined).ToList();
             cmbVirtualMachines.DataSource = _vmlist;
             cmbVirtualMachines.DisplayMember = "NameAndGuestOSCombined";
 
