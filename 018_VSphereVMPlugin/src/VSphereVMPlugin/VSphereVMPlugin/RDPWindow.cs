@@ -38,7 +38,7 @@ namespace VSphereVMPlugin
 
 			this.Icon = Properties.Resources.brivetor;
 
-			this._util = new AppUtil.AppUtil("VMRC Window", config);
+			this._util = util;
 			_vm = vm;
 			this.Config = config;
 
