@@ -794,7 +794,7 @@ namespace VSphereVMPlugin
             this.cmbSnapshots.Location = new Point(8, 31);
             this.cmbSnapshots.Name = "cmbSnapshots";
             this.cmbSnapshots.Size = new Size(516, 21);
-            this.cmbSnapshots.Sorted = true;
+            this.cmbSnapshots.Sorted = false;
             this.cmbSnapshots.TabIndex = 5;
             this.cmbSnapshots.SelectedIndexChanged += new EventHandler(this.cmbSnapshots_SelectedIndexChanged);
             // 
