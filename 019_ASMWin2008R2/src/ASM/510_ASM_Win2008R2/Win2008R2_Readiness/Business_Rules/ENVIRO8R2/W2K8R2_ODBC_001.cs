@@ -156,7 +156,7 @@ namespace BriveTor.ASM.Win2008R2.ENVIRO8R2
                 vi._fileinfo_id = (aValues[++i] == DBNull.Value ? null : (int?)aValues[i]);
                 vi._filename = (aValues[++i] == DBNull.Value ? null : (string)aValues[i]);
                 vi._binary = (aValues[++i] == DBNull.Value ? null : (byte[])aValues[i]);
-                vi._filedata_id = (aValues[++i] == DBNull.Value ? (int?)null : (int?)aValues[i]).Value;
+                vi._filedata_id = (aValues[++i] == DBNull.Value ? (int?)null : (int?)aValues[i]);
                 vi._target_path = (aValues[++i] == DBNull.Value ? null : (string)aValues[i]);
                 vi._filesize = (aValues[++i] == DBNull.Value ? (int?)null : (int?)aValues[i]);
 
