@@ -166,7 +166,7 @@ namespace BriveTor.ASM.Win2008R2.UAC8R2
                     {
                         byte[] big = r._external_manifest_binary;
                         if (big == null)
-                            big = r._external_manifest_binary;
+                            big = r._external_manifest_large_binary;
                         if (big != null)
                         {
                             XmlDocument xmlDoc = new XmlDocument();

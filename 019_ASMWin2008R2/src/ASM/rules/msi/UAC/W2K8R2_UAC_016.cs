@@ -171,7 +171,7 @@ namespace BriveTor.ASM.Win2008R2.UAC8R2
                         byte[] binary = instance._external_manifest_binary;
 
                         if (binary == null)
-                            binary = instance._external_manifest_binary;
+                            binary = instance._external_manifest_large_binary;
                         if (binary != null)
                         {
                             XmlDocument doc = new XmlDocument();
