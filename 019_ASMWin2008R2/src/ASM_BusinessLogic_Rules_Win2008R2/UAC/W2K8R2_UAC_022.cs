@@ -84,7 +84,7 @@ namespace BriveTor.ASM.Win2008R2.UAC8R2
             /* This query calls for nested RegEx. This should work in .NET's regEx engine, but our
              * DB regEx engine does not support nesting. Thus we the call for the nested RegEx will be
              * done in C# and not in SQL to avoid DB regEx issues.*/
-            Regex manifest_reg = new Regex("<\\s*requestedExecutionLevel(\\s|.)*\\s+level\\s*=\\s*(?<q>['\"]?)(requireAdministrator)(\\k<q>)(\\s|.)*>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            Regex manifest_reg = new Regex("<\\s*requestedExecutionLevel.*\\slevel\\s*=\\s*(?<q>['\"]?)(requireAdministrator)(\\k<q>).*>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
             Match manifest_match;
             Regex file_name_install_reg = new Regex("(patch|update|install|setup).*\\.exe$", RegexOptions.IgnoreCase);
             Regex sensetive_words_reg = new Regex("(update|install|setup)", RegexOptions.IgnoreCase);
