@@ -57,12 +57,7 @@ namespace BriveTor.ASM.Win2008R2.DRV8R2
                         {
                             first_time_per_driver = true;
                             Microcell mc = new Microcell(microcell_fields);
-                            if (cell != null)
-                            {
-                                caller.Report.SetCell(tran, current_id,
-                                    ((Identity)Parent).Identifier, Identifier, cell, caller);
-                            }
-                            else
+                            if (cell == null)
                             {
                                 cell = new Cell(cell_fields);
                             }

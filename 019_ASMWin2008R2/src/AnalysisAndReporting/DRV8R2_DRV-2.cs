@@ -106,11 +106,7 @@ namespace BriveTor.ASM.Win2008R2.DRV8R2
                             isPkgSrcFileSigned = true;
                             Microcell microcell = new Microcell(microcell_fields);
 
-                            if (cell != null)
-                            {
-                                caller.Report.SetCell(tran, db_package_id, this.Parent.Identifier, this.Identifier, cell, caller);
-                            }
-                            else
+                            if (cell == null)
                             {
                                 cell = new Cell(cell_fields);
                             }

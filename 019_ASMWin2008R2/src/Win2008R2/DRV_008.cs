@@ -83,11 +83,7 @@ namespace BriveTor.ASM.Win2008R2.DRV8R2
                         Microcell dmc = new Microcell(micro_fields);
 
                         //get or create a suitable row parent
-                        if (cell != null)
-                        {
-                            caller.Report.SetCell(tran, application_id, ((Identity)Parent).Identifier, Identifier, cell, caller);
-                        }
-                        else
+                        if (cell == null)
                         {
                             cell = new Cell(fields);
                         }

@@ -83,10 +83,7 @@ namespace BriveTor.ASM.ObrotroAppStreamModule.CASMHL
                         {
                             appisdriver = true;
                             mbc = new Microcell(MyViewfields);
-                            if (cell != null)
-                                caller.Report.SetCell(tran, last_application_id, Parent.Identifier, Identifier,
-                                                      cell, caller);
-                            else
+                            if (cell == null)
                                 cell = new Cell(cell_fields);
 
                             cell.Recycle();

@@ -56,9 +56,7 @@ namespace BriveTor.ASM {
                 bStarted = true;
                 Microcell driver = new Microcell(driver_cfs);
 
-                if(cell != null)
-                  caller.Report.SetCell(tran, app_id, Parent.Identifier, Identifier, cell, caller);
-                else
+                if(cell == null)
                   cell = new Cell(cfs);
 
                 cell.Recycle();

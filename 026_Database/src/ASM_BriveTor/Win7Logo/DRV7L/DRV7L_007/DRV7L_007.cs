@@ -54,11 +54,7 @@ namespace BriveTor.ASM.Win7Logo.DRV7L
                             found_cat = true;
                             Microcell microcell = new Microcell(file_fields);
 
-                            if (catalog_cell != null) // Don't want a cell if we never find anything
-                            {
-                                caller.Report.SetCell(tran, application_id, Parent.Identifier, Identifier, catalog_cell, caller);
-                            }
-                            else
+                            if (catalog_cell == null)
                             {
                                 catalog_cell = new Cell(catalog_cell_fields); 
                             }
