@@ -57,9 +57,7 @@ namespace BriveTor.ASM.Win2008R2.DRV8R2
                         {
                             found = true;
                             Microcell mc = new Microcell(myfields);
-                            if (cell_cache != null)
-                                caller.Report.SetCell(tran, app_id, Parent.Identifier, Identifier, cell_cache, caller);
-                            else
+                            if (cell_cache == null)
                                 cell_cache = new Cell(cell_fields);
                             cell_cache.Recycle();
                             cell_cache.RAG = rag;
@@ -105,9 +103,7 @@ namespace BriveTor.ASM.Win2008R2.DRV8R2
                             int current_app_to_check_unique_driver = Int32.MaxValue;
                             foreach (MyView view in myviews)
                             {
-                                if (cell_cache != null)
-                                    caller.Report.SetCell(tran, current_app_to_check_unique_driver, Parent.Identifier, Identifier, cell_cache, caller);
-                                else
+                                if (cell_cache == null)
                                     cell_cache = new Cell(cell_fields);
                                 cell_cache.RAG = rag;
                                 current_app_to_check_unique_driver = app_id;
