@@ -99,12 +99,7 @@ namespace BriveTor.ASM.Win2008R2.DRV8R2
                 if (!first_time_driver_package)
                 {
                     first_time_driver_package = true;
-                    if (cell != null)
-                    {
-                        caller.Report.SetCell(tran, current_id,
-                            ((Identity)Parent).Identifier, Identifier, cell, caller);
-                    }
-                    else
+                    if (cell == null)
                     {
                         cell = new Cell(cell_fields);
                     }
@@ -130,12 +125,7 @@ namespace BriveTor.ASM.Win2008R2.DRV8R2
                     current_id = app_id;
                     if (id != current_id)
                     {
-                        if (cell != null)
-                        {
-                            caller.Report.SetCell(tran, id,
-                                ((Identity)Parent).Identifier, Identifier, cell, caller);
-                        }
-                        else
+                        if (cell == null)
                         {
                             cell = new Cell(cell_fields);
                         }
