@@ -50,7 +50,7 @@ namespace BriveTor.ASM.Win2008R2.UAC8R2
                 foreach (MyView r in rows)
                 {
                     //Checks if the custom action is for an deploy/GPO installer
-                    m = installer_regex.Match(r._target);
+                    m = installer_regex.Match(r._target ?? string.Empty);
                     if (!m.Success)
                     {
                         id = r._application_id.Value; //application id
