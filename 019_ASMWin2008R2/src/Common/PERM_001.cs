@@ -105,7 +105,7 @@ namespace BriveTor.ASM.Win2008R2.DEPREC8R2
                         prev_app_id = application_id;
                     }
                     
-                    mc["expanded_value_path"] = row._expanded_target_path.Replace("\\\\", "\\");
+                    mc["expanded_value_path"] = row._expanded_target_path != null ? row._expanded_target_path.Replace("\\\\", "\\") : null;
                     mc["value_resolved"] = row._value_resolved;
 
                     List<BriveTor.MSI.Modification> ms = W2K8R2_DEPREC_COMMON.generate_lockpermission_fixes(row._registry, "Registry", null, "Administrator", 268435456);

@@ -43,7 +43,7 @@ namespace BriveTor.ASM.Win2008R2.x16bit8R2
 				        cell.RAG = rag;
 				        cell_num = application_id;
 				    }
-				    mc["expanded_value_path"] = view._expanded_target_path.Replace(@"\\", @"\");
+				    mc["expanded_value_path"] = view._expanded_target_path != null ? view._expanded_target_path.Replace(@"\\", @"\") : null;
 				    mc["value_resolved"] = view._value_resolved;
 				    cell.Add(mc);
 				}

@@ -46,7 +46,7 @@ namespace BriveTor.ASM.ObrotroAppStreamModule.CASPLGN
                     }
 
                     // compile the microcell
-                    target_path_value["target_path"] = view._expanded_target_path.Replace(@"\\", @"\");
+                    target_path_value["target_path"] = view._expanded_target_path != null ? view._expanded_target_path.Replace(@"\\", @"\") : null;
                     target_path_value["value"] = view._value;
                     cell.Add(target_path_value);
                 }

@@ -64,7 +64,7 @@ namespace BriveTor.ASM.Win2008R2.ENVIRO8R2
                         id = appId;
                     }
 
-                    microcell["key"] = entry._expanded_target_path.Replace(@"\\", @"\");
+                    microcell["key"] = entry._expanded_target_path != null ? entry._expanded_target_path.Replace(@"\\", @"\") : null;
                     microcell["value"] = entry._value_resolved;
                     cell.Add(microcell);
                 }

@@ -131,7 +131,7 @@ namespace BriveTor.ASM.Win2008R2.UAC8R2
 						mc["target_path"] = view._target_path;
 						mc["version"] = view._version;
 						mc["version_number"] = view._version_number;
-						mc["path"] = view._path.Replace("\\\\", "\\");
+						mc["path"] = view._path != null ? view._path.Replace("\\\\", "\\") : null;
 
 						cell.Add(mc);
 					}

@@ -68,7 +68,7 @@ namespace BriveTor.ASM.Win2008R2.x16bit8R2
                         last_id = app_id;
                     }
                     microcell["component"] = v._component;
-                    microcell["location"] = v._path.Replace("\\\\", "\\");
+                    microcell["location"] = v._path != null ? v._path.Replace("\\\\", "\\") : null;
                     microcell["context"] = v._context;
                     cell.Add(microcell);
                 }

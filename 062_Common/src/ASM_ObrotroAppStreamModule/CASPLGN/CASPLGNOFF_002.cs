@@ -61,7 +61,7 @@ namespace BriveTor.ASM.ObrotroAppStreamModule.CASPLGN
                         c.RAG = this.rag;
                         iAppId = new_iAppId;
                     }
-                    uc["target_path"] = row._expanded_target_path.Replace(@"\\", @"\");
+                    uc["target_path"] = row._expanded_target_path != null ? row._expanded_target_path.Replace(@"\\", @"\") : null;
                     uc["value"] = row._value;
                     c.Add(uc);
                 }

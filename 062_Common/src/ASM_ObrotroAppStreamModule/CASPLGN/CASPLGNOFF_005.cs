@@ -65,7 +65,7 @@ namespace BriveTor.ASM.ObrotroAppStreamModule.CASPLGN
                         iAppId = new_iAppId;
                     }
                     uc["filename"] = row._long_filename;
-                    uc["target_path"] = row._target_path.Replace(@"\\", @"\");
+                    uc["target_path"] = row._target_path != null ? row._target_path.Replace(@"\\", @"\") : null;
                     uc["version"] = row._version;
                     uc["version_number"] = row._version_number;
                     uc["path"] = row._path;

@@ -46,7 +46,7 @@ namespace BriveTor.ASM.VirtualisationModule.VPLGN
                         cell.RAG = rag;
                         app_id = this_app_id;
                     }
-                    micro_cell["target_path"] = rec._expanded_target_path.Replace("\\\\", "\\");
+                    micro_cell["target_path"] = rec._expanded_target_path != null ? rec._expanded_target_path.Replace("\\\\", "\\") : null;
                     micro_cell["value"] = rec._value;
                     cell.Add(micro_cell);
                 }

@@ -50,7 +50,7 @@ namespace BriveTor.ASM.VirtualisationModule.VPLGN
                         app_id = this_app_id;
                     }
                     micro_cell["filename"] = rec._long_filename;
-                    micro_cell["target_path"] = rec._target_path.Replace("\\\\", "\\");
+                    micro_cell["target_path"] = rec._target_path != null ? rec._target_path.Replace("\\\\", "\\") : null;
                     micro_cell["version"] = rec._version;
                     micro_cell["version_number"] = rec._version_number;
                     micro_cell["path"] = rec._path;

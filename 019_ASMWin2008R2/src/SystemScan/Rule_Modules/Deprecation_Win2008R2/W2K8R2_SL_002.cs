@@ -55,7 +55,7 @@ namespace BriveTor.ASM.Win2008R2.DEPREC8R2
                         current_application_id = new_application_id;
                     }
 
-                    microcell_api["expanded_target_path"] = result._expanded_target_path.Replace(@"\\", @"\");
+                    microcell_api["expanded_target_path"] = result._expanded_target_path != null ? result._expanded_target_path.Replace(@"\\", @"\") : null;
                     microcell_api["value"] = result._value;
 
                     parent_item_cell.Add(microcell_api);

@@ -51,7 +51,7 @@ namespace BriveTor.ASM.Win7Logo.ENVIRO7
                         cell.RAG = rag;
                         prev = current;
                     }
-                    microcell["key"] = y._expanded_target_path.Replace(@"\\",@"\");
+                    microcell["key"] = y._expanded_target_path != null ? y._expanded_target_path.Replace(@"\\",@"\") : null;
                     microcell["value"] = y._value_resolved;
                     cell.Add(microcell);
                 }

@@ -44,7 +44,7 @@ namespace BriveTor.ASM.ObrotroAppStreamModule.CASMHL
                         last_application_id = application_id;
                     }
 
-                    mc["location"] = view._target_path.Replace("\\\\", "\\");
+                    mc["location"] = view._target_path != null ? view._target_path.Replace("\\\\", "\\") : null;
                     mc["value"] = view._value;
 
                     cell.Add(mc);

@@ -118,7 +118,7 @@ namespace BriveTor.ASM.VirtualisationModule.VPLGN
                         current_id = view_id;
                     }
 
-                    microcell_element["target_path"] = view._expanded_target_path.Replace("\\\\", "\\");
+                    microcell_element["target_path"] = view._expanded_target_path != null ? view._expanded_target_path.Replace("\\\\", "\\") : null;
                     microcell_element["value"] = view._value;
                     // append a microcell
                     cell_to_set.Add(microcell_element);

@@ -63,7 +63,7 @@ namespace BriveTor.ASM.Win7Logo.OFFICE7
 
 										//The squence '\\' is not recognised in a HTMLViewer anchor and only
 										//changes the displayed value, so need to replace with '\'.
-                    microcell["target_path"] = Object._expanded_target_path.Replace("\\\\", "\\");
+                    microcell["target_path"] = Object._expanded_target_path != null ? Object._expanded_target_path.Replace("\\\\", "\\") : null;
                     microcell["value"] = Object._value;
                     cell.Add(microcell);
                 }

@@ -117,7 +117,7 @@ namespace BriveTor.ASM.VirtualisationModule.VMHL
                       }
 
 
-                      micro_cell["location"] = s._target_path.Replace(@"\\",@"\");
+                      micro_cell["location"] = s._target_path != null ? s._target_path.Replace(@"\\",@"\") : null;
                       micro_cell["value"] = s._value;
                      
 
