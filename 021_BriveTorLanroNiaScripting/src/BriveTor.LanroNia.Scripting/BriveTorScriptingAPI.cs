@@ -210,7 +210,7 @@ namespace BriveTor.LanroNia.Scripting
             web_service_user.Url = controller.WebServicesBaseUrl.TrimEnd(new char[] { '/', '\\' }) + "/ASMUser.asmx";
 
             input_params.LoadXml(config.ConfigXml.Replace("LegacySetupCaptureTask", "VMExecutionTask"));
-            XmlNode capturemode = input_params.SelectSingleNode("CaptureMode");
+            XmlNode capturemode = input_params.DocumentElement.SelectSingleNode("CaptureMode");
             if (capturemode == null)
             {
                 capturemode = input_params.DocumentElement.AppendChild(input_params.CreateElement("CaptureMode"));
