@@ -641,14 +641,14 @@ WHERE       rm.[guid] = @guid";
         paramRGId.Value = newrule.rule_group_id;
         paramIdentifier.Value = newrule.identifier;
         paramActive.Value     = newrule.active;
-        paramDescription.Value = newrule.description;
-        paramName.Value = newrule.name;
-        paramManifestation.Value = newrule.manifestation;
-        paramRemediation.Value = newrule.remediation;
-        paramRag.Value = newrule.rag;
-        paramFixedRag.Value = newrule.fixed_rag;
-        paramOpenQuery.Value = newrule.openquery;
-        paramLinkId.Value = newrule.linked_identifier;
+        paramDescription.Value = (object)newrule.description ?? DBNull.Value;
+        paramName.Value = (object)newrule.name ?? DBNull.Value;
+        paramManifestation.Value = (object)newrule.manifestation ?? DBNull.Value;
+        paramRemediation.Value = (object)newrule.remediation ?? DBNull.Value;
+        paramRag.Value = (object)newrule.rag ?? DBNull.Value;
+        paramFixedRag.Value = (object)newrule.fixed_rag ?? DBNull.Value;
+        paramOpenQuery.Value = (object)newrule.openquery ?? DBNull.Value;
+        paramLinkId.Value = (object)newrule.linked_identifier ?? DBNull.Value;
 
         string algorithmsSql = "";
 
