@@ -241,6 +241,8 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
 		{
 			bool updateRow = false;
 			asm_rule_module_globalization locale = new asm_rule_module_globalization();
+			locale.rule_module_globalization_id = (int)row["rule_module_globalization_id"];
+			locale.product = (row["product"] == System.DBNull.Value) ? (String)null : (String)row["product"];
 			locale.rule_module_id = ruleModuleID;
 			locale.locale = LCID;
 			locale.description = UpdateStringValue(row, "description", desc, ref updateRow );
