@@ -608,7 +608,7 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
         {
             string sql = Resource.GetStringResource("BriveTor.ASM.DataLayer.EntityLayer.extended.asm_rule_module.delete.sql");
 
-            sql = sql.Replace("{MODULE_IDENTIFIER}", moduleidentifier);
+            sql = sql.Replace("{MODULE_IDENTIFIER}", moduleidentifier.Replace("'", "''"));
 
             //execute
             aTran.Cmd = aTran.ProviderFactory.CreateCommand();
@@ -864,7 +864,7 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
             int pkModID = 0;
             if (table.Rows.Count == 0)
             {
-                CreateModule(tran, moduleIdentifier, guid
+                pkModID = CreateModule(tran, moduleIdentifier, guid
                     , version_major == null ? 0 : (int)version_major
                     , version_minor == null ? 0 : (int)version_minor
                     , version_build == null ? 0 : (int)version_build
@@ -874,7 +874,7 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
             }
             else
             {
-                UpdateModule(tran, table.Rows[0], guid
+                pkModID = UpdateModule(tran, table.Rows[0], guid
                     , version_major == null ? 0 : (int)version_major
                     , version_minor == null ? 0 : (int)version_minor
                     , version_build == null ? 0 : (int)version_build
@@ -949,7 +949,7 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
         {
             var adapter = tran.ProviderFactory.CreateDataAdapter(); 
             string sql = Resource.GetStringResource("BriveTor.ASM.DataLayer.EntityLayer.extended.asm_rule_module.getproductrulescomplexitymodule.sql");
-            sql = sql.Replace("%RULE_MODULE%", moduleIdentifier);
+            sql = sql.Replace("%RULE_MODULE%", moduleIdentifier.Replace("'", "''"));
             sql = sql.Replace("%APP_IDS%", apps);
             adapter.SelectCommand = tran.CreateCommand();
             adapter.SelectCommand.CommandText = sql;
