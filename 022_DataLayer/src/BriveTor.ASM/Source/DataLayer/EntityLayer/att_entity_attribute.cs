@@ -290,9 +290,10 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
         {
             att_entity_attribute entAttribute = new att_entity_attribute();
             ClauseBuilder clauseBuilder = new ClauseBuilder(entAttribute);
-            Clause[] condition = new Clause[2];
+            Clause[] condition = new Clause[3];
             condition[0].Data = string.Format("system_entity_id={0}",entityId);
             condition[1].Data = string.Format("att_attribute_id={0}",attributeId);
+            condition[2].Data = string.Format("att_entity_type_id IN (SELECT att_entity_type_id FROM [dbo].[att_entity_type] WHERE type_name = N'{0}')", (entityType ?? string.Empty).Replace("'", "''"));
             Clause clause = ClauseOperator.AND(condition);
             att_entity_attribute[] attributes = entAttribute.LookupWhere(tran, clause);
             return attributes[0].att_entity_attribute_id;
