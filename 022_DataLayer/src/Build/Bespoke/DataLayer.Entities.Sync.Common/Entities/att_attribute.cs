@@ -363,7 +363,6 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
                                             "left outer JOIN [dbo].[att_datum] ad ON aa.att_datum_id = ad.att_datum_id " +
                                             "left outer join [dbo].[att_description] ads on aa.description_id = ads.description_id " +
                                             "where aa.att_parent_attribute_id=@parent_id";
-            if (type.Length > 0)
             {
                 DbParameter param = da.SelectCommand.CreateParameter();
                 param.ParameterName = "@parent_id";
@@ -807,7 +806,7 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
 
         public static int UpdateAttribute(Transaction tran, DataRow row, object value, bool isSystem, bool isActive, string descriptionText, string id)
         {
-            return UpdateAttribute(tran, row, value, isSystem, isActive, descriptionText, id, false, "string");
+            return UpdateAttribute(tran, row, value, isSystem, isActive, descriptionText, id, false, GetStringFromDB(row, "attribute_type"));
         }
 
         public static int UpdateAttribute(Transaction tran, DataRow row, object value, bool isSystem, bool isActive, string descriptionText, string id, bool isUserModified, string attributeType)
@@ -886,6 +885,7 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
                 {
                     descEntity.Create(tran);
                     attEntity.description_id = descEntity.description_id;
+                    anyChanges = true;
                 }
             }
 
@@ -913,7 +913,7 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
             DbDataAdapter da = tran.ProviderFactory.CreateDataAdapter();
             da.SelectCommand = tran.CreateCommand();
 
-            identifier = identifier.ToUpper();
+            identifier = (identifier ?? string.Empty).ToUpper();
 
             string sqlClause = BriveTor.ASM.Common.Resource.GetStringResource("BriveTor.ASM.DataLayer.EntityLayer.extended.att_attribute.synchronise_attribute.sql");
             sqlClause = sqlClause.Replace("{ATTRIBUTE_TYPE_NAME}", EscapeSqlLiteral(attributeType));
@@ -931,7 +931,7 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
             }
             else
             {
-                return UpdateAttribute(tran, attributeTable.Rows[0], value, isSystem, isActive, description, identifier);
+                return UpdateAttribute(tran, attributeTable.Rows[0], value, isSystem, isActive, description, shortID, false, attributeType);
             }
         }
 
