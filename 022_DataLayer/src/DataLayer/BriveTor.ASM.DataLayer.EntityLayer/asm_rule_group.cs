@@ -316,9 +316,9 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
 	    p1.Value = newgroup.rule_module_id;
 	    p2.Value = newgroup.identifier;
 	    p3.Value = newgroup.active;
-	    p4.Value = newgroup.description;
-	    p5.Value = newgroup.name;
-	    p6.Value = newgroup.openquery;
+	    p4.Value = (object)newgroup.description ?? System.DBNull.Value;
+	    p5.Value = (object)newgroup.name ?? System.DBNull.Value;
+	    p6.Value = (object)newgroup.openquery ?? System.DBNull.Value;
 	    p7.Value = newgroup.linked_identifier;
 	
 	    sb = new StringBuilder();
@@ -364,7 +364,11 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
 	    rg.rule_group_id = (int)row["rule_group_id"];
 	    rg.rule_module_id = (int)row["rule_module_id"];
 	
-	    rg.active = (bool)row["active"];
+	    if ((bool)row["active"] != active)
+	    {
+		    update = true;
+	    }
+	    rg.active = active;
 	
 	    rg.identifier = UpdateStringValue(row, "identifier", identifier, ref update);
 	    rg.name = UpdateStringValue(row, "name", groupName, ref update);
@@ -393,8 +397,8 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
 
     public void Update(Transaction tran, RuleModuleDataSet ruleModuleDataSet)
     {
-	    SqlConnection conn = new SqlConnection(tran.Cnx.ConnectionString);
-	    SqlCommand cmd = new SqlCommand("select * from [dbo].[asm_rule_group]", conn);
+	    SqlConnection conn = (SqlConnection)tran.Cnx;
+	    SqlCommand cmd = new SqlCommand("select * from [dbo].[asm_rule_group]", conn, tran.SqlTransaction);
 	    SqlDataAdapter da = new SqlDataAdapter(cmd);
 	
 	    // Update the database
