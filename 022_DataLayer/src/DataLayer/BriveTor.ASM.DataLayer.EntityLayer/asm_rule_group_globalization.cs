@@ -160,6 +160,7 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
 	        bool update = false;
 	
 	        asm_rule_group_globalization rg = new asm_rule_group_globalization();
+	        rg.rule_group_globalization_id = (int)row["rule_group_globalization_id"];
 	        rg.rule_group_id = ruleGroupID;
 	        rg.locale = LCID;
 	        rg.description = UpdateStringValue(row, "description", desc, ref update);
