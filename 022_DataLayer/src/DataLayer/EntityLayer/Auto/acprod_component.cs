@@ -159,13 +159,14 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
         internal static Constants GetConstants(Transaction aTran, int product_id)
         {
             Constants constants;
-            if (!_constants.TryGetData(aTran.DBConfiguration, out constants))
+            if (!_constants.TryGetData(aTran.DBConfiguration, out constants) || constants.mProductId != product_id)
             {
                 lock (typeof(asm_manifest_type))
                 {
-                    if (!_constants.TryGetData(aTran.DBConfiguration, out constants))
+                    if (!_constants.TryGetData(aTran.DBConfiguration, out constants) || constants.mProductId != product_id)
                     {
                         constants = new Constants();
+                        constants.mProductId = product_id;
                         prod_component query = new prod_component();
                         query.product_id = product_id;
                         prod_component[] items = query.Lookup(aTran);
@@ -215,6 +216,7 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
             public int mInstallerComponent;
             public int mBOLComponent;
             public int mGUIComponent;
+            public int mProductId;
 
             public Constants()
             {
