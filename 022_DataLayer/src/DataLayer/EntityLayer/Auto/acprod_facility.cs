@@ -159,6 +159,10 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
         #region Client-Side Queries
         public static prod_facility[] Retrieve(Transaction tran, List<int> ids)
         {
+            if (ids.Count == 0)
+            {
+                return new prod_facility[0];
+            }
             ClauseBuilder clause = new ClauseBuilder(new prod_facility());
 
             return new prod_facility().LookupWhere(tran,
