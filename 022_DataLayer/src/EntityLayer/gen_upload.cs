@@ -66,7 +66,7 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
 			set { m_upload_start = value; SetProp("upload_start"); }
 		}
 
-		private DateTime? m_upload_end = DateTime.Now.ToUniversalTime();
+		private DateTime? m_upload_end = null;
 		[SqlField()]
 		public DateTime? upload_end
 		{
@@ -74,7 +74,7 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
 			set { m_upload_end = value; SetProp("upload_end"); }
 		}
 
-		private DateTime? m_process_start = DateTime.Now.ToUniversalTime();
+		private DateTime? m_process_start = null;
 		[SqlField()]
 		public DateTime? process_start
 		{
@@ -82,7 +82,7 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
 			set { m_process_start = value; SetProp("process_start"); }
 		}
 
-		private DateTime? m_process_end = DateTime.Now.ToUniversalTime();
+		private DateTime? m_process_end = null;
 		[SqlField()]
 		public DateTime? process_end
 		{
