@@ -319,6 +319,7 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
         {
             tran.BeginTran(true);
             snap_os[] oss = RetrieveAll(tran);
+            tran.CommitTran();
             int? lowestSnapID = null;
             foreach (snap_os os in oss)
             {
@@ -348,6 +349,7 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
         {
             tran.BeginTran(true);
             snap_os[] oss = RetrieveAll(tran);
+            tran.CommitTran();
             int? lowestSnapID = null;
             foreach (snap_os os in oss)
             {
