@@ -172,10 +172,10 @@ WHERE asa.sticky_application_id IN ({0})
           .Rows.Cast<DataRow>()
           .Select(r => new
           {
-            ApplicationId = (int)r["application_id"],
+            StickyApplicationId = (int)r["sticky_application_id"],
             ComplexityRag = (int)r["app_complexity_rag"]
           })
-          .ToDictionary(r => r.ApplicationId, r => r.ComplexityRag);
+          .ToDictionary(r => r.StickyApplicationId, r => r.ComplexityRag);
 
       return result;
     }
