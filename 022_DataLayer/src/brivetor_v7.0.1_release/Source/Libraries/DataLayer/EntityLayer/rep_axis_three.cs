@@ -201,6 +201,11 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
             
             // Update group for result
             axis_three.group_identifier = group_id;
+            if (rep_axis_three_objs.Length == 1 && rep_axis_three_objs[0].group_identifier != group_id)
+            {
+                rep_axis_three_objs[0].group_identifier = group_id;
+                rep_axis_three_objs[0].Update(tran);
+            }
 
             // Create new if doesn't currently exist
             if (rep_axis_three_objs.Length <= 0)
@@ -221,11 +226,21 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
             // Handle Clean Up - only want rule id in one group and one report
             if (rep_axis_three_objs.Length > 1)
             {
+                bool kept = Array.Exists(rep_axis_three_objs, a => a.group_identifier == axis_three.group_identifier && a.report_id == axis_three.report_id);
                 foreach (rep_axis_three axis in rep_axis_three_objs)
                 {
                     if (axis.group_identifier != axis_three.group_identifier || axis.report_id != axis_three.report_id)
                     {
-                        axis.Delete(tran);
+                        if (!kept)
+                        {
+                            axis.group_identifier = axis_three.group_identifier;
+                            axis.Update(tran);
+                            kept = true;
+                        }
+                        else
+                        {
+                            axis.Delete(tran);
+                        }
                     }
                 }
             }
