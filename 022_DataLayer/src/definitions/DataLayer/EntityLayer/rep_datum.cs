@@ -259,7 +259,9 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
 
         public static int Hash( byte[] bytes )
         {
-            byte[] hashbytes = hasher.ComputeHash( bytes );
+            byte[] hashbytes;
+            lock (hasher)
+                hashbytes = hasher.ComputeHash( bytes );
 
             return (hashbytes[0] << 24) |
                     (hashbytes[4] << 16) |
