@@ -11,10 +11,13 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
             ClauseBuilder cb = new ClauseBuilder(ps);
             prod_product_setting[] setting = ps.LookupWhere(tran, cb.MakeClause("setting_id", "=", setting_id.ToString()));
 
-            if (setting.Length > 0)
+            foreach (prod_product_setting s in setting)
             {
-                setting[0].Retrieve(tran);
-                return setting[0];
+                s.Retrieve(tran);
+                if (s.product_id == product_id)
+                {
+                    return s;
+                }
             }
 
             return null;
