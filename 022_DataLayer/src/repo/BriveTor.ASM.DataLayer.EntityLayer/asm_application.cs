@@ -345,7 +345,7 @@ namespace BriveTor.ASM.DataLayer.EntityLayer {
 
             if (include_filter) {
                 sb.Append("( ");
-                sb.AppendFormat( filter );
+                sb.Append( filter );
                 sb.Append(" )");
             }
 
