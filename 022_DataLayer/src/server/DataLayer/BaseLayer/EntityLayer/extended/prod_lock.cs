@@ -17,7 +17,7 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
         string m_lock_type;
         DateTime m_acquired = DateTime.Now.ToUniversalTime();
         DateTime m_timeout = DateTime.Now.ToUniversalTime();
-        DateTime? m_released = DateTime.Now.ToUniversalTime();
+        DateTime? m_released = null;
 
         static prod_lock()
         {
