@@ -38,6 +38,9 @@ namespace BriveTor.LanroNia.Discovery.Models
 		{
 			Status = "Discovering applications";
 			DiscoveredApplications.Clear();
+			DiscoveredApplicationsByUniqueId.Clear();
+			ApplicationsByNameToken.Clear();
+			ApplicationsByManufacturerToken.Clear();
 
 			IList<IDiscoveredApplication> apps;
 
@@ -84,8 +87,12 @@ namespace BriveTor.LanroNia.Discovery.Models
 				}
 			}
 
-			CollectionChanged(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add,
+			var handler = CollectionChanged;
+			if( handler != null)
+			{
+				handler(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add,
 					(System.Collections.IList)apps, insert_pos));
+			}
 		}
 
 		private V Dictionary_DefaultIfMissing<K, V>(Dictionary<K, V> dict, K key)
