@@ -353,7 +353,8 @@ namespace BriveTor.LanroNia.Discovery
 			}
 			foreach (DiscoveredApplicationViewModel app in _model.DiscoveredApplications)
 			{
-				AddApplication(app);
+				if (!_rendered_apps.ContainsKey(app))
+					AddApplication(app);
 			}
 
 			_list_changed_handler = new ListChangedEventHandler(DiscoveredApplications_ListChanged);
