@@ -55,6 +55,7 @@ namespace BriveTor.LanroNia.Discovery
         {
             if (_reader == null)
             {
+                if (_cmd_result == null) fetchData();
                 if (!_cmd_result.AsyncWaitHandle.WaitOne(_settings.SQLTimeout))
                 {
                     _cmd.Cancel();
