@@ -1465,7 +1465,13 @@ namespace BriveTor.LanroNia.Discovery
                     int rowCount = 0;
                     if (ugDiscoveredApps.Rows.Count > 0)
                     {
-                        rowCount = (int)(ugDiscoveredApps.Rows[0].GetCellValue("discoveredMachines"));
+                        UltraGridRow rawRow = ugDiscoveredApps.Rows[0];
+
+                        if (rawRow.IsGroupByRow)
+                        {
+                            rawRow = rawRow.ChildBands[0].Rows[0];
+                        }
+                        rowCount = (int)(rawRow.GetCellValue("discoveredMachines"));
                     }
                     band.ColumnFilters["installedMachines"].FilterConditions.Add(Infragistics.Win.UltraWinGrid.FilterComparisionOperator.Equals, rowCount);
                 }
@@ -1584,7 +1590,13 @@ namespace BriveTor.LanroNia.Discovery
                     int rowCount = 0;
                     if (ugDiscoveredApps.Rows.Count > 0)
                     {
-                        rowCount = (int)(ugDiscoveredApps.Rows[0].GetCellValue("discoveredUsers"));
+                        UltraGridRow rawRow = ugDiscoveredApps.Rows[0];
+
+                        if (rawRow.IsGroupByRow)
+                        {
+                            rawRow = rawRow.ChildBands[0].Rows[0];
+                        }
+                        rowCount = (int)(rawRow.GetCellValue("discoveredUsers"));
                     }
 
                     band.ColumnFilters["activeUsers"].FilterConditions.Add(Infragistics.Win.UltraWinGrid.FilterComparisionOperator.Equals, rowCount);
