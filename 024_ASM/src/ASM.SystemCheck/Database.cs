@@ -622,6 +622,7 @@ namespace BriveTor.ASM.SystemCheck
                 catch (Exception e)
                 {
                     Logger.Exception(MethodInfo.GetCurrentMethod().Name, e);
+                    return false;
                 }
             }
             return true;
@@ -670,6 +671,7 @@ namespace BriveTor.ASM.SystemCheck
                 catch (Exception e)
                 {
                     Logger.Exception(MethodInfo.GetCurrentMethod().Name, e);
+                    return false;
                 }
             }
             return true;
@@ -704,7 +706,7 @@ namespace BriveTor.ASM.SystemCheck
                 }
                 catch (System.Data.SqlClient.SqlException sqlException)
                 {
-                    if (sqlException.ErrorCode == -2146232060)
+                    if (sqlException.Number == 15025)
                     {
                         message = "Login already exists in SQL.";
                         return true;
@@ -1557,7 +1559,8 @@ namespace BriveTor.ASM.SystemCheck
                 }
                 catch
                 {
-                    // Continue on error, something has failed, not our fault!
+                    // Pass the failure on to the caller.
+                    throw;
                 }
             }
             finally
@@ -1649,7 +1652,7 @@ namespace BriveTor.ASM.SystemCheck
             }
             catch (Exception)
             {
-                return String.Empty;
+                throw;
             }
         }
 
@@ -2841,7 +2844,7 @@ namespace BriveTor.ASM.SystemCheck
 
             SetDefaultDatabaseLocation(true);
 
-            string filename = string.Format("{0}_{1}.bkp", db.ASMDatabase, DateTime.Now.ToString("ddd d MMM yyyy hhmmss tt"));
+            string filename = Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"BriveTor\lanroNia\db\backups\"), string.Format("{0}_{1}.bkp", db.ASMDatabase, DateTime.Now.ToString("ddd d MMM yyyy hhmmss tt")));
 
             string sqlStatement = string.Format("BACKUP DATABASE [{0}] TO DISK = '{1}' WITH FORMAT", EscapeSqlIdentifier(db.ASMDatabase), EscapeSqlLiteral(filename));
 
@@ -3396,6 +3399,11 @@ namespace BriveTor.ASM.SystemCheck
                 string message = string.Format("Failure while uploading snapshot {0}\r\nException :\r\n\r\n{1}\r\n\r\nYou will need to fix the problem and re-run the installer.\r\nAlso check the SQL Logs on the in SQL Server Management Studio for more information",
                     version.ToString(),
                     e.Message);
+                // A snapshot file that is not shipped is skipped, as before; a failing upload stops the installer.
+                if (!(e is FileNotFoundException))
+                {
+                    throw new Exception(message, e);
+                }
             }
             finally
             {
@@ -3543,6 +3551,7 @@ namespace BriveTor.ASM.SystemCheck
                 {
                     _sqlCommand.Transaction.Rollback();
                 }
+                throw;
             }
             finally
             {
