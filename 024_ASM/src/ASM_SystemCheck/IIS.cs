@@ -86,7 +86,7 @@ namespace BriveTor.ASM.SystemCheck
         }
 
         [DllImport("advapi32.dll", EntryPoint = "RegOpenKeyEx", CharSet = CharSet.Auto)]
-        public static extern int RegOpenKeyEx(IntPtr hKey, string subKey, int ulOptions, int samDesired, out int phkResult);
+        public static extern int RegOpenKeyEx(IntPtr hKey, string subKey, int ulOptions, int samDesired, out IntPtr phkResult);
 
         /// <summary>
         /// Opens a registry sub key using the given WOW64 view.
@@ -104,7 +104,7 @@ namespace BriveTor.ASM.SystemCheck
                 rights = (int)RegistryRights.WriteKey;
             }
 
-            int subKeyHandle;
+            IntPtr subKeyHandle;
             int result = RegOpenKeyEx(GetRegistryKeyHandleNative(parentKey), subKeyName, 0, rights | (int)options, out subKeyHandle);
             if (result != 0)
             {
@@ -397,7 +397,7 @@ namespace BriveTor.ASM.SystemCheck
                     if (CreateVDir) // also add a v-dir
                     {
                         // web server site
-                        IIS7AddSite(strSitename, strPort, _lanroniawebsitedirectory);
+                        IIS7AddSite(strSitename, strPort, GetIISRootFolder());
                         IIS7AddVDir(strSitename, strSitename, _lanroniawebsitedirectory);
 
                         // app pool
@@ -979,7 +979,7 @@ namespace BriveTor.ASM.SystemCheck
         {
             Logger.AppendToLogFile("About to add website using VistaAddSite() - Sitename: " + strSitename + " Port: " + strPort + " SitePath: " + strSitepath, TraceLevel.Info);
 
-            string args = " add site /name:" + strSitename + " /physicalPath:" + GetIISRootFolder() + " /bindings:http://" + Machine.GetFQDN() + ":" + strPort;
+            string args = " add site /name:" + strSitename + " /physicalPath:\"" + RemoveTrailingSlash(strSitepath) + "\" /bindings:http://" + Machine.GetFQDN() + ":" + strPort;
 
             return Machine.ExecuteAppCmd(args);
         }
@@ -1059,7 +1059,8 @@ namespace BriveTor.ASM.SystemCheck
         {
             string metabasePath, shortMetabasePath, strIdentifier;
 
-            bool result = DoesWebsiteExist(Machine.GetComputerName(), strSitename, out metabasePath, out shortMetabasePath, out strIdentifier);
+            bool result = DoesWebsiteExist(Machine.GetComputerName(), strSitename, out metabasePath, out shortMetabasePath, out strIdentifier)
+                || TryGetIIS6SiteIdentifier(strSitename, out strIdentifier);
             if (!result)
             {
                 throw new Exception("Could not create web site " + strSitename);
@@ -1074,6 +1075,21 @@ namespace BriveTor.ASM.SystemCheck
             return result;
         }
         #endregion
+
+        private static bool TryGetIIS6SiteIdentifier(string strSitename, out string strIdentifier)
+        {
+            string serverPath = "IIS://" + Machine.GetComputerName() + "/W3SVC";
+            foreach (string folder in GetRootFolders(Machine.GetComputerName()))
+            {
+                if (string.Equals(GetSingleMetabaseProperty(serverPath + "/" + folder, "ServerComment"), strSitename, StringComparison.OrdinalIgnoreCase))
+                {
+                    strIdentifier = folder;
+                    return true;
+                }
+            }
+            strIdentifier = string.Empty;
+            return false;
+        }
 
         #region VistaSetVDirAppPool
         /// <summary>
