@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Threading;
 using System.Management;
 using BriveTor.ASM.ConfigWizard;
 using BriveTor.ASM.Common;
@@ -26,8 +28,20 @@ namespace BriveTor.ASM.SystemCheck
         public static uint RunProcessWithWMI(string commandLine)
         {
             Logger.AppendToLogFile("Running " + commandLine, TraceLevel.Info);
+            object gate = new object();
+            Dictionary<uint, uint> stopped = new Dictionary<uint, uint>();
+            using (ManagementEventWatcher watcher = new ManagementEventWatcher(new WqlEventQuery("SELECT * FROM Win32_ProcessStopTrace")))
             using (ManagementClass process = new ManagementClass("Win32_Process"))
             {
+                watcher.EventArrived += delegate(object sender, EventArrivedEventArgs e)
+                {
+                    lock (gate)
+                    {
+                        stopped[(uint)e.NewEvent["ProcessID"]] = (uint)e.NewEvent["ExitStatus"];
+                        Monitor.PulseAll(gate);
+                    }
+                };
+                watcher.Start();
                 ManagementBaseObject input = process.GetMethodParameters("Create");
                 input["CommandLine"] = commandLine;
                 ManagementBaseObject output = process.InvokeMethod("Create", input, null);
@@ -36,10 +50,25 @@ namespace BriveTor.ASM.SystemCheck
                 {
                     return returnValue;
                 }
-                using (Process started = Process.GetProcessById((int)(uint)output["ProcessId"]))
+                uint processId = (uint)output["ProcessId"];
+                try
                 {
-                    started.WaitForExit();
-                    return (uint)started.ExitCode;
+                    using (Process started = Process.GetProcessById((int)processId))
+                    {
+                        started.WaitForExit();
+                        return (uint)started.ExitCode;
+                    }
+                }
+                catch (ArgumentException)
+                {
+                    lock (gate)
+                    {
+                        while (!stopped.ContainsKey(processId))
+                        {
+                            Monitor.Wait(gate);
+                        }
+                        return stopped[processId];
+                    }
                 }
             }
         }
