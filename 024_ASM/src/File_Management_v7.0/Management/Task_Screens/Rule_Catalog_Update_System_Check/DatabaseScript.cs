@@ -538,7 +538,7 @@ SELECT      @dc{1} = dc.name
 FROM        sys.default_constraints AS dc
 INNER JOIN  sys.columns AS c    ON dc.object_id = c.default_object_id
 WHERE       c.[object_id]   = OBJECT_ID( '{0}' )
-AND         c.[name]        = 'transient'
+AND         c.[name]        = '{2}'
 
 IF ( @dc{1} IS NOT NULL )
 BEGIN
@@ -550,6 +550,7 @@ END
 "
                         , lTable
                         , Guid.NewGuid().ToString("N")
+                        , lColumn
                         );
                     lOut.AppendFormat("    ALTER TABLE {0} DROP COLUMN [{1}]",lTable,lColumn);
 					lOut.AppendLine();
@@ -674,7 +675,7 @@ END
 			bool lOK = false;
 
 			EatWhiteSpace(aIn,ref aCurPos);
-			if (aCurPos + aToken.Length  < lEndPos)
+			if (aCurPos + aToken.Length  <= lEndPos)
 			{
 				lOK = string.Compare(aIn.Substring(aCurPos, aToken.Length), aToken, true) == 0;
 			}
