@@ -59,6 +59,7 @@ namespace BriveTor.ASM.Common.WizardFramework.Controls
 
             // As artificial split... different capabilities
             SetButtonVisible(Buttons.Next | Buttons.Back, _buttonconfig.Equals(ButtonConfiguration.Close) ? false : true);
+            SetButtonVisible(Buttons.Cancel, true);
             SetButtonText(Buttons.Next, "Next");
             SetButtonText(Buttons.Cancel, "Cancel");
             SetWaitVisible(false);
