@@ -150,8 +150,8 @@ namespace BriveTor.ASM.Common.WizardFramework.Classes {
                                 };
             if (message.Contains("#TECH_DETAILS_SEPARATOR#")) {
                 var errorMessages = message.Split(splitter, StringSplitOptions.RemoveEmptyEntries);
-                if (errorMessages.Length == 2) {
-                    _wizardHost.ShowError(errorMessages[0], errorMessages[1]);
+                if (errorMessages.Length > 0) {
+                    _wizardHost.ShowError(errorMessages[0], String.Join(Environment.NewLine, errorMessages, 1, errorMessages.Length - 1));
                 }
             }
             else {
@@ -161,7 +161,7 @@ namespace BriveTor.ASM.Common.WizardFramework.Classes {
 
         public virtual void OnNext() {
             if (!_pages[_currentPageIndex].OnNext()) {
-                if (!string.IsNullOrEmpty(_dataDoer.Message)) {
+                if (_dataDoer != null && !string.IsNullOrEmpty(_dataDoer.Message)) {
                     ShowError(_dataDoer.Message);
                 }
 
