@@ -25,7 +25,7 @@ namespace GReplacer
             {
                 if ( Regex.IsMatch( args[i], @"^\w+=.+$" ) )
                 {
-                    String[] parts = Regex.Split( args[i], "=" );
+                    String[] parts = args[i].Split( new char[] { '=' }, 2 );
                     if ( Regex.IsMatch( parts[0], "^file$" ) )
                     {
                         argtab[0, 1] = parts[1];
@@ -84,7 +84,7 @@ namespace GReplacer
             string outputfilename = argtab[0, 1] + ".tmp";
             try
             {
-                outfile = new StreamWriter( outputfilename );
+                outfile = new StreamWriter( outputfilename, false, ( 0 == String.Compare( argtab[4, 1], "ascii", true ) ) ? System.Text.Encoding.ASCII : System.Text.Encoding.Unicode );
             }
             catch ( FileNotFoundException ex )
             {

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text;
 using Xunit;
 
 namespace LanroNia.Tests.Tools
@@ -50,6 +51,24 @@ namespace LanroNia.Tests.Tools
             Assert.Equal(0, Run("off"));
             Assert.Equal("newhost", File.ReadAllText(_file).Trim());
             Assert.False(File.Exists(_file + ".bak2"));
+        }
+
+        [Fact]
+        public void AFindOrReplaceValueMayHoldAnEqualsSign()
+        {
+            Assert.Equal(0, GReplacer.Program.Main(new[] { "file=" + _file, "find=Server=OLDHOST", "replace_with=Server=newhost", "backup=off", "format=ascii" }));
+
+            Assert.Equal(new[] { "Server=newhost;Port=80", "Backup=OLDHOST" }, File.ReadAllLines(_file));
+        }
+
+        [Fact]
+        public void AUnicodeFileIsWrittenBackInUnicode()
+        {
+            File.WriteAllText(_file, "Server=OLDHOST", Encoding.Unicode);
+
+            Assert.Equal(0, GReplacer.Program.Main(new[] { "file=" + _file, "find=OLDHOST", "replace_with=newhost", "backup=off", "format=unicode" }));
+
+            Assert.Equal("Server=newhost", File.ReadAllText(_file, Encoding.Unicode).Trim());
         }
     }
 }
