@@ -37,7 +37,7 @@ namespace BriveTor.ASM.Common.Client.Controls
 
         public object SelectedItem
         {
-            get { return _ruleModules[MyComboBox.Items[MyComboBox.SelectedIndex].ToString()]; }
+            get { return MyComboBox.SelectedIndex < 0 ? null : _ruleModules[MyComboBox.Items[MyComboBox.SelectedIndex].ToString()]; }
         }
 
         public void InitModuleList(bool add_overview, bool add_forward_path, bool add_all, RuleModule[] modules, bool has_forwardpath_manager) {
@@ -119,8 +119,8 @@ namespace BriveTor.ASM.Common.Client.Controls
                     catch {}
 
                     if (add_all) {
-                        this.MyComboBox.Items.Insert(progress++, All_module.Name);
-                        _ruleModules[All_module.Name] = All_module;
+                        this.MyComboBox.Items.Insert(progress++, All_module.ProductName);
+                        _ruleModules[All_module.ProductName] = All_module;
                     }
 
                     // Select the first entry in the list
