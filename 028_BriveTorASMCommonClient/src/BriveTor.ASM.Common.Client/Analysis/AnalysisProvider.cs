@@ -39,8 +39,20 @@ namespace BriveTor.ASM.Common.Client.Analysis
             var newTask = CreateAnalysisTask(host);
             hostTasks.Add(host, newTask);
 
-            newTask.Start();
-            newTask.MonitorStatus();
+            try
+            {
+                newTask.Start();
+                newTask.MonitorStatus();
+            }
+            catch
+            {
+                RemoveHostTask(host);
+                throw;
+            }
+            if (newTask.TaskId == 0)
+            {
+                RemoveHostTask(host);
+            }
             return newTask.TaskId;
 
         }
