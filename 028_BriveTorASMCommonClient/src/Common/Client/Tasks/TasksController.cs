@@ -137,10 +137,11 @@ namespace BriveTor.ASM.Common.Client.Tasks
                 if (!already_cancelled && this.TaskWorker.CancellationPending)
                     return true;
 
-                if (polls-- == 0)
+                if (--polls == 0)
                     throw new ApplicationException("Failed to retrieve the specified task's details");
                 
                 Thread.Sleep(POLLINTERVAL);
+                CurrentTask = ProcessingTasksFacade.GetProcessingTask(TaskId);
             }
             return true;
         }
