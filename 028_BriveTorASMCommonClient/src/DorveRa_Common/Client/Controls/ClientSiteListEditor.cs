@@ -296,7 +296,10 @@ namespace BriveTor.ASM.Common.Client.Controls
 
         private void lstDatabases_DoubleClick(object sender, EventArgs e)
         {
-            SelectedSite.DatabaseIdentifier = lstDatabases.SelectedItems[0].Text;
+            if (SelectedSite != null && lstDatabases.SelectedItems.Count > 0)
+            {
+                SelectedSite.DatabaseIdentifier = lstDatabases.SelectedItems[0].Text;
+            }
         }
     }
 }
