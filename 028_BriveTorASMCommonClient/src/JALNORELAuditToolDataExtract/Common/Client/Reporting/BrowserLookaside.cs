@@ -38,11 +38,13 @@ namespace BriveTor.ASM.Common.Client.Reporting
 			        System.Timers.Timer _post_load_decision_timer = new System.Timers.Timer();
 			        _post_load_decision_timer.SynchronizingObject = _browser;
 			        _post_load_decision_timer.AutoReset = false;
+			        System.Timers.ElapsedEventHandler _elapsed_handler = null;
             	    _browser.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler((o, e) =>
                     {
 						_post_load_decision_timer.Interval = (int)_completion_event_delay.TotalMilliseconds;
 						_post_load_decision_timer.Start();
-						_post_load_decision_timer.Elapsed += new System.Timers.ElapsedEventHandler((ignored, ignored2) =>
+						_post_load_decision_timer.Elapsed -= _elapsed_handler;
+						_elapsed_handler = new System.Timers.ElapsedEventHandler((ignored, ignored2) =>
 						{
                         	if (_request_info == null)
 								return;
@@ -62,6 +64,7 @@ namespace BriveTor.ASM.Common.Client.Reporting
 								_job_complete_event.Set();
 							}
 						});
+						_post_load_decision_timer.Elapsed += _elapsed_handler;
 					});
 			
                     _browser.CreateControl();
@@ -114,7 +117,8 @@ namespace BriveTor.ASM.Common.Client.Reporting
 				_browser.Invoke(new ServiceRequestDelegate(ServiceRequest), info);
 				if (!_job_complete_event.WaitOne(timeout, false))
 				{
-					_instance = null;
+					_browser.BeginInvoke(new MethodInvoker(() => { try { _browser.Dispose(); } catch { } Application.ExitThread(); }));
+					_instance = new Lazy<CachedBrowserObject>(() => { return new CachedBrowserObject(); });
 					throw new ApplicationException(string.Format("Timed out web request {0}", info.url));
 				}
 				if (_last_error != null)
