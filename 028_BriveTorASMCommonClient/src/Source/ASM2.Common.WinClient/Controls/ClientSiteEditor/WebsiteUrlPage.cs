@@ -39,8 +39,14 @@ namespace BriveTor.ASM.Common.Client.Controls.ClientSiteEditor {
                     }
 
                     this.WizardParentControl.ConfigSettings.StartLanroNiaWebServer(txtWebsitePath.Text, port);
-                    ids = GetDBIdentifiersWithGUI(this.ParentForm, txtUrl.Text.Trim(), true);
-                    this.WizardParentControl.ConfigSettings.StopLanroNiaWebServer();
+                    try
+                    {
+                        ids = GetDBIdentifiersWithGUI(this.ParentForm, txtUrl.Text.Trim(), true);
+                    }
+                    finally
+                    {
+                        this.WizardParentControl.ConfigSettings.StopLanroNiaWebServer();
+                    }
                 }
                 else
                 {
