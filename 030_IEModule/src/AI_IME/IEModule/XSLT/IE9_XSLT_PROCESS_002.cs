@@ -11,7 +11,7 @@ namespace BriveTor.ASM.IEModule.XSLT
         public IE9_XSLT_PROCESS_002(RuleGroup ruleGroup, IFileRetriever<IECaptureFile> fileRetriever)
             : base(ruleGroup, fileRetriever)
         {
-            Regexes = new List<string> { "<?(?<name>xml:stylesheet).*?>" };
+            Regexes = new List<string> { "<\\?(?<name>xml-stylesheet).*?>" };
         }
     }
 }
