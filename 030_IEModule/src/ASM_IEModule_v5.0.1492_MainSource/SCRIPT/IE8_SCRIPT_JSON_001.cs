@@ -18,7 +18,7 @@ namespace BriveTor.ASM.IEModule.SCRIPT
         }
         protected override bool FilterFile(IECaptureFile file)
         {
-            return (file.FileType == FileType.HTML && file.IE7Mode == Modes.DOCUMENT);
+            return (file.FileType == FileType.HTML && file.IE8Mode == Modes.DOCUMENT);
         }	
 
     }
