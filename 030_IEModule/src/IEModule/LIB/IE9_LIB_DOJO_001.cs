@@ -27,7 +27,7 @@ namespace BriveTor.ASM.IEModule.LIB
         {
             Regexes = new List<string>
                           {
-                              @"(?<capturedGroup>dojo\.version)\s*?\=\s*?\{.*?\}"
+                              @"dojo\.version\s*?\=\s*?(?<capturedGroup>\{.*?\})"
                           };
         }
 
