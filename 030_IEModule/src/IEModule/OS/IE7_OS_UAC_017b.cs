@@ -58,7 +58,7 @@ namespace BriveTor.ASM.IEModule.OS
                 case "2147483650":
                     microcell["hive_key"] = "HKEY_LOCAL_MACHINE";
                     break;
-                case "2147483655":
+                case "2147483653":
                     microcell["hive_key"] = "HKEY_CURRENT_CONFIG";
                     break;
                 default:

@@ -1,5 +1,5 @@
 -- IE7_OS_UAC_017b: the registry keys the application's processes opened under the machine's hives (HKEY_CLASSES_ROOT
--- 2147483648, HKEY_LOCAL_MACHINE 2147483650, HKEY_CURRENT_CONFIG 2147483655) where a read-only query (RegQueryKeyEx)
+-- 2147483648, HKEY_LOCAL_MACHINE 2147483650, HKEY_CURRENT_CONFIG 2147483653) where a read-only query (RegQueryKeyEx)
 -- would do for a standard user: the calling module, the function, the hive and the key.
 SELECT DISTINCT s.application_id, m.filepath AS target_path, fn.name AS function_name,
        CAST(hv.long_value AS nvarchar(20)) AS hive_key, kv.value AS registry_key
@@ -14,6 +14,6 @@ INNER JOIN [dbo].[api_value] hv ON hv.value_id = hp.value_id
 INNER JOIN [dbo].[api_parameter] kp ON kp.call_id = c.call_id AND kp.[order] = 1
 INNER JOIN [dbo].[api_value] kv ON kv.value_id = kp.value_id
 WHERE s.application_id IN ({APP_IDS})
-  AND hv.long_value IN (2147483648, 2147483650, 2147483655)
+  AND hv.long_value IN (2147483648, 2147483650, 2147483653)
   AND fn.name IN ('RegOpenKeyA', 'RegOpenKeyW', 'RegOpenKeyExA', 'RegOpenKeyExW')
 ORDER BY s.application_id;
