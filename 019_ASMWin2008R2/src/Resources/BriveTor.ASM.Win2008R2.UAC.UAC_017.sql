@@ -19,5 +19,5 @@ LEFT OUTER JOIN [dbo].[asm_fileinfo] eaf ON emf.[file_hash] = eaf.[hash]
 LEFT OUTER JOIN [dbo].[asm_filedata] efd ON efd.[fileinfo_id] = eaf.[fileinfo_id]
 WHERE mf.[application_id] IN ({APP_IDS})
 AND fn.[name] IN ('RegCreateKeyEx', 'RegCreateKeyExA', 'RegCreateKeyExW', 'RegCreateKey', 'RegCreateKeyA', 'RegCreateKeyW', 'RegSetValueEx', 'RegSetValueExA', 'RegSetValueExW', 'RegSetValue', 'RegSetValueA', 'RegSetValueW', 'RegDeleteKey', 'RegDeleteKeyA', 'RegDeleteKeyW', 'RegDeleteValue', 'RegDeleteValueA', 'RegDeleteValueW')
-AND hive.[value_integer] IN (2147483648, 2147483650, 2147483655)
+AND hive.[value_integer] IN (2147483648, 2147483650, 2147483653)
 ORDER BY mf.[application_id], 2

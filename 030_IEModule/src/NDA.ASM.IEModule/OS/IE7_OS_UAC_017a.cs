@@ -41,7 +41,7 @@ namespace BriveTor.ASM.IEModule.OS
             {
                 case "2147483648": microcell["hive_key"] = "HKEY_CLASSES_ROOT"; break;
                 case "2147483650": microcell["hive_key"] = "HKEY_LOCAL_MACHINE"; break;
-                case "2147483655": microcell["hive_key"] = "HKEY_CURRENT_CONFIG"; break;
+                case "2147483653": microcell["hive_key"] = "HKEY_CURRENT_CONFIG"; break;
                 default: throw new System.NotSupportedException("Hive not found");
             }
 

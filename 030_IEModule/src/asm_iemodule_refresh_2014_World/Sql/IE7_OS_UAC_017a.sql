@@ -1,5 +1,5 @@
 -- IE7_OS_UAC_017a: the registry writes the application's processes made under the machine's hives (HKEY_CLASSES_ROOT
--- 2147483648, HKEY_LOCAL_MACHINE 2147483650, HKEY_CURRENT_CONFIG 2147483655), which user account control redirects
+-- 2147483648, HKEY_LOCAL_MACHINE 2147483650, HKEY_CURRENT_CONFIG 2147483653), which user account control redirects
 -- or denies for a standard user: the calling module, the function, the hive and the key (the captured API calls).
 SELECT DISTINCT s.application_id, m.filepath AS target_path, fn.name AS function_name,
        CAST(hv.long_value AS nvarchar(20)) AS hive_key, kv.value AS registry_key
@@ -14,7 +14,7 @@ INNER JOIN [dbo].[api_value] hv ON hv.value_id = hp.value_id
 INNER JOIN [dbo].[api_parameter] kp ON kp.call_id = c.call_id AND kp.[order] = 1
 INNER JOIN [dbo].[api_value] kv ON kv.value_id = kp.value_id
 WHERE s.application_id IN ({APP_IDS})
-  AND hv.long_value IN (2147483648, 2147483650, 2147483655)
+  AND hv.long_value IN (2147483648, 2147483650, 2147483653)
   AND fn.name IN ('RegCreateKeyA', 'RegCreateKeyW', 'RegCreateKeyExA', 'RegCreateKeyExW', 'RegSetValueA', 'RegSetValueW',
                   'RegSetKeyValueA', 'RegSetKeyValueW', 'RegDeleteKeyA', 'RegDeleteKeyW', 'RegDeleteKeyExA', 'RegDeleteKeyExW')
 ORDER BY s.application_id;

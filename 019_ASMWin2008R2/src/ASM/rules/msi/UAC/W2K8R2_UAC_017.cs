@@ -209,7 +209,7 @@ namespace BriveTor.ASM.Win2008R2.UAC8R2
                         {
                             case "2147483648": data["hive_key"] = "HKEY_CLASSES_ROOT"; break;
                             case "2147483650": data["hive_key"] = "HKEY_LOCAL_MACHINE"; break;
-                            case "2147483655": data["hive_key"] = "HKEY_CURRENT_CONFIG"; break;
+                            case "2147483653": data["hive_key"] = "HKEY_CURRENT_CONFIG"; break;
                             default: throw new NotSupportedException("Hive not found");
                         }
 
