@@ -1,12 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using System.Reflection;
 using OSImageItem = BriveTor.ASM.BusinessLogic.Objects.OSImageItem;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports;
 using BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules;
 using BriveTor.ASM.Common.RuleModules;
 using BriveTor.ASM.Common.RuleModules.Rules;
 using BriveTor.ASM.Common.RuleModules.spt;
+using BriveTor.ASM.Common.RuleModules.webapps;
 using BriveTor.ASM.Common.RuleModules.WebApplicationModules;
 using BriveTor.ASM.DataLayer.BaseLayer;
 using Xunit;
@@ -29,6 +32,20 @@ namespace LanroNia.Tests.RuleEngine
 
             public IEnumerable<CaptureFile> Retrieve(Transaction tran, string appids, IEnumerable<string> textFilter, SqlFilterCondition sqlCondition) { return _files; }
             public IEnumerable<CaptureFile> Retrieve(Transaction tran, string appids) { return _files; }
+        }
+
+        class IECapturedFiles : IFileRetriever<IECaptureFile>
+        {
+            readonly List<IECaptureFile> _files = new List<IECaptureFile>();
+
+            public void Add(string appId, string fileName, string text, FileType type)
+            {
+                var content = new FileDataContent { Content = text, DataType = FileDataType.LargeText };
+                _files.Add(new IECaptureFile(appId, (_files.Count + 1).ToString(), "1", fileName, @"C:\site\" + fileName, ref content, Modes.Standards, Modes.Standards, type));
+            }
+
+            public IEnumerable<IECaptureFile> Retrieve(Transaction tran, string appids, IEnumerable<string> textFilter, SqlFilterCondition sqlCondition) { return _files; }
+            public IEnumerable<IECaptureFile> Retrieve(Transaction tran, string appids) { return _files; }
         }
 
         class Report : IReportDataGenerator
@@ -57,6 +74,16 @@ namespace LanroNia.Tests.RuleEngine
         class StyleRule : CssRegexRule<CaptureFile>
         {
             public StyleRule(RuleGroup group, IFileRetriever<CaptureFile> files) : base(group, files, @"\*\s*html") { }
+        }
+
+        // an Internet Explorer module rule, from the module's DLL in web/rulemodule where the server loads it
+        static WebAppRegexRule<IECaptureFile> IERule(string name, IECapturedFiles files)
+        {
+            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, "LanroNia.sln")))
+                dir = dir.Parent;
+            Assembly module = Assembly.LoadFrom(Path.Combine(dir.FullName, "056_BriveTorASMBusinessLogicService", "web", "rulemodule", "ASM_IEModule.dll"));
+            return (WebAppRegexRule<IECaptureFile>)Activator.CreateInstance(module.GetType("BriveTor.ASM.IEModule." + name), new Group(), files);
         }
 
         static string Found(Cell cell)
@@ -97,6 +124,22 @@ namespace LanroNia.Tests.RuleEngine
 
             int at = css.LastIndexOf("* html");
             Assert.Equal(string.Format("site.css:* html{{{{{0}-{1}}}}}", at, at + 6), Found(report.Cells[3]));
+        }
+
+        [Fact]
+        public void IEBaseRuleFindsBaseTagsOutsideTheHead()
+        {
+            var files = new IECapturedFiles();
+            files.Add("7", "head.htm", "<html><head><base href=\"http://example.com/\"><title>t</title></head><body></body></html>", FileType.Webpage);
+            string tag = "<base href=\"/x/\">";
+            string body = "<html><head><title>t</title></head><body>" + tag + "</body></html>";
+            files.Add("7", "body.htm", body, FileType.Webpage);
+            var report = new Report { ApplicationIDs = "7" };
+
+            IERule("PAGE.IE7_PAGE_BASE_001", files).ProcessApplications(null, report);
+
+            int at = body.IndexOf(tag);
+            Assert.Equal(string.Format("body.htm:{0}{{{{{1}-{2}}}}}", tag, at, at + tag.Length), Found(report.Cells[7]));
         }
     }
 }

@@ -13,7 +13,7 @@ namespace BriveTor.ASM.IEModule.PAGE
     class IE7_PAGE_BASE_001 : WebAppRegexRule<IECaptureFile>
     {
         // Match a base tag contained in a head tag
-        Regex validBaseRegex = new Regex(@"<head\b[^>]*?>.*(?!</head>)(?<base><base\b[^>]*?>).*?(?!</head>)</base>.*?</head>", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
+        Regex validBaseRegex = new Regex(@"<head\b[^>]*?>.*(?!</head>)(?<base><base\b[^>]*?>).*?</head>", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
 
         List<string> _preFilter = new List<string>() { "head", "base" };
 
