@@ -42,6 +42,7 @@ namespace BriveTor.ASM.IEModule.PAGE
             foreach (var elem in doc.DocumentNode.AllNodes().Where(
                 elem =>
                     elem.Name == "?import" &&
+                    elem.Attributes["implementation"] != null &&
                     objectIds.Contains(elem.Attributes["implementation"].Value.Replace("#", ""))))
             {
                 if (elem.Attributes["namespace"] != null)
