@@ -36,7 +36,7 @@ namespace BriveTor.ASM.IEModule.SCRIPT {
             var regexString = @"\b(?<var>\w+?)\s*=\s*document.getElementById\(['""](?<capturedIframe><iframeIDs>)['""]\).*?(?<captureGroup>removeChild\(\k<var>\))"
                 .Replace("<iframeIDs>", string.Join("|", iframeIDs.ToArray()));
             var regex = this.CompileRegex(regexString);
-            return regex.Matches(text).Cast<Match>().ToDictionary(m => m.Groups["capturedIframe"].Value, m => m);
+            return regex.Matches(text).Cast<Match>().GroupBy(m => m.Groups["capturedIframe"].Value).ToDictionary(g => g.Key, g => g.First());
         }
     }
 }

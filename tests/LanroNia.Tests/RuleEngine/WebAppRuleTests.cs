@@ -141,5 +141,22 @@ namespace LanroNia.Tests.RuleEngine
             int at = body.IndexOf(tag);
             Assert.Equal(string.Format("body.htm:{0}{{{{{1}-{2}}}}}", tag, at, at + tag.Length), Found(report.Cells[7]));
         }
+
+        [Fact]
+        public void IEIframeRuleFindsAnIframeRemovedInTwoPlaces()
+        {
+            var files = new IECapturedFiles();
+            string script = "document.write('<iframe id=\"ad\"></iframe>');\n"
+                + "function hide() { var f = document.getElementById('ad'); document.body.removeChild(f); }\n"
+                + "function reset() { var g = document.getElementById('ad'); document.body.removeChild(g); }";
+            files.Add("7", "ads.js", script, FileType.Script);
+            var report = new Report { ApplicationIDs = "7" };
+
+            IERule("SCRIPT.IE9_SCRIPT_DOM_010", files).ProcessApplications(null, report);
+
+            int id = script.IndexOf("ad\"");
+            int removed = script.IndexOf("removeChild(f)");
+            Assert.Equal(string.Format("ads.js:ad{{{{{0}-{1}}}}},removeChild(f){{{{{2}-{3}}}}}", id, id + 2, removed, removed + 14), Found(report.Cells[7]));
+        }
     }
 }
