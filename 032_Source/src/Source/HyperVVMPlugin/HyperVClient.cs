@@ -172,12 +172,12 @@ namespace HyperVVMPlugin
 
         public string TryPowerOffVM(IWizard wizardhost)
         {
-            return Try(wizardhost, vm => PowerOffVM(vm));
+            return Try(wizardhost, vm => { if (!PowerOffVM(vm)) throw new Exception(Resources.Hyper_V_Management_There_was_an_error_attempting_to_change_the_state_of_the_VM); });
         }
 
         public string TrySaveVM(IWizard wizardhost)
         {
-            return Try(wizardhost, vm => SuspendVM(vm));
+            return Try(wizardhost, vm => { if (!SuspendVM(vm)) throw new Exception(Resources.Hyper_V_Management_There_was_an_error_attempting_to_change_the_state_of_the_VM); });
         }
 
         /// <summary>

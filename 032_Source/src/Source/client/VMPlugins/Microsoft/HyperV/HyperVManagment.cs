@@ -219,7 +219,8 @@ namespace HyperVVMPlugin
             RefreshVM();
             if (_vm != null)
             {
-                HyperVCommon.Get(_config).SuspendVM(_vm);
+                if (!HyperVCommon.Get(_config).SuspendVM(_vm))
+                    throw new Exception(Resources.Hyper_V_Management_There_was_an_error_attempting_to_change_the_state_of_the_VM);
             }
             else
                 throw new Exception(Resources.Hyper_V_Management_Cannot_save_the_virtual_machine___unable_to_find_virtual_machine_with_the_ID__ + _virtualmachine);
@@ -236,7 +237,8 @@ namespace HyperVVMPlugin
             RefreshVM();
             if (_vm != null)
             {
-                HyperVCommon.Get(_config).PowerOffVM(_vm);
+                if (!HyperVCommon.Get(_config).PowerOffVM(_vm))
+                    throw new Exception(Resources.Hyper_V_Management_There_was_an_error_attempting_to_change_the_state_of_the_VM);
             }
             else
                 throw new Exception(Resources.Hyper_V_Management_Cannot_power_off_the_virtual_machine___unable_to_find_virtual_machine_with_the_name__ + _virtualmachine);
