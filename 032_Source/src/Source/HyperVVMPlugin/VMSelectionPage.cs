@@ -78,8 +78,14 @@ namespace HyperVVMPlugin
                 MessageBox.Show(Resources.Hyper_V_Management_Unable_to_continue_due_to_a_previous_error__Please_go_back_and_try_again_, Resources.Hyper_V_Management_Cannot_continue, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return false;
             }
-            _host.VMConfig["virtualmachine"] = (cmbVirtualMachines.SelectedItem as HyperVVMReference).guid.ToString();
-            _host.VMIdentifier = (cmbVirtualMachines.SelectedItem as HyperVVMReference).Name;
+            HyperVVMReference selectedVM = cmbVirtualMachines.SelectedItem as HyperVVMReference;
+            if (selectedVM == null)
+            {
+                MessageBox.Show(@"Please select a Virtual Machine.", Resources.Hyper_V_Management_Cannot_continue, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return false;
+            }
+            _host.VMConfig["virtualmachine"] = selectedVM.guid.ToString();
+            _host.VMIdentifier = selectedVM.Name;
             return true;
         }
 
@@ -141,6 +147,7 @@ namespace HyperVVMPlugin
             _error = false;
             lblVM.Enabled = true;
             cmbVirtualMachines.Enabled = true;
+            _vmlist.Sort((a, b) => string.Compare(a.Name, b.Name, StringComparison.CurrentCulture));
             cmbVirtualMachines.DataSource = _vmlist;
             cmbVirtualMachines.DisplayMember = "Name";
 
@@ -203,7 +210,7 @@ namespace HyperVVMPlugin
             this.cmbVirtualMachines.Location = new Point(9, 28);
             this.cmbVirtualMachines.Name = "cmbVirtualMachines";
             this.cmbVirtualMachines.Size = new Size(606, 21);
-            this.cmbVirtualMachines.Sorted = true;
+            this.cmbVirtualMachines.Sorted = false;
             this.cmbVirtualMachines.TabIndex = 2;
             // 
             // pnlWait
