@@ -790,7 +790,7 @@ namespace HyperVVMPlugin
             this.cmbSnapshots.Location = new System.Drawing.Point(8, 31);
             this.cmbSnapshots.Name = "cmbSnapshots";
             this.cmbSnapshots.Size = new System.Drawing.Size(516, 21);
-            this.cmbSnapshots.Sorted = true;
+            this.cmbSnapshots.Sorted = false;
             this.cmbSnapshots.TabIndex = 5;
             this.cmbSnapshots.SelectedIndexChanged += new System.EventHandler(this.cmbSnapshots_SelectedIndexChanged);
             // 
