@@ -79,6 +79,8 @@ namespace BriveTor.ASM.DataLayer.BaseLayer
                     if( ex.Right is ConstantExpression )
                     {
                         ConstantExpression cex = ( ConstantExpression )ex.Right;
+                        if( cex.Value == null )
+                            return MakeClause( member, oper == "!=" ? "is not" : "is", "NULL" );
                         if( cex.Type == typeof( int ) )
                             return MakeClause( member, oper, int.Parse(cex.Value.ToString()) );
                         else
@@ -101,7 +103,10 @@ namespace BriveTor.ASM.DataLayer.BaseLayer
                             Delegate result = lambda.Compile();
 
                             // Get the value evaluted the expression.
-                            return MakeClause( member, oper, result.DynamicInvoke().ToString() );
+                            object value = result.DynamicInvoke();
+                            if( value == null )
+                                return MakeClause( member, oper == "!=" ? "is not" : "is", "NULL" );
+                            return MakeClause( member, oper, value.ToString() );
                         }
                     }
                     else
@@ -185,7 +190,10 @@ namespace BriveTor.ASM.DataLayer.BaseLayer
             FixField( ref lhs );
             EscapeIdentifier( ref lhs );
             FixField( ref rhs );
-            EscapeString( ref rhs );
+            if( oper == "like" )
+                EscapeString( ref rhs );
+            else
+                rhs = rhs.Replace( "'", "''" );
 
             // syntax used to check for null values.
             // Valid syntax: Dollar >= NULL  --> Invalid
@@ -227,7 +235,10 @@ namespace BriveTor.ASM.DataLayer.BaseLayer
             FixField( ref lhs );
             EscapeIdentifier( ref lhs );
             FixField( ref rhs );
-            EscapeString( ref rhs );
+            if( oper == "like" )
+                EscapeString( ref rhs );
+            else
+                rhs = rhs.Replace( "'", "''" );
 
             return BuildClause( lhs, oper, rhs );
         }
@@ -346,7 +357,7 @@ namespace BriveTor.ASM.DataLayer.BaseLayer
             sb.Append( entities[ 0 ].key_id );
             for( int counter = 1; counter < entities.Length; counter++ )
             {
-                sb.Append( "," + entities[ counter ].key_id );
+                sb.Append( ( sb.Length > 0 ? "," : "" ) + entities[ counter ].key_id );
                 if( counter % size == 0 )
                 {
                     result.Add( this.MakeClause( field, "in", "(" + sb.ToString() + ")" ) );
@@ -354,7 +365,8 @@ namespace BriveTor.ASM.DataLayer.BaseLayer
                 }
             }
             // Last clause...
-            result.Add( this.MakeClause( field, "in", "(" + sb.ToString() + ")" ) );
+            if( sb.Length > 0 )
+                result.Add( this.MakeClause( field, "in", "(" + sb.ToString() + ")" ) );
             return result;
         }
         #region Private Methods

@@ -12,9 +12,10 @@ namespace LanroNia.Tests.DataLayer
         public void PredicateBecomesTheWhereClause()
         {
             string name = "O'Brien 100%";
-            Assert.Equal("[setting]= N'O''Brien 100[%]'", ClauseBuilder.MakeClause<prod_setting>(s => s.setting == name).Data);
+            Assert.Equal("[setting]= N'O''Brien 100%'", ClauseBuilder.MakeClause<prod_setting>(s => s.setting == name).Data);
             Assert.Equal("([setting_id]>=3 AND [setting]!= N'Default')",
                 ClauseBuilder.MakeClause<prod_setting>(s => s.setting_id >= 3 && s.setting != "Default").Data);
+            Assert.Equal("[setting] IS NULL ", ClauseBuilder.MakeClause<prod_setting>(s => s.setting == null).Data);
         }
 
         [Fact]
