@@ -47,5 +47,16 @@ namespace LanroNia.Tests.DataLayer
             Assert.EndsWith(" WHERE [application_id] = @application_id AND [description] IS NULL  ORDER BY 1", tran.Cmd.CommandText);
             Assert.Equal(42, tran.Cmd.Parameters["@application_id"].Value);
         }
+
+        [Fact]
+        public void LookupWithNoFieldSetTakesEveryRow()
+        {
+            var tran = NewTransaction();
+
+            Assert.Throws<InvalidOperationException>(() => new msi_odbcdriver().Lookup(tran));
+
+            Assert.DoesNotContain("WHERE", tran.Cmd.CommandText);
+            Assert.EndsWith(" ORDER BY 1", tran.Cmd.CommandText);
+        }
     }
 }

@@ -26,8 +26,11 @@ namespace BriveTor.ASM.DataLayer.BaseLayer
 
         protected override void VirtualDisposeManaged()
         {
-           mCmd.Dispose();
-           mCmd = null;
+           if (mCmd != null)
+           {
+               mCmd.Dispose();
+               mCmd = null;
+           }
            base.VirtualDisposeManaged();
         }
         protected abstract override void Marshal( Transaction aTran );
@@ -326,6 +329,10 @@ namespace BriveTor.ASM.DataLayer.BaseLayer
                     }
                 }
             }
+            if (!aHasToken)
+            {
+                aSql.Length -= " WHERE ".Length;
+            }
             aSql.Append(" ORDER BY 1");
 
             Entity<Derived_Entity>.JoinTran(aTran);
@@ -406,12 +413,13 @@ namespace BriveTor.ASM.DataLayer.BaseLayer
 
                 string query = "SELECT {0} FROM " +
                         "( SELECT {0}, ROW_NUMBER() OVER (ORDER BY {1}) as rn " +
-                          "FROM {2}) original_query " +
+                          "FROM {2} WHERE {5}) original_query " +
                         "WHERE rn BETWEEN {3} AND {4}";
 
                 string formattedSql;
-                formattedSql = String.Format(query, fields, clause.SortExpression ?? fields.Split(new char[]{','})[0].Trim(), table, (((pageNumber- 1) * pageSize) + 1), (pageNumber * pageSize)); 
+                formattedSql = String.Format(query, fields, clause.SortExpression ?? fields.Split(new char[]{','})[0].Trim(), table, (((pageNumber- 1) * pageSize) + 1), (pageNumber * pageSize), clause.Data); 
 
+                tran.Cmd = tran.ProviderFactory.CreateCommand();
                 tran.Cmd.CommandText = formattedSql;
                 tran.Cmd.CommandType = CommandType.Text;
                 return ExecuteAndConstructArray(tran);
@@ -566,6 +574,7 @@ namespace BriveTor.ASM.DataLayer.BaseLayer
                 string sql = SqlScripts.Singleton.GetSqlScript(SqlScripts.BriveTorNamespace, DeleteSQL);
                 sql = sql.Substring(0, sql.IndexOf('=')) + buf.ToString();
 
+                tran.Cmd = tran.CreateCommand();
                 tran.Cmd.CommandText = sql;
                 tran.Cmd.ExecuteNonQuery();
             }
