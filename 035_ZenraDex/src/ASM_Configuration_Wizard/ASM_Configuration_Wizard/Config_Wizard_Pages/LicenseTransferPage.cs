@@ -37,7 +37,9 @@ namespace ZenraDex.Pages
 
             cboDatabase.DataSource = _dbs;
             cboDatabase.DisplayMember = "Identifier";
-            cboDatabase.SelectedIndex = 0;
+            if (_dbs.Count > 0) {
+                cboDatabase.SelectedIndex = 0;
+            }
             rbExport.Checked = true;
 
             _initialised = true;
@@ -45,6 +47,10 @@ namespace ZenraDex.Pages
 
         public override bool OnNext() {
             var info = (DBConfig)cboDatabase.SelectedItem;
+            if (info == null) {
+                base.Host.ShowMessage("Please select a database.");
+                return false;
+            }
             base.Data.Database.ServerInstance = info.ServerInstance;
             base.Data.Database.ASMDatabase = info.ASMDatabase;
             base.Data.Database.SQLUser = info.SQLUser;
