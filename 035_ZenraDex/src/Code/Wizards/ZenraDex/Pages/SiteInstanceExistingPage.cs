@@ -44,7 +44,7 @@ namespace ZenraDex.Pages
             // Make sure website and database name are set
             // so that Connection page view works correctly.
             base.Data.SiteInstance.Website = @"http://siteserver.example:8199/BriveTor/";
-            base.Data.SiteInstance.DatabaseName = @"siteserver.example:AppDNADB1";
+            base.Data.SiteInstance.DatabaseName = cboSiteInstance.Text == "BriveTor Site 2" ? @"siteserver.example:AppDNADB2" : @"siteserver.example:AppDNADB1";
 
             return true;
         }
