@@ -664,6 +664,7 @@ namespace ZenraDex.DataClasses
                     doer.Run();
                     if (doer.State == STATE.ERROR)
                     {
+                        State = STATE.ERROR;
                         break;
                     }
                 }
