@@ -212,7 +212,7 @@ namespace ZenraDex.DataClasses
                             }
                             else
                             {
-                                string vdir = IIS.GetVirtualDirFromBaseUrl(url);
+                                string vdir = websiteName;
                                 IIS.IISSetMaxAllowedContentLength(Machine.GetComputerName(), vdir, websiteName, IIS.MAX_ALLOWED_CONTENT_LENGTH,
                                                                     IIS.MAX_REQUEST_LENGTH, IIS.EXECUTION_TIMEOUT, iisMajorVersionNumber, iisMinorVersionNumber);
 
