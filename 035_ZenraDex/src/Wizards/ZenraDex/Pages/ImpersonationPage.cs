@@ -611,7 +611,7 @@ namespace ZenraDex.Pages
 
         private void bgCheckUsername_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (e.Result == null)
+            if (e.Error != null || e.Cancelled || e.Result == null)
             {
                 lblWarning.Visible = false;
                 return;
