@@ -60,6 +60,11 @@ namespace ZenraDex.DataClasses
                 this.Message = sex.Message;
                 return false;
             }
+            catch (System.Net.WebException wex)
+            {
+                this.Message = wex.Message;
+                return false;
+            }
             return true;
         }
 
