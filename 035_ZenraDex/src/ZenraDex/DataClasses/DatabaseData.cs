@@ -437,6 +437,10 @@ namespace ZenraDex.DataClasses
                                 SiteInstance.CreateSite(_data.Database, (_data.Website.ServerType == WebsiteConfig.WebServerType.Server_32Bit) ? ClientSite.WebServerTypeEnum.IIS32 : ClientSite.WebServerTypeEnum.IIS64,
                                                     true);
                             }
+                            else
+                            {
+                                throw new ASMException(err);
+                            }
 
                         }
                         else
@@ -450,6 +454,10 @@ namespace ZenraDex.DataClasses
                                                                     Database.TestConnectionNoise.Show))
                                 {
                                     LoadDatabase(_data.Database);
+                                }
+                                else
+                                {
+                                    throw new ASMException(err);
                                 }
                             }
                             else
