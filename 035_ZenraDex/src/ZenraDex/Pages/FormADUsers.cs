@@ -28,6 +28,7 @@ namespace ZenraDex.Pages
             using (DirectorySearcher searcher = new DirectorySearcher("(&(objectCategory=person)(objectClass=user))"))
             {
                 searcher.PropertiesToLoad.Add("samAccountName");
+                searcher.PageSize = 1000;
                 searcher.Sort = new SortOption("samAccountName", SortDirection.Ascending);
                 var users = new System.Collections.Generic.List<string>();
                 foreach (SearchResult result in searcher.FindAll())

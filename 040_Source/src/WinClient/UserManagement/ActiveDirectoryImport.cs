@@ -153,6 +153,7 @@ namespace BriveTor.ASM.Administration
             searcher.SearchScope = System.DirectoryServices.SearchScope.Subtree;
             searcher.PropertyNamesOnly = false; // this is default...
             searcher.PropertiesToLoad.Add("memberOf");
+            searcher.PageSize = 1000;
 
             foreach (SearchResult result in searcher.FindAll())
             {
