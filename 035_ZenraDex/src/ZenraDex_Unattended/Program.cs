@@ -80,7 +80,14 @@ namespace ZenraDex
         [STAThread]
         static void Main(string[] args)
         {
-            RegisterEventSource();
+            try
+            {
+                RegisterEventSource();
+            }
+            catch (System.Security.SecurityException)
+            {
+                // Registering the event source needs administrative rights; continue without it
+            }
             Logger.Initialise("BriveTor Configuration Wizard");
             Dictionary<string, string> argsDic = new Dictionary<string, string>();
             if (args != null && args.Length > 0)
