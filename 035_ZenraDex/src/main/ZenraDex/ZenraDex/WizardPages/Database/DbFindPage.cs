@@ -197,7 +197,7 @@ namespace ZenraDex.Pages
             if (theBox.Items.Count == 0)
                 throw new BriveTor.ASM.SystemCheck.NoDatabasesFoundException();
 
-            _selectedDatabaseInstanceInGUI = ((ComboBox)sender).SelectedItem.ToString();
+            _selectedDatabaseInstanceInGUI = theBox.SelectedItem != null ? theBox.SelectedItem.ToString() : theBox.Text;
 
             Host.SetButtonStates(ButtonConfiguration.Back | ButtonConfiguration.Exit | ButtonConfiguration.Help);
 
