@@ -53,7 +53,15 @@ namespace LanroNiaConfigurationLaunch
                 configurator.StartInfo.Verb = "runas";
             }
 
-            configurator.Start();
+            try
+            {
+                configurator.Start();
+            }
+            catch (System.ComponentModel.Win32Exception ex) when (ex.NativeErrorCode == 1223)
+            {
+                //Elevation was declined (ERROR_CANCELLED)
+                return;
+            }
         }
     }
 }
