@@ -111,6 +111,7 @@ namespace Obrotro.SDK.BriveTor
         public string Name
         {
             get { return trackedApplication.Name; }
+            private set { }
         }
         
         /// <summary>
@@ -123,6 +124,7 @@ namespace Obrotro.SDK.BriveTor
         public string Manufacturer
         {
             get { return trackedApplication.Manufacturer; }
+            private set { }
         }
 
         /// <summary>
@@ -135,6 +137,7 @@ namespace Obrotro.SDK.BriveTor
         public string Version
         {
             get { return trackedApplication.Version; }
+            private set { }
         }
 
         /// <summary>
@@ -148,6 +151,7 @@ namespace Obrotro.SDK.BriveTor
         public string OriginalSourceFile
         {
             get { return trackedApplication.OriginalSourceFile; }
+            private set { }
         }
 
         /// <summary>
@@ -160,6 +164,7 @@ namespace Obrotro.SDK.BriveTor
         public string LoadedBy
         {
             get { return trackedApplication.LoadedBy; }
+            private set { }
         }
 
         /// <summary>
@@ -169,6 +174,7 @@ namespace Obrotro.SDK.BriveTor
         public SourceCategory SourceCategory
         {
             get { return trackedApplication.SourceCategory; }
+            private set { }
         }
 
         internal static Application FromTracked(TrackedApplication trackedApplication)
