@@ -688,7 +688,7 @@ namespace Obrotro.SDK.BriveTor
           return false;
         }
 
-        return this.GetHashCode() == other.GetHashCode();
+        return object.Equals(this.Application, other.Application) && object.Equals(this.Algorithm, other.Algorithm);
       }
 
       public override bool Equals(object obj)
