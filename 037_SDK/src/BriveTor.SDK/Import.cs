@@ -560,7 +560,9 @@ namespace Obrotro.SDK.BriveTor
 				extractedTransforms = task_config_xml.CreateElement ("MSITransforms");
 				msiDetailExtractorSubConfigElement.AppendChild (extractedTransforms);
 			} else {
-				extractedTransforms.RemoveAll ();
+				foreach (var existing in extractedTransforms.ChildNodes.OfType<XmlElement> ().Where (x => x.GetAttribute ("msi") == filename).ToList ()) {
+					extractedTransforms.RemoveChild (existing);
+				}
 			}
 
 			var transformPerFileXml = task_config_xml.CreateElement ("MSITransformData");

@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Xml;
 using Obrotro.SDK.BriveTor;
+using TaskManager.Tasks;
 using Xunit;
 
 namespace LanroNia.Tests.Sdk
@@ -56,6 +59,27 @@ namespace LanroNia.Tests.Sdk
                 var error = Assert.Throws<ServerTaskException>(() => import.GetApplication(details));
                 Assert.StartsWith("The process failed.", error.Message);
             }
+        }
+
+        // An import of several MSIs configures the detail extractor file by file (BeginImport) in one task configuration;
+        // the extractor then reads back the transforms of the file it works on.
+        [Fact]
+        public void EachFileOfAnImportKeepsItsTransforms()
+        {
+            var task_config_xml = new XmlDocument();
+            var task_config_root = (XmlElement)task_config_xml.AppendChild(task_config_xml.CreateElement("TaskConfig"));
+            BriveTorLoadConfiguration.buildMSIXml(task_config_root, null, false, false);
+            MethodInfo configure = typeof(Import).GetMethod("ConfigureMsiDetailExtractorTask", BindingFlags.NonPublic | BindingFlags.Static);
+            configure.Invoke(null, new object[] { "first.msi", new[] { "first.mst" }, task_config_xml });
+            configure.Invoke(null, new object[] { "second.msi", new[] { "second.mst" }, task_config_xml });
+
+            var extractor_xml = new XmlDocument();
+            extractor_xml.LoadXml(task_config_xml.SelectSingleNode("//MsiDetailExtractorTask").OuterXml);
+            Type config = typeof(BriveTorLoadConfiguration).Assembly.GetType("TaskManager.Tasks.MsiDetailExtractorTask+Config");
+            object first = Activator.CreateInstance(config, extractor_xml, "first.msi");
+
+            var transforms = (Dictionary<string, List<string>>)config.GetField("MSITransforms").GetValue(first);
+            Assert.Equal(new[] { "first.mst" }, transforms["first.msi"]);
         }
     }
 }
