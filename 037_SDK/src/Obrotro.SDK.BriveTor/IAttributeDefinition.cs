@@ -106,7 +106,7 @@ namespace Obrotro.SDK.BriveTor
         /// Attribute may be visible under remediation tasks, e.g. as a filter.
         /// </summary>
         [XmlEnum(Name = "3")]
-        ShowInRemediation = 0x3,
+        ShowInRemediation = 0x8,
 
         /// <summary>
         /// Attribute is visible under the overview tab
