@@ -94,7 +94,7 @@ namespace Obrotro.SDK.BriveTor
 
                 var applicationGroupFacade = new ApplicationGroupFacade(server);
                 var applicationGroups = applicationGroupFacade.ReadChildren(null);
-                var childApplicationGroups = new ObservableCollection<ApplicationGroup>(
+                var childApplicationGroups = applicationGroups == null ? null : new ObservableCollection<ApplicationGroup>(
                     applicationGroups.Select(g => ApplicationGroup.FromTracked( TrackedApplicationGroup.GetTracked(server, g))));
                 result = new ApplicationGroupHierarchyRoot(server, childApplicationGroups);
                 tracker.Get(result);
