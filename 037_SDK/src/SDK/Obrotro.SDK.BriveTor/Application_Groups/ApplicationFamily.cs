@@ -89,6 +89,7 @@ namespace Obrotro.SDK.BriveTor
 
         private void InitPrimaryApplication()
         {
+            Application previousApplication = primaryApplication;
             if (trackedObject.PrimaryApplicationId == null)
             {
                 primaryApplication = null;
@@ -98,7 +99,10 @@ namespace Obrotro.SDK.BriveTor
                 primaryApplication = trackedObject.server.Application.Get((long)trackedObject.PrimaryApplicationId.Value);
             }
 
-            NotifyPropertyChanged("PrimaryApplication");
+            if (!object.Equals(previousApplication, primaryApplication))
+            {
+                NotifyPropertyChanged("PrimaryApplication");
+            }
         }
 
         public void SetPrimaryApplication(Application app)
