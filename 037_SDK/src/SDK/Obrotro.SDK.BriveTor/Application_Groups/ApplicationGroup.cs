@@ -52,7 +52,10 @@ namespace Obrotro.SDK.BriveTor
             //list, which we would in that case create, and then add to with the query below
             if (childApplicationGroups != null && !childApplicationGroups.Any(c => c.trackedObject.Equals(obj)))
             {
-                childApplicationGroups.Add(ApplicationGroup.FromTracked(obj));
+                ApplicationGroup child = ApplicationGroup.FromTracked(obj);
+                child.PropertyChanged += child_PropertyChanged;
+                child.Deleted += child_Deleted;
+                childApplicationGroups.Add(child);
             }
         }
 
