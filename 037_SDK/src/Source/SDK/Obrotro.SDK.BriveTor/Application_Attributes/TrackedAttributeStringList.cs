@@ -28,7 +28,7 @@ namespace Obrotro.SDK.BriveTor
             this.serverObject = serverObject;
 
             ApplicationAttributeFacade facade = new ApplicationAttributeFacade(server);
-            this.values = new List<ASM.AttributeListValue>(facade.GetAttributeListValues((int)Id.Value));
+            this.values = new List<ASM.AttributeListValue>(facade.GetAttributeListValues((int)Id.Value).OrderBy(v => v.Order));
 
             list = new ObservableCollection<string>(this.values.OrderBy(v => v.Order).Select(v => v.Value));
         }
