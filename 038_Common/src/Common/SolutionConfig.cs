@@ -117,6 +117,7 @@ namespace BriveTor.ASM.Solutions.XenUpgrade.Common
             clone.Name = Name;
             clone.Description = Description;
             clone.Identifier = Identifier;
+            clone.SolutionTemplate = SolutionTemplate;
             clone.CurrentPlatforms = new List<SolutionPlatform>(CurrentPlatforms.Select(p => (SolutionPlatform)p.SmartClone(false, true)));
             if (TargetPlatform != null)
             {
