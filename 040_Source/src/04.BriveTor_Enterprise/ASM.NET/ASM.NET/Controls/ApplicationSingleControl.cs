@@ -51,17 +51,17 @@ namespace BriveTor.ASM.Applications.Controls
         /// </summary>
         private string RealProductName
         {
-            get { return _application.RealProductName ?? _application.ProductName; }
+            get { return String.IsNullOrEmpty(_application.RealProductName) ? _application.ProductName : _application.RealProductName; }
         }
 
         private string RealManufacturer
         {
-            get { return _application.RealManufacturer ?? _application.Manufacturer; }
+            get { return String.IsNullOrEmpty(_application.RealManufacturer) ? _application.Manufacturer : _application.RealManufacturer; }
         }
 
         private string RealVersionString
         {
-            get { return _application.RealVersionString ?? _application.VersionString; }
+            get { return String.IsNullOrEmpty(_application.RealVersionString) ? _application.VersionString : _application.RealVersionString; }
         }
         #endregion
 
