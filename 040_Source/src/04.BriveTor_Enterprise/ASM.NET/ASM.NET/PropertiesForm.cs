@@ -51,6 +51,11 @@ namespace BriveTor.ASM.Applications
         /// Flag to know if it is necessary to set groups during save operation
         /// </summary>
         private bool _isGroupsDirty;
+
+        /// <summary>
+        /// Ids of the groups whose check state was changed by the user
+        /// </summary>
+        private readonly HashSet<int> _dirtyGroupIds = new HashSet<int>();
         #endregion
         #region Initiation
         public PropertiesForm()
@@ -269,11 +274,13 @@ namespace BriveTor.ASM.Applications
             {
                 this.SaveGroupsRecursive(treeNode, applicationids);
             }
+            this._isGroupsDirty = false;
+            this._dirtyGroupIds.Clear();
         }
 
         private void SaveGroupsRecursive(TreeNode treeNode, List<int> applicationids)
         {
-            if (this._isGroupsDirty)
+            if (this._isGroupsDirty && this._dirtyGroupIds.Contains((int)treeNode.Tag))
             {
                 if (treeNode.Checked)
                     ApplicationFacade.AddApplicationsToGroup((int)treeNode.Tag, applicationids.ToArray());
@@ -420,6 +427,8 @@ namespace BriveTor.ASM.Applications
             {
                 this.ClearGroupsRecursive(treeNode);
             }
+            this._isGroupsDirty = false;
+            this._dirtyGroupIds.Clear();
 
             pContainer.Controls.Clear();
             this.SingleAttributeDetails = null;
@@ -447,7 +456,11 @@ namespace BriveTor.ASM.Applications
 
         private void tvGroups_AfterCheck(object sender, TreeViewEventArgs e)
         {
-            this._isGroupsDirty = true;
+            if (e.Action != TreeViewAction.Unknown)
+            {
+                this._isGroupsDirty = true;
+                this._dirtyGroupIds.Add((int)e.Node.Tag);
+            }
         }
         #endregion
     }
