@@ -182,7 +182,7 @@ namespace BriveTor.ASM.Modules.Controls
                 }
             }
             // Make sure we are not left with a null selection!
-            if (this.SelectedItem == null)
+            if (this.SelectedItem == null && this.Items.Count > 0)
             {
                 this.SelectedItem = this.Items[0];
             }
