@@ -134,7 +134,7 @@ namespace BriveTor.ASM.Import
           List<OSImageItem> predofamilyimages = GetImagesByOSFamily(familyname);
           foreach (OSImageItem predoimage in predofamilyimages)
           {
-            if (predoimage.Imageid != _currentselectedimage.Imageid)
+            if (predoimage.Imageid != _currentselectedimage.Imageid && preimageset.Contains(predoimage))
             {
               // build the child nodes within each family
               TreeNode predonode = new TreeNode(predoimage.ImageName);
@@ -155,6 +155,7 @@ namespace BriveTor.ASM.Import
 
     private void PopulatePredecessorSelections()
     {
+       if (_currentselectedimage == null) return;
        Int32 currentimgid = _currentselectedimage.Imageid;
        foreach (TreeNode tn in tvPredecessors.Nodes)
        {
@@ -172,6 +173,7 @@ namespace BriveTor.ASM.Import
 
     private void PopulateSuccessorSelections()
     {
+      if (_currentselectedimage == null) return;
       Int32 currentimgid = _currentselectedimage.Imageid;
       foreach (TreeNode tn in tvSuccessor.Nodes)
       {
@@ -293,7 +295,12 @@ namespace BriveTor.ASM.Import
       if (_waitform != null)
       {
         _waitform.Close();
-        MessageBox.Show("OS Image relationships have been updated.", "OS Image Relationships Updated", MessageBoxButtons.OK, MessageBoxIcon.Information);
+        if (e.Error != null)
+        {
+          ThemedMessageBox tb = new ThemedMessageBox("Error", ("GenerateDeprecatedTables failed due to error:"), e.Error.Message);
+          tb.ShowDialog(this);
+        }
+        else MessageBox.Show("OS Image relationships have been updated.", "OS Image Relationships Updated", MessageBoxButtons.OK, MessageBoxIcon.Information);
       }
     }
     void _deprecatedworker_DoWork(object sender, DoWorkEventArgs e)
