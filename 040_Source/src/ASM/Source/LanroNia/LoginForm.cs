@@ -222,11 +222,14 @@ namespace BriveTor.ASM
                 rk.SetValue("EnableAutoIntegratedLogin", (chkIntegratedLogin.Checked ? 1 : 0), RegistryValueKind.DWord);
 
                 if (_entrypt_password)
+                {
                     Password = txPassword.Text = PasswordHelper.Encrypt(txPassword.Text);
+                    _entrypt_password = false;
+                }
                 else
                     Password = txPassword.Text;
 
-                rk.SetValue("Password", txPassword.Text);
+                rk.SetValue("Password", _remember_me ? txPassword.Text : "");
 
                 rk.Close();
 
