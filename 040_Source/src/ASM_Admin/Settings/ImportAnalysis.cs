@@ -194,7 +194,7 @@ namespace BriveTor.ASM.Settings
             txParams.Text = UserProfile.Instance.ImportIceParameters;
             chkICEONOFF.Checked = parAirEnabled;
             chkSaveLogs.Checked = UserProfile.Instance.SaveMsiDetailExtractorTaskLogs;
-            numTMThreadCount.Value = UserProfile.Instance.TMThreadCount;
+            numTMThreadCount.Value = Math.Min(UserProfile.Instance.TMThreadCount, numTMThreadCount.Maximum);
             chkSelectAllMSTs.Checked = UserProfile.Instance.SelectAllMSTsOnLoadingMSIs;
             chkExpandAllMSTs.Checked = UserProfile.Instance.ExpandAllMSTsOnLoadingMSIs;
             cbQueuing.Checked = ProcessingQueueFacade.GetQueueEnabled();
