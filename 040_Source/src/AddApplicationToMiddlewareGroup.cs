@@ -56,14 +56,15 @@ namespace BriveTor.ASM.Applications.Controls
                         //group
                         object sel_obj =
                             rw.ChildBands.FirstRow.Cells["Selected"].Value;
-                        if (sel_obj != null && !rw.ChildBands.FirstRow.IsFilteredOut)
+                        if (sel_obj != null && (bool)sel_obj && !rw.ChildBands.FirstRow.IsFilteredOut)
                         {
                             foreach (
                                 Infragistics.Win.UltraWinGrid.UltraGridRow childrw in ((Infragistics.Win.UltraWinGrid.UltraGridChildBand)rw.ChildBands.All.First()).Rows)
                             {
                                 object app =
                                     childrw.Cells["Application"].Value;
-                                apps.Add((Application)app);
+                                if (!childrw.IsFilteredOut)
+                                    apps.Add((Application)app);
                             }
                         }
                     }
