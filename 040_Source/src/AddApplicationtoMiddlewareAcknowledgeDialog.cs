@@ -94,6 +94,8 @@ namespace BriveTor.ASM.Applications.Controls
                 else
                 {
                     MessageBox.Show("Change group name", "Duplicate Group exists", MessageBoxButtons.OK);
+                    DialogResult = DialogResult.None;
+                    return;
                 }
                
             }
