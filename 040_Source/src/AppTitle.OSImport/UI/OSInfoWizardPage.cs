@@ -136,8 +136,7 @@ namespace BriveTor.ASM.Import.OS
 
         private void txtImageName_Validated(object sender, EventArgs e)
         {
-            imageNameErrorProvider.SetError(txtImageName, Validators.IsStrictNameCompliant(txtImageName.Text, lblImagename.Text));
-            imageNameErrorProvider.SetError(txtImageName, DoesImageNameExist(txtImageName.Text, PlatformFacade.GetLoadedImages()));
+            imageNameErrorProvider.SetError(txtImageName, Validators.IsStrictNameCompliant(txtImageName.Text, lblImagename.Text) + DoesImageNameExist(txtImageName.Text, PlatformFacade.GetLoadedImages()));
         }
 
         public string DoesImageNameExist(string imageName, OSImageItem[] images)
