@@ -173,7 +173,7 @@ namespace BriveTor.ASM.Integration
 
                             if (bestapp != null && bestscore > 0)
                             {
-                                PackageLinkForm.Associate(pkg, bestapp, _apps, Int2Score(bestscore), bestscore >= _threshold, _refresh);
+                                _ui.Send(s => PackageLinkForm.Associate(pkg, bestapp, _apps, Int2Score(bestscore), bestscore >= _threshold, _refresh), null);
                             }
                         }
                         break;
@@ -198,7 +198,7 @@ namespace BriveTor.ASM.Integration
 
                             if (bestpkg != null && bestscore > 0)
                             {
-                                PackageLinkForm.Associate(bestpkg, app, _apps, Int2Score(bestscore), bestscore >= _threshold, _refresh);
+                                _ui.Send(s => PackageLinkForm.Associate(bestpkg, app, _apps, Int2Score(bestscore), bestscore >= _threshold, _refresh), null);
                             }
                         }
                         break;
@@ -210,6 +210,7 @@ namespace BriveTor.ASM.Integration
             int _threshold;
             MatchingModes _mode;
             FilterRefreshInfo _refresh;
+            System.Threading.SynchronizationContext _ui = System.Threading.SynchronizationContext.Current;
         }
        
         enum MatchingModes
@@ -653,7 +654,7 @@ namespace BriveTor.ASM.Integration
                 bool applicationLimitWarning;
                 BriveTor.ASM.Common.WebServices.Application[] apps = ApplicationFacade.GetAllApplicationsWithGui(ParentForm, true, "Retrieving applications",
                     out applicationLimitWarning);
-                if (apps == null) return;
+                if (apps == null) { btnRefresh.Enabled = true; return; }
 
                 Dictionary<int, List<int>> linkmap = new Dictionary<int,List<int>>();
 
