@@ -192,7 +192,7 @@ namespace BriveTor.ASM.Controls
 
             Bitmap imageFile = null;
             if (customised)
-                imageFile = ChartFacade.GetModuleRagByAppSizedChart(this.CustomisedRed, this.CustomisedAmber, this.CustomisedGreen, this.StdUnknown, chartStdPnl.Size, true);
+                imageFile = ChartFacade.GetModuleRagByAppSizedChart(this.CustRed, this.CustAmber, this.CustGreen, this.CustUnknown, chartStdPnl.Size, true);
             else
                 imageFile = ChartFacade.GetModuleRagByAppSizedChart(this.StdRed, this.StdAmber, this.StdGreen, this.StdUnknown, chartStdPnl.Size, true);
             chartStdPnl.Image = imageFile;
