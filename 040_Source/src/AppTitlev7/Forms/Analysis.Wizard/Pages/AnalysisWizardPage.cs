@@ -22,6 +22,8 @@ namespace BriveTor.ASM.Analysis
         private AnalysisWizardData wizardData;
         private TimeSpan _timeDifferenceWithServer = TimeSpan.MaxValue;
         private DateTime lastStatusUpdateTime;
+        private readonly object tasksLock = new object();
+        private bool cancelRequested;
 
         /// <summary>
         /// Gets or sets a value indicating whether to use the back to applications button.
@@ -50,6 +52,10 @@ namespace BriveTor.ASM.Analysis
         public override void OnShown(AnalysisWizardData data)
         {
             this.wizardData = data;
+            lock (this.tasksLock)
+            {
+                this.cancelRequested = false;
+            }
             this.ResetControls();
             this.SetBusyMode(true);
             this.LoadOverviewModulPanel(data.Info.GetAnalysisModuleIds());
@@ -62,9 +68,12 @@ namespace BriveTor.ASM.Analysis
         /// <param name="data">The wizard data.</param>
         public override void OnPrevious(AnalysisWizardData data)
         {
-            data.Tasks.StatusUpdate -= this.OnAnalysisStatusUpdate;
-            data.Tasks.Finished -= this.OnAnalysisFinished;
-            data.Tasks.Failed -= this.OnAnalysisTaskFailed;
+            if (data.Tasks != null)
+            {
+                data.Tasks.StatusUpdate -= this.OnAnalysisStatusUpdate;
+                data.Tasks.Finished -= this.OnAnalysisFinished;
+                data.Tasks.Failed -= this.OnAnalysisTaskFailed;
+            }
             this.EnableWizardButton(EmbeddedWizard.WizardButtonType.Next, true);
         }
 
@@ -152,7 +161,18 @@ namespace BriveTor.ASM.Analysis
         /// <param name="data">The data.</param>
         private void OnCancelClick(AnalysisWizardData data)
         {
-            data.Tasks.Cancel();
+            bool tasksAssigned;
+            lock (this.tasksLock)
+            {
+                this.cancelRequested = true;
+                tasksAssigned = data.Tasks != null;
+            }
+
+            if (tasksAssigned)
+            {
+                data.Tasks.Cancel();
+            }
+
             this.SetButtonsForUncompletedAnalysis();
         }
 
@@ -206,13 +226,38 @@ namespace BriveTor.ASM.Analysis
         {
             System.Threading.Tasks.Task.Factory.StartNew(() =>
             {
-                List<AnalysisTask> tasks = this.wizardData.Info.GenerateAnalysisTasks();
-                this.wizardData.Tasks = new SequentialAnalysisTasks(tasks, this.wizardData.Info.ForceReanalysis);
-                this.wizardData.Tasks.StatusUpdate += this.OnAnalysisStatusUpdate;
-                this.wizardData.Tasks.Finished += this.OnAnalysisFinished;
-                this.wizardData.Tasks.Failed += this.OnAnalysisTaskFailed;
-                this.wizardData.Tasks.Start();
-                this.lastStatusUpdateTime = DateTime.Now;
+                try
+                {
+                    List<AnalysisTask> tasks = this.wizardData.Info.GenerateAnalysisTasks();
+                    lock (this.tasksLock)
+                    {
+                        this.wizardData.Tasks = new SequentialAnalysisTasks(tasks, this.wizardData.Info.ForceReanalysis);
+                    }
+                    this.wizardData.Tasks.StatusUpdate += this.OnAnalysisStatusUpdate;
+                    this.wizardData.Tasks.Finished += this.OnAnalysisFinished;
+                    this.wizardData.Tasks.Failed += this.OnAnalysisTaskFailed;
+                    this.wizardData.Tasks.Start();
+                    this.lastStatusUpdateTime = DateTime.Now;
+
+                    bool cancel;
+                    lock (this.tasksLock)
+                    {
+                        cancel = this.cancelRequested;
+                    }
+
+                    if (cancel)
+                    {
+                        this.wizardData.Tasks.Cancel();
+                    }
+                }
+                catch (Exception ex)
+                {
+                    this.BeginInvoke(new System.Action(() =>
+                    {
+                        this.txtLog.AppendError(ex.Message);
+                        this.SetButtonsForUncompletedAnalysis();
+                    }));
+                }
             });
         }
 
