@@ -148,6 +148,9 @@ namespace BriveTor.ASM.Administration
             System.Windows.Forms.Application.DoEvents();
             pnlModules.OnRadClick += pnlModules_OnRadClick;
 
+            if (first == null)
+                return;
+
             GetSelectedModule(first, EventArgs.Empty);
         }
 
@@ -420,15 +423,27 @@ namespace BriveTor.ASM.Administration
             var result = ReportFacade.GetAllRAGforApps(ParentForm,
                 localPData.OriginalSelectedApplications.Select(a => a.Id).ToArray(), localPData.SelectedModule.Id,
                 out pend, BaseFacade.OptionsEnum.WithoutGui);
+            if (backgroundModuleDetails.CancellationPending)
+            {
+                e.Cancel = true;
+                return;
+            }
             e.Result = result;
         }
 
         private void backgroundModuleDetails_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (e.Cancelled && _pendingRun)
+            if (_pendingRun)
             {
                 _pendingRun = false;
                 backgroundModuleDetails.RunWorkerAsync();
+                return;
+            }
+
+            if (e.Cancelled || e.Error != null)
+            {
+                pictProgress.Visible = false;
+                return;
             }
 
             var result = (ApplicationReportRAGS) e.Result;
