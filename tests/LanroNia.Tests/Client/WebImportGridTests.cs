@@ -47,5 +47,37 @@ namespace LanroNia.Tests.Client
                 Directory.Delete(folder, true);
             }
         }
+
+        // Marking the rows of the selected cells reports those rows' numbers to the view.
+        [Fact]
+        public void MarkingTheSelectedCellsReportsTheirRows()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "WebImportGridTests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(folder, "first"));
+            Directory.CreateDirectory(Path.Combine(folder, "second"));
+            try
+            {
+                using (var form = new Form { Size = new Size(900, 300) })
+                {
+                    var view = new WebImportGrid { Dock = DockStyle.Fill };
+                    form.Controls.Add(view);
+                    form.Show();
+                    view.LoadData(new[] { Path.Combine(folder, "first"), Path.Combine(folder, "second") });
+                    int[] reported = null;
+                    view.SelectionChanged += ids => reported = ids;
+                    var grid = (UltraGrid)view.Controls.Find("gridWebImport", true)[0];
+
+                    grid.Selected.Cells.Clear();
+                    grid.Rows[1].Cells["ApplicationName"].Selected = true;
+                    view.MarkSelection();
+
+                    Assert.Equal(new[] { 2 }, reported);
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }

@@ -739,7 +739,7 @@ namespace BriveTor.ASM.Import.Controls
                 if (e.Cell.Column.Key == "Group" || e.Cell.Column.Key == "Selected" || e.Cell.Column.Key == "FullLog" || e.Cell.Column.Key == "Edit")
                 {
                     var dtImportRecords = _importRecords.Tables[WEB_APPLICATION_TABLE];
-                    var row = dtImportRecords.Rows[e.Cell.Row.Index];
+                    var row = ((DataRowView)e.Cell.Row.ListObject).Row;
 
                     var file = (ProcessingFile)row["ProcessingFile"];
                     if (e.Cell.Column.Key == "Group")
@@ -1147,7 +1147,7 @@ namespace BriveTor.ASM.Import.Controls
             {
                 if ((bool)r.Cells["Selected"].Value)
                 {
-                    selectedIds.Add((int)((DataRowView)(r.ListObject)).Row["ApplicationId"]);
+                    selectedIds.Add((int)((DataRowView)(r.ListObject)).Row["ID"]);
                 }
             }
             if (selectionChanged != null) selectionChanged(selectedIds.ToArray());
