@@ -384,7 +384,7 @@ namespace BriveTor.ASM.Modules.Configuration
             var action = row.Cells["Action"].Value.ToString();
             var subAction = row.Cells["Action Detail"].Value.ToString();
 
-            _lastactionadmincontext = new ActionAdminContext { module_identifier = this.CurrentModule.ProductName, report_identifier = this.CurrentModule.Identifier, rule_identifier = row.Cells["Algorithm"].ToString(), action_identifier = row.Cells["Action"].Value.ToString() };
+            _lastactionadmincontext = new ActionAdminContext { module_identifier = this.CurrentModule.ProductName, report_identifier = this.CurrentModule.Identifier, rule_identifier = row.Cells["Algorithm"].Value.ToString(), action_identifier = row.Cells["Action"].Value.ToString() };
 
             var suggsub = new HashSet<string>();
             foreach (var s in _actioninfopack.Suggestions.Where(sugg => sugg.RuleIdentifier.Equals(row.Cells["Algorithm"].Value))) suggsub.Add(s.SubActionIdentifier);
@@ -439,7 +439,7 @@ namespace BriveTor.ASM.Modules.Configuration
             var row = ultraGrid1.DisplayLayout.ActiveRow;
             var action = row.Cells["Action"].Value.ToString();
 
-            _lastactionadmincontext = new ActionAdminContext { module_identifier = this.CurrentModule.ProductName, report_identifier = this.CurrentModule.Identifier, rule_identifier = row.Cells["Algorithm"].ToString(), action_identifier = row.Cells["Action"].Value.ToString(), subaction_identifier = row.Cells["Action Detail"].Value.ToString() };
+            _lastactionadmincontext = new ActionAdminContext { module_identifier = this.CurrentModule.ProductName, report_identifier = this.CurrentModule.Identifier, rule_identifier = row.Cells["Algorithm"].Value.ToString(), action_identifier = row.Cells["Action"].Value.ToString(), subaction_identifier = row.Cells["Action Detail"].Value.ToString() };
 
             foreach (var actionrow in _ut_actions.Rows)
             {
@@ -1049,6 +1049,7 @@ namespace BriveTor.ASM.Modules.Configuration
                 }
             }
 
+            if (e.Cell.Column.Key == "Enabled")
             {
                 RuleGroup rg = (RuleGroup)e.Cell.Row.Cells["WSRuleGroup"].Value;
                 rg.Active = Convert.ToBoolean(value);
@@ -1180,7 +1181,6 @@ namespace BriveTor.ASM.Modules.Configuration
                 cust.RuleCustomisations = allCsts.Values.ToArray();
             }
             ChangedRules = new List<RuleExtender>();
-            ChangedRuleGroups = new List<RuleGroup>();
 
             CustomisedChanged = false;
         }
@@ -1194,6 +1194,7 @@ namespace BriveTor.ASM.Modules.Configuration
                     RuleGroupFacade.SaveGroup(group, CurrentModule.Id, true);
                 }
             }
+            ChangedRuleGroups = new List<RuleGroup>();
             RuleGroupsChanged = false;
         }
 
