@@ -81,7 +81,7 @@ namespace BriveTor.ASM.Applications.Controls
                                                      CheckedChanged((sender as CheckBox).Checked);
                                              };
 
-            if (pickListValues != null && pickListValues.First().PickvalueID != -1)
+            if (pickListValues != null && (!pickListValues.Any() || pickListValues.First().PickvalueID != -1))
             {
                 pickListValues.Insert(0,
                                       new AttributeListValue {Value = String.Empty, PickvalueID = -1});
@@ -164,6 +164,11 @@ namespace BriveTor.ASM.Applications.Controls
 
             RAGValueControl.DrawItem += delegate(object sender, DrawItemEventArgs e)
             {
+                if (e.Index < 0)
+                {
+                    e.DrawBackground();
+                    return;
+                }
                 var rag = rags.ElementAt(e.Index);
                 var value = rag.Value;
                 var key = rag.Key;
