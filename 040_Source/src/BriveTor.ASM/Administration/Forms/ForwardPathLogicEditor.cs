@@ -1466,6 +1466,8 @@ namespace BriveTor.ASM.Administration
             {
                 var sampleresults = ReportFacade.GenerateSampleForwardPath();
 
+                Invoke((MethodInvoker)delegate
+                {
                 if (sampleresults != null)
                 {
                     if (sampleresults.Length > 0)
@@ -1507,6 +1509,7 @@ namespace BriveTor.ASM.Administration
                         }
                     }
                 }                        
+                });
             }
             catch (ServiceCallForm.CancelledException)
             {
