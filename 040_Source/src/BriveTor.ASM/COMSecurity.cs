@@ -21,7 +21,7 @@ namespace BriveTor.ASM
         const UInt32 COINIT_MULTITHREADED = 0x0;
         const UInt32 COINIT_APARTMENTTHREADED = 0x2;
 
-        [DllImport("Ole32.dll", EntryPoint = "CoUninitialize", ExactSpelling = true, CallingConvention = CallingConvention.StdCall, PreserveSig = false)]
+        [DllImport("Ole32.dll", EntryPoint = "CoUninitialize", ExactSpelling = true, CallingConvention = CallingConvention.StdCall, PreserveSig = true)]
         static extern void CoUninitialize();
 
         [DllImport("Ole32.dll", EntryPoint = "CoInitializeSecurity", ExactSpelling = true, CallingConvention = CallingConvention.StdCall, PreserveSig = false)]
