@@ -229,7 +229,7 @@ namespace BriveTor.ASM.Import.Controls
 
                   foreach (var f in fi)
                   {
-                      if ((f.Attributes & FileAttributes.Directory) == 0)
+                      if (FoldersOnly || (f.Attributes & FileAttributes.Directory) == 0)
                       {
                           if (_range.first == -1 || _range.second == -1 ||
                              (currentFileIndex >= _range.first && currentFileIndex < _range.second)
