@@ -170,7 +170,7 @@ namespace BriveTor.ASM.Administration
             int targetHorizontalSegments = 10;
             var hash = new Hashtable();
 
-            ratio =  Math.Max(monthLargest, targetHorizontalSegments) / Math.Min(monthLargest, targetHorizontalSegments);
+            ratio = monthLargest == 0 ? ratio : Math.Max(monthLargest, targetHorizontalSegments) / Math.Min(monthLargest, targetHorizontalSegments);
             if (monthLargest < 1)
             {
                 ratio = 1 / ratio;
@@ -277,6 +277,8 @@ namespace BriveTor.ASM.Administration
                 return;
 
             _wordExportInProgress = true;
+            try
+            {
 
             if (PassData.AllApplications.Count == 0)
             {
@@ -609,6 +611,11 @@ namespace BriveTor.ASM.Administration
             wordProcess.Start();
 
             popup.Closer();
+            }
+            finally
+            {
+                _wordExportInProgress = false;
+            }
             
             _wordExportInProgress = false;
         }
