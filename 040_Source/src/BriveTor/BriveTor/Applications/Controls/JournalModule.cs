@@ -194,6 +194,8 @@ namespace BriveTor.ASM.Applications.Controls
                 }
                 catch (Exception)
                 {
+                    _report_app_rags = null;
+                    _rule_modules = new RuleModule[0];
                 }
 
                 timedMessage.Closer();
@@ -543,7 +545,7 @@ namespace BriveTor.ASM.Applications.Controls
 
         private void GetModuleDetails(int app_id, ApplicationCompatibility comp)
         {
-            if (comp != null) { 
+            if (comp != null && comp.ChosenComment != null) { 
                 // Select latest comment
                 StatusId = comp.ChosenComment.Id;
                 Comment = comp.ChosenComment.Comment ;
