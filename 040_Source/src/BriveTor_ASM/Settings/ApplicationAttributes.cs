@@ -733,9 +733,9 @@ namespace BriveTor.ASM.Settings
 
         private void galnorioCrudToolStrip1_Crud(CRUDAction type)
         {
-            if (grid.SelectedRows.Count != 1) return;
-            var fetched = (grid.SelectedRows[0].Tag as LocalAttributeDetails);
-            var deats = fetched.singleattribute; 
+            if (type != CRUDAction.Create && grid.SelectedRows.Count != 1) return;
+            var fetched = grid.SelectedRows.Count == 1 ? (grid.SelectedRows[0].Tag as LocalAttributeDetails) : null;
+            var deats = fetched?.singleattribute; 
 
             switch (type)
             {
@@ -891,7 +891,8 @@ namespace BriveTor.ASM.Settings
 
         private void grid_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
-            OpenEdit();
+            if (grid.SelectedRows.Count > 0)
+                OpenEdit();
         }
 
         private void lvLists_SelectedIndexChanged(object sender, EventArgs e)
@@ -1040,6 +1041,8 @@ namespace BriveTor.ASM.Settings
                     AttributesDirty = true;
                     if (string.IsNullOrEmpty(lvLists.Items[e.Item].SubItems[1].Text))
                     {
+                        lvLists.SelectedItems.Clear();
+                        lvLists.Items[e.Item].Selected = true;
                         ShowAddPickItemsForm();
                     }
                 }
@@ -1075,16 +1078,16 @@ namespace BriveTor.ASM.Settings
 
         private void ShowAddPickItemsForm()
         {
-            AddPickListValues valueForm = new AddPickListValues(_currentselectedlist)
-            {
-                StartPosition = FormStartPosition.CenterParent
-            };
-            valueForm.ShowDialog();
-
             if (lvLists.SelectedItems.Count == 0)
                 return;
             
             ListViewItem item = lvLists.SelectedItems[0];
+            AddPickListValues valueForm = new AddPickListValues(item.Tag as LocalAttributeList)
+            {
+                StartPosition = FormStartPosition.CenterParent
+            };
+            if (valueForm.ShowDialog() != DialogResult.OK)
+                return;
             LocalAttributeList lal;
             try
             {
