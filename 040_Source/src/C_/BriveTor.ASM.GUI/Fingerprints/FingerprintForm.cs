@@ -173,6 +173,10 @@ namespace BriveTor.ASM.GUI.Fingerprints
 		    row.Selected = true;
 		}
 	    }
+	    else
+	    {
+		selectFingerprints.ClearSelection();
+	    }
 
 	    PostSelectionUpdate();
 	}
