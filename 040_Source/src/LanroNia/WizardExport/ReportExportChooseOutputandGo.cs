@@ -425,6 +425,7 @@ namespace BriveTor.ASM.Export
             catch (Exception ex)
             {
                 Logger.Exception("ReportViewer encountered an error while saving a pdf file", ex);
+                throw;
             }
             finally
             {
