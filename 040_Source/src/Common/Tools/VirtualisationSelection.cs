@@ -297,10 +297,10 @@ namespace BriveTor.ASM.Dialogs.First_Run_Wizard
             SetXenAppVisibility(chkXenApp.Checked);
             if (chkXenApp.Checked)
             {
-                optXenAppStreamed5.Checked  =   Data.XenappStreaming5 ;
-                optXenAppStreamed65.Checked =   Data.XenappStreaming65;
+                optXenAppStreamed5.Checked  =   Data.XenappStreaming5 && this._xen5available;
+                optXenAppStreamed65.Checked =   Data.XenappStreaming65 && this._xen65available;
 
-                optXenAppStreamed6.Checked =    Data.XenappStreaming6;
+                optXenAppStreamed6.Checked =    Data.XenappStreaming6 && this._xen6available;
 
                 if (!optXenAppStreamed5.Checked && !optXenAppStreamed65.Checked && !optXenAppStreamed6.Checked)
                 {
