@@ -42,5 +42,19 @@ namespace BriveTor.ASM.Common.Controls
                 textBox.Text = GetValue(rowIndex) as string;
             }
         }
+
+        public override void DetachEditingControl()
+        {
+            DataGridView dataGridView = DataGridView;
+            if (dataGridView != null)
+            {
+                TextBox textBox = dataGridView.EditingControl as TextBox;
+                if (textBox != null)
+                {
+                    textBox.PasswordChar = '\0';
+                }
+            }
+            base.DetachEditingControl();
+        }
     }
 }
