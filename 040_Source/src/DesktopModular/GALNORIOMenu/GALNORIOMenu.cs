@@ -462,6 +462,7 @@ namespace BriveTor.ASM.Controls.SideMenu
             {
                 foreach (ChildButton cm in this.CurrentMenuItem.ChildButtons)
                 {
+                    cm.Navigate -= MenuSubItem_Navigate;
                     cm.Navigate += MenuSubItem_Navigate;
                     this.pSubItems.Controls.Add(cm);
 
@@ -489,6 +490,7 @@ namespace BriveTor.ASM.Controls.SideMenu
                     {
                         foreach (ChildButton cm in this.CurrentMenuItem.ChildButtons)
                         {
+                            cm.Navigate -= MenuSubItem_Navigate;
                             cm.Navigate += MenuSubItem_Navigate;
                             this.pSubItems.Controls.Add(cm);
 
@@ -517,6 +519,7 @@ namespace BriveTor.ASM.Controls.SideMenu
                     {
                         foreach (ChildButton cm in this.CurrentMenuItem.ChildButtons)
                         {
+                            cm.Navigate -= MenuSubItem_Navigate;
                             cm.Navigate += MenuSubItem_Navigate;
                             this.pSubItems.Controls.Add(cm);
 
