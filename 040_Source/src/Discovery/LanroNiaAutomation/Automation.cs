@@ -197,6 +197,11 @@ namespace LanroNiaAutomation
         public void StartReportExport()
         {
             _currentexportindex = 0;
+            if (_reportstoexport.Count == 0)
+            {
+                NextReportExport();
+                return;
+            }
             _currentexportinfo = _reportstoexport[_currentexportindex];
             LogEvent("StartReportExport: ", "Saving Application Report: AppID: " + _currentexportinfo.ApplicationID.ToString() + " Output Filename: " + _currentexportinfo.OutpuFileName + " Resolution: " + _currentexportinfo.ReportType.ToString() + " Module: " + _currentexportinfo.Module);
             SaveApplicationReport(_currentexportinfo.ApplicationID, _currentexportinfo.ReportType, _currentexportinfo.Module);
@@ -281,7 +286,6 @@ namespace LanroNiaAutomation
                     string filename = outputfilename;
                     ExportHelper.ExportToMHT(doc, uri, filename, fileToSave);
                     if (OnReportSaved != null) OnReportSaved(_currentexportinfo,true);
-                    NextReportExport();
                 }
                 catch
                 {
@@ -289,9 +293,9 @@ namespace LanroNiaAutomation
                     LogEvent("Report ERROR: ", "Retrieving the report returned an error page. The error page could not be saved to the output file: " + _currentexportinfo.OutpuFileName);
                     throw new ApplicationException("Retrieving the report returned an error page. The error page could not be saved to the output file: " + _currentexportinfo.OutpuFileName);
                 }
-                if (OnReportSaved != null) OnReportSaved(_currentexportinfo, true);
                 LogEvent("Report ERROR: ", "Retrieving the report returned an error page. The error page was saved to the output file: " + _currentexportinfo.OutpuFileName);
-                throw new ApplicationException("Retrieving the report returned an error page. The error page was saved to the output file: " + _currentexportinfo.OutpuFileName);
+                NextReportExport();
+                return;
             }
 
             // Write the file to the temp folder
@@ -472,6 +476,7 @@ namespace LanroNiaAutomation
                                     {
                                         LogEvent("Processing Queue: ", "There are no more items in the queue to be processed. Report generation disabled, exiting.");
                                         System.Windows.Forms.Application.Exit();
+                                        return;
                                     }
                                     LogEvent("Processing Queue: ", "There are no more items in the queue to be processed. Beginning the Report Export...");
                                     RunReports();
