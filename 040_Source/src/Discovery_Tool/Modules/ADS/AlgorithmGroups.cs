@@ -295,6 +295,10 @@ namespace BriveTor.ASM.Modules
             else
             {
                 this.SaveChanges();
+                if (this.btnSave.Enabled)
+                {
+                    return;
+                }
 
                 if (shouldAnalyze)
                 {
