@@ -79,5 +79,34 @@ namespace LanroNia.Tests.Client
                 Directory.Delete(folder, true);
             }
         }
+
+        [Fact]
+        public void ProgressCellOfNoWidthShowsNoProgress()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "WebImportGridTests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                using (var form = new Form { Size = new Size(900, 300) })
+                {
+                    var view = new WebImportGrid { Dock = DockStyle.Fill };
+                    form.Controls.Add(view);
+                    form.Show();
+                    view.LoadData(new[] { folder });
+                    var grid = (UltraGrid)view.Controls.Find("gridWebImport", true)[0];
+                    object file = grid.Rows[0].Cells["ProcessingFile"].Value;
+                    Control progress = Field(view, "importProgressCtl2");
+                    progress.Width = 0;
+
+                    progress.GetType().GetProperty("ProcessingFile").SetValue(progress, file);
+
+                    Assert.Equal(0, ((Infragistics.Win.UltraWinProgressBar.UltraProgressBar)progress.Controls[0]).Value);
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }

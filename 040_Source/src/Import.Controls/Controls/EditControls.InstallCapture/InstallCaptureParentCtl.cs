@@ -85,7 +85,7 @@ namespace BriveTor.ASM.Import.Controls.EditorControls
 
             int progressLen = installCaptureParent.ProcessingFile.ProgressInfo.GetProgressWidth(this.pbInstallCapture.Width);
             double dperc = (double)(progressLen / (this.pbInstallCapture.Width * 1.0)) * 100;
-            if (dperc > 100) dperc = 100;
+            if (double.IsNaN(dperc)) dperc = 0; else if (dperc > 100) dperc = 100;
             this.pbInstallCapture.Value = Convert.ToInt32(dperc);
             this.pbInstallCapture.Text = installCaptureParent.ProcessingFile.ProgressInfo.PartStatus;
 

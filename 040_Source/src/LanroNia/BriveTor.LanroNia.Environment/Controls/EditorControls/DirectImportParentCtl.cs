@@ -199,6 +199,7 @@ namespace BriveTor.ASM.Import.Controls.EditorControls
             int progressWidth = this.directImportParent.ProcessingFile.ProgressInfo.GetProgressWidth(this.pbDirectImport1.Width);
             double percentComplete = 100 * progressWidth / (double)this.pbDirectImport1.Width;
 
+            if (double.IsNaN(percentComplete)) percentComplete = 0;
             if (percentComplete >= 100)
             {
                 percentComplete = 100;
