@@ -102,11 +102,14 @@ namespace BriveTor.ASM.Import
 
         private void btnImport_Click(object sender, EventArgs e)
         {
+            if (IsWebImportRunning) return;
             IsWebImportRunning = true;
+            btnImport.Enabled = false;
 
             if (PrepareImportWebTaskManager())
             {
                 IsWebImportRunning = false;
+                btnImport.Enabled = true;
                 return;
             }
 
@@ -134,13 +137,13 @@ namespace BriveTor.ASM.Import
                 else
                 {
                     var messageBox = new ThemedMessageBox("Import Exception", "Error during import", ex.Message);
-                    messageBox.Show();
+                    messageBox.ShowDialog();
                 }
             }
             catch (Exception ex)
             {
                 var messageBox = new ThemedMessageBox("Import Exception", "Error during import", ex.Message);
-                messageBox.Show();
+                messageBox.ShowDialog();
             }
             finally
             {
