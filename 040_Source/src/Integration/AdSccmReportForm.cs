@@ -282,7 +282,8 @@ namespace BriveTor.ASM.Integration
             cbModule.ComboBox.DataSource = list;
             cbModule.ComboBox.DisplayMember = "DisplayName";
             cbModule.ComboBox.ValueMember = "Identifier";
-            cbModule.ComboBox.SelectedItem = module_id;
+            cbModule.ComboBox.SelectedItem = list.FirstOrDefault(
+                m => string.Equals(m.Identifier, module_id, StringComparison.InvariantCultureIgnoreCase));
             if (cbModule.SelectedItem == null && cbModule.Items.Count > 0)
                 cbModule.SelectedIndex = 0;
         }
@@ -341,6 +342,7 @@ namespace BriveTor.ASM.Integration
                         if (dialog.ShowDialog(ParentForm, result) != DialogResult.OK)
                         {
                             facade.CancelAsync(null);
+                            Application.UseWaitCursor = false;
                             return;
                         }
                         groups = facade.EndGetGroups2(result);
@@ -494,6 +496,7 @@ namespace BriveTor.ASM.Integration
                         if (dialog.ShowDialog(ParentForm, result) != DialogResult.OK)
                         {
                             facade.CancelAsync(null);
+                            Application.UseWaitCursor = false;
                             return;
                         }
                         groups = facade.EndGetGroups2(result);
@@ -534,10 +537,14 @@ namespace BriveTor.ASM.Integration
 
         }
 
+        private Pair<string, string> pendingUsers;
+
         private void PopulateUsers(string group, string group_type)
         {
             if (workerUsers.IsBusy)
             {
+                pendingUsers = new Pair<string, string>(group, group_type);
+                workerUsers.CancelAsync();
                 return;
             }
             ShowLoading();
@@ -564,10 +571,14 @@ namespace BriveTor.ASM.Integration
             gridRhs.ResumeLayout();
         }
 
+        private Pair<string, string> pendingComputers;
+
         private void PopulateComputers(string group, string group_type)
         {
             if (workerComputers.IsBusy)
             {
+                pendingComputers = new Pair<string, string>(group, group_type);
+                workerComputers.CancelAsync();
                 return;
             }
             ShowLoading();
@@ -598,6 +609,8 @@ namespace BriveTor.ASM.Integration
         private void lblCancel_Click(object sender, EventArgs e)
         {
             HideLoading();
+            pendingComputers = null;
+            pendingUsers = null;
             if (workerComputers.IsBusy)
             {
                 workerComputers.CancelAsync();
@@ -669,6 +682,10 @@ namespace BriveTor.ASM.Integration
 
         private void workerComputers_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
+            if (workerComputers.CancellationPending)
+            {
+                return;
+            }
             int status = e.ProgressPercentage;
             int total;
                                     
@@ -694,6 +711,13 @@ namespace BriveTor.ASM.Integration
         private void workerComputers_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             HideLoading();
+            if (pendingComputers != null)
+            {
+                var pending = pendingComputers;
+                pendingComputers = null;
+                ShowLoading();
+                workerComputers.RunWorkerAsync(pending);
+            }
         }
 
         private void workerUsers_DoWork(object sender, DoWorkEventArgs e)
@@ -740,6 +764,10 @@ namespace BriveTor.ASM.Integration
 
         private void workerUsers_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
+            if (workerUsers.CancellationPending)
+            {
+                return;
+            }
             int status = e.ProgressPercentage;
             int total;
 
@@ -764,6 +792,13 @@ namespace BriveTor.ASM.Integration
         private void workerUsers_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             HideLoading();
+            if (pendingUsers != null)
+            {
+                var pending = pendingUsers;
+                pendingUsers = null;
+                ShowLoading();
+                workerUsers.RunWorkerAsync(pending);
+            }
         }
 
         private void ConfigureForm()
