@@ -81,6 +81,10 @@ namespace BriveTor.ASM.Common
                 {
                     task = ProcessingTasksFacade.GetProcessingTasks(new int[] { TaskId })
                                                 .FirstOrDefault();
+                    if (task == null)
+                    {
+                        break;
+                    }
                 }
                 catch//server connection error
                 { }
