@@ -64,6 +64,7 @@ namespace BriveTor.ASM.Administration
             catch (Exception testException)
             {
                 Console.WriteLine(testException.Message);
+                throw new XmlException(testException.Message, testException);
             }
 
         }
