@@ -103,6 +103,8 @@ namespace BriveTor.ASM.Applications {
             if(e.Data.GetDataPresent("System.Windows.Forms.TreeNode", false)) {
                 TreeNode draggedNode = (TreeNode)e.Data.GetData("System.Windows.Forms.TreeNode");
                 Application draggedApplication = draggedNode.Tag as Application;
+                if (draggedApplication == null || draggedNode == targetNode)
+                    return;
                 ApplicationGroup parentGroup = draggedNode.Parent.Tag as ApplicationGroup;
                 if (parentGroup.GroupType == ApplicationGroupType.Middleware && parentGroup.PrimaryApplicationId != null)
                     if (parentGroup.PrimaryApplicationId.Equals(draggedApplication.Id)) {
@@ -130,7 +132,7 @@ namespace BriveTor.ASM.Applications {
                                          where o.Key.Equals(app.Id) && o.Value.Equals(TypeActionChange.Added)
                                          select o;
                     if (!appsByUniqueId.Any())
-                        affectedApplicationSIds.Add(app.Id, TypeActionChange.Added);
+                        affectedApplicationSIds[app.Id] = TypeActionChange.Added;
                     if (!IsPrimaryAssigned) { IsPrimaryAssigned = true; primaryAssigned = app.Id; }
                     appst[0] = app.Id;
                 }
@@ -191,7 +193,7 @@ namespace BriveTor.ASM.Applications {
                     foreach (var app in allSelectedApps) {
                         AddTreeChild(groupNode, app);
                         var appsByUniqueId = from o in affectedApplicationSIds where o.Key.Equals(app.Id) && o.Value.Equals(TypeActionChange.Added) select o;
-                        if (!appsByUniqueId.Any()) affectedApplicationSIds.Add(app.Id, TypeActionChange.Added);
+                        if (!appsByUniqueId.Any()) affectedApplicationSIds[app.Id] = TypeActionChange.Added;
                     }
                 }
             }
