@@ -232,7 +232,7 @@ namespace BriveTor.ASM.Import.Controls.EditorControls
 
         private void chk_CheckedChanged(object sender, EventArgs e)
         {
-            if (sender == this.chkSelection)
+            if (sender == this.chkSelection && this.directImportParent != null)
             {
                 if (this.directImportParent.Selected != this.chkSelection.Checked)
                 {
@@ -255,7 +255,7 @@ namespace BriveTor.ASM.Import.Controls.EditorControls
 
         private void DirectImportParentCtl_Paint(object sender, PaintEventArgs e)
         {
-            if (directImportParent.Importing)
+            if (directImportParent != null && directImportParent.Importing)
             {
                 UpdateUI();
             }
