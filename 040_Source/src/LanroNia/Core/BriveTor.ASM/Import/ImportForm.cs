@@ -479,10 +479,10 @@ namespace BriveTor.ASM.Import
 			int rowindex = 0;
 			if (currentGrid.DisplayLayout.Rows[e.Cell.Row.Index] != null && currentGrid.DisplayLayout.Rows[e.Cell.Row.Index].Cells["Filename"] != null)
 			{
-				string _filename = currentGrid.DisplayLayout.Rows[e.Cell.Row.Index].Cells["Filename"].Text;
+				int _id = (int)e.Cell.Row.Cells["ID"].Value;
 				foreach (DataRow row in table.Rows)
 				{
-					if (((ProcessingFile)row[processingfileToken]).FileName == _filename)
+					if ((int)row["ID"] == _id)
 						break;
 
 					rowindex++;
