@@ -3,6 +3,7 @@ namespace BriveTor.ASM.Administration {
     using System.Collections.Generic;
     using System.Linq;
     using System.Windows.Forms;
+    using System.Threading;
     using Infragistics.Win.UltraWinGrid;
     using System.ComponentModel;
     using Infragistics.Win.UltraWinDataSource;
@@ -220,7 +221,8 @@ namespace BriveTor.ASM.Administration {
             // Get the background apps
             ForwardPathGenericObject[][] applications = ReportFacade.RetrieveForwardPathApplications() ;
             // Build the in-memory cache of applications with all fields required.
-            applicationDatasource.Rows.Clear();
+            var uicontext = (SynchronizationContext)e.Argument;
+            uicontext.Send(state => applicationDatasource.Rows.Clear(), null);
             _numassociatedactionscripts = 0;
 
             // we need to obtain specific sticky application deployed properties (install dir etc.) for each app
@@ -240,9 +242,10 @@ namespace BriveTor.ASM.Administration {
             
             foreach (ForwardPathGenericObject[] app in applications) {
                 ForwardPathReportOutput fpro = ReportFacade.GetForwardPathResult(app);
-                UltraDataRow row = applicationDatasource.Rows.Add();
                 DeployedPackage pkg;
                 stickypackagesbyId.TryGetValue(int.Parse(GetGenericObjectFieldValue("sticky_application_id", app)), out pkg );
+                uicontext.Send(state => {
+                UltraDataRow row = applicationDatasource.Rows.Add();
 
                 row[Column_Selected] = true;
                 row["app_sid"] = int.Parse(GetGenericObjectFieldValue("sticky_application_id", app));
@@ -268,6 +271,7 @@ namespace BriveTor.ASM.Administration {
                 } else {
                     row["Associated Task Script"] = "No";
                 }
+                }, null);
             }
         }
 
@@ -335,7 +339,7 @@ namespace BriveTor.ASM.Administration {
             _waitform = new BasicWaitForm("Executing Forward Path Logic....");
             
             if (forwardPathWorker.IsBusy == false) { 
-                forwardPathWorker.RunWorkerAsync();
+                forwardPathWorker.RunWorkerAsync(SynchronizationContext.Current);
                 _waitform.ShowDialog();
             }
         }
