@@ -74,6 +74,10 @@ namespace BriveTor.ASM.Administration
 
                         str = reader.ReadToEnd();
                     }
+                    else
+                    {
+                        return;
+                    }
                 }
             }
 
