@@ -68,6 +68,7 @@ namespace BriveTor.ASM.Import
                 // Update ViewModel based on ProcessResult
                 if ((taskRetrievalSucceeds) && (processTaskList != null))
                 {
+                    var gridFiles = GridProcessingFiles();
                     lock (_fileloadresultlist)
                     {
                         _loadResultFinished = new List<MSILoaderAttributes>();
@@ -92,7 +93,7 @@ namespace BriveTor.ASM.Import
                                 }
                             }
                             // Find and update Linked Import Processing File From the local Grids 
-                            var processingFile = LookupProcessingFile(item.file) ?? LookupProcessingFileByGUID(item.application_id);
+                            var processingFile = LookupProcessingFile(gridFiles, item.file) ?? LookupProcessingFileByGUID(gridFiles, item.application_id);
                             if (processingFile != null)
                             {
                                 UpdateRunningTaskStatus(analysisLoadTask, processingFile);
@@ -157,21 +158,23 @@ namespace BriveTor.ASM.Import
         /// <summary>
         /// The file of the import grids with the given path (null when none has it)
         /// </summary>
-        private ProcessingFile LookupProcessingFile(string fileFullName)
+        private ProcessingFile LookupProcessingFile(List<ProcessingFile> gridFiles, string fileFullName)
         {
-            return GridProcessingFiles().FirstOrDefault(f => string.Equals(f.FileFullName, fileFullName, StringComparison.OrdinalIgnoreCase));
+            return gridFiles.FirstOrDefault(f => string.Equals(f.FileFullName, fileFullName, StringComparison.OrdinalIgnoreCase));
         }
 
         /// <summary>
         /// The file of the import grids that the application with the given GUID was loaded from (null when none was)
         /// </summary>
-        private ProcessingFile LookupProcessingFileByGUID(string guidIdentifier)
+        private ProcessingFile LookupProcessingFileByGUID(List<ProcessingFile> gridFiles, string guidIdentifier)
         {
-            return GridProcessingFiles().FirstOrDefault(f => f.GuidIdentifier == guidIdentifier);
+            return gridFiles.FirstOrDefault(f => f.GuidIdentifier == guidIdentifier);
         }
 
         private List<ProcessingFile> GridProcessingFiles()
         {
+            if (InvokeRequired)
+                return (List<ProcessingFile>)Invoke(new Func<List<ProcessingFile>>(GridProcessingFiles));
             return TableDirect.Rows.Cast<System.Data.DataRow>().Concat(TableInstallCapture.Rows.Cast<System.Data.DataRow>())
                 .Select(r => r[processingfileToken] as ProcessingFile).Where(f => f != null).ToList();
         }
