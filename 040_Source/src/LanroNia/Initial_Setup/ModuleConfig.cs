@@ -276,6 +276,10 @@ namespace BriveTor.ASM.Dialogs.First_Run_Wizard
                 {
                     ListViewItem lvi = new ListViewItem();
                     Rule orig = GetRule(Rules, item.module_id_int, rule.RuleIdentifier);
+                    if (orig == null)
+                    {
+                        continue;
+                    }
 
                     lvi.Text = rule.RuleIdentifier;
 
@@ -660,7 +664,10 @@ namespace BriveTor.ASM.Dialogs.First_Run_Wizard
                     if (ctrl.GetType() == typeof(ComboBox))
                     {
                         ComboBox cb = (ComboBox)ctrl;
-                        PerformActions((pass_data)cb.SelectedItem);
+                        if (cb.SelectedItem != null)
+                        {
+                            PerformActions((pass_data)cb.SelectedItem);
+                        }
                     }
                 
                 }
