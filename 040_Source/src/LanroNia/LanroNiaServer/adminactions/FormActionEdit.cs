@@ -84,7 +84,7 @@ namespace BriveTor.ASM.Administration
             AcceptButton = btn_ok;
             CancelButton = btn_cancel;
 
-            label_action_complexity.Visible = (_entity == Entity.Action);
+            label_action_complexity.Visible = (_entity == Entity.Action || _operation == Operation.Delete);
             combo_action_complexity.Visible = (_entity == Entity.Action && _operation != Operation.Delete);
 
             lblCost.Visible = (_entity == Entity.SubAction);
