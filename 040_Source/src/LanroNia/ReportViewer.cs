@@ -676,7 +676,7 @@ namespace BriveTor.ASM
 
                         if (sfd.ShowDialog(this) == DialogResult.OK) //make sure user didnt cancel save box
                         {
-                            using (var fs = File.OpenWrite(sfd.FileName))
+                            using (var fs = File.Create(sfd.FileName))
                             {
                                 byte[] AppTitleFixes;
 
