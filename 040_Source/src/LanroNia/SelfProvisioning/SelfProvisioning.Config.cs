@@ -104,10 +104,9 @@ namespace BriveTor.ASM.Import.Controls
                     {
                         try
                         {
-                            using (MemoryStream ms = new MemoryStream(value))
-                            {
-                                Logo = Image.FromStream(ms);
-                            }
+                            // the image keeps reading from this stream, so it stays open
+                            MemoryStream ms = new MemoryStream(value);
+                            Logo = Image.FromStream(ms);
                         }
                         catch
                         {
