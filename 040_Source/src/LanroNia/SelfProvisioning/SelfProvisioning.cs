@@ -74,11 +74,14 @@ namespace BriveTor.ASM.Import.Controls
         private bool UpdateAutoClickReplaceable()
         {
             var update = false;
+            useAutoClickCount = 0;
+            notUseAutoClickCount = 0;
             foreach (var row_pkg in _file_rows.Values)
             {
                 if (!row_pkg.ExecutionProfile.ProfileReplaceables.ContainsKey(_useAutoClickRepName)) continue;
 
-                row_pkg.ExecutionProfile.ProfileReplaceables[_useAutoClickRepName] = "";
+                row_pkg.ExecutionProfile.ProfileReplaceables[_useAutoClickRepName] = cbUseAutoClick.MyCheckBox.Checked ? _useAutoClickRepValue : "";
+                UpdateUseAutoClickStatsOnAdd(row_pkg.ExecutionProfile);
                 update = true;
             }
             return update;
@@ -625,7 +628,6 @@ namespace BriveTor.ASM.Import.Controls
                 }
 
                 pkg.RefreshStatus(args.output_folder);
-                pkg.Row["Status"] = pkg.Status.ToString();
                 ++i;
                 threadStatus.ReportProgress(i * 100 / args.packages.Count, pkg);
             }
@@ -633,6 +635,8 @@ namespace BriveTor.ASM.Import.Controls
 
         private void threadStatus_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
+            SelfProvPackage pkg = (SelfProvPackage)e.UserState;
+            pkg.Row["Status"] = pkg.Status.ToString();
             gridPackages.Refresh();
         }
 
