@@ -1756,7 +1756,7 @@ namespace BriveTor.ASM.Integration
                 {
                     SortedList<string, ASM.Application> sorted_apps = new SortedList<string, ASM.Application>();
                     foreach (ASM.Application app in apps)
-                        sorted_apps[app.Name] = app;
+                        sorted_apps[app.Name + " - " + app.VersionString + " - " + app.Id.ToString()] = app;
                     foreach (ASM.Application app in sorted_apps.Values)
                         n.Nodes.Add(InitAppGroupNode(new TreeNode(), app, n.Checked));
                 }
