@@ -835,6 +835,10 @@ namespace BriveTor.ASM.Applications
 
             var selected = cbReport.SelectedItem.ToString().Trim();
 
+            RuleModule selectedModule;
+            if (_mod_lookup.TryGetValue(cbReport.SelectedItem.ToString(), out selectedModule))
+                UserProfile.Instance.SessionData.CurrentModule = selectedModule;
+
             UserProfile.Instance.SessionData.CurrentReportIdentifier = selected != "Overview Summary" ? UserProfile.Instance.SessionData.CurrentModule.Identifier : "overview_summary";
 
             AnalysisRequested = true;
