@@ -111,6 +111,7 @@ namespace BriveTor.ASM.Import.OS
                 this.imagesDataSource.Band.Columns.Add("Version");
 
                 this.gridImages.ClickCell += gridImages_ClickCell;
+                this.gridImages.AfterRowActivate += gridImages_AfterRowActivate;
                 this.gridImages.DoubleClickCell += gridImages_DoubleClickCell;
 
                 _imagesGridinitialised = true;
@@ -156,6 +157,17 @@ namespace BriveTor.ASM.Import.OS
             this._currentimageid = int.Parse(e.Cell.Row.Cells["ImageID"].Value.ToString());
             tsbDelete.Enabled = !GetImageItem(_currentimageid).IsSystem;
             tsRenameButton.Enabled = !GetImageItem(_currentimageid).IsSystem;
+        }
+
+        private void gridImages_AfterRowActivate(object sender, EventArgs e)
+        {
+            UltraGridRow row = this.gridImages.ActiveRow;
+            if (row != null && row.IsDataRow)
+            {
+                this._currentimageid = int.Parse(row.Cells["ImageID"].Value.ToString());
+                tsbDelete.Enabled = !GetImageItem(_currentimageid).IsSystem;
+                tsRenameButton.Enabled = !GetImageItem(_currentimageid).IsSystem;
+            }
         }
 
         private void gridImages_InitializeLayout(object sender, InitializeLayoutEventArgs e)
