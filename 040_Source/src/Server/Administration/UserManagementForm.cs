@@ -269,7 +269,7 @@ namespace BriveTor.ASM.Administration
                     selectedUserRow.User.Company = updatedUser.Company;
                     selectedUserRow.User.Manager = updatedUser.Manager;
 
-                    if (!selectedUserRow.IsNewUser && !LoadingDetails)
+                    if (!selectedUserRow.IsNewUser)
                     {
                         selectedUserRow.IsEditedUser = true;
                         selectedUserRow.DefaultCellStyle.BackColor = EditedExistingUserRowBackColor;
