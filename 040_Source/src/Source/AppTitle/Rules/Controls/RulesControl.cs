@@ -280,6 +280,7 @@ namespace BriveTor.ASM.Modules.Controls
                     }
 
                     c.RuleCustomisations = new_cust;
+                    i--;
                  }
             }
         }
@@ -288,7 +289,8 @@ namespace BriveTor.ASM.Modules.Controls
         {
             ReportCustomisation c = this.Customisation;
 
-            c.Description = "Modified by: " + UserProfile.Instance.Username;
+            if (c != null)
+                c.Description = "Modified by: " + UserProfile.Instance.Username;
 
             RuleCustomisation ruleCust = null;
 
@@ -299,6 +301,7 @@ namespace BriveTor.ASM.Modules.Controls
                         c.RuleCustomisations = new RuleCustomisation[0];
                     }
 
+                    RemoveRuleCustomisation(rule);
                     RuleCustomisation[] rules = c.RuleCustomisations;
                     int size = c.RuleCustomisations.Length;
                     Array.Resize<RuleCustomisation>(ref rules, size + 1);
@@ -317,6 +320,12 @@ namespace BriveTor.ASM.Modules.Controls
 
                 if (this.Customisation == null)
                 {
+                    c = BriveTor.ASM.Facades.CustomisationFacade.CreateDefaultCustomisation(this._module.Identifier);
+                    if (c.RuleCustomisations == null)
+                    {
+                        c.RuleCustomisations = new RuleCustomisation[0];
+                    }
+                    this.Customisation = c;
                     ruleCust = new RuleCustomisation();
                     ruleCust.RuleIdentifier = this.Rule.Identifier;
                     ComboBoxImageItem cbi = (ComboBoxImageItem)cbCustomisation.SelectedItem;
@@ -338,7 +347,7 @@ namespace BriveTor.ASM.Modules.Controls
         {
             if (this.Customisation == null)
             {
-                BriveTor.ASM.Facades.CustomisationFacade.CreateDefaultCustomisation(this._module.Identifier);
+                this.Customisation = BriveTor.ASM.Facades.CustomisationFacade.CreateDefaultCustomisation(this._module.Identifier);
             }
 
             if (this.Customisation != null)
