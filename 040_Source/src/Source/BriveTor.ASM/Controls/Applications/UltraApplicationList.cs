@@ -486,7 +486,7 @@ namespace BriveTor.ASM.Applications.Controls
                             foreach (UltraGridRow selectedrow in ultraGridApplications.Selected.Rows) // set all rows to first selected row
                             {
                                 UltraDataRow selectedUdr = (selectedrow.ListObject as UltraDataRow);
-                                selectedUdr.SetCellValue(UltraApplicationList.selectedCellToken, udr.GetCellValue(UltraApplicationList.selectedCellToken));
+                                selectedUdr.SetCellValue(UltraApplicationList.selectedCellToken, firstRowState);
                             }
                             break; //break out and just invert
                         }
