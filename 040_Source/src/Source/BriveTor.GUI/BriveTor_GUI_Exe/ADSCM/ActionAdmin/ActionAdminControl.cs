@@ -123,6 +123,8 @@ namespace BriveTor.ASM.Administration
             }
 
             Action selected_action1 = combo_actions.SelectedIndex == -1 ? null : (Action)combo_actions.SelectedItem.Tag;
+            if( selected_action1 == null )
+                return;
             SubAction selected_subaction = combo_subactions.SelectedIndex == -1 ? null : (SubAction)combo_subactions.SelectedItem.Tag;
 
             if( repopulate_subactions || combo_subactions.Items.Count == 0)
@@ -668,8 +670,8 @@ namespace BriveTor.ASM.Administration
                 row[_data_table_checked_column] = false;
             }
 
-            List<ActionSuggestion> suggestions;
-            if( _action_subaction_to_suggestion.TryGetValue( ActionSuggestionKey( action_identifier, subaction_identifier), out suggestions ) )
+            List<ActionSuggestion> suggestions = PostActionInfoPack.Suggestions.Where( s => s.ActionIdentifier == action_identifier && s.SubActionIdentifier == subaction_identifier ).ToList();
+            if( suggestions.Count > 0 )
             {
                 foreach( var suggestion in suggestions )
                 {
@@ -730,7 +732,7 @@ namespace BriveTor.ASM.Administration
                 var keys = ( (string)node.Tag ).Split(KEY_SEPARATOR);
                 if (keys.Length == 1 && keys[0] != _global_key)
                 {
-                    return TreeNodeVisitorResult.skip_children;
+                    return TreeNodeVisitorResult.resume;
                 }
                 if( keys.Length != 4 )
                 {
@@ -788,8 +790,9 @@ namespace BriveTor.ASM.Administration
                     {
                         foreach( UltraTreeNode node in nodes )
                         {
-                            combined_result |= tree_node_visitor( node );
-                            if( ( combined_result & TreeNodeVisitorResult.skip_children ) != TreeNodeVisitorResult.skip_children )
+                            TreeNodeVisitorResult node_result = tree_node_visitor( node );
+                            combined_result |= node_result;
+                            if( ( node_result & TreeNodeVisitorResult.skip_children ) != TreeNodeVisitorResult.skip_children )
                             {
                                 if( node.Nodes.Count > 0 )
                                 {
@@ -969,7 +972,8 @@ namespace BriveTor.ASM.Administration
                 PostActionInfoPack.Actions = actions.ToArray();
                 combo_actions.Items.Remove( combo_actions.SelectedItem );
 
-                combo_actions.SelectedIndex = 0;
+                if( combo_actions.Items.Count > 0 )
+                    combo_actions.SelectedIndex = 0;
 
                 CleanUpInfoPack( action.Identifier, null );
                 UpdateDialog( true, true );
