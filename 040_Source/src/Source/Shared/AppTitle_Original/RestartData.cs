@@ -254,9 +254,9 @@ namespace BriveTor.ASM.Profiles
                         Match record = journalRecordParse.Match(journal.ReadLine());
                         if (record.Groups.Count == 4)
                         {
-                            string app_name = record.Groups[1].Value;
-                            string field = record.Groups[2].Value;
-                            string value = record.Groups[3].Value;
+                            string app_name = JournalUnescape(record.Groups[1].Value);
+                            string field = JournalUnescape(record.Groups[2].Value);
+                            string value = JournalUnescape(record.Groups[3].Value);
 
                             Dictionary<string, string> app_values = null;
                             if (!key_values.TryGetValue(app_name, out app_values))
@@ -373,7 +373,7 @@ namespace BriveTor.ASM.Profiles
 
         string JournalUnescape(string s)
         {
-            return s.Replace(@"\r", "\r").Replace(@"\n", "\n").Replace(@"\""", @"""").Replace(@"\\", @"\");
+            return Regex.Replace(s, @"\\([\\""rn])", m => m.Groups[1].Value == "r" ? "\r" : m.Groups[1].Value == "n" ? "\n" : m.Groups[1].Value);
         }
 
         public bool WriteJournalRecord(ProcessingFile file, string field, string value)
