@@ -157,6 +157,14 @@ namespace BriveTor.ASM.Controls
 
                     curStringIndex = matches[i].Index + matches[i].Length;
                 }
+
+                //string after the last match
+                string afterMatch = GetStringAfterMatch(value, matches[matches.Count - 1]);
+                if (afterMatch.Trim() != "")
+                {
+                    Control c = CreateLabel(afterMatch, false, curOffsetX);
+                    parent.Controls.Add(c);
+                }
             }
 
             else //default only a single label
