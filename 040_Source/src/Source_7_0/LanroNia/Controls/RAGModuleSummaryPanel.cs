@@ -225,7 +225,7 @@ namespace BriveTor.ASM.Controls {
 			customised_green = customised_counts[rag_enum.green];
 			customised_amber = customised_counts[rag_enum.amber];
 			customised_red = customised_counts[rag_enum.red];
-			total = standard_green + standard_amber + standard_red;
+			total = moduleRags.Length;
 		}
 
 

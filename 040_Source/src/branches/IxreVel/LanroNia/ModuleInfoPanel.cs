@@ -177,7 +177,7 @@ namespace BriveTor.ASM.Controls
             customisedGreen = cust_rag_stats[rag_enum.green];
             customisedAmber = cust_rag_stats[rag_enum.amber];
             customisedRed = cust_rag_stats[rag_enum.red];
-            total = standard_green + standardAmber + standard_red;
+            total = app_rags.Length;
         }
 
         private void rmip_HeightChange(object sender, RuleModuleInfoPanel.HeightChangeArgs e)

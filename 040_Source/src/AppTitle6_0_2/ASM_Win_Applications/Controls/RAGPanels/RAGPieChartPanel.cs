@@ -230,7 +230,7 @@ namespace BriveTor.ASM.Controls
             customisedGreen = cusDic[rag_enum.green];
             customisedAmber = cusDic[rag_enum.amber];
             customisedRed = cusDic[rag_enum.red];
-            total = standardGreen + standardAmber + standardRed;
+            total = moduleRags.Length;
         }
 
         public enum rag_enum
