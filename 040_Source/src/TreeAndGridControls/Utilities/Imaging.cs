@@ -10,7 +10,7 @@ namespace BriveTor.ASM.Utilities
             Image retImage = null;
             if (image != null)
             {
-                using (MemoryStream m = new MemoryStream(image))
+                MemoryStream m = new MemoryStream(image);
                 {
                     retImage = Image.FromStream(m);
                 }
