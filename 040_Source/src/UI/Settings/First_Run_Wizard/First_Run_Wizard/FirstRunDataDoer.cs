@@ -446,6 +446,10 @@ namespace BriveTor.ASM.Dialogs.First_Run_Wizard
                      modcount = modcount + 1;
                  }
 
+                 if (modcount == 0)
+                 {
+                     sb.Append("True");
+                 }
                  sb.Append(") Then" + Environment.NewLine);
                  sb.Append("         myForwardpathresult.Outcome = \"All Compatible.\"" + Environment.NewLine);
                  sb.Append("         myForwardpathresult.RAG = RAG.Green" + Environment.NewLine);
@@ -683,7 +687,7 @@ namespace BriveTor.ASM.Dialogs.First_Run_Wizard
              for (int i = 0; i < _actionstoperform.Count; i++)
              {
                  ConfigAction act = _actionstoperform[i];
-                 if (String.Equals(act.Value, action.Value, StringComparison.InvariantCultureIgnoreCase) && act.Type == action.Type && String.Equals(act.Setting, action.Setting, StringComparison.InvariantCultureIgnoreCase))
+                 if (String.Equals(act.Value, action.Value, StringComparison.InvariantCultureIgnoreCase) && act.Type == action.Type && (action.Type == ActionType.RAGChange || String.Equals(act.Setting, action.Setting, StringComparison.InvariantCultureIgnoreCase)))
                      return i;
              }
              return -1;
