@@ -161,14 +161,16 @@ namespace BriveTor.ASM.Administration
                 if (Groups != null)
                 {
                     // This should be used for specific teams when matching groups:
+                    bool matched = false;
                     foreach (string Group in Groups)
                     {
                         foreach (string prop in result.Properties["memberOf"])
                         {
 
                             Regex r = new Regex(@"CN=" + Regex.Escape(Group) + @"\,");
-                            if (r.IsMatch(prop))
+                            if (!matched && r.IsMatch(prop))
                             {
+                                matched = true;
                                 users.Add(result.GetDirectoryEntry());
                             }
                         }
