@@ -72,7 +72,7 @@ namespace BriveTor.ASM.Administration
                 _user.State = tbState.Text;
                 if (cbCountries.SelectedIndex >= 0)
                 {
-                    _user.CountryId = (int)cbCountries.SelectedValue;
+                    _user.CountryId = cbCountries.SelectedIndex > 0 ? (int?)cbCountries.SelectedValue : null;
                 }
                 _user.HomePhone = tbHomePhone.Text;
                 _user.PagerNumber = tbPager.Text;
@@ -96,7 +96,7 @@ namespace BriveTor.ASM.Administration
             var items = UserFacade.GetAllCountries().ToList();
 
             // add empty item in front
-            items.Insert(0, new Country() {Id = 1, Name = ""});
+            items.Insert(0, new Country() {Id = -1, Name = ""});
             cbCountries.DataSource = items;
             cbCountries.ValueMember = "Id";
             cbCountries.DisplayMember = "Name";
