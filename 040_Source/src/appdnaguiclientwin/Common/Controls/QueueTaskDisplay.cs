@@ -23,6 +23,7 @@ namespace BriveTor.ASM.Controls
         private int _pollRate;
         private ProcessingQueueTask[] _taskitems;
         private int _webservicefailurecount;
+        private volatile bool _stopRequested;
 
 
         public delegate void TaskCancelClicked(int taskid);
@@ -63,12 +64,14 @@ namespace BriveTor.ASM.Controls
 
         public void Deactivated()
         {
+            _stopRequested = true;
             backgroundWorker.CancelAsync();
         }
 
         public void Initialise()
         {
              InitialiseTasksGrid();
+             _stopRequested = false;
              if (!backgroundWorker.IsBusy)
              {
                  backgroundWorker.RunWorkerAsync();
@@ -309,7 +312,7 @@ namespace BriveTor.ASM.Controls
         {
             while (true)
             {
-                if (backgroundWorker.CancellationPending)
+                if (_stopRequested)
                     return;
                 int initialcount = 0;
                 if (_taskitems != null)
@@ -337,7 +340,8 @@ namespace BriveTor.ASM.Controls
 
         private void backgroundWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
-            RefreshTasksGrid();
+            if (!_stopRequested)
+                RefreshTasksGrid();
         }
 
 
