@@ -740,6 +740,10 @@ namespace BriveTor.ASM.Applications.Controls
         private void SelectAndExpandGroups(List<int> groupIds)
         {
             groupTreeEditor.CollapseAll();
+            if (this.LazyLoading)
+            {
+                this.groupTreeEditor.BeforeExpand -= new BeforeNodeChangedEventHandler(this.GroupTreeEditorBeforeExpand);
+            }
             Predicate<UltraTreeNode> func = node =>
                 {
                     if (node.Tag is ApplicationGroup && groupIds.Contains(((ApplicationGroup)node.Tag).Id))
@@ -756,11 +760,19 @@ namespace BriveTor.ASM.Applications.Controls
                     return true;
                 };
             DFSTraverse(groupTreeEditor.Nodes, func);
+            if (this.LazyLoading)
+            {
+                this.groupTreeEditor.BeforeExpand += new BeforeNodeChangedEventHandler(this.GroupTreeEditorBeforeExpand);
+            }
         }
 
         private void CheckAndExpandGroups(List<int> groupIds)
         {
             groupTreeEditor.CollapseAll();
+            if (this.LazyLoading)
+            {
+                this.groupTreeEditor.BeforeExpand -= new BeforeNodeChangedEventHandler(this.GroupTreeEditorBeforeExpand);
+            }
             Predicate<UltraTreeNode> func = node =>
                 {
                     if (node.Tag is ApplicationGroup && groupIds.Contains(((ApplicationGroup)node.Tag).Id))
@@ -777,6 +789,10 @@ namespace BriveTor.ASM.Applications.Controls
                     return true;
                 };
             DFSTraverse(groupTreeEditor.Nodes, func);
+            if (this.LazyLoading)
+            {
+                this.groupTreeEditor.BeforeExpand += new BeforeNodeChangedEventHandler(this.GroupTreeEditorBeforeExpand);
+            }
         }
 
         private void btnCancel_Click(object sender, EventArgs e)
