@@ -148,7 +148,7 @@ namespace BriveTor.ASM.Analysis
         public List<int> GetAllSelectedApplications()
         {
             return AnyTargetModules()
-                ? ModuleTargetInfos.SelectMany(m => m.ApplicationIds).Distinct().ToList()
+                ? ModuleTargetInfos.Where(m => m.ApplicationIds != null).SelectMany(m => m.ApplicationIds).Distinct().ToList()
                 : Applications ?? ApplicationFacade.ConvertGUIDListToApplicationSids(Guids).ToList();
         }
     }
