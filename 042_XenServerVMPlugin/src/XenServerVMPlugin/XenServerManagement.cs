@@ -72,7 +72,7 @@ namespace XenServerVMPlugin
         public object PrepareVM(Dictionary<string, string> config)
         {
             string hostname = config["hostname"];
-            int port = 80;
+            int port = 443;
             string username = TokenStore.Decrypt(config["username"]);
             string password = TokenStore.Decrypt(config["password"]);
             _virtualmachine = config["virtualmachine"];
