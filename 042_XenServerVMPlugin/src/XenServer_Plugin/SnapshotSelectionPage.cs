@@ -404,7 +404,19 @@ namespace XenServerVMPlugin
 
         private void DoSnapshot()
         {
-            if (IsVMRunning())
+            bool running;
+            try
+            {
+                running = IsVMRunning();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Unable to check whether the Virtual Machine is running. " + ex.Message
+                    , "Unable to snapshot", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+
+            if (running)
             {
                 ShowSnapshotWindow();
             }
@@ -485,12 +497,14 @@ namespace XenServerVMPlugin
             if (args.error == "")
             {
                 _host.VMConfig["snapshot"] = args.snapshotname;
+                _snapshottested = false;
                 ShowSnapshots();
             }
             else
             {
                 MessageBox.Show("Unable to take the new snapshot. " + args.error
                     , "Unable to snapshot", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                ShowSnapshots();
             }
         }
 
@@ -551,6 +565,7 @@ namespace XenServerVMPlugin
             {
                 if (snapshotargs.numsnapshotsfound > 0)
                 {
+                    _snapshotselected = false;
                     cmbSnapshots.Items.Clear();
                     foreach (string snapshotname in _snapshotlist)
                     {
@@ -699,6 +714,11 @@ namespace XenServerVMPlugin
 
                     if (XenAPI.VM.get_power_state(_session, _xenvm) == XenAPI.vm_power_state.Running)
                     {
+                        Invoke((MethodInvoker)delegate
+                        {
+                            _vncwindow = new VNCViewWindow();
+                            _vncwindow.ConnectConsole(_session, _xenvm);
+                        });
                         e.SetTaskStatus(2, Status.Completed);
                     }
                     else

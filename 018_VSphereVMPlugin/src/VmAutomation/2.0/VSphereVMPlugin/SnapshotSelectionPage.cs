@@ -297,11 +297,13 @@ namespace VSphereVMPlugin
             if (string.IsNullOrEmpty(result.error))
             {
                 _host.VMConfig["snapshot"] = result.snapshotname;
+                _snapshottested = false;
                 this.ShowSnapshots();
             }
             else
             {
                 MessageBox.Show(string.Format(VSphereVMPlugin.Properties.Resources.VSphereManagement_Unable_to_take_the_new_snapshot, result.error), VSphereVMPlugin.Properties.Resources.VSphereManagement_Unable_to_snapshot, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                this.ShowSnapshots();
             }
         }
 
@@ -405,6 +407,7 @@ namespace VSphereVMPlugin
 
             if (args.numsnapshotsfound > 0)
             {
+                _snapshotselected = false;
                 cmbSnapshots.DataSource = _snapshotlist;
                 cmbSnapshots.DisplayMember = "name";
                 cmbSnapshots.SelectedIndex = 0;

@@ -344,7 +344,6 @@ namespace HyperVVMPlugin
             {
                 MessageBox.Show(string.Format(Properties.Resources.Hyper_V_Management_Unable_to_take_the_new_snapshot___0_, e.Error.Message), 
                     Properties.Resources.Hyper_V_Management_Unable_to_snapshot, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                return;
             }
             ShowSnapshots();
         }
