@@ -128,7 +128,10 @@ namespace BriveTor.ASM.Win2008R2.OSV8R2
                             // if not, remove new one from the list.  Behaves as if last component is the only component
                             else
                             {
-                                final_cmps.RemoveAt(final_cmps.Count - 1);
+                                while (final_cmps.Count > 0 &&
+                                       final_cmps[final_cmps.Count - 1].application_id == view.application_id &&
+                                       String.Compare(final_cmps[final_cmps.Count - 1].keypath, view.keypath, true) == 0)
+                                    final_cmps.RemoveAt(final_cmps.Count - 1);
                                 already_found_qualifier = true;
                             }
                         }

@@ -15,7 +15,7 @@ namespace LanroNia.Tests.RuleEngine
     [Collection("ServerConfiguration")]
     public class RuleModuleDllTests
     {
-        static string RuleModuleDir
+        internal static string RuleModuleDir
         {
             get
             {

@@ -116,9 +116,12 @@ namespace BriveTor.ASM.Win2008Module.OSV8
                             {
                                 rows_to_report.Add(view);    // Add the first row
                             }
-                            else  // remove the first row
+                            else  // remove the earlier rows
                             {
-                                rows_to_report.RemoveAt(rows_to_report.Count - 1);
+                                while (rows_to_report.Count > 0 &&
+                                       rows_to_report[rows_to_report.Count - 1].application_id == view.application_id &&
+                                       String.Compare(rows_to_report[rows_to_report.Count - 1].keypath, view.keypath, true) == 0)
+                                    rows_to_report.RemoveAt(rows_to_report.Count - 1);
                                 found_component = true;
                             }
                         }                        

@@ -114,7 +114,10 @@ namespace BriveTor.ASM.Win2003Module.OSV3
 								mv.Add(row);
 							else
 							{
-								mv.RemoveAt(mv.Count - 1);
+								while (mv.Count > 0 &&
+								       mv[mv.Count - 1].application_id == row.application_id &&
+								       String.Compare(mv[mv.Count - 1].keypath, row.keypath, true) == 0)
+									mv.RemoveAt(mv.Count - 1);
 								last_row_is_not_needed = true;
 							}
 						}
