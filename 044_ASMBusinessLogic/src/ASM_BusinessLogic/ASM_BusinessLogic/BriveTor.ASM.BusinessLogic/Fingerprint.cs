@@ -277,7 +277,7 @@ namespace BriveTor.ASM.BusinessLogic
 				for (uint j = 0; j < 4; j++)
 				{
 					uint shift = i * 16;
-					current = Math.Max(current, version[j] & (0xffff << (int)shift));
+					current = Math.Max(current, version[j] & (0xffffL << (int)shift));
 				}
 				max |= current;
 			}
