@@ -318,7 +318,7 @@ namespace BriveTor.ASM.BusinessLogic
         {
             //process current entity
             Entity entity = this.Entities.Pop();
-            long self_id = AddEntityValues(GetExistingEntityIdFromSource(source_id), source_id, entity.Type, entity.Values);
+            long self_id = AddEntityValues(null, source_id, entity.Type, entity.Values);
             //make sure we can reference it by id in future
             if(entity.Id != null) {
                 if(this.EntityIds.ContainsKey(entity.Type) == false) {
