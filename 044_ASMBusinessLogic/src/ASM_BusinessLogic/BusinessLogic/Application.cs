@@ -248,7 +248,7 @@ namespace BriveTor.ASM.BusinessLogic
 
                     if( column.DataType.FullName == "System.Byte[]" )
                     {   // drop binary data of datatype image. otherwise we see data corruption for very large binary columns
-                        table_row.ItemArray[column.Ordinal] = null;
+                        table_row[column.Ordinal] = DBNull.Value;
                     }
                 }
 
@@ -319,7 +319,7 @@ namespace BriveTor.ASM.BusinessLogic
                     }
 
                     // -- Compute the "version_number" column
-                    string val = (string)table_row[table.Columns["version"].Ordinal];
+                    string val = table_row[table.Columns["version"].Ordinal] as string;
                     if( val != null )
                     {
                         Regex rx = new Regex( @"(\d{1,5})(?:\.(\d{1,5})){1,3}" );
