@@ -1318,7 +1318,7 @@ namespace BriveTor.ASM.BusinessLogic
             adapter.Fill(set);
 
             int i;
-            string d = set.Tables[0].Select("Sum(cost)")[0][0].ToString();
+            string d = set.Tables[0].Compute("Sum(cost)", string.Empty).ToString();
             int costb = Int32.TryParse(d, out i) ? i : 0;
 
             sql = String.Format(@"select *  
@@ -1330,6 +1330,7 @@ namespace BriveTor.ASM.BusinessLogic
             tran.DBL_Transaction.Cmd.CommandText = sql;
             tran.DBL_Transaction.Cmd.CommandType = CommandType.Text;
             adapter.SelectCommand = tran.DBL_Transaction.Cmd;
+            set = new DataSet();
             adapter.Fill(set);
             var appProps = EffortCalculatorVariables.Build(user.GetSettings(EffortCalculatorVariables.SettingsName.ToList()));
             var complexity = (int)set.Tables[0].Rows[0]["complexity_static"];
