@@ -311,6 +311,10 @@ namespace BriveTor.ASM.BusinessLogic
                         manuf_m = true;
                     }
                 }
+                if (matched_modules[i] == null)
+                {
+                    continue;
+                }
                 if(modules_new.ContainsKey(matched_modules[i]))
                 {
                     modules_new[matched_modules[i]] = true;
