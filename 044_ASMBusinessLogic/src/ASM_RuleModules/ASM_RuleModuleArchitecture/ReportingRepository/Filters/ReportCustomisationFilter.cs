@@ -118,7 +118,7 @@ namespace BriveTor.ASM.BusinessLogic
                     int newModuleRag = _rule_module.GetModule(tr).CalculateAppRag(rags);
 
                     // List of matching Module rags (or a specific one in the case of groups)
-                    moduleRAGCell = rowOrColumnOrGroup.SelectSingleNode("cell[@col-ref='module_rag'] | //report[@module_rag]");
+                    moduleRAGCell = rowOrColumnOrGroup.SelectSingleNode("cell[@col-ref='module_rag'] | self::report[@module_rag]");
                     if (moduleRAGCell != null)
                     {
                         if (_reset)
