@@ -674,7 +674,7 @@ public class FileAnalysis : BriveTor.ASM.Common.BusinessLogic.Entity<asm_fileinf
 
    XmlDocument document = new XmlDocument();
    document.LoadXml(str);
-   XmlNodeList components = document.DocumentElement.SelectNodes("OfficeDocument/VBProject/VBComponent");
+   XmlNodeList components = document.DocumentElement.SelectNodes("VBProject/VBComponent");
 
    foreach (XmlElement component in components)
    {
@@ -1617,7 +1617,7 @@ public class FileAnalysis : BriveTor.ASM.Common.BusinessLogic.Entity<asm_fileinf
        args.AddParam("app-sid", "", app_sid.ToString());
        transformer.Transform(doc, args, output);
 
-       string sql = System.Text.Encoding.UTF8.GetString(output.GetBuffer());
+       string sql = System.Text.Encoding.UTF8.GetString(output.GetBuffer(), 0, (int)output.Length);
 
        // update our task
        task.DELEntity.minor_text = "executing sql ...";
@@ -1812,7 +1812,7 @@ public class FileAnalysis : BriveTor.ASM.Common.BusinessLogic.Entity<asm_fileinf
     args.AddParam("description", "", description);
     transformer.Transform(doc, args, output);
 
-    string sql = System.Text.Encoding.UTF8.GetString(output.GetBuffer());
+    string sql = System.Text.Encoding.UTF8.GetString(output.GetBuffer(), 0, (int)output.Length);
 
     int tries = 600;
     while (tries-- > 0)
