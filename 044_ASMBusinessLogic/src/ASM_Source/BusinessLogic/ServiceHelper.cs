@@ -217,6 +217,12 @@ namespace BriveTor.ASM.BusinessLogic
                 uae.Expiry = DateTime.Now.AddHours(1);
                 PurgeExpiredUsers();
             }
+            else if (WebService.GetSessionUserID(tran, token) == 0)
+            {
+                // The session behind the cached token has been logged off or has timed out
+                _usersByToken.TryRemove(token, out uae);
+                throw new AccessDenied("The specified token is invalid");
+            }
 
             User user = uae.User;
 
