@@ -79,17 +79,30 @@ namespace BriveTor.ASM.BusinessLogic
 					throw new Exception("MSI known tables data length exceeds capacity");
 					
     			_prms.gzipped_known_msi_tables = new byte[_gzipped_known_msi_tables.Length];
-				_gzipped_known_msi_tables.Read(_prms.gzipped_known_msi_tables, 0, (int)_gzipped_known_msi_tables.Length);
+				ReadWhole(_gzipped_known_msi_tables, _prms.gzipped_known_msi_tables);
 				
 				if(_gzipped_unknown_msi_tables.Length > Int32.MaxValue)
 					throw new Exception("MSI unknown tables data length exceeds capacity");
 				
 				_prms.gzipped_unknown_msi_tables = new byte[_gzipped_unknown_msi_tables.Length];
-				_gzipped_unknown_msi_tables.Read(_prms.gzipped_unknown_msi_tables, 0, (int)_gzipped_unknown_msi_tables.Length);
+				ReadWhole(_gzipped_unknown_msi_tables, _prms.gzipped_unknown_msi_tables);
 				
     			ProcessingQueue.AddQueueItem(tran, task.key_id, _prms, ProcessingQueueItem.ProductOperation.ApplicationLoad);
     			
     			return task.key_id;
+    		}
+    		
+    		private static void ReadWhole(Stream source, byte[] buffer)
+    		{
+    			source.Position = 0;
+    			int offset = 0;
+    			while(offset < buffer.Length)
+    			{
+    				int read = source.Read(buffer, offset, buffer.Length - offset);
+    				if(read <= 0)
+    					break;
+    				offset += read;
+    			}
     		}
     		
     		public int Load(Transaction tran, string token)
