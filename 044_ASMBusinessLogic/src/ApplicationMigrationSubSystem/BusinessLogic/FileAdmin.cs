@@ -23,6 +23,7 @@ namespace BriveTor.ASM.BusinessLogic
             {  
                 DataRow dataRow = dt.Rows[0];
                 Object largeText = dataRow["large_text"];
+                sResult = largeText as String ?? sResult;
                 Byte[] binary = dataRow["binary"] as Byte[];
                 Byte[] largeBinary = dataRow["large_binary"] as Byte[];
 
@@ -72,7 +73,7 @@ namespace BriveTor.ASM.BusinessLogic
             {
                 reVal = Encoding.BigEndianUnicode;
             }
-            else if (ss.Length >= 3 && ss[0] == 0xff && ss[1] == 0xfe && ss[2] == 0x41)
+            else if (ss.Length >= 2 && ss[0] == 0xff && ss[1] == 0xfe)
             {
                 reVal = Encoding.Unicode;
             }
