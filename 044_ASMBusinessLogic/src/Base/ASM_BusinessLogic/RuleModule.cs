@@ -688,7 +688,7 @@ namespace BriveTor.ASM.BusinessLogic {
                 var report_manager = Singleton<RuleModuleManagers>.Instance.GetRuleModuleManager(this.Transaction.DBL_Transaction.DBConfiguration.Identifier);
                 retval = report_manager.GetReportData(this.Transaction, APP_IDs,
                     application_states, url, out xml, culture, SELECTED_APP_IDs,
-                    RuleModulesForTabGeneration, merged_report_identifiers, _user, report_customisation_id.Value, pre_image_id, post_image_id);
+                    RuleModulesForTabGeneration, merged_report_identifiers, _user, report_customisation_id ?? 1, pre_image_id, post_image_id);
 
                 // this would happen when no longest match can be found for this appset within the merged report
                 if (retval == null) {
