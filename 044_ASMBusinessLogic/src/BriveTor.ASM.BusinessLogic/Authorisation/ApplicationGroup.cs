@@ -75,7 +75,23 @@ namespace BriveTor.ASM.BusinessLogic
 
 		public int? GroupUser { 
 			get { return this._group_user; } 
-			set { SetApplicationGroupUser((int)value); } 
+			set
+			{
+				if (value.HasValue) { SetApplicationGroupUser(value.Value); }
+				else { ClearApplicationGroupUser(); }
+			} 
+		}
+
+		private void ClearApplicationGroupUser()
+		{
+			var assoc = new asm_application_group_user() { application_group_id = this.DELEntity.application_group_id }.Lookup(base.Transaction);
+			foreach (var a in assoc)
+			{
+				a.user_id = null;
+				a.Update(base.Transaction);
+			}
+
+			this._group_user = null;
 		}
 
 		//
@@ -452,6 +468,11 @@ namespace BriveTor.ASM.BusinessLogic
                         {
                             throw new ASMException("Cannot set the Primary Application Id to an application that is not a member of the family");
                         }
+                    }
+
+                    if (agent.ParentID != group.DELEntity.parent_id)
+                    {
+                        group.UpdateGroupParent(agent.Id, agent.ParentID);
                     }
 
                     group.DELEntity.parent_id = agent.ParentID;
@@ -897,7 +918,7 @@ namespace BriveTor.ASM.BusinessLogic
 
             if (new_parent_id != null)
             {
-                if (new_parent_id == base.DELEntity.parent_id)
+                if (new_parent_id == base.DELEntity.key_id)
                 {
                     throw new ASMException("Cannot set a group to be its own parent");
                 }
