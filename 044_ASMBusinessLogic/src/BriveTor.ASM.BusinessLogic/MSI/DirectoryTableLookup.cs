@@ -150,13 +150,13 @@ namespace BriveTor.ASM.BusinessLogic.MSI
             DirectoryEntry entry;
             if (_table.TryGetValue(dir_name, out entry))
             {
-                if (entry.Name == "TARGETDIR")
+                if (entry.Name == "TARGETDIR" || entry.Parent == entry.Name)
                 {
                     path = entry.DefaultDir.Target.LongName;
                 }
                 else
                 {
-                    string parent_path = GetTargetPath(entry.Parent);
+                    string parent_path = GetSourcePath(entry.Parent);
                     string name = _short_filenames ? entry.DefaultDir.Source.ShortName : entry.DefaultDir.Source.LongName;
                     if (name == ".")
                     {
