@@ -63,6 +63,8 @@ namespace BriveTor.ASM.BusinessLogic
 
             foreach (int task_id in this.taskIds)
             {
+                try
+                {
                 prod_task task = new prod_task();
 
                 object[] data = new object[5];
@@ -108,6 +110,12 @@ namespace BriveTor.ASM.BusinessLogic
                 pat.Start(task);
                 pat.Wait();
                 prev_task_exception = pa.Exception;
+                }
+                catch (Exception ex)
+                {
+                    Logger.WriteLine(ex.Message);
+                    prev_task_exception = ex;
+                }
             }
 
             Logger.Out();
