@@ -68,13 +68,14 @@ namespace BriveTor.ASM.BusinessLogic.Relationships.Builders
 				);
 		}
 
-		private static RelationshipDefinition _relationship_definition;
+		private static PerDBCacheData<RelationshipDefinition> _relationship_definitions = new PerDBCacheData<RelationshipDefinition>();
 
 		private static RelationshipDefinition get_relationship_definition(Transaction tr)
 		{
-			if (_relationship_definition == null)
+			RelationshipDefinition ret;
+			if (! _relationship_definitions.TryGetData(tr.DBL_Transaction.DBConfiguration, out ret))
 			{
-				_relationship_definition =
+				ret =
 					RelationshipDefinition.EnsureExists(
 						tr,
 						"COMRelationship",
@@ -84,8 +85,9 @@ namespace BriveTor.ASM.BusinessLogic.Relationships.Builders
 						false,
 						ASM.BusinessLogic.Objects.Relationships.RelationshipDefinition.RelationshipSourceEnum.ANALYSIS
 						);
+				_relationship_definitions.SetData(tr.DBL_Transaction.DBConfiguration, ret, true);
 			}
-			return _relationship_definition;
+			return ret;
 		}
 
 		private class MyView : View<MyView>
