@@ -52,7 +52,7 @@ namespace BriveTor.ASM.BusinessLogic
             {
                 try
                 {
-                    D.asm_rule_customisation lookup = new D.asm_rule_customisation() { rule_identifier = rule_customisation.RuleIdentifier };
+                    D.asm_rule_customisation lookup = new D.asm_rule_customisation() { rule_identifier = rule_customisation.RuleIdentifier, report_customisation_id = report_customisation_id };
                     D.asm_rule_customisation[] lookup_result = lookup.Lookup(tr);
                     D.asm_rule_customisation report_csutomisation = null;
                     if (lookup_result.Length > 0)
