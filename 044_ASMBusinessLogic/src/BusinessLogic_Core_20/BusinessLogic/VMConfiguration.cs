@@ -91,7 +91,7 @@ namespace BriveTor.ASM.BusinessLogic
 					entity.Create(tran);
 					cfg.ID = entity.key_id;
 				}
-				else
+				else if (existing_cfgs.Any(owned_cfg => owned_cfg.key_id == cfg.ID.Value))
 				{
 					entity.key_id = cfg.ID.Value;
 					entity.Update(tran);
