@@ -98,6 +98,7 @@ namespace BriveTor.ASM.BusinessLogic
             var e = new Delta.Solution
             {
                 Id = solution.DELEntity.sol_instance_id,
+                TemplateId = solution.DELEntity.sol_template_id,
                 Name = solution.DELEntity.name,
                 Description = solution.DELEntity.description,
                 Enable = solution.DELEntity.active,
