@@ -188,10 +188,18 @@ namespace BriveTor.ASM.BusinessLogic
             DataLayer.EntityLayer.att_entity_attribute[] results = searchter.LookupWhere(Transaction, buildie.MakeClause("system_entity_id","=",entityId.ToString(System.Globalization.CultureInfo.InvariantCulture)));
             if (results != null && results.Length > 0)
             {
-                DataLayer.EntityLayer.att_attribute attbut = new DataLayer.EntityLayer.att_attribute { att_attribute_id = results[0].att_attribute_id };
-                attbut.Retrieve(Transaction);
+                foreach (DataLayer.EntityLayer.att_entity_attribute result in results)
+                {
+                    DataLayer.EntityLayer.att_entity_type typ = new DataLayer.EntityLayer.att_entity_type { att_entity_type_id = result.att_entity_type_id };
+                    typ.Retrieve(Transaction);
+                    if (String.CompareOrdinal(typ.type_name, entityType) == 0)
+                    {
+                        DataLayer.EntityLayer.att_attribute attbut = new DataLayer.EntityLayer.att_attribute { att_attribute_id = result.att_attribute_id };
+                        attbut.Retrieve(Transaction);
 
-                return ConvertDEL2BOLO(attbut);    
+                        return ConvertDEL2BOLO(attbut);
+                    }
+                }
 
             }
 
@@ -214,15 +222,11 @@ namespace BriveTor.ASM.BusinessLogic
 
             if (entityIds != null && entityIds.Count > 0)
             {
-                var query = new System.Text.StringBuilder();
+                var results = new List<DataLayer.EntityLayer.att_entity_attribute>();
                 foreach (int i in entityIds)
                 {
-                    query.Append(i.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",");
+                    results.AddRange(searchter.LookupWhere(Transaction, buildie.MakeClause("system_entity_id", "=", i.ToString(System.Globalization.CultureInfo.InvariantCulture))));
                 }
-                var querystring = query.ToString();
-                querystring = querystring.TrimEnd(',');
-
-                DataLayer.EntityLayer.att_entity_attribute[] results = searchter.LookupWhere(Transaction, buildie.MakeClause("system_entity_id", "=", querystring));
                 foreach (DataLayer.EntityLayer.att_entity_attribute result in results)
                 {
                     DataLayer.EntityLayer.att_attribute attrib = new DataLayer.EntityLayer.att_attribute();
