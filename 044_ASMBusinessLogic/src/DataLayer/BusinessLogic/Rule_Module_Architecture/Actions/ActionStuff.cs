@@ -594,6 +594,7 @@ namespace BriveTor.ASM.BusinessLogic
                     }
                     catch (Exception)
                     {
+                        throw;
                     }
                 }
 
