@@ -81,7 +81,7 @@ namespace BriveTor.ASM.BusinessLogic
         public bool LogOff()
         {
             var culture = new CultureInfo("en-GB", true);
-            string command_text = @"UPDATE [dbo].[prod_session] SET [logoff_time] = '" + (DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ")) + @"' WHERE [user_id] = (select [user_id] from [dbo].[prod_user] where [login] = @login)";
+            string command_text = @"UPDATE [dbo].[prod_session] SET [logoff_time] = '" + (DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ")) + @"' WHERE [user_id] = (select [user_id] from [dbo].[prod_user] where [login] = @login) and logoff_time is null";
             DbCommand c = Transaction.DBL_Transaction.CreateCommand();
             c.CommandText = command_text;
             DbParameter login_param = c.CreateParameter();
