@@ -98,8 +98,8 @@ namespace BriveTor.ASM.BusinessLogic
 
             return new Objects.SolutionSetting()
             {
-                Id = solution.DELEntity.sol_instance_id,
-                Name = solution.DELEntity.sol_setting_id.ToString(),
+                Id = solution.DELEntity.sol_setting_id,
+                Name = new prod_setting().LookupWhere(solution.Transaction, DataLayer.BaseLayer.ClauseBuilder.MakeClause<prod_setting>(s => s.setting_id == solution.DELEntity.setting_id)).Single().setting,
                 Value = solution.DELEntity.value
             };
         }
