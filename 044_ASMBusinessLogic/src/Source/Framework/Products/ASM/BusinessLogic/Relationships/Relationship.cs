@@ -70,7 +70,8 @@ namespace BriveTor.ASM.BusinessLogic.Relationships
                 else
                 {
                     Relationship childRel = new Relationship(Transaction, child);
-                    childRel.Delete(targeted_type);
+                    if (!childRel.Delete(targeted_type))
+                        parent_affected = false;
                 }
             }
 
