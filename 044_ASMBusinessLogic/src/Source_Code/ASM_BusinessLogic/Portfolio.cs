@@ -75,8 +75,8 @@ public class Portfolio
 						clsidPrev = clsid;
 					}
 					DataRow drNew = dtTarget.NewRow();
-					drNew[0] = dr[1];
-					drNew[1] = dr[2];
+					drNew[0] = dr[2];
+					drNew[1] = dr[1];
 					drNew[2] = dr[3];
 					drNew[3] = dr[4];
 					drNew[4] = dr[5];
@@ -125,7 +125,7 @@ public class Portfolio
 			}
 		}
 
-		ds.Relations.Add ("WhiteListFiles", ds.Tables["WhiteList"].Columns["clsid"], ds.Tables["Files"].Columns["clsid"]);
+		ds.Relations.Add ("WhiteListFiles", ds.Tables["WhiteList"].Columns["clsid"], ds.Tables["Files"].Columns["clsid"], false);
 		return ds;
 	}
 
