@@ -995,7 +995,7 @@ namespace BriveTor.ASM.BusinessLogic
 			string sharedoutputfile = Path.Combine(GetBinDir(), _sharedoutputdllfilename);
 
 			ForwardPathLogic logic = new ForwardPathLogic();
-			logic.CompileForwardPath(sharedappfile, sharedoutputfile, fwitem.Sourcecode);
+			logic.CompileForwardPath(sharedappfile, sharedoutputfile, fwitem != null ? fwitem.Sourcecode : logic.GetSampleCode());
 			return logic;
         }
 
@@ -1572,7 +1572,7 @@ namespace BriveTor.ASM.BusinessLogic
 
             //Obtain and verify the compiled active logic
             ForwardPathItem fwitem = GetActiveScript(tr);
-            ForwardPathLogic fwlogic = this.ObtainCompiledLogicInstance(fwitem.Sourcecode);
+            ForwardPathLogic fwlogic = fwitem != null ? this.ObtainCompiledLogicInstance(fwitem.Sourcecode) : null;
 
             //Load the defaults for script properties which is built in a different method so that it can be called encapsulated
             var scriptprops = new ForwardPathScriptProperties();
