@@ -65,8 +65,11 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common.Configuration
             viewModel.XenVersion = ConfigData.ActivePlatform.XenVersion;
             viewModel.UseAppV = ConfigData.ActivePlatform.AppV;
             viewModel.X64 = ConfigData.ActivePlatform.X64;
-            viewModel.OperatingSystem = ConfigData.ActivePlatform.Image.OsFamilyName;
-            viewModel.ImageId = ConfigData.ActivePlatform.Image.ImageId;
+            if (ConfigData.ActivePlatform.Image != null)
+            {
+                viewModel.OperatingSystem = ConfigData.ActivePlatform.Image.OsFamilyName;
+                viewModel.ImageId = ConfigData.ActivePlatform.Image.ImageId;
+            }
 
             if (ConfigData.ActivePlatform.IsTarget)
             {
@@ -180,6 +183,11 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common.Configuration
             if (cbXenVersion.SelectedItem == null)
             {
                 MessageBox.Show(Strings.PleaseSelectXenVersion, Strings.Error, MessageBoxButtons.OK);
+                return false;
+            }
+
+            if (viewModel.Image == null)
+            {
                 return false;
             }
 
