@@ -162,8 +162,11 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common.Configuration
 			viewModel = new XenVersionCurrentPlatformViewModel();
 			viewModel.UseAppV = ConfigData.ActivePlatform.AppV;
 			viewModel.X64 = ConfigData.ActivePlatform.X64;
-			viewModel.OperatingSystem = ConfigData.ActivePlatform.Image.OsFamilyName;
-			viewModel.ImageId = ConfigData.ActivePlatform.Image.ImageId;
+			if (ConfigData.ActivePlatform.Image != null)
+			{
+				viewModel.OperatingSystem = ConfigData.ActivePlatform.Image.OsFamilyName;
+				viewModel.ImageId = ConfigData.ActivePlatform.Image.ImageId;
+			}
 			if(ConfigData.ActivePlatform.IsTarget)
 			{
 				viewModel.UseAppVEnabled = ConfigData.IsModuleLicensed(RuleModule.AppV);
@@ -247,6 +250,11 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common.Configuration
 			if(allPlatformNames.Contains(tbName.Text, System.StringComparer.InvariantCultureIgnoreCase))
 			{
 				MessageBox.Show(string.Format(Strings.NameExists, tbName.Text), Strings.Error, MessageBoxButtons.OK);
+				return false;
+			}
+
+			if (viewModel.Image == null)
+			{
 				return false;
 			}
 
