@@ -57,8 +57,8 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common.Configuration
 
             lblShortTitle.Text = String.Format(lblShortTitle.Text, ConfigData.SolutionTemplate.Name == "XenDesktop 7 Upgrade" ? "upgrade" : "adoption");
 
-            if(ConfigData.SolutionConfig != null && ((ConfigurationData)Data).AllSolutions.Any())
-            existingSolutions = (((ConfigurationData) Data).AllSolutions.Select(s => s.Name).Except(new string[] {ConfigData.SolutionConfig.Name}).ToList());
+            if(((ConfigurationData)Data).AllSolutions.Any())
+            existingSolutions = (((ConfigurationData) Data).AllSolutions.Select(s => s.Name).Except(ConfigData.SolutionConfig != null ? new string[] {ConfigData.SolutionConfig.Name} : new string[0]).ToList());
             else
             {
                 existingSolutions = new List<string>();
