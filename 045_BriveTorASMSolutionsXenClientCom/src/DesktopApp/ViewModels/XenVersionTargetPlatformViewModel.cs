@@ -39,7 +39,7 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common.ViewModels
             operatingSystem = operatingSystems.First();
 
             images = OsHelper.GetDefaultImagesForProducts(new List<string> { "Windows Server 2012 Standard", "Windows Server 2012 R2" });
-            image = images.First();
+            image = images.FirstOrDefault();
         }
 
         private void UpdateUserNotification()
@@ -215,10 +215,10 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common.ViewModels
 
         public override int ImageId
         {
-            get { return Image.Imageid; }
+            get { return Image != null ? Image.Imageid : 0; }
             set
             {
-                Image = Images.SingleOrDefault(i => i.Imageid == value) ?? Images.First();
+                Image = Images.SingleOrDefault(i => i.Imageid == value) ?? Images.FirstOrDefault();
                 OnPropertyChanged(string.Empty);
             }
         }

@@ -350,11 +350,11 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common.ViewModels
         {
             get
             {
-                return Image.Imageid;
+                return Image != null ? Image.Imageid : 0;
             }
             set
             {
-                Image = Images.SingleOrDefault(i => i.Imageid == value) ?? Images.First();
+                Image = Images.SingleOrDefault(i => i.Imageid == value) ?? Images.FirstOrDefault();
                 OnPropertyChanged(string.Empty);
             }
         }
@@ -440,8 +440,9 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common.ViewModels
 
         private void PopulateImages()
         {
-            images = allImageItems[operatingSystem];
-            image = images.First();
+            List<OSImageItem> found;
+            images = allImageItems.TryGetValue(operatingSystem, out found) ? found : new List<OSImageItem>();
+            image = images.FirstOrDefault();
         }
         #endregion
 
