@@ -53,7 +53,7 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common
            {
                const string moduleId = "XenAppRuleModule";
                var enabledRulePage = new List<string>();
-               if (!solution.CurrentPlatforms.Any(p => !p.AppV && solution.TargetPlatform.AppV))
+               if (!solution.CurrentPlatforms.Any(p => !p.Xen && solution.TargetPlatform.Xen))
                    return null;
 
                //Get Target OS Rules
@@ -70,7 +70,6 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common
                }
                //Get Non-OS rules
                enabledRulePage.AddRange(RuleModuleHelper.GetNonOsRelatedXenAppRules());
-               enabledRulePage = new List<string>();
 
                return new ModuleInfo(moduleId, enabledRulePage);
            }
