@@ -38,6 +38,8 @@ namespace BriveTor.ASM.Common.RuleModules
 			public dep_delta_api_portfolio_view(string environment, string from_func, string to_func) 
 			{
 				_environment = environment;
+				int.TryParse(from_func, out _preImageID);
+				int.TryParse(to_func, out _postImageID);
 			}
 
 			public dep_delta_api_portfolio_view(string environment, int preImageID, int postImageID)
