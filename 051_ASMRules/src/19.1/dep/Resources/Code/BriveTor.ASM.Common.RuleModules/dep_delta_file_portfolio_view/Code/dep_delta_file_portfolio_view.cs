@@ -38,6 +38,8 @@ namespace BriveTor.ASM.Common.RuleModules
 			public dep_delta_file_portfolio_view(string environment, string preImageID, string postImageID) 
 			{
 				_environment = environment;
+				_preImageID = int.Parse(preImageID);
+				_postImageID = int.Parse(postImageID);
 			}
 
 			public dep_delta_file_portfolio_view(string environment, int preImageID, int postImageID)
