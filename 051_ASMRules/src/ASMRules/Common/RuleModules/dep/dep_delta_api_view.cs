@@ -36,6 +36,8 @@ namespace BriveTor.ASM.Common.RuleModules.dep
         public dep_delta_api_view(string environment, string preImageID, string postImageID)
         {		
             _environment = environment;
+            _preImageID = Convert.ToInt32(preImageID);
+            _postImageID = Convert.ToInt32(postImageID);
         }
 
         private dep_delta_api_view()	
