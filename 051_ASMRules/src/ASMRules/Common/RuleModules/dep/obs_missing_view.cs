@@ -29,6 +29,7 @@ namespace BriveTor.ASM.Common.RuleModules.dep
         public obs_missing_view(string environment, string to_func)
         {				
             _environment = environment;
+            int.TryParse(to_func, out _to_func);
         }
         public obs_missing_view(string environment, int to_func)
         {		
