@@ -118,7 +118,7 @@ namespace BriveTor.ASM.Common.RuleModules.webapps
 
         public static Dictionary<string, Modes> GetIEModes(string fileContents)
         {
-            string pattern = @"\<\!DOCTYPE(.*)\>";
+            string pattern = @"\<\!DOCTYPE(.*?)\>";
 
             RegexOptions options = RegexOptions.IgnoreCase;
             Regex r = new Regex(pattern, options);
@@ -339,6 +339,7 @@ namespace BriveTor.ASM.Common.RuleModules.webapps
                 if (relativeUrl.Contains("\\"))
                 {
                     fileNameInRelativeUrl = relativeUrl.Split('\\').Last();
+                    relativeUrlWithoutFileName = relativeUrl.Substring(0, relativeUrl.LastIndexOf('\\'));
                 }
                 else
                 {
@@ -606,11 +607,11 @@ namespace BriveTor.ASM.Common.RuleModules.webapps
         {
             string controlId = string.Empty;
 
-            int startPosition = objectContents.IndexOf("id=", StringComparison.CurrentCultureIgnoreCase);
+            int startPosition = IndexOfAttribute(objectContents, "id=");
             {
                 if (startPosition == (-1))
                 {
-                    startPosition = objectContents.IndexOf("id =", StringComparison.CurrentCultureIgnoreCase);
+                    startPosition = IndexOfAttribute(objectContents, "id =");
                 }
             }
             if (startPosition != (-1))
@@ -626,6 +627,12 @@ namespace BriveTor.ASM.Common.RuleModules.webapps
                 }
             }
             return controlId;
+        }
+
+        private static int IndexOfAttribute(string contents, string attribute)
+        {
+            Match match = Regex.Match(contents, @"\b" + Regex.Escape(attribute), RegexOptions.IgnoreCase);
+            return match.Success ? match.Index : (-1);
         }
 
        private static string GetObjectControlGuid(string objectContents)
@@ -740,6 +747,11 @@ namespace BriveTor.ASM.Common.RuleModules.webapps
             get { return _domElementAttributes; }
         }
         
+        static WebAppModule()
+        {
+            InitialiseDOMElementAttributesLookup();
+        }
+
         private static void InitialiseDOMElementAttributesLookup()
         {                                             
             _domElementAttributes.Add("FORM", new List<string>() { "accept", "target", "action", "method", "name"});          

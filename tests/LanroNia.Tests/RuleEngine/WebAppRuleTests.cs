@@ -127,6 +127,15 @@ namespace LanroNia.Tests.RuleEngine
         }
 
         [Fact]
+        public void PagesAreCachedInTheModesOfTheirDoctype()
+        {
+            var modes = WebAppModule.GetIEModes("<!DOCTYPE html PUBLIC \"-//W3C//DTD XHTML 1.0 Transitional//EN\" \"http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd\"><html><head><title>t</title></head></html>");
+
+            Assert.Equal(Modes.Standard, modes["ie7mode"]);
+            Assert.Equal(Modes.AlmostStandards, modes["ie8mode"]);
+        }
+
+        [Fact]
         public void IEBaseRuleFindsBaseTagsOutsideTheHead()
         {
             var files = new IECapturedFiles();
