@@ -76,7 +76,12 @@ namespace BriveTor.ASM.Common.RuleModules.spt
             }
 
             query = query.Replace("{APP_IDS}", appids);
-            query = query.Replace("{WHERE}", string.IsNullOrEmpty(whereClause) ? string.Empty : whereClause);
+            string where = string.IsNullOrEmpty(whereClause) ? string.Empty : whereClause;
+            if (IsTextFilterNeeded(textFilter))
+            {
+                where += " AND (" + GenerateFileFilter(textFilter, sqlFilterCondition) + ")";
+            }
+            query = query.Replace("{WHERE}", where);
 
             var startRow = new SqlParameter("startRow", 1);
             var endRow = new SqlParameter("endRow", CaptureFilePageSize);
