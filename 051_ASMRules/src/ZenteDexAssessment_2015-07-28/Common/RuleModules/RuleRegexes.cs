@@ -356,7 +356,7 @@ namespace BriveTor.ASM.Common.RuleModules.Rules
                 /// Dom_IE8001_FF008 is the regex for matching the insertion of <tbody> to a <table>
                 /// This API behave differently in IE8 and IE9.
                 /// </summary>
-                public const string Dom_IE8001_FF008 = @"(?<tableCreate>document\.createElement\(['""]table['""]\)|\$\(['""]<table.*?['""]\)|\.innerHTML\s*?=\s*?[""']^[""']*?\<table.*?[""']|\.append\([""']<table.*?[""']\))(?<internal>.+?)(?<tbodyAccess>\.(?:getElementsByTagName\([""']tbody[""']\)|\$\([""']tbody[""'],?.*?\)|find\([""']tbody[""']\)|tBodies\[\d+\]))";
+                public const string Dom_IE8001_FF008 = @"(?<tableCreate>document\.createElement\(['""]table['""]\)|\$\(['""]<table.*?['""]\)|\.innerHTML\s*?=\s*?[""'][^""']*?\<table.*?[""']|\.append\([""']<table.*?[""']\))(?<internal>.+?)(?<tbodyAccess>\.(?:getElementsByTagName\([""']tbody[""']\)|\$\([""']tbody[""'],?.*?\)|find\([""']tbody[""']\)|tBodies\[\d+\]))";
 
                 /// <summary>
                 /// Dom_IE9001_FF001 is the regex for matching API "createElement"
@@ -499,7 +499,7 @@ namespace BriveTor.ASM.Common.RuleModules.Rules
                 ///	element.addEventListener(dragDetectEvent , function(e)...;
                 /// We use the templates to varify  whether event type is provided as string parameter or variable. 
                 /// </summary>
-                public const string IE10_Script_Events_Template_001 = @"addEventListener\s*\(\s*\([""']{0}[""']\s*\,";
+                public const string IE10_Script_Events_Template_001 = @"addEventListener\s*\(\s*[""']{0}[""']\s*\,";
 
                 /// <summary>
                 /// Template to create specific regex for specific event name with dot  as modifiers.
@@ -551,7 +551,7 @@ namespace BriveTor.ASM.Common.RuleModules.Rules
                 /// <summary>
                 /// IE9_SCRIPT_DOM_010_Regex1 for detecting the first kind of usage.
                 /// </summary>
-                public const string IE9_SCRIPT_DOM_010_Regex1 = @"\<iframe[^>]?id=\""(?<captureGroup>[^\""]*?)\""";
+                public const string IE9_SCRIPT_DOM_010_Regex1 = @"\<iframe[^>]*?id=\""(?<captureGroup>[^\""]*?)\""";
 
                 /// <summary>
                 /// IE9_SCRIPT_DOM_010_Regex2 for detecting the second kind of usage
@@ -579,7 +579,7 @@ namespace BriveTor.ASM.Common.RuleModules.Rules
                 /// <summary>
                 /// Xslt_002 is the regex for detecting xslt codes.
                 /// </summary>
-                public const string Xslt_002 = @"<?(?<name>xml:stylesheet).*?>";
+                public const string Xslt_002 = @"<\?(?<name>xml-stylesheet).*?>";
 
                 /// <summary>
                 /// Xslt_003 is the regex for detecting output method xml.
