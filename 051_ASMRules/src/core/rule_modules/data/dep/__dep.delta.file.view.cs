@@ -31,6 +31,8 @@ namespace BriveTor.ASM.Common.RuleModules.dep
 		public dep_delta_file_view(string environment, string preImageID, string postImageID)
 		{
 			_environment = environment;
+			_preImageID = int.Parse(preImageID);
+			_postImageID = int.Parse(postImageID);
         }
 
         public dep_delta_file_view(string environment, int preImageID, int postImageID)
