@@ -16,13 +16,17 @@ namespace BriveTor.ASM.Common.Extensions.Controls
       }
       public int Compare(object x, object y)
       {
-         int returnVal = String.Compare(((ListViewItem)x).SubItems[columnIndex].Text, ((ListViewItem)y).SubItems[columnIndex].Text);
+         int returnVal = String.Compare(GetText((ListViewItem)x), GetText((ListViewItem)y));
 
          if (order == SortOrder.Descending)
          {
             returnVal *= -1;
          }
          return returnVal;
+      }
+      private string GetText(ListViewItem item)
+      {
+         return columnIndex < item.SubItems.Count ? item.SubItems[columnIndex].Text : String.Empty;
       }
    }
 }
