@@ -45,5 +45,18 @@ namespace LanroNia.Tests.Client
             }
         }
 
+        [Fact]
+        public void RefilledListHasTheButtonsOfItsSolutionsOnly()
+        {
+            using (var view = new Solutions())
+            {
+                view.AddSolutions(new List<ISolution> { new Solution("Beta"), new Solution("Alpha") });
+
+                view.ClearSolutions();
+                view.AddSolutions(new List<ISolution> { new Solution("Gamma") });
+
+                Assert.Equal(2, view.Controls.OfType<Button>().Count());
+            }
+        }
     }
 }

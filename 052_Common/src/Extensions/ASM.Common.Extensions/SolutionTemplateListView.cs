@@ -37,6 +37,8 @@ namespace BriveTor.ASM.Common.Extensions.Controls
 
         public void ClearTemplates()
         {
+            foreach (ListViewItem item in Items)
+                RemoveListViewItemControls(item);
             Items.Clear();
         }
         #endregion

@@ -30,7 +30,9 @@ namespace BriveTor.ASM.Common.Extensions.Controls
 
       public void ClearSolutions()
       {
+         var solutionItems = Items.Cast<ListViewItem>().ToList();
          Items.Clear();
+         solutionItems.ForEach(this.RemoveListViewItemControls);
       }
 
       public void RemoveSolution(ISolution solution)
