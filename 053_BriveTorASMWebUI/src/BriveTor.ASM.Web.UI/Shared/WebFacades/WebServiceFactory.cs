@@ -150,9 +150,9 @@ namespace BriveTor.ASM.Common.WebFacades
 
         private static string FormatUrl(HttpContext context)
         {
-            return string.Format("{0}://{1}{2}/",
+            return string.Format("{0}://localhost:{1}{2}/",
                                  context.Request.Url.Scheme,
-                                 context.Request.Url.Authority,
+                                 context.Request.ServerVariables["SERVER_PORT"],
                                  context.Request.ApplicationPath == "/" ? "" : context.Request.ApplicationPath);
         }
 
