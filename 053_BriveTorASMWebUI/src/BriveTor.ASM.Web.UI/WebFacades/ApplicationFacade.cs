@@ -10,8 +10,11 @@ namespace BriveTor.ASM.Common.WebFacades
         private static Dictionary<string, string> _screen_hash = new Dictionary<string, string>();
         private static Application[] _apps = null;
         private static string _app_hash = "";
+        private static readonly object _lock = new object();
         public static Application[] GetAllApplications( string screen, ref bool ret_is_up_to_date )
         {
+            lock ( _lock )
+            {
             bool is_up_to_date;
             Application[] apps = WebServiceFactory.ASMApplication.ReadApplicationAliases( BaseFacade.Token,
                                                                                           new int[ 0 ],
@@ -27,9 +30,10 @@ namespace BriveTor.ASM.Common.WebFacades
                 _apps = apps;
             }
 
-            if ( _screen_hash.ContainsKey( screen ) )
+            string screen_key = BaseFacade.Token + "|" + screen;
+            if ( _screen_hash.ContainsKey( screen_key ) )
             {
-                if ( _screen_hash[ screen ] == _app_hash )
+                if ( _screen_hash[ screen_key ] == _app_hash )
                     is_up_to_date = true;
                 else
                     is_up_to_date = false;
@@ -37,10 +41,11 @@ namespace BriveTor.ASM.Common.WebFacades
             else
                 is_up_to_date = false;
 
-            _screen_hash[screen] = _app_hash;
+            _screen_hash[screen_key] = _app_hash;
             ret_is_up_to_date = is_up_to_date;
 
             return _apps;
+            }
 
         }
         public static ApplicationGroup[] GetAllApplicationGroups(ApplicationGroupType grouptype)
