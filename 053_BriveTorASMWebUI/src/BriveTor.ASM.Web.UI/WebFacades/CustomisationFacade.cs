@@ -37,6 +37,7 @@ namespace BriveTor.ASM.Common.WebFacades
             }
             catch (Exception)
             {
+                throw;
             }
             return null;
         }
@@ -61,6 +62,7 @@ namespace BriveTor.ASM.Common.WebFacades
             }
             catch (Exception)
             {
+                throw;
             }
             return null;
         }
