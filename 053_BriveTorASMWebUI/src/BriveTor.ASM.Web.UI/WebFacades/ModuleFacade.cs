@@ -57,6 +57,8 @@ namespace BriveTor.ASM.Common.WebFacades
 
         private static string _rule_modules_hash = null;
         private static RuleModule[] _rule_modules = new RuleModule[0];
+        private static string _rule_modules_grc_hash = null;
+        private static RuleModule[] _rule_modules_grc = null;
 
         public static RuleModule[] GetAllModules()
         {
@@ -77,9 +79,9 @@ namespace BriveTor.ASM.Common.WebFacades
         {
          
             string current_hash = WebServiceFactory.ASMRuleModule.Hash(BaseFacade.Token);
-            if ((_rule_modules == null && _rule_modules_hash == null) || current_hash.CompareTo(_rule_modules_hash) != 0)
+            if ((_rule_modules_grc == null && _rule_modules_grc_hash == null) || current_hash.CompareTo(_rule_modules_grc_hash) != 0)
             {
-                _rule_modules_hash = current_hash;
+                _rule_modules_grc_hash = current_hash;
                 RuleModule[] modules =
                 WebServiceFactory.ASMRuleModule.ReadModulesGroupsRulesCustomisations(BaseFacade.Token,
                                                                                       ref current_hash,
@@ -89,13 +91,13 @@ namespace BriveTor.ASM.Common.WebFacades
                                                                                       out _)
 
                     as RuleModule[];
-                _rule_modules = (from module in modules ?? Enumerable.Empty<RuleModule>()
+                _rule_modules_grc = (from module in modules ?? Enumerable.Empty<RuleModule>()
                                  where module.Licensed && module.Active && !module.Identifier.ToUpper().Contains("OPENQUERYMODULE")
                                         && ( !module.ProductName.Equals( "Custom Reports" ) || rules.Any( r => r.ModuleIdentifier == module.Identifier ) )
                                  select module).ToArray();
             }
 
-            return _rule_modules;
+            return _rule_modules_grc;
         }
     }
 }
