@@ -11,12 +11,13 @@ namespace BriveTor.ASM.Common.WebFacades
 
         public static bool CheckRolePermission(int roleid, string[] PrivilegeNames)
         {
-            _cachedfacilities = GetRoleFacilities(roleid);
+            Facility[] facilities = GetRoleFacilities(roleid);
+            _cachedfacilities = facilities;
 
-            if (_cachedfacilities == null)
+            if (facilities == null)
                 return false;
 
-            foreach (Facility f in _cachedfacilities)
+            foreach (Facility f in facilities)
                 foreach (string priv in PrivilegeNames)
                     if (f.Name.ToUpper() == priv.ToUpper())
                         return true;
