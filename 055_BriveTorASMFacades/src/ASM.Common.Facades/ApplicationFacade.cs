@@ -79,7 +79,7 @@ namespace BriveTor.ASM.Facades
             {
                 if (FacadeCommon.ExceptionIsTimeout(se) && FacadeCommon.Login())
                 {
-                    AddSingleAttribute(newattribute);
+                    return AddSingleAttribute(newattribute);
                 }
 
                 try
@@ -631,6 +631,10 @@ namespace BriveTor.ASM.Facades
                             Description = string.Empty
                         };
                     ret = CreateNewGroup(newGroup);
+                    if (ret == null)
+                    {
+                        return null;
+                    }
                 }
                 else
                 {
