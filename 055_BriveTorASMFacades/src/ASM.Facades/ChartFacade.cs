@@ -77,7 +77,8 @@ namespace BriveTor.ASM.Facades
                 {
                     using (System.IO.MemoryStream imageMemStream = new System.IO.MemoryStream(image))
                     {
-                        imageToReturn = (Bitmap)Bitmap.FromStream(imageMemStream);
+                        using (Image streamImage = Image.FromStream(imageMemStream))
+                            imageToReturn = new Bitmap(streamImage);
                     }
                 }
                 return imageToReturn;
