@@ -60,6 +60,8 @@ namespace BriveTor.ASM.Facades
                     }
                 }
                 return new System.Data.DataSet();                
+            } catch (ServiceCallForm.CancelledException) {
+                throw;
             } catch (Exception se_2) {
                 string err_str_2 = "There was an error reading data sources";
                 ExternDataSourceFacade_ErrorHandler(se_2, err_str_2);
@@ -140,7 +142,7 @@ namespace BriveTor.ASM.Facades
                     ExternDataSourceFacade_ErrorHandler(se, err_str);
                 }
             }
-            return true;
+            return false;
         }
 
         public static bool DeleteSourceMapping(int source_id)
@@ -158,7 +160,7 @@ namespace BriveTor.ASM.Facades
                     ExternDataSourceFacade_ErrorHandler(se, err_str);
                 }
             }
-            return true;
+            return false;
         }
 
         public static bool DeleteJournal(string publisher, int source_id)
@@ -177,7 +179,7 @@ namespace BriveTor.ASM.Facades
                     ExternDataSourceFacade_ErrorHandler(se, err_str);
                 }
             }
-            return true;
+            return false;
         }
 
         public static void AcceptJournal(int compatibility_comment_id)

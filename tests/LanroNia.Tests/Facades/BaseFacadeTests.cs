@@ -124,5 +124,20 @@ namespace LanroNia.Tests.Facades
             Assert.Contains("No database configuration was defined", warning[1]);
             Assert.True(served.Wait(10000));
         }
+
+        [Fact]
+        public void ASourceMappingIsNotReportedDeletedWhenTheServerFailsToDeleteIt()
+        {
+            var served = ServeFault("Server was unable to process request. ---> No database configuration was defined");
+            BaseFacade.UserProfile = new Profile { Session = "token-4" };
+            bool deleted = true;
+
+            string[] warning = WarningShownBy(() => deleted = ExternDataSourceFacade.DeleteSourceMapping(3));
+
+            Assert.False(deleted);
+            Assert.Contains("No database configuration was defined", warning[1]);
+            Assert.True(served.Wait(10000));
+            Assert.StartsWith("/ASMExternDataSource.asmx ", served.Result);
+        }
     }
 }
