@@ -126,6 +126,21 @@ namespace LanroNia.Tests.Facades
         }
 
         [Fact]
+        public void RoleFacilitiesAreNotReportedUpdatedWhenTheRolesFacilitiesCannotBeRead()
+        {
+            var served = ServeFault("Server was unable to process request. ---> No database configuration was defined");
+            BaseFacade.UserProfile = new Profile { Session = "token-3" };
+            bool updated = true;
+
+            string[] warning = WarningShownBy(() => updated = RoleFacade.UpdateRoleFacilities(2, new int[0], new[] { 7 }));
+
+            Assert.False(updated);
+            Assert.Equal("There were errors reading role facilities", warning[0]);
+            Assert.True(served.Wait(10000));
+            Assert.StartsWith("/ASMRole.asmx ", served.Result);
+        }
+
+        [Fact]
         public void ASourceMappingIsNotReportedDeletedWhenTheServerFailsToDeleteIt()
         {
             var served = ServeFault("Server was unable to process request. ---> No database configuration was defined");

@@ -229,6 +229,10 @@ namespace BriveTor.ASM.Facades
 			{
                 // retrieve exising facilities
 				Facility[] roleFacilities = GetRoleFacilities(roleId);
+				if (roleFacilities == null)
+				{
+					return false;
+				}
 				Int32[] roleFacilitiesIdArray = GetFacilitiesIds(roleFacilities);
 
 				Int32[] removeExcludedFacilitiesIdArray = FindFacilities( roleFacilitiesIdArray, removeFacilitiesIds, true);
