@@ -68,7 +68,9 @@ namespace BriveTor.ASM.Facades
                     if (FacadeCommon.ExceptionIsTimeout(se) && FacadeCommon.Login())
                     {
                         GenerateDeprecatedTables();
+                        return;
                     }
+                    throw WebServiceFactory.unwrap_and_log_exception(se);
                 }
             }
         }
@@ -135,7 +137,9 @@ namespace BriveTor.ASM.Facades
                     if (FacadeCommon.ExceptionIsTimeout(se) && FacadeCommon.Login())
                     {
                         UpdateDeprecatedOSMappings(newmappings, true);
+                        return;
                     }
+                    throw WebServiceFactory.unwrap_and_log_exception(se);
                 }
             }
         }
@@ -209,6 +213,7 @@ namespace BriveTor.ASM.Facades
                 {
                     return WebServiceFactory.ASMPlatform.GetImageConfigurationProfiles(UserProfile.Session);
                 }
+                throw WebServiceFactory.unwrap_and_log_exception(se);
             }
             return new ImageConfigurationProfile[] { };
         }
