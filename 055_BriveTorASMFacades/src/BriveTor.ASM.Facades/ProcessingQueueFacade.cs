@@ -86,6 +86,10 @@ namespace BriveTor.ASM.Facades
                 {
                     CancelQueuedTask(queue_item_id);
                 }
+                else
+                {
+                    HandleError("BriveTor.ASM.Facades.ProcessingQueueFacade.cs", "There was an error cancelling the queued task", se);
+                }
             }
 
         }
@@ -101,6 +105,10 @@ namespace BriveTor.ASM.Facades
                 if (FacadeCommon.ExceptionIsTimeout(se) && FacadeCommon.Login())
                 {
                     CancelAllQueuedTasks();
+                }
+                else
+                {
+                    HandleError("BriveTor.ASM.Facades.ProcessingQueueFacade.cs", "There was an error cancelling all queued tasks", se);
                 }
             }
         }

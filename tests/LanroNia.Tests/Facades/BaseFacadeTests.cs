@@ -154,5 +154,19 @@ namespace LanroNia.Tests.Facades
             Assert.True(served.Wait(10000));
             Assert.StartsWith("/ASMExternDataSource.asmx ", served.Result);
         }
+
+        [Fact]
+        public void AQueuedTaskTheServerFailsToCancelIsReported()
+        {
+            var served = ServeFault("Server was unable to process request. ---> No database configuration was defined");
+            BaseFacade.UserProfile = new Profile { Session = "token-5" };
+
+            string[] warning = WarningShownBy(() => ProcessingQueueFacade.CancelQueuedTask(11));
+
+            Assert.Equal("There was an error cancelling the queued task", warning[0]);
+            Assert.Contains("No database configuration was defined", warning[1]);
+            Assert.True(served.Wait(10000));
+            Assert.StartsWith("/ASMProcessingQueue.asmx ", served.Result);
+        }
     }
 }
