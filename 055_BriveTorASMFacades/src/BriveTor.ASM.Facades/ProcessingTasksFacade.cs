@@ -19,6 +19,8 @@ namespace BriveTor.ASM.Facades
         public static ProcessingTask[] GetUserRunningTasks()
         {
             int[] ids = UserProfile.Data.RunningTasksInt.ToArray();
+            if (ids.Length == 0)
+                return null;
             ProcessingTask[] tasks = ProcessingTasksFacade.GetProcessingTasks(ids);
 
             if (tasks != null)
