@@ -463,7 +463,7 @@ namespace BriveTor.ASM.Facades
                 try
                 {
                     var result = WebServiceFactory.ASMReportExtractor.BeginReadPdf(BaseFacade.UserProfile.Session,
-                                                                                   null,
+                                                                                   app_ids.ToArray(),
                                                                                    CustomisationFacade.GetDefaultCustomisation(GetModuleIdentifier(query)).Id
                                                                                    ,
                                                                                    (from k in query.AllKeys
@@ -549,7 +549,7 @@ namespace BriveTor.ASM.Facades
                 try
                 {
                     Logger.Warning("Entering async call to retrieve the dataset");
-                    WebServiceFactory.ASMReportExtractor.BeginReadDataSet(token,
+                    IAsyncResult result = WebServiceFactory.ASMReportExtractor.BeginReadDataSet(token,
                                                                            sticky_ids_array,
                                                                            (from k in url.AllKeys
                                                                             select
@@ -562,6 +562,7 @@ namespace BriveTor.ASM.Facades
                                                                            new AsyncCallback(
                                                                                 service_form.ServiceFinished), null);
                     Logger.Debug("Displaying progress dialog while we wait for report.");
+                    report_data = WebServiceFactory.ASMReportExtractor.EndReadDataSet(result);
                     Logger.Warning("Done async call to retrieve the reports");
                 }
                 catch (ServiceCallForm.CancelledException)
@@ -942,8 +943,10 @@ namespace BriveTor.ASM.Facades
                             WebServiceFactory.ASMReportExtractor.RefreshReportingRepositoryDueToApplicationChange(
                                 BaseFacade.UserProfile.Session,
                                 affectedAppids.ToArray());
+                            return;
                         }
                     }
+                    WebCallErrorHandler(e, "There was an error refreshing reporting data");
                 }
             }
         }
