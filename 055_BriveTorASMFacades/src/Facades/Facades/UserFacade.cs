@@ -363,7 +363,7 @@ namespace BriveTor.ASM.Facades
             try
             {
                 IAsyncResult asyncResult = WebServiceFactory.ASMUser.BeginReadSettings(UserProfile.Session, settingNames, null, null);
-                result = WebServiceFactory.ASMRuleModule.EndReadSettings(asyncResult);
+                result = WebServiceFactory.ASMUser.EndReadSettings(asyncResult);
             }
             catch (Exception exception)
             {
@@ -377,7 +377,7 @@ namespace BriveTor.ASM.Facades
             try
             {
                 IAsyncResult asyncResult = WebServiceFactory.ASMUser.BeginSetSettings(UserProfile.Session, settings, null, null);
-                WebServiceFactory.ASMRuleModule.EndSetSettings(asyncResult);
+                WebServiceFactory.ASMUser.EndSetSettings(asyncResult);
             }
             catch (Exception exception)
             {
