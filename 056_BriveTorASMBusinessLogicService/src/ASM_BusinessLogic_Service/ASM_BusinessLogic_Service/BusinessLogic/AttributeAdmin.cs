@@ -417,6 +417,8 @@ namespace BriveTor.ASM.BusinessLogic.Service
                         exs.AddException(ex);
                     }
                 }
+
+                exs.ThrowOnExceptions();
             }
             return null;
         }
