@@ -36,7 +36,7 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 sh.BeginTran(Common.BusinessLogic.Transaction.TransactionLengthEnum.Short);
 
-                List<BriveTor.ASM.BusinessLogic.ExternDataSource> ls_eds = BusinessLogic.ExternDataSource.Read(sh.Transaction, data_source_id, null);
+                List<BriveTor.ASM.BusinessLogic.ExternDataSource> ls_eds = BusinessLogic.ExternDataSource.Read(sh.Transaction, data_source_id, rule_module_id);
                 List<BriveTor.ASM.BusinessLogic.Objects.ExternDataSource> ls_data_source = new List<BriveTor.ASM.BusinessLogic.Objects.ExternDataSource>();
                 foreach (BriveTor.ASM.BusinessLogic.ExternDataSource eds in ls_eds)
                     ls_data_source.Add(ConvertToBOLODataSource(sh.Transaction, token, eds));
