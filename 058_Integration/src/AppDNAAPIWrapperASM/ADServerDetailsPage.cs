@@ -18,6 +18,9 @@ namespace BriveTor.ASM.Integration.SCCMExportWizard
         private BackgroundWorker _bwverifyworker;
         private bool _credentialsverified;
         private ManualResetEvent _cancel;
+        private string _verifydomaincontroller;
+        private string _verifyusername;
+        private string _verifypassword;
 
         public ADServerDetailsPage()
             : base("Active Directory Connection Details", "Enter the server details and your credentials", "Need help?", UIHelper.HelpMapping.AdsPage)
@@ -158,6 +161,9 @@ namespace BriveTor.ASM.Integration.SCCMExportWizard
             _bwverifyworker.RunWorkerCompleted += _bwverifyworker_RunWorkerCompleted;
             _cancel = new ManualResetEvent(false);
 			SetGUIWorking(true);
+            _verifydomaincontroller = txtDomaincontroller.Text;
+            _verifyusername = txtUsername.Text;
+            _verifypassword = txtPassword.Text;
             _bwverifyworker.RunWorkerAsync();
         }
 
@@ -184,7 +190,7 @@ namespace BriveTor.ASM.Integration.SCCMExportWizard
 			try
 			{
 				Ads.Connection adsconn = new Ads.Connection(_cancel, new TimeSpan(0, 10, 0));
-				adsconn.Open(txtDomaincontroller.Text, txtUsername.Text, txtPassword.Text);
+				adsconn.Open(_verifydomaincontroller, _verifyusername, _verifypassword);
 				return "";
 			}
 			catch (Exception ex)
