@@ -79,8 +79,9 @@ namespace BriveTor.ASM.Integration.SCCMExportWizard
             get
             {
                 DateTime dateTime = DateTime.Now;
-                var value = this["CreationDate"].ToString();
-                if (DateTime.TryParseExact(value.Substring(0, value.IndexOf(".")), "yyyyMMddHHmmss", null, System.Globalization.DateTimeStyles.None, out dateTime))
+                var value = Convert.ToString(this["CreationDate"]);
+                int dot = value.IndexOf(".");
+                if (dot >= 0 && DateTime.TryParseExact(value.Substring(0, dot), "yyyyMMddHHmmss", null, System.Globalization.DateTimeStyles.None, out dateTime))
                     return dateTime;
 
                 return null;
