@@ -89,7 +89,7 @@ namespace BriveTor.ASM.Integration.SCCMExportWizard
         {
             get
             {
-                return string.Format("SELECT sy.ResourceID, sy.Name, sy.NetbiosName, sy.OperatingSystemNameandVersion, sy.SystemOUName, sy.SystemGroupName, sy.ResourceNames, sy.CreationDate, sy.ResourceDomainORWorkgroup FROM SMS_Collection AS col INNER JOIN SMS_FullCollectionMembership AS fcm ON col.CollectionID = fcm.CollectionID INNER JOIN SMS_R_System AS sy ON cfm.ResourceID = sy.ResourceID WHERE col.CollectionID = '{0}' {{AND}} ORDER BY sy.ResourceID", EscapeWqlString(CollectionID));
+                return string.Format("SELECT sy.ResourceID, sy.Name, sy.NetbiosName, sy.OperatingSystemNameandVersion, sy.SystemOUName, sy.SystemGroupName, sy.ResourceNames, sy.CreationDate, sy.ResourceDomainORWorkgroup FROM SMS_Collection AS col INNER JOIN SMS_FullCollectionMembership AS fcm ON col.CollectionID = fcm.CollectionID INNER JOIN SMS_R_System AS sy ON fcm.ResourceID = sy.ResourceID WHERE col.CollectionID = '{0}' {{AND}} ORDER BY sy.ResourceID", EscapeWqlString(CollectionID));
             }
         }
 
@@ -97,7 +97,7 @@ namespace BriveTor.ASM.Integration.SCCMExportWizard
         {
             get
             {
-                return string.Format("SELECT sy.ResourceID, sy.Name, sy.Description, sy.CreationDate FROM SMS_Collection AS col INNER JOIN SMS_FullCollectionMembership AS fcm ON col.CollectionID = fcm.CollectionID INNER JOIN SMS_R_UnknownSystem AS sy ON cfm.ResourceID = sy.ResourceID WHERE col.CollectionID = '{0}' AND sy.Decommissioned = 0 {{AND}} ORDER BY sy.ResourceID", EscapeWqlString(CollectionID));
+                return string.Format("SELECT sy.ResourceID, sy.Name, sy.Description, sy.CreationDate FROM SMS_Collection AS col INNER JOIN SMS_FullCollectionMembership AS fcm ON col.CollectionID = fcm.CollectionID INNER JOIN SMS_R_UnknownSystem AS sy ON fcm.ResourceID = sy.ResourceID WHERE col.CollectionID = '{0}' AND sy.Decommissioned = 0 {{AND}} ORDER BY sy.ResourceID", EscapeWqlString(CollectionID));
             }
         }
 
@@ -105,14 +105,14 @@ namespace BriveTor.ASM.Integration.SCCMExportWizard
         {
             get
             {
-                return string.Format("SELECT us.ResourceID, us.FullUserName, us.UniqueUserName, us.UserOUName, us.UserGroupName, us.WindowsNTDomain, us.CreationDate FROM SMS_Collection AS col INNER JOIN SMS_FullCollectionMembership AS fcm ON col.CollectionID = fcm.CollectionID INNER JOIN SMS_R_User AS us ON cfm.ResourceID = us.ResourceID WHERE col.CollectionID = '{0}' {{AND}} ORDER BY us.ResourceID", EscapeWqlString(CollectionID));
+                return string.Format("SELECT us.ResourceID, us.FullUserName, us.UniqueUserName, us.UserOUName, us.UserGroupName, us.WindowsNTDomain, us.CreationDate FROM SMS_Collection AS col INNER JOIN SMS_FullCollectionMembership AS fcm ON col.CollectionID = fcm.CollectionID INNER JOIN SMS_R_User AS us ON fcm.ResourceID = us.ResourceID WHERE col.CollectionID = '{0}' {{AND}} ORDER BY us.ResourceID", EscapeWqlString(CollectionID));
             }
         }
         public string AdvertismentQueryString
         {
             get
             {
-                return string.Format("SELECT AdvertisementID, CollectionID, PackageID, ProgramName FROM SMS_Advertisement WHERE col.CollectionID = '{0}' {{AND}} ORDER BY AdvertisementID", EscapeWqlString(CollectionID));
+                return string.Format("SELECT AdvertisementID, CollectionID, PackageID, ProgramName FROM SMS_Advertisement WHERE CollectionID = '{0}' {{AND}} ORDER BY AdvertisementID", EscapeWqlString(CollectionID));
             }
         }
         #endregion
