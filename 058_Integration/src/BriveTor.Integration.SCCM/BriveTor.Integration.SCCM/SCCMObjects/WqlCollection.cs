@@ -126,7 +126,8 @@ namespace BriveTor.ASM.Integration.SCCMExportWizard
         private DateTime? StringToDateTime(string dateTiemString)
         {
             DateTime dateTime = DateTime.Now;
-            if (DateTime.TryParseExact(dateTiemString.Substring(0, dateTiemString.IndexOf(".")), "yyyyMMddHHmmss", null, DateTimeStyles.None, out dateTime))
+            int dot = dateTiemString.IndexOf(".");
+            if (dot >= 0 && DateTime.TryParseExact(dateTiemString.Substring(0, dot), "yyyyMMddHHmmss", null, DateTimeStyles.None, out dateTime))
                 return dateTime;
 
             return null;

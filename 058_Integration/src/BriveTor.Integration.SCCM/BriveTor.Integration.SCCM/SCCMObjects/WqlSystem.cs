@@ -130,6 +130,8 @@ namespace BriveTor.ASM.Integration.SCCMExportWizard
             {
                 DateTime dateTime = DateTime.Now;
                 var value = this["CreationDate"].ToString();
+                if (value.IndexOf(".") < 0)
+                    return null;
                 if (DateTime.TryParseExact(value.Substring(0, value.IndexOf(".")), "yyyyMMddHHmmss", null, System.Globalization.DateTimeStyles.None, out dateTime))
                     return dateTime;
 

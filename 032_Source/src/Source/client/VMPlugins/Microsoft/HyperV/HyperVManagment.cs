@@ -327,7 +327,8 @@ namespace HyperVVMPlugin
             {
                 DateTime temp = DateTime.Now;
                 string raw = _snap["CreationTime"].ToString();
-                return DateTime.TryParseExact(raw.Substring(0, raw.IndexOf(".")), "yyyyMMddHHmmss", null, System.Globalization.DateTimeStyles.None, out temp) ? temp : (DateTime?)null;
+                int dot = raw.IndexOf(".");
+                return dot >= 0 && DateTime.TryParseExact(raw.Substring(0, dot), "yyyyMMddHHmmss", null, System.Globalization.DateTimeStyles.None, out temp) ? temp : (DateTime?)null;
             }
         }
     }
