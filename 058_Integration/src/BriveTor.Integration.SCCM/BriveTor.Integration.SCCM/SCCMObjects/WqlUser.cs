@@ -77,7 +77,10 @@ namespace BriveTor.ASM.Integration.SCCMExportWizard
             {
                 DateTime dateTime = DateTime.Now;
                 var value = this["CreationDate"].ToString();
-                if (DateTime.TryParseExact(value.Substring(0, value.IndexOf(".")), "yyyyMMddHHmmss", null, System.Globalization.DateTimeStyles.None, out dateTime))
+                int dotIndex = value.IndexOf(".");
+                if (dotIndex < 0)
+                    return null;
+                if (DateTime.TryParseExact(value.Substring(0, dotIndex), "yyyyMMddHHmmss", null, System.Globalization.DateTimeStyles.None, out dateTime))
                     return dateTime;
 
                 return null;
