@@ -48,6 +48,7 @@ namespace BriveTor.ASM.Integration.SCCMExportWizard
 
             string _tempFileName = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             FileOptions fileoptions;
+            bool cancelled = false;
 
             if (_globalconfig.Wizardmode == WizardMode.External)
             {
@@ -85,6 +86,7 @@ namespace BriveTor.ASM.Integration.SCCMExportWizard
                     }
                     catch (CancelException)
                     {
+                        cancelled = true;
                     }
                     catch (Exception)
                     {
@@ -104,19 +106,20 @@ namespace BriveTor.ASM.Integration.SCCMExportWizard
                     try
                     {
                         _extractingfilestream.Seek(0, SeekOrigin.Begin);
-                        if (_globalconfig.OnUploadExtractedData != null)
+                        if (!cancelled && _globalconfig.OnUploadExtractedData != null)
                         {
                             _globalconfig.OnUploadExtractedData("SCCM" + "/" + col.Site, _extractingfilestream, new IntegrationImportWizardEx.UploadProgressCallback(UploadProgress), new IntegrationImportWizardEx.ImportProgressCallback(ImportProgress));
                         }
                     }
                     catch (Exception)
                     {
+                        throw;
                     }
                 }
                 
             }
 
-            if (_globalconfig.Wizardmode == WizardMode.External)
+            if (!cancelled && _globalconfig.Wizardmode == WizardMode.External)
             {
                 if (File.Exists(_globalconfig.ExternalModeSaveFile))
                 {
