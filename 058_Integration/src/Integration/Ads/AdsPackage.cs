@@ -224,7 +224,7 @@ namespace BriveTor.ASM.Integration.Ads
     {
       get
       {
-        return((((UInt64) this["versionNumberHi"]) << 32) + (UInt64) this["versionNumberLo"]);
+        return((((UInt64) (uint) (int) this["versionNumberHi"]) << 32) + (UInt64) (uint) (int) this["versionNumberLo"]);
       }
     }
     public bool user
