@@ -431,7 +431,7 @@ namespace BriveTor.ASM.Integration.SCCMExportWizard {
                     manufacturer = (XmlAttribute)pe.Attributes.GetNamedItem("manufacturer");
                     version = (XmlAttribute)pe.Attributes.GetNamedItem("version");
                     description = (XmlAttribute)pe.Attributes.GetNamedItem("description");
-                    sourcePath = (XmlAttribute)pe.Attributes.GetNamedItem("sourcePath");
+                    sourcePath = (XmlAttribute)pe.Attributes.GetNamedItem("source_path");
                     modified = (XmlAttribute)pe.Attributes.GetNamedItem("modified");
 
                     string Name = name == null ? "" : name.Value;
@@ -813,6 +813,7 @@ namespace BriveTor.ASM.Integration.SCCMExportWizard {
                         if (reestablishLostConnection()) {
                             package.Collections.Clear();
                             package.Programs.Clear();
+                            package.LoadStatus = LoadStatus.None;
                             DiscoverPackageMembers(package);
                         }
                         else {
@@ -925,6 +926,7 @@ namespace BriveTor.ASM.Integration.SCCMExportWizard {
                             application.DeploymentTypes.Clear();
                             application.Collections.Clear();
                             application.DeploymentSummaries.Clear();
+                            application.LoadStatus = LoadStatus.None;
                             DiscoverApplicationMembers(application);
                         }
                         else {
@@ -1449,7 +1451,7 @@ namespace BriveTor.ASM.Integration.SCCMExportWizard {
                     p.AddValue("Name", application.Name);
                     p.AddValue("Manufacturer", application.Manufacturer);
                     p.AddValue("Version", application.Version);
-                    if (application.DeploymentTypes.Count > 0) {
+                    if (application.DeploymentTypes.Count > 0 && application.DeploymentTypes.First().Contents.Count > 0) {
                         p.AddValue("SourcePath", application.DeploymentTypes.First().Contents.First().ContentSource);
                     }
                     if (application.ModifiedDateTime.HasValue)
@@ -1884,6 +1886,7 @@ namespace BriveTor.ASM.Integration.SCCMExportWizard {
                     packageElement.SetAttribute("manufacturer", package.Manufacturer);
                     packageElement.SetAttribute("version", package.Version);
                     packageElement.SetAttribute("source_path", package.SourcePath);
+                    packageElement.SetAttribute("description", package.Description);
                     if (package.ModifiedDateTime.HasValue)
                         packageElement.SetAttribute("modified", package.ModifiedDateTime.Value.ToString("yyyy-MM-ddTHH:mm:ss"));
                     return;
