@@ -503,7 +503,9 @@ public class Collector : IDisposable
 
 	void GetSoms (Common.GenericData.Entity xml, string dn, bool subtree)
 	{
-		_soms = new Dictionary<string, SomInfo> ();
+		if (_soms == null)
+			_soms = new Dictionary<string, SomInfo> ();
+		List<string> added = new List<string> ();
 
 		using (SomEnumerator iter = new SomEnumerator (_ads, dn, subtree)) {
 			for (Som som; (som = iter.Next ()) != null;) {
@@ -520,11 +522,12 @@ public class Collector : IDisposable
 					info.links = som.links;
 					info.options = som.options;
 					info.parent = som.Ou;
-					_soms.Add (som.Dn.ToLower (), info);
+					_soms[som.Dn.ToLower ()] = info;
+					added.Add (som.Dn.ToLower ());
 				}
 			}
 		}
-		foreach (string som_dn in _soms.Keys)
+		foreach (string som_dn in added)
 			WriteSomMembers (xml, "AdSom", som_dn, _soms[som_dn].parent);
 	}
 
