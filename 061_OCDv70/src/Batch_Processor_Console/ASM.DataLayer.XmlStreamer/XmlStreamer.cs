@@ -74,7 +74,7 @@ namespace BriveTor.ASM.DataLayer.Common
           
           while (enumerator.MoveNext())
           {
-            cmd.CommandText = enumerator.Current.ToString().Replace("false", "0").Replace("true", "1");
+            cmd.CommandText = enumerator.Current.ToString();
             cmd.ExecuteNonQuery();
           }
 
@@ -131,6 +131,7 @@ namespace BriveTor.ASM.DataLayer.Common
       }
       catch ( Exception )
       {
+        throw ;
       }
     }
 
@@ -143,6 +144,10 @@ namespace BriveTor.ASM.DataLayer.Common
     {
       if (type == typeof(bool))
         return XmlConvert.ToBoolean(value) ? "1" : "0";
+      if (type == typeof(Guid))
+        return "'" + new Guid(value).ToString() + "'";
+      if (type == typeof(byte[]))
+        return "0x" + BitConverter.ToString(Convert.FromBase64String(value)).Replace("-", "");
       object parsed = Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
       if (parsed is double || parsed is float)
         return ((IFormattable)parsed).ToString("R", CultureInfo.InvariantCulture);
@@ -198,7 +203,7 @@ namespace BriveTor.ASM.DataLayer.Common
           // surround with single quotes for strings
           if (containsString)
           {
-            insertStatement.Append("'");
+            insertStatement.Append(isDateTime ? "'" : "N'");
             value = value.Replace("'", "''");
           }
           else
