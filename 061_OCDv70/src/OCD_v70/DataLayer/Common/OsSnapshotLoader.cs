@@ -139,7 +139,7 @@ os_ids.Add(OSSnapshotVersion.SVR_NT, "Windows Server NT");
             _os_protected_root.Columns.Add(new DataColumn("os_id", typeof(System.Int32)));
             _os_protected_root.Columns.Add(new DataColumn("root", typeof(System.String)));
             _os_protected_root.Columns.Add(new DataColumn("path", typeof(System.String)));
-            _os_protected_root.PrimaryKey = new DataColumn[1] { _os_protected_root.Columns["path"] };
+            _os_protected_root.PrimaryKey = new DataColumn[2] { _os_protected_root.Columns["root"], _os_protected_root.Columns["path"] };
 
             string curr_directory = null;
             string curr_reg_root = null;
@@ -604,7 +604,9 @@ os_ids.Add(OSSnapshotVersion.SVR_NT, "Windows Server NT");
             }
             catch (System.Exception)
             {
-                cmd.Transaction.Rollback();
+                if (cmd.Transaction != null)
+                    cmd.Transaction.Rollback();
+                throw;
             }
             finally
             {
