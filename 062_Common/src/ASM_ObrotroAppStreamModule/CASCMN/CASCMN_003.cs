@@ -62,7 +62,7 @@ namespace BriveTor.ASM.ObrotroAppStreamModule.CASCMN
                     }
 
                     mc["product_name"] = thisView._product_name;
-                    mc["example_key"] = thisView._key.Replace(@"\\", @"\");
+                    mc["example_key"] = (thisView._key == null) ? null : thisView._key.Replace(@"\\", @"\");
 
                     cell.Add(mc);
                 }

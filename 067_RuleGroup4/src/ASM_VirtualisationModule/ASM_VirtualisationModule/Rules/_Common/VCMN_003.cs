@@ -54,7 +54,7 @@ namespace BriveTor.ASM.VirtualisationModule.VCMN
                 }
 
                 microcell["product_name"] = v._product_name;
-                microcell["example_key"] = v._key.Replace("\\\\", "\\");
+                microcell["example_key"] = v._key != null ? v._key.Replace("\\\\", "\\") : null;
 
                 cell.Add(microcell);
             }
