@@ -131,7 +131,7 @@ namespace BriveTor.ASM.ObrotroAppStreamModule.CASMHL
                         if (myview != null && myview != null && myview.Length > 0)
                         {
                             myviewbc = new Microcell(MyViewfields);
-                            application_id = Int32.MaxValue;
+                            application_id = (int)last_application_id;
                             foreach (MyView view in myview)
                             {
                                 if (cell == null)
