@@ -201,7 +201,7 @@ namespace BriveTor.ASM.ObrotroAppStreamModule.CASMHL
                 item._filename = aValues[++i] == DBNull.Value ? null : (string)aValues[i];
                 item._binary = aValues[++i] == DBNull.Value ?  null : (byte[])aValues[i];
                 int? id = aValues[++i] != DBNull.Value ? (int?)aValues[i] : null;
-                item._filedata_id = id.Value;
+                item._filedata_id = id;
                 return item;
             }
             protected static void BindParams(Transaction aTran) { }
