@@ -106,7 +106,7 @@ namespace BriveTor.ASM.ObrotroAppStreamModule.CASOS
                 ctx._fileinfo_id = aValues[++i] != DBNull.Value ? (int?)((int)aValues[i]) : null;
                 ctx._filename = aValues[++i] == DBNull.Value ? null : (String)aValues[i];
                 ctx._binary = aValues[++i] == DBNull.Value ? null : (Byte[])aValues[i];
-                ctx._filedata_id = (aValues[++i] != DBNull.Value ? (int?)((int)aValues[i]) : null).Value;
+                ctx._filedata_id = aValues[++i] != DBNull.Value ? (int?)((int)aValues[i]) : null;
                 ctx._target_path = aValues[++i] == DBNull.Value ? null : (String)aValues[i];
                 ctx._filesize = aValues[++i] != DBNull.Value ? (int?)((int)aValues[i]) : null;
 
