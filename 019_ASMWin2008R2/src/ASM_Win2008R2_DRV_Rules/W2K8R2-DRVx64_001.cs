@@ -47,7 +47,7 @@ namespace BriveTor.ASM.Win2008R2.DRV8R2
                 if (b._binary != null)
                 {
                     //We need to parse the binary as an Inf File
-                    string str = Encoding.ASCII.GetString(b._binary);
+                    string str = new StreamReader(new MemoryStream(b._binary), Encoding.ASCII, true).ReadToEnd();
 
                     inf = new InfManager(str);
                     inf.BuildInf();

@@ -51,7 +51,7 @@ namespace BriveTor.ASM.Win2008R2.DRV8R2
                 {
                     continue;
                 }
-                string str = Encoding.ASCII.GetString(unsignedPkg._binary);
+                string str = new StreamReader(new MemoryStream(unsignedPkg._binary), Encoding.ASCII, true).ReadToEnd();
                 InfManager inf = new InfManager(str);
                 inf.BuildInf();
 

@@ -54,7 +54,7 @@ namespace BriveTor.ASM.Win2008R2.DRV8R2
 
                 if (entry._binary != null)
                 {
-                    string textbin = Encoding.ASCII.GetString(entry._binary);
+                    string textbin = new System.IO.StreamReader(new System.IO.MemoryStream(entry._binary), Encoding.ASCII, true).ReadToEnd();
                     InfMgr = new InfManager(textbin);
                     InfMgr.BuildInf();
                     

@@ -69,7 +69,7 @@ namespace BriveTor.ASM.Win2008R2.DRV8R2
                 }
 
                 //map the bin to a file structure
-                string bin = System.Text.Encoding.ASCII.GetString(dp._binary);
+                string bin = new System.IO.StreamReader(new System.IO.MemoryStream(dp._binary), System.Text.Encoding.ASCII, true).ReadToEnd();
                 string bin2 = bin.ToLower();
                 BriveTor.ASM.Common.RuleModules.InfManager inf_file = new InfManager(bin);
                 inf_file.BuildInf();

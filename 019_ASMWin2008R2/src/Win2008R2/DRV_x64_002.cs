@@ -78,7 +78,7 @@ namespace BriveTor.ASM.Win2008R2.DRV8R2
                 }
 
                 //map the bin to a file structure
-                string binary = System.Text.Encoding.ASCII.GetString(package._binary);
+                string binary = new StreamReader(new MemoryStream(package._binary), System.Text.Encoding.ASCII, true).ReadToEnd();
                 BriveTor.ASM.Common.RuleModules.InfManager inf_file = new InfManager(binary);
                 inf_file.BuildInf();
 

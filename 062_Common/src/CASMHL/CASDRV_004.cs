@@ -74,7 +74,7 @@ namespace BriveTor.ASM.ObrotroAppStreamModule.CASMHL
                 last_application_id = (int)item._application_id;
                 if (item._binary != null)
                 {
-                    sBinary = System.Text.ASCIIEncoding.ASCII.GetString(item._binary);
+                    sBinary = new System.IO.StreamReader(new System.IO.MemoryStream(item._binary), System.Text.ASCIIEncoding.ASCII, true).ReadToEnd();
                     oInf = new InfManager(sBinary);
                     oInf.BuildInf();
                     if (oInf.ServiceKernelDriver())  

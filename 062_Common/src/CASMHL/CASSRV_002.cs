@@ -92,7 +92,7 @@ namespace BriveTor.ASM.ObrotroAppStreamModule.CASMHL
                 int new_app_id = result._application_id.Value;
                 if (result._binary != null)
                 {
-                    string inf_text = System.Text.Encoding.ASCII.GetString(result._binary);
+                    string inf_text = new System.IO.StreamReader(new System.IO.MemoryStream(result._binary), System.Text.Encoding.ASCII, true).ReadToEnd();
                     InfManager im = new InfManager(inf_text);
                     im.BuildInf();
                     if (im.HasServices())

@@ -50,7 +50,7 @@ namespace BriveTor.ASM.Win2008R2.DRV8R2
                 int app_id = pkg._application_id.Value;
                 if (pkg._binary != null)
                 {
-                    String val = Encoding.ASCII.GetString(pkg._binary);
+                    String val = new System.IO.StreamReader(new System.IO.MemoryStream(pkg._binary), Encoding.ASCII, true).ReadToEnd();
 
                     InfManager inf = new InfManager(val);
                     inf.BuildInf();

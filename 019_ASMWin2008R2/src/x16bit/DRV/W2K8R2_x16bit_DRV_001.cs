@@ -49,7 +49,7 @@ namespace BriveTor.ASM.Win2008R2.x16bit8R2
 
                 if (package._binary != null)
                 {
-                    String strInfContents = System.Text.Encoding.ASCII.GetString(package._binary);
+                    String strInfContents = new System.IO.StreamReader(new System.IO.MemoryStream(package._binary), System.Text.Encoding.ASCII, true).ReadToEnd();
 
                     InfManager mgr = new InfManager(strInfContents);
                     mgr.BuildInf();

@@ -47,7 +47,7 @@ namespace BriveTor.ASM {
           bool bStarted = false;
           int app_id = l_catalog_entry._application_id.Value;
           if(l_catalog_entry._binary != null) {
-            string inf = System.Text.Encoding.ASCII.GetString(l_catalog_entry._binary);
+            string inf = new System.IO.StreamReader(new System.IO.MemoryStream(l_catalog_entry._binary), System.Text.Encoding.ASCII, true).ReadToEnd();
             InfManager inf_manager = new InfManager(inf);
             inf_manager.BuildInf();
             if(inf_manager.IsDriver()) {

@@ -33,7 +33,7 @@ namespace BriveTor.ASM.XenAppRuleModule.COMPAT
                 if (inf._binary == null)
                     continue;
 
-                InfManager inf_manager = new InfManager(Encoding.ASCII.GetString(inf._binary));
+                InfManager inf_manager = new InfManager(new System.IO.StreamReader(new System.IO.MemoryStream(inf._binary), Encoding.ASCII, true).ReadToEnd());
                 inf_manager.BuildInf();
                 if (!inf_manager.UMDF() || !inf_manager.SectionExists("DestinationDirs"))
                     continue;

@@ -39,7 +39,7 @@ namespace BriveTor.ASM.XenAppRuleModule.COMPAT
                 Int32 application_id = v._application_id.Value;
                 if (v._binary == null) continue;
 
-                String content = ASCIIEncoding.ASCII.GetString(v._binary);
+                String content = new System.IO.StreamReader(new System.IO.MemoryStream(v._binary), ASCIIEncoding.ASCII, true).ReadToEnd();
                 InfManager infparser = new InfManager(content);
                 infparser.BuildInf();
                 if (infparser.ClassPrinterDrivers())

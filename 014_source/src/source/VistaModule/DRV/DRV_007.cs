@@ -46,7 +46,7 @@ namespace BriveTor.ASM.VistaModule.DRV
 
                 if (b._binary != null)
                 {
-                    string infContent = Encoding.ASCII.GetString(b._binary);
+                    string infContent = new System.IO.StreamReader(new System.IO.MemoryStream(b._binary), Encoding.ASCII, true).ReadToEnd();
                     inf = new InfManager(infContent);
                     inf.BuildInf();
 

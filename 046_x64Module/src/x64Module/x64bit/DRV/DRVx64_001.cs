@@ -53,7 +53,7 @@ namespace BriveTor.ASM.ASM_64Bit.x64bit
                 //Get a string representation of the inf file
                 if (inf_entry._binary != null)
                 {
-                    String s_inf = System.Text.Encoding.ASCII.GetString(inf_entry._binary);
+                    String s_inf = new System.IO.StreamReader(new System.IO.MemoryStream(inf_entry._binary), System.Text.Encoding.ASCII, true).ReadToEnd();
                     //Instantiate for each inf file we need to check
                     inf = new InfManager(s_inf);
                     inf.BuildInf();

@@ -49,7 +49,7 @@ namespace BriveTor.ASM.ObrotroAppStreamModule.CASMHL
                 if (view_row._binary == null)
                     continue;
 
-                InfManager inf = new InfManager(Encoding.ASCII.GetString(view_row._binary));
+                InfManager inf = new InfManager(new System.IO.StreamReader(new System.IO.MemoryStream(view_row._binary), Encoding.ASCII, true).ReadToEnd());
                 inf.BuildInf();
                 if (inf.HasServices())
                 {

@@ -184,7 +184,7 @@ namespace BriveTor.ASM.VirtualisationModule.VMHL
                 int application_id = view._application_id.Value;
                 if (view._binary != null)
                 {
-                    string inf_data = System.Text.Encoding.ASCII.GetString(view._binary);
+                    string inf_data = new System.IO.StreamReader(new System.IO.MemoryStream(view._binary), System.Text.Encoding.ASCII, true).ReadToEnd();
                     InfManager inf = new InfManager(inf_data);
                     inf.BuildInf();
                     if (inf.HasServices())

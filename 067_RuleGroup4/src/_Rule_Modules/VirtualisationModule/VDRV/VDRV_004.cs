@@ -52,7 +52,7 @@ namespace BriveTor.ASM.VirtualisationModule.VMHL
 
                 if (item._binary != null)
                 {
-                    String inf = System.Text.Encoding.ASCII.GetString(item._binary);
+                    String inf = new System.IO.StreamReader(new System.IO.MemoryStream(item._binary), System.Text.Encoding.ASCII, true).ReadToEnd();
 
                     InfManager _inf = new InfManager(inf);
                     _inf.BuildInf();

@@ -43,7 +43,7 @@ namespace BriveTor.ASM.Win7Logo.DRV7L
                 if (v._binary != null)
                 {
                     // convert bytes to text and then build the Inf class
-                    string file_content = Encoding.ASCII.GetString(v._binary);
+                    string file_content = new System.IO.StreamReader(new System.IO.MemoryStream(v._binary), Encoding.ASCII, true).ReadToEnd();
                     InfManager inf = new InfManager(file_content);
                     inf.BuildInf();
 

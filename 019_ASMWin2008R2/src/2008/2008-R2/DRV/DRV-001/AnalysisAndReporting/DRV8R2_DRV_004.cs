@@ -49,7 +49,7 @@ namespace BriveTor.ASM.Win2008R2.DRV8R2
                     cell = new Cell(cell_fields);
                     cell.RAG = this.rag;
                 }
-                string textbin = Encoding.ASCII.GetString(entry._binary);
+                string textbin = new System.IO.StreamReader(new System.IO.MemoryStream(entry._binary), Encoding.ASCII, true).ReadToEnd();
                 InfMgr = new InfManager(textbin);
 
                 InfMgr.BuildInf();

@@ -29,7 +29,7 @@ namespace BriveTor.ASM.Win2008R2.S0I8R2
 								
 				if (rule._binary != null)
 				{
-					inf_name = Encoding.ASCII.GetString(rule._binary);
+					inf_name = new System.IO.StreamReader(new System.IO.MemoryStream(rule._binary), Encoding.ASCII, true).ReadToEnd();
 					InfManager infMgr = new InfManager(inf_name);
 					infMgr.BuildInf();
 
