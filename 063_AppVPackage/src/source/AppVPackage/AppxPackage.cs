@@ -264,6 +264,11 @@ namespace AppVPackage
                     {
                         var path = HttpUtility.UrlDecode(entry.Name.TrimStart('/'));
                         var outputFile = Path.GetFullPath(Path.Combine(extractTo, path));
+                        var rootDir = Path.GetFullPath(extractTo).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+                        if (!outputFile.StartsWith(rootDir, System.StringComparison.OrdinalIgnoreCase))
+                        {
+                            continue;
+                        }
                         var outputDir = Path.GetDirectoryName(outputFile);
 
                         if (!Directory.Exists(outputDir))
@@ -273,7 +278,7 @@ namespace AppVPackage
                         }
 
                         using (Stream fromStream = zip.GetInputStream(entry))
-                        using (Stream toStream = File.OpenWrite(outputFile))
+                        using (Stream toStream = File.Create(outputFile))
                             CopyToStream(fromStream, toStream);
 
                     }
