@@ -1,8 +1,9 @@
 /*
  * Stand-in for the Windows Offline Registry library (offreg.dll) as 063's OfflineRegistryHelper calls it to read an
  * App-V package's Registry.dat, built as liboffreg.so, which Mono loads for "offreg.dll". It hands on to Debian's
- * hivex, which reads registry hive files: a hive opens to its root key, whose subkeys open in turn, and a key tells
- * its counts and enumerates its subkeys' names and its values' names, types and data as the hive holds them.
+ * hivex, which reads registry hive files: a hive opens to its root key (and closes with it), whose subkeys open in
+ * turn, and a key tells its counts and enumerates its subkeys' names and its values' names, types and data as the hive
+ * holds them.
  */
 #include <stdint.h>
 #include <stdlib.h>
@@ -69,6 +70,15 @@ uint32_t ORCloseKey(key *k)
 {
     if (k == NULL)
         return ERROR_INVALID_HANDLE;
+    free(k);
+    return ERROR_SUCCESS;
+}
+
+uint32_t ORCloseHive(key *k)
+{
+    if (k == NULL)
+        return ERROR_INVALID_HANDLE;
+    hivex_close(k->hive);
     free(k);
     return ERROR_SUCCESS;
 }

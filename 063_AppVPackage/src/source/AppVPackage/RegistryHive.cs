@@ -147,6 +147,14 @@ namespace AppVPackage
         private const int Ok = (int)WinError.ERROR_SUCCESS;
         private const int MaxSize = 255;
 
+        [DllImport("offreg.dll",
+         CallingConvention = CallingConvention.StdCall,
+         SetLastError = true,
+         CharSet = CharSet.Auto)]
+        private static extern uint ORCloseHive(
+         IntPtr Handle   // Handle to open hive to close
+        );
+
         private uint EnumerateRegistry(IntPtr handle, string keyName)
         {
             registryKeys.Add(keyName);
@@ -179,11 +187,11 @@ namespace AppVPackage
 
             for (var i = 0; i < numValues; i++)
             {
-                var valueName = new StringBuilder(string.Empty, MaxSize);
+                var valueName = new StringBuilder(string.Empty, Math.Max((int)tmp4 + 1, MaxSize));
                 uint valueNameLen = (uint)valueName.Capacity;
                 uint type = 0;
-                var valueContent = Marshal.AllocHGlobal(MaxSize);
-                uint cbData = MaxSize;
+                var valueContent = Marshal.AllocHGlobal(Math.Max((int)tmp5, MaxSize));
+                uint cbData = (uint)Math.Max((int)tmp5, MaxSize);
                 res = OfflineRegistry.OREnumValue(
                            handle,
                            (uint)i,
@@ -233,11 +241,12 @@ namespace AppVPackage
                     completeKeyName = subKeyName.ToString();
                 }
 
-                EnumerateRegistry(
+                res = EnumerateRegistry(
                                   subKeyHandle,
                                   completeKeyName
                     );
                 OfflineRegistry.ORCloseKey(subKeyHandle);
+                if (res != Ok) return res;
             }
             return (int)WinError.ERROR_SUCCESS;
         }
@@ -256,6 +265,7 @@ namespace AppVPackage
                     values = this.registryValues;
                     keys = this.registryKeys;
                 }
+                ORCloseHive(registryHandle);
             }
         }
     }
