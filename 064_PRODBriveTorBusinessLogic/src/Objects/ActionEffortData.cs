@@ -19,6 +19,7 @@ namespace BriveTor.ASM.BusinessLogic.Objects
 		}
 	}
 	
+	[Serializable]
 	public class ActionEffortItem
 	{
 		private string _action;
