@@ -60,7 +60,7 @@ namespace BriveTor.ASM.VirtualisationModule.VMHL
                 result._fileinfo_id = aValues[++ i] == DBNull.Value ? null : (System.Nullable<int>)aValues[ i ];
                 result._filename = aValues[++ i] == DBNull.Value ? null : (string)aValues[ i ];
                 result._binary = aValues[++ i] == DBNull.Value ? null : (byte[])aValues[ i ];
-                result._filedata_id = (aValues[++ i] == DBNull.Value ? null : (System.Nullable<int>)aValues[ i ]).Value;
+                result._filedata_id = aValues[++ i] == DBNull.Value ? null : (System.Nullable<int>)aValues[ i ];
 
                 return result;
             }
