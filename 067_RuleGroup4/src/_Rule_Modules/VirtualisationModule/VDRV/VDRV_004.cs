@@ -118,7 +118,7 @@ namespace BriveTor.ASM.VirtualisationModule.VMHL
                         {
                             Microcell microcell = new Microcell(microcell_headers);
 
-                            int current_app_id = Int32.MaxValue;
+                            int current_app_id = app_id;
 
                             foreach (MyView view in driver_data)
                             {
