@@ -116,7 +116,7 @@ namespace BriveTor.ASM.Win2008R2.DRV8R2
                     //Check to see if we have changed over to the next application id
                     if (current_id != applicationId)
                     {
-                        if (cell != null)
+                        if (cell != null && current_id != Int32.MaxValue)
                         {
                             caller.Report.SetCell(tran, current_id,
                                 ((Identity)Parent).Identifier, Identifier, cell, caller);

@@ -158,7 +158,7 @@ namespace BriveTor.ASM.Win2008R2.DRV8R2
                     //get or create a suitable row handle
                     if (prevappid != value)
                     {//new row required, so assign old var
-                        if (cell != null)
+                        if (cell != null && prevappid != Int32.MaxValue)
                         {
                             caller.Report.SetCell(tran, prevappid, ((Identity)Parent).Identifier, Identifier, cell, caller);
                         }

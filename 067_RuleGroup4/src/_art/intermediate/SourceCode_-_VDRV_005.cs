@@ -105,7 +105,7 @@ namespace BriveTor.ASM {
           foreach(VDRV_005.MyView file_entry in file_entries) {
             int app_id = file_entry._application_id.Value;
             if(current_app_id != app_id) {
-              if(cell != null)
+              if(cell != null  &&  current_app_id != int.MaxValue)
                 caller.Report.SetCell(tran, current_app_id, Parent.Identifier, Identifier, cell, caller);
               else
                 cell = new Cell(cfs);

@@ -66,11 +66,7 @@ namespace BriveTor.ASM.ASM_64Bit.x64bit
                             //Create the micro cell
                             Microcell micro = new Microcell(microcellFields);
 
-                            if (cell != null)
-                            {
-                                caller.Report.SetCell(tran, application_id, this.Parent.Identifier, this.Identifier, cell, caller);
-                            }
-                            else
+                            if (cell == null)
                                 cell = new Cell(cellFields);
 
                             cell.Recycle();

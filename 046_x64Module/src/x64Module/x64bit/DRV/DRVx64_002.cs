@@ -93,11 +93,7 @@ namespace BriveTor.ASM.ASM_64Bit.x64bit
                                 {
                                     blCELL_WRITTEN = true;
 
-                                    if (cell != null)
-                                    {
-                                        caller.Report.SetCell(tran, application_id, this.Parent.Identifier, this.Identifier, cell, caller);
-                                    }
-                                    else
+                                    if (cell == null)
                                         cell = new Cell(cellFields);
 
                                     cell.Recycle();
