@@ -316,6 +316,17 @@ namespace WebCapture.BHO
                             }
                         }
                     }
+                    else
+                    {
+                        if (!page.Stylesheets.ContainsKey(cssFile))
+                        {
+                            results.Reason = "Sucessfully retrived";
+                            results.UrlResult = CaptureResult.Successful;
+                            page.Stylesheets.Add(cssFile, results);
+                        }
+
+                        _pageManifest.AddStylesheetLink(styleSheet.href, _contentStore.GetRelativeStyleSheetPath(cssFile));
+                    }
                 }
             }
         }
