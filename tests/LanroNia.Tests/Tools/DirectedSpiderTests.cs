@@ -51,6 +51,24 @@ namespace LanroNia.Tests.Tools
         }
 
         [Fact]
+        public void AFailedCaptureKeepsTheReasonItFailed()
+        {
+            var console = new StringWriter();
+            TextWriter stdout = Console.Out;
+            Console.SetOut(console);
+            try
+            {
+                DirectedSpider.Program.Main(new[] { "--start", "--auto-close", "--out", _out, "--url", _url + "/", "--depth", "2" });
+            }
+            finally
+            {
+                Console.SetOut(stdout);
+            }
+
+            Assert.Contains(_url + "/: Failed - Error communicating with the browser", console.ToString());
+        }
+
+        [Fact]
         public void TheClientsArgumentsAreRead()
         {
             var settings = DirectedSpider.Program.ParseArguments(new[] { "--vdir", "--subdomains", "--manual", "--gui", "--domain-inclusion-list", " cdn.example; img.example",

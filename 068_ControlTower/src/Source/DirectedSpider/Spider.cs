@@ -337,6 +337,8 @@ namespace DirectedSpider
                 CleanUp();
                 Trace.Flush();
             }
+            if (!isProblemDuringSpiderSession)
+                _isBrowserClosing = true;
             GenerateMSIAndData(should_skip_currrent_site);
 
             if (IsCancelled)
@@ -375,7 +377,7 @@ namespace DirectedSpider
                 }
 
             }
-            else
+            else if (_spiderResult.Type != SpiderResultType.Failed)
             {
                 _spiderResult = GenerateFailResult();
             }
@@ -1104,6 +1106,7 @@ namespace DirectedSpider
             _numberOflinksToGo = 0;
             _numberOfErrorsSoFar = 0;
             _numberOfSkipped = 0;
+            _numberOfSuccessfulPages = 0;
 
         }
 
@@ -1822,7 +1825,7 @@ namespace DirectedSpider
 
                 if (href.ContainsCI(javaScriptString))
                 {
-                    href = href.Substring(href.IndexOf(javaScriptString) + javaScriptString.Length);
+                    href = href.Substring(href.IndexOf(javaScriptString, StringComparison.OrdinalIgnoreCase) + javaScriptString.Length);
                     href = href.Substring(0, href.Length - 1);
                 }
 
@@ -1834,7 +1837,7 @@ namespace DirectedSpider
                         //Format --> onclick="JavaScript:window.open('so/on/so/forth')"
                         if (link.OuterHtml.ContainsCI("onclick=\"JavaScript:window.open"))
                         {
-                            href = Regex.Match(link.OuterHtml, @"onclick=""JavaScript:window.open\('(.*?)'\)", RegexOptions.IgnoreCase).Value;
+                            href = Regex.Match(link.OuterHtml, @"onclick=""JavaScript:window.open\('(.*?)'\)", RegexOptions.IgnoreCase).Groups[1].Value;
                         }
                         else
                         {
