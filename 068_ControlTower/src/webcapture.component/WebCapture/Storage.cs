@@ -43,6 +43,10 @@ namespace WebCapture.Storage
         }
         public ContentStoreFileWriter CreateStyleSheetFile(string fileName)
         {
+            // trim leading / character.
+            if (fileName.StartsWith("/"))
+                fileName = fileName.Substring(1);
+
             PageManifest pm = new PageManifest(ManifestType.StyleSheet, fileName);
             pm.Save();
             return CreateFile(STORE_STYLESHEET_FOLDER_TOKEN, GetStyleSheetName(fileName));
@@ -241,7 +245,7 @@ namespace WebCapture.Storage
             {
                 if (inKey == null)
                     return finalTarget;
-                finalTarget = (string)inKey.GetValue("");
+                finalTarget = (string)inKey.GetValue("", "");
                 inKey.Close();
             }
             return finalTarget;
@@ -352,7 +356,7 @@ namespace WebCapture.Storage
         #region Destructor
         ~ContentStoreFileWriter()
         {
-            Dispose();
+            // The underlying stream may already be finalized; nothing managed to release here.
         }
         #endregion
         #region Public Functions
