@@ -240,8 +240,14 @@ namespace WebCapture.Utility
         }
 
         [DllImport("ieframe.dll", EntryPoint = "IELaunchURL")]
-        public static extern bool IELaunchURL([MarshalAs(UnmanagedType.LPWStr)]
+        private static extern int IELaunchURLNative([MarshalAs(UnmanagedType.LPWStr)]
                                               string url, ref PROCESS_INFORMATION pProcInfo,
                                               ref IELAUNCHURLINFO lpInfo);
+
+        public static bool IELaunchURL(string url, ref PROCESS_INFORMATION pProcInfo,
+                                       ref IELAUNCHURLINFO lpInfo)
+        {
+            return IELaunchURLNative(url, ref pProcInfo, ref lpInfo) >= 0;
+        }
     }
 }
