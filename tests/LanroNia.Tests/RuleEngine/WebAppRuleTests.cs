@@ -86,6 +86,13 @@ namespace LanroNia.Tests.RuleEngine
             return (WebAppRegexRule<IECaptureFile>)Activator.CreateInstance(module.GetType("BriveTor.ASM.IEModule." + name), new Group(), files);
         }
 
+        // a Firefox module rule, from the module's DLL beside it
+        static WebAppRegexRule<CaptureFile> FFRule(string name, CapturedFiles files)
+        {
+            Assembly module = Assembly.LoadFrom(Path.Combine(RuleModuleDllTests.RuleModuleDir, "ASM_FFModule.dll"));
+            return (WebAppRegexRule<CaptureFile>)Activator.CreateInstance(module.GetType("BriveTor.ASM.FFModule." + name), new Group(), files);
+        }
+
         static string Found(Cell cell)
         {
             var found = new List<string>();
@@ -146,6 +153,22 @@ namespace LanroNia.Tests.RuleEngine
             var report = new Report { ApplicationIDs = "7" };
 
             IERule("PAGE.IE7_PAGE_BASE_001", files).ProcessApplications(null, report);
+
+            int at = body.IndexOf(tag);
+            Assert.Equal(string.Format("body.htm:{0}{{{{{1}-{2}}}}}", tag, at, at + tag.Length), Found(report.Cells[7]));
+        }
+
+        [Fact]
+        public void FFBaseRuleFindsBaseTagsOutsideTheHead()
+        {
+            var files = new CapturedFiles();
+            files.Add("7", "head.htm", "<html><head><base href=\"http://example.com/\"><title>t</title></head><body></body></html>");
+            string tag = "<base href=\"/x/\">";
+            string body = "<html><head><title>t</title></head><body>" + tag + "</body></html>";
+            files.Add("7", "body.htm", body);
+            var report = new Report { ApplicationIDs = "7" };
+
+            FFRule("PAGE.FF_PAGE_BASE_001", files).ProcessApplications(null, report);
 
             int at = body.IndexOf(tag);
             Assert.Equal(string.Format("body.htm:{0}{{{{{1}-{2}}}}}", tag, at, at + tag.Length), Found(report.Cells[7]));

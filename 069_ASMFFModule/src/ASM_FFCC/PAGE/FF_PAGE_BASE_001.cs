@@ -15,7 +15,7 @@ namespace BriveTor.ASM.FFModule.PAGE
     internal class FF_PAGE_BASE_001 : WebAppRegexRule<CaptureFile>
     {
         // Match a base tag contained in a head tag
-        private readonly Regex validBaseRegex = new Regex(@"<head\b[^>]*?>.*(?!</head>)(?<base><base\b[^>]*?>).*?(?!</head>)</base>.*?</head>", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
+        private readonly Regex validBaseRegex = new Regex(@"(?<=<head\b[^>]*?>(?:(?!</head>).)*)(?<base><base\b[^>]*?>)(?=.*?</head>)", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
 
         #region Constructors
 
