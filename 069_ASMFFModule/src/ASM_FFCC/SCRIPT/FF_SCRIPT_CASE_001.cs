@@ -111,7 +111,7 @@ namespace BriveTor.ASM.FFModule.SCRIPT
 
         private Regex regexElementIds;
         private Regex regexElementNames;
-        private RegexOptions regexOptions;
+        private RegexOptions regexOptions = RegexOptions.IgnoreCase;
 
         #endregion Fields
     }
