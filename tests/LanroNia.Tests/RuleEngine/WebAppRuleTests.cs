@@ -93,6 +93,25 @@ namespace LanroNia.Tests.RuleEngine
             return (WebAppRegexRule<CaptureFile>)Activator.CreateInstance(module.GetType("BriveTor.ASM.FFModule." + name), new Group(), files);
         }
 
+        // the Firefox rule and its Internet Explorer copy each find the same text on one page
+        static void BothFind(string ffRule, string ieRule, string page, string text)
+        {
+            var files = new CapturedFiles();
+            files.Add("7", "page.htm", page);
+            var ieFiles = new IECapturedFiles();
+            ieFiles.Add("7", "page.htm", page, FileType.Webpage);
+            var report = new Report { ApplicationIDs = "7" };
+            var ieReport = new Report { ApplicationIDs = "7" };
+
+            FFRule(ffRule, files).ProcessApplications(null, report);
+            IERule(ieRule, ieFiles).ProcessApplications(null, ieReport);
+
+            int at = page.IndexOf(text);
+            string expected = string.Format("page.htm:{0}{{{{{1}-{2}}}}}", text, at, at + text.Length);
+            Assert.Equal(expected, Found(report.Cells[7]));
+            Assert.Equal(expected, Found(ieReport.Cells[7]));
+        }
+
         static string Found(Cell cell)
         {
             var found = new List<string>();
@@ -172,6 +191,13 @@ namespace LanroNia.Tests.RuleEngine
 
             int at = body.IndexOf(tag);
             Assert.Equal(string.Format("body.htm:{0}{{{{{1}-{2}}}}}", tag, at, at + tag.Length), Found(report.Cells[7]));
+        }
+
+        [Fact]
+        public void CdfRulesFindLinksToHostsWithDots()
+        {
+            string link = "href=\"http://www.example.com/news.cdf\"";
+            BothFind("OBS.FF_OBS_CDF_001", "OBS.IE7_OBS_CDF_001", "<html><a " + link + ">news</a></html>", link);
         }
 
         [Fact]

@@ -14,7 +14,7 @@ namespace BriveTor.ASM.IEModule.OBS
         {
             Regexes = new List<string>
                           {
-                              @"\bhref\b\s*=\s*[""']\s*[\w/:]+\.cdf\s*[""']",
+                              @"\bhref\b\s*=\s*[""']\s*[\w/:.\-]+\.cdf\s*[""']",
                           };
 
             PreFilterSqlWords = new List<String>

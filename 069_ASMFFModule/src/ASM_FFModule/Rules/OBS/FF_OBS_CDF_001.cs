@@ -14,7 +14,7 @@ namespace BriveTor.ASM.FFModule.OBS
         public FF_OBS_CDF_001(RuleGroup rule_group, IFileRetriever<CaptureFile> fileRetriever)
             : base(rule_group, fileRetriever)
         {
-            this.Regexes = new List<string>() { @"\bhref\b\s*=\s*[""']\s*[\w/:]+\.cdf\s*[""']" };
+            this.Regexes = new List<string>() { @"\bhref\b\s*=\s*[""']\s*[\w/:.\-]+\.cdf\s*[""']" };
             this.PreFilterSqlWords = new List<string>() { "cdf" };
         }
     }
