@@ -194,6 +194,13 @@ namespace LanroNia.Tests.RuleEngine
         }
 
         [Fact]
+        public void ScriptSrcRulesFindScriptsWithDigitsAndQueriesInTheirUrl()
+        {
+            string url = "\"https://cdn-2.example.com/lib.js?v=3\"";
+            BothFind("SCRIPT.FF_SCRIPT_SRC_001", "SCRIPT.IE8_SCRIPT_SRC_001", "<html><script src=" + url + "></script></html>", url);
+        }
+
+        [Fact]
         public void CdfRulesFindLinksToHostsWithDots()
         {
             string link = "href=\"http://www.example.com/news.cdf\"";

@@ -17,7 +17,7 @@ namespace BriveTor.ASM.IEModule.SCRIPT
         {
             this.Regexes = new List<string>()
             {
-                @"<script[^>]*?src\s*=\s*(?<url>[""'][a-z://._]*://[a-z://._]*[""'])"
+                @"<script[^>]*?src\s*=\s*(?<url>[""'][a-z0-9+.\-]*://[^""']*[""'])"
             };
 
         }

@@ -13,7 +13,7 @@ namespace BriveTor.ASM.FFModule.SCRIPT
         {
             this.Regexes = new List<string>()
             {
-                @"<script[^>]*?src\s*=\s*(?<url>[""'][a-z://._]*://[a-z://._]*[""'])"
+                @"<script[^>]*?src\s*=\s*(?<url>[""'][a-z0-9+.\-]*://[^""']*[""'])"
             };
         }
     }
