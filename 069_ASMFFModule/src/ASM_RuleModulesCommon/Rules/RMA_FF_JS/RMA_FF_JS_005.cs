@@ -11,7 +11,7 @@ namespace BriveTor.ASM.FFModule.SCRIPT
         private static readonly string regexExpression =
             RegexTemplates.ForMemberAccess("arguments", "caller");
             
-        private string preFilter;
+        private string preFilter = "caller";
         public FF_SCRIPT_DOM_002(RuleGroup rule_group, IFileRetriever<CaptureFile> fileRetriever)
             : base(rule_group, fileRetriever, regexExpression)
         {
