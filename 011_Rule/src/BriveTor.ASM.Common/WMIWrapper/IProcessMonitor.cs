@@ -2,7 +2,7 @@ namespace BriveTor.ASM.Common.WMIWrapper
 {
 	/// <summary>
 	/// A process (or job of processes) started in a virtual machine by the RemoteAdmin agent: the agent's own process
-	/// monitor (008's RemoteAdminLib interop), with what the capture task reads of it.
+	/// monitor (the RemoteAdminLib interop), with what the capture task reads of it.
 	/// </summary>
 	public interface IProcessMonitor : RemoteAdminLib.IProcessMonitor
 	{

@@ -8,7 +8,7 @@ namespace BriveTor.ASM.Common.WizardFramework.Interfaces
         WARNING,
         ERROR,
         FINISHED,
-        // the names the configuration wizard's data doers (035) give these states
+        // the names the configuration wizard's data doers (ZenraDex) give these states
         READY = NOT_STARTED,
         NotRun = NOT_STARTED,
         RUNNING = IN_PROGRESS,

@@ -279,7 +279,7 @@ namespace BriveTor.ASM.Common
             integrationimportwizard_exportsummary = SCCMConnectedImport,
             SourceSelection = SCCMConnectedImport,
             ADIntegrationWizard = IntegratingAD_SCCM,
-            // the AD/ConfigMgr export tool (031) gathers the data of a disconnected import
+            // the AD/ConfigMgr export tool gathers the data of a disconnected import
             ADConfigMgrSCCMExportTool = SCCMDisconnectedImport,
             /// <summary>
             /// Help for package linking
