@@ -1,5 +1,5 @@
 // Stand-in for ClientWrapperUI (the self-provisioning client wrapper's UI library, not served by any
-// registry): the export dialog of 040's SelfProvEditorCtl. It asks where the exported package goes and,
+// registry): the export dialog of SelfProvEditorCtl. It asks where the exported package goes and,
 // for the client, the input path and the results folder; OK hands the three values back.
 using System;
 using System.Drawing;

@@ -1,5 +1,5 @@
 // Stand-in for MSXML2 (Microsoft XML Core Services 6.0, a COM library, Windows only): the DOM documents,
-// elements and XSLT processor 044's ReportExtractor builds its reports with, on System.Xml and
+// elements and XSLT processor ReportExtractor builds its reports with, on System.Xml and
 // XslCompiledTransform (with MSXML 6's defaults: no scripts, no document(), no external resources).
 using System;
 using System.Globalization;

@@ -1,5 +1,5 @@
 // Stand-in for Siberix.Report.Report (Siberix Report Writer, a commercial library): loads the report
-// markup that 044's ReportExtractor writes (Style with Font and Brush, text, Image Source=, Link
+// markup that ReportExtractor writes (Style with Font and Brush, text, Image Source=, Link
 // Reference=) and publishes it as a PDF with PDFsharp, laying the text out as flowing paragraphs.
 using System;
 using System.Collections.Generic;

@@ -90,7 +90,7 @@ namespace Interop.VixCOM
         VIX_POWERSTATE_RESUMING = 0x0800
     }
 
-    // The VIX constants as 005's VMWareProvider names them.
+    // The VIX constants as VMWareProvider names them.
     public static class VixInterop
     {
         public const int VixApiVersion = -1;
