@@ -5,7 +5,7 @@ using Xunit;
 
 namespace LanroNia.Tests.BusinessLogic
 {
-    // A file's stored contents (044 FileAdmin.RetrieveContents) are decoded by the encoding EncodingType reads from them.
+    // A file's stored contents (FileAdmin.RetrieveContents) are decoded by the encoding EncodingType reads from them.
     public class FileAdminTests
     {
         [Fact]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace LanroNia.Tests.BusinessLogic
 {
-    // An application's fingerprint (044 Fingerprint.PersistFingerprint) stores for each file one version: word by word
+    // An application's fingerprint (Fingerprint.PersistFingerprint) stores for each file one version: word by word
     // the highest of its file and product versions, as strings and as numbers.
     public class FingerprintTests
     {

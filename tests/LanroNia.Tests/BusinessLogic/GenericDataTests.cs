@@ -8,8 +8,8 @@ using Xunit;
 
 namespace LanroNia.Tests.BusinessLogic
 {
-    // Generic data import: the integration collectors (058) write a BriveTor Meta XML document
-    // into a segmented gzip upload; the server (044 GenericData) reads it back into its processor.
+    // Generic data import: the integration collectors write a BriveTor Meta XML document
+    // into a segmented gzip upload; the server (GenericData) reads it back into its processor.
     public class GenericDataTests
     {
         private class Recorder : Processor

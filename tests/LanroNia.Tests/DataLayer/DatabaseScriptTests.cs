@@ -19,7 +19,7 @@ using Xunit;
 
 namespace LanroNia.Tests.DataLayer
 {
-    // The SQL that ships: the database's scripts as the configuration wizard unpacks them (024 Database), each line of
+    // The SQL that ships: the database's scripts as the configuration wizard unpacks them (SystemCheck.Database), each line of
     // automatic-scripts.sql, LanroNia's .sql resources, every .sql file of the repository (the rule modules' too) and the SQL
     // of the action presets.
     // Each parses as T-SQL and names only tables, views, functions and columns that the schema, or the SQL itself,
@@ -68,7 +68,7 @@ namespace LanroNia.Tests.DataLayer
                 return reader.ReadToEnd();
         }
 
-        // The SQL of the action presets as 024 Database.CreateActionPresets makes it (TransformXmlToSql) from the files in the
+        // The SQL of the action presets as Database.CreateActionPresets makes it (TransformXmlToSql) from the files in the
         // site's rulemodule folder, split into statements where it splits it.
         static List<KeyValuePair<string, string>> ActionPresetsSql()
         {
@@ -350,7 +350,7 @@ namespace LanroNia.Tests.DataLayer
             {
                 string name = table.BaseIdentifier.Value;
                 if (table.SchemaIdentifier == null && aliases.Contains(name)) continue;
-                // a table named with a placeholder is checked when the SQL creates it under the same pattern (044's
+                // a table named with a placeholder is checked when the SQL creates it under the same pattern (ReportingRepositoryService's
                 // CreateReportingRepository.sql: repository_assessment_application_{0}, which others name _{MODULE_NAME})
                 if ((Outside(table) && !(name.Contains(NamePart) && schema.Objects.ContainsKey(name))) || names.Local.Contains(name)) { names.OpenSources = true; continue; }
                 HashSet<string> columns;
@@ -442,7 +442,7 @@ namespace LanroNia.Tests.DataLayer
         }
 
         // The first login of a new database: the constant rows hold the user Administrator with the password the README gives
-        // (stored as 044 User.ValidatePassword checks it), in the role the client names, with every facility the code names.
+        // (stored as User.ValidatePassword checks it), in the role the client names, with every facility the code names.
         [Fact]
         public void TheConstantRowsHoldTheAdministratorWithEveryFacilityTheCodeNames()
         {
@@ -454,7 +454,7 @@ namespace LanroNia.Tests.DataLayer
                 Assert.Contains("(N'" + facility.GetValue(null) + "')", data);
         }
 
-        // The procedures 044 GenericDataProcessor calls (the AD/ConfigMgr import) take each parameter it sends, as it sends it:
+        // The procedures GenericDataProcessor calls (the AD/ConfigMgr import) take each parameter it sends, as it sends it:
         // with no SQL Server each call stops where it executes its command.
         class GenericDataCalls : BriveTor.ASM.BusinessLogic.GenericDataProcessor
         {
@@ -497,7 +497,7 @@ namespace LanroNia.Tests.DataLayer
                 }
         }
 
-        // The new-database scenario (035 DatabaseDataDoer.LoadDatabase through 024 Database) finds what each step asks for: the
+        // The new-database scenario (DatabaseDataDoer.LoadDatabase through SystemCheck.Database) finds what each step asks for: the
         // deprecated and external data (gzipped XML whose tables are the schema's, with its columns), the action presets and
         // their stylesheets (statements apart by GO lines) and the rule modules to install (each in the site's rulemodule folder).
         [Fact]
@@ -555,16 +555,16 @@ namespace LanroNia.Tests.DataLayer
             "BriveTor.ASM.DataLayer.EntityLayer.extended.rep_axis_one.is_new_license_architecture.sql",
         };
 
-        // Every manifest resource a part's code names by its full name (a string literal; those a format fills in, like 004's
+        // Every manifest resource a folder's code names by its full name (a string literal; those a format fills in, like Report.GetXSLT's
         // per-resolution "{0}.xslt", are checked where they are used).
-        static SortedSet<string> NotEmbedded(string part, string pattern)
+        static SortedSet<string> NotEmbedded(string folder, string pattern)
         {
             var embedded = new HashSet<string>(typeof(Library).Assembly.GetManifestResourceNames());
             var missing = new SortedSet<string>();
-            foreach (string file in Directory.EnumerateFiles(Path.Combine(RepositoryRoot(), part), "*.cs", SearchOption.AllDirectories))
+            foreach (string file in Directory.EnumerateFiles(Path.Combine(RepositoryRoot(), folder), "*.cs", SearchOption.AllDirectories))
                 foreach (Match m in Regex.Matches(File.ReadAllText(file), "\"(" + pattern + ")\""))
                     if (!embedded.Contains(m.Groups[1].Value) && !PendingResources.Contains(m.Groups[1].Value))
-                        missing.Add(part + ": " + m.Groups[1].Value);
+                        missing.Add(folder + ": " + m.Groups[1].Value);
             return missing;
         }
 
@@ -572,8 +572,8 @@ namespace LanroNia.Tests.DataLayer
         public void EveryResourceTheDataLayerNamesIsEmbedded()
         {
             var missing = new SortedSet<string>();
-            foreach (string part in new[] { "022_DataLayer", "061_OCDv70" })
-                missing.UnionWith(NotEmbedded(part, @"BriveTor\.ASM\.DataLayer\.(?:EntityLayer\.extended|Common)\.[\w.]+\.sql"));
+            foreach (string folder in new[] { "022_DataLayer", "061_OCDv70" })
+                missing.UnionWith(NotEmbedded(folder, @"BriveTor\.ASM\.DataLayer\.(?:EntityLayer\.extended|Common)\.[\w.]+\.sql"));
             Assert.True(missing.Count == 0, "not embedded:\n" + string.Join("\n", missing));
         }
 
@@ -587,7 +587,7 @@ namespace LanroNia.Tests.DataLayer
             missing.UnionWith(NotEmbedded("024_ASM", @"BriveTor\.ASM\.SystemCheck\.[\w.]+\.(?:sql|xslt|xml)"));
             Assert.True(missing.Count == 0, "not embedded:\n" + string.Join("\n", missing));
 
-            // the per-resolution stylesheets 004 Report.GetXSLT names with a format
+            // the per-resolution stylesheets Report.GetXSLT names with a format
             foreach (RuleModuleManager.Resolution resolution in new[] { RuleModuleManager.Resolution.quick_start,
                 RuleModuleManager.Resolution.app_group_summary, RuleModuleManager.Resolution.err_summary, RuleModuleManager.Resolution.app_detail,
                 RuleModuleManager.Resolution.action_summary, RuleModuleManager.Resolution.action_detail })

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace LanroNia.Tests.DataLayer
 {
-    // Each web service call is checked by the stored procedure webservice_cancallservice (007);
+    // Each web service call is checked by the stored procedure webservice_cancallservice;
     // without a database the call stops at the closed connection, after the binding.
     public class WebServiceProcedureTests
     {

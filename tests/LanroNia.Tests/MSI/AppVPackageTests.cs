@@ -8,7 +8,7 @@ using Xunit;
 
 namespace LanroNia.Tests.MSI
 {
-    // 063's App-V to MSI conversion (AppxPackageToMSI.CreateMSI) extracts the package's files into its output folder and
+    // The App-V to MSI conversion (AppxPackageToMSI.CreateMSI) extracts the package's files into its output folder and
     // reads the package's Registry.dat through offreg.dll (its stand-in over hivex) to add the registry values to the MSI.
     public class AppVPackageTests : IDisposable
     {

@@ -8,7 +8,7 @@ using Record = BriveTor.MSI.Record;
 
 namespace LanroNia.Tests.MSI
 {
-    // 001's MSI wrapper reads an MSI database as the import tasks do (views with parameters, records, summary
+    // The MSI wrapper (BriveTor.MSI) reads an MSI database as the import tasks do (views with parameters, records, summary
     // information) and writes it as the fixes do (a Modification committed to the database); the database is made by
     // wixl (msitools) and read through msi.dll's stand-in over libmsi.
     public class DatabaseTests : IDisposable

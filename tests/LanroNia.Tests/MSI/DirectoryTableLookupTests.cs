@@ -6,7 +6,7 @@ using Xunit;
 
 namespace LanroNia.Tests.MSI
 {
-    // The MSI load (044 Application.StoreTable) stores each Directory row with its target and its source path, both
+    // The MSI load (Application.StoreTable) stores each Directory row with its target and its source path, both
     // worked out from the package's Directory table by DirectoryTableLookup.
     public class DirectoryTableLookupTests
     {

@@ -57,7 +57,7 @@ namespace LanroNia.Tests.Reporting
                 transform.Transform(XmlReader.Create(new StringReader("<report name='Windows 7'/>")), null, new StringWriter());
             }
 
-            // the PDF's lines, as 044 ReportExtractor.RetrievePdf transforms its report (MSXML), keep the stylesheet's spaces
+            // the PDF's lines, as ReportExtractor.RetrievePdf transforms its report (MSXML), keep the stylesheet's spaces
             var xsl = new FreeThreadedDOMDocument60();
             xsl.loadXML(ReportPagesTests.WithSnippets(RuleModuleManager.Resolution.pdf_summary));
             var report = new DOMDocument60();

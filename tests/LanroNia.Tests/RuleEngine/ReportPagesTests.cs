@@ -12,7 +12,7 @@ using Transaction = BriveTor.ASM.Common.BusinessLogic.Transaction;
 namespace LanroNia.Tests.RuleEngine
 {
     // The report viewer asks for a report with no module chosen yet: the manager answers with its default page. A report's
-    // XML becomes HTML through the stylesheet of its resolution, with the shared snippets put in as 044
+    // XML becomes HTML through the stylesheet of its resolution, with the shared snippets put in as
     // RuleModule.RetrieveReportXML puts them.
     public class ReportPagesTests
     {
@@ -61,7 +61,7 @@ namespace LanroNia.Tests.RuleEngine
             Assert.Contains("no report data", Render(Stylesheet(RuleModuleManager.Resolution.err_summary), "<error reason='x'/>"));
         }
 
-        // Search and browse: the pages 044 ReportExtractor.RetrieveSearchandBrowse makes from Explorer's XML.
+        // Search and browse: the pages ReportExtractor.RetrieveSearchandBrowse makes from Explorer's XML.
         static string SearchBrowse(string xsl, string xml)
         {
             return Render(xsl.Replace("[%BASE_URL%]", "http://127.0.0.1:8199/"), xml);

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace LanroNia.Tests.Server
 {
-    // The web services as the client meets them: xsp4 serves 056's web folder (xsp4.sh, on 127.0.0.1 and a
+    // The web services as the client meets them: xsp4 serves the web services' web folder (xsp4.sh, on 127.0.0.1 and a
     // free port) and a SOAP call goes through the .asmx to its Admin class. The databases of web.config
     // name SQL Server on this machine, where none runs: a login ends in the server's own database error,
     // wrapped as XMLExceptionWrapper wraps it.
