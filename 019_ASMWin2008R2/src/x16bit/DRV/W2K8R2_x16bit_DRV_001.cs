@@ -109,14 +109,14 @@ namespace BriveTor.ASM.Win2008R2.x16bit8R2
 
                     if (filterBuilder.ToString().Length != 0)
                     {
-                        MyView[] dummy = MyView.RetrieveEntries(tran, caller, package._filename, app_id.ToString(), filterBuilder.ToString());
-                        if (dummy != null)
+                        MyView[] entries = MyView.RetrieveEntries(tran, caller, package._filename, app_id.ToString(), filterBuilder.ToString());
+                        if (entries != null)
                         {
-                            if (dummy != null && dummy.Length > 0)
+                            if (entries != null && entries.Length > 0)
                             {
                                 Microcell microcell = new Microcell(drv_fields);
                                 int last_id = Int32.MaxValue;
-                                foreach (MyView f in dummy)
+                                foreach (MyView f in entries)
                                 {
                                     if (inf_cell == null)
                                         inf_cell = new Cell(inf_fields);

@@ -18,11 +18,11 @@ namespace BriveTor.ASM.Win2008R2.x16bit8R2
 
         public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
         {
-            MyView[] dummy = MyView.Retrieve16BitEntries(tran, caller);
-            if (dummy == null)
+            MyView[] entries = MyView.Retrieve16BitEntries(tran, caller);
+            if (entries == null)
                 return;
 
-            if (dummy.Length > 0)
+            if (entries.Length > 0)
             {
 
                 CellFields cellFields = new CellFields();
@@ -32,7 +32,7 @@ namespace BriveTor.ASM.Win2008R2.x16bit8R2
                 _16bit_registry_Fields.Add("location");
                 Microcell microcell = new Microcell(_16bit_registry_Fields);
                 int last_id = Int32.MaxValue;
-                foreach (MyView v in dummy)
+                foreach (MyView v in entries)
                 {
                     int app_id = v._application_id.Value;
                     if (last_id != app_id)

@@ -139,16 +139,16 @@ namespace BriveTor.ASM.Win2008R2.UAC8R2
 
             if (results.Length > 0)
             {
-                CellFields cookery = new CellFields();
+                CellFields cell_fields = new CellFields();
                 Cell prior_cell = null;
 
-                CellFields microcookery = new CellFields();
-                microcookery.Add("filename");
-                microcookery.Add("target_path");
-                microcookery.Add("version");
-                microcookery.Add("version_number", ValueTypeEnum.Int64);
-                microcookery.Add("admin_functions");
-                Microcell microcell = new Microcell(microcookery);
+                CellFields micro_cell_fields = new CellFields();
+                micro_cell_fields.Add("filename");
+                micro_cell_fields.Add("target_path");
+                micro_cell_fields.Add("version");
+                micro_cell_fields.Add("version_number", ValueTypeEnum.Int64);
+                micro_cell_fields.Add("admin_functions");
+                Microcell microcell = new Microcell(micro_cell_fields);
 
                 SortedList<
                     int, SortedList<
@@ -202,7 +202,7 @@ namespace BriveTor.ASM.Win2008R2.UAC8R2
                         r._internal_manifest = current_manifest;
                     }
                 }
-                prior_cell = new Cell(cookery);
+                prior_cell = new Cell(cell_fields);
                 prior_cell.RAG = base.rag;
                 foreach (KeyValuePair<int, SortedList<string, List<UACFilesCallingApisView2>>> results2 in resultset)
                 {

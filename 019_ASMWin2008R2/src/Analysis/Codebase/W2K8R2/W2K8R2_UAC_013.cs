@@ -119,16 +119,16 @@ namespace BriveTor.ASM.Win2008R2.UAC8R2
                 return;
             if (files.Length > 0)
             {
-                CellFields cookery = new CellFields();
+                CellFields cell_fields = new CellFields();
                 Cell prior_cell = null;
 
-                CellFields microcookery = new CellFields();
-                microcookery.Add("filename");
-                microcookery.Add("target_path");
-                microcookery.Add("version");
-                microcookery.Add("version_number", ValueTypeEnum.Int64);
-                microcookery.Add("manifest");
-                Microcell microcell = new Microcell(microcookery);
+                CellFields micro_cell_fields = new CellFields();
+                micro_cell_fields.Add("filename");
+                micro_cell_fields.Add("target_path");
+                micro_cell_fields.Add("version");
+                micro_cell_fields.Add("version_number", ValueTypeEnum.Int64);
+                micro_cell_fields.Add("manifest");
+                Microcell microcell = new Microcell(micro_cell_fields);
 
                 int current_application_id = int.MaxValue;
                 foreach (FilesAndManifestsView file in files)
@@ -168,7 +168,7 @@ namespace BriveTor.ASM.Win2008R2.UAC8R2
                                 this.Identifier,
                                 prior_cell, caller);
                         else
-                            prior_cell = new Cell(cookery);
+                            prior_cell = new Cell(cell_fields);
                         prior_cell.Recycle();
                         prior_cell.RAG = base.rag;
                         current_application_id = new_application_id;
