@@ -131,8 +131,7 @@ namespace BriveTor.LanroNia.Scripting
                     }
                     if (match.Groups[2].Success)
                         result.Append("\r\n");
-                    string x = result.ToString();
-                    return x;
+                    return result.ToString();
                 }
                 else
                 {

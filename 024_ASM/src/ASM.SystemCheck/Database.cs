@@ -1587,8 +1587,7 @@ namespace BriveTor.ASM.SystemCheck
         /// </devdoc>
         public static string GetCurrentPath()
         {
-            string path = AppDomain.CurrentDomain.BaseDirectory;
-            return path;
+            return AppDomain.CurrentDomain.BaseDirectory;
         }
 
         /// <devdoc>
@@ -2105,8 +2104,7 @@ namespace BriveTor.ASM.SystemCheck
                     xml_last_modified = DateTime.Parse(xml_last_modified.ToString("dd/MM/yyyy hh:mm:ss"), ci);
                     last_update_time = DateTime.Parse(last_update_time.ToString("dd/MM/yyyy hh:mm:ss"), ci);
 
-                    bool update = xml_last_modified > last_update_time;
-                    return update;
+                    return xml_last_modified > last_update_time;
                 }
                 finally
                 {

@@ -28,8 +28,7 @@ namespace BriveTor.ASM.IEModule.SCRIPT
             document.LoadHtml(text);
             _htmlText = text;
             _htmlDocumentInstance = document;
-            var matches = GetMatches();
-            return matches;
+            return GetMatches();
         }
 
         protected override bool FilterFile(IECaptureFile file)
