@@ -22,12 +22,12 @@ namespace LanroNiaConfigurationLaunch
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 
-            string examinalDir = Path.GetDirectoryName(Application.ExecutablePath);
+            string executableDir = Path.GetDirectoryName(Application.ExecutablePath);
 
             //Check for configurator
-            string configuratorExe = Path.Combine(examinalDir, "LanroNiaConfigurationWizard.exe");
+            string configuratorExe = Path.Combine(executableDir, "LanroNiaConfigurationWizard.exe");
             //check rebrand
-            string configuratorExeReBrand = Path.Combine(examinalDir, "ZenraDex.exe");
+            string configuratorExeReBrand = Path.Combine(executableDir, "ZenraDex.exe");
 
 
             if (File.Exists(configuratorExeReBrand))

@@ -445,10 +445,10 @@ namespace Obrotro.SDK.BriveTor
             if (applicationAttributes == null)
                 return;
 
-            var opop = applicationAttributes
+            var cleared = applicationAttributes
                 .Where(a => attributeIdentifiers.Contains(a.Definition.Identifier, StringComparer.OrdinalIgnoreCase))
                 .ToArray();
-            foreach (var attr in opop)
+            foreach (var attr in cleared)
                 attr.NotifyDeleted();
         }
 

@@ -125,7 +125,7 @@ namespace BriveTor.ASM.Controls
 
         public void ApplyPermissions()
         {
-            var parnet = FindForm() as ASMParent;
+            var parentForm = FindForm() as ASMParent;
 
             if (!PermissionHelper.Instance.CanShowControl(GetType(), typeof(ToolStripMenuItem), "linkJournal"))
                 RemoveMenuItem(manager, Properties.Resources.strGALNORIOMenuStripMenuJournals);
@@ -148,7 +148,7 @@ namespace BriveTor.ASM.Controls
 
             foreach (var toolItem in _dependantOnLicenseServer)
             {
-                var available = parnet.IsLicenseServerAvailable;
+                var available = parentForm.IsLicenseServerAvailable;
                 toolItem.Enabled = available;
                 if (!available)
                     toolItem.ToolTipText = Properties.Resources.strGALNORIOMenuStripDisableDueToLicense;

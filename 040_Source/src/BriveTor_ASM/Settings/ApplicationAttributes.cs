@@ -394,8 +394,8 @@ namespace BriveTor.ASM.Settings
             List<Exception> exceptions = new List<Exception>();
 
             var total_deletions = 0;
-            IEnumerable<AttributeList> deerne = _fetched_lists.Keys.Except(ListsInListView(lvLists));
-            foreach (var badlist in deerne)
+            IEnumerable<AttributeList> deleted_lists = _fetched_lists.Keys.Except(ListsInListView(lvLists));
+            foreach (var badlist in deleted_lists)
             {
 
                 if (!dry_run)
@@ -533,9 +533,9 @@ namespace BriveTor.ASM.Settings
                     where => where.PickvalueID == each1.PickvalueID);
 
 
-                var notencontrade = matching == null;
+                var not_found = matching == null;
 
-                if (!notencontrade) continue;
+                if (!not_found) continue;
 
                 if (!dry_run)
                 {

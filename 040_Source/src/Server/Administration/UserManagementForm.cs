@@ -987,9 +987,9 @@ namespace BriveTor.ASM.Administration
             {
                 var themedMessageBox = new ThemedMessageBox("Warning", "Updating Users", "Any unsaved users will be lost, continue with refreshing user list?");
 
-                var reselt = themedMessageBox.ShowDialog();
+                var dialogResult = themedMessageBox.ShowDialog();
 
-                if(reselt == DialogResult.OK)
+                if(dialogResult == DialogResult.OK)
                 {
                     gridUsers.Rows.Clear();
                     InitExistingUsers();

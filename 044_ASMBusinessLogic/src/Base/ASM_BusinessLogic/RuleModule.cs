@@ -667,18 +667,18 @@ namespace BriveTor.ASM.BusinessLogic {
                         SELECTED_APP_IDs.Add(ap.ApplicationId);
                     }
 
-                ServiceHelper def = new ServiceHelper(this.Transaction.DBL_Transaction.DBConfiguration, this.Token);
+                ServiceHelper lock_sh = new ServiceHelper(this.Transaction.DBL_Transaction.DBConfiguration, this.Token);
                 try {
                     // acquire repository lock
 
                     Logger.Timestamp("Lock the applications");
-                    def.BeginTran();
-                    locks = this.AcquireLock(def.Transaction, apps, RuleModule.LockType.ReadingReport, this._user);
-                    def.CommitTran();
+                    lock_sh.BeginTran();
+                    locks = this.AcquireLock(lock_sh.Transaction, apps, RuleModule.LockType.ReadingReport, this._user);
+                    lock_sh.CommitTran();
                     Logger.Timestamp("Locked the applications");
                 } finally {
-                    if (def != null) {
-                        def.Dispose();
+                    if (lock_sh != null) {
+                        lock_sh.Dispose();
                     }
                 }
 
@@ -696,19 +696,19 @@ namespace BriveTor.ASM.BusinessLogic {
                 }
 
             } finally {
-                ServiceHelper aaa = new ServiceHelper(this.Transaction.DBL_Transaction.DBConfiguration, this.Token);
+                ServiceHelper unlock_sh = new ServiceHelper(this.Transaction.DBL_Transaction.DBConfiguration, this.Token);
                 try {
-                    aaa.BeginTran();
+                    unlock_sh.BeginTran();
                     if (locks != null && locks.Length > 0) {
                         // release repository lock
                         Logger.Timestamp("Unlock the applications");
-                        this.ReleaseLock(aaa.Transaction, locks);
+                        this.ReleaseLock(unlock_sh.Transaction, locks);
                         Logger.Timestamp("Unlocked the applications");
                     }
-                    aaa.CommitTran();
+                    unlock_sh.CommitTran();
                 } finally {
-                    if (aaa != null) {
-                        aaa.Dispose();
+                    if (unlock_sh != null) {
+                        unlock_sh.Dispose();
                     }
                 }
             }
@@ -786,18 +786,18 @@ namespace BriveTor.ASM.BusinessLogic {
                         SELECTED_APP_IDs.Add(ap.ApplicationId);
                     }
 
-                ServiceHelper def = new ServiceHelper(this.Transaction.DBL_Transaction.DBConfiguration, this.Token);
+                ServiceHelper lock_sh = new ServiceHelper(this.Transaction.DBL_Transaction.DBConfiguration, this.Token);
                 try {
                     // acquire repository lock
 
                     Logger.Timestamp("Lock the applications");
-                    def.BeginTran();
-                    locks = this.AcquireLock(def.Transaction, apps, RuleModule.LockType.ReadingReport, this._user);
-                    def.CommitTran();
+                    lock_sh.BeginTran();
+                    locks = this.AcquireLock(lock_sh.Transaction, apps, RuleModule.LockType.ReadingReport, this._user);
+                    lock_sh.CommitTran();
                     Logger.Timestamp("Locked the applications");
                 } finally {
-                    if (def != null) {
-                        def.Dispose();
+                    if (lock_sh != null) {
+                        lock_sh.Dispose();
                     }
                 }
 
@@ -819,19 +819,19 @@ namespace BriveTor.ASM.BusinessLogic {
                 }
 
             } finally {
-                ServiceHelper aaa = new ServiceHelper(this.Transaction.DBL_Transaction.DBConfiguration, this.Token);
+                ServiceHelper unlock_sh = new ServiceHelper(this.Transaction.DBL_Transaction.DBConfiguration, this.Token);
                 try {
-                    aaa.BeginTran();
+                    unlock_sh.BeginTran();
                     if (locks != null && locks.Length > 0) {
                         // release repository lock
                         Logger.Timestamp("Unlock the applications");
-                        this.ReleaseLock(aaa.Transaction, locks);
+                        this.ReleaseLock(unlock_sh.Transaction, locks);
                         Logger.Timestamp("Unlocked the applications");
                     }
-                    aaa.CommitTran();
+                    unlock_sh.CommitTran();
                 } finally {
-                    if (aaa != null) {
-                        aaa.Dispose();
+                    if (unlock_sh != null) {
+                        unlock_sh.Dispose();
                     }
                 }
             }

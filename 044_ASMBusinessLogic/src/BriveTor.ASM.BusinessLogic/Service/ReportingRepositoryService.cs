@@ -193,11 +193,11 @@ namespace BriveTor.ASM.BusinessLogic
                     string modulename = drmodules[0].ToString();
                     bool match = false;
 
-                    string remedish = string.Format("{0}_remediation", modulename);
+                    string remediation_tablename = string.Format("{0}_remediation", modulename);
 
                     foreach (System.Data.DataRow dttab in dttable.Rows)
                     {
-                        if (dttab[0].ToString() == remedish)
+                        if (dttab[0].ToString() == remediation_tablename)
                         {
                             match = true;
                             break;
@@ -205,7 +205,7 @@ namespace BriveTor.ASM.BusinessLogic
                     }
                     if (!match)
                     {
-                        object[] o = { remedish };
+                        object[] o = { remediation_tablename };
                         dtadditions.Rows.Add(o);
                     }
                 }

@@ -702,24 +702,24 @@ public class FileAnalysis : BriveTor.ASM.Common.BusinessLogic.Entity<asm_fileinf
    XmlNode root = document.DocumentElement;
    if (root != null)
    {
-    XmlNode a1 = root.Attributes["from_gac"];
-    XmlNode a2 = root["Assembly"];
-    if (a1 != null && a2 != null)
+    XmlNode from_gac_attr = root.Attributes["from_gac"];
+    XmlNode assembly_node = root["Assembly"];
+    if (from_gac_attr != null && assembly_node != null)
     {
      new asm_fileinfo_dotnet()
      {
       fileinfo_id = file_info.fileinfo_id,
-      from_gac = a1.Value == "1",
-      assembly = Convert.FromBase64String(a2.InnerText)
+      from_gac = from_gac_attr.Value == "1",
+      assembly = Convert.FromBase64String(assembly_node.InnerText)
      }.Create(_transaction);
     }
-    XmlNode a4 = root["ConfigFile"];
-    if (a4 != null)
+    XmlNode config_file_node = root["ConfigFile"];
+    if (config_file_node != null)
     {
      new asm_fileinfo_dotnet_config()
      {
       fileinfo_id = file_info.fileinfo_id,
-      config_file = a4.InnerText
+      config_file = config_file_node.InnerText
      }.Create(_transaction);
     }
    }
@@ -975,23 +975,23 @@ public class FileAnalysis : BriveTor.ASM.Common.BusinessLogic.Entity<asm_fileinf
    var doc = new XmlDocument();
    doc.LoadXml(str);
 
-   string a1 = doc.DocumentElement.GetAttribute("isAuthenticodeTrusted");
+   string authenticode_trusted = doc.DocumentElement.GetAttribute("isAuthenticodeTrusted");
    int authenticode_signed;
-   if (a1.Any() && int.TryParse(a1, out authenticode_signed) && file_info.authenticode_signed != (authenticode_signed != 0))
+   if (authenticode_trusted.Any() && int.TryParse(authenticode_trusted, out authenticode_signed) && file_info.authenticode_signed != (authenticode_signed != 0))
    {
     file_info.authenticode_signed = (authenticode_signed != 0);
     file_info.Update(_transaction);
    }
 
-   string a2 = doc.DocumentElement.GetAttribute("programName");
-   string a3 = doc.DocumentElement.GetAttribute("moreInfoLink");
-   string a4 = doc.DocumentElement.GetAttribute("publisherLink");
+   string program_name = doc.DocumentElement.GetAttribute("programName");
+   string more_info_link = doc.DocumentElement.GetAttribute("moreInfoLink");
+   string publisher_link = doc.DocumentElement.GetAttribute("publisherLink");
 
    var crypto_pkcs7_signed_msg = new asm_crypto_pkcs7_signed_message();
    crypto_pkcs7_signed_msg.fileinfo_id = file_info.fileinfo_id;
-   if (a2.Any()) { crypto_pkcs7_signed_msg.program_name = a2; }
-   if (a3.Any()) { crypto_pkcs7_signed_msg.more_info_link = a3; }
-   if (a4.Any()) { crypto_pkcs7_signed_msg.publisher_link = a4; }
+   if (program_name.Any()) { crypto_pkcs7_signed_msg.program_name = program_name; }
+   if (more_info_link.Any()) { crypto_pkcs7_signed_msg.more_info_link = more_info_link; }
+   if (publisher_link.Any()) { crypto_pkcs7_signed_msg.publisher_link = publisher_link; }
    crypto_pkcs7_signed_msg.Create(_transaction);
 
    var cert_nodes = doc.SelectNodes("CryptoInfo/CertificateChain/Certificate");

@@ -133,10 +133,10 @@ namespace BriveTor.ASM.BusinessLogic
                 ret_val_app_ids.Add(sticky_app_id);
 
             //Determine the image ids of which state has changed
-            string basket = string.Join(",", guidelines_processed.Select(x => x.ToString(CultureInfo.InvariantCulture)).ToArray());
+            string moduleIds = string.Join(",", guidelines_processed.Select(x => x.ToString(CultureInfo.InvariantCulture)).ToArray());
             string appSids = string.Join(",", ret_val_app_ids.Select(x => x.ToString(CultureInfo.InvariantCulture)).ToArray());
             string query = Resource.GetStringResource("BriveTor.ASM.BusinessLogic.GetImagesAffectedByModulesOfApplications.sql");
-            query = query.Replace("{MODULE_IDS}", basket);
+            query = query.Replace("{MODULE_IDS}", moduleIds);
             query = query.Replace("{APP_SIDS}", appSids);
             DataTable impacted_images = new DataTable();
             DbDataAdapter usqlAdapter = this._tran.DBL_Transaction.ProviderFactory.CreateDataAdapter();
@@ -1987,15 +1987,15 @@ namespace BriveTor.ASM.BusinessLogic
                 dicMappedAppsRags.Add((int)rows[3], rows);
             }
 
-            foreach (int appsicd in sticky_ids)
+            foreach (int sticky_id in sticky_ids)
             {
                 ApplicationRags appRag = null;
                 DataRow resultRow;
 
-                if (dicMappedAppsRags.TryGetValue(appsicd, out resultRow))
+                if (dicMappedAppsRags.TryGetValue(sticky_id, out resultRow))
                 {
                     appRag = new ApplicationRags();
-                    appRag.application_id = appsicd;
+                    appRag.application_id = sticky_id;
                     appRag.standard_rag = (int)resultRow[1];
                     appRag.customized_rag = resultRow[2] is DBNull ? (int)resultRow[1] : (int)resultRow[2];
                     appRag.max_action_rag = (int)resultRow[3];
