@@ -10,7 +10,7 @@ namespace LanroNiaConfigurationLaunch
         static int GetOSVersion()  {             
             OperatingSystem os = Environment.OSVersion;                 
             string retval = os.Version.Major.ToString("0") +                             os.Version.Minor.ToString("00");              
-            return (int)Int32.Parse(retval);
+            return Int32.Parse(retval);
         }
 
         /// <summary>

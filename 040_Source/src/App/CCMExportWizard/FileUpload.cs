@@ -116,7 +116,7 @@ namespace BriveTor.ASM.Integration
 
                     using (BriveTor.ASM.Facades.ASMFileUpload asm = new BriveTor.ASM.Facades.ASMFileUpload())
                     {
-                        IAsyncResult async = asm.BeginBegin(LoginToken, hash, description, null, (object) this);
+                        IAsyncResult async = asm.BeginBegin(LoginToken, hash, description, null, this);
                         WaitStatus status = Wait(async);
 
                         if (status != WaitStatus.Succeeded)
@@ -139,7 +139,7 @@ namespace BriveTor.ASM.Integration
                             if (segment.Length > 0 && segment.Length < buffer_size)
                                 buffer_size = (int) segment.Length;
 
-                            async = stream.BeginRead(buffer, 0, buffer_size, null, (object) this);
+                            async = stream.BeginRead(buffer, 0, buffer_size, null, this);
                             status = Wait(async);
 
                             if (status != WaitStatus.Succeeded)
@@ -161,7 +161,7 @@ namespace BriveTor.ASM.Integration
                                 Array.Copy(buffer, buffer_to_send, read);
                             }
 
-                            async = asm.BeginUpload(LoginToken, hash, segment.Offset, buffer_to_send, null, (object) this);
+                            async = asm.BeginUpload(LoginToken, hash, segment.Offset, buffer_to_send, null, this);
                             status = Wait(async);
 
                             if (status != WaitStatus.Succeeded)
@@ -177,7 +177,7 @@ namespace BriveTor.ASM.Integration
                         if (Callback != null)
                             Callback(obj, UploadStatus.UPLOAD_END, offset, length, null);
 
-                        async = asm.BeginEnd(LoginToken, hash, length, null, (object) this);
+                        async = asm.BeginEnd(LoginToken, hash, length, null, this);
                         status = Wait(async);
 
                         if (status != WaitStatus.Succeeded)

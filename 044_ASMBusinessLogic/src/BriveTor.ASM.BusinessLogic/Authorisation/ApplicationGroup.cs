@@ -304,7 +304,7 @@ namespace BriveTor.ASM.BusinessLogic
             }
 
             // This code is executed on return from deeper recursion, making it depth first deletion
-            fn((int)parent_id);
+            fn(parent_id);
         }
 
         static private void DeleteLeafGroup(Transaction tr, User calling_user, int id)

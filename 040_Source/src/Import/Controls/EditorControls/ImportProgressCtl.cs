@@ -59,7 +59,7 @@ namespace BriveTor.ASM.Import.Controls.EditorControls
             pbImport.FillAppearance.ForeColor = Color.Black;
 
             int progressLen = processingFile.ProgressInfo.GetProgressWidth(pbImport.Width);
-            double dperc = (double)(progressLen / (pbImport.Width * 1.0)) * 100;
+            double dperc = (progressLen / (pbImport.Width * 1.0)) * 100;
             if (double.IsNaN(dperc)) dperc = 0; else if (dperc > 100) dperc = 100;
             pbImport.Value = Convert.ToInt32(dperc);
             pbImport.Text = processingFile.ProgressInfo.PartStatus;

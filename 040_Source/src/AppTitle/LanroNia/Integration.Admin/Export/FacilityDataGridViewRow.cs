@@ -14,31 +14,31 @@ namespace BriveTor.ASM.Administration.Controls
 
         public int Id
         {
-            get { return Convert.ToInt32(this.Cells[(int)COLINDEX_ID].Value); }
+            get { return Convert.ToInt32(this.Cells[COLINDEX_ID].Value); }
         }
 
         public string Name
         {
-            get { return Convert.ToString(this.Cells[(int)COLINDEX_NAME].Value); }
+            get { return Convert.ToString(this.Cells[COLINDEX_NAME].Value); }
         }
 
         public string Description
         {
-            get { return Convert.ToString(this.Cells[(int)COLINDEX_DESC].Value); }
+            get { return Convert.ToString(this.Cells[COLINDEX_DESC].Value); }
         }
 
         public bool Enabled
         {
-            get { return Convert.ToBoolean(this.Cells[(int)COLINDEX_ENABLED].Value); }
+            get { return Convert.ToBoolean(this.Cells[COLINDEX_ENABLED].Value); }
         }
 
         public FacilityDataGridViewRow(DataGridView grid, int id, string name, string description, bool enabled)
         {
             CreateCells(grid);
-            this.Cells[(int)COLINDEX_ID].Value = id;
-            this.Cells[(int)COLINDEX_NAME].Value = name;
-            this.Cells[(int)COLINDEX_DESC].Value = description;
-            this.Cells[(int)COLINDEX_ENABLED].Value = enabled;
+            this.Cells[COLINDEX_ID].Value = id;
+            this.Cells[COLINDEX_NAME].Value = name;
+            this.Cells[COLINDEX_DESC].Value = description;
+            this.Cells[COLINDEX_ENABLED].Value = enabled;
         }
 
         public Facility GetFacility() 
