@@ -358,8 +358,7 @@ namespace BriveTor.ASM.BusinessLogic.Relationships
             Application left = new Application(tr, left_app_id);
             Application right = new Application(tr, right_app_id);
             String new_rel_desc = String.Format("Application: {0} depends upon Application: {1}", left.DELEntity.product_name, right.DELEntity.product_name);
-            Relationship a = DirectApplicationRelationship.EnsureRelationshipExists(tr, left_app_id, right_app_id, get_app_relationship_definition(tr).DELEntity.key_id, new_rel_desc);
-            return a;
+            return DirectApplicationRelationship.EnsureRelationshipExists(tr, left_app_id, right_app_id, get_app_relationship_definition(tr).DELEntity.key_id, new_rel_desc);
         }
 
         private static RelationshipDefinition get_app_relationship_definition(Transaction tr)

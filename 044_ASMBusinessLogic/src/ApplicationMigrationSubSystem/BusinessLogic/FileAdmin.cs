@@ -38,8 +38,7 @@ namespace BriveTor.ASM.BusinessLogic
                 }
                 if (ss != null)
                 {
-                    string s = byteArrayToString(ss);
-                    return s;
+                    return byteArrayToString(ss);
                 }
            }
             // Create a clause builder
@@ -50,8 +49,7 @@ namespace BriveTor.ASM.BusinessLogic
 
        private static String byteArrayToString(Byte[] p)
        {
-           String rc = EncodingType.GetType(p).GetString(p);
-           return rc;
+           return EncodingType.GetType(p).GetString(p);
        }
 
        

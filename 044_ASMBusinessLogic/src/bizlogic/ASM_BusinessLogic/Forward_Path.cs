@@ -876,8 +876,7 @@ namespace BriveTor.ASM.BusinessLogic
 				fwpresult.Outcome = "No Active Scenario.";
 			}
 
-			ForwardPathReportOutput a = fwpresult;
-			return a;
+			return fwpresult;
         }
 
 

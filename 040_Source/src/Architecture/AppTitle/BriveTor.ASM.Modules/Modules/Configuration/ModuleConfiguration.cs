@@ -544,8 +544,7 @@ namespace BriveTor.ASM.Modules.Configuration
 
         private DataColumn CreateColumn(string name, string type)
         {
-            var table = new DataColumn(name, Type.GetType(type)) { ReadOnly = false, Unique = false };
-            return table;
+            return new DataColumn(name, Type.GetType(type)) { ReadOnly = false, Unique = false };
         }
 
         private void AddParentColumns(Dictionary<string, List<Attribute>> attributes_lookup)
