@@ -225,7 +225,7 @@ namespace BriveTor.ASM.Import.Controls.EditorControls
         }
     #region Common methods
         /// <summary>
-        /// Common method for Use Auto-click top level checkbox refresh #7226
+        /// Common method for Use Auto-click top level checkbox refresh
         /// </summary>
         /// <param name="control"></param>
         /// <param name="replaceableName"></param>
