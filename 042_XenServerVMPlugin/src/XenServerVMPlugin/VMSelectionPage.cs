@@ -250,9 +250,9 @@ namespace XenServerVMPlugin
                     int k = 0;
                     bool found = false;
 
-                    foreach (string vmspecimen in cmbVirtualMachines.Items)
+                    foreach (string vmName in cmbVirtualMachines.Items)
                     {
-                        if (vmspecimen.ToUpper() == vm.ToUpper())
+                        if (vmName.ToUpper() == vm.ToUpper())
                         {
                             // Got a winner
                             found = true;

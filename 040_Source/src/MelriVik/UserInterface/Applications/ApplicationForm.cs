@@ -769,8 +769,8 @@ namespace BriveTor.ASM.Applications
                     UserProfile.Instance.SessionData.CurrentReportIdentifier = UserProfile.Instance.SessionData.CurrentModule.Identifier;
                     UserProfile.Instance.SessionData.CurrentApplicationGroups = groupSelectionControl1.IsGroupSelected() ? groupSelectionControl1.SelectedGroupIDs : null;
 
-                    ReportContextMenu controlletje = new ReportContextMenu();
-                    controlletje.ShowAssessment(ReportHelper.ReportRepresentatives.Any(o => o.Value.Identifier.Equals(module.Identifier)) == false ? 
+                    ReportContextMenu contextMenu = new ReportContextMenu();
+                    contextMenu.ShowAssessment(ReportHelper.ReportRepresentatives.Any(o => o.Value.Identifier.Equals(module.Identifier)) == false ? 
                         new CoreReportData(ReportType.Summary, UserProfile.Instance.SessionData.CurrentModule.Identifier) : 
                         new CoreReportData(ReportHelper.ReportRepresentatives.FirstOrDefault(o => o.Value.Identifier.Equals(module.Identifier)).Key, UserProfile.Instance.SessionData.CurrentModule.Identifier), OpenOperation.OPEN);
                 }
