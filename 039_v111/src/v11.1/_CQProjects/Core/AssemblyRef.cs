@@ -8,9 +8,9 @@ internal class AssemblyRef
 	public const string BaseResourceName = "Infragistics.Documents.Core.strings";
 	
 	/// <summary>
-    /// This constant stores the assembly prefix, e.g "Pelvalio".
+    /// This constant stores the assembly prefix, e.g "Infragistics".
 	/// </summary>
-    internal const string AssemblyPrefix = "Pelvalio";
+    internal const string AssemblyPrefix = "Infragistics";
 
 	/// <summary>
 	/// This constant stores the assembly name.
