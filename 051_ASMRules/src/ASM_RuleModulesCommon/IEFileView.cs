@@ -60,9 +60,9 @@ namespace BriveTor.ASM.Common.RuleModules
                             fileName = reader["filename"].ToString();
                             path = reader["path"].ToString();
                             var file = GetFileDataContent(reader);
-                            var ie8Mode = (Modes) Common.NumToEnum<Modes>(int.Parse(reader["ie8Mode"].ToString()));
-                            var ie7Mode = (Modes) Common.NumToEnum<Modes>(int.Parse(reader["ie7Mode"].ToString()));
-                            var fileType = (FileType) Common.NumToEnum<FileType>(int.Parse(reader["filetype_id"].ToString()));
+                            var ie8Mode = Common.NumToEnum<Modes>(int.Parse(reader["ie8Mode"].ToString()));
+                            var ie7Mode = Common.NumToEnum<Modes>(int.Parse(reader["ie7Mode"].ToString()));
+                            var fileType = Common.NumToEnum<FileType>(int.Parse(reader["filetype_id"].ToString()));
                             var captureFile = new IECaptureFile(appId, fileId, fileInfoId, fileName, path, ref file, ie7Mode, ie8Mode, fileType);
                             dataQ.Enqueue(captureFile);
                             captureFile.Dispose();

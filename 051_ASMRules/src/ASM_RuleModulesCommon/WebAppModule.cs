@@ -471,7 +471,7 @@ namespace BriveTor.ASM.Common.RuleModules.webapps
             }
 
             return string.Join(", ", rds.Select(
-                                                    r => WebAppModule.GetZoneName(((object[])r.DataObjects)[0].ToString())).ToArray());
+                                                    r => WebAppModule.GetZoneName(r.DataObjects[0].ToString())).ToArray());
         }
 
         public static string GetZones(Transaction tran, IReportDataGenerator caller, SETTINGS setting)
@@ -484,7 +484,7 @@ namespace BriveTor.ASM.Common.RuleModules.webapps
             List<string> controlGuids = new List<string>();
             foreach (var controlGuid in rows)
             {
-                string classId = GetClassId((object[])controlGuid.DataObjects);
+                string classId = GetClassId(controlGuid.DataObjects);
                 if (  (classId.Length > 0) && !(IsFound(classId, controlGuids)))
                 {
                     controlGuids.Add(classId);

@@ -182,7 +182,7 @@ namespace BriveTor.ASM.Integration.SCCMExportWizard
 
         void _bwverifyworker_DoWork(object sender, DoWorkEventArgs e)
         {
-            e.Result = (string)VerifyCredentials();
+            e.Result = VerifyCredentials();
         }
 
         string VerifyCredentials()

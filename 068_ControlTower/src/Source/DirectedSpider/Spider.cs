@@ -1098,7 +1098,7 @@ namespace DirectedSpider
 
             Settings.SleepTime = (int)_settings.delayPageCompletionCheckBy;
             LogWriter.Instance.WriteToLog("Delaying browser timeout by " + _settings.delayPageCompletionCheckBy + " milliseconds", Severity.Info);
-            Settings.WaitForCompleteTimeOut = (int)_settings.browserTimout;
+            Settings.WaitForCompleteTimeOut = _settings.browserTimout;
 
             ConfigureAutoCloseDialogs(useManual);
             Settings.AutoMoveMousePointerToTopLeft = false;

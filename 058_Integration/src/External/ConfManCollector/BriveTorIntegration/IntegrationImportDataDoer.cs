@@ -59,7 +59,7 @@ namespace BriveTor.ASM.Integration.SCCMExportWizard
                 fileoptions = FileOptions.DeleteOnClose;
             }
 
-            using (FileStream _extractingfilestream = new FileStream(_tempFileName, FileMode.CreateNew, FileAccess.ReadWrite, FileShare.None, (int)4096, fileoptions))
+            using (FileStream _extractingfilestream = new FileStream(_tempFileName, FileMode.CreateNew, FileAccess.ReadWrite, FileShare.None, 4096, fileoptions))
             using (SegmentedGZipStream szip = new SegmentedGZipStream(_extractingfilestream, System.IO.Compression.CompressionMode.Compress))
             {
                 try
@@ -140,7 +140,7 @@ namespace BriveTor.ASM.Integration.SCCMExportWizard
 
         public void RunIndirect()
         {
-            using (FileStream fs = new FileStream(_globalconfig.IndirectImportFileName, FileMode.Open, FileAccess.Read, FileShare.None, (int)4096, FileOptions.None))
+            using (FileStream fs = new FileStream(_globalconfig.IndirectImportFileName, FileMode.Open, FileAccess.Read, FileShare.None, 4096, FileOptions.None))
             {
                 if (_globalconfig.OnUploadExtractedData != null)
                 {
@@ -188,7 +188,7 @@ namespace BriveTor.ASM.Integration.SCCMExportWizard
             
             string _tempFileName = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString() + ".sgz");
 
-            using (_adfilestream = new FileStream(_tempFileName, FileMode.CreateNew, FileAccess.ReadWrite, FileShare.None, (int)4096, fileoptions))
+            using (_adfilestream = new FileStream(_tempFileName, FileMode.CreateNew, FileAccess.ReadWrite, FileShare.None, 4096, fileoptions))
             using (SegmentedGZipStream szip = new SegmentedGZipStream(_adfilestream, System.IO.Compression.CompressionMode.Compress))
             {
                 using (Ads.Collector collector = new Ads.Collector(domainController, username, password, CancelEvent, new TimeSpan(0, 30, 0)))

@@ -62,7 +62,7 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common
 
         public List<SolutionConfig> GetSolutions(ISolutionTemplate template)
         {
-            return ((List<SolutionConfig>)SolutionFacade.GetAllSolutions(template.Id).Select(s => new SolutionConfig(AnalysisDataProvider) { Identifier = s.Identifier, Name = s.Name, SolutionTemplate = template, Description = s.Description }).ToList());
+            return SolutionFacade.GetAllSolutions(template.Id).Select(s => new SolutionConfig(AnalysisDataProvider) { Identifier = s.Identifier, Name = s.Name, SolutionTemplate = template, Description = s.Description }).ToList();
         }
 
         private IAnalysisDataProvider _analysisDataProvider;

@@ -53,7 +53,7 @@ namespace BriveTor.ASM.Common.RuleModules
 
 			foreach (var row in sq)
 			{
-				var app_id = (int) ((object[]) row.DataObjects)[0];
+				var app_id = (int) row.DataObjects[0];
 				var mc = GenerateMicrocell(row);
 				results.AddDataForApplication(app_id, mc);
 			}
@@ -68,7 +68,7 @@ namespace BriveTor.ASM.Common.RuleModules
 
 			foreach (var desc in _cellsDefinitions)
 			{
-				object data = ((object[]) row.DataObjects)[desc.view_index];
+				object data = row.DataObjects[desc.view_index];
 
 				if (data is DBNull)
 				{
