@@ -32,7 +32,7 @@ namespace BriveTor.ASM.Common.RuleModules
                 sql = sql.Replace("{TEXT_FILTER}", GenerateFileFilter(textFilter, sqlFilterCondition));
 
             var startRow = new SqlParameter("startRow", 1);
-            var endRow = new SqlParameter("endRow", 1000);
+            var endRow = new SqlParameter("endRow", CaptureFilePageSize);
             var dataQ = new Queue<IECaptureFile>();
             var maxType = 0; // < 1000 we 're done. == 1000 need to add another page 
             while (true)
@@ -78,10 +78,10 @@ namespace BriveTor.ASM.Common.RuleModules
 
                 if (!dataQ.Any())
                 {
-                    if (maxType < 1000) // no pages needed since already read all
+                    if (maxType < CaptureFilePageSize) // no pages needed since already read all
                         break;
-                    startRow.Value = ((int)startRow.Value) + 1000;
-                    endRow.Value = ((int)endRow.Value) + 1000;
+                    startRow.Value = ((int)startRow.Value) + CaptureFilePageSize;
+                    endRow.Value = ((int)endRow.Value) + CaptureFilePageSize;
                 }
             }
         }

@@ -21,7 +21,7 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common.Configuration
         private TextBox tbFrom;
 
         public ConfigureSolutionPlatformsPage()
-            : base(Strings.SolutionPlatforms, Strings.SolutionPlatformsDescription, Strings.LearnMore, (BriveTor.ASM.Common.UIHelper.HelpMapping)16317)
+            : base(Strings.SolutionPlatforms, Strings.SolutionPlatformsDescription, Strings.LearnMore, BriveTor.ASM.Common.UIHelper.HelpMapping.Solutions)
         {
             InitializeComponent();
             currentPlatforms.OnPlatformDelete += OnPlatformDeleteHandler;

@@ -142,7 +142,7 @@ namespace BriveTor.ASM.Solutions.Xen.Client.Common.Configuration
 		}
 
 		public OSVersionSelectionPage()
-			: base(Strings.Platform, Strings.EditPlatformNamepage_Title ,Strings.LearnMore, (BriveTor.ASM.Common.UIHelper.HelpMapping)16317)
+			: base(Strings.Platform, Strings.EditPlatformNamepage_Title ,Strings.LearnMore, BriveTor.ASM.Common.UIHelper.HelpMapping.Solutions)
 		{
 			InitializeComponent();
 		}

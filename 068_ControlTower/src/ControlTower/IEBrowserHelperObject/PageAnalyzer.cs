@@ -552,15 +552,15 @@ namespace WebCapture.BHO
             try
             {
                 bool ok = NativeMethods.GetUrlCacheEntryInfo(fileUrl, IntPtr.Zero, ref bufferSize);
-                int size = Marshal.GetLastWin32Error();
-                if (!ok && size == 2)
+                int lastError = Marshal.GetLastWin32Error();
+                if (!ok && lastError == NativeMethods.ERROR_FILE_NOT_FOUND)
                 {
                     return null;
                 }
 
                 ptr_ = Marshal.AllocHGlobal(bufferSize);
                 ok = NativeMethods.GetUrlCacheEntryInfo(fileUrl, ptr_, ref bufferSize);
-                size = Marshal.GetLastWin32Error();
+                lastError = Marshal.GetLastWin32Error();
 
                 if (ok)
                 {
