@@ -433,7 +433,7 @@ namespace BriveTor.ASM
                 }
 
                     
-            }// SYN-859: Ensure stack-trace is logged
+            }// Ensure stack-trace is logged
 
             // log err and re throw err
             Logger.Exception(service_call, err, depth + 1);

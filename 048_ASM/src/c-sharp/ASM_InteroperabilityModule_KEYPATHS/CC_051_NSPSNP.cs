@@ -16,9 +16,6 @@ using BusinessObjects = BriveTor.ASM.BusinessLogic.Objects;
 
 namespace BriveTor.ASM.InteroperabilityModule.KEYPATHS
 {
-    /// <summary>
-    /// VCAP-677
-    /// </summary>
 		class CC_051_NSPSNP : BriveTor.ASM.Common.RuleModules.RulePropertiesImplementation
 		{
 

@@ -16,9 +16,6 @@ using BusinessObjects = BriveTor.ASM.BusinessLogic.Objects;
 
 namespace BriveTor.ASM.InteroperabilityModule.KEYPATHS
 {
-    /// <summary>
-    /// VCAP-766
-    /// </summary>
 		class CC_051_NSPSP : BriveTor.ASM.Common.RuleModules.RulePropertiesImplementation
 		{
 
