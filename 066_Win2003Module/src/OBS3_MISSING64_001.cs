@@ -20,13 +20,13 @@ namespace BriveTor.ASM.Win2003Module.OBS3
 
         public override void ProcessApplications(Transaction tran, ReportDataGenerator caller)
         {
-            obs_missing64_view o6 = new obs_missing64_view("Server2003OS", caller.CurrentImage.OSid);
-            obs_missing64_view[] o6_views = o6.Retrieve(tran, caller);
+            obs_missing64_view missing64 = new obs_missing64_view("Server2003OS", caller.CurrentImage.OSid);
+            obs_missing64_view[] missing64_views = missing64.Retrieve(tran, caller);
 
-            if (o6_views == null)
+            if (missing64_views == null)
                 return;
 
-            if (o6_views != null && o6_views.Length > 0)
+            if (missing64_views != null && missing64_views.Length > 0)
             {
                 CellFields cff = new CellFields();
                 Cell cell = null;
@@ -47,7 +47,7 @@ namespace BriveTor.ASM.Win2003Module.OBS3
                 int application_id = Int32.MaxValue;
                 int this_app_id;
 
-                foreach (obs_missing64_view v in o6_views)
+                foreach (obs_missing64_view v in missing64_views)
                 {
                     this_app_id = (int)v._application_id;
                     if (application_id != this_app_id)

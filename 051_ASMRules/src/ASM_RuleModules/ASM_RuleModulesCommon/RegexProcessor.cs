@@ -8,15 +8,15 @@ namespace BriveTor.ASM.Common.RuleModules
 {
     public class RegexProcessor : IProcessor
     {
-        private List<string> _regExpresions;
+        private List<string> _regExpressions;
         private List<Regex> _regexes;
 
         private RegexOptions _regexOptions = RegexOptions.Singleline | RegexOptions.IgnoreCase | RegexOptions.Compiled;
 
         public RegexProcessor(IEnumerable<string> regExpressions)
         {
-            _regExpresions = regExpressions.ToList();
-            _regexes = _regExpresions.Select(r => new Regex(r, _regexOptions)).ToList();
+            _regExpressions = regExpressions.ToList();
+            _regexes = _regExpressions.Select(r => new Regex(r, _regexOptions)).ToList();
         }
 
         public RegexProcessor(params string[] regExpressions)

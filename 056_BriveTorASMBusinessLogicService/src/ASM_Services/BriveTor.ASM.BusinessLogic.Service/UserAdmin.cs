@@ -97,9 +97,9 @@ namespace BriveTor.ASM.BusinessLogic.Service
             {
                 helper.BeginTran();
                 User user_obj = new User(helper.Transaction, user_id);
-                List<ApplicationGroup> ret0 = user_obj.GetSelectedApplicationGroups(selectionId);
+                List<ApplicationGroup> selectedGroups = user_obj.GetSelectedApplicationGroups(selectionId);
                 List<Objects.ApplicationGroup> ret = new List<Objects.ApplicationGroup>();
-                foreach (ApplicationGroup apg in ret0) 
+                foreach (ApplicationGroup apg in selectedGroups) 
                 {
                     ret.Add((Objects.ApplicationGroup)apg);
                 }

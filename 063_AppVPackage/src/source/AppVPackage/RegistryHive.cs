@@ -159,26 +159,26 @@ namespace AppVPackage
         {
             registryKeys.Add(keyName);
 
-            uint tmp = 0;
+            uint classLen = 0;
             uint numSubKeys = 0;
             uint numValues = 0;
-            uint tmp2 = 0;
-            uint tmp3 = 0;
-            uint tmp4 = 0;
-            uint tmp5 = 0;
-            uint tmp7 = 0;
-            FILETIME tmp6 = new FILETIME();
+            uint maxSubKeyLen = 0;
+            uint maxClassLen = 0;
+            uint maxValueNameLen = 0;
+            uint maxValueLen = 0;
+            uint securityDescriptorLen = 0;
+            FILETIME lastWriteTime = new FILETIME();
             var res = OfflineRegistry.ORQueryInfoKey(handle,
                  null,
-                 ref tmp,
+                 ref classLen,
                  ref numSubKeys,
-                 ref tmp2,
-                 ref tmp3,
+                 ref maxSubKeyLen,
+                 ref maxClassLen,
                  ref numValues,
-                 ref tmp4,
-                 ref tmp5,
-                 ref tmp7,
-                 tmp6);
+                 ref maxValueNameLen,
+                 ref maxValueLen,
+                 ref securityDescriptorLen,
+                 lastWriteTime);
 
             if (res != Ok)
             {
@@ -187,11 +187,11 @@ namespace AppVPackage
 
             for (var i = 0; i < numValues; i++)
             {
-                var valueName = new StringBuilder(string.Empty, Math.Max((int)tmp4 + 1, MaxSize));
+                var valueName = new StringBuilder(string.Empty, Math.Max((int)maxValueNameLen + 1, MaxSize));
                 uint valueNameLen = (uint)valueName.Capacity;
                 uint type = 0;
-                var valueContent = Marshal.AllocHGlobal(Math.Max((int)tmp5, MaxSize));
-                uint cbData = (uint)Math.Max((int)tmp5, MaxSize);
+                var valueContent = Marshal.AllocHGlobal(Math.Max((int)maxValueLen, MaxSize));
+                uint cbData = (uint)Math.Max((int)maxValueLen, MaxSize);
                 res = OfflineRegistry.OREnumValue(
                            handle,
                            (uint)i,

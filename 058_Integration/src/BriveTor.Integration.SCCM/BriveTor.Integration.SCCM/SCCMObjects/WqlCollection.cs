@@ -123,11 +123,11 @@ namespace BriveTor.ASM.Integration.SCCMExportWizard
         public DateTime? LastChangeTime { get { return _lastChangeTime; } }
         public DateTime? LastRefreshTime { get { return _lastRefreshTime; } }
         #endregion
-        private DateTime? StringToDateTime(string dateTiemString)
+        private DateTime? StringToDateTime(string dateTimeString)
         {
             DateTime dateTime = DateTime.Now;
-            int dot = dateTiemString.IndexOf(".");
-            if (dot >= 0 && DateTime.TryParseExact(dateTiemString.Substring(0, dot), "yyyyMMddHHmmss", null, DateTimeStyles.None, out dateTime))
+            int dot = dateTimeString.IndexOf(".");
+            if (dot >= 0 && DateTime.TryParseExact(dateTimeString.Substring(0, dot), "yyyyMMddHHmmss", null, DateTimeStyles.None, out dateTime))
                 return dateTime;
 
             return null;

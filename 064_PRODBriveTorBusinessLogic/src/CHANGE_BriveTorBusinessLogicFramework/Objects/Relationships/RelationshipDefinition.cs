@@ -19,7 +19,7 @@ namespace BriveTor.ASM.BusinessLogic.Objects.Relationships
         private RelationshipTypeEnum _relationship_type;
         private String _description;
         private RelationshipSourceEnum _relationship_source;
-        private bool _survives_application_relaod;
+        private bool _survives_application_reload;
 
         public RelationshipTypeEnum RelationshipType
         {
@@ -41,8 +41,8 @@ namespace BriveTor.ASM.BusinessLogic.Objects.Relationships
 
         public bool SurvivesApplicationReload
         {
-            get { return _survives_application_relaod; }
-            set { _survives_application_relaod = value; }
+            get { return _survives_application_reload; }
+            set { _survives_application_reload = value; }
         }
     }
 }
