@@ -317,7 +317,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
         if (LCID == 1033)
         {
           // Populate versions only in the case of English language.
-          int CurrentVesraionId = db_version.Current(tran).version_id;
+          int CurrentVersionId = db_version.Current(tran).version_id;
 
           if (c.Versions == null)
           {
@@ -349,7 +349,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
               else
               {
                 ar.rule_id = rule_id;
-                ar.db_version_id = CurrentVesraionId;
+                ar.db_version_id = CurrentVersionId;
                 ar.major = v.Major;
                 ar.minor = v.Minor;
                 ar.revision = v.Revision;

@@ -64,14 +64,14 @@ namespace BriveTor.ASM.Common.VMWrapper.RDP
 			this.DataBindings.Add("TopMost", chkAlwaysontop, "Checked");
 		}
 
-		public RDPWindow(string host, Control rpdWindow)
+		public RDPWindow(string host, Control rdpWindow)
 		{
 			Powerstatetimermonitor = new Timer();
 
 			InitializeComponent();
 
-			rpdWindow.Visible = false;
-			rpdWindow.Dock = DockStyle.Fill;
+			rdpWindow.Visible = false;
+			rdpWindow.Dock = DockStyle.Fill;
 			
 			ConnectionMode = Mode.Hostname;
 			Host = host;

@@ -48,9 +48,9 @@ namespace TaskManager.Tasks
 			if(level > 2) {
 				XmlNode codebasehref = xml.SelectSingleNode("SOFTPKG/IMPLEMENTATION/CODEBASE/@HREF");
 				if(codebasehref != null) {
-					int taif = codebasehref.Value.LastIndexOf('/');
-					if(taif > 0)
-						codebasehref.Value = codebasehref.Value.Substring(0, taif+1) + new_name + ".sft";
+					int last_slash = codebasehref.Value.LastIndexOf('/');
+					if(last_slash > 0)
+						codebasehref.Value = codebasehref.Value.Substring(0, last_slash+1) + new_name + ".sft";
 				}
 			}
 		}

@@ -39,16 +39,16 @@ namespace BriveTor.ASM.Common
 
         public UriExt UpdateQueryPair(QueryPair pair)
         {
-            var sametCollections = queryPairs.Where(qp => qp.Key.Equals(pair.Key, StringComparison.InvariantCultureIgnoreCase)).ToList();
-            if (!sametCollections.Any())
+            var sameKeyPairs = queryPairs.Where(qp => qp.Key.Equals(pair.Key, StringComparison.InvariantCultureIgnoreCase)).ToList();
+            if (!sameKeyPairs.Any())
             {
                 AddQueryPair(pair);
                 return this;
             }
 
-            sametCollections.First().Value = pair.Value;
+            sameKeyPairs.First().Value = pair.Value;
             
-            sametCollections.Skip(1).ToList().ForEach(qp => queryPairs.Remove(qp));
+            sameKeyPairs.Skip(1).ToList().ForEach(qp => queryPairs.Remove(qp));
 
             return this;
         }

@@ -30,7 +30,7 @@ namespace BriveTor.ASM.VistaModule.ENVIRO
             Regex _myodbc = new Regex(@"^\s*Driver\s*=\s*mysql", RegexOptions.IgnoreCase);
             Regex _sqlsrv = new Regex(@"^\s*Driver\s*=\s*SQL Server", RegexOptions.IgnoreCase);
             Regex _sqlnat = new Regex(@"^\s*Driver\s*=\s*SQL Native Client", RegexOptions.IgnoreCase);
-            Regex _ibault = new Regex(@"^\s*Driver\s*=\s*IBM DB2 ODBC", RegexOptions.IgnoreCase);
+            Regex _ibmdb2 = new Regex(@"^\s*Driver\s*=\s*IBM DB2 ODBC", RegexOptions.IgnoreCase);
             Regex _sybase = new Regex(@"^\s*Driver\s*=\s*SYBASE ASE ODBC Driver", RegexOptions.IgnoreCase);
             Regex _informix = new Regex(@"^\s*Driver\s*=\s*Informix", RegexOptions.IgnoreCase);
             Regex _oracle = new Regex(@"^\s*Driver\s*=\s*Microsoft ODBC.+for Oracle", RegexOptions.IgnoreCase);
@@ -77,7 +77,7 @@ namespace BriveTor.ASM.VistaModule.ENVIRO
                             m = _sqlnat.Match(sLine);
                             if (m.Success == true) { _sConStr = "SQL Server 2005 Connection string"; bCon = m.Success; break; }
 
-                            m = _ibault.Match(sLine);
+                            m = _ibmdb2.Match(sLine);
                             if (m.Success == true) { _sConStr = "IBM Connection string"; bCon = m.Success; break; }
 
                             m = _sybase.Match(sLine);
