@@ -223,7 +223,7 @@ namespace BriveTor.MSI
 
 						if (_change_record != null) 
 						{
-							record_to_modify = new Record((uint) _change_record.FieldCount);
+							record_to_modify = new Record(_change_record.FieldCount);
 						}
 					}
 

@@ -608,7 +608,7 @@ namespace TaskManager.Tasks
 
 				while (recTables != null)
 				{
-					existingTables.Add((string)recTables.GetString(0), null);
+					existingTables.Add(recTables.GetString(0), null);
 
 					recTables.Dispose();
 					recTables = viewTables.Fetch();

@@ -1216,7 +1216,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports
 						bool unique = false;
 						foreach (string colName in attCols)
 						{
-							if (colName.ToUpper() == ((DataRow)drAtt)["name"].ToString().ToUpper())
+							if (colName.ToUpper() == drAtt["name"].ToString().ToUpper())
 							{
 								// use the existing column
 								unique = true;
@@ -1226,7 +1226,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Reports
 
 						if (unique == false)
 						{
-							attCols.Add(((DataRow)drAtt)["name"].ToString());
+							attCols.Add(drAtt["name"].ToString());
 						}
 					}
 

@@ -54,7 +54,7 @@ namespace BriveTor.ASM.Common.VMWrapper.VMWareVM
 		public VMWareProvider(string server, int port, int server_type, string username, string password, check_for_cancelled cancelled)
 		{
 			_vixcom = new VixLibClass();
-			IJob host_conn_job = _vixcom.Connect((int)VixInterop.VixApiVersion,
+			IJob host_conn_job = _vixcom.Connect(VixInterop.VixApiVersion,
 			                                     server_type, server, port,
 			                                     username, password,
 			                                     0, null, null);

@@ -206,7 +206,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
                         if (r["data_type"].ToString().ToUpper() == "RAG")
                         {
                             data_rows.Append(",");
-                            data_rows.Append(CSVItem(CultureInfo.CurrentCulture.TextInfo.ToTitleCase(((string)r["rag_type"].ToString().ToUpper().Replace("CUSTOMISED", "")).Trim().ToLower())));
+                            data_rows.Append(CSVItem(CultureInfo.CurrentCulture.TextInfo.ToTitleCase(r["rag_type"].ToString().ToUpper().Replace("CUSTOMISED", "").Trim().ToLower())));
                             if (!found)
                             {
                                 attributeheaders.Add(r["name"].ToString());
@@ -216,7 +216,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Queries
                         if (r["data_type"].ToString().ToUpper() == "BOOLEAN")
                         {
                             data_rows.Append(",");
-                            string boolvalue = ((string)r["boolean_value"].ToString().ToUpper());
+                            string boolvalue = r["boolean_value"].ToString().ToUpper();
                             if (boolvalue.Contains("TRUE"))
                             {
                                 data_rows.Append(CSVItem("Yes"));

@@ -109,7 +109,7 @@ namespace BriveTor.ASM.XenAppRuleModule.RUNTIME
                         }
 
                         mc["target_path"] = row._target_path;
-                        switch ((string)row._hive_key)
+                        switch (row._hive_key)
                         {
                             case ("2147483648"):
                                 mc["hive_key"] = "HKEY_CLASSES_ROOT";

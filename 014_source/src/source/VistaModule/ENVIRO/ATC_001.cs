@@ -41,7 +41,7 @@ namespace BriveTor.ASM.VistaModule.ENVIRO
                 foreach (ATC_001.MyView row in atc_files)
                 {      
                     // Currently processing a different application
-                    application_id = (int)row._application_id.Value;
+                    application_id = row._application_id.Value;
                     if (currentApp_Id != application_id)
                     {
                         // Store the previous application symantic cell for current rule                                                    

@@ -42,7 +42,7 @@ namespace BriveTor.ASM.VistaModule.ENVIRO
                 foreach (VDEPNX_001.MyView row in cpl_files)
                 {
                     // Currently processing a different application
-                    application_id = (int)row._application_id.Value;
+                    application_id = row._application_id.Value;
                     if (currentApp_Id != application_id)
                     {
                         // Store the previous application symantic cell for current rule                                                    
