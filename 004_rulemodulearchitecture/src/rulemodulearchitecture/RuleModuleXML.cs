@@ -29,8 +29,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
                 _modules.Add(module_id, module);
             }
 
-            RuleAttribute rule = module.AddEntry(group_id, group_name, group_desc, properties);
-            return rule;
+            return module.AddEntry(group_id, group_name, group_desc, properties);
         }
 
         public void ToXML(Stream output)

@@ -12,16 +12,14 @@ namespace BriveTor.ASM.DataLayer.StoredProcedure.Facade
 			sp.ServiceName = ServiceName;
 			sp.Token = Token;
 			sp.Execute(tran);
-			bool result = sp.Result;
-			return result;
+			return sp.Result;
 		}
 		public static int GetSessionUserID(Transaction tran, string Token)
 		{
 			BriveTor.ASM.DataLayer.StoredProcedure.Objects.WebService.GetSessionUserID sp = new BriveTor.ASM.DataLayer.StoredProcedure.Objects.WebService.GetSessionUserID();
 			sp.Token = Token;
 			sp.Execute(tran);
-			int result = sp.UserID;
-			return result;
+			return sp.UserID;
 		}
 	}
 }

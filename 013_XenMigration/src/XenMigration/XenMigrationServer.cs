@@ -57,8 +57,7 @@ namespace BriveTor.ASM.Solutions.XenMigration.Server
         public override List<int> GetSelection(ISolution solution)
         {            
             var name = "Solution.Selection." + solution.Identifier;
-            var sel = UserAdmin.GetSelection(Token, name);            
-            return sel;
+            return UserAdmin.GetSelection(Token, name);
         }
 
         public override List<CoreReportData> GetReportsData(ISolution solution)

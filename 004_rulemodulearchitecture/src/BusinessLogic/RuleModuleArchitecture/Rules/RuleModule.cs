@@ -397,8 +397,7 @@ namespace BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Rules
 
 		public OQRule GetDatabaseRule(string identifier, RuleGroup rule_group)
 		{
-			OQRule rule = new OQRule(identifier, rule_group);
-			return rule;
+			return new OQRule(identifier, rule_group);
 		}
 
 		public Rule GetRule(string identifier)
