@@ -753,7 +753,7 @@ namespace BriveTor.ASM.Common
                             n.Attributes.Add("style", "text-indent: 0 !important;");
                         }
 
-                        //fixes #6072601-6080255
+                        //drop the custom reports' RAG and complexity classes
                         if (n.Attributes["class"] != null)
                         {
                             if (n.Attributes["class"].Value.IndexOf("custoRepoRAG_", StringComparison.InvariantCultureIgnoreCase) != -1)
