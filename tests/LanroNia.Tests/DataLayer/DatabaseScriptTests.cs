@@ -36,7 +36,7 @@ namespace LanroNia.Tests.DataLayer
 
         static string ScriptsDir
         {
-            get { return Path.Combine(RepositoryRoot(), "056_BriveTorASMBusinessLogicService", "web", "bin"); }
+            get { return Path.Combine(RepositoryRoot(), "src", "BriveTor", "ASM", "BusinessLogic", "Service", "web", "bin"); }
         }
 
         // The files of BriveTor.ASM.SystemCheck.scripts.gz, by name.
@@ -59,7 +59,7 @@ namespace LanroNia.Tests.DataLayer
 
         static string SiteDir(string folder)
         {
-            return Path.Combine(RepositoryRoot(), "056_BriveTorASMBusinessLogicService", "web", folder);
+            return Path.Combine(RepositoryRoot(), "src", "BriveTor", "ASM", "BusinessLogic", "Service", "web", folder);
         }
 
         static string ResourceText(string name)
@@ -541,7 +541,7 @@ namespace LanroNia.Tests.DataLayer
             Assert.DoesNotContain(presets, p => Regex.IsMatch(p.Value, "^GO", RegexOptions.Multiline));
 
             var install = new XmlDocument();
-            install.Load(Path.Combine(RepositoryRoot(), "035_ZenraDex", "src", "ZenraDex_Unattended", "install_rule_modules.xml"));
+            install.Load(Path.Combine(RepositoryRoot(), "src", "ZenraDex", "install_rule_modules.xml"));
             var modules = install.SelectNodes("install_rule_modules/rule_module/@filename").Cast<XmlNode>().Select(n => n.Value).ToList();
             Assert.Equal(14, modules.Count);
             Assert.All(modules, module => Assert.True(File.Exists(Path.Combine(SiteDir("rulemodule"), module)), module));
@@ -572,8 +572,7 @@ namespace LanroNia.Tests.DataLayer
         public void EveryResourceTheDataLayerNamesIsEmbedded()
         {
             var missing = new SortedSet<string>();
-            foreach (string folder in new[] { "022_DataLayer", "061_OCDv70" })
-                missing.UnionWith(NotEmbedded(folder, @"BriveTor\.ASM\.DataLayer\.(?:EntityLayer\.extended|Common)\.[\w.]+\.sql"));
+            missing.UnionWith(NotEmbedded("src", @"BriveTor\.ASM\.DataLayer\.(?:EntityLayer\.extended|Common)\.[\w.]+\.sql"));
             Assert.True(missing.Count == 0, "not embedded:\n" + string.Join("\n", missing));
         }
 
@@ -581,10 +580,9 @@ namespace LanroNia.Tests.DataLayer
         public void EveryResourceTheReportsRulesAndWizardNameIsEmbedded()
         {
             var missing = new SortedSet<string>();
-            missing.UnionWith(NotEmbedded("004_rulemodulearchitecture", @"BriveTor\.ASM\.BusinessLogic\.[\w.]+\.(?:sql|xslt|html)"));
-            missing.UnionWith(NotEmbedded("044_ASMBusinessLogic", @"BriveTor\.ASM\.BusinessLogic\.[\w.]+\.(?:sql|xslt|html)"));
-            missing.UnionWith(NotEmbedded("051_ASMRules", @"BriveTor\.ASM\.Common\.RuleModules\.[\w.]+\.sql"));
-            missing.UnionWith(NotEmbedded("024_ASM", @"BriveTor\.ASM\.SystemCheck\.[\w.]+\.(?:sql|xslt|xml)"));
+            missing.UnionWith(NotEmbedded("src", @"BriveTor\.ASM\.BusinessLogic\.[\w.]+\.(?:sql|xslt|html)"));
+            missing.UnionWith(NotEmbedded("src", @"BriveTor\.ASM\.Common\.RuleModules\.[\w.]+\.sql"));
+            missing.UnionWith(NotEmbedded("src", @"BriveTor\.ASM\.SystemCheck\.[\w.]+\.(?:sql|xslt|xml)"));
             Assert.True(missing.Count == 0, "not embedded:\n" + string.Join("\n", missing));
 
             // the per-resolution stylesheets Report.GetXSLT names with a format

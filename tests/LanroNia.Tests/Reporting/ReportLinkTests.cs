@@ -36,7 +36,7 @@ namespace LanroNia.Tests.Reporting
         [Fact]
         public void ThePagesAndStylesheetsTheClientAsksForAreThere()
         {
-            string web = Path.Combine(WebServicesTests.FindRoot(), "056_BriveTorASMBusinessLogicService", "web");
+            string web = Path.Combine(WebServicesTests.FindRoot(), "src", "BriveTor", "ASM", "BusinessLogic", "Service", "web");
             foreach (string page in ReportHelper.ReportRepresentatives.Values.Where(r => r.Url != "").Select(r => "Reporting/" + r.Url + ".aspx")
                 .Concat(new[] { "Error.aspx", "FYI.aspx", "LanroNiaHelp.aspx" }))
                 Assert.True(File.Exists(Path.Combine(web, page)), page + " is missing");

@@ -22,7 +22,7 @@ namespace LanroNia.Tests.RuleEngine
                 var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
                 while (!File.Exists(Path.Combine(dir.FullName, "LanroNia.sln")))
                     dir = dir.Parent;
-                return Path.Combine(dir.FullName, "056_BriveTorASMBusinessLogicService", "web", "rulemodule");
+                return Path.Combine(dir.FullName, "src", "BriveTor", "ASM", "BusinessLogic", "Service", "web", "rulemodule");
             }
         }
 

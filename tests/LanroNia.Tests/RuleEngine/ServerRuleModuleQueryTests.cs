@@ -26,7 +26,7 @@ namespace LanroNia.Tests.RuleEngine
             var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (!File.Exists(Path.Combine(dir.FullName, "LanroNia.sln")))
                 dir = dir.Parent;
-            string module_dir = Path.Combine(dir.FullName, "056_BriveTorASMBusinessLogicService", "web", "rulemodule");
+            string module_dir = Path.Combine(dir.FullName, "src", "BriveTor", "ASM", "BusinessLogic", "Service", "web", "rulemodule");
 
             var tran = new Transaction(new DBConfiguration(new DBConfig { ServerInstance = "localhost", ASMDatabase = "LanroNia" }));
             var managers = new RuleModuleManagers();

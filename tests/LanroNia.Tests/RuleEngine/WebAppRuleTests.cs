@@ -82,7 +82,7 @@ namespace LanroNia.Tests.RuleEngine
             var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (!File.Exists(Path.Combine(dir.FullName, "LanroNia.sln")))
                 dir = dir.Parent;
-            Assembly module = Assembly.LoadFrom(Path.Combine(dir.FullName, "056_BriveTorASMBusinessLogicService", "web", "rulemodule", "ASM_IEModule.dll"));
+            Assembly module = Assembly.LoadFrom(Path.Combine(dir.FullName, "src", "BriveTor", "ASM", "BusinessLogic", "Service", "web", "rulemodule", "ASM_IEModule.dll"));
             return (WebAppRegexRule<IECaptureFile>)Activator.CreateInstance(module.GetType("BriveTor.ASM.IEModule." + name), new Group(), files);
         }
 

@@ -26,7 +26,7 @@ namespace LanroNia.Tests.Server
             // a database the server's web.config lists
             var databases = new BriveTor.ASM.Common.DBConfigurations(false);
             databases.Init(LanroNiaDatabasesConfiguration.LoadFromWebConfig(
-                WebConfig.LoadWebConfiguration(Path.Combine(FindRoot(), "056_BriveTorASMBusinessLogicService", "web"))));
+                WebConfig.LoadWebConfiguration(Path.Combine(FindRoot(), "src", "BriveTor", "ASM", "BusinessLogic", "Service", "web"))));
             string database = databases.ConvertToDBConfigs()[0].Identifier;
             string body =
                 "<Login xmlns=\"http://asm-services.example/ASM/\"><username>admin</username><password>secret</password>" +
@@ -49,7 +49,7 @@ namespace LanroNia.Tests.Server
         // Starts xsp4.sh on a free port and waits until it listens; the caller kills it (StopServer).
         internal static Process StartServer(out int port)
         {
-            string server = Path.Combine(FindRoot(), "056_BriveTorASMBusinessLogicService");
+            string server = Path.Combine(FindRoot(), "src", "BriveTor", "ASM", "BusinessLogic", "Service");
             port = FreePort();
             var start = new ProcessStartInfo("bash", "xsp4.sh --port " + port)
             {

@@ -31,7 +31,7 @@ namespace LanroNia.Tests.ZenraDex
         public UnattendedTests()
         {
             Directory.CreateDirectory(_dir);
-            File.Copy(Path.Combine(FindRoot(), "056_BriveTorASMBusinessLogicService", "web", "web.config"), Path.Combine(_dir, "web.config"));
+            File.Copy(Path.Combine(FindRoot(), "src", "BriveTor", "ASM", "BusinessLogic", "Service", "web", "web.config"), Path.Combine(_dir, "web.config"));
             Registry.SaveSetting(Registry.RegistrySetting.HTTP_IIS_APPLICATION_PATH, _dir);
             Registry.SaveSetting(Registry.RegistrySetting.WebsiteDirectory, _dir);
             Registry.SaveSetting(Registry.RegistrySetting.WebSitePath, _dir);
