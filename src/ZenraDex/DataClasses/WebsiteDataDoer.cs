@@ -169,7 +169,7 @@ namespace ZenraDex.DataClasses
                                 //edit the application instance
                                 SiteInstance.EditSiteList(currentVDir, _website.WebsiteName, currentPort, _website.WebsitePort.ToString(), true);
                                 SiteInstance.EditSiteList(currentVDir, _website.WebsiteName, currentPort, _website.WebsitePort.ToString(), false);
-                                //apply the max upload size settings - BUG2012060012
+                                //apply the max upload size settings
                                 IIS.IISSetMaxAllowedContentLength(Machine.GetComputerName(), _website.WebsiteName, _website.WebsiteName, IIS.MAX_ALLOWED_CONTENT_LENGTH, IIS.MAX_REQUEST_LENGTH, IIS.EXECUTION_TIMEOUT, iisMajorVersionNumber, iisMinorVersionNumber);
                                 //and enable .Net 4.0.30319
                                 if (iisMajorVersionNumber >= 7)
@@ -218,7 +218,7 @@ namespace ZenraDex.DataClasses
 
                                 if (iisMajorVersionNumber >= 7)
                                 {
-                                    //BUG2013070039 - BriveTor local install - App Pool not updated
+                                    //BriveTor local install - App Pool not updated
                                     string applicationPool = IIS.GetApplicationPool(vdir);
                                     IIS.IIS7SetAppPoolRuntimeVersion(applicationPool, null);
                                     IIS.IIS7EnableNet4Isapi();
@@ -242,7 +242,7 @@ namespace ZenraDex.DataClasses
 
                             if (iisMajorVersionNumber >= 7)
                             {
-                                //BUG2013070039 - BriveTor local install - App Pool not updated
+                                //BriveTor local install - App Pool not updated
                                 string applicationPool = IIS.GetApplicationPool(vdir);
                                 IIS.IIS7SetAppPoolRuntimeVersion(applicationPool, null);
                                 IIS.IIS7EnableNet4Isapi();
