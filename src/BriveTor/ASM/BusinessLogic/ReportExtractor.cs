@@ -138,8 +138,7 @@ namespace BriveTor.ASM.BusinessLogic
 						var xslProc = processors.createProcessor();
 						xslProc.input = xml;
 						xslProc.transform();
-						var byson_data_xml = xslProc.output;
-						html = (string)byson_data_xml;
+						html = (string)xslProc.output;
 						if (string.IsNullOrEmpty(html))
 						{
 							throw new ASMException("xsl transformed the report xml into an empty string, this is usually because of a xlst problem or invalid xml data");
@@ -891,8 +890,7 @@ namespace BriveTor.ASM.BusinessLogic
 			var xslProc = processors.createProcessor();
 			xslProc.input = xml;
 			xslProc.transform();
-			var byson_data_xml = xslProc.output;
-			var html = (string)byson_data_xml;
+			var html = (string)xslProc.output;
 			Logger.Timestamp("exit ReportExtractor.Retrieve");
 			return html;
 		}
