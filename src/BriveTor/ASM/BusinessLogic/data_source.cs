@@ -327,20 +327,20 @@ namespace BriveTor.ASM.BusinessLogic
 
 
 
-                bool besibt = true;
+                bool all_new_matched = true;
                 foreach (string s in modules_new.Keys)
                 {
-                    besibt &= modules_new[s];
+                    all_new_matched &= modules_new[s];
                 }
                 if (modules_new.Keys.Count == 0)
                 {
-                    besibt = false;
+                    all_new_matched = false;
                     ignore_ws=true;
                 }
 
 
                 tr.BeginTran();
-                if (!besibt && manuf_m != false)
+                if (!all_new_matched && manuf_m != false)
                 {
                     StringBuilder sb = new StringBuilder();
                     sb.Append(" DELETE FROM data_source_rule_modules_mapping WHERE source_id = "+source_id);

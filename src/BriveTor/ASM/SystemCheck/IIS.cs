@@ -545,10 +545,10 @@ namespace BriveTor.ASM.SystemCheck
 
                 elem = doc.CreateElement("identity", ns);
 
-                XmlAttribute attellem = doc.CreateAttribute("impersonate");
-                elem.Attributes.Append(attellem);
+                XmlAttribute impersonate = doc.CreateAttribute("impersonate");
+                elem.Attributes.Append(impersonate);
                 systemwebconfig.AppendChild(elem);
-                attellem.Value = "true";
+                impersonate.Value = "true";
 
                 XmlAttribute att = doc.CreateAttribute("userName");
                 att.Value = username;
@@ -2298,9 +2298,9 @@ namespace BriveTor.ASM.SystemCheck
             {
                 DirectoryEntry child = new DirectoryEntry(metabasePath);
 
-                DirectoryEntries exempleDir = child.Children;
+                DirectoryEntries childDirs = child.Children;
 
-                foreach (DirectoryEntry childDir in exempleDir)
+                foreach (DirectoryEntry childDir in childDirs)
                 {
                     childList.Add(childDir.Name);
                 }
@@ -2337,9 +2337,9 @@ namespace BriveTor.ASM.SystemCheck
             {
                 DirectoryEntry child = new DirectoryEntry(serverPath);
 
-                DirectoryEntries exempleDir = child.Children;
+                DirectoryEntries childDirs = child.Children;
 
-                foreach (DirectoryEntry childDir in exempleDir)
+                foreach (DirectoryEntry childDir in childDirs)
                 {
                     rootfolders.Add(childDir.Name);
                 }

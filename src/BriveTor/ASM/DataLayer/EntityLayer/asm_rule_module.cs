@@ -713,13 +713,13 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
             tran.Cmd.CommandType = CommandType.Text;
 
             List<int> values = new List<int>();
-            using (DbDataReader poknew = tran.Cmd.ExecuteReader())
+            using (DbDataReader reader = tran.Cmd.ExecuteReader())
             {
-                if (poknew.NextResult())
+                if (reader.NextResult())
                 { 
-                    while (poknew.Read())
+                    while (reader.Read())
                     {
-                        values.Add(poknew.GetInt32(0));
+                        values.Add(reader.GetInt32(0));
                     }
                 }
                 return values;
@@ -927,13 +927,13 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
             tran.Cmd.CommandType = CommandType.Text;
 
             List<int> values = new List<int>();
-            using (DbDataReader poknew = tran.Cmd.ExecuteReader())
+            using (DbDataReader reader = tran.Cmd.ExecuteReader())
             {
-                if (poknew.NextResult())
+                if (reader.NextResult())
                 {
-                    while (poknew.Read())
+                    while (reader.Read())
                     {
-                        values.Add(poknew.GetInt32(0));
+                        values.Add(reader.GetInt32(0));
                     }
                 }
                 return values;

@@ -75,8 +75,8 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
         public static String Hash(Transaction aTran)
         {
             aTran.CreateCommand();
-            String lFunky = "SELECT CAST( AVG( CAST( BINARY_CHECKSUM(*) AS BIGINT ) * 0x10000 ) AS NVARCHAR(32) ) FROM [dbo].[msi_serviceinstall] WITH (nolock)";
-            aTran.Cmd.CommandText = lFunky;
+            String lChecksumSql = "SELECT CAST( AVG( CAST( BINARY_CHECKSUM(*) AS BIGINT ) * 0x10000 ) AS NVARCHAR(32) ) FROM [dbo].[msi_serviceinstall] WITH (nolock)";
+            aTran.Cmd.CommandText = lChecksumSql;
             aTran.Cmd.CommandType = CommandType.Text;
             object lResult = aTran.Cmd.ExecuteScalar();
             if (DBNull.Value == lResult)
