@@ -248,14 +248,14 @@ namespace TaskManager.Tasks.VMConfigWizard {
 							else
 								throw;
 						}
-
-						if (e.CancelRequested)
-							throw new TaskForm.Cancel();
-
-						error = "Unable to start the base VM";
-						if (!Context.provider.WaitForVMTaskCompletion(vm_task, "The VM could not be started", new TimeSpan(0, 0, Config.VMActionTimeout), delegate { return e.CancelRequested; }))
-							throw new TaskForm.Cancel();
 					}
+
+					if (e.CancelRequested)
+						throw new TaskForm.Cancel();
+
+					error = "Unable to start the base VM";
+					if (!Context.provider.WaitForVMTaskCompletion(vm_task, "The VM could not be started", new TimeSpan(0, 0, Config.VMActionTimeout), delegate { return e.CancelRequested; }))
+						throw new TaskForm.Cancel();
 				}
 
 				e.SetTaskStatus((int)task, TaskForm.Status.Complete);
