@@ -67,11 +67,11 @@ namespace BriveTor.ASM.ObrotroAppStreamModule.CASOS
 
                             cell.Add(target);
                         }
-                        if (null != cell) caller.Report.SetCell(tran, prev_app_id, ((BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Identity)Parent).Identifier, Identifier, cell, caller);
                     }
                 }
                 
             }
+            if (null != cell) caller.Report.SetCell(tran, prev_app_id, ((BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Identity)Parent).Identifier, Identifier, cell, caller);
         }
 
         internal class BinaryView : View<BinaryView>

@@ -76,10 +76,10 @@ namespace BriveTor.ASM.VirtualisationModule.VOS
                         mcell["hard_coded_entries"] = hardCodedPath.Value;
                         cell.Add(mcell);
                     }
-                    if (cell != null)
-                        caller.Report.SetCell(tran, current_app_id, ((Identity)base.Parent).Identifier, this.Identifier, cell, caller);
                 }
             }
+            if (cell != null)
+                caller.Report.SetCell(tran, current_app_id, ((Identity)base.Parent).Identifier, this.Identifier, cell, caller);
         }
         
 

@@ -215,10 +215,10 @@ namespace BriveTor.ASM.VirtualisationModule.VOS
 						ini_mc["connection_string"] = all_lines.ToString();
 						cell.Add(ini_mc);
 					}
-					if (cell != null)
-						caller.Report.SetCell(tran, app_id, ((BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Identity)Parent).Identifier, Identifier, cell, caller);
 				}
 			}
+			if (cell != null)
+				caller.Report.SetCell(tran, app_id, ((BriveTor.ASM.BusinessLogic.RuleModuleArchitecture.Identity)Parent).Identifier, Identifier, cell, caller);
 		}
 	}
 }

@@ -113,11 +113,11 @@ namespace BriveTor.ASM.VistaModule.ENVIRO
 
                         cell.Add(mc);
                     }
-
-                    if (cell != null)
-                        caller.Report.SetCell(tran, previous_application_ID, this.Parent.Identifier, this.Identifier, cell, caller);
                 }
             }
+
+            if (cell != null)
+                caller.Report.SetCell(tran, previous_application_ID, this.Parent.Identifier, this.Identifier, cell, caller);
         }
 
         internal class BinaryView : View<BinaryView>

@@ -122,15 +122,14 @@ namespace BriveTor.ASM.Win2008R2.ENVIRO8R2
                        cell.Add(mc);
 
                     }//if connection string
-                    
-                    //save to the report cell
-                    // we still need to handle this in a special way, as the file will accumulate the information across multiple microcells
-                    if (null != cell)
-                    {
-                        caller.Report.SetCell(tran, previous_application_id, base.Parent.Identifier, Identifier, cell, caller);
-                    }
                 }//if binary is not null
             }//foreach row
+
+            //save the last application's cell to the report
+            if (null != cell)
+            {
+                caller.Report.SetCell(tran, previous_application_id, base.Parent.Identifier, Identifier, cell, caller);
+            }
         }
 
         internal class BinaryView : View<BinaryView>

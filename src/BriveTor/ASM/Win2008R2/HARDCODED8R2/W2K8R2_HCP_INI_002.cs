@@ -142,10 +142,10 @@ namespace BriveTor.ASM.Win2008R2.HARDCODED8R2
                     cell.Add(microcell);
                 }
                 // END MC
-                if (cell != null)
-                {
-                    caller.Report.SetCell(tran, app_id_old, ((Identity)this.Parent).Identifier, this.Identifier, cell, caller);
-                }
+            }
+            if (cell != null)
+            {
+                caller.Report.SetCell(tran, app_id_old, ((Identity)this.Parent).Identifier, this.Identifier, cell, caller);
             }
         }
     }
