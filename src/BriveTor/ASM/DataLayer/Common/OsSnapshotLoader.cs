@@ -225,11 +225,13 @@ os_ids.Add(OSSnapshotVersion.SVR_NT, "Windows Server NT");
                                     case OSSnapshotVersion.SVR_2012:
                                         major_ver_param.Value = 6;
                                         minor_ver_param.Value = 3;
+                                        build_num_param.Value = 9600;
                                         csd_version_param.Value = "";
                                         break;
                                     case OSSnapshotVersion.SVR_2008R2:
                                         major_ver_param.Value = 6;
                                         minor_ver_param.Value = 1;
+                                        build_num_param.Value = 7600;
                                         csd_version_param.Value = "";
                                         break;
                                     case OSSnapshotVersion.SVR_2008:
@@ -265,6 +267,7 @@ os_ids.Add(OSSnapshotVersion.SVR_NT, "Windows Server NT");
                                     case OSSnapshotVersion.CLNT_Win8:
                                         major_ver_param.Value = 6;
                                         minor_ver_param.Value = 3;
+                                        build_num_param.Value = 9600;
                                         csd_version_param.Value = "";
                                         break;
                                     case OSSnapshotVersion.CLNT_Vista:
