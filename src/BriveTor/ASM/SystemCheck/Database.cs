@@ -3964,8 +3964,8 @@ namespace BriveTor.ASM.SystemCheck
             /// 
             string SQL_INFORMATION = Resource.GetStringResource("BriveTor.ASM.SystemCheck.Files.sql_server_info.sql");
 
-            SQL_INFORMATION = SQL_INFORMATION.Replace("{DBNAME}", db_name);
-            SQL_INFORMATION = SQL_INFORMATION.Replace("{LOGIN}", login);
+            SQL_INFORMATION = SQL_INFORMATION.Replace("{DBNAME}", EscapeSqlLiteral(db_name));
+            SQL_INFORMATION = SQL_INFORMATION.Replace("{LOGIN}", EscapeSqlLiteral(login));
 
             StringBuilder builder = null;
             SqlDataReader reader = null;
