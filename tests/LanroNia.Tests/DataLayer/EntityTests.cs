@@ -58,5 +58,19 @@ namespace LanroNia.Tests.DataLayer
             Assert.DoesNotContain("WHERE", tran.Cmd.CommandText);
             Assert.EndsWith(" ORDER BY 1", tran.Cmd.CommandText);
         }
+
+        [Fact]
+        public void RuleModuleQueriesSendTheModuleIdentifierAsAParameter()
+        {
+            var tran = NewTransaction();
+            Assert.Throws<InvalidOperationException>(() => asm_rule_module.HasRuleCustomisations(tran, "VistaModule"));
+            Assert.Equal("VistaModule", tran.Cmd.Parameters["@identifier"].Value);
+
+            tran = NewTransaction();
+            DateTime last_processed;
+            string username;
+            Assert.Throws<InvalidOperationException>(() => new asm_rule_module { identifier = "VistaModule" }.GetLastProcessedData(tran, out last_processed, out username));
+            Assert.Equal("VistaModule", tran.Cmd.Parameters["@identifier"].Value);
+        }
     }
 }

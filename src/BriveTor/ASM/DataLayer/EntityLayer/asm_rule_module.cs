@@ -685,10 +685,13 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
 
             tran.CreateCommand();
             string sql = Resource.GetStringResource("BriveTor.ASM.DataLayer.EntityLayer.extended.asm_rule_module.get_last_processed_date.sql");
-            sql = sql.Replace("%RULE_MODULE%", this.identifier);
             
             tran.Cmd.CommandText = sql;
             tran.Cmd.CommandType = CommandType.Text;
+            DbParameter identifierParam = tran.Cmd.CreateParameter();
+            identifierParam.ParameterName = "@identifier";
+            identifierParam.Value = this.identifier ?? string.Empty;
+            tran.Cmd.Parameters.Add(identifierParam);
 
            
             using (DbDataReader pok = tran.Cmd.ExecuteReader())
@@ -949,10 +952,16 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
         {
             var adapter = tran.ProviderFactory.CreateDataAdapter(); 
             string sql = Resource.GetStringResource("BriveTor.ASM.DataLayer.EntityLayer.extended.asm_rule_module.getproductrulescomplexitymodule.sql");
-            sql = sql.Replace("%RULE_MODULE%", moduleIdentifier.Replace("'", "''"));
-            sql = sql.Replace("%APP_IDS%", apps);
             adapter.SelectCommand = tran.CreateCommand();
             adapter.SelectCommand.CommandText = sql;
+            DbParameter identifierParam = adapter.SelectCommand.CreateParameter();
+            identifierParam.ParameterName = "@identifier";
+            identifierParam.Value = moduleIdentifier ?? string.Empty;
+            adapter.SelectCommand.Parameters.Add(identifierParam);
+            DbParameter appsParam = adapter.SelectCommand.CreateParameter();
+            appsParam.ParameterName = "@app_ids";
+            appsParam.Value = apps ?? string.Empty;
+            adapter.SelectCommand.Parameters.Add(appsParam);
 
             DataTable table = new DataTable();
 
@@ -991,7 +1000,11 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
         {
             DbCommand cmd = tran.CreateCommand();
             string sql = Resource.GetStringResource("BriveTor.ASM.DataLayer.EntityLayer.extended.asm_rule_module.has_rule_customisations.sql");
-            cmd.CommandText = sql.Replace("MODULE_IDENTIFIER", moduleIdentifier);
+            cmd.CommandText = sql;
+            DbParameter identifierParam = cmd.CreateParameter();
+            identifierParam.ParameterName = "@identifier";
+            identifierParam.Value = moduleIdentifier ?? string.Empty;
+            cmd.Parameters.Add(identifierParam);
             return Convert.ToBoolean((int)cmd.ExecuteScalar());
         }
 
@@ -1025,10 +1038,13 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
         {
             var adapter = tran.ProviderFactory.CreateDataAdapter();
             string sql = Resource.GetStringResource("BriveTor.ASM.DataLayer.EntityLayer.extended.asm_rule_module.getRuleGroupDetails.sql");
-            sql = sql.Replace("{RULE_MODULE_IDENTIFIER}", ruleModuleIdentifier);
             sql = sql.Replace("@LCID", Thread.CurrentThread.CurrentUICulture.LCID.ToString());
             adapter.SelectCommand = tran.CreateCommand();
             adapter.SelectCommand.CommandText = sql;
+            DbParameter identifierParam = adapter.SelectCommand.CreateParameter();
+            identifierParam.ParameterName = "@identifier";
+            identifierParam.Value = ruleModuleIdentifier ?? string.Empty;
+            adapter.SelectCommand.Parameters.Add(identifierParam);
             DataTable table = new DataTable();
             adapter.Fill(table);
             return table;

@@ -4,5 +4,5 @@ SELECT      g.[identifier] AS [group_identifier], g.[name] AS [group_name], g.[d
 FROM        [dbo].[fn_asm_rule_group_localized](@LCID) AS g
 INNER JOIN  [dbo].[asm_rule_module] AS m ON m.[rule_module_id] = g.[rule_module_id]
 INNER JOIN  [dbo].[fn_asm_rule_localized](@LCID) AS r ON r.[rule_group_id] = g.[rule_group_id]
-WHERE       m.[identifier] = N'{RULE_MODULE_IDENTIFIER}'
+WHERE       m.[identifier] = @identifier
 ORDER BY    g.[identifier], r.[identifier]
