@@ -232,12 +232,19 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
         public static DataTable GetModuleApplicationDetails(Transaction dal_tran, string module_identifier, int transient_app_id,string user_id)
         {
             string l_sql = Resource.GetStringResource("BriveTor.ASM.DataLayer.EntityLayer.extended.prod_forwardpath_getmoduleappdetails.sql");
-            l_sql = l_sql.Replace("{MODULE_IDENTIFIER}", module_identifier);
+            l_sql = l_sql.Replace("{MODULE_IDENTIFIER}", (module_identifier ?? string.Empty).Replace("]", "]]"));
             l_sql = l_sql.Replace("{APPLICATION_ID}", transient_app_id.ToString());
-            l_sql = l_sql.Replace("{USER_ID}", user_id);
             DbDataAdapter adapter = dal_tran.ProviderFactory.CreateDataAdapter();
             adapter.SelectCommand = dal_tran.CreateCommand();
             adapter.SelectCommand.CommandText = l_sql;
+            DbParameter module_identifier_param = adapter.SelectCommand.CreateParameter();
+            module_identifier_param.ParameterName = "@module_identifier";
+            module_identifier_param.Value = module_identifier ?? string.Empty;
+            adapter.SelectCommand.Parameters.Add(module_identifier_param);
+            DbParameter user_id_param = adapter.SelectCommand.CreateParameter();
+            user_id_param.ParameterName = "@user_id";
+            user_id_param.Value = user_id;
+            adapter.SelectCommand.Parameters.Add(user_id_param);
             DataTable dt = new DataTable();
             adapter.Fill(dt);
             return dt;

@@ -1,7 +1,7 @@
--- prod_forwardpath_logic.GetModuleApplicationDetails: the reporting repository row of module {MODULE_IDENTIFIER} of the
--- application {APPLICATION_ID} (its transient id), the user {USER_ID}'s where the module assesses by user, with its RAGs
+-- prod_forwardpath_logic.GetModuleApplicationDetails: the reporting repository row of module @module_identifier of the
+-- application {APPLICATION_ID} (its transient id), the user @user_id's where the module assesses by user, with its RAGs
 -- the worst over the module's images as Forward Path reads them (dbo.fn_forwardpath_rag).
-SELECT      N'{MODULE_IDENTIFIER}' AS [module_identifier], t.[sticky_application_id_static],
+SELECT      @module_identifier AS [module_identifier], t.[sticky_application_id_static],
             MAX(t.[application_id_static]) AS [application_id_static], MAX(t.[product_name_static]) AS [product_name_static],
             MAX(t.[manufacturer_static]) AS [manufacturer_static], MAX(t.[version_static]) AS [version_static],
             MAX(t.[source_path_static]) AS [source_path], MAX(a.[original_src_file]) AS [original_src_file],
@@ -14,5 +14,5 @@ FROM        [dbo].[repository_assessment_application_{MODULE_IDENTIFIER}] AS t
 INNER JOIN  [dbo].[asm_sticky_application] AS s ON s.[sticky_application_id] = t.[sticky_application_id_static]
 LEFT JOIN   [dbo].[asm_application] AS a ON a.[application_id] = s.[application_id]
 WHERE       s.[application_id] = {APPLICATION_ID}
-AND         (t.[user_id_static] IS NULL OR t.[user_id_static] = {USER_ID})
+AND         (t.[user_id_static] IS NULL OR t.[user_id_static] = @user_id)
 GROUP BY    t.[sticky_application_id_static]
