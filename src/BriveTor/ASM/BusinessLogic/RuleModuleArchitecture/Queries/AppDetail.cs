@@ -443,8 +443,8 @@ DROP TABLE #origtemp
                 }
                 attributes.AppendChild(AddAttributeNode(doc, "Source", src_file, AttributeDataType.STRING, "brivetor_original_src_file", null));
                 
-				report_element.Attributes.Append(doc.CreateAttribute("ext_trust")).Value = application["ext_rag"].ToString();
-				report_element.Attributes.Append(doc.CreateAttribute("ext_rag")).Value = application["trust"].ToString();
+				report_element.Attributes.Append(doc.CreateAttribute("ext_trust")).Value = application["trust"].ToString();
+				report_element.Attributes.Append(doc.CreateAttribute("ext_rag")).Value = application["ext_rag"].ToString();
 
 				//The attribute site_completion for internet web app
                 if (IsWebModule(tran, ruleModule)) 
