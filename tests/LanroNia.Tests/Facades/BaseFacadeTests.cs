@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -57,6 +58,39 @@ namespace LanroNia.Tests.Facades
                     ctx.Response.OutputStream.Write(body, 0, body.Length);
                     ctx.Response.Close();
                     return ctx.Request.Url.AbsolutePath + " " + request;
+                }
+                finally
+                {
+                    listener.Close();
+                }
+            });
+        }
+
+        // Answers SOAP requests on 127.0.0.1 one after the other, each with the next of the given response bodies.
+        static Task ServeResponses(params string[] responses)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Start();
+            WebServiceFactory.WebServicesBaseUrl = "http://127.0.0.1:" + port + "/";
+            return Task.Run(() =>
+            {
+                try
+                {
+                    foreach (string response in responses)
+                    {
+                        var ctx = listener.GetContext();
+                        new StreamReader(ctx.Request.InputStream).ReadToEnd();
+                        byte[] body = Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>"
+                            + response + "</soap:Body></soap:Envelope>");
+                        ctx.Response.ContentType = "text/xml; charset=utf-8";
+                        ctx.Response.OutputStream.Write(body, 0, body.Length);
+                        ctx.Response.Close();
+                    }
                 }
                 finally
                 {
@@ -167,6 +201,29 @@ namespace LanroNia.Tests.Facades
             Assert.Contains("No database configuration was defined", warning[1]);
             Assert.True(served.Wait(10000));
             Assert.StartsWith("/ASMProcessingQueue.asmx ", served.Result);
+        }
+
+        // The report viewer asks for the stale applications again: while the applications are unchanged it gets the stale ones, not all of them.
+        [Fact]
+        public void StaleApplicationsAskedForAgainAreStillOnlyTheStaleOnes()
+        {
+            string stale = Convert.ToBase64String(Encoding.UTF8.GetBytes("Stale"));
+            string analysed = Convert.ToBase64String(Encoding.UTF8.GetBytes("Analysed"));
+            var served = ServeResponses(
+                "<ReadApplicationAliasesResponse xmlns=\"http://brivetor.com/ASM/\"><ReadApplicationAliasesResult>"
+                    + "<Application><Id>1</Id><State>" + stale + "</State></Application><Application><Id>2</Id><State>" + analysed + "</State></Application>"
+                    + "</ReadApplicationAliasesResult><hash>apps-1</hash><is_up_to_date>false</is_up_to_date></ReadApplicationAliasesResponse>",
+                "<ReadApplicationAliasesResponse xmlns=\"http://brivetor.com/ASM/\"><hash>apps-1</hash><is_up_to_date>true</is_up_to_date></ReadApplicationAliasesResponse>");
+            BaseFacade.UserProfile = new Profile { Session = "token-6" };
+            bool is_up_to_date;
+
+            var first = ApplicationFacade.GetAllStaleAnalysedApplicationsWithGui(null, false, "reportviewerstale", out is_up_to_date);
+            var again = ApplicationFacade.GetAllStaleAnalysedApplicationsWithGui(null, false, "reportviewerstale", out is_up_to_date);
+
+            Assert.Equal(new[] { 1 }, first.Select(a => a.Id));
+            Assert.True(is_up_to_date);
+            Assert.Equal(new[] { 1 }, again.Select(a => a.Id));
+            Assert.True(served.Wait(10000));
         }
     }
 }

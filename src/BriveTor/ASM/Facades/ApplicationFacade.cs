@@ -716,7 +716,7 @@ namespace BriveTor.ASM.Facades
             var allAppsArray = GetAllApplicationsWithGui(progress_parent, allow_cancel, screen, out is_up_to_date);
             if (is_up_to_date)
             {
-                return allAppsArray;
+                return _stale_apps;
             }
 
             var stale_apps = new List<Application>();
