@@ -260,7 +260,7 @@ namespace Obrotro.SDK.BriveTor
                                                         preImage != null ? preImage.Id.HasValue ? (int?)preImage.Id.Value : null : null,
                                                         postImage != null ? postImage.Id.HasValue ? (int?)postImage.Id.Value : null : null,
                                                         fileName,
-                                                        CommonReportHelper.ResolutionFor(global::BriveTor.ASM.Common.ReportType.ApplicationActionsTechnicalReport),
+                                                        CommonReportHelper.ResolutionFor(global::BriveTor.ASM.Common.ReportType.ApplicationRemediationReport),
                                                         reportConfigurationIdentifiers,
                                                         timeout,
                                                         TimeSpan.FromMilliseconds(3000));
@@ -374,7 +374,7 @@ namespace Obrotro.SDK.BriveTor
                                                         preImage != null ? preImage.Id.HasValue ? (int?)preImage.Id.Value : null : null,
                                                         postImage != null ? postImage.Id.HasValue ? (int?)postImage.Id.Value : null : null,
                                                         fileName,
-                                                        CommonReportHelper.ResolutionFor(global::BriveTor.ASM.Common.ReportType.ApplicationRemediationReport),
+                                                        CommonReportHelper.ResolutionFor(global::BriveTor.ASM.Common.ReportType.ApplicationActionsTechnicalReport),
                                                         reportConfigurationIdentifiers,
                                                         timeout,
                                                         TimeSpan.FromMilliseconds(3000));
