@@ -10,6 +10,7 @@ namespace BriveTor.ASM.Common.Client.Analysis
     {
         private readonly int taskId;
         private Dictionary<int, string> analysisModules;     
+        private Dictionary<int, string> analysisModuleIdentifiers;
         private Dictionary<int, List<Rule>> activeRules;     
         private List<TaskRule> completedRules;
 
@@ -20,6 +21,7 @@ namespace BriveTor.ASM.Common.Client.Analysis
                 throw new ArgumentException("Module(s) must be specified");
             }
             analysisModules = new Dictionary<int, string>();
+            analysisModuleIdentifiers = new Dictionary<int, string>();
             activeRules = new Dictionary<int, List<Rule>>();
             completedRules = new List<TaskRule>();
             this.taskId = taskId;
@@ -58,11 +60,11 @@ namespace BriveTor.ASM.Common.Client.Analysis
 
         private int GetCompletedRuleCountForModule(int moduleId)
         {
-            if (!analysisModules.ContainsKey(moduleId))
+            if (!analysisModuleIdentifiers.ContainsKey(moduleId))
             {
                 return 0;
             }
-            return completedRules.Where(cr => cr.ModuleIdentifier == analysisModules[moduleId]).Count();
+            return completedRules.Where(cr => cr.ModuleIdentifier == analysisModuleIdentifiers[moduleId]).Count();
         }
 
 
@@ -84,6 +86,7 @@ namespace BriveTor.ASM.Common.Client.Analysis
             if (modules != null)
             {
                 analysisModules = AnalysisHelper.GetModuleNames(moduleIds);
+                analysisModuleIdentifiers = modules.Where(m => moduleIds.Contains(m.Id)).ToDictionary(m => m.Id, m => m.Identifier);
                 activeRules = AnalysisHelper.GetActiveRulesForModules(moduleIds);
             }
         }
