@@ -23,5 +23,12 @@ namespace LanroNia.Tests.Common
             Assert.True(MsiConditionEvaluator.assert_condition(Condition, new Dictionary<string, string> { { "VersionNT", "6.0.1" } }));
             Assert.False(MsiConditionEvaluator.assert_condition(Condition, new Dictionary<string, string> { { "VersionNT", "501" } }));
         }
+
+        [Fact]
+        public void ReadsOnlyThePropertyValuesItIsGiven()
+        {
+            Assert.False(MsiConditionEvaluator.assert_condition("VersionNT > Installed", new Dictionary<string, string> { { "VersionNT", "600" }, { "Installed", "600" } }));
+            Assert.True(MsiConditionEvaluator.assert_condition("VersionNT > Installed", new Dictionary<string, string> { { "VersionNT", "600" } }));
+        }
     }
 }

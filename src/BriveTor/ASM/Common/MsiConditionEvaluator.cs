@@ -14,6 +14,10 @@ namespace BriveTor.ASM.Common
     {
         private static VsaEngine myEngine = VsaEngine.CreateEngine();
 
+        // the only literals a property value or condition may take into the script
+        private const string number = @"\d+(?:\.\d+)?";
+        private const string text = @"""(?:[^""\\\r\n]|\\.)*""";
+
         public static bool assert_condition(string condition, Dictionary<string, string> property_values)
         {
             bool match;
@@ -25,7 +29,11 @@ namespace BriveTor.ASM.Common
             {
                 var_declarations = "";
                 foreach (KeyValuePair<string, string> kvp in property_values)
+                {
+                    if (!Regex.IsMatch(kvp.Key, "^[A-Za-z_][A-Za-z_0-9]*$") || !Regex.IsMatch(kvp.Value, "^(?:-?" + number + "|" + text + ")$"))
+                        throw new ASMException(string.Format("Property {0} is not a name with a number or string value", kvp.Key));
                     var_declarations += "var " + kvp.Key + " = " + kvp.Value + ";\r\n";
+                }
 
                 keys = new string[property_values.Keys.Count];
                 property_values.Keys.CopyTo(keys, 0);
@@ -42,6 +50,9 @@ namespace BriveTor.ASM.Common
                 }
                 else
                 {
+                    // the condition may only hold the property names, numbers, strings and operators
+                    if (!Regex.IsMatch(condition, @"^(?>\s+|" + number + "|" + text + @"|[-+*%<>=!&|~^()]|\b(?:" + string.Join("|", keys) + @")\b)*$"))
+                        throw new ASMException(string.Format("Condition {0} holds more than property names, numbers, strings and operators", condition));
                     condition = var_declarations + "(" + condition + ") ? 1 : 0";
                     int result = (int)Eval.JScriptEvaluate(condition, myEngine);
                     match = (result == 1);
