@@ -59,7 +59,7 @@ namespace BriveTor.ASM.BusinessLogic
                 byte[] queue_item_data = ProcessingQueue.GetQueueItemData(transaction, queue_item_id);
                 if (queue_item_data != null)
                 {
-                    ProcessApplicationParams param = ProcessingQueueData.ByteArrayToObject<ProcessApplicationParams>(queue_item_data);
+                    ProcessApplicationParams param = ProcessingQueueData.ByteArrayToObject<ProcessApplicationParams>(queue_item_data, new ProcessApplicationParamsBinder());
 
                     new AuthenticatedUser().GetUser(transaction);
 

@@ -91,7 +91,7 @@ namespace BriveTor.ASM.BusinessLogic
                         continue;
                     }
 
-                    BinaryFormatter bf = new BinaryFormatter();
+                    BinaryFormatter bf = new BinaryFormatter { Binder = new ProcessApplicationParamsBinder() };
                     MemoryStream ms = new MemoryStream(Convert.FromBase64String(task.data));
                     ProcessApplicationParams processParams = (ProcessApplicationParams)bf.Deserialize(ms);
 

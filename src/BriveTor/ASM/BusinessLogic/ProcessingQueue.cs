@@ -616,6 +616,25 @@ namespace BriveTor.ASM.BusinessLogic
         public List<BriveTor.ASM.BusinessLogic.Objects.OSImageItem> selectedosimages;
     }
 
+    /// <summary>
+    /// Lets the binary formatter make only the types a stored ProcessApplicationParams is made of.
+    /// </summary>
+    public class ProcessApplicationParamsBinder : System.Runtime.Serialization.SerializationBinder
+    {
+        static readonly Type[] types = { typeof(ProcessApplicationParams), typeof(List<int>), typeof(List<BriveTor.ASM.Common.BusinessLogic.ApplicationId>),
+            typeof(BriveTor.ASM.Common.BusinessLogic.ApplicationId), typeof(BriveTor.ASM.Common.BusinessLogic.StickyApplicationId),
+            typeof(BriveTor.ASM.Common.BusinessLogic.TransientApplicationId), typeof(List<string>), typeof(List<OSImageItem>), typeof(OSImageItem),
+            typeof(int?), typeof(int), typeof(bool), typeof(string) };
+
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            Type type = Type.GetType(typeName + ", " + assemblyName);
+            if (type == null || Array.IndexOf(types, type.IsArray ? type.GetElementType() : type) < 0)
+                throw new System.Runtime.Serialization.SerializationException("Unexpected type in processing parameters: " + typeName);
+            return type;
+        }
+    }
+
     [Serializable]
     public class SecurityDataParams
     {
@@ -651,9 +670,10 @@ namespace BriveTor.ASM.BusinessLogic
             outarray = ms.ToArray();
         }
 
-        public static T ByteArrayToObject<T>(byte[] inputbytes)
+        public static T ByteArrayToObject<T>(byte[] inputbytes, System.Runtime.Serialization.SerializationBinder binder = null)
         {
             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            bf.Binder = binder;
 
             MemoryStream ms = new MemoryStream(inputbytes);
 
