@@ -12,7 +12,7 @@ namespace BriveTor.ASM
             Multi = 0,
             Single = 1
         }
-        const UInt32 RPC_C_AUTHN_LEVEL_NONE = 1;
+        const UInt32 RPC_C_AUTHN_LEVEL_CONNECT = 2;
         const UInt32 RPC_C_IMP_LEVEL_IMPERSONATE = 3;
 
         [DllImport("Ole32.dll", EntryPoint = "CoInitializeEx", ExactSpelling = true, CallingConvention = CallingConvention.StdCall, PreserveSig = false)]
@@ -38,7 +38,8 @@ namespace BriveTor.ASM
             if (Environment.OSVersion.Platform != PlatformID.Win32NT)
                 return;
             try {
-                CoInitializeSecurity(IntPtr.Zero, 0, IntPtr.Zero, IntPtr.Zero, RPC_C_AUTHN_LEVEL_NONE, RPC_C_IMP_LEVEL_IMPERSONATE, IntPtr.Zero, 0, IntPtr.Zero);
+                // cAuthSvc -1: COM registers its authentication services, so callers must authenticate
+                CoInitializeSecurity(IntPtr.Zero, UInt32.MaxValue, IntPtr.Zero, IntPtr.Zero, RPC_C_AUTHN_LEVEL_CONNECT, RPC_C_IMP_LEVEL_IMPERSONATE, IntPtr.Zero, 0, IntPtr.Zero);
             }
             catch (Exception e)
             {
