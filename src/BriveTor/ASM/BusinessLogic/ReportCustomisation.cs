@@ -463,57 +463,56 @@ namespace BriveTor.ASM.BusinessLogic
                     ret += e.Message.Replace(System.Environment.NewLine, "")
                         + System.Environment.NewLine;
                 }
-                try
+            }
+            try
+            {
+                //Check for status of each rule
+                XmlNodeList lstRuleModuleStatus =
+                    doc.SelectNodes("/RuleSettings/RuleModuleStatus/*");
+
+                foreach (XmlNode node in lstRuleModuleStatus)
                 {
-                    //Check for status of each rule
-                    XmlNodeList lstRuleModuleStatus =
-                        doc.SelectNodes("/RuleSettings/RuleModuleStatus/*");
+                    bool bolStatus = Boolean.Parse(node.Attributes["On"].Value);
 
-                    foreach (XmlNode node in lstRuleModuleStatus)
+                    RuleModule module = new RuleModule(tran,
+                        user, node.Attributes["Identifier"].Value.ToString());
+                    if (module != null && module.DELEntity.active != bolStatus)
                     {
-                        bool bolStatus = Boolean.Parse(node.Attributes["On"].Value);
-
-                        RuleModule module = new RuleModule(tran,
-                            user, node.Attributes["Identifier"].Value.ToString());
-                        if (module != null && module.DELEntity.active != bolStatus)
-                        {
-                            module.Activate(bolStatus);
-                        }
-                    }
-
-
-                    XmlNodeList lstRuleGroupStatus = doc.SelectNodes("/RuleSettings/RuleGroupStatus/*");
-
-                     foreach (XmlNode node in lstRuleGroupStatus)
-                    {
-                        bool bolStatus = Boolean.Parse(node.Attributes["On"].Value);
-
-                        RuleGroup group = new RuleGroup(tran, node.Attributes["Identifier"].Value.ToString());
-                        if (group != null && group.DELEntity.active != bolStatus)
-                        {
-                            group.Activate(bolStatus);
-                        }
-                    }
-
-                    XmlNodeList lstRuleStatus = doc.SelectNodes("/RuleSettings/RuleStatus/*");
-                    foreach (XmlNode node in lstRuleStatus)
-                    {
-                        bool bolStatus = Boolean.Parse(node.Attributes["On"].Value);
-
-                        Rule rule = Rule.RuleFromIdentifier(tran, node.Attributes["Identifier"].Value.ToString());
-                        if (rule != null && rule.DELEntity.active != bolStatus)
-                        {
-                            rule.Activate(bolStatus);
-
-                        }
+                        module.Activate(bolStatus);
                     }
                 }
-                catch (Exception e)
+
+
+                XmlNodeList lstRuleGroupStatus = doc.SelectNodes("/RuleSettings/RuleGroupStatus/*");
+
+                 foreach (XmlNode node in lstRuleGroupStatus)
                 {
-                    ret += e.Message.Replace(System.Environment.NewLine, "")
-                        + System.Environment.NewLine;
+                    bool bolStatus = Boolean.Parse(node.Attributes["On"].Value);
+
+                    RuleGroup group = new RuleGroup(tran, node.Attributes["Identifier"].Value.ToString());
+                    if (group != null && group.DELEntity.active != bolStatus)
+                    {
+                        group.Activate(bolStatus);
+                    }
                 }
 
+                XmlNodeList lstRuleStatus = doc.SelectNodes("/RuleSettings/RuleStatus/*");
+                foreach (XmlNode node in lstRuleStatus)
+                {
+                    bool bolStatus = Boolean.Parse(node.Attributes["On"].Value);
+
+                    Rule rule = Rule.RuleFromIdentifier(tran, node.Attributes["Identifier"].Value.ToString());
+                    if (rule != null && rule.DELEntity.active != bolStatus)
+                    {
+                        rule.Activate(bolStatus);
+
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                ret += e.Message.Replace(System.Environment.NewLine, "")
+                    + System.Environment.NewLine;
             }
             return ret;
         }
