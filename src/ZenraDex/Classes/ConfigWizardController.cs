@@ -51,6 +51,7 @@ namespace ZenraDex.Classes
                 AddDefaultPages();
                 Logger.WriteLine("#UNATTANDED CONFIGURATION STARTED#");
                 base.Run();
+                exitEvent.WaitOne();
             }
             else
             {

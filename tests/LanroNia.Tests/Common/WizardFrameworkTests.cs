@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Threading;
 using BriveTor.ASM.Common;
 using BriveTor.ASM.Common.WizardFramework.Classes;
 using BriveTor.ASM.Common.WizardFramework.Interfaces;
@@ -29,10 +32,12 @@ namespace LanroNia.Tests.Common
         class Doer : IDataDoer
         {
             public bool Ran;
+            public ManualResetEvent Proceed = new ManualResetEvent(true);
             public bool ValidateData() { return true; }
             public bool PreRun() { return true; }
             public void Run()
             {
+                Proceed.WaitOne();
                 Ran = true;
                 WizardControllerBase.exitEvent.Set();
             }
@@ -98,12 +103,21 @@ namespace LanroNia.Tests.Common
         public void NextOnTheLastPageRunsTheDataDoer()
         {
             Page only = new Page("Only");
-            Doer doer = new Doer();
+            Doer doer = new Doer { Proceed = new ManualResetEvent(false) };
             Controller wizard = new Controller(new WizardHost(), new WizardPageBase[] { only }, doer);
             wizard.Initialise();
+            WizardControllerBase.exitEvent.Reset();
 
-            wizard.OnNext();
+            // the doer runs beside the screen: Next returns while the doer still waits (a held screen is let go after 10 s)
+            using (new Timer(state => doer.Proceed.Set(), null, 10000, Timeout.Infinite))
+            {
+                Stopwatch watch = Stopwatch.StartNew();
+                wizard.OnNext();
+                Assert.True(watch.Elapsed < TimeSpan.FromSeconds(5));
+            }
+            doer.Proceed.Set();
 
+            Assert.True(WizardControllerBase.exitEvent.WaitOne(10000));
             Assert.True(doer.Ran);
             Assert.Same(only, wizard.GetCurrentPage());
         }

@@ -276,7 +276,6 @@ namespace BriveTor.ASM.Common.WizardFramework.Classes {
                 ThreadPool.QueueUserWorkItem(dummy => {
                                                  _dataDoer.Run();
                                              });
-                exitEvent.WaitOne();
             }
         }
 
