@@ -1268,6 +1268,7 @@ namespace BriveTor.ASM.Applications
                                     {
                                         return;
                                     }
+                                    selectedApps = selectedApps.Where(x => x.Id == ((Application)n.Tag).Id).ToList();
 
                                     if ((e.KeyState & 4) == 4)
                                     {
@@ -1334,6 +1335,7 @@ namespace BriveTor.ASM.Applications
                                         {
                                             return;
                                         }
+                                        selectedApps = selectedApps.Where(x => x.Id == ((Application)n.Tag).Id).ToList();
 
                                         if ((e.KeyState & 4) == 4)
                                         {
