@@ -286,7 +286,7 @@ namespace BriveTor.ASM.Import
                             var importList = new ImportApplicationList(ImportApplicationList.IMPORT_TYPE.PACKAGE);
                             importList.Initialise(filePath);
                             if (importList.Status != ImportApplicationList.IMPORT_LIST_STATUS.SUCCESS) { break; }
-                            LoadImportGridsWithImportList();
+                            LoadImportGridsWithImportList(importList);
                             break;
                         }
                     }
@@ -437,9 +437,9 @@ namespace BriveTor.ASM.Import
             return false;
         }
 
-        private void LoadImportGridsWithImportList()
+        private void LoadImportGridsWithImportList(ImportApplicationList importList)
         {
-            List<FileInfoEx> totalFiles = new List<FileInfoEx>();
+            List<FileInfoEx> totalFiles = importList.GetImportListFiles(null);
 
             LoadImportGrids(totalFiles);
         }
