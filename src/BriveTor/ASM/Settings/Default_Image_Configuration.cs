@@ -65,13 +65,13 @@ namespace BriveTor.ASM.Settings
             {
                 ImageConfigurationProfileView view;
 
+                if (_isDirty)
+                    _profileViews.Clear();
                 foreach (ImageConfigurationProfile profile in _imageProfiles)
                 {
                     view = new ImageConfigurationProfileView(profile,
                         GetRuleModulesForCache(),
                         GetLoadedImagesForCache(), GetDeltaMappings());
-                    if (_isDirty)
-                        _profileViews.Clear();
                     _profileViews.Add(view);
                 }
 
