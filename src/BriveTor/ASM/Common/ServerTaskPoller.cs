@@ -53,7 +53,13 @@ namespace BriveTor.ASM.Common
         #region Polling
 
         /// <summary>
+        /// Error of the server call that ended the polling.
+        /// </summary>
+        private Exception pollingError;
+
+        /// <summary>
         /// Calling this method starts polling in a separate thread.
+        /// Throws the error of the server call that ended the polling.
         /// </summary>
         public void Start()
         {
@@ -67,6 +73,11 @@ namespace BriveTor.ASM.Common
 
             t.Start();
             t.Join();
+
+            if (pollingError != null)
+            {
+                throw pollingError;
+            }
         }
 
         /// <summary>
@@ -86,8 +97,11 @@ namespace BriveTor.ASM.Common
                         break;
                     }
                 }
-                catch//server connection error
-                { }
+                catch (Exception e)//server connection error
+                {
+                    pollingError = e;
+                    break;
+                }
 
                 if (task != null)
                 {
