@@ -82,7 +82,7 @@ namespace BriveTor.ASM.Analysis
         {
             if (AnyTargetModules())
             {
-                return ModuleTargetInfos.Select(m => new AnalysisTask()
+                return ModuleTargetInfos.Where(m => m.IsSelected).Select(m => new AnalysisTask()
                 {
                     Modules = new List<int>() {m.ModuleId},
                     Applications = m.ApplicationIds
