@@ -88,7 +88,7 @@ namespace XenServerVMPlugin
             }
             catch (Exception ex)
             {
-                MessageBox.Show(Properties.Resources.XenServerManagement_PrepareVM_Unable_to_prepare_the_virtual_machine_for_use__ + ex.Message);
+                throw new Exception(Properties.Resources.XenServerManagement_PrepareVM_Unable_to_prepare_the_virtual_machine_for_use__ + ex.Message, ex);
             }
 
             return null; //No state information here
@@ -169,7 +169,7 @@ namespace XenServerVMPlugin
             }
             else
             {
-                MessageBox.Show(Properties.Resources.XenServerManagement_RevertVM_Unable_to_revert_the_virtual_machine__Cannot_find_the_snapshot_with_the_name__ + _snapshot);
+                throw new Exception(Properties.Resources.XenServerManagement_RevertVM_Unable_to_revert_the_virtual_machine__Cannot_find_the_snapshot_with_the_name__ + _snapshot);
             }
         }
 
