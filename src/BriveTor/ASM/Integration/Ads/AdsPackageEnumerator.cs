@@ -36,6 +36,7 @@ namespace BriveTor.ASM.Integration.Ads
 	"fileExtPriority",
 	"msiFileList",
 	"packageFlags",
+	"packageType",
 	"versionNumberHi",
 	"versionNumberLo",
       })
