@@ -832,10 +832,10 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
             am.active = (bool)row["active"];
             am.guid = (Guid)row["guid"];
             am.licensekey = new byte[0];
-            am.version_major = (int)row["version_major"];
-            am.version_minor = (int)row["version_minor"];
-            am.version_build = (int)row["version_build"];
-            am.version_revision = (int)row["version_revision"];
+            am.version_major = UpdateIntValue(row, "version_major", version_major, ref updateRow);
+            am.version_minor = UpdateIntValue(row, "version_minor", version_minor, ref updateRow);
+            am.version_build = UpdateIntValue(row, "version_build", version_build, ref updateRow);
+            am.version_revision = UpdateIntValue(row, "version_revision", version_revision, ref updateRow);
             am.release_notes = UpdateStringValue(row, "release_notes", release_notes, ref updateRow);
             am.company = UpdateStringValue(row, "company", company, ref updateRow);
             am.address = UpdateStringValue(row, "address", address, ref updateRow);
@@ -878,10 +878,10 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
             else
             {
                 pkModID = UpdateModule(tran, table.Rows[0], guid
-                    , version_major == null ? 0 : (int)version_major
-                    , version_minor == null ? 0 : (int)version_minor
-                    , version_build == null ? 0 : (int)version_build
-                    , version_revision == null ? 0 : (int)version_revision
+                    , version_major == null ? (int)table.Rows[0]["version_major"] : (int)version_major
+                    , version_minor == null ? (int)table.Rows[0]["version_minor"] : (int)version_minor
+                    , version_build == null ? (int)table.Rows[0]["version_build"] : (int)version_build
+                    , version_revision == null ? (int)table.Rows[0]["version_revision"] : (int)version_revision
                     , (bool)table.Rows[0][1], release_notes, startdate, expiry, company, address, install_id, description, name, product, openquery, techpreview, stack);
 
             }
@@ -894,6 +894,14 @@ namespace BriveTor.ASM.DataLayer.EntityLayer
         private static string UpdateStringValue(DataRow row, string name, string newValue, ref bool updateRow)
         {
             string currValue = row[name] == DBNull.Value ? "" : (string)row[name];
+            if (currValue != newValue)
+                updateRow = true;
+            return newValue;
+        }
+
+        private static int UpdateIntValue(DataRow row, string name, int newValue, ref bool updateRow)
+        {
+            int currValue = (int)row[name];
             if (currValue != newValue)
                 updateRow = true;
             return newValue;
