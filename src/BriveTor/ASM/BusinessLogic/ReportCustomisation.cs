@@ -414,11 +414,11 @@ namespace BriveTor.ASM.BusinessLogic
                         string rule_module_identifier =
                             profile.Attributes["rule_module_identifier"].Value.ToString();
 
-                        List<ReportCustomisation> c_list = LookupByRuleModuleIdentifier(tran,
-                            rule_module_identifier);
+                        asm_report_customisation del_entity = asm_report_customisation.Retrieve(tran,
+                            name, rule_module_identifier);
                         ReportCustomisation cust = null;
-                        if (c_list != null && c_list.Count > 0)
-                            cust = c_list[0];
+                        if (del_entity != null)
+                            cust = new ReportCustomisation(tran, del_entity);
 
                         if (cust == null)
                         {
@@ -429,8 +429,7 @@ namespace BriveTor.ASM.BusinessLogic
                             currProfile.RuleModuleIdentifier = rule_module_identifier;
 
                             currProfile = Create(tran, currProfile);
-                            cust = LookupByRuleModuleIdentifier(tran,
-                                rule_module_identifier)[0];
+                            cust = new ReportCustomisation(tran, currProfile.Id);
                         }
 
                         if (cust != null)
