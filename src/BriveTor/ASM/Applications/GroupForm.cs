@@ -1382,9 +1382,9 @@ namespace BriveTor.ASM.Applications
                                 }
                             }
                        
-                            // Rebuild
-                            InitGroupTreeEx();
                         }
+                        // Rebuild
+                        InitGroupTreeEx();
                         break;
                     }
             }
