@@ -84,7 +84,7 @@ namespace BriveTor.ASM
 		/// </summary>
 		private void lnkByError_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
-			SetReport(_crd);
+			SetReport(new CoreReportData(ReportType.PivotIssues, _crd.RuleModuleIdentifier));
 			Close();
 		}
 
@@ -93,7 +93,7 @@ namespace BriveTor.ASM
 		/// </summary>
 		private void lnkByAction_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
-			SetReport(_crd);
+			SetReport(new CoreReportData(ReportType.AssessmentAction, _crd.RuleModuleIdentifier));
 			Close();
 		}
 
@@ -203,7 +203,7 @@ namespace BriveTor.ASM
 
 		private void lnkByActionView_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
-			SetReport(_crd);
+			SetReport(new CoreReportData(ReportType.PivotActions, _crd.RuleModuleIdentifier));
 			Close();
 		}
 
