@@ -277,6 +277,8 @@ namespace BriveTor.ASM.Import.Controls.EditorControls
         /// </summary>
         public void RefreshRenderControl()
         {
+            if (installCaptureChild == null) return;
+
             isRefreshing = true;
             cboProfile.Items.Clear();
 
