@@ -1,19 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
-using System.Text;
-using System.Threading.Tasks;
 using System.Xml;
 using System.Xml.Serialization;
 using BriveTor.ASM;
 using BriveTor.ASM.Common.Client.Analysis;
-using BriveTor.ASM.Common.Interfaces;
 using BriveTor.ASM.Common.WebServices;
 using BriveTor.ASM.Facades;
-using BriveTor.ASM.Facades.Interfaces;
+using LanroNia.Tests.Facades;
 using Xunit;
 
 namespace LanroNia.Tests.Client
@@ -23,17 +18,6 @@ namespace LanroNia.Tests.Client
     [Collection("WebServicesBaseUrl")]
     public class AnalysisCompletedRuleWatcherTests
     {
-        class Profile : IUserProfile
-        {
-            public User UserInfo { get; set; }
-            public string Session { get; set; }
-            public bool AutoLogin { get; set; }
-            public string Username { get; set; }
-            public string Password { get; set; }
-            public string DatabaseIdentifier { get; set; }
-            public IPersistentData Data { get { return null; } }
-        }
-
         const string RuleModuleNs = "http://vendor.example/ASM/";
         const string RoleNs = "http://softwaremanager.example/ASM/";
 
@@ -48,42 +32,6 @@ namespace LanroNia.Tests.Client
             return text.ToString();
         }
 
-        // Answers each SOAP request on 127.0.0.1 with the response body for its method, until the listener is closed.
-        static HttpListener Serve(Dictionary<string, string> responses)
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            var listener = new HttpListener();
-            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            listener.Start();
-            WebServiceFactory.WebServicesBaseUrl = "http://127.0.0.1:" + port + "/";
-            Task.Run(() =>
-            {
-                while (listener.IsListening)
-                {
-                    HttpListenerContext ctx;
-                    try
-                    {
-                        ctx = listener.GetContext();
-                    }
-                    catch (Exception)
-                    {
-                        return;
-                    }
-                    new StreamReader(ctx.Request.InputStream).ReadToEnd();
-                    string action = ctx.Request.Headers["SOAPAction"].Trim('"');
-                    byte[] body = Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>"
-                        + responses[action.Substring(action.LastIndexOf('/') + 1)] + "</soap:Body></soap:Envelope>");
-                    ctx.Response.ContentType = "text/xml; charset=utf-8";
-                    ctx.Response.OutputStream.Write(body, 0, body.Length);
-                    ctx.Response.Close();
-                }
-            });
-            return listener;
-        }
-
         [Fact]
         public void CompletedRulesCountForTheModuleWhoseNameIsNotItsIdentifier()
         {
@@ -95,15 +43,16 @@ namespace LanroNia.Tests.Client
                 new Rule { Identifier = "W7_002", ModuleIdentifier = "Win7Module", GroupIdentifier = "W7_FILES", Active = true }
             };
             var completed = new[] { new TaskRule { RuleIdentifier = "W7_001", ModuleIdentifier = "Win7Module", RuleSuccess = true } };
-            var listener = Serve(new Dictionary<string, string>
+            var responses = new Dictionary<string, string>
             {
                 { "ReadFacilities", "<ReadFacilitiesResponse xmlns=\"" + RoleNs + "\">" + Xml("ReadFacilitiesResult", RoleNs, new[] { new Facility { Name = "RuleModules: Read" } }) + "</ReadFacilitiesResponse>" },
                 { "ReadModulesGroupsRulesCustomisations", "<ReadModulesGroupsRulesCustomisationsResponse xmlns=\"" + RuleModuleNs + "\">" + Xml("bolo_modules", RuleModuleNs, new[] { module })
                     + "<hash>rules-1</hash>" + Xml("bolo_groups", RuleModuleNs, new[] { group }) + Xml("bolo_rules", RuleModuleNs, rules) + "</ReadModulesGroupsRulesCustomisationsResponse>" },
                 { "Read", "<ReadResponse xmlns=\"" + RuleModuleNs + "\">" + Xml("ReadResult", RuleModuleNs, new[] { module }) + "</ReadResponse>" },
                 { "RetrieveCompletedRules", "<RetrieveCompletedRulesResponse xmlns=\"" + RuleModuleNs + "\">" + Xml("RetrieveCompletedRulesResult", RuleModuleNs, completed) + "</RetrieveCompletedRulesResponse>" }
-            });
-            BaseFacade.UserProfile = new Profile { Session = "token-1", UserInfo = new User { AssignedRole = new Role1 { Id = 2 } } };
+            };
+            var listener = SoapService.Serve(method => responses[method]);
+            BaseFacade.UserProfile = new TestUserProfile { Session = "token-1", UserInfo = new User { AssignedRole = new Role1 { Id = 2 } } };
             try
             {
                 Type watcherType = typeof(AnalysisTask).Assembly.GetType("BriveTor.ASM.Common.Client.Analysis.AnalysisCompletedRuleWatcher");

@@ -10,10 +10,8 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using BriveTor.ASM;
 using BriveTor.ASM.Common.Exceptions;
-using BriveTor.ASM.Common.Interfaces;
 using BriveTor.ASM.Common.WebServices;
 using BriveTor.ASM.Facades;
-using BriveTor.ASM.Facades.Interfaces;
 using Xunit;
 
 namespace LanroNia.Tests.Facades
@@ -23,17 +21,6 @@ namespace LanroNia.Tests.Facades
     [Collection("WebServicesBaseUrl")]
     public class BaseFacadeTests
     {
-        class Profile : IUserProfile
-        {
-            public User UserInfo { get; set; }
-            public string Session { get; set; }
-            public bool AutoLogin { get; set; }
-            public string Username { get; set; }
-            public string Password { get; set; }
-            public string DatabaseIdentifier { get; set; }
-            public IPersistentData Data { get { return null; } }
-        }
-
         // Answers one SOAP request on 127.0.0.1 with a fault carrying the server's message; returns the request seen.
         static Task<string> ServeFault(string faultstring)
         {
@@ -134,7 +121,7 @@ namespace LanroNia.Tests.Facades
         {
             var served = ServeFault("Server was unable to process request. ---> <WrappedException type=\""
                 + typeof(ASMException).AssemblyQualifiedName + "\">The session has expired</WrappedException>");
-            BaseFacade.UserProfile = new Profile { Session = "token-1" };
+            BaseFacade.UserProfile = new TestUserProfile { Session = "token-1" };
             VMConfiguration[] configs = null;
 
             string[] warning = WarningShownBy(() => configs = VMConfigurationFacade.RetrieveUserVMConfigurations());
@@ -150,7 +137,7 @@ namespace LanroNia.Tests.Facades
         public void AnUnwrappedServerFaultIsShownAsTheServerSentIt()
         {
             var served = ServeFault("Server was unable to process request. ---> No database configuration was defined");
-            BaseFacade.UserProfile = new Profile { Session = "token-2" };
+            BaseFacade.UserProfile = new TestUserProfile { Session = "token-2" };
 
             string[] warning = WarningShownBy(() => VMConfigurationFacade.RetrieveUserVMConfigurations());
 
@@ -163,7 +150,7 @@ namespace LanroNia.Tests.Facades
         public void RoleFacilitiesAreNotReportedUpdatedWhenTheRolesFacilitiesCannotBeRead()
         {
             var served = ServeFault("Server was unable to process request. ---> No database configuration was defined");
-            BaseFacade.UserProfile = new Profile { Session = "token-3" };
+            BaseFacade.UserProfile = new TestUserProfile { Session = "token-3" };
             bool updated = true;
 
             string[] warning = WarningShownBy(() => updated = RoleFacade.UpdateRoleFacilities(2, new int[0], new[] { 7 }));
@@ -178,7 +165,7 @@ namespace LanroNia.Tests.Facades
         public void ASourceMappingIsNotReportedDeletedWhenTheServerFailsToDeleteIt()
         {
             var served = ServeFault("Server was unable to process request. ---> No database configuration was defined");
-            BaseFacade.UserProfile = new Profile { Session = "token-4" };
+            BaseFacade.UserProfile = new TestUserProfile { Session = "token-4" };
             bool deleted = true;
 
             string[] warning = WarningShownBy(() => deleted = ExternDataSourceFacade.DeleteSourceMapping(3));
@@ -193,7 +180,7 @@ namespace LanroNia.Tests.Facades
         public void AQueuedTaskTheServerFailsToCancelIsReported()
         {
             var served = ServeFault("Server was unable to process request. ---> No database configuration was defined");
-            BaseFacade.UserProfile = new Profile { Session = "token-5" };
+            BaseFacade.UserProfile = new TestUserProfile { Session = "token-5" };
 
             string[] warning = WarningShownBy(() => ProcessingQueueFacade.CancelQueuedTask(11));
 
@@ -214,7 +201,7 @@ namespace LanroNia.Tests.Facades
                     + "<Application><Id>1</Id><State>" + stale + "</State></Application><Application><Id>2</Id><State>" + analysed + "</State></Application>"
                     + "</ReadApplicationAliasesResult><hash>apps-1</hash><is_up_to_date>false</is_up_to_date></ReadApplicationAliasesResponse>",
                 "<ReadApplicationAliasesResponse xmlns=\"http://brivetor.com/ASM/\"><hash>apps-1</hash><is_up_to_date>true</is_up_to_date></ReadApplicationAliasesResponse>");
-            BaseFacade.UserProfile = new Profile { Session = "token-6" };
+            BaseFacade.UserProfile = new TestUserProfile { Session = "token-6" };
             bool is_up_to_date;
 
             var first = ApplicationFacade.GetAllStaleAnalysedApplicationsWithGui(null, false, "reportviewerstale", out is_up_to_date);
