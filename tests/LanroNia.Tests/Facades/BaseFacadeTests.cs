@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Security;
 using System.Text;
@@ -24,14 +22,7 @@ namespace LanroNia.Tests.Facades
         // Answers one SOAP request on 127.0.0.1 with a fault carrying the server's message; returns the request seen.
         static Task<string> ServeFault(string faultstring)
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            var listener = new HttpListener();
-            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            listener.Start();
-            WebServiceFactory.WebServicesBaseUrl = "http://127.0.0.1:" + port + "/";
+            var listener = SoapService.Listen();
             return Task.Run(() =>
             {
                 try
@@ -56,14 +47,7 @@ namespace LanroNia.Tests.Facades
         // Answers SOAP requests on 127.0.0.1 one after the other, each with the next of the given response bodies.
         static Task ServeResponses(params string[] responses)
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            var listener = new HttpListener();
-            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            listener.Start();
-            WebServiceFactory.WebServicesBaseUrl = "http://127.0.0.1:" + port + "/";
+            var listener = SoapService.Listen();
             return Task.Run(() =>
             {
                 try

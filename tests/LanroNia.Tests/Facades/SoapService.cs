@@ -26,9 +26,8 @@ namespace LanroNia.Tests.Facades
     // The web site's SOAP services, as the facades reach them through WebServiceFactory.
     static class SoapService
     {
-        // Answers each SOAP request on 127.0.0.1 with the response body given for its method (a fault with 500),
-        // until the listener is closed.
-        public static HttpListener Serve(Func<string, string> responseFor)
+        // Listens on a free port of 127.0.0.1 and points WebServiceFactory at it.
+        public static HttpListener Listen()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -38,6 +37,14 @@ namespace LanroNia.Tests.Facades
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             listener.Start();
             WebServiceFactory.WebServicesBaseUrl = "http://127.0.0.1:" + port + "/";
+            return listener;
+        }
+
+        // Answers each SOAP request on 127.0.0.1 with the response body given for its method (a fault with 500),
+        // until the listener is closed.
+        public static HttpListener Serve(Func<string, string> responseFor)
+        {
+            var listener = Listen();
             Task.Run(() =>
             {
                 while (listener.IsListening)
